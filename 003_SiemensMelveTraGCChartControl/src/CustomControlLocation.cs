@@ -1,0 +1,23 @@
+using System;
+
+namespace Siemens.MelveTra.GC.ChartControl
+{
+	/// <summary>
+	/// The custom control location.
+	/// </summary>
+	public enum CustomControlLocation
+	{
+		/// <summary>
+		/// The custom control is located at axis top right.
+		/// </summary>
+		AxisTopRight,
+		/// <summary>
+		/// The custom control is located at chart top right.
+		/// </summary>
+		ChartTopRight,
+		/// <summary>
+		/// The custom control is located at chart bottom left.
+		/// </summary>
+		ChartBottomLeft
+	}
+}

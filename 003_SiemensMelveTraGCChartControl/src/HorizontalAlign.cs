@@ -1,0 +1,23 @@
+using System;
+
+namespace Siemens.MelveTra.GC.ChartControl
+{
+	/// <summary>
+	/// The alignment of a text.
+	/// </summary>
+	public enum HorizontalAlign
+	{
+		/// <summary>
+		/// Left alignment.
+		/// </summary>
+		Left,
+		/// <summary>
+		/// Middle alignment.
+		/// </summary>
+		Center,
+		/// <summary>
+		/// Right alignment.
+		/// </summary>
+		Right
+	}
+}

@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using Siemens.MelveTra.GC.CustomControl;
+using Siemens.MelveTra.GC.ChartControl;
+using Siemens.MelveTra.GC.CompositeChartControl;
+using Siemens.MelveTra.GC.ControlPresenter;
+using Siemens.MelveTra.GC.GcModel;
+using Siemens.MelveTra.GC.GcUtilities.Utilities;
+using Siemens.MelveTra.GC.UiCommon;
+using Siemens.MelveTra.GC.UiCommon.Commands;
+using Siemens.MelveTra.GC.UiCommon.Events;
+using Siemens.MelveTra.GC.UiCommon.Views;
+using Siemens.MelveTra.GC.Utilities;
+using Color = System.Drawing.Color;
+using EventNames = Siemens.MelveTra.GC.GcModel.EventNames;
+using IDataErrorInfo = System.ComponentModel.IDataErrorInfo;
+using Point = System.Drawing.Point;
+
+namespace Siemens.MelveTra.GC.ChromatogramModule
+{
+	public partial class CycleGraphView : UserControlBase, IDataErrorInfo
+	{
+        /// <summary>
+        /// Dispatches on EventName: add, change, delete and current-event change each update the
+        /// tick marker chart and the timeline tiles for temperature or pressure events.
+        /// </summary>
+        private void OnTempPressEvent(Common.EventParameters<TempPressEvent> e)
+        {
+            var g = CycleGraph.TickMarkChart;
+
+            if (e.EventName == Common.EventNames.CycleEventAdded)
+            {
+                var app = e.EventInfo.GetParentApplication();
+
+                // This is the fallback label when no controller with the event's Id exists. It is
+                // used for both temperature and pressure events.
+                var name = "Unnamed T. Controller";
+                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                {
+                    var ctrl = app.TemperatureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                    if (ctrl != null)
+                        name = ctrl.Name;
+					AddTempEventTickMarker(g, e.EventInfo, name);
+                }
+                else
+                {
+                    var ctrl = app.PressureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                    if (ctrl != null)
+                        name = ctrl.Name;
+					AddPressEventTickMarker(g, e.EventInfo, name);
+                }
+
+                // Repaint once after the marker is added, before the timelines are touched.
+                g.Invalidate();
+
+                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                {
+                    // The first event for an Id creates a new timeline group. Later events with
+                    // that Id go through the rebuild path below.
+                    var cet = _tempEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                    if (cet == null)
+                    {
+                        var ctrl = app.TemperatureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                        AddTempPressEventTimeline(e.EventInfo, ctrl.Name, true);
+                    }
+                    else
+                    {
+                        // An existing timeline is rebuilt in place. The old series is detached
+                        // from its group, and the same group is reused so the event keeps its tile
+                        // position.
+                        var tdg = cet.DataSeries.Parent;
+                        tdg.DataCollection.Remove(cet.DataSeries);
+
+                        _tempEventTimelineList.Remove(cet);
+                        AddTempPressEventTimeline(e.EventInfo, tdg);
+                    }
+                }
+                else
+                {
+                    var cet = _pressEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                    if (cet == null)
+                    {
+                        var ctrl = app.PressureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                        AddTempPressEventTimeline(e.EventInfo, ctrl.Name, true);
+                    }
+                    else
+                    {
+                        var tdg = cet.DataSeries.Parent;
+                        tdg.DataCollection.Remove(cet.DataSeries);
+
+                        _pressEventTimelineList.Remove(cet);
+                        AddTempPressEventTimeline(e.EventInfo, tdg);
+                    }
+                }
+            }
+            else if (e.EventName == Common.EventNames.CycleEventChanged)
+            {
+                var app = e.EventInfo.GetParentApplication();
+
+                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                {
+                    var ctrl = app.TemperatureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+					// A change can move or retime any event of the controller, so that
+					// controller's whole marker set is rebuilt rather than a single marker.
+					AddTempEventTickMarkers(g, ctrl);
+                }
+                else
+                {
+                    var ctrl = app.PressureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+					AddPressEventTickMarkers(g, ctrl);
+                }
+
+                g.Invalidate();
+
+                CycleEventTimeline cet = null;
+                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                    cet = _tempEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                else
+                    cet = _pressEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+
+                if (cet != null)
+                {
+                    var tdg = cet.DataSeries.Parent;
+                    tdg.DataCollection.Remove(cet.DataSeries);
+
+                    if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                    {
+                        _tempEventTimelineList.Remove(cet);
+                    }
+                    else
+                    {
+                        _pressEventTimelineList.Remove(cet);
+                    }
+
+					// The event is looked up again in the model after the old series is removed. A
+					// missing entry means the tile group is removed instead of refilled.
+					var newObj = _model.TempPressEventList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+
+					if (newObj == null)
+                        CycleGraph.TimelineTileView.Remove(tdg, true);
+                    else
+                        AddTempPressEventTimeline(newObj, tdg);
+                }
+            }
+            else if (e.EventName == Common.EventNames.CycleEventDeleted)
+            {
+                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                {
+                    // Tick markers are matched by event reference, not by Id. Only the exact event
+                    // instance that was deleted loses its marker.
+                    var ctm = _tempEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == (TempPressEvent)e.EventInfo);
+                    if (ctm != null)
+                    {
+                        _tempEventTickMarkerList.Remove(ctm);
+                        // The marker and its grouped annotations are both removed, so no label is
+                        // left behind without its marker.
+                        g.PointAnnotationList.Remove(ctm.TickMarker);
+                        g.RemoveGroupedAnnotations(ctm.TickMarker);
+                        g.Invalidate();
+                    }
+
+                    var cet = _tempEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                    if (cet != null)
+                    {
+                        var tdg = cet.DataSeries.Parent;
+                        tdg.DataCollection.Remove(cet.DataSeries);
+
+                        _tempEventTimelineList.Remove(cet);
+
+						// Timelines are keyed by Id. If the model still holds an event with this
+						// Id, the timeline is rebuilt from that event in its old group. Otherwise
+						// the whole tile group is dropped.
+						var newObj = _model.TempPressEventList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+
+						if (newObj == null)
+                        {
+                            CycleGraph.TimelineTileView.Remove(tdg, true);
+                        }
+                        else
+                        {
+                            AddTempPressEventTimeline(newObj, tdg);
+                        }
+                    }
+                }
+                else
+                {
+					var ctm = _pressEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == (TempPressEvent)e.EventInfo);
+                    if (ctm != null)
+                    {
+                        _pressEventTickMarkerList.Remove(ctm);
+                        g.PointAnnotationList.Remove(ctm.TickMarker);
+                        g.RemoveGroupedAnnotations(ctm.TickMarker);
+                        g.Invalidate();
+                    }
+
+                    var cet = _pressEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                    if (cet != null)
+                    {
+                        var tdg = cet.DataSeries.Parent;
+                        tdg.DataCollection.Remove(cet.DataSeries);
+
+                        _pressEventTimelineList.Remove(cet);
+
+						var newObj = _model.TempPressEventList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+
+						if (newObj == null)
+                        {
+                            CycleGraph.TimelineTileView.Remove(tdg, true);
+                        }
+                        else
+                        {
+                            AddTempPressEventTimeline(newObj, tdg);
+                        }
+                    }
+                }
+            }
+            else if (e.EventName == Common.EventNames.CurrentCycleEventChanged)
+            {
+                // Re-entrancy guard: if a nested CurrentCycleEventChanged arrives while this one
+                // is running, it is ignored. The flag is cleared again at the end of this branch.
+                if (_changingCurrentCycleEvent) return;
+                _changingCurrentCycleEvent = true;
+                // The previous current event is cleared before _currentCycleEvent is overwritten,
+                // while the old reference is still available.
+                ClearCurrentCycleEvent();
+
+                _currentCycleEvent = e.EventInfo;
+
+                CycleEventTickMarker<TempPressEvent> ctm = null;
+                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                    ctm = _tempEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
+                else
+                    ctm = _pressEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
+
+                // The first TextAnnotation in the marker's group is the label that gets bolded to
+                // show the current event.
+                var anl = ctm.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
+                anl.FontWeight = Win32.FontWeight.FW_BOLD;
+                g.Invalidate();
+
+                CycleEventTimeline cet = null;
+                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                    cet = _tempEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+                else
+                    cet = _pressEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
+
+                var tdg = cet.DataSeries.Parent;
+                // The timeline group holding the current event is scrolled into view in the tile
+                // grid.
+                CycleGraph.TimelineTileView.Grid.ScrollControlIntoView(tdg);
+
+                _changingCurrentCycleEvent = false;
+            }
+        }
+	}
+}

@@ -1,0 +1,12 @@
+namespace Common
+{
+    /// <summary>
+    /// Left is 0, the default value.
+    /// </summary>
+    public enum HorizontalAlign
+    {
+        Left,
+        Center,
+        Right
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    [Serializable]
+    public class DtoGcAnalogOutputStateCriteria
+    {
+    }
+}

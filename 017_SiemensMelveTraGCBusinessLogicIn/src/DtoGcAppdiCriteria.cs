@@ -1,0 +1,11 @@
+using System;
+
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    public class DtoGcAppdiCriteria
+    {
+        public bool QueryAll;
+        public int ApplicationId;
+        public int DetectorId;
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    [Serializable]
+    public class DtoGcEzchromResultChromPeakCriteria
+    {
+        public int ApplicationId;
+        public int StreamId;
+        public int MethodId;
+        public int ChannelId;
+        public int PeakIndex;
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    public class DtoGcOpcCriteria
+    {
+    }
+}

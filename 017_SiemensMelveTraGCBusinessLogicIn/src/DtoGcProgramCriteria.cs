@@ -1,0 +1,11 @@
+using System;
+
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    public class DtoGcProgramCriteria
+    {
+        public int ApplicationId;
+        public int Id;
+        public int Instance;
+    }
+}

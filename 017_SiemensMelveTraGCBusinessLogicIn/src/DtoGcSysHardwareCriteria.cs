@@ -1,0 +1,9 @@
+using System;
+
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    public class DtoGcSysHardwareCriteria
+    {
+        public HardwareTypFilter Filter;
+    }
+}

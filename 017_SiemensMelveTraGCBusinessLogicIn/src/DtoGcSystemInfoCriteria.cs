@@ -1,0 +1,13 @@
+using System;
+
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+	[Serializable]
+	public class DtoGcSystemInfoCriteria
+	{
+		/// <summary>
+		/// Defaults to 1, the only controller id used by these criteria.
+		/// </summary>
+		public int Id = 1;
+	}
+}

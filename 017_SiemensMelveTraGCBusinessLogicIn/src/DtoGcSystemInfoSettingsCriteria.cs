@@ -1,0 +1,12 @@
+using System;
+
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    public class DtoGcSystemInfoSettingsCriteria
+    {
+        /// <summary>
+        /// Defaults to 1, the only controller id used by these criteria.
+        /// </summary>
+        public int Id = 1;
+    }
+}

@@ -1,0 +1,11 @@
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    /// <summary>
+    /// A user account and the role that sets its access level.
+    /// </summary>
+    public interface IDtoGcInternalUser
+    {
+        string Username { get; }
+        AuthorizationRoles Level { get; }
+    }
+}

@@ -1,0 +1,83 @@
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    /// <summary>
+    /// Result attribute codes grouped by prefix: peak attributes 2 to 41, group attributes 42 to
+    /// 52, then result, stream, alarm, calibration and application I/O values. The codes are fixed
+    /// numbers.
+    /// </summary>
+    public enum SourceAttributeType
+    {
+        NULL = 0,
+        Unknown = 1,
+        EzchromeResultChrompeak_Quantize = 2,
+        EzchromeResultChrompeak_PeakWidth5 = 3,
+        EzchromeResultChrompeak_PeakWidth10 = 4,
+        EzchromeResultChrompeak_PeakWidth50 = 5,
+        EzchromeResultChrompeak_UspPeakWidth = 6,
+        EzchromeResultChrompeak_RelativeRetentionTime = 7,
+        EzchromeResultChrompeak_TheorPlates = 8,
+        EzchromeResultChrompeak_TheorPlatesMeter = 9,
+        EzchromeResultChrompeak_CapacityFactor = 10,
+        EzchromeResultChrompeak_Resolution = 11,
+        EzchromeResultChrompeak_Concentration = 12,
+        EzchromeResultChrompeak_NormConcentration = 13,
+        EzchromeResultChrompeak_XintAtUp = 14,
+        EzchromeResultChrompeak_YintAtUp = 15,
+        EzchromeResultChrompeak_XintAtDown = 16,
+        EzchromeResultChrompeak_YintAtDown = 17,
+        EzchromeResultChrompeak_XsectInfl = 18,
+        EzchromeResultChrompeak_YsectInfl = 19,
+        EzchromeResultChrompeak_FitError = 20,
+        EzchromeResultChrompeak_ConcError = 21,
+        EzchromeResultChrompeak_Asym10 = 22,
+        EzchromeResultChrompeak_AreaPercent = 23,
+        EzchromeResultChrompeak_HeightPercent = 24,
+        EzchromeResultChrompeak_FrontTime = 25,
+        EzchromeResultChrompeak_BackTime = 26,
+        EzchromeResultChrompeak_RetentionTime = 27,
+        EzchromeResultChrompeak_BaselineStart = 28,
+        EzchromeResultChrompeak_BaselineStartHeight = 29,
+        EzchromeResultChrompeak_BaselineStop = 30,
+        EzchromeResultChrompeak_BaselineStopHeight = 31,
+        EzchromeResultChrompeak_RawArea = 32,
+        EzchromeResultChrompeak_CorrectedArea = 33,
+        EzchromeResultChrompeak_Asymmetry = 34,
+        EzchromeResultChrompeak_PeakHeight = 35,
+        EzchromeResultChrompeak_PeakBaseWidth = 36,
+        EzchromeResultChrompeak_StrinDxFrontInfl = 37,
+        EzchromeResultChrompeak_StrinDxBackInfl = 38,
+        EzchromeResultChrompeak_PeakNoice = 39,
+        EzchromeResultChrompeak_PeakSignalToNoise = 40,
+        EzchromeResultChrompeak_CurrentRFF = 41,
+        EzchromeResultGroup_Quantize = 42,
+        EzchromeResultGroup_Concentration = 43,
+        EzchromeResultGroup_NormConcentration = 44,
+        EzchromeResultGroup_GroupQValue = 45,
+        EzchromeResultGroup_FitError = 46,
+        EzchromeResultGroup_ConcError = 47,
+        EzchromeResultGroup_AreaPercent = 48,
+        EzchromeResultGroup_HeightPercent = 49,
+        EzchromeResultGroup_CorrectedArea = 50,
+        EzchromeResultGroup_GroupHeight = 51,
+        EzchromeResultGroup_CurrentRF = 52,
+        Result_BufferedValue = 53,
+        Result_SavedValue = 54,
+        /// <summary>
+        /// The misspelled member names are kept as spelled because code refers to them by these
+        /// names.
+        /// </summary>
+        Stream_CurrrentError = 55,
+        Stream_CurrrentWarning = 56,
+        Alarm_Count = 57,
+        CalibrationLevel_KnownConcentration = 58,
+        CalibrationLevel_MeasuredValue = 59,
+        CalibrationLevel_NewResponseFactor = 60,
+        CalibrationLevel_ResponceFactor = 61,
+        CalibrationLevel_Residual = 62,
+        AppAI_Value = 63,
+        AppAI_Average = 64,
+        AppDI_Value = 65,
+        APPAO_Readback = 66,
+        AppDO_Readback = 67,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
+{
+    /// <summary>
+    /// Stream commands. Only the pre-delete command exists.
+    /// </summary>
+    public enum StreamCommandType
+    {
+        PreDeleteStream,
+    }
+}

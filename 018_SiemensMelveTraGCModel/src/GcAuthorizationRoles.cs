@@ -1,0 +1,19 @@
+using System;
+using Csla;
+using Siemens.MelveTra.GC.BusinessLogic.Base;
+
+namespace Siemens.MelveTra.GC.Model
+{
+    /// <summary>
+    /// Defines the roles
+    /// </summary>
+    public class GcAuthorizationRoles
+    {
+        /// <summary>
+        /// Role checks compare these exact strings, so changing a value changes which users are
+        /// allowed.
+        /// </summary>
+        public const string OperateRole = "OperateRole";
+        public const string ConfigureRole = "ConfigureRole";
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+
+using System.Linq;
+
+
+using Csla.Core;
+using Csla.Properties;
+using Csla;
+using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.GC.CommonUtilities.Extensions;
+
+namespace Siemens.MelveTra.GC.Model
+{
+    [Serializable()]
+    public abstract partial class GcBusinessListBase<T, C> : BusinessListBase<T, C>
+    where T : GcBusinessListBase<T, C>
+        where C : Csla.Core.IEditableBusinessObject, IAnalyzerAware
+    {
+        // Bug#2299 Ring Buffer List Insert fix. Validation utility method for list Insert In list borders.
+        protected void ValidateInsertYIndexes(int index)
+        {
+            // Index equal to Count is allowed so that an insert can go at the end, but values
+            // below zero or above Count throw.
+            if ((index < 0) || (index > this.Count))
+                throw new System.ArgumentOutOfRangeException();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Siemens.MelveTra.GC.CommonUtilities
+{
+    public interface IAnalyzerNameProvider
+    {
+        string GetAnalyzerName();
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Siemens.MelveTra.GC.CommonUtilities
+{
+    public interface ICopyPasteEncode
+    {
+        /// <summary>
+        ///  Encode to a SmartlabCopyPasteObject
+        /// </summary>
+        /// <returns></returns>
+        object EncodeToObject();
+    }
+}

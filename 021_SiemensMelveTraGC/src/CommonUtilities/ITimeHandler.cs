@@ -1,0 +1,13 @@
+using System;
+
+
+namespace Siemens.MelveTra.GC.CommonUtilities
+{
+    public interface ITimeHandler : IDisposable
+    {
+        DateTime ConvertToDisplayTime(DateTime dt, TimeHandlerConversionMode mode);
+        DateTime ConvertToInternalTime(DateTime dt, TimeHandlerConversionMode mode);
+        string LocalTimeMode { get; }
+        void UpdateTimeHandler(object settings);
+    }
+}

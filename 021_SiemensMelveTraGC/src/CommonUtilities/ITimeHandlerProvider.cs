@@ -1,0 +1,10 @@
+using System;
+
+
+namespace Siemens.MelveTra.GC.CommonUtilities
+{
+    public interface ITimeHandlerProvider
+    {
+        ITimeHandler CurrentTimeHandler { get; }
+    }
+}

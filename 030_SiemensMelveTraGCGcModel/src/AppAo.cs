@@ -1,0 +1,13 @@
+using System;
+using Siemens.MelveTra.GC.GcModel.ObjectBase;
+
+namespace Siemens.MelveTra.GC.GcModel
+{
+    /// <summary>
+    /// Represents a analog output unit for an instrument control system.
+    /// </summary>
+    [Serializable()]
+    public class AppAo : GcBusinessBase<AppAo>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using Siemens.MelveTra.GC.GcModel.ObjectBase;
+
+namespace Siemens.MelveTra.GC.GcModel
+{
+    /// <summary>
+    /// Represents the set of analog output objects for an instrument control system.
+    /// </summary>
+    [Serializable()]
+    public class AppAoList : GcBusinessListBase<AppAoList, AppAo>
+    {
+    }
+}

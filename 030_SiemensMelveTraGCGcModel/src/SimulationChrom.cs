@@ -1,0 +1,16 @@
+using System;
+using Csla;
+using Csla.Serialization;
+using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Siemens.MelveTra.Utils; 
+
+namespace Siemens.MelveTra.GC.GcModel
+{
+    /// <summary>
+    /// Holds no properties of its own.
+    /// </summary>
+    [Serializable()]
+    public class SimulationChrom: GcBusinessBase<SimulationChrom>
+    {
+    }
+}

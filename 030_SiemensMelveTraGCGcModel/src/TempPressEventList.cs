@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csla;
+using System.Xml.Linq;
+using Siemens.MelveTra.GC.DbAccess;
+using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Siemens.MelveTra.GC.Data.Common;
+using Siemens.MelveTra.GC.Data.Extensions;
+
+namespace Siemens.MelveTra.GC.GcModel
+{
+    /// <summary>
+    /// Temperature and pressure program events for every controller of a cycle, kept in one list
+    /// and told apart by controller Id and event type.
+    /// </summary>
+    [Serializable()]
+    public class TempPressEventList : GcBusinessListBase<TempPressEventList, TempPressEvent>
+    {
+        #region Methods
+
+        internal void CheckStartTimeRules()
+        {
+            foreach (TempPressEvent tpe in this)
+            {
+                tpe.CheckRules("StartTime");
+            }
+        }
+
+        internal void CheckStopTimeRules()
+        {
+            foreach (TempPressEvent tpe in this)
+            {
+                tpe.CheckRules("StopTime");
+            }
+        }
+
+        /// <summary>
+        /// Chains the used events of a single controller in list order. Each one starts where the
+        /// previous one stops, and the first starts at the cycle start time. With stopTimeReadOnly
+        /// set, stop times are derived from ramp or hold values; otherwise ramp or hold values are
+        /// derived from stop times.
+        /// </summary>
+        public void RecalculatStartStopTime(int controllerId, bool stopTimeReadOnly)
+        {
+            Cycle cycle = ((IChild)this).GetAncestor(typeof(Cycle)) as Cycle;
+            TempPressEvent previousEvent = null;
+            foreach (TempPressEvent tpe in this)
+            {
+                if (tpe.Id != controllerId)
+                    continue;
+                if (!tpe.Use)
+                    continue;
+                tpe.StartTime = (previousEvent == null) ? cycle.CycleStartTime
+                    : previousEvent.StopTime;
+                // A ramp runs from the previous event's setpoint, so a ramp must never be the
+                // first used event for a controller; previousEvent is null there. Example: going
+                // from 50 to 150 at a rate of 10 gives a stop time 10 after the start.
+                if (tpe.Function == Common.FunctionType.Ramp)
+                {
+                    if (stopTimeReadOnly)
+                    {
+                        if (Math.Abs(tpe.Ramp - 0) > double.Epsilon)
+                            tpe.StopTime = ((tpe.Setpoint - previousEvent.Setpoint) /
+                                                      tpe.Ramp) + tpe.StartTime;
+                        else tpe.StopTime = tpe.StartTime;
+                    }
+                    else
+                    {
+                        // A stop time at or before the start time gives a ramp of 0 instead of
+                        // dividing by zero or a negative span.
+                        if (tpe.StopTime > tpe.StartTime)
+                            tpe.Ramp = (tpe.Setpoint - previousEvent.Setpoint) /
+                                               (tpe.StopTime - tpe.StartTime);
+                        else tpe.Ramp = 0;
+                    }
+                    tpe.HoldWaitDuration = tpe.StopTime - tpe.StartTime;
+                }
+                else
+                {
+                    if (stopTimeReadOnly)
+                        tpe.StopTime = tpe.StartTime + tpe.HoldWaitDuration;
+                    else
+                        tpe.HoldWaitDuration = tpe.StopTime - tpe.StartTime;
+                }
+                previousEvent = tpe;
+            }
+        }
+
+        internal void WriteXml(XElement parent, uint objectVersion, bool temperature)
+        {
+            string listName;
+            // Writes one element per controller, named for example "TemperatureEventList_3", in
+            // ascending controller order with its events sorted by start time. Events of either
+            // type are matched by Id alone, so temperature and pressure controllers with the same
+            // Id are mixed together.
+            foreach (int controllerId in GetControllerIdSortedList(temperature))
+            {
+                listName = temperature ? "TemperatureEventList_" :
+                    "PressureEventList_";
+                listName += controllerId.ToString();
+                XElement tpel = new XElement(listName);
+                foreach (TempPressEvent tpe in from p in this
+where (p.Id == controllerId)
+orderby p.StartTime
+select p)
+                {
+                    tpe.WriteXml(tpel, objectVersion);
+                }
+                parent.Add(tpel);
+            }
+        }
+
+        /// <summary>
+        /// Generates a sorted list of controller ids within the specified method data type.
+        /// </summary>
+        private List<int> GetControllerIdSortedList(bool temperature)
+        {
+            List<int> idList = new List<int>();
+
+            foreach (TempPressEvent tpe in this)
+            {
+                if ((temperature && tpe.EventType == Common.MethodDataType.TemperatureEventList) ||
+                    (!temperature && tpe.EventType == Common.MethodDataType.PressureEventList))
+                {
+                    if (!idList.Contains(tpe.Id))
+                        idList.Add(tpe.Id);
+                }
+            }
+            idList.Sort();
+            return idList;
+        }
+
+        #endregion
+
+        #region Factory Methods
+
+        internal static TempPressEventList NewTempPressEventList()
+        {
+            return new TempPressEventList();
+        }
+
+        private TempPressEventList()
+        { MarkAsChild(); }
+
+        #endregion
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
+
+namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
+{
+    /// <summary>
+    /// Visibility follows only the authorised role in the shared window context. DataAnalyzer gives
+    /// Visible; every other role gives Collapsed.
+    /// </summary>
+    public class BasicModeVisibleConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            WindowContext ctx = WindowContext.Instance;
+            if (ctx.AuthorizedRole == AuthorizationRoles.DataAnalyzer)
+            {
+                return Visibility.Visible;
+            }
+            else
+            {
+                return Visibility.Collapsed;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

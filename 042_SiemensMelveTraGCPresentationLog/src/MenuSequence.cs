@@ -1,0 +1,18 @@
+namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
+{
+    /// <summary>
+    /// Sequence of adding new menu items
+    /// </summary>
+    public enum MenuSequence
+    {
+        /// <summary>
+        /// In front of last item
+        /// </summary>
+        InFront,
+
+        /// <summary>
+        /// Behind last item
+        /// </summary>
+        Behind
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+using Siemens.MelveTra.GC.PresentationLogic.UserControls.VM;
+namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
+{
+    /// <summary>
+    /// Interaction logic for ResultOrderUserControl.xaml
+    /// </summary>
+    public partial class ResultOrderUserControl : UserControl
+    {
+        public ResultOrderUserControl()
+        {
+            InitializeComponent();
+            // Each instance builds its own view model, which the XAML bindings then resolve
+            // against.
+            DataContext = new ResultOrderVM();
+        }
+    }
+}

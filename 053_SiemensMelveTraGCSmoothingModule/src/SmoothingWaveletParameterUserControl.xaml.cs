@@ -1,0 +1,20 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Siemens.MelveTra.GC.SmoothingModule
+{
+    /// <summary>
+    /// Interaction logic for SmoothingWaveletParameterUserControl.xaml
+    /// </summary>
+    public partial class SmoothingWaveletParameterUserControl : UserControl
+    {
+        /// <summary>
+        /// Panel shown below the chart for wavelet denoising; its layout is empty.
+        /// </summary>
+        public SmoothingWaveletParameterUserControl()
+        {
+            InitializeComponent();
+        }
+    }
+}
