@@ -245,7 +245,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
         {
             var Trace = OBJECT.CS3Trace(this);
 
-            Trace.Log(LogLevel.Info, Client => GetClientAddress(), Filter => filter);
+            Trace.Log(TraceLevels.Level1, Client => GetClientAddress(), Filter => filter);
 
             if (filter.RecordCount <= 0)
                 filter.RecordCount = 1000;
@@ -255,7 +255,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
             var list = new ResultDataCollection();
             list.AddRange(dataList);
 
-            Trace.Log(LogLevel.Debug, Client => GetClientAddress(), NumOfRecs => dataList.Count());
+            Trace.Log(TraceLevels.Debug, Client => GetClientAddress(), NumOfRecs => dataList.Count());
             return list;
         }
 

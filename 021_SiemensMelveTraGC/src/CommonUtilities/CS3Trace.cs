@@ -59,6 +59,17 @@ namespace Siemens.MelveTra.GC.CommonUtilities
    }
 
    /// <summary>
+   /// Trace levels, as the configuration file numbers them: debug 0, info 1, warn 2, error 3.
+   /// </summary>
+   public enum TraceLevels
+   {
+      Debug = 0,
+      Level1 = 1,
+      Level2 = 2,
+      Level3 = 3
+   }
+
+   /// <summary>
    /// Writes leveled trace lines through System.Diagnostics.Trace; each instance records its
    /// calling frame and creation time, used for the category and the elapsed seconds.
    /// </summary>
@@ -150,6 +161,15 @@ namespace Siemens.MelveTra.GC.CommonUtilities
          this.created = DateTime.Now;
       }
 
+      /// <summary>
+      /// The frame of the constructor's caller defines the category.
+      /// </summary>
+      public CS3Trace()
+      {
+         this.sf = new StackFrame (1, false);
+         this.created = DateTime.Now;
+      }
+
       public CS3Trace(object outer, StackFrame sf)
       {
          this.sf = sf;
@@ -186,6 +206,24 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 		  {
            Trace.WriteLine(this.OutputMessage(INFO, funcs));
 		  }
+        this.isMultiLine = false;
+     }
+
+     public void Info2(params System.Func<object, object>[] funcs)
+     {
+        this.Info(funcs);
+     }
+
+     /// <summary>
+     /// Writes at the given level, labelled as Debug, Info, Warn or Error output.
+     /// </summary>
+     public void Log(TraceLevels level, params System.Func<object, object>[] funcs)
+     {
+        if (TraceLevel <= (int)level)
+        {
+           string[] labels = { "...D", INFO, WARN, ERRO };
+           Trace.WriteLine(this.OutputMessage(labels[(int)level], funcs));
+        }
         this.isMultiLine = false;
      }
 
