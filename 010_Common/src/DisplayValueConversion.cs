@@ -31,7 +31,7 @@ namespace Common
             if (settings != null)
             {
                 // Default sensor unit value for time is in Seconds
-                if (settings.TimeUnit == TimeUnits.eMinutes)
+                if (settings.TimeUnit == TimeUnits.Minutes)
                 {
                     // Only minutes needs scaling, because seconds is already the sensor unit.
                     time /= 60;
@@ -56,7 +56,7 @@ namespace Common
             double time = displayTime;
 
             IBaseApplicationSettingsService settings = ServiceManager.GetApplicationSettingsService();
-            if ((settings != null) && (settings.TimeUnit == TimeUnits.eMinutes))
+            if ((settings != null) && (settings.TimeUnit == TimeUnits.Minutes))
             {
                 time *= 60 ;
             }
@@ -99,7 +99,7 @@ namespace Common
             if (settings != null)
             {
                 // Default sensor unit value for Temperature is in Celsius
-                if (settings.TemperatureUnit == TemperatureUnits.eFahrenheit)
+                if (settings.TemperatureUnit == TemperatureUnits.Fahrenheit)
                 {
                     // Conversion must come before rounding; reversing the order would round
                     // Celsius and then add scaling error.
@@ -121,7 +121,7 @@ namespace Common
             double temperature = displayTemperature;
 
             IBaseApplicationSettingsService settings = ServiceManager.GetApplicationSettingsService();
-            if ((settings != null) && (settings.TemperatureUnit == TemperatureUnits.eFahrenheit))
+            if ((settings != null) && (settings.TemperatureUnit == TemperatureUnits.Fahrenheit))
             {
                 temperature = FahrenheitToCelsius(temperature);
             }
@@ -175,11 +175,11 @@ namespace Common
             string text = string.Empty;
             switch (unit)
             {
-                case TimeUnits.eSeconds:
+                case TimeUnits.Seconds:
                     text = "sec";
                         break;
 
-                case TimeUnits.eMinutes:
+                case TimeUnits.Minutes:
                         text = "min";
                         break;
             }
@@ -198,11 +198,11 @@ namespace Common
             string text = string.Empty;
             switch (unit)
             {
-                case TemperatureUnits.eCelsius:
+                case TemperatureUnits.Celsius:
                     text = "°C";
                     break;
 
-                case TemperatureUnits.eFahrenheit:
+                case TemperatureUnits.Fahrenheit:
                     text = "°F";
                     break;
             }

@@ -592,8 +592,8 @@ namespace Siemens.MelveTra.GC.Model
             {
                 case PressureUnits.Inhg: un = UnitsTypePressure.inhg; break;
                 case PressureUnits.Mmhg: un = UnitsTypePressure.mmhg; break;
-                case PressureUnits.Psi: un = UnitsTypePressure.psi; break;
-                case PressureUnits.Kpa: un = UnitsTypePressure.kpa; break;
+                case PressureUnits.ePsig: un = UnitsTypePressure.psi; break;
+                case PressureUnits.eKPa: un = UnitsTypePressure.kpa; break;
                 default: un = UnitsTypePressure.psi; break;
             }
 
@@ -727,17 +727,17 @@ namespace Siemens.MelveTra.GC.Model
             switch (unit)
             {
                 case UnitsTypePressure.psi:
-                    return UnitConversion.PressureUnit.Psi;
+                    return UnitConversion.PressureUnit.psi;
                 case UnitsTypePressure.mmhg:
                     return UnitConversion.PressureUnit.MmHg;
                 case UnitsTypePressure.inhg:
                     return UnitConversion.PressureUnit.InHg;
                 case UnitsTypePressure.kpa:
-                    return UnitConversion.PressureUnit.Kpa;
+                    return UnitConversion.PressureUnit.kPa;
                 default:
                     // Any unit that is not one of the four listed maps to None. The conversion
                     // routine then receives None as either its source or its target unit.
-                    return UnitConversion.PressureUnit.None;
+                    return UnitConversion.PressureUnit.NULL;
             }
         }
 

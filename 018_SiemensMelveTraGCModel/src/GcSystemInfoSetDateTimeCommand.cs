@@ -48,10 +48,10 @@ namespace Siemens.MelveTra.GC.Model
         // converts given UTC time into the time of the given analyzer
         private static DateTime ConvertUtcToAnalyzerTime(GcAnalyzer analyzer, DateTime dateTime)
         {
-            GcTimeHandler timeHandler = GcTimeHandler.BuildTimeHandler(analyzer, LocalTimeMode.UTC);
+            GcTimeHandler timeHandler = GcTimeHandler.BuildTimeHandler(analyzer, LocalTimeMode.UseSettingsFromAnalyzer);
             // The handler is built in UTC mode so the input is read as UTC and converted to the
             // analyzer's display time.
-            return timeHandler.ConvertToDisplayTime(dateTime, TimeHandlerConversionMode.FromUtcLazyValue);
+            return timeHandler.ConvertToDisplayTime(dateTime, TimeHandlerConversionMode.ForceAnalyzerSettings);
         }
 
         #endregion

@@ -1543,7 +1543,7 @@ namespace Siemens.MelveTra.GC.Upgrade
 
             // Only the last merged file is opened in the editor. For Compact types that is
             // debugcf.log, not bootcf.log.
-            ExternalExecutables.LaunchProgram(LaunchProgramType.eNotepad, LogFileName);
+            ExternalExecutables.LaunchProgram(LaunchProgramType.NotePad, LogFileName);
             
             return true;
         }

@@ -1043,7 +1043,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                                      Description  =      MessageBuilder.BuildMessage ( "steMessage_Upgrade_DirectorySearchDialogTitle"
                                                                                       , "Select Upgrade directory"),
                                      ShowNewFolderButton = false,
-                                     SelectedPath        = System.IO.Path.GetDirectoryName (ExternalExecutables.GetExecutableFileName (LaunchProgramType.Process))
+                                     SelectedPath        = System.IO.Path.GetDirectoryName (ExternalExecutables.GetExecutableFileName (LaunchProgramType.SystemManager))
                                  };
 
                 // On OK, setting SingleSelectedValue re-runs the version comparison for the

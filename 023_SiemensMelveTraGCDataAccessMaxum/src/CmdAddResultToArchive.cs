@@ -23,7 +23,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             CS3Trace trace = OBJECT.CS3Trace(this);                                     
             string functionName = GetNameOf(this, "Execute()");
 
-            log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoBeg, functionName));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoBeg, functionName));
             #endregion
             
             bool result = false;
@@ -65,7 +65,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 trace.Error(() => "[AddResultToArchive] Error in Dto", () => error);
             }
 
-            log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoEnd, functionName));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoEnd, functionName));
             return result;
         }
 

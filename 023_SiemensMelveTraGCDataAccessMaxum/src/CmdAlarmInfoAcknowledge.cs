@@ -43,7 +43,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
              bool result = false;
              string sql = "";
             string functionName = GetNameOf(this, "AcknowledgeAllAlarm()");
-            log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoBeg, functionName));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoBeg, functionName));
 
             try
             {
@@ -52,7 +52,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 
 
                 
-                log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoSql, sql));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoSql, sql));
                 connection.ExecuteNonQuery(sql);
                 result = true;
             }
@@ -63,7 +63,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 log.LogEvent(LoggingSeverity.Error, error);
             }
 
-            log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoEnd, functionName));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoEnd, functionName));
 
             return result;
         }
@@ -71,7 +71,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         private bool ClearAllAlarm()
         {
             string functionName = GetNameOf(this, "ClearAllAlarm()");
-            log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoBeg, functionName));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoBeg, functionName));
             
             bool result = false;
             string sql = "";
@@ -81,7 +81,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 sql = "DELETE FROM " + _dbTable;
                 
                 
-                log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoSql, sql));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoSql, sql));
                 connection.ExecuteNonQuery(sql);
                 result = true;
             }
@@ -110,8 +110,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             foreach (IDtoGcAlarmInfo alarmInfo in alarmInfoList)
             {
                 string functionName = GetNameOf(this, "Execute()");
-                log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoBeg, functionName));
-                log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoInp, alarmInfoList.ToString()));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoBeg, functionName));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoInp, alarmInfoList.ToString()));
 
                 try
                 {
@@ -121,7 +121,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
                     sql = "update " + _dbTable + " set check_time = now() " + criteria;
                     
-                    log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoSql, sql));
+                    log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoSql, sql));
                     connection.ExecuteNonQuery(sql);
                     result = true;
                 }
@@ -132,7 +132,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                     log.LogEvent(LoggingSeverity.Error, error);
                 }
 
-                log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoEnd, functionName));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoEnd, functionName));
             }
             return result;
         }
@@ -182,8 +182,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         private bool deleteObject( DaoGcAlarmLog obj)
         {
             string functionName = GetNameOf(this, "deleteObject()");
-            log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoBeg, functionName));
-            log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoInp, obj.ToString()));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoBeg, functionName));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoInp, obj.ToString()));
 
             bool result = false;
             string sql = "";
@@ -196,15 +196,15 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 criteria = getWhereClause(obj.Appcontext, obj.Streamcontext, (int)obj.Alarm_code, obj.Post_time);
                 sql = "SELECT * FROM " + _dbTable + criteria;
                 
-                log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoSql, sql));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoSql, sql));
                 DataTable dt = connection.CreateStaticTable(sql);
-                log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoCnt, dt.Rows.Count.ToString()));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoCnt, dt.Rows.Count.ToString()));
 
                 if (dt.Rows.Count == 1)
                 {
                     sql = "DELETE FROM " + _dbTable + criteria;
                     
-                    log.TraceEventDA(LoggingSeverity.DebugInfo, string.Format(logInfoSql, sql));
+                    log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoSql, sql));
                     connection.ExecuteNonQuery(sql);
 
                     result = true;

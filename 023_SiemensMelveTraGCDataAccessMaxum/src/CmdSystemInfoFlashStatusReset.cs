@@ -22,7 +22,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
     {
       CS3Trace log = this.CS3Trace();
       string methodName = GetNameOf( this, "Execute()");
-      this.log.TraceEventDA(LoggingSeverity.Low, String.Format(logInfoBeg, methodName));
+      this.log.TraceEventDA(LoggingSeverity.Information, String.Format(logInfoBeg, methodName));
       bool dtoResult = false;
       string sql = "";
       try
@@ -34,7 +34,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
           _dbTable +
                 " set flash_status = " + degFlashStatus +
                 "  where id = 1";
-        this.log.TraceEventDA(LoggingSeverity.Low, String.Format(logInfoSql, sql));
+        this.log.TraceEventDA(LoggingSeverity.Information, String.Format(logInfoSql, sql));
         log.InfoHigh( _ => "[FlashStatusResetCommand] in Dto");
         // Any exception is logged and swallowed, so callers see only false and never the
         // exception.
@@ -44,10 +44,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
       catch (Exception ex)
       {
         string errText = String.Format( errCommonError, methodName, ex.Message, sql );
-        this.log.LogEvent(LoggingSeverity.High, errText);
+        this.log.LogEvent(LoggingSeverity.Error, errText);
         log.Error( _ => "[FlashStatusResetCommand] Error in Dto" );
       }
-      this.log.TraceEventDA(LoggingSeverity.Low, String.Format(logInfoEnd, methodName));
+      this.log.TraceEventDA(LoggingSeverity.Information, String.Format(logInfoEnd, methodName));
       return dtoResult;
     }
 

@@ -22,7 +22,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
     {
       CS3Trace log = this.CS3Trace();
       String methodName = GetNameOf(this, "Execute()");
-      this.log.TraceEventDA(LoggingSeverity.Low, String.Format(logInfoBeg, methodName));
+      this.log.TraceEventDA(LoggingSeverity.Information, String.Format(logInfoBeg, methodName));
       bool dtoResult = false;
       SqlUpdateBuilder builder = new SqlUpdateBuilder(this._dbTable);
       try
@@ -36,7 +36,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         builder.AddValueField("id", 1, true);
         builder.AddValueField("date", sDate, false);
         builder.AddValueField("time", sTime, false);
-        this.log.TraceEventDA(LoggingSeverity.Low, String.Format(logInfoSql, builder.ToString()));
+        this.log.TraceEventDA(LoggingSeverity.Information, String.Format(logInfoSql, builder.ToString()));
         log.InfoHigh(_ => "[SetDateTimeCommand] in Dto");
         string res = this.connection.ExecuteNonQuery(builder);
 
@@ -48,10 +48,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
       catch (Exception ex)
       {
         String errText = String.Format(errCommonError, methodName, ex.Message, builder.ToString());
-        this.log.LogEvent(LoggingSeverity.High, errText);
+        this.log.LogEvent(LoggingSeverity.Error, errText);
         log.Error(_ => "[SetDateTimeCommand] Error in Dto");
       }
-      this.log.TraceEventDA(LoggingSeverity.Low, String.Format(logInfoEnd, methodName));
+      this.log.TraceEventDA(LoggingSeverity.Information, String.Format(logInfoEnd, methodName));
       return dtoResult;
     }
 

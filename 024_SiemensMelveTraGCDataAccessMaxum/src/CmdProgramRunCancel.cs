@@ -27,7 +27,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             string traceText = "[ProgramRunCancelCommand] in Dto: Run=" + run.ToString();
             CS3Trace t = OBJECT.CS3Trace(this);
             string name = base.GetNameOf(this, "Execute()");
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoBeg, name));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoBeg, name));
 
             bool result = false;
             string cmd = string.Empty;
@@ -67,7 +67,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 t.Error(buttonPressed => "[ProgramRunCancelCommand] Error in Dto", err => error );
             }
 
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoEnd, name));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoEnd, name));
             return result;
         }
 

@@ -26,7 +26,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             CS3Trace t = OBJECT.CS3Trace(this);
             string name = base.GetNameOf(this, "Execute()");
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoBeg, name));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoBeg, name));
 
             bool result = false;
             // The builder is created outside the try so the catch can log its statement.
@@ -45,7 +45,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 updateBuilder.AddValueField("date", date, false);
                 updateBuilder.AddValueField("time", time, false);
 
-                log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoSql, updateBuilder.ToString()));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoSql, updateBuilder.ToString()));
 
                 t.InfoHigh(buttonPressed => "[SetDateTimeCommand] in Dto");
 
@@ -64,7 +64,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 t.Error(buttonPressed => "[SetDateTimeCommand] Error in Dto");
             }
 
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoEnd, name));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoEnd, name));
             return result;
         }
 

@@ -23,7 +23,7 @@ namespace Siemens.MelveTra.GC.GcModel
     private static PropertyInfo<bool> UseDefaultTemperatureProperty = RegisterProperty(new PropertyInfo<bool>("UseDefaultTemperature", "UseDefaultTemperature", true));
     private static PropertyInfo<TemperatureUnits> TemperatureUnitProperty = RegisterProperty(new PropertyInfo<TemperatureUnits>("TemperatureUnit", "TemperatureUnit", TemperatureUnits.Celsius));
     private static PropertyInfo<string> TemperatureLabelProperty = RegisterProperty(new PropertyInfo<string>("TemperatureLabel", "TemperatureLabel", "°C"));
-    private static PropertyInfo<PressureUnits> PressureUnitProperty = RegisterProperty(new PropertyInfo<PressureUnits>("PressureUnit", "PressureUnit", PressureUnits.KPa));
+    private static PropertyInfo<PressureUnits> PressureUnitProperty = RegisterProperty(new PropertyInfo<PressureUnits>("PressureUnit", "PressureUnit", PressureUnits.eKPa));
     private static PropertyInfo<string> PressureLabelProperty = RegisterProperty(new PropertyInfo<string>("PressureLabel", "PressureLabel", "kPa"));
     private static PropertyInfo<string> TotalAreaNameProperty = RegisterProperty(new PropertyInfo<string>("TotalAreaName", "TotalAreaName", "Total Area"));
     private static PropertyInfo<int> TotalAreaIDProperty = RegisterProperty(new PropertyInfo<int>("TotalAreaID", "TotalAreaID", 50));

@@ -232,8 +232,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     break;
             }
 
-            log.TraceEventPL(LoggingSeverity.DEBUG, "<EVENT-Logging> AddHardwareItemDialog.OkButton_Click()");
-            log.TraceEventPL(LoggingSeverity.DEBUG, " Data: " + _data.ToString());
+            log.TraceEventPL(LoggingSeverity.Verbose, "<EVENT-Logging> AddHardwareItemDialog.OkButton_Click()");
+            log.TraceEventPL(LoggingSeverity.Verbose, " Data: " + _data.ToString());
 
             if (errorMsg.Length > 0)
             {
@@ -380,7 +380,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             _data = null;
-            log.TraceEventPL(LoggingSeverity.DEBUG, "<EVENT-Logging> AddHardwareItemDialog.CancelButton_Click()");
+            log.TraceEventPL(LoggingSeverity.Verbose, "<EVENT-Logging> AddHardwareItemDialog.CancelButton_Click()");
         }
 
         /// <summary>

@@ -102,7 +102,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     if (externalExecutables != null)
                     {
                         ezchromPath = externalExecutables.ExternalEzchromPath;
-                        string selectedPath = SelectExecutableFile(ExternalExecutables.GetExecutableFileNameForModification(ezchromPath, LaunchProgramType.Ezchrom),
+                        string selectedPath = SelectExecutableFile(ExternalExecutables.GetExecutableFileNameForModification(ezchromPath, LaunchProgramType.EZChrom),
                                                                       MessageBuilder.BuildMessage("steLabel_ExecutableEzchromPath",
                                                                                                   "Set file path to Ezchrom program"));
                         if (selectedPath != null)

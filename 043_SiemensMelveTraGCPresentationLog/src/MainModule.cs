@@ -172,12 +172,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:10",
                         toolsMenu,
-                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.DataLoggerService)), StartDataLoggerServiceCommand);
+                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.DataLogger)), StartDataLoggerServiceCommand);
 
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:20",
                         toolsMenu,
-                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.SaplusController)), StartApcCommand);
+                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.Apc)), StartApcCommand);
 
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:30",
@@ -192,12 +192,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:50",
                         toolsMenu,
-                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.MaxumSystemManager)), StartMaxumSystemManagerCommand);
+                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.SystemManager)), StartMaxumSystemManagerCommand);
 
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:60",
                         toolsMenu,
-                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.Ezchrom)), StartEzchromCommand);
+                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.EZChrom)), StartEzchromCommand);
 
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:70",
@@ -207,7 +207,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:80",
                         toolsMenu,
-                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.DbConverter)), StartDbConverterCommand);
+                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.DBConverter)), StartDbConverterCommand);
 
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:90",
@@ -217,12 +217,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:100",
                         toolsMenu,
-                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.SyvaDex)), StartPrintClientCommand);
+                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.PrintClient)), StartPrintClientCommand);
 
         extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:105",
                         toolsMenu,
-                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.FormulaExpressionEditor)), StartFormulaEditorCommand);
+                        ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.Formula)), StartFormulaEditorCommand);
 
         extendedShell.MenuService.AddSeparator("{0}:200/---:110");
 
@@ -298,7 +298,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         Button newButton = null;
 
         // DataLoggerService
-        launchProgramSelector = LaunchProgramType.DataLoggerService;
+        launchProgramSelector = LaunchProgramType.DataLogger;
 
         // Each button shares its command with the matching Tools menu entry, so both are enabled
         // and disabled together by that command's can-execute delegate.
@@ -310,7 +310,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         menuButtons.Items.Add(newButton);
 
         // SAPlus
-        launchProgramSelector = LaunchProgramType.SaplusController;
+        launchProgramSelector = LaunchProgramType.Apc;
 
         newButton = new Button();
         newButton.Content = GraphicHelper.retriveImageFromIcon(ExternalExecutables.GetIconFileName(launchProgramSelector));
@@ -337,7 +337,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         menuButtons.Items.Add(newButton);
 
         // MaxumSystemManager
-        launchProgramSelector = LaunchProgramType.MaxumSystemManager;
+        launchProgramSelector = LaunchProgramType.SystemManager;
 
         newButton = new Button();
         newButton.Content = GraphicHelper.retriveImageFromIcon(ExternalExecutables.GetIconFileName(launchProgramSelector));
@@ -346,7 +346,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         menuButtons.Items.Add(newButton);
 
         // Ezchrom
-        launchProgramSelector = LaunchProgramType.Ezchrom;
+        launchProgramSelector = LaunchProgramType.EZChrom;
 
         newButton = new Button();
         newButton.Content = GraphicHelper.retriveImageFromIcon(ExternalExecutables.GetIconFileName(launchProgramSelector));
@@ -364,7 +364,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         menuButtons.Items.Add(newButton);
 
         // DbConverter
-        launchProgramSelector = LaunchProgramType.DbConverter;
+        launchProgramSelector = LaunchProgramType.DBConverter;
 
         newButton = new Button();
         newButton.Content = GraphicHelper.retriveImageFromIcon(ExternalExecutables.GetIconFileName(launchProgramSelector));
@@ -382,7 +382,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         menuButtons.Items.Add(newButton);
 
         // MaxumPrint
-        launchProgramSelector = LaunchProgramType.SyvaDex;
+        launchProgramSelector = LaunchProgramType.PrintClient;
 
         newButton = new Button();
         newButton.Content = GraphicHelper.retriveImageFromIcon(ExternalExecutables.GetIconFileName(launchProgramSelector));
@@ -391,7 +391,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         menuButtons.Items.Add(newButton);
 
         // FormulaExpressionEditor
-        launchProgramSelector = LaunchProgramType.FormulaExpressionEditor;
+        launchProgramSelector = LaunchProgramType.Formula;
 
         newButton = new Button();
         newButton.Content = GraphicHelper.retriveImageFromIcon(ExternalExecutables.GetIconFileName(launchProgramSelector));
@@ -668,7 +668,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
               // A null argument string means the program is started without command-line arguments
               // from this module. The same holds for every launch below except HMI, DbBrowser and
               // the formula editor.
-              ExternalExecutables.LaunchProgram(LaunchProgramType.DataLoggerService, null);
+              ExternalExecutables.LaunchProgram(LaunchProgramType.DataLogger, null);
             }
             catch (Exception e)
             {
@@ -679,7 +679,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           {
             // Availability is evaluated on every can-execute query, so this command is re-queried
             // whenever the path settings change.
-            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.DataLoggerService);
+            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.DataLogger);
           }
       );
 
@@ -692,7 +692,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           {
             try
             {
-              ExternalExecutables.LaunchProgram(LaunchProgramType.SaplusController, null);
+              ExternalExecutables.LaunchProgram(LaunchProgramType.Apc, null);
             }
             catch (Exception e)
             {
@@ -701,7 +701,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           },
           x =>
           {
-            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.SaplusController);
+            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.Apc);
           }
       );
 
@@ -769,7 +769,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           {
             try
             {
-              ExternalExecutables.LaunchProgram(LaunchProgramType.MaxumSystemManager, null);
+              ExternalExecutables.LaunchProgram(LaunchProgramType.SystemManager, null);
             }
             catch (Exception e)
             {
@@ -778,7 +778,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           },
           x =>
           {
-            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.MaxumSystemManager);
+            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.SystemManager);
           }
       );
 
@@ -791,7 +791,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           {
             try
             {
-              ExternalExecutables.LaunchProgram(LaunchProgramType.Ezchrom, null);
+              ExternalExecutables.LaunchProgram(LaunchProgramType.EZChrom, null);
             }
             catch (Exception e)
             {
@@ -800,7 +800,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           },
           x =>
           {
-            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.Ezchrom);
+            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.EZChrom);
           }
       );
 
@@ -844,7 +844,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           {
             try
             {
-              ExternalExecutables.LaunchProgram(LaunchProgramType.DbConverter, null);
+              ExternalExecutables.LaunchProgram(LaunchProgramType.DBConverter, null);
             }
             catch (Exception e)
             {
@@ -853,7 +853,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           },
           x =>
           {
-            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.DbConverter);
+            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.DBConverter);
           }
       );
 
@@ -888,7 +888,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           {
             try
             {
-              ExternalExecutables.LaunchProgram(LaunchProgramType.SyvaDex, null);
+              ExternalExecutables.LaunchProgram(LaunchProgramType.PrintClient, null);
             }
             catch (Exception e)
             {
@@ -897,7 +897,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           },
           x =>
           {
-            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.SyvaDex);
+            return ExternalExecutables.IsExecutableAvailable(LaunchProgramType.PrintClient);
           }
       );
 
@@ -933,7 +933,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                                   System.Threading.Thread.CurrentThread.CurrentUICulture,
                                   WindowContext.Instance.CurrentAnalyzer.Username);
 
-                ExternalExecutables.LaunchProgram(LaunchProgramType.FormulaExpressionEditor, formulaLanguage);
+                ExternalExecutables.LaunchProgram(LaunchProgramType.Formula, formulaLanguage);
               }
               else
               {
@@ -953,7 +953,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // The command is enabled only when an analyzer is selected, that analyzer reports
             // formula support, and the editor executable is available. The analyzer part changes
             // with the selection, which is why context_AnalyzerChanged refreshes this command.
-            return (analyzer != null) && (analyzer.Capabilities.Capabilities.SupportsFormula && ExternalExecutables.IsExecutableAvailable(LaunchProgramType.FormulaExpressionEditor));
+            return (analyzer != null) && (analyzer.Capabilities.Capabilities.SupportsFormula && ExternalExecutables.IsExecutableAvailable(LaunchProgramType.Formula));
           }
       );
       

@@ -134,15 +134,15 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 {
                     try
                     {
-                        if (ExternalExecutables.IsExecutableAvailable(LaunchProgramType.MaxBasic))
+                        if (ExternalExecutables.IsExecutableAvailable(LaunchProgramType.MaxBasicEditor))
                         {
-                            ExternalExecutables.LaunchProgram(LaunchProgramType.MaxBasic, null);
+                            ExternalExecutables.LaunchProgram(LaunchProgramType.MaxBasicEditor, null);
                         }
                         else
                         {
                             MessageDialog.Show(MessageDialog.MessageDialogType.Warning,
                                 ExternalExecutables.GetHintHowToAdjustExternalExecutableSettings
-                                (ExternalExecutables.GetExecutableFileName(LaunchProgramType.MaxBasic)), string.Empty);
+                                (ExternalExecutables.GetExecutableFileName(LaunchProgramType.MaxBasicEditor)), string.Empty);
                         }
                     }
                     catch (Exception ex)

@@ -567,7 +567,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // For example, address "A", culture en-US and user name "svc" give: A en-US "svc".
                 string analyzerAddress = string.Format("{0} {1} \"{2}\"", WindowContext.Instance.CurrentAnalyzer.IpAddress.ToString(), Thread.CurrentThread.CurrentUICulture,
                     userName);
-                ExternalExecutables.LaunchProgram(LaunchProgramType.FormulaEditor, analyzerAddress);
+                ExternalExecutables.LaunchProgram(LaunchProgramType.Formula, analyzerAddress);
             }
             else
             {

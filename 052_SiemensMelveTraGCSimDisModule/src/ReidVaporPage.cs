@@ -228,7 +228,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                     if (chro != null && chro.SimDisResult != null && chro.SimDisResult.MogasResult != null)
                     {
                         // PSIA is the default when no settings service is available.
-                        var rvPressUnit = PressureUnits.PSIA;
+                        var rvPressUnit = PressureUnits.ePsig;
                         var appSettings = ServiceManager.GetApplicationSettingsService();
                         if (appSettings != null)
                         {

@@ -204,7 +204,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                             }
                             else
                             {
-                                var rvPressUnit = PressureUnits.PSIA;
+                                var rvPressUnit = PressureUnits.ePsig;
                                 var appSettings = ServiceManager.GetApplicationSettingsService();
                                 if (appSettings != null)
                                 {

@@ -276,7 +276,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                     // nothing.
                     if (IsGcpSupportedType(analyzerInfo))
                     {
-                        ExternalExecutables.LaunchProgram(LaunchProgramType.GCP, analyzerInfo.Address.ToString());
+                        ExternalExecutables.LaunchProgram(LaunchProgramType.Hmi, analyzerInfo.Address.ToString());
                     }
                     else if (analyzerInfo.Type == NetworkAnalyzerType.GcPiaAdvanced)
                     {
@@ -298,7 +298,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                                 // Hmi is enabled only when the program it would launch is
                                 // installed, so the command is disabled rather than failing at
                                 // launch.
-                                if (ExternalExecutables.IsExecutableAvailable(LaunchProgramType.GCP))
+                                if (ExternalExecutables.IsExecutableAvailable(LaunchProgramType.Hmi))
                                 {
                                     e.CanExecute = true;
                                 }

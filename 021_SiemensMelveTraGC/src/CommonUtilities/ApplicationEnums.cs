@@ -14,12 +14,12 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 
     public enum LocalTimeMode
     {
-        Analyzer, Windows
+        UseSettingsFromAnalyzer, UseSettingsFromWindows
     }
 
     public enum TimeHandlerConversionMode
     {
-        Default, Windows, Analyzer
+        UseCurrentSettings, ForceWindowsSettings, ForceAnalyzerSettings
     }
 
     public enum LoggingSeverity
@@ -49,25 +49,25 @@ namespace Siemens.MelveTra.GC.CommonUtilities
     public enum PressureUnits
     {
         [Description("kPa")]
-        kPa = 4,
+        eKPa = 4,
 
         [Description("psig")]
-        psig = 2,
+        ePsig = 2,
 
         [Description("bar")]
-        bar = 5,
+        eBar = 5,
 
         [Description("kg/cm²")]
-        kg_cm2 = 1
+        eKgsPerSq_cm = 1
     }
 
     public enum VoltageUnits
     {
         [Description("V")]
-        V, 
+        eVolt, 
 
         [Description("mV")]
-        mV,
+        eMilliVolt,
 
         [Description("µV")]
         uV
@@ -84,6 +84,6 @@ namespace Siemens.MelveTra.GC.CommonUtilities
     public enum LaunchProgramType
     {
         DataLogger, Apc, Hmi, MaxBasicEditor, MaxumUtilities, StatMon, SystemManager, EZChrom, DbBrowser, DBConverter, PrintClient, 
-        NotePad, ExecutableSettings, Formula
+        NotePad, ExecutableSettings, Formula, PiaUiApp, ExplorerSelectFile
     }
 }

@@ -319,6 +319,13 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                         p.Start();
                         break;
 
+                    case LaunchProgramType.ExplorerSelectFile:
+                        // Opens the folder of the file with the file selected.
+                        p.StartInfo.FileName = ExternalExecutables.GetExecutableFileName(programType);
+                        p.StartInfo.Arguments = "/select,\"" + parameter + "\"";
+                        p.Start();
+                        break;
+
                     // Types without a case, such as ExecutableSettings, start nothing, but the
                     // success trace is still written.
                     default:
@@ -521,6 +528,10 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 
                 case LaunchProgramType.Formula:
                     exeFileName = FileHelper.BuildPath(FileHelper.GetInstallPath(), "Formula\\Formula.exe");
+                    break;
+
+                case LaunchProgramType.ExplorerSelectFile:
+                    exeFileName = "explorer.exe";
                     break;
 
                 // ExecutableSettings and unknown types return null.

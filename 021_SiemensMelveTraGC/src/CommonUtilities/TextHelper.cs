@@ -120,7 +120,7 @@ namespace Siemens.MelveTra.GC.CommonUtilities
         /// <param name="numberOfDecimalPlaces"></param>
         /// <param name="placeholderId"></param>
         /// <returns></returns>
-        public static string GetFormatPlaceholder(int numberOfDecimalPlaces, int placeholderId)
+        public static string GetFormatPlaceholder(int numberOfDecimalPlaces, int placeholderId = 0)
         {
             var decimalFormatString = GetFormatString(numberOfDecimalPlaces);
 

@@ -188,7 +188,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // failed before the loop. That index goes into the error text.
                 string error = string.Format(errCommonErrorLoop2, ex.Message, recNum.ToString(), sql);
                 trc.Error(msg => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
             
@@ -312,7 +312,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     trc.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.FATAL, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error);
                 }
             }
@@ -320,7 +320,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
 
             }
@@ -427,7 +427,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // rather than letting it abort the whole list.
                 string error = string.Format(errCommonError2, ex.Message, "n.a.");
                 trc.Error(msg => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
 
             }
@@ -490,7 +490,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 returnValue = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -550,7 +550,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 returnValue = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
 
             }
@@ -598,7 +598,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 returnValue = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
 
             }

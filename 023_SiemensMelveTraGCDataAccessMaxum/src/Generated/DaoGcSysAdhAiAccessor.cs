@@ -220,7 +220,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                             (msgRetrieveError) => {
                                 return error;
                             }});
-                log.LogEvent(LoggingSeverity.COMMERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             #endregion Database access
@@ -373,7 +373,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                                 (msgRetrieveError) => {
                                     return error;
                                 }});
-                    log.LogEvent(LoggingSeverity.COMMERROR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     // This exception is thrown inside the try block. The catch below therefore
                     // wraps it a second time, and the final message has the no-unique-record text
                     // nested inside the common error text.
@@ -387,7 +387,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                             (msgRetrieveError) => {
                                 return error;
                             }});
-                log.LogEvent(LoggingSeverity.COMMERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             #endregion Database access
@@ -493,7 +493,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                             (msg) => {
                                 return error;
                             }});
-                log.LogEvent(LoggingSeverity.COMMERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             dbg.Debug((msg) => {
@@ -594,7 +594,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                             (msgRetrieveError) => {
                                 return error;
                             }});
-                log.LogEvent(LoggingSeverity.COMMERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             #endregion Database access
@@ -693,7 +693,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                             (msgRetrieveError) => {
                                 return error;
                             }});
-                log.LogEvent(LoggingSeverity.COMMERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             #endregion Database access
@@ -742,7 +742,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                             (msgRetrieveError) => {
                                 return error;
                             }});
-                log.LogEvent(LoggingSeverity.COMMERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             #endregion Database access

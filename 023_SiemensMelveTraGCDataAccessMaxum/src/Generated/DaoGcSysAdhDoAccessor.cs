@@ -224,7 +224,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated{
 				// came before the loop started.
 				var error = string.Format(this.errCommonErrorLoop2, ex.Message, i.ToString(), sql);
 				debug.Error(msg => error);
-				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.ERROR, error);
+				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 			
@@ -346,14 +346,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated{
 					var error = string.Format(this.errNoUnicRecord2, tmpTable.Rows.Count.ToString());
 					debug.Error(msgRetrieveError => error);
 					
-					log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.ERROR, error);
+					log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);
 				}
 			} 
 		    catch (Exception ex){
 				var error = string.Format(this.errCommonError2, ex.Message, sql);
 				debug.Error(msgRetrieveError => error);
-				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.ERROR, error);
+				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 			debug.Debug(msg => this.logInfoEnd2);
@@ -446,7 +446,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated{
 				// format.
 				var error = string.Format(this.errCommonError2, ex.Message, "n.a.");
 				debug.Error(msg => error);
-				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.ERROR, error);
+				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 			debug.Debug(msg => this.logInfoEnd2);
@@ -548,7 +548,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated{
 				retVal = false;
 				var error = string.Format(this.errCommonError2, ex.Message, sql);
 				debug.Error(msgRetrieveError => error);
-				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.ERROR, error);
+				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 			
@@ -647,7 +647,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated{
 				retVal = false;
 				var error = string.Format(this.errCommonError2, ex.Message, sql);
 				debug.Error(msgRetrieveError => error);
-				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.ERROR, error);
+				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 			
@@ -695,7 +695,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated{
 				retVal = false;
 				var error = string.Format(this.errCommonError2, ex.Message, sql);
 				debug.Error(msgRetrieveError => error);
-				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.ERROR, error);
+				log.LogEvent(Siemens.MelveTra.GC.CommonUtilities.LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 

@@ -133,7 +133,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				string error = string.Format(errCommonErrorLoop2, exc.Message, i.ToString(), sql);
 				trace.Error(msg => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trace.Debug(msg => logInfoEnd2);			
@@ -210,7 +210,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				{
 					string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					trace.Error(msgRetrieveError => error);
-					log.LogEvent(LoggingSeverity.ERROR, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					// This exception is caught by the catch below and wrapped a second time, so
 					// callers see it as the inner exception.
 					throw new DaoGcCommonException(error);
@@ -220,7 +220,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				string error = string.Format(errCommonError2, exc.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trace.Debug(msg => logInfoEnd2);
@@ -272,7 +272,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				string error = string.Format(errCommonError2, exc.Message, "n.a.");
 				trace.Error(msg => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trace.Debug(msg => logInfoEnd2);
@@ -319,7 +319,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				erg = false;
 				string error = string.Format(errCommonError2, exc.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trace.Debug(msg => logInfoEnd2);
@@ -364,7 +364,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				erg = false;
 				string error = string.Format(errCommonError2, exc.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trace.Debug(msg => logInfoEnd2);
@@ -400,7 +400,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				erg = false;
 				string error = string.Format(errCommonError2, exc.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trace.Debug(msg => logInfoEnd2);

@@ -171,7 +171,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string errorMessage = string.Format(errCommonErrorLoop2, error.Message, index.ToString(), sql);
 				trace.Error(msg => errorMessage);
 
-				log.LogEvent(LoggingSeverity.CRITICAL, errorMessage);
+				log.LogEvent(LoggingSeverity.Error, errorMessage);
 				throw new DaoGcCommonException(errorMessage, error);
 			}
 
@@ -299,7 +299,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					string msgRetrieveError = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					trace.Error(msg => msgRetrieveError);
 
-					log.LogEvent(LoggingSeverity.CRITICAL, msgRetrieveError);
+					log.LogEvent(LoggingSeverity.Error, msgRetrieveError);
 					throw new DaoGcCommonException(msgRetrieveError);
 				}
 			}
@@ -308,7 +308,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string msgRetrieveError = string.Format(errCommonError2, error.Message, sql);
 				trace.Error(msg => msgRetrieveError);
 				
-				log.LogEvent(LoggingSeverity.CRITICAL, msgRetrieveError);
+				log.LogEvent(LoggingSeverity.Error, msgRetrieveError);
 				throw new DaoGcCommonException(msgRetrieveError, error);
 			}
 			
@@ -406,7 +406,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string errorMessage = string.Format(errCommonError2, error.Message, "n.a.");
 				trace.Error(msg => errorMessage);
 
-				log.LogEvent(LoggingSeverity.CRITICAL, errorMessage);
+				log.LogEvent(LoggingSeverity.Error, errorMessage);
 				throw new DaoGcCommonException(errorMessage, error);
 			}
 			
@@ -507,7 +507,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string msgRetrieveError = string.Format(errCommonError2, error.Message, sql);
 				trace.Error(msg => msgRetrieveError);
 
-				log.LogEvent(LoggingSeverity.CRITICAL, msgRetrieveError);
+				log.LogEvent(LoggingSeverity.Error, msgRetrieveError);
 				throw new DaoGcCommonException(msgRetrieveError, error);
 			}
 			
@@ -603,7 +603,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string msgRetrieveError = string.Format(errCommonError2, error.Message, sql);
 				trace.Error(msg => msgRetrieveError);
 
-				log.LogEvent(LoggingSeverity.CRITICAL, msgRetrieveError);
+				log.LogEvent(LoggingSeverity.Error, msgRetrieveError);
 				throw new DaoGcCommonException(msgRetrieveError, error);
 			}
 			trace.Debug(msg => logInfoEnd2);
@@ -639,7 +639,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string msgRetrieveError = string.Format(errCommonError2, error.Message, sql);
 				trace.Error(msg => msgRetrieveError);
 
-				log.LogEvent(LoggingSeverity.CRITICAL, msgRetrieveError);
+				log.LogEvent(LoggingSeverity.Error, msgRetrieveError);
 				throw new DaoGcCommonException(msgRetrieveError, error);
 			}
 			trace.Debug(msg => logInfoEnd2);

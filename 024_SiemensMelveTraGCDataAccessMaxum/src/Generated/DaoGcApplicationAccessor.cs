@@ -477,7 +477,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // DaoGcCommonException, so QueryList never returns a partial list on error.
                 string error = string.Format(errCommonErrorLoop2, e.Message, obj_pos.ToString(), sql);
                 trace.Error((msg) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -848,7 +848,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     // not found
                     string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     trace.Error((msgRetrieveError) => error);
-                    log.LogEvent(LoggingSeverity.ERROR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     // Zero rows and more than one row are both treated as errors, so ReadObject
                     // never returns null on a normal return. The key filter is expected to match
                     // exactly one record.
@@ -862,7 +862,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // as an inner exception's message.
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error((msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -1319,7 +1319,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // message. Each failure is logged here before the caller logs or wraps it again.
                 string error = string.Format(errCommonError2, e.Message, "n.a.");
                 trace.Error((msg) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -1661,7 +1661,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 updated = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error((msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -1996,7 +1996,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 inserted = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error((msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -2039,7 +2039,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 deleted = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error((msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 

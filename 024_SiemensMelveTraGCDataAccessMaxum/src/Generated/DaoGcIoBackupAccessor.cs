@@ -227,7 +227,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         );
         // Each failure is reported twice, once to the trace and once as a critical event, before
         // it is rethrown wrapped.
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -358,7 +358,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
           msgStart.Error( 
             msgRetrieveError => error
           );
-          log.LogEvent(LoggingSeverity.Critical, error);
+          log.LogEvent(LoggingSeverity.Error, error);
           throw new DaoGcCommonException(error);
         }
       }
@@ -368,7 +368,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error( 
           msgRetrieveError => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -482,7 +482,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error(
           msg => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -587,7 +587,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error( 
           msgRetrieveError => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -688,7 +688,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error( 
           msgRetrieveError => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -732,7 +732,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error( 
           msgRetrieveError => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );

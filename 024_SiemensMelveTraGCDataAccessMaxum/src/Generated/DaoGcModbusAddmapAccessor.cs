@@ -147,7 +147,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // failure happened before the loop.
         string error = string.Format(errCommonErrorLoop2, ex.Message, recIdx.ToString(), sql);
         trace.Error(msgConvertError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -235,7 +235,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
           // The row count is part of the message that the outer catch wraps.
           string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
           trace.Error(msgRetrieveError => error);
-          log.LogEvent(LoggingSeverity.Exception, error);
+          log.LogEvent(LoggingSeverity.Error, error);
           throw new DaoGcCommonException(error);
         }
       }
@@ -244,7 +244,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // Also wraps the exception thrown above for a row count other than one.
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error(msgRetrieveError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -296,7 +296,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // The converter has no SQL text to report, so "n.a." fills that slot in the message.
         string error = string.Format(errCommonError2, ex.Message, "n.a.");
         trace.Error(msg => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       trace.Debug(msg => logInfoEnd2);
@@ -360,7 +360,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         noError = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error(msgRetrieveError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       trace.Debug(msg => logInfoEnd2);
@@ -421,7 +421,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         noError = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error(msgRetrieveError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -461,7 +461,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         noError = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error(msgRetrieveError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 

@@ -197,7 +197,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 	            // if the failure came before the loop.
 	            string error = String.Format(errCommonErrorLoop2, e.Message, rowIndex.ToString(), sql);
 				dao.Error(msg=>error);
-	            log.LogEvent(LoggingSeverity.FatalError, error);
+	            log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -331,7 +331,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     string error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					dao.Error(msgRetrieveError=>error);
-		            log.LogEvent(LoggingSeverity.FatalError, error);
+		            log.LogEvent(LoggingSeverity.Error, error);
                     // This exception is caught by the catch below, logged a second time and
                     // wrapped in another DaoGcCommonException.
                     throw new DaoGcCommonException(error);         
@@ -341,7 +341,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
             	string error = String.Format(errCommonError2, e.Message, sql);
 				dao.Error(msgRetrieveError=>error);
-		        log.LogEvent(LoggingSeverity.FatalError, error);
+		        log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);   
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -438,7 +438,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// of the query in the message.
 				string error = String.Format(errCommonError2, e.Message, "n.a.");
 				dao.Error(msg=>error);
-	            log.LogEvent(LoggingSeverity.FatalError, error);
+	            log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e); 
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -539,7 +539,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 return_value = false;                
                 string error = String.Format(errCommonError2, e.Message, sql);
 				dao.Error(msgRetrieveError=>error);
-		        log.LogEvent(LoggingSeverity.FatalError, error);
+		        log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);   
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -637,7 +637,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 return_value = false;
                 string error = String.Format(errCommonError2, e.Message, sql);
 				dao.Error(msgRetrieveError=>error);
-		        log.LogEvent(LoggingSeverity.FatalError, error);
+		        log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -679,7 +679,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 return_value = false;
                 string error = String.Format(errCommonError2, e.Message, sql);
 				dao.Error(msgRetrieveError=>error);
-		        log.LogEvent(LoggingSeverity.FatalError, error);
+		        log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);  
             }
             dao.Debug(msg=>logInfoEnd2); 

@@ -123,7 +123,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonErrorLoop2, e.Message, recordIndex.ToString(), sql);
                 ft.Error(delegate(object msgRetrieveError) { return error; });
-                log.LogEvent(LoggingSeverity.Errors, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -191,7 +191,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     ft.Error(delegate(object msgRetrieveError) { return error; });
-                    log.LogEvent(LoggingSeverity.Errors,error);
+                    log.LogEvent(LoggingSeverity.Error,error);
                     throw new DaoGcCommonException(error);
                 }
 
@@ -202,7 +202,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // SQL text and rethrown as DaoGcCommonException.
                 string error = string.Format(errCommonError2, e.Message, sql);
                 ft.Error(delegate(object msgRetrieveError) { return error; });
-                log.LogEvent(LoggingSeverity.Errors, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -250,7 +250,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, e.Message, "n.a.");
                 ft.Error(delegate(object msg) { return error; });
-                log.LogEvent(LoggingSeverity.Errors, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -297,7 +297,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 wasUpdated = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 ft.Error(delegate(object msgRetrieveError) { return error; });
-                log.LogEvent(LoggingSeverity.Errors, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
                         
@@ -341,7 +341,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 wasInserted = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 ft.Error(delegate(object msgRetrieveError) { return error; });
-                log.LogEvent(LoggingSeverity.Errors, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -377,7 +377,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 wasDeleted = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 ft.Error(delegate(object msgRetrieveError) { return error; });
-                log.LogEvent(LoggingSeverity.Errors, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 

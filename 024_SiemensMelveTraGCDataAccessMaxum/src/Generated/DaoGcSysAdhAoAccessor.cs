@@ -188,7 +188,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -319,7 +319,7 @@ return this.logInfoBeg2;
 					{
 						return error;
 					});
-					log.LogEvent(LoggingSeverity.ERR, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);
 				}
 			}
@@ -330,7 +330,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -431,7 +431,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, excep);
 			}
 
@@ -541,7 +541,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -645,7 +645,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -689,7 +689,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 

@@ -207,7 +207,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
 
             } //try catch
@@ -288,7 +288,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                         msg => error
                     );
 
-                    log.LogEvent(LoggingSeverity.ERROR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error);
 
                 } //if
@@ -300,7 +300,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
 
             } //try catch
@@ -353,7 +353,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e1);
 
             } //try
@@ -419,7 +419,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e1);
 
             } //try
@@ -487,7 +487,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e1);
 
             } //try
@@ -537,7 +537,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e1);
 
             } //try

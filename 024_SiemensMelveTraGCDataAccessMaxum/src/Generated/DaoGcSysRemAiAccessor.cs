@@ -172,7 +172,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string error  = string.Format(errCommonErrorLoop2, ex.Message, i.ToString(), sql);
 
 				trc.Error(msg => error);
-				log.LogEvent(LoggingSeverity.ERROR_, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -291,7 +291,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     trc.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.ERROR_, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     // This throw is inside the try. The handler below catches it, logs it a second
                     // time and wraps it again with the SQL.
                     throw new DaoGcCommonException(error);
@@ -301,7 +301,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR_, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -363,7 +363,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, ex.Message, "n.a.");
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR_, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -465,7 +465,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 retVal = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR_, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 			trc.Debug(msg => logInfoEnd2);
@@ -563,7 +563,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 retVal = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR_, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 			trc.Debug(msg => logInfoEnd2);
@@ -602,7 +602,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 retVal = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 trc.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR_, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 			trc.Debug(msg => logInfoEnd2);

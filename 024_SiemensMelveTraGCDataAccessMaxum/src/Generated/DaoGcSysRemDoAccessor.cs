@@ -121,7 +121,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				string error = string.Format(errCommonErrorLoop2, e.Message, i.ToString(),sql);
 				t.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.FATAL, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error,e);
 			}
 
@@ -201,7 +201,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				{
 					string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					t.Error(msgRetrieveError => error);
-					log.LogEvent(LoggingSeverity.FATAL, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);
 				}
 			}
@@ -209,7 +209,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				string error = string.Format(errCommonError2, e.Message, sql);
 				t.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.FATAL, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error,e);
 			}
 
@@ -298,7 +298,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string error = string.Format(errCommonError2, e.Message, "n.a.");
 
 				t.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.FATAL, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			t.Debug(msg => logInfoEnd2);
@@ -407,7 +407,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string error = string.Format(errCommonError2, e.Message, sql);
 
 				t.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.FATAL, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -508,7 +508,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string error = string.Format(errCommonError2, e.Message, sql);
 
 				t.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.FATAL, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -549,7 +549,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string error = string.Format(errCommonError2, e.Message, sql);
 
 				t.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.FATAL, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 

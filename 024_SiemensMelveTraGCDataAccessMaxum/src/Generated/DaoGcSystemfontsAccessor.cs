@@ -118,7 +118,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 string error = String.Format(errCommonErrorLoop2, err.Message, i.ToString(), sql);
 
                 traceHandle.Error(msg => error);
-                log.LogEvent(LoggingSeverity.Critical, error);
+                log.LogEvent(LoggingSeverity.Error, error);
 
                 throw new DaoGcCommonException(error, err);
             }
@@ -189,7 +189,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     string error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 
                     traceHandle.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.Critical, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
 
                     // Thrown inside the try, so the catch below wraps it again in a second
                     // DaoGcCommonException.
@@ -202,7 +202,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     string error = String.Format(errCommonError2, err.Message, sql);
 
                     traceHandle.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.Critical, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
 
                     throw new DaoGcCommonException(error, err);
                 }
@@ -253,7 +253,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     string error = String.Format(errCommonError2, err.Message, "n.a.");
 
                     traceHandle.Error(msg => error);
-                    log.LogEvent(LoggingSeverity.Critical, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
 
                     throw new DaoGcCommonException(error, err);
                 }
@@ -297,7 +297,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     string error = String.Format(errCommonError2, err.Message, sql);
 
                     traceHandle.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.Critical, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
 
                     throw new DaoGcCommonException(error, err);
                 }
@@ -337,7 +337,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     string error = String.Format(errCommonError2, err.Message, sql);
 
                     traceHandle.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.Critical, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
 
                     throw new DaoGcCommonException(error, err);
                 }
@@ -375,7 +375,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     string error = String.Format(errCommonError2, err.Message, sql);
 
                     traceHandle.Error(msg => error);
-                    log.LogEvent(LoggingSeverity.Critical, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
 
                     throw new DaoGcCommonException(error, err);
                 }

@@ -101,7 +101,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
    } catch (Exception e) {
     string error = string.Format(errCommonErrorLoop2, e.Message, i.ToString(), sql);
     trace.Error(msgRetrieveError => error);
-    log.LogEvent(LoggingSeverity.ERROR, error);
+    log.LogEvent(LoggingSeverity.Error, error);
     throw new DaoGcCommonException(error, e);
    }
    trace.Debug(msg => logInfoEnd2);
@@ -162,7 +162,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     } else {
      string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error);
     }
    } catch (Exception e) {
@@ -170,7 +170,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
      // Fehler
      string error = string.Format(errCommonError2, e.Message, sql);
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error, e);
     }
    }
@@ -210,7 +210,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     {
      string error = string.Format(errCommonError2, e.Message, "n.a.");
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error, e);
     }
    }
@@ -261,7 +261,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
      ret = false;
      string error = string.Format(errCommonError2, e.Message, sql);
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error, e);
     }
    }
@@ -301,7 +301,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
      ret = false;
      string error = string.Format(errCommonError2, e.Message, sql);
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error, e);
     }
    }
@@ -334,7 +334,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     ret = false;
     string error = string.Format(errCommonError2, e.Message, sql);
     trace.Error(msgRetrieveError => error);
-    log.LogEvent(LoggingSeverity.ERROR, error);
+    log.LogEvent(LoggingSeverity.Error, error);
     throw new DaoGcCommonException(error, e);
    }
    trace.Debug(msg => logInfoEnd2);

@@ -137,7 +137,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
       }
 
 
-      Logging.GetInstance().TraceEventPL(LoggingSeverity.Low, "AnalzyerStatusToImageConverter: {0}", resultImage);
+      Logging.GetInstance().TraceEventPL(LoggingSeverity.Information, "AnalzyerStatusToImageConverter: {0}", resultImage);
       trace.InfoHigh(IconFile => resultImage);
       return resultImage;
     }
@@ -377,7 +377,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
         return UnitConversion.PressureUnit.mbar;
       }
       // Any unit not matched above, Unknown included, is treated as psig.
-      return UnitConversion.PressureUnit.psig;
+      return UnitConversion.PressureUnit.psi;
     }
   }
 }

@@ -68,7 +68,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.RepeatabilityViewer.Wpf
         void RepeatabilityAwChartWpf_ChartClickEvent(object sender, ChartEventArgs e)
         {
             string methodName = TextHelper.GetNameOf(this, "RepeatabilityAwChartWpf_ChartClickEvent()");
-            log.TraceEventPL(LoggingSeverity.Medium, "<EVENT-Logging> " + methodName);
+            log.TraceEventPL(LoggingSeverity.Verbose, "<EVENT-Logging> " + methodName);
 
 
             // publish event notification to Outside for this control
@@ -93,7 +93,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.RepeatabilityViewer.Wpf
         void RepeatabilityAwChartWpf_AddFreeAnnotationEvent(object sender, ChartEventArgs e)
         {
             string methodName = TextHelper.GetNameOf(this, "RepeatabilityAwChartWpf_AddFreeAnnotationEvent()");
-            log.TraceEventPL(LoggingSeverity.Medium, "<EVENT-Logging> " + methodName);
+            log.TraceEventPL(LoggingSeverity.Verbose, "<EVENT-Logging> " + methodName);
 
 
             // publish event notification to Outside for this control
