@@ -995,7 +995,7 @@ namespace Brimetia.PolyAPI
 		
     #region Result Set Information
 
-    public object[] GetColumns( IPolyStatement stmt )
+    public IPolyColumn[] GetColumns( IPolyStatement stmt )
     {
       if ( ColumnCount == 0 )
         return null;
@@ -1027,7 +1027,7 @@ namespace Brimetia.PolyAPI
       return cols.ToArray();
     }
 
-    public object[] GetParameters( IPolyStatement stmt )
+    public IPolyParam[] GetParameters( IPolyStatement stmt )
     {
       if ( ParamCount == 0 )
         return null;  

@@ -13,7 +13,6 @@ namespace Brimetia.PolyProvider
 
     using Brimetia.PolyAPI;
 
-    using Db = System.Data.Common.CommandBehavior;
     using SqlDbType = System.Data.SqlDbType;
 
     #endregion

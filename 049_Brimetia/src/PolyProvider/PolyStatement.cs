@@ -95,7 +95,7 @@ namespace Brimetia.PolyProvider {
 			string sql,
 			PolyParameterCollection paramSet
 		)
-		: this(queryType, sql, PolyQueryMode.Static) {
+		: this(queryType, sql, PolyQueryMode.None) {
 			m_command = command;
 			m_connection = command.Connection;
 			m_params = paramSet;
@@ -674,7 +674,7 @@ namespace Brimetia.PolyProvider {
 		}
 
 		bool IPolyStatement.Active {
-			get { return m_mode != PolyQueryMode.Static; }
+			get { return m_mode != PolyQueryMode.None; }
 		}
 
 		uint IPolyStatement.MaxProcessing {
