@@ -605,7 +605,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 								break;
 							}
 							sbStatement.Append(":<binary>" + attributes[i]);
-							PolyParameter blobPara = new PolyParameter(attributes[i], PolyDbType.varbinary);
+							PolyParameter blobPara = new PolyParameter(attributes[i], PolyDbType.Binary);
 							blobPara.Value = buf;
 							parameters.Add (blobPara);
 							break;
@@ -689,7 +689,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 							break;
 						}
 						sbStatement.Append(":<binary>" + attributes[i]);
-						PolyParameter blobPara = new PolyParameter(attributes[i], PolyDbType.varbinary);
+						PolyParameter blobPara = new PolyParameter(attributes[i], PolyDbType.Binary);
 						blobPara.Value = buf;
 						parameters.Add (blobPara);
 						break;

@@ -2162,7 +2162,7 @@ namespace Siemens.MelveTra.GC.DbAccess
                         case "System.Byte[]":
                             byte[] data = attributes[i].Value as byte[];
                             sqlStr.Append(":<binary>" + attributes[i].Key);
-                            PolyParameter dataParam = new PolyParameter(attributes[i].Key, PolyDbType.Varbinary);
+                            PolyParameter dataParam = new PolyParameter(attributes[i].Key, PolyDbType.Binary);
                             dataParam.Value = data;
                             parameters.Add(dataParam);
                             break;
@@ -2323,7 +2323,7 @@ namespace Siemens.MelveTra.GC.DbAccess
                         case "System.Byte[]":
                             byte[] data = attributes[i].Value as byte[];
                             sqlStr.Append(":<binary>" + attributes[i].Key);
-                            PolyParameter dataParam = new PolyParameter(attributes[i].Key, PolyDbType.Varbinary);
+                            PolyParameter dataParam = new PolyParameter(attributes[i].Key, PolyDbType.Binary);
                             dataParam.Value = data;
                             parameters.Add(dataParam);
                             break;

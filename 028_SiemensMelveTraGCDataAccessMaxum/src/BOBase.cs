@@ -43,7 +43,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
                     // reach this table as DeltaAvailable events.
                     pda = new PolyDataAdapter()
                     {
-                        QueryMode = PolyQueryMode.Polling | PolyQueryMode.Advise | PolyQueryMode.UsingViewState,
+                        QueryMode = PolyQueryMode.DeltaMerge | PolyQueryMode.Active | PolyQueryMode.Updateable,
                         SelectCommand = new PolyCommand(
                             string.Format("Select {0} from {1}", Fields, TableName), DAL.PC)
                     };

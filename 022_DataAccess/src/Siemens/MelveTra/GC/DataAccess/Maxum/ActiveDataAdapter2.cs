@@ -17,7 +17,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
         public ActiveDataAdapter2()
         {
-            QueryMode = PolyQueryMode.ServerActiveBackgroundPoll;
+            QueryMode = PolyQueryMode.Active | PolyQueryMode.Updateable;
         }
 
         protected override void OnDeltaAvailable(PolyDeltaAvailableEventargs e)
