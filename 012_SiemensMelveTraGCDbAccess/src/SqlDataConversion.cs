@@ -564,7 +564,8 @@ namespace Siemens.MelveTra.GC.DbAccess
     CancelPending,
     OldDbTimeOut,
     NewDbTimeOut,
-    InvalidUserOrPassword
+    InvalidUserOrPassword,
+    Connecting
 	}
 }
 #pragma warning restore 1591

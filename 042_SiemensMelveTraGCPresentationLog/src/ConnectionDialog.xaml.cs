@@ -72,7 +72,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
                 _pbProgress.IsIndeterminate = false;
                 switch (e.Status)
                 {
-                    case DbConnectionState.Established:
+                    case DbConnectionState.Open:
                         ResultValue = ConnectExResult.Success;
                         // Setting DialogResult closes the modal dialog and ends ShowDialog.
                         DialogResult = true;
@@ -85,7 +85,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
                         _connectionTimer.Stop();                        
                         DialogResult = false;
                         break;
-                    case DbConnectionState.AccessDenied:
+                    case DbConnectionState.InvalidUserOrPassword:
                         ResultValue = ConnectExResult.InvalidUserPassword;
                         _pbProgress.IsEnabled = false;
                         _connectionTimer.Stop();
@@ -120,7 +120,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
         {
             // Any close before Established cancels the attempt, including closes after Closed or
             // AccessDenied.
-            if (DbConnectionState != DbConnectionState.Established)
+            if (DbConnectionState != DbConnectionState.Open)
             {
                 _dbConnection.CancelConnectAsync();
             }
