@@ -14,6 +14,7 @@ using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.DbFileLoader;
 using Siemens.MelveTra.GC.PresentationLogic.Dialogs;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
+using SqlSelectBuilder = Siemens.MelveTra.GC.DbAccess.SqlSelectBuilder;
 
 namespace Siemens.MelveTra.GC.Upgrade
 {
