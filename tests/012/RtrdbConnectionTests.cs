@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using Brimetia.Polyhedra;
+using Siemens.MelveTra.GC.DbAccess;
+using Xunit;
+
+namespace Tests.DbAccess
+{
+    /// <summary>
+    /// RtrdbConnection (012 on 049's client) against the database stand-in, as the programs use it.
+    /// </summary>
+    public class RtrdbConnectionTests : IClassFixture<StandIn>
+    {
+        private readonly StandIn _standIn;
+
+        public RtrdbConnectionTests(StandIn standIn)
+        {
+            _standIn = standIn;
+        }
+
+        private static RtrdbConnection NewConnection(StandIn standIn, string user, string password, List<DbConnectionState> states)
+        {
+            // Direct path only: the broker path needs the Windows-only pb.exe.
+            var connection = new RtrdbConnection("127.0.0.1", standIn.Port, false);
+            connection.ConnectionLossHandling = false;
+            connection.RequireLogin = true;
+            connection.UserName = user;
+            connection.Passsword = password;
+            connection.ConnectionStateChanged += (s, e) => { lock (states) states.Add(e.Status); };
+            return connection;
+        }
+
+        private static bool WaitFor(List<DbConnectionState> states, DbConnectionState state)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                lock (states)
+                    if (states.Contains(state))
+                        return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+
+        [Fact]
+        public void ConnectLogsInAndReportsOpen()
+        {
+            var states = new List<DbConnectionState>();
+            using (RtrdbConnection connection = NewConnection(_standIn, "operate", "operate", states))
+            {
+                bool connected = false;
+                connection.Connected += (s, e) => connected = true;
+
+                Assert.True(connection.Connect());
+                Assert.True(connection.IsConnected);
+                Assert.True(WaitFor(states, DbConnectionState.Open));
+                Assert.True(connected);
+                Assert.Equal("5.200", connection.DbVersion);
+            }
+        }
+
+        [Fact]
+        public void RefusedLoginEndsTheConnectWithInvalidUserOrPassword()
+        {
+            var states = new List<DbConnectionState>();
+            using (RtrdbConnection connection = NewConnection(_standIn, "operate", "wrong", states))
+            {
+                Assert.False(connection.Connect());
+                Assert.False(connection.IsConnected);
+                Assert.Equal(DbConnectionState.InvalidUserOrPassword, connection.DbConnectionState);
+                Assert.True(WaitFor(states, DbConnectionState.InvalidUserOrPassword));
+            }
+        }
+
+        [Fact]
+        public void StaticQueryReturnsRowsAndAFailingStatementThrows()
+        {
+            var states = new List<DbConnectionState>();
+            using (RtrdbConnection connection = NewConnection(_standIn, "operate", "operate", states))
+            {
+                Assert.True(connection.Connect());
+
+                DataTable streams = connection.CreateStaticTable("select stream_id, stream_name from stream where application_id = 1 order by stream_id");
+                Assert.Equal("stream", streams.TableName);
+                Assert.Equal(2, streams.Rows.Count);
+                Assert.Equal(2, streams.Rows[1]["stream_id"]);
+                Assert.Equal("Stream 2", streams.Rows[1]["stream_name"]);
+                Assert.Equal(1, connection.ExecuteScalar("select count(*) from method"));
+
+                // A statement the server refuses is not taken for a lost connection.
+                Assert.Throws<PolyError>(() => connection.CreateStaticTable("select no_such_column from stream"));
+                Assert.True(connection.IsConnected);
+                Assert.Equal("Stream 1", connection.ExecuteScalar("select stream_name from stream where stream_id = 1"));
+            }
+        }
+
+        [Fact]
+        public void BuildersInsertUpdateAndDeleteRows()
+        {
+            var states = new List<DbConnectionState>();
+            using (RtrdbConnection connection = NewConnection(_standIn, "operate", "operate", states))
+            {
+                Assert.True(connection.Connect());
+
+                var insert = new SqlInsertBuilder("stream");
+                insert.AddValueField("application_id", 1);
+                insert.AddValueField("stream_id", 9);
+                insert.AddValueField("stream_name", "Stream 9");
+                Assert.True(connection.ExecuteNonQuery(insert));
+
+                var update = new SqlUpdateBuilder("stream");
+                update.AddValueField("application_id", 1, true);
+                update.AddValueField("stream_id", 9, true);
+                update.AddValueField("stream_name", "It's 9", false);
+                Assert.True(connection.ExecuteNonQuery(update));
+
+                var select = new SqlSelectBuilder("stream");
+                select.AddValueArgument("stream_id", 9);
+                select.AddSelectField("stream_name");
+                DataTable table = connection.CreateStaticTable(select);
+                Assert.Equal("It's 9", Assert.Single(table.Rows.Cast<DataRow>())["stream_name"]);
+
+                var delete = new SqlDeleteBuilder("stream");
+                delete.AddValueArgument("application_id", 1);
+                delete.AddValueArgument("stream_id", 9);
+                Assert.True(connection.ExecuteNonQuery(delete));
+                Assert.Empty(connection.CreateStaticTable(select).Rows);
+
+                // Binary fields travel as parameters named in the statement.
+                byte[] printout = { 0, 1, 2, 250, 255, 7 };
+                var job = new SqlInsertBuilder("printjob");
+                job.AddValueField("jobid", 7);
+                job.AddValueField("printer_id", 3);
+                job.AddValueField("printout", printout);
+                Assert.True(connection.ExecuteNonQuery(job));
+                Assert.Equal(printout, connection.ExecuteScalar("select printout from printjob where jobid = 7"));
+            }
+        }
+
+        [Fact]
+        public void LostConnectionRaisesConnectionStateChanged()
+        {
+            var states = new List<DbConnectionState>();
+            using (var standIn = new StandIn())
+            using (RtrdbConnection connection = NewConnection(standIn, "operate", "operate", states))
+            {
+                Assert.True(connection.Connect());
+                Assert.True(WaitFor(states, DbConnectionState.Open));
+
+                standIn.Kill();
+
+                Assert.True(WaitFor(states, DbConnectionState.Lost));
+                Assert.Equal(DbConnectionState.Lost, connection.DbConnectionState);
+                Assert.False(connection.IsConnected);
+            }
+        }
+    }
+}
