@@ -17,7 +17,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
         public ActiveDataAdapter2()
         {
-            QueryMode = PolyQueryMode.Active | PolyQueryMode.Updateable;
+            QueryMode = PolyQueryMode.Active;
         }
 
         protected override void OnDeltaAvailable(PolyDeltaAvailableEventargs e)
