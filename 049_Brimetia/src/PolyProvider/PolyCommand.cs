@@ -277,10 +277,11 @@ namespace Brimetia.PolyProvider
                     m_reader.Close();
                 }
 
+                // The connection stays set, so an adapter can run the command again after
+                // closing the connection it opened for a fill.
                 if (m_connection != null)
                 {
                     m_connection.RemoveCommand(this);
-                    m_connection = null;
                 }
             }
 
