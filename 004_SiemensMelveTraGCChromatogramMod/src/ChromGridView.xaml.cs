@@ -12,6 +12,7 @@ using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using System.ComponentModel;
 using Siemens.MelveTra.GC.ChartControl;
+using Unity;
 
 namespace Siemens.MelveTra.GC.ChromatogramModule
 {

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Forms;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.CustomControl;
 using Siemens.MelveTra.GC.CompositeChartControl;

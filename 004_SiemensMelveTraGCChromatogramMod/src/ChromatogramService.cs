@@ -19,7 +19,7 @@ using Microsoft.Win32;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.CustomControl;
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.CompositeChartControl;
 using Siemens.MelveTra.GC.PresentationLogic.CommonUtilities;
 using Siemens.MelveTra.GC.CommonUtilities;

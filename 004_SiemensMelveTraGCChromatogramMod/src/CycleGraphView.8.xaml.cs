@@ -12,7 +12,7 @@ using DbAccess;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Csla;
 using Xceed.Wpf.DataGrid;
 using Common;

@@ -9,6 +9,7 @@ using Siemens.MelveTra.GC.GcModel;
 using Common;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.RealtimeChromControl;
+using Unity;
 
 namespace Siemens.MelveTra.GC.ChromatogramModule
 {

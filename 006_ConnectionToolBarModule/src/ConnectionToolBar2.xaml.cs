@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Microsoft.Practices.Unity;
 using System.Windows.Input;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Microsoft.Practices.Composite.UnityExtensions;

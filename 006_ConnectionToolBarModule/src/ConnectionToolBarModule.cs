@@ -1,5 +1,5 @@
 using Microsoft.Practices.Composite.Modularity;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 
 namespace ConnectionToolBarModule

@@ -7,7 +7,7 @@ using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
 using Microsoft.Practices.Composite.UnityExtensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.Common.SwKeyDotNet;
 using Siemens.MelveTra.GC.CommonUtilities;
 

@@ -7,7 +7,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
     using Microsoft.Practices.Composite.UnityExtensions;
     using BaseUserControls;
     using Siemens.MelveTra.GC.PresentationLogic.Views;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using UiBase;

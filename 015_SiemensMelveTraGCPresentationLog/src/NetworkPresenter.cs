@@ -11,7 +11,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
     using Microsoft.Practices.Composite.Events;
     using Microsoft.Practices.Composite.Presentation.Commands;
     using Microsoft.Practices.Composite.UnityExtensions;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Microsoft.Win32;
     using System;
     using System.Diagnostics;

@@ -6,7 +6,7 @@ namespace Siemens.MelveTra.GC.Model
     using Csla;
     using Csla.Validation;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
     using Siemens.MelveTra.GC.CommonUtilities;

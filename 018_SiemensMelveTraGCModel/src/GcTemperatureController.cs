@@ -3,7 +3,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using Csla;
 using Csla.Validation;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 

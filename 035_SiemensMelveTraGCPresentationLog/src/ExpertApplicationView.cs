@@ -10,6 +10,7 @@ using Siemens.MelveTra.GC.PresentationLogic.ApplicationView.HardwareViewModels;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.PresentationLogic.UserControls;
+using Unity;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 {

@@ -8,7 +8,7 @@ using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Microsoft.Practices.Composite.UnityExtensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using GcModel = Siemens.MelveTra.GC.GcModel;
 using UiCommon;
 

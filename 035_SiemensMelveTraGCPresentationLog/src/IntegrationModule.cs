@@ -1,7 +1,8 @@
 using System;
 using Common;
 using Microsoft.Practices.Composite.Modularity;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Microsoft.Practices.Composite.Regions;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;

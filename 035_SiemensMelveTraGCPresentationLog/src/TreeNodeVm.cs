@@ -8,7 +8,6 @@ using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.PresentationLogic.UserControls.Controls;
 using Common;
-using Microsoft.Practices.Unity;
 using Entities = Siemens.MelveTra.GC.GcModel.Entities;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView

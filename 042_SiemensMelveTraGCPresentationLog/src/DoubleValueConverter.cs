@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Data;
 
 using Siemens.MelveTra.GC.CommonUtilities;
+using Unity;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
 {

@@ -8,7 +8,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
     using Csla.Wpf;
     using Siemens.MelveTra.GC.CommonUtilities;
     using Microsoft.Practices.Composite.Events;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// Control that pushes changes to a viewmodel/view caused by switching from advanced to basic view to the corresponding view.

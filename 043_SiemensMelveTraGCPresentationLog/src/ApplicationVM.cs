@@ -5,6 +5,7 @@ using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
+using Unity;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 {

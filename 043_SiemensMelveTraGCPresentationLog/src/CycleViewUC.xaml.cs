@@ -9,7 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.ChartControl;
 using Siemens.MelveTra.GC.Network.DataLogger.Contracts;

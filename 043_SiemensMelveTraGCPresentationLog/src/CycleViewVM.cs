@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.Common;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.CustomControl;

@@ -6,6 +6,7 @@ using Microsoft.Practices.Composite.Regions;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
+using Unity;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 {

@@ -7,7 +7,6 @@ using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
 
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.UiCommon;

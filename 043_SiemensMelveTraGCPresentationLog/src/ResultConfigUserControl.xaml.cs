@@ -25,7 +25,7 @@ using Xceed.Wpf.DataGrid;
 
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 
 
 

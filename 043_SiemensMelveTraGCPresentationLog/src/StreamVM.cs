@@ -2,6 +2,7 @@ using System;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
+using Unity;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 {

@@ -3,7 +3,6 @@ using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.Model.EditableObjects;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Microsoft.Practices.Unity;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 {

@@ -1,7 +1,6 @@
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

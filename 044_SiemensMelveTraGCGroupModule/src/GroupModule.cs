@@ -1,7 +1,8 @@
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Siemens.MelveTra.GC.Common;
 
 namespace Siemens.MelveTra.GC.GroupModule

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Windows.Controls;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.Common;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GroupModule.ViewModels;

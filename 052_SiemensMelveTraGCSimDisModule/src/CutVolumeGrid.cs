@@ -1,4 +1,3 @@
-using Microsoft.Practices.Unity;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.UIWidgets;

@@ -1,7 +1,8 @@
 using System;
 using Microsoft.Practices.Composite.Modularity;
 using Siemens.MelveTra.GC.GcModel;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace Siemens.MelveTra.GC.SimDisModule
 {

@@ -1,6 +1,6 @@
 using System.Windows.Input;
 using Common;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Practices.Composite.Regions;
 using Siemens.MelveTra.GC.GcModel;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
 using Csla;
 using Siemens.MelveTra.GC.GcModel;
 using Utils;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Microsoft.Practices.Unity;
 using Utils;
 
 using System.Windows;

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using Common;
 using Siemens.MelveTra.GC.CycleEventsModule.ViewModels;
 using System.Collections.ObjectModel;
-using Microsoft.Practices.Unity;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Xceed.Wpf.DataGrid;
 using System.Windows.Input;

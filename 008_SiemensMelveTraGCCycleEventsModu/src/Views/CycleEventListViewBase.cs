@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Utils;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;

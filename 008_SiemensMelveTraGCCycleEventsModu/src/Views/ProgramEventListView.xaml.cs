@@ -11,7 +11,6 @@ using Common;
 using Siemens.MelveTra.GC.GcModel;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
 using Siemens.MivoFen.CommonUtilities.Commands;
 using Siemens.MelveTra.GC.CycleEventsModule.ViewModels;
 using UI.Base;

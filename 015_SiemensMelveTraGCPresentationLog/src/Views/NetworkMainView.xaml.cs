@@ -17,6 +17,7 @@ using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.DataAccess.LocalDataAccess.LocalSettings;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
+using Unity;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.Views
 {

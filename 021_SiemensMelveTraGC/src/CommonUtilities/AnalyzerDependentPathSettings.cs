@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 
 namespace Siemens.MelveTra.GC.CommonUtilities

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Siemens.MelveTra.GC.CommonUtilities
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Windows;
 using System.Windows.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DataAccess.LocalDataAccess.LocalSettings;
@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             _dynamicConfiguration = DynamicConfiguration.Instance;
             // Unity does not own the configuration's lifetime; it is saved in Dispose of this
             // class.
-            UnityProvider.Container.RegisterInstance(_dynamicConfiguration, new Microsoft.Practices.Unity.ExternallyControlledLifetimeManager());
+            UnityProvider.Container.RegisterInstance(_dynamicConfiguration, new Unity.Lifetime.ExternallyControlledLifetimeManager());
         }
 
         private Process localDatabaseProcess;

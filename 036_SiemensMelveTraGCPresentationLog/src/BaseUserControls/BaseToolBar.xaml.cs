@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Practices.Composite.UnityExtensions;
 
 using Siemens.MelveTra.GC.CommonUtilities;

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using System.Windows.Input;

@@ -10,7 +10,7 @@ using System.Runtime.CompilerServices;
 using System;
 using System.Reflection;
 using Microsoft.Practices.Composite.UnityExtensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Input;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Microsoft.Practices.Composite.UnityExtensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 

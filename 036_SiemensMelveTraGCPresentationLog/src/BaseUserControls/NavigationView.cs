@@ -7,7 +7,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
     using System.Windows.Input;
     using System.Linq;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     using Siemens.MelveTra.GC.CommonUtilities;
 

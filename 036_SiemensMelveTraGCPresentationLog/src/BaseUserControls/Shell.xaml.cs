@@ -10,7 +10,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using GcDA.Maxum;
 using Microsoft.Practices.Composite.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.Model;

@@ -6,7 +6,7 @@ using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.UnityExtensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Siemens.MelveTra.GC.Model;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls

@@ -8,7 +8,6 @@ using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GcUserInterface.Common;
 using Microsoft.Practices.Composite.UnityExtensions;
-using Microsoft.Practices.Unity;
 
 namespace Siemens.MelveTra.GcUserInterface.UiCommon.Views
 {
