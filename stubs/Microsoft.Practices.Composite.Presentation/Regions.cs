@@ -2,7 +2,8 @@
 // written from its callers in this code base: regions on WPF elements. An element named with the
 // RegionManager.RegionName attached property becomes a region of the nearest region manager above
 // it (RegionManager.SetRegionManager), once one is found: at once, when a manager is attached
-// later, or when the element is loaded. A ContentControl shows the region's active view (the first
+// later, or when the element is loaded; a region removed from its manager joins it again when its
+// element is loaded again. A ContentControl shows the region's active view (the first
 // view added is activated when none is active); an ItemsControl shows all its views. Views
 // registered with the region view registry are added when the region appears.
 using System;
@@ -29,7 +30,7 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
             "RegionManager", typeof(IRegionManager), typeof(RegionManager), new PropertyMetadata(OnRegionManagerChanged));
 
         private static readonly DependencyProperty HostedRegionProperty = DependencyProperty.RegisterAttached(
-            "HostedRegion", typeof(IRegion), typeof(RegionManager));
+            "HostedRegion", typeof(Region), typeof(RegionManager));
 
         // Elements named as regions that have found no region manager yet.
         private static readonly List<WeakReference> PendingHosts = new List<WeakReference>();
@@ -82,27 +83,39 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
         {
             if (DesignerProperties.GetIsInDesignMode(d) || string.IsNullOrEmpty((string)e.NewValue))
                 return;
-            if (TryCreateRegion(d))
-                return;
-            lock (PendingHosts)
-                PendingHosts.Add(new WeakReference(d));
-            var element = d as FrameworkElement;
-            if (element != null)
-                element.Loaded += OnPendingHostLoaded;
+            var region = (Region)d.GetValue(HostedRegionProperty);
+            if (region != null)
+            {
+                // Renamed: the region leaves its manager under the old name and joins under the new.
+                if (region.RegionManager != null)
+                    region.RegionManager.Regions.Remove(region.Name);
+                region.Name = (string)e.NewValue;
+            }
+            else
+            {
+                var element = d as FrameworkElement;
+                if (element != null)
+                    element.Loaded += OnHostLoaded;
+            }
+            if (!TryRegisterRegion(d))
+            {
+                lock (PendingHosts)
+                    PendingHosts.Add(new WeakReference(d));
+            }
         }
 
-        private static void OnPendingHostLoaded(object sender, RoutedEventArgs e)
+        /// <summary>A host loaded (again) joins its region to the manager above it, if it has left it.</summary>
+        private static void OnHostLoaded(object sender, RoutedEventArgs e)
         {
-            ((FrameworkElement)sender).Loaded -= OnPendingHostLoaded;
-            CreatePendingRegions();
+            var host = (DependencyObject)sender;
+            if (TryRegisterRegion(host))
+            {
+                lock (PendingHosts)
+                    PendingHosts.RemoveAll(w => w.Target == host);
+            }
         }
 
         private static void OnRegionManagerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            CreatePendingRegions();
-        }
-
-        private static void CreatePendingRegions()
         {
             List<DependencyObject> hosts;
             lock (PendingHosts)
@@ -112,7 +125,7 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
             }
             foreach (DependencyObject host in hosts)
             {
-                if (TryCreateRegion(host))
+                if (TryRegisterRegion(host))
                 {
                     lock (PendingHosts)
                         PendingHosts.RemoveAll(w => w.Target == host);
@@ -120,19 +133,23 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
             }
         }
 
-        private static bool TryCreateRegion(DependencyObject host)
+        /// <summary>Makes the host's region (once) and adds it to the nearest manager, unless it is in one.</summary>
+        private static bool TryRegisterRegion(DependencyObject host)
         {
-            if (host.GetValue(HostedRegionProperty) != null)
-                return true;
             IRegionManager manager = null;
             for (DependencyObject current = host; current != null && manager == null; current = GetParent(current))
                 manager = GetRegionManager(current);
             if (manager == null)
                 return false;
 
-            IRegion region = CreateRegion(host, GetRegionName(host));
-            host.SetValue(HostedRegionProperty, region);
-            manager.Regions.Add(region);
+            var region = (Region)host.GetValue(HostedRegionProperty);
+            if (region == null)
+            {
+                region = CreateRegion(host, GetRegionName(host));
+                host.SetValue(HostedRegionProperty, region);
+            }
+            if (region.RegionManager == null)
+                manager.Regions.Add(region);
             return true;
         }
 
@@ -144,7 +161,7 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
             return parent;
         }
 
-        private static IRegion CreateRegion(DependencyObject host, string name)
+        private static Region CreateRegion(DependencyObject host, string name)
         {
             var contentControl = host as ContentControl;
             if (contentControl != null)
