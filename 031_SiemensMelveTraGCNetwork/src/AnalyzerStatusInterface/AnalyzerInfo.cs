@@ -89,12 +89,12 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
                 // field except messageType, which is swapped from network order below.
                 BinaryReader brdr = CreateBinaryReader(broadCastBinary);
 
-                // The layout is 4+2+2+1+1+1+1 = 12 header bytes, then a 32-char name, three single
-                // bytes and a 10-char version: 57 positions in all. A shorter array throws
-                // EndOfStreamException, which the catch below handles.
+                // The layout is 4+2+2+1+1+1+1 = 12 header bytes, then a 32-char name, a 2-byte
+                // device number, loop, unit and a 10-char version: 58 bytes in all. A shorter
+                // array throws EndOfStreamException, which the catch below handles.
                 messageID = brdr.ReadUInt32();
-                UInt16 messageType = (UInt16)IPAddress.NetworkToHostOrder(brdr.ReadUInt16());
-                UInt16 messageCode = brdr.ReadUInt16();
+                messageType = (UDPMessageType)(UInt16)IPAddress.NetworkToHostOrder((Int16)brdr.ReadUInt16());
+                messageCode = (PortForwardCode)brdr.ReadUInt16();
                 this.messageFlags = brdr.ReadByte();
                 this.deviceStatus = AnalyzerStatusConverter.Convert(brdr.ReadByte());
                 this.deviceType = AnalyzerTypeConverter.Convert(brdr.ReadByte());
@@ -102,7 +102,7 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
                 // ReadChars counts characters, not bytes, so this matches 32 bytes only while the
                 // name bytes are single-byte characters.
                 this.deviceName = CleanString(new String(brdr.ReadChars(32)));
-                this.deviceNumber = brdr.ReadByte();
+                this.deviceNumber = (Byte)brdr.ReadUInt16();
                 this.adhLoopNumber = brdr.ReadByte();
                 this.adhUnitNumber = brdr.ReadByte();
                 this.deviceDatabaseVersion = CleanString(new String(brdr.ReadChars(10)));
@@ -239,8 +239,8 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
                 this.lastUpdate = System.DateTime.Now;
                 this.ipAddr = SourceAnalyzerInfo.ipAddr; 
                 this.messageID = SourceAnalyzerInfo.messageID;
-                UDPMessageType messageType = SourceAnalyzerInfo.messageType;
-                PortForwardCode messageCode = SourceAnalyzerInfo.messageCode;
+                this.messageType = SourceAnalyzerInfo.messageType;
+                this.messageCode = SourceAnalyzerInfo.messageCode;
                 this.messageFlags = SourceAnalyzerInfo.messageFlags;
                 deviceStatus = SourceAnalyzerInfo.deviceStatus;
                 deviceType = SourceAnalyzerInfo.deviceType;
@@ -395,8 +395,8 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
             BinaryReader brdr = CreateBinaryReader(broadcastBinary);
 
             messageID = brdr.ReadUInt32();
-            UInt16 messageType = (UInt16)IPAddress.NetworkToHostOrder(brdr.ReadUInt16());
-            UInt16 messageCode = brdr.ReadUInt16();
+            messageType = (UDPMessageType)(UInt16)IPAddress.NetworkToHostOrder((Int16)brdr.ReadUInt16());
+            messageCode = (PortForwardCode)brdr.ReadUInt16();
             this.messageFlags = brdr.ReadByte();
             this.deviceStatus = AnalyzerStatusConverter.Convert(brdr.ReadByte());
             this.deviceType = AnalyzerTypeConverter.Convert(brdr.ReadByte());
@@ -442,7 +442,7 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
                     deviceName = String.Format("Anlz # {0}", deviceNumber, ipAddr);
                     deviceDatabaseVersion = string.Empty;
                     deviceStatus = NetworkAnalyzerStatus.NotAvailable;
-                    deviceType = NetworkAnalyzerType.OptichromW;
+                    deviceType = NetworkAnalyzerType.Optichrom;
                 }
             }
         }

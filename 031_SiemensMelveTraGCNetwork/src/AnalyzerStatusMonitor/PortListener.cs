@@ -20,6 +20,7 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusMonitor {
         public event AnalyzerFoundHandlerDelegate OnAnalyzerFound;
 
         Broadcaster _broadcaster;
+        Timer _timer;
         public PortListener(IPAddress address) {
             _address = address;
         }
@@ -38,7 +39,7 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusMonitor {
                 _socket.Bind(listeningIpEp);
                 if (global::Siemens.MelveTra.GC.Network.AnalyzerStatusInterface.Properties.Settings.Default.Broadcast)
                 {
-                    new Broadcaster(_socket);
+                    _broadcaster = new Broadcaster(_socket);
 
                     StartBroadcasting();
                 }
@@ -57,9 +58,9 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusMonitor {
             CS3Trace log = this.CS3Trace();
 
             Socket socket = _socket;
-			// A callback can come in before Start has assigned _socket, so it waits in 100 ms
-			// steps until it is set.
-			while (socket == null) { Thread.Sleep(100); socket = _socket; }
+			// Start sets _socket before the first receive, so null here means Stop has run: the
+			// closed socket's last callback ends the receive loop.
+			if (socket == null) return;
 
 			ListneningState stateObject = ar.AsyncState as ListneningState;
             EndPoint listeningSocketEP = stateObject.Ep;
@@ -95,7 +96,8 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusMonitor {
             if (0 < bytesReceived) {
                 log.Info(msg => "RECVD: " + senderIPAddress + " " + bytesReceived);
                 byte[] bytes = buffer;
-				// The whole 1024-byte buffer is passed on, not only the first bytesReceived bytes.
+				// Only the bytes received are passed on, so a short datagram fails to decode.
+				Array.Resize(ref bytes, bytesReceived);
 				AnalyzerInfo newAnalyzerInfo = new AnalyzerInfo(senderIPAddress, bytes);
 
                 // Log4000V messages are parsed again as Optichrome data on a fresh object, which
@@ -132,6 +134,7 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusMonitor {
         /// </summary>
         private void Close() {
             try {
+                if (_timer != null) _timer.Dispose();
                 Socket socket = _socket;
                 _socket = null;
                 if (socket != null) {
@@ -147,11 +150,9 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusMonitor {
             worker.RunWorkerAsync(_socket);
         } // StartBroadcasting()
         private void bw_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e) {
-            _broadcaster = new Broadcaster(e.Argument as Socket);
-            System.Threading.Timer timer = new System.Threading.Timer(_broadcaster.DoBroadcast);
-            // First broadcast after 2 seconds, then one every 4 seconds for as long as the timer
-            // is kept alive.
-            timer.Change(new TimeSpan(0, 0, 2), new TimeSpan(0, 0, 4));
+            _timer = new System.Threading.Timer(_broadcaster.DoBroadcast);
+            // First broadcast after 2 seconds, then one every 4 seconds until Stop.
+            _timer.Change(new TimeSpan(0, 0, 2), new TimeSpan(0, 0, 4));
         }
         public int ListeningPort {
             get {

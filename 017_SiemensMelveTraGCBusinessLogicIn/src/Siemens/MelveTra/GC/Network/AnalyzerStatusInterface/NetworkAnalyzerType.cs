@@ -24,7 +24,9 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
         PGC202,
         PGC102,
         VirtualAnalyzer,
-        Optichrom
+        Optichrom,
+        Test,
+        Log4000V
         
     }
 }
