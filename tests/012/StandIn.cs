@@ -8,15 +8,19 @@ namespace Tests.DbAccess
 {
     /// <summary>
     /// Runs the analyzer database stand-in (stubs/RtrdbServer, built with the solution) on a free
-    /// loopback port for as long as the test needs it.
+    /// loopback port (or the one given) for as long as the test needs it.
     /// </summary>
     public sealed class StandIn : IDisposable
     {
         private readonly Process _process;
 
-        public StandIn()
+        public StandIn() : this(0)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
+        }
+
+        internal StandIn(int port)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, port);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();

@@ -75,23 +75,20 @@ namespace Tests.Network
         [Fact]
         public void TriggerUpdateReportsWhetherTheDatabasePortIsOpen()
         {
-            WaitUntilFree(() => { if (Connects(4179) || Connects(8001)) throw new SocketException(); }, "TCP 4179/8001");
-            service.TriggerUpdate("127.0.0.1");
+            // Another program may hold 4179 on 127.0.0.1: the closed case then takes the next
+            // loopback address where nothing listens, and that program stands in for the database.
+            IPAddress quiet = Enumerable.Range(1, 9).Select(n => IPAddress.Parse("127.0.0." + n))
+                .First(a => !Connects(a, 4179) && !Connects(a, 8001));
+            service.TriggerUpdate(quiet.ToString());
             WaitForUpdate();
-            Assert.Equal(NetworkAnalyzerStatus.NotAvailable, service.GetAnalyzer("127.0.0.1").Status);
+            Assert.Equal(NetworkAnalyzerStatus.NotAvailable, service.GetAnalyzer(quiet.ToString()).Status);
 
-            var database = new TcpListener(IPAddress.Loopback, 4179);
-            database.Start();
-            try
+            using (Connects(IPAddress.Loopback, 4179) ? null : new Tests.DbAccess.StandIn(4179))
             {
                 service.TriggerUpdate("127.0.0.1");
                 WaitForUpdate();
             }
-            finally
-            {
-                database.Stop();
-            }
-            AnalyzerInfo info = service.AnalyzerList.Single();
+            AnalyzerInfo info = service.GetAnalyzer("127.0.0.1");
             Assert.Equal(NetworkAnalyzerStatus.Unknown, info.Status);
             Assert.Equal(AdhAwareAddress.Loopback, info.IpAddress);
         }
@@ -121,17 +118,17 @@ namespace Tests.Network
             Assert.True(updated.Wait(TimeSpan.FromSeconds(15)), "no StatusUpdateReceived");
         }
 
-        static bool Connects(int port)
+        static bool Connects(IPAddress address, int port)
         {
             using (var client = new TcpClient())
             {
-                try { client.Connect(IPAddress.Loopback, port); return true; }
+                try { client.Connect(address, port); return true; }
                 catch (SocketException) { return false; }
             }
         }
 
         /// <summary>
-        /// The ports are fixed in the code: another program holding one is waited for a while.
+        /// The port is fixed in the code: another program holding it is waited for a while.
         /// </summary>
         static void WaitUntilFree(Action check, string port)
         {
