@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 
 
@@ -10,6 +11,27 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         where DAOA : DBAccessBase, ITableAccessorEx <DAO, DAOP>, new()
         where DAOP : new()
     {
+        /// <summary>
+        /// Queries the matching records as an active list; changes to them made by any client are
+        /// raised through UpdateEvent.
+        /// </summary>
+        public virtual IList<IDTO> QueryActiveList(DTOC criteria)
+        {
+            internalAccessor.SetDbConnection(_con);
+            DAOP daoCriteria = mapCriteriaToDaoKey(criteria);
+            IList<DAO> daoList = ((ITableAccessorEx<DAO, DAOP>)internalAccessor).QueryActiveList(daoCriteria, excludedFields);
+            ((IActiveTableAccessor<DAO, DAOP>)internalAccessor).DaoUpdateEvent += new EventHandler<GenericEventArgs<DAO>>(internalAccessor_DaoUpdateEvent);
+
+            List<IDTO> dtoList = new List<IDTO>();
+            foreach (DAO dao in daoList)
+            {
+                DTO dto = new DTO();
+                MapDaoToDto(dao, dto);
+                dtoList.Add(dto);
+            }
+            return dtoList;
+        }
+
         public virtual IDTO ReadActiveObject(DTOC criteria)
         {
             internalAccessor.SetDbConnection(_con);
