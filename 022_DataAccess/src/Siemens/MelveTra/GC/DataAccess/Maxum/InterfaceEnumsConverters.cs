@@ -22,37 +22,37 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.IoDataType.NotSet:
+				case BusinessLogic.Interfaces.IoDataType.Null:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.All:
+				case BusinessLogic.Interfaces.IoDataType.MiliAmpere0To20:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.AnalogIn:
+				case BusinessLogic.Interfaces.IoDataType.MiliAmpere4To20:
 					retVal = (int?)2;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.AnalogOut:
+				case BusinessLogic.Interfaces.IoDataType.Volt0To10:
 					retVal = (int?)3;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.DigitalIn:
+				case BusinessLogic.Interfaces.IoDataType.Volt2To10:
 					retVal = (int?)4;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.DigitalOut:
+				case BusinessLogic.Interfaces.IoDataType.NamurMiliAmpere4To20:
 					retVal = (int?)5;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.Frequency:
+				case BusinessLogic.Interfaces.IoDataType.NamurMiliAmpere4To20WithLowerFailsafe:
 					retVal = (int?)6;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.VirtualIn:
+				case BusinessLogic.Interfaces.IoDataType.NamurMiliAmpere4To20WithUpperFailsafe:
 					retVal = (int?)7;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.VirtualOut:
+				case BusinessLogic.Interfaces.IoDataType.NamurMiliAmpere4To20WithLowerUpperFailsafe:
 					retVal = (int?)8;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.PulseCounter:
+				case BusinessLogic.Interfaces.IoDataType.MiliAmpere4To20NoClamping:
 					retVal = (int?)9;
 					break;
-				case BusinessLogic.Interfaces.IoDataType.PulseFrequency:
+				case BusinessLogic.Interfaces.IoDataType.MiliAmpere0ToFullscaleNoClamping:
 					retVal = (int?)10;
 					break;
 				case BusinessLogic.Interfaces.IoDataType.Unknown:
@@ -75,34 +75,34 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.IoDataType.All;
+					retVal = BusinessLogic.Interfaces.IoDataType.MiliAmpere0To20;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.IoDataType.AnalogIn;
+					retVal = BusinessLogic.Interfaces.IoDataType.MiliAmpere4To20;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.IoDataType.AnalogOut;
+					retVal = BusinessLogic.Interfaces.IoDataType.Volt0To10;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.IoDataType.DigitalIn;
+					retVal = BusinessLogic.Interfaces.IoDataType.Volt2To10;
 					break;
 				case 5:
-					retVal = BusinessLogic.Interfaces.IoDataType.DigitalOut;
+					retVal = BusinessLogic.Interfaces.IoDataType.NamurMiliAmpere4To20;
 					break;
 				case 6:
-					retVal = BusinessLogic.Interfaces.IoDataType.Frequency;
+					retVal = BusinessLogic.Interfaces.IoDataType.NamurMiliAmpere4To20WithLowerFailsafe;
 					break;
 				case 7:
-					retVal = BusinessLogic.Interfaces.IoDataType.VirtualIn;
+					retVal = BusinessLogic.Interfaces.IoDataType.NamurMiliAmpere4To20WithUpperFailsafe;
 					break;
 				case 8:
-					retVal = BusinessLogic.Interfaces.IoDataType.VirtualOut;
+					retVal = BusinessLogic.Interfaces.IoDataType.NamurMiliAmpere4To20WithLowerUpperFailsafe;
 					break;
 				case 9:
-					retVal = BusinessLogic.Interfaces.IoDataType.PulseCounter;
+					retVal = BusinessLogic.Interfaces.IoDataType.MiliAmpere4To20NoClamping;
 					break;
 				case 10:
-					retVal = BusinessLogic.Interfaces.IoDataType.PulseFrequency;
+					retVal = BusinessLogic.Interfaces.IoDataType.MiliAmpere0ToFullscaleNoClamping;
 					break;
 				case null:
 					break;
@@ -124,19 +124,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			int? retVal = null;
 			switch (ioType)
 			{
-				case BusinessLogic.Interfaces.IoType.Unit:
+				case BusinessLogic.Interfaces.IoType.LocalSne:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.IoType.Global:
+				case BusinessLogic.Interfaces.IoType.LocalCan:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.IoType.Application:
+				case BusinessLogic.Interfaces.IoType.AdhOptichrom:
 					retVal = (int?)2;
 					break;
-				case BusinessLogic.Interfaces.IoType.Local:
+				case BusinessLogic.Interfaces.IoType.RemoteSneOrCan:
 					retVal = (int?)3;
 					break;
-				case BusinessLogic.Interfaces.IoType.Fixed:
+				case BusinessLogic.Interfaces.IoType.Dummy:
 					retVal =(int?) 99;
 					break; 
             }
@@ -154,19 +154,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (type)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.IoType.Unit;
+					retVal = BusinessLogic.Interfaces.IoType.LocalSne;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.IoType.Global;
+					retVal = BusinessLogic.Interfaces.IoType.LocalCan;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.IoType.Application;
+					retVal = BusinessLogic.Interfaces.IoType.AdhOptichrom;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.IoType.Local;
+					retVal = BusinessLogic.Interfaces.IoType.RemoteSneOrCan;
 					break;
 				case 99:
-					retVal = BusinessLogic.Interfaces.IoType.Fixed;
+					retVal = BusinessLogic.Interfaces.IoType.Dummy;
 					break;
 				case null:
 					break;
@@ -190,10 +190,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (dataType)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.IoPulsePolarity.High;
+					retVal = BusinessLogic.Interfaces.IoPulsePolarity.PositivePulse;
 					break;
 				case 0:
-					retVal = BusinessLogic.Interfaces.IoPulsePolarity.Low;
+					retVal = BusinessLogic.Interfaces.IoPulsePolarity.NegativePulse;
 					break;
 			}
 
@@ -209,10 +209,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (dataType)
 			{
-				case BusinessLogic.Interfaces.IoPulsePolarity.High:
+				case BusinessLogic.Interfaces.IoPulsePolarity.PositivePulse:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.IoPulsePolarity.Low:
+				case BusinessLogic.Interfaces.IoPulsePolarity.NegativePulse:
 					retVal = (int?)0;
 					break;
 			}
@@ -232,55 +232,55 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (status)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.IoStatus.Normal;
+					retVal = BusinessLogic.Interfaces.IoStatus.OK;
 					break;
 				case -1:
-					retVal = BusinessLogic.Interfaces.IoStatus.OutOfRange;
+					retVal = BusinessLogic.Interfaces.IoStatus.OverScale;
 					break;
 				case -2:
-					retVal = BusinessLogic.Interfaces.IoStatus.NotMeasured;
+					retVal = BusinessLogic.Interfaces.IoStatus.NotInitialized;
 					break;
 				case -3:
-					retVal = BusinessLogic.Interfaces.IoStatus.Calibrating;
+					retVal = BusinessLogic.Interfaces.IoStatus.Calibrate;
 					break;
 				case -4:
-					retVal = BusinessLogic.Interfaces.IoStatus.FailedCheck;
+					retVal = BusinessLogic.Interfaces.IoStatus.GenIoError;
 					break;
 				case -5:
-					retVal = BusinessLogic.Interfaces.IoStatus.Exception;
+					retVal = BusinessLogic.Interfaces.IoStatus.Open;
 					break;
 				case -6:
-					retVal = BusinessLogic.Interfaces.IoStatus.NaN;
+					retVal = BusinessLogic.Interfaces.IoStatus.ScanTurnedOff;
 					break;
 				case -7:
-					retVal = BusinessLogic.Interfaces.IoStatus.Failed;
+					retVal = BusinessLogic.Interfaces.IoStatus.NoHardwareId;
 					break;
 				case -8:
-					retVal = BusinessLogic.Interfaces.IoStatus.NoComm;
+					retVal = BusinessLogic.Interfaces.IoStatus.LostCommunication;
 					break;
 				case -9:
-					retVal = BusinessLogic.Interfaces.IoStatus.NoCommPrevious;
+					retVal = BusinessLogic.Interfaces.IoStatus.NoRemote;
 					break;
 				case -10:
-					retVal = BusinessLogic.Interfaces.IoStatus.InvalidAddress;
+					retVal = BusinessLogic.Interfaces.IoStatus.UnderScale;
 					break;
 				case -11:
-					retVal = BusinessLogic.Interfaces.IoStatus.InvalidValue;
+					retVal = BusinessLogic.Interfaces.IoStatus.Invalid;
 					break;
 				case -12:
-					retVal = BusinessLogic.Interfaces.IoStatus.Simulated;
+					retVal = BusinessLogic.Interfaces.IoStatus.Disabled;
 					break;
 				case -13:
-					retVal = BusinessLogic.Interfaces.IoStatus.Conflict;
+					retVal = BusinessLogic.Interfaces.IoStatus.Disconnected;
 					break;
 				case -14:
-					retVal = BusinessLogic.Interfaces.IoStatus.Degraded;
+					retVal = BusinessLogic.Interfaces.IoStatus.ConfiguredDetectorError;
 					break;
 				case -15:
-					retVal = BusinessLogic.Interfaces.IoStatus.Spare;
+					retVal = BusinessLogic.Interfaces.IoStatus.IoNotImplemented;
 					break;
 				case -16:
-					retVal = BusinessLogic.Interfaces.IoStatus.NoData;
+					retVal = BusinessLogic.Interfaces.IoStatus.RemotePollingInProgress;
 					break;
 				case null:
 					break;
@@ -301,55 +301,55 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (ioStatus)
 			{
-				case BusinessLogic.Interfaces.IoStatus.Normal:
+				case BusinessLogic.Interfaces.IoStatus.OK:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.OutOfRange:
+				case BusinessLogic.Interfaces.IoStatus.OverScale:
 					retVal = (int?)-1;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.NotMeasured:
+				case BusinessLogic.Interfaces.IoStatus.NotInitialized:
 					retVal = (int?)-2;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.Calibrating:
+				case BusinessLogic.Interfaces.IoStatus.Calibrate:
 					retVal = (int?)-3;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.FailedCheck:
+				case BusinessLogic.Interfaces.IoStatus.GenIoError:
 					retVal = (int?)-4;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.Exception:
+				case BusinessLogic.Interfaces.IoStatus.Open:
 					retVal = (int?)-5;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.NaN:
+				case BusinessLogic.Interfaces.IoStatus.ScanTurnedOff:
 					retVal = (int?)-6;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.Failed:
+				case BusinessLogic.Interfaces.IoStatus.NoHardwareId:
 					retVal = (int?)-7;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.NoComm:
+				case BusinessLogic.Interfaces.IoStatus.LostCommunication:
 					retVal = (int?)-8;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.NoCommPrevious:
+				case BusinessLogic.Interfaces.IoStatus.NoRemote:
 					retVal = (int?)-9;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.InvalidAddress:
+				case BusinessLogic.Interfaces.IoStatus.UnderScale:
 					retVal = (int?)-10;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.InvalidValue:
+				case BusinessLogic.Interfaces.IoStatus.Invalid:
 					retVal = (int?)-11;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.Simulated:
+				case BusinessLogic.Interfaces.IoStatus.Disabled:
 					retVal = (int?)-12;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.Conflict:
+				case BusinessLogic.Interfaces.IoStatus.Disconnected:
 					retVal = (int?)-13;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.Degraded:
+				case BusinessLogic.Interfaces.IoStatus.ConfiguredDetectorError:
 					retVal = (int?)-14;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.Spare:
+				case BusinessLogic.Interfaces.IoStatus.IoNotImplemented:
 					retVal = (int?)-15;
 					break;
-				case BusinessLogic.Interfaces.IoStatus.NoData:
+				case BusinessLogic.Interfaces.IoStatus.RemotePollingInProgress:
 					retVal = (int?)-16;
 					break;
 			}
@@ -367,55 +367,55 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (status)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.Normal;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.OK;
 					break;
 				case -1:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.OutOfRange;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.OverScaleError;
 					break;
 				case -2:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.NotMeasured;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.NotInitialized;
 					break;
 				case -3:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.Calibrating;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.Calibrate;
 					break;
 				case -4:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.FailedCheck;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.GeneralError;
 					break;
 				case -5:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.Exception;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.OpenError;
 					break;
 				case -6:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.NaN;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.NotScanning;
 					break;
 				case -7:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.Failed;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.NoHardwareId;
 					break;
 				case -8:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.NoComm;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.CommunicationError;
 					break;
 				case -9:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.NoCommPrevious;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.NoRemote;
 					break;
 				case -10:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.InvalidAddress;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.UnderScale;
 					break;
 				case -11:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.InvalidValue;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.Invalid;
 					break;
 				case -12:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.Simulated;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.Disabled;
 					break;
 				case -13:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.Conflict;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.Disconnected;
 					break;
 				case -14:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.Degraded;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.ConfiguredDetectorError;
 					break;
 				case -15:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.Spare;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.IoNotImplemented;
 					break;
 				case -16:
-					retVal = BusinessLogic.Interfaces.ControllerStatus.NoData;
+					retVal = BusinessLogic.Interfaces.ControllerStatus.RemotePollingInProgress;
 					break;
 				case null:
 					break;
@@ -435,55 +435,55 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (status)
 			{
-				case BusinessLogic.Interfaces.ControllerStatus.Normal:
+				case BusinessLogic.Interfaces.ControllerStatus.OK:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.OutOfRange:
+				case BusinessLogic.Interfaces.ControllerStatus.OverScaleError:
 					retVal = (int?)-1;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.NotMeasured:
+				case BusinessLogic.Interfaces.ControllerStatus.NotInitialized:
 					retVal = (int?)-2;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.Calibrating:
+				case BusinessLogic.Interfaces.ControllerStatus.Calibrate:
 					retVal = (int?)-3;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.FailedCheck:
+				case BusinessLogic.Interfaces.ControllerStatus.GeneralError:
 					retVal = (int?)-4;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.Exception:
+				case BusinessLogic.Interfaces.ControllerStatus.OpenError:
 					retVal = (int?)-5;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.NaN:
+				case BusinessLogic.Interfaces.ControllerStatus.NotScanning:
 					retVal = (int?)-6;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.Failed:
+				case BusinessLogic.Interfaces.ControllerStatus.NoHardwareId:
 					retVal = (int?)-7;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.NoComm:
+				case BusinessLogic.Interfaces.ControllerStatus.CommunicationError:
 					retVal = (int?)-8;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.NoCommPrevious:
+				case BusinessLogic.Interfaces.ControllerStatus.NoRemote:
 					retVal = (int?)-9;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.InvalidAddress:
+				case BusinessLogic.Interfaces.ControllerStatus.UnderScale:
 					retVal = (int?)-10;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.InvalidValue:
+				case BusinessLogic.Interfaces.ControllerStatus.Invalid:
 					retVal = (int?)-11;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.Simulated:
+				case BusinessLogic.Interfaces.ControllerStatus.Disabled:
 					retVal = (int?)-12;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.Conflict:
+				case BusinessLogic.Interfaces.ControllerStatus.Disconnected:
 					retVal = (int?)-13;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.Degraded:
+				case BusinessLogic.Interfaces.ControllerStatus.ConfiguredDetectorError:
 					retVal = (int?)-14;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.Spare:
+				case BusinessLogic.Interfaces.ControllerStatus.IoNotImplemented:
 					retVal = (int?)-15;
 					break;
-				case BusinessLogic.Interfaces.ControllerStatus.NoData:
+				case BusinessLogic.Interfaces.ControllerStatus.RemotePollingInProgress:
 					retVal = (int?)-16;
 					break;
 			}
@@ -502,16 +502,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.UnitsTypePressure.kPa;
+					retVal = BusinessLogic.Interfaces.UnitsTypePressure.KPa;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.UnitsTypePressure.mbar;
+					retVal = BusinessLogic.Interfaces.UnitsTypePressure.Bar;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.UnitsTypePressure.psi;
+					retVal = BusinessLogic.Interfaces.UnitsTypePressure.PSig;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.UnitsTypePressure.inH2O_at_20C;
+					retVal = BusinessLogic.Interfaces.UnitsTypePressure.Kgcm2;
 					break;
 				case null:
 					break;
@@ -531,16 +531,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.UnitsTypePressure.kPa:
+				case BusinessLogic.Interfaces.UnitsTypePressure.KPa:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.UnitsTypePressure.mbar:
+				case BusinessLogic.Interfaces.UnitsTypePressure.Bar:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.UnitsTypePressure.psi:
+				case BusinessLogic.Interfaces.UnitsTypePressure.PSig:
 					retVal = (int?)2;
 					break;
-				case BusinessLogic.Interfaces.UnitsTypePressure.inH2O_at_20C:
+				case BusinessLogic.Interfaces.UnitsTypePressure.Kgcm2:
 					retVal = (int?)3;
 					break;
 			}
@@ -601,43 +601,43 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Fid;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.FidBlock;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Htr;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.OptimizedFullIsothermal;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Tcd;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.MaxumMethanator;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Ecd;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.HalfIsothermal;
 					break;
 				case 5:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Inj;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Ptgc;
 					break;
 				case 6:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Col;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Sliv;
 					break;
 				case 7:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Det;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Generic;
 					break;
 				case 9:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Sdh;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.AirlessOven;
 					break;
 				case 10:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Sac;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Maxum2Methanator;
 					break;
 				case 11:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.PCol;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.MicroSAM;
 					break;
 				case 99:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Heat;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.Custom;
 					break;
 				case 155:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.HeatBench;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.AdvPlusTc3;
 					break;
 				case 156:
-					retVal = BusinessLogic.Interfaces.TemperatureControllerType.HeatBuffer;
+					retVal = BusinessLogic.Interfaces.TemperatureControllerType.AdvPlusTc4;
 					break;
 				case null:
 					break;
@@ -658,43 +658,43 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.TemperatureControllerType.Fid:
+				case BusinessLogic.Interfaces.TemperatureControllerType.FidBlock:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Htr:
+				case BusinessLogic.Interfaces.TemperatureControllerType.OptimizedFullIsothermal:
 					retVal = (int?)2;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Tcd:
+				case BusinessLogic.Interfaces.TemperatureControllerType.MaxumMethanator:
 					retVal = (int?)3;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Ecd:
+				case BusinessLogic.Interfaces.TemperatureControllerType.HalfIsothermal:
 					retVal = (int?)4;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Inj:
+				case BusinessLogic.Interfaces.TemperatureControllerType.Ptgc:
 					retVal = (int?)5;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Col:
+				case BusinessLogic.Interfaces.TemperatureControllerType.Sliv:
 					retVal = (int?)6;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Det:
+				case BusinessLogic.Interfaces.TemperatureControllerType.Generic:
 					retVal = (int?)7;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Sdh:
+				case BusinessLogic.Interfaces.TemperatureControllerType.AirlessOven:
 					retVal = (int?)9;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Sac:
+				case BusinessLogic.Interfaces.TemperatureControllerType.Maxum2Methanator:
 					retVal = (int?)10;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.PCol:
+				case BusinessLogic.Interfaces.TemperatureControllerType.MicroSAM:
 					retVal = (int?)11;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.Heat:
+				case BusinessLogic.Interfaces.TemperatureControllerType.Custom:
 					retVal = (int?)99;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.HeatBench:
+				case BusinessLogic.Interfaces.TemperatureControllerType.AdvPlusTc3:
 					retVal = (int?)155;
 					break;
-				case BusinessLogic.Interfaces.TemperatureControllerType.HeatBuffer:
+				case BusinessLogic.Interfaces.TemperatureControllerType.AdvPlusTc4:
 					retVal = (int?)156;
 					break;
 			}
@@ -713,16 +713,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.BridgeGainValues.GainOne;
+					retVal = BusinessLogic.Interfaces.BridgeGainValues.Value1;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.BridgeGainValues.GainTwo;
+					retVal = BusinessLogic.Interfaces.BridgeGainValues.Value2;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.BridgeGainValues.GainFour;
+					retVal = BusinessLogic.Interfaces.BridgeGainValues.Value4;
 					break;
 				case 8:
-					retVal = BusinessLogic.Interfaces.BridgeGainValues.GainEight;
+					retVal = BusinessLogic.Interfaces.BridgeGainValues.Value8;
 					break;
 				case null:
 					break;
@@ -743,16 +743,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.BridgeGainValues.GainOne:
+				case BusinessLogic.Interfaces.BridgeGainValues.Value1:
 					retVal = (double?)1;
 					break;
-				case BusinessLogic.Interfaces.BridgeGainValues.GainTwo:
+				case BusinessLogic.Interfaces.BridgeGainValues.Value2:
 					retVal = (double?)2;
 					break;
-				case BusinessLogic.Interfaces.BridgeGainValues.GainFour:
+				case BusinessLogic.Interfaces.BridgeGainValues.Value4:
 					retVal = (double?)4;
 					break;
-				case BusinessLogic.Interfaces.BridgeGainValues.GainEight:
+				case BusinessLogic.Interfaces.BridgeGainValues.Value8:
 					retVal = (double?)8;
 					break;
 			}
@@ -770,34 +770,34 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.DetectorType.IlluminatedMethane;
+					retVal = BusinessLogic.Interfaces.DetectorType.TCD0;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.DetectorType.VariablePulsedDischarge;
+					retVal = BusinessLogic.Interfaces.DetectorType.FID1;
 					break;
 				case 5:
-					retVal = BusinessLogic.Interfaces.DetectorType.FlameIonizationDetector;
+					retVal = BusinessLogic.Interfaces.DetectorType.FID5;
 					break;
 				case 6:
-					retVal = BusinessLogic.Interfaces.DetectorType.ThermalCondutivityDetector;
+					retVal = BusinessLogic.Interfaces.DetectorType.TCD6;
 					break;
 				case 9:
-					retVal = BusinessLogic.Interfaces.DetectorType.ElectrolyticConductivity;
+					retVal = BusinessLogic.Interfaces.DetectorType.FIL9;
 					break;
 				case 10:
-					retVal = BusinessLogic.Interfaces.DetectorType.FlamePhotometricDetector;
+					retVal = BusinessLogic.Interfaces.DetectorType.FPD;
 					break;
 				case 11:
-					retVal = BusinessLogic.Interfaces.DetectorType.FlamePhotometricDetector2;
+					retVal = BusinessLogic.Interfaces.DetectorType.UnivOrFil;
 					break;
                 case 65:
-					retVal = BusinessLogic.Interfaces.DetectorType.PhotoIonizationDetector;
+					retVal = BusinessLogic.Interfaces.DetectorType.TCDMicroSam;
 					break;
                 case 255:
-					retVal = BusinessLogic.Interfaces.DetectorType.ThermalIonization;
+					retVal = BusinessLogic.Interfaces.DetectorType.ConfiguredTCD;
 					break;
                 case 256:
-					retVal = BusinessLogic.Interfaces.DetectorType.ThermalIonization2;
+					retVal = BusinessLogic.Interfaces.DetectorType.ConfiguredFID;
 					break;
 				case null:
 					break;
@@ -817,34 +817,34 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (detectorType)
 			{
-				case BusinessLogic.Interfaces.DetectorType.IlluminatedMethane:
+				case BusinessLogic.Interfaces.DetectorType.TCD0:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.DetectorType.VariablePulsedDischarge:
+				case BusinessLogic.Interfaces.DetectorType.FID1:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.DetectorType.FlameIonizationDetector:
+				case BusinessLogic.Interfaces.DetectorType.FID5:
 					retVal = (int?)5;
 					break;
-				case BusinessLogic.Interfaces.DetectorType.ThermalCondutivityDetector:
+				case BusinessLogic.Interfaces.DetectorType.TCD6:
 					retVal = (int?)6;
 					break;
-				case BusinessLogic.Interfaces.DetectorType.ElectrolyticConductivity:
+				case BusinessLogic.Interfaces.DetectorType.FIL9:
 					retVal = (int?)9;
 					break;
-				case BusinessLogic.Interfaces.DetectorType.FlamePhotometricDetector:
+				case BusinessLogic.Interfaces.DetectorType.FPD:
 					retVal = (int?)10;
 					break;
-				case BusinessLogic.Interfaces.DetectorType.FlamePhotometricDetector2:
+				case BusinessLogic.Interfaces.DetectorType.UnivOrFil:
 					retVal = (int?)11;
 					break;
-                case BusinessLogic.Interfaces.DetectorType.PhotoIonizationDetector:
+                case BusinessLogic.Interfaces.DetectorType.TCDMicroSam:
 					retVal = (int?)65;
 					break;
-                case BusinessLogic.Interfaces.DetectorType.ThermalIonization:
+                case BusinessLogic.Interfaces.DetectorType.ConfiguredTCD:
 					retVal = (int?)255;
 					break;
-                case BusinessLogic.Interfaces.DetectorType.ThermalIonization2:
+                case BusinessLogic.Interfaces.DetectorType.ConfiguredFID:
 					retVal = (int?)256;
 					break;
             }
@@ -862,10 +862,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.PressureControllerType.EPC;
+					retVal = BusinessLogic.Interfaces.PressureControllerType.Maxum;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.PressureControllerType.EFC;
+					retVal = BusinessLogic.Interfaces.PressureControllerType.MicroSAM;
 					break;
 				case null:
 					break;
@@ -885,10 +885,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.PressureControllerType.EPC:
+				case BusinessLogic.Interfaces.PressureControllerType.Maxum:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.PressureControllerType.EFC:
+				case BusinessLogic.Interfaces.PressureControllerType.MicroSAM:
 					retVal = (int?)2;
 					break;
 			}
@@ -950,13 +950,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.AverageRateType.Seconds5:
+				case BusinessLogic.Interfaces.AverageRateType.Five:
 					retVal = (int?)5;
 					break;
-				case BusinessLogic.Interfaces.AverageRateType.Seconds10:
+				case BusinessLogic.Interfaces.AverageRateType.Ten:
 					retVal = (int?)10;
 					break;
-				case BusinessLogic.Interfaces.AverageRateType.Seconds15:
+				case BusinessLogic.Interfaces.AverageRateType.Fifteen:
 					retVal = (int?)15;
 					break;
 			}
@@ -974,13 +974,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             switch (value ?? 0)
 			{
 				case 5:
-					retVal = BusinessLogic.Interfaces.AverageRateType.Seconds5;
+					retVal = BusinessLogic.Interfaces.AverageRateType.Five;
 					break;
 				case 10:
-					retVal = BusinessLogic.Interfaces.AverageRateType.Seconds10;
+					retVal = BusinessLogic.Interfaces.AverageRateType.Ten;
 					break;
 				case 15:
-					retVal = BusinessLogic.Interfaces.AverageRateType.Seconds15;
+					retVal = BusinessLogic.Interfaces.AverageRateType.Fifteen;
 					break;
 				default:
 					retVal = BusinessLogic.Interfaces.AverageRateType.Unknown;
@@ -999,13 +999,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.AverageOptionType.NoAveraging:
+				case BusinessLogic.Interfaces.AverageOptionType.NonCycleAveraging:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.AverageOptionType.MovingAverage:
+				case BusinessLogic.Interfaces.AverageOptionType.CycleCurrentStream:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.AverageOptionType.RunningAverage:
+				case BusinessLogic.Interfaces.AverageOptionType.CycleSpecificStream:
 					retVal = (int?)2;
 					break;
 			}
@@ -1022,13 +1022,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.AverageOptionType.NoAveraging;
+					retVal = BusinessLogic.Interfaces.AverageOptionType.NonCycleAveraging;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.AverageOptionType.MovingAverage;
+					retVal = BusinessLogic.Interfaces.AverageOptionType.CycleCurrentStream;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.AverageOptionType.RunningAverage;
+					retVal = BusinessLogic.Interfaces.AverageOptionType.CycleSpecificStream;
 					break;
 				default:
 					retVal = BusinessLogic.Interfaces.AverageOptionType.Unknown;
@@ -1049,55 +1049,55 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.BaudrateType.baud50:
+				case BusinessLogic.Interfaces.BaudrateType._50:
 					retVal = (int?)50;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud75:
+				case BusinessLogic.Interfaces.BaudrateType._75:
 					retVal = (int?)75;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud110:
+				case BusinessLogic.Interfaces.BaudrateType._110:
 					retVal = (int?)110;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud134:
+				case BusinessLogic.Interfaces.BaudrateType._134:
 					retVal = (int?)134;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud150:
+				case BusinessLogic.Interfaces.BaudrateType._150:
 					retVal = (int?)150;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud200:
+				case BusinessLogic.Interfaces.BaudrateType._200:
 					retVal = (int?)200;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud300:
+				case BusinessLogic.Interfaces.BaudrateType._300:
 					retVal = (int?)300;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud600:
+				case BusinessLogic.Interfaces.BaudrateType._600:
 					retVal = (int?)600;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud1200:
+				case BusinessLogic.Interfaces.BaudrateType._1200:
 					retVal = (int?)1200;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud1800:
+				case BusinessLogic.Interfaces.BaudrateType._1800:
 					retVal = (int?)1800;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud2400:
+				case BusinessLogic.Interfaces.BaudrateType._2400:
 					retVal = (int?)2400;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud4800:
+				case BusinessLogic.Interfaces.BaudrateType._4800:
 					retVal = (int?)4800;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud9600:
+				case BusinessLogic.Interfaces.BaudrateType._9600:
 					retVal = (int?)9600;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud19200:
+				case BusinessLogic.Interfaces.BaudrateType._19200:
 					retVal = (int?)19200;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud38400:
+				case BusinessLogic.Interfaces.BaudrateType._38400:
 					retVal = (int?)38400;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud57600:
+				case BusinessLogic.Interfaces.BaudrateType._57600:
 					retVal = (int?)57600;
 					break;
-				case BusinessLogic.Interfaces.BaudrateType.baud115200:
+				case BusinessLogic.Interfaces.BaudrateType._115200:
 					retVal = (int?)115200;
 					break;
 				// The fallback of 19200 matches the fallback in ConvertNullableIntToBaudrateType.
@@ -1120,58 +1120,58 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 50:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud50;
+					retVal = BusinessLogic.Interfaces.BaudrateType._50;
 					break;
 				case 75:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud75;
+					retVal = BusinessLogic.Interfaces.BaudrateType._75;
 					break;
 				case 110:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud110;
+					retVal = BusinessLogic.Interfaces.BaudrateType._110;
 					break;
 				case 134:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud134;
+					retVal = BusinessLogic.Interfaces.BaudrateType._134;
 					break;
 				case 150:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud150;
+					retVal = BusinessLogic.Interfaces.BaudrateType._150;
 					break;
 				case 200:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud200;
+					retVal = BusinessLogic.Interfaces.BaudrateType._200;
 					break;
 				case 300:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud300;
+					retVal = BusinessLogic.Interfaces.BaudrateType._300;
 					break;
 				case 600:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud600;
+					retVal = BusinessLogic.Interfaces.BaudrateType._600;
 					break;
 				case 1200:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud1200;
+					retVal = BusinessLogic.Interfaces.BaudrateType._1200;
 					break;
 				case 1800:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud1800;
+					retVal = BusinessLogic.Interfaces.BaudrateType._1800;
 					break;
 				case 2400:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud2400;
+					retVal = BusinessLogic.Interfaces.BaudrateType._2400;
 					break;
 				case 4800:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud4800;
+					retVal = BusinessLogic.Interfaces.BaudrateType._4800;
 					break;
 				case 9600:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud9600;
+					retVal = BusinessLogic.Interfaces.BaudrateType._9600;
 					break;
 				case 19200:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud19200;
+					retVal = BusinessLogic.Interfaces.BaudrateType._19200;
 					break;
 				case 38400:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud38400;
+					retVal = BusinessLogic.Interfaces.BaudrateType._38400;
 					break;
 				case 57600:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud57600;
+					retVal = BusinessLogic.Interfaces.BaudrateType._57600;
 					break;
 				case 115200:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud115200;
+					retVal = BusinessLogic.Interfaces.BaudrateType._115200;
 					break;
 				default:
-					retVal = BusinessLogic.Interfaces.BaudrateType.baud19200;
+					retVal = BusinessLogic.Interfaces.BaudrateType._19200;
 					break;
 			}
 			return retVal;
@@ -1187,31 +1187,31 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.ResultStorageType.NotSet:
+				case BusinessLogic.Interfaces.ResultStorageType.NULL:
 					retVal = (int?)null;
 					break;
-				case BusinessLogic.Interfaces.ResultStorageType.None:
+				case BusinessLogic.Interfaces.ResultStorageType.EzchromPeakOrGroup:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.ResultStorageType.PerStream:
+				case BusinessLogic.Interfaces.ResultStorageType.CalculatedFromADbFunction:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.ResultStorageType.PerCycle:
+				case BusinessLogic.Interfaces.ResultStorageType.CalculatedFromAFormula:
 					retVal = (int?)2;
 					break;
-				case BusinessLogic.Interfaces.ResultStorageType.PerCalibration:
+				case BusinessLogic.Interfaces.ResultStorageType.CalculatedFromAMaxBasicProgram:
 					retVal = (int?)3;
 					break;
-				case BusinessLogic.Interfaces.ResultStorageType.PerValidation:
+				case BusinessLogic.Interfaces.ResultStorageType.AnalogInputAverage:
 					retVal = (int?)4;
 					break;
-				case BusinessLogic.Interfaces.ResultStorageType.PerValAuto:
+				case BusinessLogic.Interfaces.ResultStorageType.FromTheExternalResultTable:
 					retVal = (int?)5;
 					break;
-				case BusinessLogic.Interfaces.ResultStorageType.PerVerify:
+				case BusinessLogic.Interfaces.ResultStorageType.SlaveApplicationResultFromAMergeOperation:
 					retVal =(int?)6;
 					break;
-				case BusinessLogic.Interfaces.ResultStorageType.PerDryCal:
+				case BusinessLogic.Interfaces.ResultStorageType.Undefined:
 					retVal =(int?)7;
 					break;
 			}
@@ -1229,28 +1229,28 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.ResultStorageType.None;
+					retVal = BusinessLogic.Interfaces.ResultStorageType.EzchromPeakOrGroup;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.ResultStorageType.PerStream;
+					retVal = BusinessLogic.Interfaces.ResultStorageType.CalculatedFromADbFunction;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.ResultStorageType.PerCycle;
+					retVal = BusinessLogic.Interfaces.ResultStorageType.CalculatedFromAFormula;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.ResultStorageType.PerCalibration;
+					retVal = BusinessLogic.Interfaces.ResultStorageType.CalculatedFromAMaxBasicProgram;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.ResultStorageType.PerValidation;
+					retVal = BusinessLogic.Interfaces.ResultStorageType.AnalogInputAverage;
 					break;
 				case 5:
-					retVal = BusinessLogic.Interfaces.ResultStorageType.PerValAuto;
+					retVal = BusinessLogic.Interfaces.ResultStorageType.FromTheExternalResultTable;
 					break;
 				case 6:
-					retVal = BusinessLogic.Interfaces.ResultStorageType.PerVerify;
+					retVal = BusinessLogic.Interfaces.ResultStorageType.SlaveApplicationResultFromAMergeOperation;
 					break;
                 case 7:
-					retVal = BusinessLogic.Interfaces.ResultStorageType.PerDryCal;
+					retVal = BusinessLogic.Interfaces.ResultStorageType.Undefined;
 					break;
 				case null:
 					break;
@@ -1271,16 +1271,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.ResultType.NotSet:
+				case BusinessLogic.Interfaces.ResultType.NULL:
 					retVal = (int?)null;
 					break;
-				case BusinessLogic.Interfaces.ResultType.Final:
+				case BusinessLogic.Interfaces.ResultType.Adh:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.ResultType.Temporary:
+				case BusinessLogic.Interfaces.ResultType.RemoteMaxum:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.ResultType.Unfinalized:
+				case BusinessLogic.Interfaces.ResultType.LocalMaxum:
 					retVal = (int?)2;
 					break;
 			}
@@ -1298,13 +1298,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.ResultType.Final;
+					retVal = BusinessLogic.Interfaces.ResultType.Adh;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.ResultType.Temporary;
+					retVal = BusinessLogic.Interfaces.ResultType.RemoteMaxum;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.ResultType.Unfinalized;
+					retVal = BusinessLogic.Interfaces.ResultType.LocalMaxum;
 					break;
 				case null:
 					break;
@@ -1326,19 +1326,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.CompareState.All:
+				case BusinessLogic.Interfaces.CompareState.NULL:
 					retVal = (int?)null;
 					break;
-				case BusinessLogic.Interfaces.CompareState.CompareConcentration:
+				case BusinessLogic.Interfaces.CompareState.UnknownStatus:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.CompareState.CompareRetentionTime:
+				case BusinessLogic.Interfaces.CompareState.Pass:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.CompareState.CompareArea:
+				case BusinessLogic.Interfaces.CompareState.Fail:
 					retVal = (int?)2;
 					break;
-				case BusinessLogic.Interfaces.CompareState.CompareAreaPercent:
+				case BusinessLogic.Interfaces.CompareState.InProgress:
 					retVal = (int?)8;
 					break;
 			}
@@ -1357,21 +1357,21 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.CompareState.CompareConcentration;
+					retVal = BusinessLogic.Interfaces.CompareState.UnknownStatus;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.CompareState.CompareRetentionTime;
+					retVal = BusinessLogic.Interfaces.CompareState.Pass;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.CompareState.CompareArea;
+					retVal = BusinessLogic.Interfaces.CompareState.Fail;
 					break;
 				case 8:
-					retVal = BusinessLogic.Interfaces.CompareState.CompareAreaPercent;
+					retVal = BusinessLogic.Interfaces.CompareState.InProgress;
 					break;
 				case null:
 					break;
 				default:
-					retVal = BusinessLogic.Interfaces.CompareState.NotSet;
+					retVal = BusinessLogic.Interfaces.CompareState.NULL;
 					break;
 			}
 
@@ -1388,13 +1388,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.ResultStatusType.OK;
+					retVal = BusinessLogic.Interfaces.ResultStatusType.Ok;
 					break;
 				case -1:
-					retVal = BusinessLogic.Interfaces.ResultStatusType.Warning;
+					retVal = BusinessLogic.Interfaces.ResultStatusType.NotInitialized;
 					break;
 				case -2:
-					retVal = BusinessLogic.Interfaces.ResultStatusType.Failed;
+					retVal = BusinessLogic.Interfaces.ResultStatusType.Error;
 					break;
 				case null:
 					break;
@@ -1415,16 +1415,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.ResultStatusType.NotSet:
+				case BusinessLogic.Interfaces.ResultStatusType.NULL:
 					retVal = (int?)null;
 					break;
-				case BusinessLogic.Interfaces.ResultStatusType.OK:
+				case BusinessLogic.Interfaces.ResultStatusType.Ok:
 					retVal = (int?)0;
 					break;
-				case BusinessLogic.Interfaces.ResultStatusType.Warning:
+				case BusinessLogic.Interfaces.ResultStatusType.NotInitialized:
 					retVal = (int?)-1;
 					break;
-				case BusinessLogic.Interfaces.ResultStatusType.Failed:
+				case BusinessLogic.Interfaces.ResultStatusType.Error:
 					retVal = (int?)-2;
 					break;
 			}
@@ -1441,34 +1441,34 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.HostType.NotSet:
+				case BusinessLogic.Interfaces.HostType.NULL:
 					retVal = (int?)null;
 					break;
-				case BusinessLogic.Interfaces.HostType.Auto:
+				case BusinessLogic.Interfaces.HostType.HCI_C01:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.HostType.AutoCal:
+				case BusinessLogic.Interfaces.HostType.HCI_C04:
 					retVal = (int?)2;
 					break;
-				case BusinessLogic.Interfaces.HostType.AutoVal:
+				case BusinessLogic.Interfaces.HostType.HCI_H:
 					retVal = (int?)3;
 					break;
-				case BusinessLogic.Interfaces.HostType.Line:
+				case BusinessLogic.Interfaces.HostType.HCI_A:
 					retVal = (int?)4;
 					break;
-				case BusinessLogic.Interfaces.HostType.LineCal:
+				case BusinessLogic.Interfaces.HostType.HCI_ResultsOnly:
 					retVal = (int?)5;
 					break;
-				case BusinessLogic.Interfaces.HostType.LineVal:
+				case BusinessLogic.Interfaces.HostType.ModbusFreeform:
 					retVal = (int?)6;
 					break;
-				case BusinessLogic.Interfaces.HostType.OPCDA:
+				case BusinessLogic.Interfaces.HostType.HCI_A_CycleLengthAsLastResult:
 					retVal = (int?)7;
 					break;
 				case BusinessLogic.Interfaces.HostType.Modbus:
 					retVal = (int?)8;
 					break;
-				case BusinessLogic.Interfaces.HostType.DaqMx:
+				case BusinessLogic.Interfaces.HostType.ExternalResults:
 					retVal = (int?)9;
 					break;
 			}
@@ -1487,31 +1487,31 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.HostType.Auto;
+					retVal = BusinessLogic.Interfaces.HostType.HCI_C01;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.HostType.AutoCal;
+					retVal = BusinessLogic.Interfaces.HostType.HCI_C04;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.HostType.AutoVal;
+					retVal = BusinessLogic.Interfaces.HostType.HCI_H;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.HostType.Line;
+					retVal = BusinessLogic.Interfaces.HostType.HCI_A;
 					break;
 				case 5:
-					retVal = BusinessLogic.Interfaces.HostType.LineCal;
+					retVal = BusinessLogic.Interfaces.HostType.HCI_ResultsOnly;
 					break;
 				case 6:
-					retVal = BusinessLogic.Interfaces.HostType.LineVal;
+					retVal = BusinessLogic.Interfaces.HostType.ModbusFreeform;
 					break;
 				case 7:
-					retVal = BusinessLogic.Interfaces.HostType.OPCDA;
+					retVal = BusinessLogic.Interfaces.HostType.HCI_A_CycleLengthAsLastResult;
 					break;
 				case 8:
 					retVal = BusinessLogic.Interfaces.HostType.Modbus;
 					break;
 				case 9:
-					retVal = BusinessLogic.Interfaces.HostType.DaqMx;
+					retVal = BusinessLogic.Interfaces.HostType.ExternalResults;
 					break;
 				case null:
 					break;
@@ -1534,22 +1534,22 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.ProgramStatusType.NotSet:
+				case BusinessLogic.Interfaces.ProgramStatusType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.ProgramStatusType.No_Comms:
+				case BusinessLogic.Interfaces.ProgramStatusType.Fail:
 					retVal =-1;
 					break;
-				case BusinessLogic.Interfaces.ProgramStatusType.Standby:
+				case BusinessLogic.Interfaces.ProgramStatusType.ReadyToRun:
 					retVal =-2;
 					break;
 				case BusinessLogic.Interfaces.ProgramStatusType.Running:
 					retVal = 0;
 					break;
-				case BusinessLogic.Interfaces.ProgramStatusType.Overrun_Aborted:
+				case BusinessLogic.Interfaces.ProgramStatusType.Cancel:
 					retVal = 1;
 					break;
-				case BusinessLogic.Interfaces.ProgramStatusType.Backup:
+				case BusinessLogic.Interfaces.ProgramStatusType.Success:
 					retVal = 2;
 					break;
 			}
@@ -1566,19 +1566,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case -1:
-					retVal = BusinessLogic.Interfaces.ProgramStatusType.No_Comms;
+					retVal = BusinessLogic.Interfaces.ProgramStatusType.Fail;
 					break;
 				case -2:
-					retVal = BusinessLogic.Interfaces.ProgramStatusType.Standby;
+					retVal = BusinessLogic.Interfaces.ProgramStatusType.ReadyToRun;
 					break;
 				case 0:
 					retVal = BusinessLogic.Interfaces.ProgramStatusType.Running;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.ProgramStatusType.Overrun_Aborted;
+					retVal = BusinessLogic.Interfaces.ProgramStatusType.Cancel;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.ProgramStatusType.Backup;
+					retVal = BusinessLogic.Interfaces.ProgramStatusType.Success;
 					break;
 				case null:
 					break;
@@ -1599,58 +1599,58 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.NotSet:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.PPCcmd:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.Normalize:
 					retVal = 1;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.LAScmd:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.EnableDI:
 					retVal = 2;
 					break;
-                case BusinessLogic.Interfaces.ProgramDbFunctionType.IOHcmd:
+                case BusinessLogic.Interfaces.ProgramDbFunctionType.DisableDI:
 					retVal = 3;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.MAScmd:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.ApplicationInService:
 					retVal = 4;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.POPcmd:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.ApplicationOutOffService:
 					retVal = 5;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.TOPcmd:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.ShutDown:
 					retVal = 6;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Analyzer:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.AOsetFromResult:
 					retVal = 7;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Control:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.IOintoResult:
 					retVal = 8;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Store:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.PeakOrGroupValueToResult:
 					retVal = 9;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Alarm:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.FlameSense:
 					retVal = 12;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Status:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.FlameLight:
 					retVal = 13;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Password:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.FlameControlTS101:
 					retVal = 14;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Edit:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.DIon:
 					retVal = 15;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Maxum:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.DIoff:
 					retVal = 16;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.Actions:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.EnableProgram:
 					retVal = 17;
 					break;
-				case BusinessLogic.Interfaces.ProgramDbFunctionType.AIAD:
+				case BusinessLogic.Interfaces.ProgramDbFunctionType.DisableProgram:
 					retVal = 18;
                     break;
-                case BusinessLogic.Interfaces.ProgramDbFunctionType.Scripting:
+                case BusinessLogic.Interfaces.ProgramDbFunctionType.TransmitResults:
                     retVal = 32;
                     break;
 
@@ -1669,55 +1669,55 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.PPCcmd;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Normalize;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.LAScmd;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.EnableDI;
 					break;
                 case 3:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.IOHcmd;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.DisableDI;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.MAScmd;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.ApplicationInService;
 					break;
 				case 5:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.POPcmd;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.ApplicationOutOffService;
 					break;
 				case 6:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.TOPcmd;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.ShutDown;
 					break;
 				case 7:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Analyzer;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.AOsetFromResult;
 					break;
 				case 8:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Control;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.IOintoResult;
 					break;
 				case 9:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Store;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.PeakOrGroupValueToResult;
 					break;
 				case 12:
-					retVal =BusinessLogic.Interfaces.ProgramDbFunctionType.Alarm;
+					retVal =BusinessLogic.Interfaces.ProgramDbFunctionType.FlameSense;
 					break;
 				case 13:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Status;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.FlameLight;
 					break;
 				case 14:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Password;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.FlameControlTS101;
 					break;
 				case 15:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Edit;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.DIon;
 					break;
 				case 16:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Maxum;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.DIoff;
 					break;
 				case 17:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Actions;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.EnableProgram;
 					break;
 				case 18:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.AIAD;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.DisableProgram;
 					break;
 				case 32:
-					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.Scripting;
+					retVal = BusinessLogic.Interfaces.ProgramDbFunctionType.TransmitResults;
 					break;
 				case null:
 					break;
@@ -1739,13 +1739,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.ProgramExecutionType.NotSet:
+				case BusinessLogic.Interfaces.ProgramExecutionType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.ProgramExecutionType.StepByStep:
+				case BusinessLogic.Interfaces.ProgramExecutionType.Item1:
 					retVal = 1;
 					break;
-				case BusinessLogic.Interfaces.ProgramExecutionType.PastEvents:
+				case BusinessLogic.Interfaces.ProgramExecutionType.Item2:
 					retVal = 2;
 					break;
 			}
@@ -1762,10 +1762,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.ProgramExecutionType.StepByStep;
+					retVal = BusinessLogic.Interfaces.ProgramExecutionType.Item1;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.ProgramExecutionType.PastEvents;
+					retVal = BusinessLogic.Interfaces.ProgramExecutionType.Item2;
 					break;
 				case null:
 					break;
@@ -1785,16 +1785,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.ProgramOverrunOptionType.NotSet:
+				case BusinessLogic.Interfaces.ProgramOverrunOptionType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.ProgramOverrunOptionType.Abort:
+				case BusinessLogic.Interfaces.ProgramOverrunOptionType.FaultAlarmAndDoNotRun:
 					retVal = 0;
 					break;
-				case BusinessLogic.Interfaces.ProgramOverrunOptionType.Ignore:
+				case BusinessLogic.Interfaces.ProgramOverrunOptionType.RunAnyway:
 					retVal = 1;
 					break;
-				case BusinessLogic.Interfaces.ProgramOverrunOptionType.Next_Stream:
+				case BusinessLogic.Interfaces.ProgramOverrunOptionType.WarningAlarmAndRunAnyway:
 					retVal = 2;
 					break;
 			}
@@ -1811,13 +1811,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.ProgramOverrunOptionType.Abort;
+					retVal = BusinessLogic.Interfaces.ProgramOverrunOptionType.FaultAlarmAndDoNotRun;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.ProgramOverrunOptionType.Ignore;
+					retVal = BusinessLogic.Interfaces.ProgramOverrunOptionType.RunAnyway;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.ProgramOverrunOptionType.Next_Stream;
+					retVal = BusinessLogic.Interfaces.ProgramOverrunOptionType.WarningAlarmAndRunAnyway;
 					break;
 				case null:
 					break;
@@ -1841,28 +1841,28 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (input)
 			{
 				case "B":
-					retVal = BusinessLogic.Interfaces.ModbusDataType.B;
+					retVal = BusinessLogic.Interfaces.ModbusDataType.Boolean;
 					break;
 				case "E":
-					retVal = BusinessLogic.Interfaces.ModbusDataType.E;
+					retVal = BusinessLogic.Interfaces.ModbusDataType.EUHI;
 					break;
 				case "I":
-					retVal = BusinessLogic.Interfaces.ModbusDataType.I;
+					retVal = BusinessLogic.Interfaces.ModbusDataType.Integer;
 					break;
 				case "Q":
-					retVal = BusinessLogic.Interfaces.ModbusDataType.Q;
+					retVal = BusinessLogic.Interfaces.ModbusDataType.SwappedReal;
 					break;
 				case "R":
-					retVal = BusinessLogic.Interfaces.ModbusDataType.R;
+					retVal = BusinessLogic.Interfaces.ModbusDataType.Real;
 					break;
 				case "S":
-					retVal = BusinessLogic.Interfaces.ModbusDataType.S;
+					retVal = BusinessLogic.Interfaces.ModbusDataType.Scaled;
 					break;
                 case "D":
-                    retVal = BusinessLogic.Interfaces.ModbusDataType.D;
+                    retVal = BusinessLogic.Interfaces.ModbusDataType.DateTime;
                     break;
                 default:
-					retVal = BusinessLogic.Interfaces.ModbusDataType.NotSet;
+					retVal = BusinessLogic.Interfaces.ModbusDataType.NULL;
 					break;
 			}
 
@@ -1880,25 +1880,25 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			string retVal;
 			switch (input)
 			{
-				case BusinessLogic.Interfaces.ModbusDataType.B:
+				case BusinessLogic.Interfaces.ModbusDataType.Boolean:
 					retVal = "B";
 					break;
-				case BusinessLogic.Interfaces.ModbusDataType.E:
+				case BusinessLogic.Interfaces.ModbusDataType.EUHI:
 					retVal = "E";
 					break;
-				case BusinessLogic.Interfaces.ModbusDataType.I:
+				case BusinessLogic.Interfaces.ModbusDataType.Integer:
 					retVal = "I";
 					break;
-				case BusinessLogic.Interfaces.ModbusDataType.Q:
+				case BusinessLogic.Interfaces.ModbusDataType.SwappedReal:
 					retVal = "Q";
 					break;
-				case BusinessLogic.Interfaces.ModbusDataType.R:
+				case BusinessLogic.Interfaces.ModbusDataType.Real:
 					retVal = "R";
 					break;
-				case BusinessLogic.Interfaces.ModbusDataType.S:
+				case BusinessLogic.Interfaces.ModbusDataType.Scaled:
 					retVal = "S";
 					break;
-                case BusinessLogic.Interfaces.ModbusDataType.D:
+                case BusinessLogic.Interfaces.ModbusDataType.DateTime:
                     retVal = "D";
                     break;
                 default:
@@ -2088,7 +2088,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 					retVal = BusinessLogic.Interfaces.ModbusItemType.STANDBY;
 					break;
 				default:
-                    retVal = BusinessLogic.Interfaces.ModbusItemType.NotSet;
+                    retVal = BusinessLogic.Interfaces.ModbusItemType.NULL;
 					break;
 			}
 
@@ -2105,19 +2105,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.SequenceType.NotSet:
+				case BusinessLogic.Interfaces.SequenceType.NULL:
 					retVal = (int?)null;
 					break;
-				case BusinessLogic.Interfaces.SequenceType.RunSequence:
+				case BusinessLogic.Interfaces.SequenceType.ProcessSequence:
 					retVal = (int?)1;
 					break;
-				case BusinessLogic.Interfaces.SequenceType.ShutDownSequence:
+				case BusinessLogic.Interfaces.SequenceType.CalibrationSequence:
 					retVal = (int?)2;
 					break;
-				case BusinessLogic.Interfaces.SequenceType.FileLoadOn:
+				case BusinessLogic.Interfaces.SequenceType.MixedSequence:
 					retVal = (int?)3;
 					break;
-				case BusinessLogic.Interfaces.SequenceType.FileLoadOff:
+				case BusinessLogic.Interfaces.SequenceType.ValidationSequence:
 					retVal = (int?)4;
 					break;
 			}
@@ -2135,16 +2135,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.SequenceType.RunSequence;
+					retVal = BusinessLogic.Interfaces.SequenceType.ProcessSequence;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.SequenceType.ShutDownSequence;
+					retVal = BusinessLogic.Interfaces.SequenceType.CalibrationSequence;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.SequenceType.FileLoadOn;
+					retVal = BusinessLogic.Interfaces.SequenceType.MixedSequence;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.SequenceType.FileLoadOff;
+					retVal = BusinessLogic.Interfaces.SequenceType.ValidationSequence;
 					break;
 				case null:
 					break;
@@ -2165,13 +2165,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.StatusOptionType.NotSet:
+				case BusinessLogic.Interfaces.StatusOptionType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.StatusOptionType.Alarm:
+				case BusinessLogic.Interfaces.StatusOptionType.HciHStyle:
 					retVal = 0;
 					break;
-				case BusinessLogic.Interfaces.StatusOptionType.Warning:
+				case BusinessLogic.Interfaces.StatusOptionType.StatusOfMaxBasic:
 					retVal = 1;
 					break;
 			}
@@ -2188,10 +2188,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.StatusOptionType.Alarm;
+					retVal = BusinessLogic.Interfaces.StatusOptionType.HciHStyle;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.StatusOptionType.Warning;
+					retVal = BusinessLogic.Interfaces.StatusOptionType.StatusOfMaxBasic;
 					break;
 				case null:
 					break;
@@ -2213,205 +2213,205 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.SourceAttributeType.NotSet:
+				case BusinessLogic.Interfaces.SourceAttributeType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.ApplicationActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Quantize:
 					retVal = 1;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.ValidationActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth5:
 					retVal = 2;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.ValidationEnable:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth10:
 					retVal = 3;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.ManualCalDone:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth50:
 					retVal = 4;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AutoCalibActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_UspPeakWidth:
 					retVal = 5;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AutoCalibEnable:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RelativeRetentionTime:
 					retVal = 6;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AutoCalDone:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_TheorPlates:
 					retVal = 7;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.ValidationGroup:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_TheorPlatesMeter:
 					retVal = 8;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.ProtectOn:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CapacityFactor:
 					retVal = 9;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.MUNOk:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Resolution:
 					retVal = 10;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.SystemR10Ok:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Concentration:
 					retVal = 11;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.MethodOpen:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_NormConcentration:
 					retVal = 12;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.SampleG:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XintAtUp:
 					retVal = 13;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.HoldActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YintAtUp:
 					retVal = 14;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.SystemOk:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XintAtDown:
 					retVal = 15;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.StreamOk:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YintAtDown:
 					retVal = 16;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.SampleT:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XsectInfl:
 					retVal = 17;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.RunOrSA:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YsectInfl:
 					retVal = 18;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.CalibrationGroup:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_FitError:
 					retVal = 19;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.MasterCal:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_ConcError:
 					retVal = 20;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.SystemOpStatus:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Asym10:
 					retVal = 21;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.ComSupStatus:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_AreaPercent:
 					retVal = 22;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.InAbortST:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_HeightPercent:
 					retVal = 23;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.SimulationMode:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_FrontTime:
 					retVal = 24;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmAll:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BackTime:
 					retVal = 25;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmLowFlow:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RetentionTime:
 					retVal = 26;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmLowPressure:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStart:
 					retVal = 27;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmControllerTemperature:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStartHeight:
 					retVal = 28;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmIgnited:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStop:
 					retVal = 29;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmLockedOut:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStopHeight:
 					retVal = 30;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmAutoCal:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RawArea:
 					retVal = 31;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmDetectorRange:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CorrectedArea:
 					retVal = 32;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmBackflush:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Asymmetry:
 					retVal = 33;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmFactoryCalCheck:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakHeight:
 					retVal = 34;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmFlameOut:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakBaseWidth:
 					retVal = 35;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmFID:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_StrinDxFrontInfl:
 					retVal = 36;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmTCD:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_StrinDxBackInfl:
 					retVal = 37;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmECD:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakNoice:
 					retVal = 38;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.SequenceIdle:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakSignalToNoise:
 					retVal = 39;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.SimulationType:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CurrentRFF:
 					retVal = 40;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.FidActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_Quantize:
 					retVal = 50;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.FidBaseActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_Concentration:
 					retVal = 51;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.FidBaseReady:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_NormConcentration:
 					retVal = 52;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.FidStatus:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_GroupQValue:
 					retVal = 53;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.FidSPSetPoint:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_FitError:
 					retVal = 54;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.FidIgnitorReady:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_ConcError:
 					retVal = 55;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.TcdActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_AreaPercent:
 					retVal = 56;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.TcdBaseActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_HeightPercent:
 					retVal = 57;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.TcdBaseReady:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_CorrectedArea:
 					retVal = 58;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.EcdActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_GroupHeight:
 					retVal = 59;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.EcdBaseActive:
+				case BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_CurrentRF:
 					retVal = 60;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.RGPreclickHold:
+				case BusinessLogic.Interfaces.SourceAttributeType.Result_BufferedValue:
 					retVal = 80;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.RGOverlapValervalve:
+				case BusinessLogic.Interfaces.SourceAttributeType.Result_SavedValue:
 					retVal = 81;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.TcGasPreclickHold:
+				case BusinessLogic.Interfaces.SourceAttributeType.Stream_CurrrentError:
 					retVal = 100;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.TcGasOverlapValvevalve:
+				case BusinessLogic.Interfaces.SourceAttributeType.Stream_CurrrentWarning:
 					retVal = 101;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmStatus:
+				case BusinessLogic.Interfaces.SourceAttributeType.Alarm_Count:
 					retVal = 300;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmAbort:
+				case BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_KnownConcentration:
 					retVal = 310;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmCurrent:
+				case BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_MeasuredValue:
 					retVal = 311;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmMax:
+				case BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_NewResponseFactor:
 					retVal = 312;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmTotal:
+				case BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_ResponceFactor:
 					retVal = 313;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.AlarmClearOnLatch:
+				case BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_Residual:
 					retVal = 314;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.LogStatus:
+				case BusinessLogic.Interfaces.SourceAttributeType.AppAI_Value:
 					retVal = 400;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.LogAlarmTime:
+				case BusinessLogic.Interfaces.SourceAttributeType.AppAI_Average:
 					retVal = 401;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.LogMaxTime:
+				case BusinessLogic.Interfaces.SourceAttributeType.AppDI_Value:
 					retVal = 410;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.LogMinTime:
+				case BusinessLogic.Interfaces.SourceAttributeType.APPAO_Readback:
 					retVal = 420;
 					break;
-				case BusinessLogic.Interfaces.SourceAttributeType.LogLimit:
+				case BusinessLogic.Interfaces.SourceAttributeType.AppDO_Readback:
 					retVal = 430;
 					break;
 
@@ -2432,202 +2432,202 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 1:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.ApplicationActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Quantize;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.ValidationActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth5;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.ValidationEnable;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth10;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.ManualCalDone;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth50;
 					break;
 				case 5:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AutoCalibActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_UspPeakWidth;
 					break;
 				case 6:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AutoCalibEnable;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RelativeRetentionTime;
 					break;
 				case 7:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AutoCalDone;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_TheorPlates;
 					break;
 				case 8:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.ValidationGroup;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_TheorPlatesMeter;
 					break;
 				case 9:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.ProtectOn;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CapacityFactor;
 					break;
 				case 10:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.MUNOk;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Resolution;
 					break;
 				case 11:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.SystemR10Ok;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Concentration;
 					break;
 				case 12:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.MethodOpen;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_NormConcentration;
 					break;
 				case 13:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.SampleG;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XintAtUp;
 					break;
 				case 14:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.HoldActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YintAtUp;
 					break;
 				case 15:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.SystemOk;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XintAtDown;
 					break;
 				case 16:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.StreamOk;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YintAtDown;
 					break;
 				case 17:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.SampleT;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XsectInfl;
 					break;
 				case 18:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.RunOrSA;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YsectInfl;
 					break;
 				case 19:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.CalibrationGroup;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_FitError;
 					break;
 				case 20:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.MasterCal;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_ConcError;
 					break;
 				case 21:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.SystemOpStatus;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Asym10;
 					break;
 				case 22:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.ComSupStatus;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_AreaPercent;
 					break;
 				case 23:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.InAbortST;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_HeightPercent;
 					break;
 				case 24:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.SimulationMode;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_FrontTime;
 					break;
 				case 25:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmAll;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BackTime;
 					break;
 				case 26:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmLowFlow;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RetentionTime;
 					break;
 				case 27:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmLowPressure;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStart;
 					break;
 				case 28:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmControllerTemperature;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStartHeight;
 					break;
 				case 29:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmIgnited;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStop;
 					break;
 				case 30:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmLockedOut;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStopHeight;
 					break;
 				case 31:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmAutoCal;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RawArea;
 					break;
 				case 32:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmDetectorRange;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CorrectedArea;
 					break;
 				case 33:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmBackflush;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Asymmetry;
 					break;
 				case 34:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmFactoryCalCheck;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakHeight;
 					break;
 				case 35:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmFlameOut;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakBaseWidth;
 					break;
 				case 36:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmFID;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_StrinDxFrontInfl;
 					break;
 				case 37:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmTCD;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_StrinDxBackInfl;
 					break;
 				case 38:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmECD;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakNoice;
 					break;
 				case 39:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.SequenceIdle;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakSignalToNoise;
 					break;
 				case 40:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.SimulationType;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CurrentRFF;
 					break;
 				case 50:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.FidActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_Quantize;
 					break;
 				case 51:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.FidBaseActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_Concentration;
 					break;
 				case 52:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.FidBaseReady;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_NormConcentration;
 					break;
 				case 53:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.FidStatus;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_GroupQValue;
 					break;
 				case 54:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.FidSPSetPoint;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_FitError;
 					break;
 				case 55:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.FidIgnitorReady;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_ConcError;
 					break;
 				case 56:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.TcdActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_AreaPercent;
 					break;
 				case 57:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.TcdBaseActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_HeightPercent;
 					break;
 				case 58:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.TcdBaseReady;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_CorrectedArea;
 					break;
 				case 59:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.EcdActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_GroupHeight;
 					break;
 				case 60:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.EcdBaseActive;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_CurrentRF;
 					break;
 				case 80:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.RGPreclickHold;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.Result_BufferedValue;
 					break;
 				case 81:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.RGOverlapValervalve;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.Result_SavedValue;
 					break;
 				case 100:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.TcGasPreclickHold;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.Stream_CurrrentError;
 					break;
 				case 101:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.TcGasOverlapValvevalve;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.Stream_CurrrentWarning;
 					break;
 				case 300:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmStatus;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.Alarm_Count;
 					break;
 				case 310:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmAbort;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_KnownConcentration;
 					break;
 				case 311:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmCurrent;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_MeasuredValue;
 					break;
 				case 312:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmMax;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_NewResponseFactor;
 					break;
 				case 313:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmTotal;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_ResponceFactor;
 					break;
 				case 314:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.AlarmClearOnLatch;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_Residual;
 					break;
 				case 400:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.LogStatus;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.AppAI_Value;
 					break;
 				case 401:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.LogAlarmTime;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.AppAI_Average;
 					break;
 				case 410:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.LogMaxTime;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.AppDI_Value;
 					break;
 				case 420:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.LogMinTime;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.APPAO_Readback;
 					break;
 				case 430:
-					retVal = BusinessLogic.Interfaces.SourceAttributeType.LogLimit;
+					retVal = BusinessLogic.Interfaces.SourceAttributeType.AppDO_Readback;
 					break;
 				case null:
 					break;
@@ -2648,25 +2648,25 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.ScanOptionType.NotSet:
+				case BusinessLogic.Interfaces.ScanOptionType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.ScanOptionType.Second0:
+				case BusinessLogic.Interfaces.ScanOptionType.StoredAtEndOfCycle:
 					retVal = 0;
 					break;
-				case BusinessLogic.Interfaces.ScanOptionType.Second5:
+				case BusinessLogic.Interfaces.ScanOptionType.Scanned05AtSecondInterval:
 					retVal = 5;
 					break;
-				case BusinessLogic.Interfaces.ScanOptionType.Second10:
+				case BusinessLogic.Interfaces.ScanOptionType.Scanned10AtSecondInterval:
 					retVal =10;
 					break;
-				case BusinessLogic.Interfaces.ScanOptionType.Second15:
+				case BusinessLogic.Interfaces.ScanOptionType.Scanned15AtSecondInterval:
 					retVal = 15;
 					break;
-				case BusinessLogic.Interfaces.ScanOptionType.Second30:
+				case BusinessLogic.Interfaces.ScanOptionType.Scanned30AtSecondInterval:
 					retVal = 30;
 					break;
-				case BusinessLogic.Interfaces.ScanOptionType.Second60:
+				case BusinessLogic.Interfaces.ScanOptionType.Scanned60AtSecondInterval:
 					retVal = 60;
 					break;
 			}
@@ -2684,22 +2684,22 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.ScanOptionType.Second0;
+					retVal = BusinessLogic.Interfaces.ScanOptionType.StoredAtEndOfCycle;
 					break;
 				case 5:
-					retVal = BusinessLogic.Interfaces.ScanOptionType.Second5;
+					retVal = BusinessLogic.Interfaces.ScanOptionType.Scanned05AtSecondInterval;
 					break;
 				case 10:
-					retVal = BusinessLogic.Interfaces.ScanOptionType.Second10;
+					retVal = BusinessLogic.Interfaces.ScanOptionType.Scanned10AtSecondInterval;
 					break;
 				case 15:
-					retVal = BusinessLogic.Interfaces.ScanOptionType.Second15;
+					retVal = BusinessLogic.Interfaces.ScanOptionType.Scanned15AtSecondInterval;
 					break;
 				case 30:
-					retVal = BusinessLogic.Interfaces.ScanOptionType.Second30;
+					retVal = BusinessLogic.Interfaces.ScanOptionType.Scanned30AtSecondInterval;
 					break;
 				case 60:
-					retVal = BusinessLogic.Interfaces.ScanOptionType.Second60;
+					retVal = BusinessLogic.Interfaces.ScanOptionType.Scanned60AtSecondInterval;
 					break;
 				case null:
 					break;
@@ -2719,19 +2719,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.SneStatusType.NotSet:
+				case BusinessLogic.Interfaces.SneStatusType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.SneStatusType.Disable:
+				case BusinessLogic.Interfaces.SneStatusType.OK:
 					retVal = 0;
 					break;
-				case BusinessLogic.Interfaces.SneStatusType.Fail:
+				case BusinessLogic.Interfaces.SneStatusType.Error:
 					retVal = -1;
 					break;
-				case BusinessLogic.Interfaces.SneStatusType.NoComm:
+				case BusinessLogic.Interfaces.SneStatusType.LostCommunication:
 					retVal = -2;
 					break;
-				case BusinessLogic.Interfaces.SneStatusType.NoPCOMM:
+				case BusinessLogic.Interfaces.SneStatusType.NotInitializedByFirstCommunication:
 					retVal = -3;
 					break;
 			}
@@ -2748,16 +2748,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
 				case 0:
-					retVal = BusinessLogic.Interfaces.SneStatusType.Disable;
+					retVal = BusinessLogic.Interfaces.SneStatusType.OK;
 					break;
 				case -1:
-					retVal = BusinessLogic.Interfaces.SneStatusType.Fail;
+					retVal = BusinessLogic.Interfaces.SneStatusType.Error;
 					break;
 				case -2:
-					retVal = BusinessLogic.Interfaces.SneStatusType.NoComm;
+					retVal = BusinessLogic.Interfaces.SneStatusType.LostCommunication;
 					break;
 				case -3:
-					retVal = BusinessLogic.Interfaces.SneStatusType.NoPCOMM;
+					retVal = BusinessLogic.Interfaces.SneStatusType.NotInitializedByFirstCommunication;
 					break;
 				case null:
 					break;
@@ -2778,28 +2778,28 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 			switch (value)
 			{
-				case BusinessLogic.Interfaces.SneType.NotSet:
+				case BusinessLogic.Interfaces.SneType.NULL:
 					retVal = null;
 					break;
-				case BusinessLogic.Interfaces.SneType.AIOPneu:
+				case BusinessLogic.Interfaces.SneType.Syscon:
 					retVal = 0;
 					break;
-				case BusinessLogic.Interfaces.SneType.DIAIO:
+				case BusinessLogic.Interfaces.SneType.Gc:
 					retVal = 1;
 					break;
-				case BusinessLogic.Interfaces.SneType.RGCarrierPneu:
+				case BusinessLogic.Interfaces.SneType.AdvancePlusDoor:
 					retVal = 2;
 					break;
-				case BusinessLogic.Interfaces.SneType.SpareCarrierPneu:
+				case BusinessLogic.Interfaces.SneType.EmbeddedSNE:
 					retVal = 3;
 					break;
-				case BusinessLogic.Interfaces.SneType.TCGasPneu:
+				case BusinessLogic.Interfaces.SneType.IoExtender:
 					retVal = 4;
 					break;
-				case BusinessLogic.Interfaces.SneType.RefGas:
+				case BusinessLogic.Interfaces.SneType.MicroSAM:
 					retVal = 64;
 					break;
-				case BusinessLogic.Interfaces.SneType.Electronic:
+				case BusinessLogic.Interfaces.SneType.Quantra:
 					retVal = 128;
 					break;
 			}
@@ -2816,25 +2816,25 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			switch (value)
 			{
                 case 0:
-					retVal = BusinessLogic.Interfaces.SneType.AIOPneu;
+					retVal = BusinessLogic.Interfaces.SneType.Syscon;
 					break;
 				case 1:
-					retVal = BusinessLogic.Interfaces.SneType.DIAIO;
+					retVal = BusinessLogic.Interfaces.SneType.Gc;
 					break;
 				case 2:
-					retVal = BusinessLogic.Interfaces.SneType.RGCarrierPneu;
+					retVal = BusinessLogic.Interfaces.SneType.AdvancePlusDoor;
 					break;
 				case 3:
-					retVal = BusinessLogic.Interfaces.SneType.SpareCarrierPneu;
+					retVal = BusinessLogic.Interfaces.SneType.EmbeddedSNE;
 					break;
 				case 4:
-					retVal = BusinessLogic.Interfaces.SneType.TCGasPneu;
+					retVal = BusinessLogic.Interfaces.SneType.IoExtender;
 					break;
 				case 64:
-					retVal = BusinessLogic.Interfaces.SneType.RefGas;
+					retVal = BusinessLogic.Interfaces.SneType.MicroSAM;
 					break;
 				case 128:
-					retVal = BusinessLogic.Interfaces.SneType.Electronic;
+					retVal = BusinessLogic.Interfaces.SneType.Quantra;
 					break;
 				case null:
 					break;

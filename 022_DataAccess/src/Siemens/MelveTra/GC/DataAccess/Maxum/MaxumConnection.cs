@@ -2,7 +2,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 {
     using System;
     using System.Net;
-    using Siemens.MelveTra.GC.BusinessLogic.Interfaces.Exceptions;
     using Siemens.MelveTra.GC.CommonUtilities;
     using Siemens.MelveTra.GC.DbAccess;
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.Interfaces.Exceptions;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
 

@@ -1,4 +1,3 @@
-using Siemens.MelveTra.GC.BusinessLogic.Interfaces.Exceptions;
 using System;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum
