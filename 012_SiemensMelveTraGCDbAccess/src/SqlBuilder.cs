@@ -657,7 +657,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value, e.g.  "6.6".</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, bool value, bool isKey)
+        public void AddValueField(string fieldname, bool value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -667,7 +667,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value, e.g.  "6.6".</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, bool? value, bool isKey)
+        public void AddValueField(string fieldname, bool? value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -677,7 +677,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value.</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, byte[] value, bool isKey)
+        public void AddValueField(string fieldname, byte[] value, bool isKey = false)
         {
             // A binary key goes into the statement as converted text, but a binary field becomes a
             // parameter with a placeholder.
@@ -692,7 +692,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value.</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, DateTime value, bool isKey)
+        public void AddValueField(string fieldname, DateTime value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -702,7 +702,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value.</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, DateTime? value, bool isKey)
+        public void AddValueField(string fieldname, DateTime? value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -712,7 +712,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value.</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, double value, bool isKey)
+        public void AddValueField(string fieldname, double value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -722,7 +722,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value.</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, double? value, bool isKey)
+        public void AddValueField(string fieldname, double? value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -732,7 +732,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value, e.g.  "6".</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, short value, bool isKey)
+        public void AddValueField(string fieldname, short value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -742,7 +742,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value, e.g.  "6".</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, int value, bool isKey)
+        public void AddValueField(string fieldname, int value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -752,7 +752,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value, e.g.  "6".</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, int? value, bool isKey)
+        public void AddValueField(string fieldname, int? value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -762,7 +762,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value, e.g.  "string1234".</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, string value, bool isKey)
+        public void AddValueField(string fieldname, string value, bool isKey = false)
         {
             AddValueArgument(fieldname, value, isKey);
         }
@@ -772,7 +772,7 @@ namespace Siemens.MelveTra.GC.DbAccess
         /// <param name="fieldname">The field name, e.g. "Pressure".</param>
         /// <param name="value">The field value, e.g.  "6".</param>
         /// <param name="isKey">Must be true for keys and key values.</param>
-        public void AddValueField(string fieldname, uint value, bool isKey)
+        public void AddValueField(string fieldname, uint value, bool isKey = false)
         {
             // A uint is passed as double because it can exceed int.MaxValue. For example,
             // 4294967295 would overflow int but fits exactly in a double.

@@ -18,5 +18,6 @@ namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
         Column,
         Stream,
         Method,
+        DbFunction,
     }
 }

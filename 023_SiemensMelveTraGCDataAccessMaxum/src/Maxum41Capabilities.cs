@@ -116,11 +116,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // Maxum21PlusLike analyzers get 422 serial hardware and every other type gets 232.
             if (type == Network.AnalyzerStatusInterface.NetworkAnalyzerType.Maxum21PlusLike)
             {
-                SerialInterfaceHardware = SerialInterfaceType._422;
+                SerialInterfaceHardware = SerialInterfaceType.MaxumCac4;
             }
             else
             {
-                SerialInterfaceHardware = SerialInterfaceType._232;
+                SerialInterfaceHardware = SerialInterfaceType.MaxumPesos2;
             }
 
             // LogicalInterface configuration
@@ -138,7 +138,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             get
             {
-                return SysconHardwareRevision._003210deRbI;
+                return SysconHardwareRevision.Syscon1;
             }
         }
 

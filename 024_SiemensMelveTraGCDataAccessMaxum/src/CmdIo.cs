@@ -54,7 +54,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             {
                 // Balance, ignite and bridge control all write to the same app_detector row, each
                 // through its own column.
-                if (ioElement == IoElement.BALANCE)
+                if (ioElement == IoElement.DetectorForceBalance)
                 {
                     SqlUpdateBuilder builder = new SqlUpdateBuilder("app_detector");
                     builder.AddValueField("application_id", applicationId, true);
@@ -64,7 +64,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                     trace.Info(x => "[DetectorForceBalance] in CmdIo.cs, command executed: " + builder.ToString());
                     return true;
                 }
-                else if (ioElement == IoElement.IGNITE)
+                else if (ioElement == IoElement.DetectorIgnite)
                 {
                     SqlUpdateBuilder builder = new SqlUpdateBuilder("app_detector");
                     builder.AddValueField("application_id", applicationId, true);
@@ -74,7 +74,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                     trace.Info(x => "[DetectorFlameIgnite] in CmdIo.cs, command executed: " + builder.ToString());
                     return true;
                 }
-                else if (ioElement == IoElement.BRIDGE_CONTROL)
+                else if (ioElement == IoElement.DetectorBridgeToggle)
                 {
                     SqlUpdateBuilder builder = new SqlUpdateBuilder("app_detector");
                     builder.AddValueField("application_id", applicationId, true);
@@ -85,11 +85,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                     return true;
                 }
             }
-            else if (type == IoCommandIoType.Analog)
+            else if (type == IoCommandIoType.AnalogInput)
             {
                 // Only manual averaging is handled for analog I/O. It is written to the average
                 // column of appai.
-                if (ioElement == IoElement.MANUAL_AVERAGING)
+                if (ioElement == IoElement.RunManualAveraging)
                 {
                     SqlUpdateBuilder builder = new SqlUpdateBuilder("appai");
                     builder.AddValueField("application_id", applicationId, true);

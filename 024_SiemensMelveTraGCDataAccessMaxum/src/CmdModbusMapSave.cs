@@ -58,7 +58,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 updateBuilder.AddValueField("value", modbusMapItem.Value);
                 // Only ValueEuhi items carry an euhi_address column; other item types leave it out
                 // of the insert.
-                if (modbusMapItem.ItemType == ModbusItemType.ValueEuhi)
+                if (modbusMapItem.ItemType == ModbusItemType.RESULT)
                 {
                     int? orgEuhiAddress = modbusMapItem.EuhiAddress;
                     updateBuilder.AddValueField("euhi_address", orgEuhiAddress);
@@ -107,12 +107,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             switch (valuetype)
             {
-                case ModbusItemType.ValueEuhi: return "modbus_addmap_result";
-                case ModbusItemType.ValueCalibration: return "modbus_addmap_calibrate";
-                case ModbusItemType.Alarm: return "modbus_addmap_astat";
-                case ModbusItemType.ResultSet: return "modbus_addmap_euhi";
-                case ModbusItemType.ChromatogramEchg: return "modbus_addmap_echg";
-                case ModbusItemType.ChromatogramDchg: return "modbus_addmap_dchg";
+                case ModbusItemType.RESULT: return "modbus_addmap_result";
+                case ModbusItemType.CALIBRATE: return "modbus_addmap_calibrate";
+                case ModbusItemType.ANALYZERSTATUS: return "modbus_addmap_astat";
+                case ModbusItemType.EUHI: return "modbus_addmap_euhi";
+                case ModbusItemType.ECHG: return "modbus_addmap_echg";
+                case ModbusItemType.DCHG: return "modbus_addmap_dchg";
                 default: return "modbus_addmap";
             }
         }

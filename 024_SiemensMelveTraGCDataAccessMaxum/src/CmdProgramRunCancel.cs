@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.BusinessLogic.Dtos;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
@@ -27,7 +26,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             string traceText = "[ProgramRunCancelCommand] in Dto: Run=" + run.ToString();
             CS3Trace t = OBJECT.CS3Trace(this);
             string name = base.GetNameOf(this, "Execute()");
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoBeg, name));
+            log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoBeg, name));
 
             bool result = false;
             string cmd = string.Empty;
@@ -67,7 +66,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 t.Error(buttonPressed => "[ProgramRunCancelCommand] Error in Dto", err => error );
             }
 
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoEnd, name));
+            log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoEnd, name));
             return result;
         }
 

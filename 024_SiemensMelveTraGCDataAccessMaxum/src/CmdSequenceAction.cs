@@ -1,6 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.BusinessLogic.DirMethods;
-using Siemens.MelveTra.GC.BusinessLogic.Dtos;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DbAccess;
 using System.Globalization;

@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.BusinessLogic.Dtos;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
@@ -26,7 +25,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             CS3Trace t = OBJECT.CS3Trace(this);
             string name = base.GetNameOf(this, "Execute()");
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoBeg, name));
+            log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoBeg, name));
 
             bool result = false;
             string cmd = "";
@@ -37,7 +36,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
                 // Only the system_info row with id 1 is written.
                 cmd = "update " + _dbTable + " set flash_status = " + flashStatus.ToString() + "  where id = 1";
-                log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoSql, cmd));
+                log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoSql, cmd));
 
                 t.InfoHigh(buttonPressed => "[FlashStatusResetCommand] in Dto");
 
@@ -56,7 +55,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 t.Error(buttonPressed => "[FlashStatusResetCommand] Error in Dto");
             }
 
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoEnd, name));
+            log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoEnd, name));
             return result;
         }
 

@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.BusinessLogic.Dtos;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
@@ -26,7 +25,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             CS3Trace t = OBJECT.CS3Trace(this);
             string name = base.GetNameOf(this, "Execute()");
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoBeg, name));
+            log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoBeg, name));
 
             bool result = false;
             // The builder is created outside the try so the catch can log its statement.
@@ -45,12 +44,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 updateBuilder.AddValueField("date", date, false);
                 updateBuilder.AddValueField("time", time, false);
 
-                log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoSql, updateBuilder.ToString()));
+                log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoSql, updateBuilder.ToString()));
 
                 t.InfoHigh(buttonPressed => "[SetDateTimeCommand] in Dto");
 
-                string resultQuery = connection.ExecuteNonQuery(updateBuilder);
-                if ((resultQuery != null) || (resultQuery.Equals (string.Empty)))
+                bool resultQuery = connection.ExecuteNonQuery(updateBuilder);
+                if (resultQuery)
                 {
                     result = true;
                 }
@@ -64,7 +63,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 t.Error(buttonPressed => "[SetDateTimeCommand] Error in Dto");
             }
 
-            log.TraceEventDA(LoggingSeverity.Detail, string.Format(logInfoEnd, name));
+            log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoEnd, name));
             return result;
         }
 

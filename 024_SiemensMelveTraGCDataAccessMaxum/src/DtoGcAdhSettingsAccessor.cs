@@ -41,22 +41,22 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// </summary>
         private AdhHciFormats mapFormatToDto(int? encoded)
         {
-            if (!encoded.HasValue) return AdhHciFormats.Unknown;
+            if (!encoded.HasValue) return AdhHciFormats.NULL;
 
-            var result = AdhHciFormats.Unknown;
+            var result = AdhHciFormats.NULL;
             switch (encoded.Value)
             {
                 case 0:
-                    result = AdhHciFormats.Text;
+                    result = AdhHciFormats.HCI_H;
                     break;
                 case 1:
-                    result = AdhHciFormats.Map;
+                    result = AdhHciFormats.HCI_C01;
                     break;
                 case 2:
-                    result = AdhHciFormats.Chart;
+                    result = AdhHciFormats.HCI_C04;
                     break;
                 case 3:
-                    result = AdhHciFormats.Signals;
+                    result = AdhHciFormats.HCI_A;
                     break;
             }
 
@@ -71,15 +71,15 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             switch (adhHciFormats)
             {
-                case AdhHciFormats.Unknown:
+                case AdhHciFormats.NULL:
                     return null;
-                case AdhHciFormats.Text:
+                case AdhHciFormats.HCI_H:
                     return 0;
-                case AdhHciFormats.Map:
+                case AdhHciFormats.HCI_C01:
                     return 1;
-                case AdhHciFormats.Chart:
+                case AdhHciFormats.HCI_C04:
                     return 2;
-                case AdhHciFormats.Signals:
+                case AdhHciFormats.HCI_A:
                     return 3;
             }
             return null;

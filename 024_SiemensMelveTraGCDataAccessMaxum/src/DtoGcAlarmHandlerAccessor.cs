@@ -107,10 +107,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // digital output.
             switch (dto.DigitalOutputMode)
             {
-                case AlarmHandlerDigitalOutputMode.ActiveHigh:
+                case AlarmHandlerDigitalOutputMode.SetOnAlarmTo1:
                     dao.Dosetting = true;
                     break;
-                case AlarmHandlerDigitalOutputMode.ActiveLow:
+                case AlarmHandlerDigitalOutputMode.SetOnAlarmTo0:
                     dao.Dosetting = false;
                     break;
                 default:
@@ -133,13 +133,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // Stream_flag: null is not connected, 0 is local, 1 is global.
             switch (dto.ConnectedWithStream)
             {
-                case StreamConnectionMode.NotConnected:
+                case StreamConnectionMode.NULL:
                     dao.Stream_flag = null;
                     break;
-                case StreamConnectionMode.Local:
+                case StreamConnectionMode.PostAlarmToCurrentStream:
                     dao.Stream_flag = 0;
                     break;
-                case StreamConnectionMode.Global:
+                case StreamConnectionMode.PostAlarmToFlowingStream:
                     dao.Stream_flag = 1;
                     break;
                 default:
@@ -160,15 +160,15 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
             if (dao.Dosetting != null && dao.Dosetting.Value)
             {
-                dto.DigitalOutputMode = AlarmHandlerDigitalOutputMode.ActiveHigh;
+                dto.DigitalOutputMode = AlarmHandlerDigitalOutputMode.SetOnAlarmTo1;
             }
             else if (dao.Dosetting != null && !dao.Dosetting.Value)
             {
-                dto.DigitalOutputMode = AlarmHandlerDigitalOutputMode.ActiveLow;
+                dto.DigitalOutputMode = AlarmHandlerDigitalOutputMode.SetOnAlarmTo0;
             }
             else
             {
-                dto.DigitalOutputMode = AlarmHandlerDigitalOutputMode.NoDigitalOutput;
+                dto.DigitalOutputMode = AlarmHandlerDigitalOutputMode.Default;
             }
 
             dto.DigitalOutputId = dao.Doref;
@@ -177,16 +177,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             switch (dao.Stream_flag)
             {
                 case null:
-                    dto.ConnectedWithStream = StreamConnectionMode.NotConnected;
+                    dto.ConnectedWithStream = StreamConnectionMode.NULL;
                     break;
                 case 0:
-                    dto.ConnectedWithStream = StreamConnectionMode.Local;
+                    dto.ConnectedWithStream = StreamConnectionMode.PostAlarmToCurrentStream;
                     break;
                 case 1:
-                    dto.ConnectedWithStream = StreamConnectionMode.Global;
+                    dto.ConnectedWithStream = StreamConnectionMode.PostAlarmToFlowingStream;
                     break;
                 default:
-                    dto.ConnectedWithStream = StreamConnectionMode.Unkown;
+                    dto.ConnectedWithStream = StreamConnectionMode.Unknown;
                     break;
             }
         }

@@ -57,20 +57,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// </summary>
         private static GcAlarmType getDtoAlarmType(string daoAlarmType)
         {
-            GcAlarmType result = GcAlarmType.Unknown;
+            GcAlarmType result = GcAlarmType.OK;
             switch (daoAlarmType)
             {
                 case "!":
-                    result = GcAlarmType.Default;
+                    result = GcAlarmType.Error;
                     break;
                 case "?":
-                    result = GcAlarmType.Alert;
+                    result = GcAlarmType.Information;
                     break;
                 case "+":
                     result = GcAlarmType.Warning;
                     break;
                 default:
-                    result = GcAlarmType.Unknown;
+                    result = GcAlarmType.OK;
                     break;
             }
 

@@ -15,6 +15,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         , IDtoGcAppaiAccessor
     {
         /// <summary>
+        /// Single records are not created or read through this accessor; callers list them with
+        /// QueryList.
+        /// </summary>
+        public IDtoGcAppai CreateObject()
+        {
+            throw new NotSupportedException();
+        }
+
+        public IDtoGcAppai ReadObject(DtoGcAppaiCriteria criteria)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
         /// Query for list.
         /// </summary>
         /// <param name="criteria">The criteria.</param>

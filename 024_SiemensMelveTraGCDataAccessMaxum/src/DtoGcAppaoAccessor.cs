@@ -14,6 +14,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         : DtoAccessorBase
         , IDtoGcAppaoAccessor
     {
+        /// <summary>
+        /// Single records are not created or read through this accessor; callers list them with
+        /// QueryList.
+        /// </summary>
+        public IDtoGcAppao CreateObject()
+        {
+            throw new NotSupportedException();
+        }
+
+        public IDtoGcAppao ReadObject(DtoGcAppaoCriteria criteria)
+        {
+            throw new NotSupportedException();
+        }
+
 
         /// <summary>
         /// Query for list.

@@ -14,6 +14,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         : DtoAccessorBase
         , IDtoGcAppdiAccessor
     {
+        /// <summary>
+        /// Single records are not created or read through this accessor; callers list them with
+        /// QueryList.
+        /// </summary>
+        public IDtoGcAppdi CreateObject()
+        {
+            throw new NotSupportedException();
+        }
+
+        public IDtoGcAppdi ReadObject(DtoGcAppdiCriteria criteria)
+        {
+            throw new NotSupportedException();
+        }
+
 
         /// <summary>
         /// Query for list.

@@ -13,6 +13,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
     /// </summary>
     public class DtoGcAppdoAccessor : DtoAccessorBase, IDtoGcDigitalOutputAccessor
     {
+        /// <summary>
+        /// Single records are not created or read through this accessor; callers list them with
+        /// QueryList.
+        /// </summary>
+        public IDtoGcDigitalOutput CreateObject()
+        {
+            throw new NotSupportedException();
+        }
+
+        public IDtoGcDigitalOutput ReadObject(DtoGcDigitalOutputCriteria criteria)
+        {
+            throw new NotSupportedException();
+        }
+
         DaoGcAppdoAccessor internalAccessor = new DaoGcAppdoAccessor();
 
         #region IDtoGcDigitalOutputAccessor Members

@@ -4,7 +4,6 @@ using System.Data.Linq;
 
 using Siemens.MelveTra.GC.BusinessLogic;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.BusinessLogic.Exceptions;
 
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
@@ -76,11 +75,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum{
 			}
 
 			if (val_status == 1) {
-				return ValidationStatus.Valid;
+				return ValidationStatus.ValidationSuccessful;
 			}
 
 			if (val_status  == 2) {
-				return ValidationStatus.Invalid;
+				return ValidationStatus.ValidationFailed;
 			}
 
 			return ValidationStatus.Unknown;
@@ -96,11 +95,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum{
 			}
 
 			if (cal_status == 1) {
-				return CalibrationStatus.Calibrated;
+				return CalibrationStatus.CalibrationSuccessful;
 			}
 
 			if (cal_status == 2) {
-				return CalibrationStatus.NotCalibrated;
+				return CalibrationStatus.CalibrationFailed;
 			}
 
 			return CalibrationStatus.Unknown;
@@ -115,47 +114,47 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum{
 		/// </summary>
 		GcRunMode MapInternalIntegerToGcRunMode(int? val) {
 
-			var mode =GcRunMode.INITIALIZATION;
+			var mode =GcRunMode.Hold;
 
 			switch (val ?? 0) {
 				case 0:
-					mode = GcRunMode.INITIALIZATION;
+					mode = GcRunMode.Hold;
 					break;
 				case 1:
-					mode = GcRunMode.CONDITIONING;
+					mode = GcRunMode.Running;
 					break;
 				case 2:
-					mode = GcRunMode.RELEASE;
+					mode = GcRunMode.Purging;
 					break;
 				case 3:
-					mode = GcRunMode.OFFLINE;
+					mode = GcRunMode.Waiting;
 					break;
 				case 4:
-					mode = GcRunMode.INTERRUPT;
+					mode = GcRunMode.Run;
 					break;
 				case 5:
-					mode = GcRunMode.RELEASING;
+					mode = GcRunMode.Halt;
 					break;
 				case 6:
-					mode = GcRunMode.RESTART;
+					mode = GcRunMode.Reprocessing;
 					break;
 				case 7:
-					mode = GcRunMode.RUN;
+					mode = GcRunMode.Finished;
 					break;
 				case 8:
-					mode = GcRunMode.RUNONE;
+					mode = GcRunMode.ReprocessAndHold;
 					break;
 				case 9:
-					mode = GcRunMode.SHUTDOWN;
+					mode = GcRunMode.Loading;
 					break;
 				case 10:
-					mode = GcRunMode.STANDBY;
+					mode = GcRunMode.Calibrating;
 					break;
 				case 11:
-					mode = GcRunMode.STOP;
+					mode = GcRunMode.Error;
 					break;
 				case 12:
-					mode = GcRunMode.SUSPEND;
+					mode = GcRunMode.PgmWait;
 					break;
 			}
 

@@ -11,6 +11,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
     /// </summary>
     public class DtoGcDetectorAccessor : DtoAccessorBase, IDtoGcDetectorAccessor
     {
+        /// <summary>
+        /// Single records are not created or read through this accessor; callers list them with
+        /// QueryList.
+        /// </summary>
+        public IDtoGcDetector CreateObject()
+        {
+            throw new NotSupportedException();
+        }
+
+        public IDtoGcDetector ReadObject(DtoGcDetectorCriteria criteria)
+        {
+            throw new NotSupportedException();
+        }
+
         private DaoGcAppDetectorAccessor internalAccessor = new DaoGcAppDetectorAccessor();
 
         #region IDtoGcDetectorAccessor Members

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DbAccess;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
 

@@ -1,7 +1,6 @@
 using System;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
-using DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum
 {
@@ -97,10 +96,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			int? intValue = null;	
 			switch(value)
 			{
-				case GroupType.Peak:
+				case GroupType.One:
 					intValue = 1;
 					break;
-				case GroupType.ValleyValley:
+				case GroupType.Two:
 					intValue = 2;
 					break;
 			}
@@ -113,14 +112,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 		/// </summary>
 		private static GroupType GroupTypeMapToDto(int? value)
 		{
-			GroupType groupType = GroupType.Undefined;	
+			GroupType groupType = GroupType.NULL;	
 			if (value != null){// nullable types must always be verified for null
 				switch((int)value){
 					case 1:
-						groupType = GroupType.Peak;
+						groupType = GroupType.One;
 						break;
 					case 2:
-						groupType = GroupType.ValleyValley;
+						groupType = GroupType.Two;
 						break;
 					default:
 						groupType = GroupType.Unknown;
@@ -138,13 +137,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			int? intValue = null;	
 			switch(value)
 			{
-				case ConcentrationFlagType.Linear:
+				case ConcentrationFlagType.Zero:
 					intValue = 0;
 					break;
-				case ConcentrationFlagType.Quadratic:
+				case ConcentrationFlagType.One:
 					intValue = 1;
 					break;
-				case ConcentrationFlagType.GroupAverage:
+				case ConcentrationFlagType.Five:
 					intValue = 5;
 					break;
 			}
@@ -156,17 +155,17 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 		/// </summary>
 		private static ConcentrationFlagType ConcentrationFlagTypeMapToDto(int? value)
 		{
-			ConcentrationFlagType concentrationFlagType = ConcentrationFlagType.Undefined;	
+			ConcentrationFlagType concentrationFlagType = ConcentrationFlagType.NULL;	
 			if (value != null){// nullable types must always be verified for null
 				switch((int)value){
 					case 0:
-						concentrationFlagType = ConcentrationFlagType.Linear;
+						concentrationFlagType = ConcentrationFlagType.Zero;
 						break;
 					case 1:
-						concentrationFlagType = ConcentrationFlagType.Quadratic;
+						concentrationFlagType = ConcentrationFlagType.One;
 						break;
 					case 5:
-						concentrationFlagType = ConcentrationFlagType.GroupAverage;
+						concentrationFlagType = ConcentrationFlagType.Five;
 						break;
 					default:
 						concentrationFlagType = ConcentrationFlagType.Unknown;
@@ -184,13 +183,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			int? intValue = null;	
 			switch(value)
 			{
-				case FitErrorType.NoError:
+				case FitErrorType.Zero:
 					intValue = 0;
 					break;
-				case FitErrorType.Error:
+				case FitErrorType.One:
 					intValue = 1;
 					break;
-				case FitErrorType.InvalidIntegration:
+				case FitErrorType.Sixtyfour:
 					intValue = 64;
 					break;
 			}
@@ -203,17 +202,17 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 		/// </summary>
 		private static FitErrorType FitErrorTypeMapToDto(int? value)
 		{
-			FitErrorType fitErrorType = FitErrorType.Undefined;	
+			FitErrorType fitErrorType = FitErrorType.NULL;	
 			if (value != null){// nullable types must always be verified for null
 				switch((int)value){
 					case 0:
-						fitErrorType = FitErrorType.NoError;
+						fitErrorType = FitErrorType.Zero;
 						break;
 					case 1:
-						fitErrorType = FitErrorType.Error;
+						fitErrorType = FitErrorType.One;
 						break;
 					case 64:
-						fitErrorType = FitErrorType.InvalidIntegration;
+						fitErrorType = FitErrorType.Sixtyfour;
 						break;
 					default:
 						fitErrorType = FitErrorType.Unknown;
@@ -227,13 +226,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			int? intValue = null;	
 			switch(value)
 			{
-				case ConcentrationErrorType.NoError:
+				case ConcentrationErrorType.Zero:
 					intValue = 0;
 					break;
-				case ConcentrationErrorType.Error:
+				case ConcentrationErrorType.One:
 					intValue = 1;
 					break;
-				case ConcentrationErrorType.InvalidIntegration:
+				case ConcentrationErrorType.Sixtyfour:
 					intValue = 64;
 					break;
 			}
@@ -245,17 +244,17 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 		/// </summary>
 		private static ConcentrationErrorType ConcentrationErrorTypeMapToDto(int? value)
 		{
-			ConcentrationErrorType concentrationErrorType = ConcentrationErrorType.Undefined;	
+			ConcentrationErrorType concentrationErrorType = ConcentrationErrorType.NULL;	
 			if (value != null){// nullable types must always be verified for null
 				switch((int)value){
 					case 0:
-						concentrationErrorType = ConcentrationErrorType.NoError;
+						concentrationErrorType = ConcentrationErrorType.Zero;
 						break;
 					case 1:
-						concentrationErrorType = ConcentrationErrorType.Error;
+						concentrationErrorType = ConcentrationErrorType.One;
 						break;
 					case 64:
-						concentrationErrorType = ConcentrationErrorType.InvalidIntegration;
+						concentrationErrorType = ConcentrationErrorType.Sixtyfour;
 						break;
 					default:
 						concentrationErrorType = ConcentrationErrorType.Unknown;

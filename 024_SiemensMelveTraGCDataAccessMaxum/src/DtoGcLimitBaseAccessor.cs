@@ -85,7 +85,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			dto.HighHighAlarmHandlerId = dao.Hihialarmref;
 
 			// The row holds no limit type, so every limit read here carries Undefined.
-			dto.Type = LimitType.Undefined;
+			dto.Type = LimitType.AnalogLimit;
 
 			dto.LowLowLimit = dao.Lolovalue;
 			dto.LowLimit = dao.Lovalue;

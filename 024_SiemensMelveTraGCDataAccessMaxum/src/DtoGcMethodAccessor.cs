@@ -68,17 +68,17 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 switch (type.Value)
                 {
                     case 0:
-                        return MethodType.Calibration;
+                        return MethodType.EZChrom;
                     case 4:
-                        return MethodType.Analysis;
+                        return MethodType.Quantra;
                     case 8:
-                        return MethodType.Tuning;
+                        return MethodType.SimClock;
                     default:
-                        return MethodType.None;
+                        return MethodType.Unknown;
                 }
             }
 
-            return MethodType.None;
+            return MethodType.Unknown;
         }
 
         #endregion Mapping Helpers

@@ -32,7 +32,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             {
                 // Rows in the normal table whose value type maps to Result are skipped. Result
                 // items are taken only from the result table read next.
-                if(InterfaceEnumsConverters.MapStringToModbusItemType(dao.Value_type) != ModbusItemType.Result)
+                if(InterfaceEnumsConverters.MapStringToModbusItemType(dao.Value_type) != ModbusItemType.RESULT)
                 {
                     dto = new DtoGcModbusMapItem();
                     MapDaoToDto(dao, dto);
@@ -81,7 +81,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             cs3t.Info();
             // The item type picks the table. Result items go to the result table and every other
             // type goes to the normal map table.
-            if (dto.ItemType == ModbusItemType.Result)
+            if (dto.ItemType == ModbusItemType.RESULT)
             {
                 internalResultAccessor.SetDbConnection(_con);
                 var dao = internalResultAccessor.CreateObject();

@@ -1,7 +1,6 @@
 using System;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
-using DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum
 {

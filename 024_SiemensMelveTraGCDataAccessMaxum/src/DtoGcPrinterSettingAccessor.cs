@@ -57,23 +57,23 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             if (encoded == null)
             {
-                return PrinterType.None;
+                return PrinterType.NULL;
             }
 
             switch (encoded.Value)
             {
                 case 1:
-                    return PrinterType.HniRemote;
+                    return PrinterType.ADH_Standard;
                 case 2:
-                    return PrinterType.Okidata;
+                    return PrinterType.ADH_Alternative;
                 case 3:
-                    return PrinterType.QmsRemote;
+                    return PrinterType.TCP;
                 case 4:
-                    return PrinterType.FfLocal;
+                    return PrinterType.Email;
                 case 5:
-                    return PrinterType.QmsHardcopy;
+                    return PrinterType.PrintClient;
                 default:
-                    return PrinterType.None;
+                    return PrinterType.NULL;
             }
         }
 
@@ -85,17 +85,17 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             switch (printerType)
             {
-                case PrinterType.None:
+                case PrinterType.NULL:
                     return null;
-                case PrinterType.HniRemote:
+                case PrinterType.ADH_Standard:
                     return 1;
-                case PrinterType.Okidata:
+                case PrinterType.ADH_Alternative:
                     return 2;
-                case PrinterType.QmsRemote:
+                case PrinterType.TCP:
                     return 3;
-                case PrinterType.FfLocal:
+                case PrinterType.Email:
                     return 4;
-                case PrinterType.QmsHardcopy:
+                case PrinterType.PrintClient:
                     return 5;
                 default:
                     return null;

@@ -4,7 +4,6 @@ using System.Data.Linq;
 
 using Siemens.MelveTra.GC.BusinessLogic;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.BusinessLogic.Exceptions;
 
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DataAccess.Maxum.Generated;

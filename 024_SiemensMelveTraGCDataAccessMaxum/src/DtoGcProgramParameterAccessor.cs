@@ -84,50 +84,50 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             switch (value)
             {
-                case ProgramParameterTableToQueryType.None:
+                case ProgramParameterTableToQueryType.NULL:
                     // Null in the column means no table is queried.
                     return null;
 
-                case ProgramParameterTableToQueryType.Configuration:
+                case ProgramParameterTableToQueryType.AI:
                     return 1;
 
-                case ProgramParameterTableToQueryType.GcPrograms:
+                case ProgramParameterTableToQueryType.DI:
                     return 2;
 
-                case ProgramParameterTableToQueryType.GcComponentGroups:
+                case ProgramParameterTableToQueryType.ResultBufferedValue:
                     return 3;
 
-                case ProgramParameterTableToQueryType.GcMethods:
+                case ProgramParameterTableToQueryType.ResultSavedValue:
                     return 4;
 
-                case ProgramParameterTableToQueryType.GcComponents:
+                case ProgramParameterTableToQueryType.ExternResultSavedValue:
                     return 5;
 
-                case ProgramParameterTableToQueryType.GcIntegrationAlgorithms:
+                case ProgramParameterTableToQueryType.StreamCurrentError:
                     return 6;
 
-                case ProgramParameterTableToQueryType.GcIntegrationParameters:
+                case ProgramParameterTableToQueryType.StreamCurrentWarning:
                     return 7;
 
-                case ProgramParameterTableToQueryType.GcDetectors:
+                case ProgramParameterTableToQueryType.ApplicationCurrentError:
                     return 8;
 
-                case ProgramParameterTableToQueryType.GcSignals:
+                case ProgramParameterTableToQueryType.ApplicationCurrentWarning:
                     return 9;
 
-                case ProgramParameterTableToQueryType.GcValves:
+                case ProgramParameterTableToQueryType.FlowingStream:
                     return 10;
 
-                case ProgramParameterTableToQueryType.GcRemoteDevices:
+                case ProgramParameterTableToQueryType.ApplicationMode:
                     return 11;
 
-                case ProgramParameterTableToQueryType.GcServices:
+                case ProgramParameterTableToQueryType.ActiveSequenceId:
                     return 12;
 
-                case ProgramParameterTableToQueryType.GcSoftwareServices:
+                case ProgramParameterTableToQueryType.NextSequenceId:
                     return 13;
 
-                case ProgramParameterTableToQueryType.GcUsers:
+                case ProgramParameterTableToQueryType.DO:
                     return 14;
             }
 
@@ -142,7 +142,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// </summary>
         private static ProgramParameterTableToQueryType ProgramParameterTableToQueryTypeMapToDto(int? value)
         {
-            ProgramParameterTableToQueryType result = ProgramParameterTableToQueryType.None;
+            ProgramParameterTableToQueryType result = ProgramParameterTableToQueryType.NULL;
 
             if (value != null)
             {
@@ -150,46 +150,46 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 switch (nonNullable)
                 {
                     case 1:
-                        result = ProgramParameterTableToQueryType.Configuration;
+                        result = ProgramParameterTableToQueryType.AI;
                         break;
                     case 2:
-                        result = ProgramParameterTableToQueryType.GcPrograms;
+                        result = ProgramParameterTableToQueryType.DI;
                         break;
                     case 3:
-                        result = ProgramParameterTableToQueryType.GcComponentGroups;
+                        result = ProgramParameterTableToQueryType.ResultBufferedValue;
                         break;
                     case 4:
-                        result = ProgramParameterTableToQueryType.GcMethods;
+                        result = ProgramParameterTableToQueryType.ResultSavedValue;
                         break;
                     case 5:
-                        result = ProgramParameterTableToQueryType.GcComponents;
+                        result = ProgramParameterTableToQueryType.ExternResultSavedValue;
                         break;
                     case 6:
-                        result = ProgramParameterTableToQueryType.GcIntegrationAlgorithms;
+                        result = ProgramParameterTableToQueryType.StreamCurrentError;
                         break;
                     case 7:
-                        result = ProgramParameterTableToQueryType.GcIntegrationParameters;
+                        result = ProgramParameterTableToQueryType.StreamCurrentWarning;
                         break;
                     case 8:
-                        result = ProgramParameterTableToQueryType.GcDetectors;
+                        result = ProgramParameterTableToQueryType.ApplicationCurrentError;
                         break;
                     case 9:
-                        result = ProgramParameterTableToQueryType.GcSignals;
+                        result = ProgramParameterTableToQueryType.ApplicationCurrentWarning;
                         break;
                     case 10:
-                        result = ProgramParameterTableToQueryType.GcValves;
+                        result = ProgramParameterTableToQueryType.FlowingStream;
                         break;
                     case 11:
-                        result = ProgramParameterTableToQueryType.GcRemoteDevices;
+                        result = ProgramParameterTableToQueryType.ApplicationMode;
                         break;
                     case 12:
-                        result = ProgramParameterTableToQueryType.GcServices;
+                        result = ProgramParameterTableToQueryType.ActiveSequenceId;
                         break;
                     case 13:
-                        result = ProgramParameterTableToQueryType.GcSoftwareServices;
+                        result = ProgramParameterTableToQueryType.NextSequenceId;
                         break;
                     case 14:
-                        result = ProgramParameterTableToQueryType.GcUsers;
+                        result = ProgramParameterTableToQueryType.DO;
                         break;
                     default:
                         result = ProgramParameterTableToQueryType.Unknown;

@@ -36,11 +36,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // negative code gives Time.
             if (dao.Freq_unit != null && dao.Freq_unit > 0)
             {
-                dto.ScheduleMode = ProgramScheduleMode.Frequency;
+                dto.ScheduleMode = ProgramScheduleMode.Cyclic;
             }
             else
             {
-                dto.ScheduleMode = ProgramScheduleMode.Time;
+                dto.ScheduleMode = ProgramScheduleMode.Scheduled;
             }
         }
 
@@ -53,7 +53,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
             // Only the fields for the chosen mode are kept and the other pair is cleared, so a
             // saved record never holds both. Any mode other than Time is saved as an interval.
-            if (dto.ScheduleMode == ProgramScheduleMode.Time)
+            if (dto.ScheduleMode == ProgramScheduleMode.Scheduled)
             {
                 dao.Schedule_time = dto.ScheduleTime;
                 dao.Schedule_day = dto.ScheduleDay;
@@ -113,19 +113,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             switch (value)
             {
-                case ProgramScheduleTimeUnitType.None:
+                case ProgramScheduleTimeUnitType.NULL:
                     return null;
 
-                case ProgramScheduleTimeUnitType.Minutes:
+                case ProgramScheduleTimeUnitType.Minute:
                     return 1;
 
-                case ProgramScheduleTimeUnitType.Hours:
+                case ProgramScheduleTimeUnitType.Hour:
                     return 2;
 
-                case ProgramScheduleTimeUnitType.Days:
+                case ProgramScheduleTimeUnitType.Day:
                     return 3;
 
-                case ProgramScheduleTimeUnitType.Injections:
+                case ProgramScheduleTimeUnitType.Second:
                     return 4;
             }
 
@@ -137,23 +137,23 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// </summary>
         private static ProgramScheduleTimeUnitType ProgramScheduleTimeUnitTypeMapToDto(int? value)
         {
-            ProgramScheduleTimeUnitType result = ProgramScheduleTimeUnitType.None;
+            ProgramScheduleTimeUnitType result = ProgramScheduleTimeUnitType.NULL;
             if (value != null)
             {
                 int nonNullable = (int)value;
                 switch (nonNullable)
                 {
                     case 1:
-                        result = ProgramScheduleTimeUnitType.Minutes;
+                        result = ProgramScheduleTimeUnitType.Minute;
                         break;
                     case 2:
-                        result = ProgramScheduleTimeUnitType.Hours;
+                        result = ProgramScheduleTimeUnitType.Hour;
                         break;
                     case 3:
-                        result = ProgramScheduleTimeUnitType.Days;
+                        result = ProgramScheduleTimeUnitType.Day;
                         break;
                     case 4:
-                        result = ProgramScheduleTimeUnitType.Injections;
+                        result = ProgramScheduleTimeUnitType.Second;
                         break;
                     default:
                         result = ProgramScheduleTimeUnitType.Unknown;

@@ -80,19 +80,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             switch (value)
             {
                 // GcRemote is saved as null, not 0. The reader accepts both.
-                case RemoteAnalyzerType.GcRemote: result = null; break;
-                case RemoteAnalyzerType.Stratus: result = 16; break;
-                case RemoteAnalyzerType.X90: result = 17; break;
-                case RemoteAnalyzerType.GcGateway: result = 18; break;
-                case RemoteAnalyzerType.X50: result = 32; break;
-                case RemoteAnalyzerType.ChromLink50: result = 64; break;
-                case RemoteAnalyzerType.ChromLink100: result = 65; break;
-                case RemoteAnalyzerType.X97: result = 96; break;
-                case RemoteAnalyzerType.X100: result = 112; break;
-                case RemoteAnalyzerType.GasMate: result = -128; break;
-                case RemoteAnalyzerType.EnviroPro: result = -111; break;
-                case RemoteAnalyzerType.EnviroSafe: result = -110; break;
-                case RemoteAnalyzerType.MiniGasMate: result = -109; break;
+                case RemoteAnalyzerType.Maxum: result = null; break;
+                case RemoteAnalyzerType.Maxum_17: result = 16; break;
+                case RemoteAnalyzerType.Maxum_18: result = 17; break;
+                case RemoteAnalyzerType.AdhAttachedAnalyzer: result = 18; break;
+                case RemoteAnalyzerType.NAU: result = 32; break;
+                case RemoteAnalyzerType.NAU_65: result = 64; break;
+                case RemoteAnalyzerType.MicroSAM: result = 65; break;
+                case RemoteAnalyzerType.CGA: result = 96; break;
+                case RemoteAnalyzerType.Quantra: result = 112; break;
+                case RemoteAnalyzerType.PGC302: result = -128; break;
+                case RemoteAnalyzerType.PGC202: result = -111; break;
+                case RemoteAnalyzerType.PGC102: result = -110; break;
+                case RemoteAnalyzerType.VirtualAnalyzer: result = -109; break;
                 // NotSupported falls through to null, and null reads back as GcRemote. An unknown
                 // stored code therefore turns into GcRemote after being read and saved.
                 default: result = null; break;
@@ -108,7 +108,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// <returns>return business logic enum</returns>
         private static RemoteAnalyzerType AnalyzerTypeMapToDto(int? value)
         {
-            RemoteAnalyzerType result = RemoteAnalyzerType.NotSupported;
+            RemoteAnalyzerType result = RemoteAnalyzerType.Unknown;
 
             if (value.HasValue)
             {
@@ -116,25 +116,25 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 // branch, not here.
                 switch (value)
                 {
-                    case 0: result = RemoteAnalyzerType.GcRemote; break;
-                    case 16: result = RemoteAnalyzerType.Stratus; break;
-                    case 17: result = RemoteAnalyzerType.X90; break;
-                    case 18: result = RemoteAnalyzerType.GcGateway; break;
-                    case 32: result = RemoteAnalyzerType.X50; break;
-                    case 64: result = RemoteAnalyzerType.ChromLink50; break;
-                    case 65: result = RemoteAnalyzerType.ChromLink100; break;
-                    case 96: result = RemoteAnalyzerType.X97; break;
-                    case 112: result = RemoteAnalyzerType.X100; break;
-                    case -128: result = RemoteAnalyzerType.GasMate; break;
-                    case -111: result = RemoteAnalyzerType.EnviroPro; break;
-                    case -110: result = RemoteAnalyzerType.EnviroSafe; break;
-                    case -109: result = RemoteAnalyzerType.MiniGasMate; break;
-                    default: result = RemoteAnalyzerType.NotSupported; break;
+                    case 0: result = RemoteAnalyzerType.Maxum; break;
+                    case 16: result = RemoteAnalyzerType.Maxum_17; break;
+                    case 17: result = RemoteAnalyzerType.Maxum_18; break;
+                    case 18: result = RemoteAnalyzerType.AdhAttachedAnalyzer; break;
+                    case 32: result = RemoteAnalyzerType.NAU; break;
+                    case 64: result = RemoteAnalyzerType.NAU_65; break;
+                    case 65: result = RemoteAnalyzerType.MicroSAM; break;
+                    case 96: result = RemoteAnalyzerType.CGA; break;
+                    case 112: result = RemoteAnalyzerType.Quantra; break;
+                    case -128: result = RemoteAnalyzerType.PGC302; break;
+                    case -111: result = RemoteAnalyzerType.PGC202; break;
+                    case -110: result = RemoteAnalyzerType.PGC102; break;
+                    case -109: result = RemoteAnalyzerType.VirtualAnalyzer; break;
+                    default: result = RemoteAnalyzerType.Unknown; break;
                 }
             }
             else
             {
-                result = RemoteAnalyzerType.GcRemote;
+                result = RemoteAnalyzerType.Maxum;
             }
 
             return result;

@@ -163,52 +163,52 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
     /// </summary>
     private SequenceEntryRunType MapRunTypeToDto(int? intValue)
     {
-      var sequenceEntryRunType = SequenceEntryRunType.RunOnce;
+      var sequenceEntryRunType = SequenceEntryRunType.Undefined;
 
       if (intValue != null)
       {
         var runType = intValue.Value;
 
-        if (testForFlag(runType, (int) SequenceEntryRunType.Continuous))
+        if (testForFlag(runType, (int) SequenceEntryRunType.Process))
         {
-          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.Continuous;
+          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.Process;
         }
 
-        if (testForFlag(runType, (int) SequenceEntryRunType.Random))
+        if (testForFlag(runType, (int) SequenceEntryRunType.Calibration))
         {
-          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.Random;
+          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.Calibration;
         }
 
         // From here the masks are literals rather than enum values, so changing an enum value does
         // not change what these checks match.
         if (testForFlag(runType, 524288))
         {
-          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.Wait_Event1;
+          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.ClearAll;
         }
 
         if (testForFlag(runType, 1048576))
         {
-          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.Wait_Event2;
+          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.ClearLevel;
         }
 
         if (testForFlag(runType, 4194304))
         {
-          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.RandomStartPoint;
+          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.AverageReplicates;
         }
 
         if (testForFlag(runType, 8388608))
         {
-          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.RandomAnalysis;
+          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.ClearReplicates;
         }
 
         if (testForFlag(runType, 536870912))
         {
-          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.ForceSample;
+          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.BaselineAcquisition;
         }
 
         if (testForFlag(runType, 1073741824))
         {
-          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.CalValveHold;
+          sequenceEntryRunType = sequenceEntryRunType | SequenceEntryRunType.UseSavedChromatograms;
         }
       }
 
@@ -224,19 +224,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
     {
       int? runType = null;
 
-      if (sequenceEntryRunType != SequenceEntryRunType.RunOnce)
+      if (sequenceEntryRunType != SequenceEntryRunType.Undefined)
       {
         runType = 0;
 
         // Adding equals OR-ing only while no two flag values share a bit.
-        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.Continuous)) runType = runType + (int) SequenceEntryRunType.Continuous;
-        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.Random)) runType = runType + (int) SequenceEntryRunType.Random;
-        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.Wait_Event1)) runType = runType + (int) SequenceEntryRunType.Wait_Event1;
-        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.Wait_Event2)) runType = runType + (int) SequenceEntryRunType.Wait_Event2;
-        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.RandomStartPoint)) runType = runType + (int) SequenceEntryRunType.RandomStartPoint;
-        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.RandomAnalysis)) runType = runType + (int) SequenceEntryRunType.RandomAnalysis;
-        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.ForceSample)) runType = runType + 536870912;
-        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.CalValveHold)) runType = runType + 1073741824;
+        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.Process)) runType = runType + (int) SequenceEntryRunType.Process;
+        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.Calibration)) runType = runType + (int) SequenceEntryRunType.Calibration;
+        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.ClearAll)) runType = runType + (int) SequenceEntryRunType.ClearAll;
+        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.ClearLevel)) runType = runType + (int) SequenceEntryRunType.ClearLevel;
+        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.AverageReplicates)) runType = runType + (int) SequenceEntryRunType.AverageReplicates;
+        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.ClearReplicates)) runType = runType + (int) SequenceEntryRunType.ClearReplicates;
+        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.BaselineAcquisition)) runType = runType + 536870912;
+        if (testForFlag(sequenceEntryRunType, SequenceEntryRunType.UseSavedChromatograms)) runType = runType + 1073741824;
       }
 
       return runType;

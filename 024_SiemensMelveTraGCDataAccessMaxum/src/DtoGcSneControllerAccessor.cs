@@ -102,10 +102,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
             switch (value)
             {
-                case SneLoadOptionType.Undefined: mapped_value = null; break;
-                case SneLoadOptionType.Not_Active: mapped_value = 0; break;
-                case SneLoadOptionType.Minor: mapped_value = 1; break;
-                case SneLoadOptionType.Major: mapped_value = 2; break;
+                case SneLoadOptionType.NULL: mapped_value = null; break;
+                case SneLoadOptionType.TftpLoadOption: mapped_value = 0; break;
+                case SneLoadOptionType.OsLoad: mapped_value = 1; break;
+                case SneLoadOptionType.AppLoad: mapped_value = 2; break;
             }
 
             return mapped_value;
@@ -117,16 +117,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// </summary>
         private static SneLoadOptionType SneLoadOptionTypeMapToDto(int? value)
         {
-            SneLoadOptionType mapped_value = SneLoadOptionType.Undefined;
+            SneLoadOptionType mapped_value = SneLoadOptionType.NULL;
 
             if (value.HasValue)
             {
                 switch (value.Value)
                 {
-                    case 0: mapped_value = SneLoadOptionType.Not_Active; break;
-                    case 1: mapped_value = SneLoadOptionType.Minor; break;
-                    case 2: mapped_value = SneLoadOptionType.Major; break;
-                    default: mapped_value = SneLoadOptionType.Illegal_Value; break;
+                    case 0: mapped_value = SneLoadOptionType.TftpLoadOption; break;
+                    case 1: mapped_value = SneLoadOptionType.OsLoad; break;
+                    case 2: mapped_value = SneLoadOptionType.AppLoad; break;
+                    default: mapped_value = SneLoadOptionType.Unknown; break;
                 }
             }
             return mapped_value;
@@ -142,15 +142,15 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
             switch (value)
             {
-                case SneLoadStatusType.Undefined: mapped_value = null; break;
-                case SneLoadStatusType.Normal: mapped_value = 0; break;
-                case SneLoadStatusType.Minor: mapped_value = 1; break;
-                case SneLoadStatusType.Medium: mapped_value = 2; break;
-                case SneLoadStatusType.Major: mapped_value = 3; break;
-                case SneLoadStatusType.Critical: mapped_value = 4; break;
-                case SneLoadStatusType.Wait: mapped_value = 5; break;
-                case SneLoadStatusType.Measure: mapped_value = 6; break;
-                case SneLoadStatusType.Sbys: mapped_value = 7; break;
+                case SneLoadStatusType.NULL: mapped_value = null; break;
+                case SneLoadStatusType.Complete: mapped_value = 0; break;
+                case SneLoadStatusType.OsLoading: mapped_value = 1; break;
+                case SneLoadStatusType.AppLoading: mapped_value = 2; break;
+                case SneLoadStatusType.DataLoading: mapped_value = 3; break;
+                case SneLoadStatusType.ErasingFlash: mapped_value = 4; break;
+                case SneLoadStatusType.ProgrammingFlash: mapped_value = 5; break;
+                case SneLoadStatusType.Error: mapped_value = 6; break;
+                case SneLoadStatusType.VerifyFileExists: mapped_value = 7; break;
             }
 
             return mapped_value;
@@ -162,21 +162,21 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// </summary>
         private static SneLoadStatusType SneLoadStatusTypeMapToDto(int? value)
         {
-            SneLoadStatusType mapped_value = SneLoadStatusType.Undefined;
+            SneLoadStatusType mapped_value = SneLoadStatusType.NULL;
 
             if (value.HasValue)
             {
                 switch (value.Value)
                 {
-                    case 0: mapped_value = SneLoadStatusType.Normal; break;
-                    case 1: mapped_value = SneLoadStatusType.Minor; break;
-                    case 2: mapped_value = SneLoadStatusType.Medium; break;
-                    case 3: mapped_value = SneLoadStatusType.Major; break;
-                    case 4: mapped_value = SneLoadStatusType.Critical; break;
-                    case 5: mapped_value = SneLoadStatusType.Wait; break;
-                    case 6: mapped_value = SneLoadStatusType.Measure; break;
-                    case 7: mapped_value = SneLoadStatusType.Sbys; break;
-                    default: mapped_value = SneLoadStatusType.Illegal_Value; break;
+                    case 0: mapped_value = SneLoadStatusType.Complete; break;
+                    case 1: mapped_value = SneLoadStatusType.OsLoading; break;
+                    case 2: mapped_value = SneLoadStatusType.AppLoading; break;
+                    case 3: mapped_value = SneLoadStatusType.DataLoading; break;
+                    case 4: mapped_value = SneLoadStatusType.ErasingFlash; break;
+                    case 5: mapped_value = SneLoadStatusType.ProgrammingFlash; break;
+                    case 6: mapped_value = SneLoadStatusType.Error; break;
+                    case 7: mapped_value = SneLoadStatusType.VerifyFileExists; break;
+                    default: mapped_value = SneLoadStatusType.Unknown; break;
                 }
             }
 

@@ -65,11 +65,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             {
                 switch (value)
                 {
-                    case RuleType.None: naturalValue = null; break;
-                    case RuleType.Ppm: naturalValue = 0; break;
-                    case RuleType.Sigma: naturalValue = 1; break;
-                    case RuleType.Percent: naturalValue = 2; break;
-                    case RuleType.Sd: naturalValue = 4; break;
+                    case RuleType.NULL: naturalValue = null; break;
+                    case RuleType.MeanHigh: naturalValue = 0; break;
+                    case RuleType.MeanLow: naturalValue = 1; break;
+                    case RuleType.Limit: naturalValue = 2; break;
+                    case RuleType.StandardDeviation: naturalValue = 4; break;
                 }
             }
             return naturalValue;
@@ -81,19 +81,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// </summary>
         private static RuleType RuleTypeMapToDto(int? value)
         {
-            RuleType naturalValue = RuleType.ReadError;
+            RuleType naturalValue = RuleType.Unknown;
             if (value.HasValue)
             {
                 switch ((int)value)
                 {
-                    case 0: naturalValue = RuleType.Ppm; break;
-                    case 1: naturalValue = RuleType.Sigma; break;
-                    case 2: naturalValue = RuleType.Percent; break;
-                    case 4: naturalValue = RuleType.Sd; break;
+                    case 0: naturalValue = RuleType.MeanHigh; break;
+                    case 1: naturalValue = RuleType.MeanLow; break;
+                    case 2: naturalValue = RuleType.Limit; break;
+                    case 4: naturalValue = RuleType.StandardDeviation; break;
                 }
             }
             else
-                naturalValue = RuleType.None;
+                naturalValue = RuleType.NULL;
             return naturalValue;
         }
 

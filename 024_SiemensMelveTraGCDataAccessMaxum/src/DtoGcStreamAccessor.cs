@@ -128,11 +128,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             {
                 switch (value)
                 {
-                    case StreamStatus.None: naturalValue = null; break;
-                    case StreamStatus.ApplicationValidationProcess: naturalValue = 0; break;
-                    case StreamStatus.ApplicationValidationDataAquisition: naturalValue = 1; break;
-                    case StreamStatus.Ready: naturalValue = 2; break;
-                    case StreamStatus.LastRunFailed: naturalValue = 3; break;
+                    case StreamStatus.NULL: naturalValue = null; break;
+                    case StreamStatus.NoFaultsOrWarnings: naturalValue = 0; break;
+                    case StreamStatus.Warnings: naturalValue = 1; break;
+                    case StreamStatus.Faults: naturalValue = 2; break;
+                    case StreamStatus.FaultsAndWarnings: naturalValue = 3; break;
                 }
             }
             return naturalValue;
@@ -144,19 +144,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         /// </summary>
         private static StreamStatus StreamStatusMapToDto(int? value)
         {
-            StreamStatus naturalValue = StreamStatus.ReadError;
+            StreamStatus naturalValue = StreamStatus.Unknown;
             if (value.HasValue)
             {
                 switch ((int)value)
                 {
-                    case 0: naturalValue = StreamStatus.ApplicationValidationProcess; break;
-                    case 1: naturalValue = StreamStatus.ApplicationValidationDataAquisition; break;
-                    case 2: naturalValue = StreamStatus.Ready; break;
-                    case 3: naturalValue = StreamStatus.LastRunFailed; break;
+                    case 0: naturalValue = StreamStatus.NoFaultsOrWarnings; break;
+                    case 1: naturalValue = StreamStatus.Warnings; break;
+                    case 2: naturalValue = StreamStatus.Faults; break;
+                    case 3: naturalValue = StreamStatus.FaultsAndWarnings; break;
                 }
             }
             else
-                naturalValue = StreamStatus.None;
+                naturalValue = StreamStatus.NULL;
             return naturalValue;
         }
     }

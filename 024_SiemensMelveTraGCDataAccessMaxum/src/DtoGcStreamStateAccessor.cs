@@ -1,7 +1,5 @@
-using DbAccess;
 using C = Siemens.MelveTra.GC.CommonUtilities;
 using INTF = Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using RQ = Siemens.MelveTra.GC.CommonUtilities.ResourceQueries;
 using DAO = Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum
@@ -52,22 +50,22 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 		/// </summary>
 		private static INTF.StreamStatus StreamStatusMapToDto( int? value )
 		{
-			INTF.StreamStatus retVal = INTF.StreamStatus.Undefined;
+			INTF.StreamStatus retVal = INTF.StreamStatus.NULL;
 			if( value != null )
 			{
 				switch( value )
 				{
 					case 0:
-						retVal = INTF.StreamStatus.InManifoldAndBy;
+						retVal = INTF.StreamStatus.NoFaultsOrWarnings;
 						break;
 					case 1:
-						retVal = INTF.StreamStatus.InManifoldOnly;
+						retVal = INTF.StreamStatus.Warnings;
 						break;
 					case 2:
-						retVal = INTF.StreamStatus.ByOnly;
+						retVal = INTF.StreamStatus.Faults;
 						break;
 					case 3:
-						retVal = INTF.StreamStatus.Idle;
+						retVal = INTF.StreamStatus.FaultsAndWarnings;
 						break;
 					default:
 						retVal = INTF.StreamStatus.Unknown;

@@ -15,6 +15,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
     /// </summary>
     public class DtoGcSysDiAccessor : DtoAccessorBase, IDtoGcSysDiAccessor
     {
+        /// <summary>
+        /// Single records are not created or read through this accessor; callers list them with
+        /// QueryList.
+        /// </summary>
+        public IDtoGcSysDi CreateObject()
+        {
+            throw new NotSupportedException();
+        }
+
+        public IDtoGcSysDi ReadObject(DtoGcSysDiCriteria criteria)
+        {
+            throw new NotSupportedException();
+        }
+
         private DaoGcSysDiAccessor internalAccessor = new DaoGcSysDiAccessor();
 
         #region IDtoGcSysDiAccessor/IDtoAccessor<DtoGcSysDi,DtoGcSysDiCriteria> Members

@@ -15,6 +15,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
     /// </summary>
     public class DtoGcSysDoAccessor : DtoAccessorBase, IDtoGcSysDoAccessor
     {
+        /// <summary>
+        /// Single records are not created or read through this accessor; callers list them with
+        /// QueryList.
+        /// </summary>
+        public IDtoGcSysDo CreateObject()
+        {
+            throw new NotSupportedException();
+        }
+
+        public IDtoGcSysDo ReadObject(DtoGcSysDoCriteria criteria)
+        {
+            throw new NotSupportedException();
+        }
+
         private DaoGcSysDoAccessor internalAccessor = new DaoGcSysDoAccessor();
 
         #region IDtoGcSysDoAccessor/IDtoAccessor<DtoGcSysDo,DtoGcSysDoCriteria> Members

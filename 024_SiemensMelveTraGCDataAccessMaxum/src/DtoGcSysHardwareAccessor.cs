@@ -1,7 +1,5 @@
-using DbAccess;
 using C = Siemens.MelveTra.GC.CommonUtilities;
 using INTF = Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using RQ = Siemens.MelveTra.GC.CommonUtilities.ResourceQueries;
 using DAO = Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum
@@ -54,13 +52,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			// Only the Analog, CVM and Digital filters yield a key, and the stored Type is the
 			// integer value of the matching HardwareTyp. Any other filter throws
 			// NotSupportedException, and null criteria fail on the Filter access.
-			if( criteria.Filter == INTF.HardwareTypFilter.Analog)
+			if( criteria.Filter == INTF.HardwareTypFilter.Detector)
 			{
 				pk.Type = (int) INTF.HardwareTyp.Analog;
-			}else if( criteria.Filter == INTF.HardwareTypFilter.CVM )
+			}else if( criteria.Filter == INTF.HardwareTypFilter.PressureController )
 			{
 				pk.Type = (int) INTF.HardwareTyp.Cvm;
-			}else if( criteria.Filter == INTF.HardwareTypFilter.Digital )
+			}else if( criteria.Filter == INTF.HardwareTypFilter.TemperatureController )
 			{
 				pk.Type = (int) INTF.HardwareTyp.Digital;
 			}

@@ -1,7 +1,5 @@
-using DbAccess;
 using C = Siemens.MelveTra.GC.CommonUtilities;
 using INTF = Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using RQ = Siemens.MelveTra.GC.CommonUtilities.ResourceQueries;
 using DAO = Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum
@@ -62,22 +60,22 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			int? retVal = null;
 			switch( value )
 			{
-				case INTF.LanguageCountryCodeType.Undefined:
+				case INTF.LanguageCountryCodeType.NULL:
 					retVal = null;
 					break;
-				case INTF.LanguageCountryCodeType.USA:
+				case INTF.LanguageCountryCodeType.English:
 					retVal = 1;
 					break;
-				case INTF.LanguageCountryCodeType.France:
+				case INTF.LanguageCountryCodeType.French:
 					retVal = 33;
 					break;
-				case INTF.LanguageCountryCodeType.Spain:
+				case INTF.LanguageCountryCodeType.Spanish:
 					retVal = 34;
 					break;
-				case INTF.LanguageCountryCodeType.Germany:
+				case INTF.LanguageCountryCodeType.German:
 					retVal = 49;
 					break;
-				case INTF.LanguageCountryCodeType.China:
+				case INTF.LanguageCountryCodeType.Chinese:
 					retVal = 86;
 					break;
 			}
@@ -89,25 +87,25 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 		/// </summary>
 		private static INTF.LanguageCountryCodeType LanguageCountryCodeTypeMapToDto( int? value )
 		{
-			INTF.LanguageCountryCodeType retVal = INTF.LanguageCountryCodeType.Undefined;
+			INTF.LanguageCountryCodeType retVal = INTF.LanguageCountryCodeType.NULL;
 			if( value != null )
 			{
 				switch( value )
 				{
 					case 1:
-						retVal = INTF.LanguageCountryCodeType.USA;
+						retVal = INTF.LanguageCountryCodeType.English;
 						break;
 					case 33:
-						retVal = INTF.LanguageCountryCodeType.France;
+						retVal = INTF.LanguageCountryCodeType.French;
 						break;
 					case 34:
-						retVal = INTF.LanguageCountryCodeType.Spain;
+						retVal = INTF.LanguageCountryCodeType.Spanish;
 						break;
 					case 49:
-						retVal = INTF.LanguageCountryCodeType.Germany;
+						retVal = INTF.LanguageCountryCodeType.German;
 						break;
 					case 86:
-						retVal = INTF.LanguageCountryCodeType.China;
+						retVal = INTF.LanguageCountryCodeType.Chinese;
 						break;
 					default:
 						retVal = INTF.LanguageCountryCodeType.Unknown;
@@ -127,16 +125,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 			int? retVal = null;
 			switch( value )
 			{
-				case INTF.AnalyzerDeviceType.Undefined:
+				case INTF.AnalyzerDeviceType.NULL:
 					retVal = null;
 					break;
-				case INTF.AnalyzerDeviceType.Gc1000:
+				case INTF.AnalyzerDeviceType.Maxum:
 					retVal = 16;
 					break;
-				case INTF.AnalyzerDeviceType.Gc4000:
+				case INTF.AnalyzerDeviceType.NAU:
 					retVal = 64;
 					break;
-				case INTF.AnalyzerDeviceType.Gc4000Tcd:
+				case INTF.AnalyzerDeviceType.MicroSAM:
 					retVal = 96;
 					break;
 			}
@@ -145,19 +143,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
 		private static INTF.AnalyzerDeviceType AnalyzerDeviceTypeMapToDto( int? value )
 		{
-			INTF.AnalyzerDeviceType retVal = INTF.AnalyzerDeviceType.Undefined;
+			INTF.AnalyzerDeviceType retVal = INTF.AnalyzerDeviceType.NULL;
 			if( value != null )
 			{
 				switch( value )
 				{
 					case 16:
-						retVal = INTF.AnalyzerDeviceType.Gc1000;
+						retVal = INTF.AnalyzerDeviceType.Maxum;
 						break;
 					case 64:
-						retVal = INTF.AnalyzerDeviceType.Gc4000;
+						retVal = INTF.AnalyzerDeviceType.NAU;
 						break;
 					case 96:
-						retVal = INTF.AnalyzerDeviceType.Gc4000Tcd;
+						retVal = INTF.AnalyzerDeviceType.MicroSAM;
 						break;
 					default:
 						retVal = INTF.AnalyzerDeviceType.Unknown;

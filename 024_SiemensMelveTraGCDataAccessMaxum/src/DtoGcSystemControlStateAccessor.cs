@@ -1,8 +1,6 @@
 using System;
-using DbAccess;
 using C = Siemens.MelveTra.GC.CommonUtilities;
 using INTF = Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using RQ = Siemens.MelveTra.GC.CommonUtilities.ResourceQueries;
 using DAO = Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum
@@ -49,19 +47,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 		/// </summary>
 		private static INTF.AnalyzerDeviceType AnalyzerDeviceTypeMapToDto( int? value )
 		{
-			INTF.AnalyzerDeviceType retVal = INTF.AnalyzerDeviceType.Undefined;
+			INTF.AnalyzerDeviceType retVal = INTF.AnalyzerDeviceType.NULL;
 			if( value != null )
 			{
 				switch( value )
 				{
 					case 16:
-						retVal = INTF.AnalyzerDeviceType.Gc1000;
+						retVal = INTF.AnalyzerDeviceType.Maxum;
 						break;
 					case 64:
-						retVal = INTF.AnalyzerDeviceType.Gc4000;
+						retVal = INTF.AnalyzerDeviceType.NAU;
 						break;
 					case 96:
-						retVal = INTF.AnalyzerDeviceType.Gc4000Tcd;
+						retVal = INTF.AnalyzerDeviceType.MicroSAM;
 						break;
 					default:
 						retVal = INTF.AnalyzerDeviceType.Unknown;

@@ -28,12 +28,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             // No Syscon hardware revision is reported for this model, and serial ports are always
             // reported as PCI UART.
-            get { return SysconHardwareRevision.NONE; }
+            get { return SysconHardwareRevision.Syscon1; }
         }
 
         public SerialInterfaceType SerialInterfaceHardware
         {
-            get { return SerialInterfaceType.PCI_UART; }
+            get { return SerialInterfaceType.MaxumPesos2; }
         }
 
         /// <summary>

@@ -30,30 +30,30 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         public List<IDtoGcSerialSetting> CreateDefaultList()
         {
             DtoGcSerialSetting serialSetting1 = new DtoGcSerialSetting();
-            serialSetting1.PortNumber = PortId.Port5;
-            serialSetting1.BaudRate = BaudrateType.BR_9600;
-            serialSetting1.DataBits = SerialDataBits.SDB_8;
-            serialSetting1.Parity = SerialParity.SP_None;
-            serialSetting1.StopBits = SerialStopBits.SSB_1;
+            serialSetting1.PortNumber = PortId.Port1;
+            serialSetting1.BaudRate = BaudrateType._9600;
+            serialSetting1.DataBits = SerialDataBits.Eight;
+            serialSetting1.Parity = SerialParity.none;
+            serialSetting1.StopBits = SerialStopBits.One;
             serialSetting1.DefaultUsage = SerialPortDefaultUsage.Modbus;
-            serialSetting1.Standard = SerialCommunicationStandard.RS_232;
+            serialSetting1.Standard = SerialCommunicationStandard.RS232;
 
             DtoGcSerialSetting serialSetting2 = new DtoGcSerialSetting();
-            serialSetting2.PortNumber = PortId.Port6;
-            serialSetting2.BaudRate = BaudrateType.BR_9600;
-            serialSetting2.DataBits = SerialDataBits.SDB_8;
-            serialSetting2.Parity = SerialParity.SP_None;
-            serialSetting2.StopBits = SerialStopBits.SSB_1;
+            serialSetting2.PortNumber = PortId.Port2;
+            serialSetting2.BaudRate = BaudrateType._9600;
+            serialSetting2.DataBits = SerialDataBits.Eight;
+            serialSetting2.Parity = SerialParity.none;
+            serialSetting2.StopBits = SerialStopBits.One;
             serialSetting2.DefaultUsage = SerialPortDefaultUsage.Printer;
-            serialSetting2.Standard = SerialCommunicationStandard.NotSetOnDevice;
+            serialSetting2.Standard = SerialCommunicationStandard.Default;
 
             DtoGcSerialSetting serialSetting3 = new DtoGcSerialSetting();
-            serialSetting3.PortNumber = PortId.Port7;
-            serialSetting3.DefaultUsage = SerialPortDefaultUsage.Unassigned;
+            serialSetting3.PortNumber = PortId.Port3;
+            serialSetting3.DefaultUsage = SerialPortDefaultUsage.NotUsed;
 
             DtoGcSerialSetting serialSetting4 = new DtoGcSerialSetting();
-            serialSetting4.PortNumber = PortId.Port8;
-            serialSetting4.DefaultUsage = SerialPortDefaultUsage.Unassigned;
+            serialSetting4.PortNumber = PortId.Port4;
+            serialSetting4.DefaultUsage = SerialPortDefaultUsage.NotUsed;
 
             //Das Ergebnis zurückgeben
             return new List<IDtoGcSerialSetting> { 
@@ -76,7 +76,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         protected override void MapDaoToDto(DaoGcSerialSettings dao, DtoGcSerialSetting dto)
         {
             dto.PortNumber = this.MapPortNumberToPortId(dao.Portnum);
-            dto.DefaultUsage = SerialPortDefaultUsage.Unassigned;
+            dto.DefaultUsage = SerialPortDefaultUsage.NotUsed;
             if (dao.Default_use != null)
             {
                 if (dao.Default_use.Equals("M"))
@@ -119,26 +119,26 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 // match is case-sensitive.
                 if (elements[1].Equals("n"))
                 {
-                    dto.Parity = SerialParity.SP_None;
+                    dto.Parity = SerialParity.none;
                 }
 
                 if (elements[1].Equals("o"))
                 {
-                    dto.Parity = SerialParity.SP_Odd;
+                    dto.Parity = SerialParity.odd;
                 }
 
                 if (elements[1].Equals("e"))
                 {
-                    dto.Parity = SerialParity.SP_Even;
+                    dto.Parity = SerialParity.even;
                 }
 
                 if (elements[2].Equals("8"))
                 {
-                    dto.DataBits = SerialDataBits.SDB_8;
+                    dto.DataBits = SerialDataBits.Eight;
                 }
                 else
                 {
-                    dto.DataBits = SerialDataBits.SDB_7;
+                    dto.DataBits = SerialDataBits.Seven;
                 }
 
                 // Only a fourth field of "2" gives two stop bits. Anything else, including a
@@ -146,11 +146,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 // is out of range and throws.
                 if (elements[3].Equals("2"))
                 {
-                    dto.StopBits = SerialStopBits.SSB_2;
+                    dto.StopBits = SerialStopBits.Two;
                 }
                 else
                 {
-                    dto.StopBits = SerialStopBits.SSB_1;
+                    dto.StopBits = SerialStopBits.One;
                 }
 
                 // A fifth field of "n" means no flow control and any other value means hardware
@@ -159,11 +159,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 {
                     if (elements[4].Equals("n"))
                     {
-                        dto.FlowControl = SerialFlowControl.FC_None;
+                        dto.FlowControl = SerialFlowControl.None;
                     }
                     else
                     {
-                        dto.FlowControl = SerialFlowControl.FC_Hardware;
+                        dto.FlowControl = SerialFlowControl.Hardware;
                     }
                 }
 
@@ -172,23 +172,23 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 // order.
                 if (dao.Portnum == 1)
                 {
-                    dto.Standard = SerialCommunicationStandard.RS_232;
+                    dto.Standard = SerialCommunicationStandard.RS232;
                 }
 
                 if (dao.Portnum == 2)
                 {
-                    dto.Standard = SerialCommunicationStandard.NotSetOnDevice;
+                    dto.Standard = SerialCommunicationStandard.Default;
                 }
 
                 if ((elements.Length > 5) && (elements[5] != null))
                 {
                     if (elements[5].Equals("485"))
                     {
-                        dto.Standard = SerialCommunicationStandard.RS_485;
+                        dto.Standard = SerialCommunicationStandard.RS485;
                     }
                     else if (elements[5].Equals("232"))
                     {
-                        dto.Standard = SerialCommunicationStandard.RS_232;
+                        dto.Standard = SerialCommunicationStandard.RS232;
                     }
                 }
             }
@@ -219,13 +219,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             builder.Append(',');
             switch (dto.Parity)
             {
-                case SerialParity.SP_None:
+                case SerialParity.none:
                 builder.Append('n');
                 break;
-                case SerialParity.SP_Odd:
+                case SerialParity.odd:
                 builder.Append('o');
                 break;
-                case SerialParity.SP_Even:
+                case SerialParity.even:
                 builder.Append('e');
                 break;
             }
@@ -233,10 +233,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
             switch (dto.DataBits)
             {
-                case SerialDataBits.SDB_8:
+                case SerialDataBits.Eight:
                 builder.Append('8');
                 break;
-                case SerialDataBits.SDB_7:
+                case SerialDataBits.Seven:
                 builder.Append('7');
                 break;
             }
@@ -244,10 +244,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
             switch (dto.StopBits)
             {
-                case SerialStopBits.SSB_1:
+                case SerialStopBits.One:
                 builder.Append('1');
                 break;
-                case SerialStopBits.SSB_2:
+                case SerialStopBits.Two:
                 builder.Append('2');
                 break;
             }
@@ -258,25 +258,25 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // hardware flow control.
             switch (dto.FlowControl)
             {
-                case SerialFlowControl.FC_Hardware:
+                case SerialFlowControl.Hardware:
                 builder.Append('h');
                 break;
-                case SerialFlowControl.FC_None:
+                case SerialFlowControl.None:
                 builder.Append('n');
                 break;
             }
             // The comma before the standard is written only when a standard follows. For example,
             // Port5 from the default list stores "9600,n,8,1,232" and Port6 stores "9600,n,8,1".
-            if (dto.Standard != SerialCommunicationStandard.NotSetOnDevice)
+            if (dto.Standard != SerialCommunicationStandard.Default)
             {
                 builder.Append(',');
             }
             switch (dto.Standard)
             {
-                case SerialCommunicationStandard.RS_232:
+                case SerialCommunicationStandard.RS232:
                     builder.Append("232");
                     break;
-                case SerialCommunicationStandard.RS_485:
+                case SerialCommunicationStandard.RS485:
                     builder.Append("485");
                     break;
             }
@@ -291,7 +291,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             {
                 dao.Default_use = "P";
             }
-            if (dto.DefaultUsage == SerialPortDefaultUsage.Unassigned)
+            if (dto.DefaultUsage == SerialPortDefaultUsage.NotUsed)
             {
                 dao.Default_use = "X";
             }
@@ -299,7 +299,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // Port5 is stored as port number 1. Its configuration is also copied, prefixed with
             // "1:", into the modbus_setting column of the system_control row whose id is 1. This
             // keeps the active Modbus setting in step with the port record.
-            if (dto.PortNumber == PortId.Port5)
+            if (dto.PortNumber == PortId.Port1)
             {
                 string currentUsingModbusSettings = "1:" + builder.ToString();
                 SqlUpdateBuilder sqlUpdateBuilder = new SqlUpdateBuilder("system_control");
@@ -324,21 +324,21 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         // danger: Not robust against database errors
         private PortId MapPortNumberToPortId(int portNum)
         {
-            // Stored port numbers 1 to 4 map to Port5 to Port8 and 8 maps to VirtualPort. Any
+            // Stored port numbers 1 to 4 map to Port1 to Port4 and 8 maps to Port8. Any
             // other value is logged and throws, which aborts the whole read. MapPortIdToPortNumber
             // must stay the exact inverse of this mapping.
             switch (portNum)
             {
                 case 1:
-                    return PortId.Port5;
+                    return PortId.Port1;
                 case 2:
-                    return PortId.Port6;
+                    return PortId.Port2;
                 case 3:
-                    return PortId.Port7;
+                    return PortId.Port3;
                 case 4:
-                    return PortId.Port8;
+                    return PortId.Port4;
                 case 8:
-                    return PortId.VirtualPort; // Port 8 is virtual port
+                    return PortId.Port8; // Port 8 is virtual port
                 default:
                     CS3Trace log = OBJECT.CS3Trace(this);
                     string msgText = "Unexpected PortNumber: " + portNum;
@@ -353,15 +353,15 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             switch (portId)
             {
-                case PortId.Port5:
+                case PortId.Port1:
                     return 1;
-                case PortId.Port6:
+                case PortId.Port2:
                     return 2;
-                case PortId.Port7:
+                case PortId.Port3:
                     return 3;
-                case PortId.Port8:
+                case PortId.Port4:
                     return 4;
-                case PortId.VirtualPort:
+                case PortId.Port8:
                     return 8;
                 default:
                     CS3Trace log = OBJECT.CS3Trace(this);

@@ -21,7 +21,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             dto.BiosVersion = dao.Bios_version;
             dto.OperatingSystemDate = dao.Os_date;
             dto.FlashStatus = FlashStatusTypeMapToDto(dao.Flash_status);
-            dto.CarrierMode = CarrierModeType.Reset;
+            dto.CarrierMode = CarrierModeType.NULL;
         }
 
         protected override void MapDtoToDao(IDtoGcSystemInfo dto, DaoGcSystemInfo dao)
@@ -47,19 +47,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         private static FlashStatusType FlashStatusTypeMapToDto(int? value)
         {
             //Dao can hold a Null value
-            FlashStatusType selectedValue = FlashStatusType.Undefined;
+            FlashStatusType selectedValue = FlashStatusType.NULL;
             if (value != null)
             {
                 switch (value)
                 {
                     case 0:
-                        selectedValue = FlashStatusType.Valid;
+                        selectedValue = FlashStatusType.UnknownOrComplete;
                         break;
                     case 1:
-                        selectedValue = FlashStatusType.Invalid;
+                        selectedValue = FlashStatusType.Complete;
                         break;
                     case 3:
-                        selectedValue = FlashStatusType.ChecksumError;
+                        selectedValue = FlashStatusType.InProgress;
                         break;
                     default:
                         selectedValue = FlashStatusType.Unknown;
@@ -78,16 +78,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             int? selectedValue = null;
             switch (value)
             {
-                case FlashStatusType.Undefined:
+                case FlashStatusType.NULL:
                     selectedValue = null;
                     break;
-                case FlashStatusType.Valid:
+                case FlashStatusType.UnknownOrComplete:
                     selectedValue = 0;
                     break;
-                case FlashStatusType.Invalid:
+                case FlashStatusType.Complete:
                     selectedValue = 1;
                     break;
-                case FlashStatusType.ChecksumError:
+                case FlashStatusType.InProgress:
                     selectedValue = 3;
                     break;
             }  

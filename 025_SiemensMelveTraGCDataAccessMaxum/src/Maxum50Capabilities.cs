@@ -44,13 +44,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
                 if (analyzerVersion < 36)
                 {
-                    SerialInterfaceHardware = SerialInterfaceType.Sysnet;
+                    SerialInterfaceHardware = SerialInterfaceType.MicroSAM41;
                     SupportsModbusTcp = false;
 
                 }
                 else
                 {
-                    SerialInterfaceHardware = SerialInterfaceType.Sysnet;
+                    SerialInterfaceHardware = SerialInterfaceType.MicroSAM41;
                     SupportsModbusTcp = true;
                 }
             }
@@ -61,7 +61,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
         public SysconHardwareRevision SysconHardware
         {
-            get { return SysconHardwareRevision.SampleSysnet; }
+            get { return SysconHardwareRevision.Syscon1; }
         }
 
         public Dictionary<string, ILogicalInterface> LogicalInterfacesList

@@ -13,13 +13,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum {
 
         public SysconHardwareRevision SysconHardware {
             get {
-                return SysconHardwareRevision.MAXUM_4_1;
+                return SysconHardwareRevision.Syscon1;
             }
         }
 
         public SerialInterfaceType SerialInterfaceHardware {
             get {
-                return SerialInterfaceType.Rs232;
+                return SerialInterfaceType.MaxumPesos2;
             }
         }
 

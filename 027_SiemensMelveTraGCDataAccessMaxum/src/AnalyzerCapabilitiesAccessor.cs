@@ -10,7 +10,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum {
     
     /// <summary>
     /// Picks the capability set from the analyzer model; the database version argument does not
-    /// affect the choice.
+    /// affect the choice, only the Modbus TCP support of the set picked for the MicroSAM family.
     /// </summary>
     internal class AnalyzerCapabilitiesAccessor : IAnalyzerCapabilitiesAccessor {
         
@@ -22,7 +22,19 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum {
                     // A new instance is returned on every call, so callers never share the logical
                     // interface dictionary.
                     return new Maxum52Capabilities();
-                // Any model outside the three listed ends in a user-facing error that names the
+                // Upgraded analyzers get the MicroSAM flag set, which turns off Modbus TCP.
+                case NetworkAnalyzerType.Upgraded:
+                    return new Maxum50Capabilities(dbVersion, true);
+                // Microsam, AstraPI-Micro ,AstraPI-Train
+                case NetworkAnalyzerType.MicroSAM:
+                case NetworkAnalyzerType.AstraPIMicro:
+                case NetworkAnalyzerType.AstraPITrain:
+                    return new Maxum50Capabilities(dbVersion, false);
+                // Only the serial interface hardware depends on the analyzer type.
+                case NetworkAnalyzerType.Maxum:
+                case NetworkAnalyzerType.Maxum21PlusLike:
+                    return new Maxum41Capabilities(type);
+                // Any model outside those listed ends in a user-facing error that names the
                 // rejected type.
                 default:
                     throw new UserMessageException(MessageBuilder.BuildMessage("steMessage_Error_UnsupportedAnalyzer") + " " + type);
@@ -53,13 +65,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum {
         
         public SysconHardwareRevision SysconHardware {
             get {
-                return SysconHardwareRevision.SysconHardware2;
+                return SysconHardwareRevision.Syscon2;
             }
         }
         
         public SerialInterfaceType SerialInterfaceHardware {
             get {
-                return SerialInterfaceType.SerialInterfaceV2;
+                return SerialInterfaceType.MaxumCac4;
             }
         }
         

@@ -30,10 +30,18 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum {
             // after construction takes effect.
             this.internalAccessor.SetDbConnection(this._con);
             DaoGcUsersPrimaryKey key = this.mapCriteriaToDaoKey(criteria);
-            DaoGcUsers dao = this.internalAccessor.ReadObjectSafe(key);
+            DaoGcUsers dao = this.internalAccessor.ReadObject(key);
             DtoGcInternalUser dto = new DtoGcInternalUser();
             this.MapDaoToDto(dao, dto);
             return dto;
+        }
+        
+        /// <summary>
+        /// Only the name, the key of the users row, is written back; the level is read here, not
+        /// written.
+        /// </summary>
+        protected override void MapDtoToDao(IDtoGcInternalUser dto, DaoGcUsers dao) {
+            dao.Name = dto.Username;
         }
         
         protected override void MapDaoToDto(DaoGcUsers dao, DtoGcInternalUser dto) {
@@ -47,29 +55,29 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum {
         /// e.g. 5 gives Invalid and 99 gives Service.
         /// </summary>
         private AuthorizationRoles convertInt32ToLevel(int value) {
-            AuthorizationRoles retVal = AuthorizationRoles.Operator;
+            AuthorizationRoles retVal = AuthorizationRoles.OperateRole;
             switch (value) {
                 case 0:
-                    retVal = AuthorizationRoles.Supervisor;
+                    retVal = AuthorizationRoles.MaintainRole;
                     break;
                 case 1:
-                    retVal = AuthorizationRoles.Operator;
+                    retVal = AuthorizationRoles.OperateRole;
                     break;
                 case 2:
-                    retVal = AuthorizationRoles.SuperUser;
+                    retVal = AuthorizationRoles.SuperRole;
                     break;
                 case 3:
-                    retVal = AuthorizationRoles.Administrator;
+                    retVal = AuthorizationRoles.ConfigureRole;
                     break;
                 case 4:
-                    retVal = AuthorizationRoles.User;
+                    retVal = AuthorizationRoles.PublicRole;
                     break;
                 case 99:
-                    retVal = AuthorizationRoles.Service;
+                    retVal = AuthorizationRoles.SystemRole;
                     break;
                 case -1:
                 default:
-                    retVal = AuthorizationRoles.Invalid;
+                    retVal = AuthorizationRoles.Undefined;
                     break;
             }
             return retVal;

@@ -1,10 +1,10 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
     using System.Data;
     using System.Collections.Generic;
 
-    using Siemens.MelveTra.GC.DbAccess;
     using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
     using Siemens.MelveTra.GC.CommonUtilities;
 
@@ -487,7 +487,7 @@ sqlDelete.AddValueArgument("result_index", obj.Result_index);
                 // When there are no subscribers, the converted object is simply dropped.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(rdao, ActiveDataNotificationType.UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(rdao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -495,7 +495,7 @@ sqlDelete.AddValueArgument("result_index", obj.Result_index);
                 DaoGcExtresult rdao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(rdao, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(rdao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -514,7 +514,7 @@ sqlDelete.AddValueArgument("result_index", obj.Result_index);
                 DaoGcExtresult rdao = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(rdao, ActiveDataNotificationType.DELETE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(rdao, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -562,7 +562,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcPrinter element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcPrinter>(element, ActiveDataNotificationType.UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcPrinter>(element, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -570,7 +570,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcPrinter element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcPrinter>(element, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcPrinter>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -589,7 +589,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcPrinter element = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcPrinter>(element, ActiveDataNotificationType.DELETE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcPrinter>(element, ActiveDataNotificationType.Delete));
                 }
             }
         }

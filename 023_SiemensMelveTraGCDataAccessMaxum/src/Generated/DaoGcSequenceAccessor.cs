@@ -611,7 +611,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSequence updatedDao = ConvertRecordToObject(row, this._excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequence>(updatedDao, ActiveDataNotificationType.FieldValueChanged));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequence>(updatedDao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -619,7 +619,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSequence addedDao = ConvertRecordToObject(row, this._excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequence>(addedDao, ActiveDataNotificationType.NewRecord));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequence>(addedDao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -636,7 +636,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSequence deletedDao = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequence>(deletedDao, ActiveDataNotificationType.RecordDeleted));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequence>(deletedDao, ActiveDataNotificationType.Delete));
                 }
             }
         }

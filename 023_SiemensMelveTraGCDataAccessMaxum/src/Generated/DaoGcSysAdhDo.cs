@@ -1,5 +1,4 @@
 using System;
-using Siemens.SimaticIT.DA.Providers;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

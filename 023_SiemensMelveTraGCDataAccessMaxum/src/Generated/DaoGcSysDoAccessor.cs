@@ -170,7 +170,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// wrapped in DaoGcCommonException; callers never receive a raw ADO.NET exception
 				// from here.
 				trc.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			trc.Debug(msg => this.logInfoEnd2);
@@ -241,7 +241,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				{
 					string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					trc.Error(msgRetrieveError => error);
-					log.LogEvent(LoggingSeverity.ERROR, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);
 				}
 
@@ -251,7 +251,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// Fehlerfall.
 				string error = string.Format(errCommonError2, e.Message, sql);
 				trc.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			trc.Debug(msg => this.logInfoEnd2);
@@ -294,7 +294,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// Fehlerfall.
 				string error = string.Format(errCommonError2, e.Message, "n.a.");
 				trc.Error(msg => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			trc.Debug(msg => this.logInfoEnd2);
@@ -346,7 +346,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				ret = false;
 				string error = string.Format(errCommonError2, e.Message, sql);
 				trc.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			trc.Debug(msg => this.logInfoEnd2);
@@ -394,7 +394,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				ret = false;
 				string error = string.Format(errCommonError2, e.Message, sql);
 				trc.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			trc.Debug(msg => this.logInfoEnd2);
@@ -429,7 +429,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				ret = false;
 				string error = string.Format(errCommonError2, e.Message, sql);
 				trc.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			trc.Debug(msg => this.logInfoEnd2);
@@ -512,7 +512,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // thread between the null check and the call can cause a NullReferenceException.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.UPDATED));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.Update));
                 }
             }
 
@@ -522,7 +522,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -542,7 +542,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSysDo dao = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.DELETED));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.Delete));
                 }
 
             }

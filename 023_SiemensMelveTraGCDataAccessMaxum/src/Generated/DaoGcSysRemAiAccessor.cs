@@ -559,12 +559,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // A conversion error here is thrown out of the DataTable event handler as a
                 // DaoGcCommonException, not caught in this method.
                 DaoGcSysRemAi obj = ConvertRecordToObject(dataRow, _excludedFieldnames);
-                if (_eventDelegate != null) _eventDelegate(this, new GenericEventArgs<DaoGcSysRemAi>(obj, ActiveDataNotificationType.DaoUpdate));
+                if (_eventDelegate != null) _eventDelegate(this, new GenericEventArgs<DaoGcSysRemAi>(obj, ActiveDataNotificationType.Update));
             }
             else if (dataRow != null && dataRow.RowState == DataRowState.Added)
             {
                 DaoGcSysRemAi obj = ConvertRecordToObject(dataRow, _excludedFieldnames);
-                if (_eventDelegate != null) _eventDelegate(this, new GenericEventArgs<DaoGcSysRemAi>(obj, ActiveDataNotificationType.DaoNew));
+                if (_eventDelegate != null) _eventDelegate(this, new GenericEventArgs<DaoGcSysRemAi>(obj, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -583,7 +583,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             if (dataRow != null && dataRow.RowState == DataRowState.Deleted)
             {
                 DaoGcSysRemAi obj = mapOriginalPrimaryKeyToDao(dataRow);
-                if (_eventDelegate != null) _eventDelegate(this, new GenericEventArgs<DaoGcSysRemAi>(obj, ActiveDataNotificationType.DaoRemove));
+                if (_eventDelegate != null) _eventDelegate(this, new GenericEventArgs<DaoGcSysRemAi>(obj, ActiveDataNotificationType.Delete));
             }
         }
 

@@ -461,7 +461,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// conversion failure surfaces here even then.
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDo>(element, ActiveDataNotificationType.Changed));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDo>(element, ActiveDataNotificationType.Update));
 				}
 			}
 			else if (row != null && row.RowState == DataRowState.Added)
@@ -469,7 +469,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcSysRemDo element = ConvertRecordToObject(row, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDo>(element, ActiveDataNotificationType.Added));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDo>(element, ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -486,7 +486,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcSysRemDo element = mapOriginalPrimaryKeyToDao(row);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDo>(element, ActiveDataNotificationType.Deleted));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDo>(element, ActiveDataNotificationType.Delete));
 				}
 			}
 		}

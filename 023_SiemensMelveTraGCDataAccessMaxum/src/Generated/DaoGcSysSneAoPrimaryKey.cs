@@ -1,7 +1,5 @@
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     using System;
-    using Siemens.MelveTra.GC.Common;
-    using Siemens.MelveTra.Framework.DataAccess;
     
     
     /// <summary>

@@ -1,3 +1,4 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
 	using System;
@@ -6,7 +7,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 	
 	using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 	using Siemens.MelveTra.GC.CommonUtilities;
-	using Siemens.MelveTra.GC.DbAccess;
 	
 	
 	/// <summary> Database accessor for the 'sys_sne_do' table</summary>
@@ -538,7 +538,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					// Handlers run on the thread that changed the table; a handler that throws
 					// propagates out of the row-change event.
 					if (daoUpdateEventHandlers != null) {
-						daoUpdateEventHandlers(this, new GenericEventArgs<DaoGcSysSneDo>(itemModified, ActiveDataNotificationType.Modified));
+						daoUpdateEventHandlers(this, new GenericEventArgs<DaoGcSysSneDo>(itemModified, ActiveDataNotificationType.Update));
 					}
 				}
 				else if (row.RowState == DataRowState.Added)
@@ -546,7 +546,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					DaoGcSysSneDo itemNew = ConvertRecordToObject(row, _excludedFieldnames);
 					
 					if (daoUpdateEventHandlers != null) {
-						daoUpdateEventHandlers(this, new GenericEventArgs<DaoGcSysSneDo>(itemNew, ActiveDataNotificationType.New));
+						daoUpdateEventHandlers(this, new GenericEventArgs<DaoGcSysSneDo>(itemNew, ActiveDataNotificationType.Insert));
 					}
 				}
 			}
@@ -566,7 +566,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					DaoGcSysSneDo itemModified = mapOriginalPrimaryKeyToDao(row);
 					
 					if (daoUpdateEventHandlers != null) {
-						daoUpdateEventHandlers(this, new GenericEventArgs<DaoGcSysSneDo>(itemModified, ActiveDataNotificationType.Deleted));
+						daoUpdateEventHandlers(this, new GenericEventArgs<DaoGcSysSneDo>(itemModified, ActiveDataNotificationType.Delete));
 					}
 				}
 			}

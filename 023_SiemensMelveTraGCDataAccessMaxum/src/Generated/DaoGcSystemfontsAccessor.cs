@@ -157,7 +157,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // rethrown as DaoGcCommonException with the SQL and the last row index.
                 string error = string.Format(errCommonErrorLoop2, e.Message, ID_counter.ToString(), sql);
                 trace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(msg => logInfoEnd2);
@@ -222,7 +222,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     string error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     trace.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.ERROR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     // This is caught by the outer catch below and wrapped a second time, so
                     // callers get a DaoGcCommonException whose inner exception is also a
                     // DaoGcCommonException.
@@ -233,7 +233,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(msg => logInfoEnd2);
@@ -272,7 +272,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // The row carries no SQL text, so a placeholder fills the SQL slot of the message.
                 string error = string.Format(errCommonError2, e.Message, "n.a.");
                 trace.Error(msg => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(msg => logInfoEnd2);
@@ -311,7 +311,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 retval = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(msg => logInfoEnd2);
@@ -346,7 +346,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 retval = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(msg => logInfoEnd2);
@@ -379,7 +379,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 retval = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(msg => logInfoEnd2);
@@ -460,7 +460,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // subscribed.
                 if (bok != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.RecordUpdated));
+                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -468,7 +468,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemfonts dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (bok != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.RecordInserted));
+                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -496,7 +496,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemfonts dao = mapOriginalPrimaryKeyToDao(row);
                 if (bok != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.RecordDeleted));
+                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -132,7 +132,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// the query itself failed.
 				String error = string.Format(errCommonErrorLoop2, ex.Message, rowPos.ToString(), sql);
 				cs3t.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.EXCEPTION, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -203,7 +203,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					String error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					cs3t.Error(msgRetrieveError => error);
 					
-					log.LogEvent(LoggingSeverity.EXCEPTION, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					// This exception is caught by the outer handler below and wrapped a second
 					// time, so callers see the row-count message nested inside a common error.
 					throw new DaoGcCommonException(error);
@@ -215,7 +215,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				String error = string.Format(errCommonError2, ex.Message, sql);
 				cs3t.Error(msgRetrieveError => error);
 				
-				log.LogEvent(LoggingSeverity.EXCEPTION, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -264,7 +264,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				String error = string.Format(errCommonError2, ex.Message, "n.a.");
 				cs3t.Error(msg => error);
 
-				log.LogEvent(LoggingSeverity.EXCEPTION, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -311,7 +311,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				String error = string.Format(errCommonError2, ex.Message, sql);
 				cs3t.Error(msgRetrieveError => error);
 				
-				log.LogEvent(LoggingSeverity.EXCEPTION, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -354,7 +354,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				String error = string.Format(errCommonError2, ex.Message, sql);
 				cs3t.Error(msgRetrieveError => error);
 				
-				log.LogEvent(LoggingSeverity.EXCEPTION, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -394,7 +394,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string error = string.Format(errCommonError2, ex.Message, sql);
 				cs3t.Error(msgRetrieveError => error);
 				
-				log.LogEvent(LoggingSeverity.EXCEPTION, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -448,7 +448,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 // Invoke the update event; 
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.ADATANOTIFY_MODIFY));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.Update));
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
@@ -456,7 +456,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 // Invoke the update event; 
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.ADATANOTIFY_ADD));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.Insert));
 
             }
         }
@@ -474,7 +474,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 // Invoke the update event; 
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.ADATANOTIFY_REMOVE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.Delete));
             }
         }
 

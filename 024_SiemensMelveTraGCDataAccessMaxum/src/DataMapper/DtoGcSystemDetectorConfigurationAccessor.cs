@@ -1,6 +1,5 @@
 using System;
 using INTF = Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using RQ = Siemens.MelveTra.GC.CommonUtilities.ResourceQueries;
 using DAO = Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataMapper

@@ -1,8 +1,6 @@
 using System;
 
-using Siemens.MelveTra.DataAccess.Selections;
 using Siemens.MelveTra.GC.DataAccess;
-using Siemens.MelveTra.Chronos.DataAccess;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

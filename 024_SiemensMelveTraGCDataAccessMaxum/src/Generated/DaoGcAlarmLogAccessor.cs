@@ -1007,7 +1007,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				bool flag2 = this.DaoUpdateEvent != null;
 				if (flag2)
 				{
-					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmLog>(daoGcAlarmLog, ActiveDataNotificationType.DataChanged));
+					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmLog>(daoGcAlarmLog, ActiveDataNotificationType.Update));
 				}
 			}
 			else
@@ -1019,7 +1019,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					bool flag4 = this.DaoUpdateEvent != null;
 					if (flag4)
 					{
-						this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmLog>(daoGcAlarmLog2, ActiveDataNotificationType.DataInserted));
+						this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmLog>(daoGcAlarmLog2, ActiveDataNotificationType.Insert));
 					}
 				}
 			}
@@ -1039,7 +1039,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				bool flag2 = this.DaoUpdateEvent != null;
 				if (flag2)
 				{
-					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmLog>(daoGcAlarmLog, ActiveDataNotificationType.DataDeleted));
+					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmLog>(daoGcAlarmLog, ActiveDataNotificationType.Delete));
 				}
 			}
 		}

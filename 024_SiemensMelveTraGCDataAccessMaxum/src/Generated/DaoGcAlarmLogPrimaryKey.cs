@@ -1,11 +1,6 @@
 using System;
 
 
-using Siemens.MelveTra.GC.BusinessLogicFactory;
-using Siemens.MelveTra.GC.DataAccess.Maxum.GenericObjectAccess;
-using Siemens.MelveTra.GC.DataAccess.Maxum.QueryHandling;
-using Siemens.MelveTra.GC.DataAccess.Maxum.ConnectionManager;
-using Siemens.MelveTra.CommonUtilities;
  
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

@@ -747,7 +747,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcAlarmhandler obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmhandler>(obj, ActiveDataNotificationType.ModifiedData));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmhandler>(obj, ActiveDataNotificationType.Update));
                 }
 
             }
@@ -756,7 +756,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcAlarmhandler obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmhandler>(obj, ActiveDataNotificationType.AddedData));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmhandler>(obj, ActiveDataNotificationType.Insert));
                 }
             }
 
@@ -778,7 +778,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcAlarmhandler obj = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmhandler>(obj, ActiveDataNotificationType.RemovedData));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAlarmhandler>(obj, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.DataAccess.Selections;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

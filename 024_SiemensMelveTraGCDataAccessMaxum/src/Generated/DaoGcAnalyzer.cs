@@ -1,8 +1,4 @@
 using System;
-using Siemens.MelveTra.CommonUtilities;
-using Siemens.MelveTra.GC.DataAccess.Maxum.ConnectionManager;
-using Siemens.MelveTra.GC.DataAccess.Maxum.GenericObjectAccess;
-using Siemens.MelveTra.GC.DataAccess.Maxum.QueryHandling;
  
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

@@ -106,7 +106,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// row count if it came after.
 				string error = string.Format(errCommonErrorLoop2, e.Message, index.ToString(), sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ALARM, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 				
 			}
@@ -170,7 +170,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					
 					string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					trace.Error(msgRetrieveError => error);
-					log.LogEvent(LoggingSeverity.ALARM, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);										
 				}
 				
@@ -178,7 +178,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				
 				string error	=	string.Format(errCommonError2, e.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ALARM, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);	
 			}
 			trace.Debug(msg => logInfoEnd2);
@@ -216,7 +216,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			} catch(Exception e) {
 				string error = string.Format(errCommonError2, e.Message, "n.a.");
 				trace.Error(msg => error);
-				log.LogEvent(LoggingSeverity.ALARM, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);		
 			}
 			trace.Debug(msg => logInfoEnd2);
@@ -266,7 +266,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				retVal = false;
 				string error = string.Format(errCommonError2, e.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ALARM, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);				
 			}
 		    trace.Debug(msg => logInfoEnd2);
@@ -310,7 +310,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				retVal = false;
 				string error = string.Format(errCommonError2, e.Message, sql);
 				trace.Error(msg => error);
-				log.LogEvent(LoggingSeverity.ALARM, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);				
 			}
 		    trace.Debug(msg => logInfoEnd2);
@@ -340,7 +340,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				retVal = false;
 				string error = string.Format(errCommonError2, e.Message, sql);
 				trace.Error(msg => error);
-				log.LogEvent(LoggingSeverity.ALARM, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);		
 		    }		   
 		    trace.Debug(msg => logInfoEnd2);		    		    
@@ -390,12 +390,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // A conversion error here is thrown from inside the DataTable event, not returned
                 // to any caller of this accessor.
                 DaoGcAnalyzer element = ConvertRecordToObject(row, _excludedFieldnames);
-                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.UpdateObject)); };
+                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.Update)); };
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
                 DaoGcAnalyzer element = ConvertRecordToObject(row, _excludedFieldnames);
-                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.InsertObject)); };
+                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.Insert)); };
             }
         }
 
@@ -409,7 +409,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             if (row != null && row.RowState == DataRowState.Deleted)
             {
                 DaoGcAnalyzer element = mapOriginalPrimaryKeyToDao(row);
-                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.DeleteObject)); }
+                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.Delete)); }
             }
         }
 

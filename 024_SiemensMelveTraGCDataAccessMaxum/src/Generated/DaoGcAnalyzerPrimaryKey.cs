@@ -1,7 +1,6 @@
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
   using System;
-  using Siemens.MelveTra.CommonGCBL;
 
   /// <summary>The primary key of the GC_Analyzer table.</summary>
   internal class DaoGcAnalyzerPrimaryKey : SelectionKeyBase

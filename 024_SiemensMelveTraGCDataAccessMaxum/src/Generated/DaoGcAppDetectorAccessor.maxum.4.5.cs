@@ -1,3 +1,4 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
@@ -5,7 +6,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
     using System.Linq;
     using System.Linq.Expressions;
     using System.Data;
-    using Siemens.MelveTra.GC.DbAccess;
     using Siemens.MelveTra.GC.CommonUtilities;
     using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 

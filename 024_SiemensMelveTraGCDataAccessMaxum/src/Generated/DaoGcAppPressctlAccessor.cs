@@ -1411,7 +1411,7 @@ internal class DaoGcAppPressctlAccessor : DBAccessBase, ITableAccessorEx<DaoGcAp
                     DaoGcAppPressctl changedObject = ConvertRecordToObject(row, _excludedFieldnames);
                     if (DaoUpdateEvent != null)
                     {
-                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppPressctl>(changedObject, ActiveDataNotificationType.Updated));
+                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppPressctl>(changedObject, ActiveDataNotificationType.Update));
                     }
                 }
                 else if (row.RowState == DataRowState.Added)
@@ -1419,7 +1419,7 @@ internal class DaoGcAppPressctlAccessor : DBAccessBase, ITableAccessorEx<DaoGcAp
                     DaoGcAppPressctl addedObject = ConvertRecordToObject(row, _excludedFieldnames);
                     if (DaoUpdateEvent != null)
                     {
-                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppPressctl>(addedObject, ActiveDataNotificationType.Added));
+                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppPressctl>(addedObject, ActiveDataNotificationType.Insert));
                     }
                 }
             }
@@ -1441,7 +1441,7 @@ internal class DaoGcAppPressctlAccessor : DBAccessBase, ITableAccessorEx<DaoGcAp
                     DaoGcAppPressctl deletedObject = mapOriginalPrimaryKeyToDao(row);
                     if (DaoUpdateEvent != null)
                     {
-                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppPressctl>(deletedObject, ActiveDataNotificationType.Deleted));
+                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppPressctl>(deletedObject, ActiveDataNotificationType.Delete));
                     }
                 }
             }

@@ -1,7 +1,5 @@
 using System;
 
-using Siemens.MelveTra.GC.DataAccess.Maxum.DbAccess;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Dao;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

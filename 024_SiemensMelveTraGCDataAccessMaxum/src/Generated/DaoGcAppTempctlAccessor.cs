@@ -1,3 +1,4 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
 
     using System;
@@ -8,7 +9,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
 	
     using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using Siemens.MelveTra.GC.DbAccess;  
 	
 	// ----------------------------------------------------------------------
     // Methods:
@@ -1770,7 +1770,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                 DaoGcAppTempctl dao = ConvertRecordToObject(dataRow, _excludedFieldnames);
                 if (this.DaoUpdateEvent != null)
                 {
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppTempctl>(dao, ActiveDataNotificationType.Modified));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppTempctl>(dao, ActiveDataNotificationType.Update));
                 }
             }
             else
@@ -1780,7 +1780,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     DaoGcAppTempctl dao = ConvertRecordToObject(dataRow, _excludedFieldnames);
                     if (this.DaoUpdateEvent != null)
                     {
-                        this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppTempctl>(dao, ActiveDataNotificationType.Added));
+                        this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppTempctl>(dao, ActiveDataNotificationType.Insert));
                     }
                 }
             }
@@ -1797,7 +1797,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                 DaoGcAppTempctl dao = mapOriginalPrimaryKeyToDao(dataRow);
                 if (this.DaoUpdateEvent != null)
                 {
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppTempctl>(dao, ActiveDataNotificationType.Removed));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppTempctl>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -2,7 +2,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
   using System;
   using System.Data.Common;
-  using Siemens.MelveTra.CommonGCBL;
 
   /// <summary>
   /// Data access object for class DaoGcAppai.

@@ -811,13 +811,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // Copied to a local so that an unsubscribe between the null check and the call
                 // cannot leave a null delegate being invoked.
                 EventHandler<GenericEventArgs<DaoGcAppai>> handler = DaoUpdateEvent;
-                if (handler != null) handler(this, new GenericEventArgs<DaoGcAppai>(daoObject, ActiveDataNotificationType.Changed));
+                if (handler != null) handler(this, new GenericEventArgs<DaoGcAppai>(daoObject, ActiveDataNotificationType.Update));
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
                 DaoGcAppai daoObject = ConvertRecordToObject(row, _excludedFieldnames);
                 EventHandler<GenericEventArgs<DaoGcAppai>> handler = DaoUpdateEvent;
-                if (handler != null) handler(this, new GenericEventArgs<DaoGcAppai>(daoObject, ActiveDataNotificationType.Added));
+                if (handler != null) handler(this, new GenericEventArgs<DaoGcAppai>(daoObject, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -830,7 +830,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcAppai daoObject = mapOriginalPrimaryKeyToDao(row);
                 EventHandler<GenericEventArgs<DaoGcAppai>> handler = DaoUpdateEvent;
-                if (handler != null) handler(this, new GenericEventArgs<DaoGcAppai>(daoObject, ActiveDataNotificationType.Deleted));
+                if (handler != null) handler(this, new GenericEventArgs<DaoGcAppai>(daoObject, ActiveDataNotificationType.Delete));
             }
         }
 

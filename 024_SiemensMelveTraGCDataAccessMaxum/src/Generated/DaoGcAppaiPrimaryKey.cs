@@ -3,8 +3,6 @@
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
-    using Siemens.MelveTra.DbAccess;
-    using Siemens.MelveTra.CommonUtilities;
     
     /// <summary>
     /// Write-only criteria holder: each setter passes its column name and the value to AddProperty,

@@ -3,8 +3,6 @@
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
-    using Siemens.MelveTra.CommonUtilities;
-    using Siemens.MelveTra.DbAccess;
     
 	/// <summary>Inhalt einer Zeile in Tabelle <c>input/output Point</c> - <c>GC_APPAO</c></summary>
     class DaoGcAppao : DaoGcBase

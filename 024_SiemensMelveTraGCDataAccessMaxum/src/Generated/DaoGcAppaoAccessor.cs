@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using DbAccess;
 using System.Collections;
 using System.Diagnostics;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Extensions;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 
@@ -571,7 +569,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         t.Debug(msg => string.Format(logInfoSql, sql));        
         // The affected-row count is not checked, so a statement that matches no row still returns
         // true.
-        int dummy = connection.ExecuteNonQuery(sqlBuilder);
+        bool dummy = connection.ExecuteNonQuery(sqlBuilder);
         success = true;
       }
       catch (Exception e)
@@ -672,7 +670,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
         sql = sqlBuilder.ToString();
         t.Debug(msg => string.Format(logInfoSql, sql));        
-        int dummy = connection.ExecuteNonQuery(sqlBuilder);
+        bool dummy = connection.ExecuteNonQuery(sqlBuilder);
         success = true;
       }
       catch (Exception e)
@@ -709,7 +707,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
         sql = sqlBuilder.ToString();
         logging.Debug(msg => string.Format(logInfoSql, sql));
-        int dummy = connection.ExecuteNonQuery(sqlBuilder);
+        bool dummy = connection.ExecuteNonQuery(sqlBuilder);
         success = true;
       }
       catch (Exception e)
@@ -785,13 +783,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // that changed the table.
         DaoGcAppao changedDao = this.ConvertRecordToObject(row, this._excludedFieldnames);
         if(this.DaoUpdateEvent != null)
-          this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppao>(changedDao, ActiveDataNotificationType.Updated));
+          this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppao>(changedDao, ActiveDataNotificationType.Update));
       }
       else if (row != null && row.RowState == DataRowState.Added)
       {
         DaoGcAppao changedDao = this.ConvertRecordToObject(row, this._excludedFieldnames);
         if (this.DaoUpdateEvent != null)
-          this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppao>(changedDao, ActiveDataNotificationType.Inserted));
+          this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppao>(changedDao, ActiveDataNotificationType.Insert));
       }
     }
 
@@ -804,7 +802,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // are taken from the original row version.
         DaoGcAppao mappedObject = mapOriginalPrimaryKeyToDao(row);
         if (this.DaoUpdateEvent != null)
-          this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppao>(mappedObject, ActiveDataNotificationType.Deleted));
+          this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppao>(mappedObject, ActiveDataNotificationType.Delete));
       }
     }
 

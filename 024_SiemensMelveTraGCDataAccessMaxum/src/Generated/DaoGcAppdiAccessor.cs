@@ -1,10 +1,10 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
 	using System;
 	using System.Data;
 	using System.Collections.Generic;
 	using Siemens.MelveTra.GC.CommonUtilities;
-	using Siemens.MelveTra.GC.DbAccess;
 
 	
 	
@@ -167,7 +167,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// handlers.
 				string error = string.Format( errCommonErrorLoop2, error2.Message, indexLoop.ToString(), sql); 
 				trace.Error(msg => error);
-				log.LogEvent( LoggingSeverity.Fatal, error);
+				log.LogEvent( LoggingSeverity.Error, error);
 				throw new DaoGcCommonException( error, error2 ); //rethrow error as we cannot gurantee data consistency
 			}
 			
@@ -275,7 +275,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					// record count validation
 					string error = string.Format( errNoUnicRecord2, table.Rows.Count.ToString() );
 					trace.Error(msgRetrieveError => error);
-					log.LogEvent( LoggingSeverity.Fatal, error);
+					log.LogEvent( LoggingSeverity.Error, error);
 					// Zero rows and more than one row are both errors. This exception is caught by
 					// the catch below and wrapped again, so the final message holds this text plus
 					// the SQL.
@@ -285,7 +285,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			}catch(Exception error){
 				string errorMsg = string.Format( errCommonError2, error.Message, sql );
 				trace.Error(msgRetrieveError => errorMsg );
-				log.LogEvent( LoggingSeverity.Fatal, errorMsg );
+				log.LogEvent( LoggingSeverity.Error, errorMsg );
 				throw new DaoGcCommonException(errorMsg, error); //rethrow error as we cannot gurantee data consistency
 			}
 			
@@ -370,7 +370,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			}catch(Exception error){
 				string errorMsg = string.Format( errCommonError2, error.Message, "n.a." ); // sql n/a here
 				trace.Error(msg => errorMsg);
-				log.LogEvent( LoggingSeverity.Fatal, errorMsg);
+				log.LogEvent( LoggingSeverity.Error, errorMsg);
 				throw new DaoGcCommonException(errorMsg, error); //rethrow error as we cannot gurantee data consistency
 			}
 
@@ -443,7 +443,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				success = false;
 				string errorMsg = string.Format( errCommonError2, error.Message, sql );
 				trace.Error(msgRetrieveError => errorMsg);
-				log.LogEvent( LoggingSeverity.Fatal, errorMsg);
+				log.LogEvent( LoggingSeverity.Error, errorMsg);
 				throw new DaoGcCommonException(errorMsg, error); //rethrow error as we cannot gurantee data consistency
 			}
 			
@@ -514,7 +514,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				success = false;
 				string errorMsg = string.Format( errCommonError2, error.Message, sql );
 				trace.Error(msgRetrieveError => errorMsg);
-				log.LogEvent( LoggingSeverity.Fatal, errorMsg);
+				log.LogEvent( LoggingSeverity.Error, errorMsg);
 				throw new DaoGcCommonException(errorMsg, error); //rethrow error as we cannot gurantee data consistency
 			}
 
@@ -547,7 +547,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				success = false;
 				string errorMsg = string.Format( errCommonError2, error.Message, sql );
 				trace.Error(msgRetrieveError => errorMsg);
-				log.LogEvent( LoggingSeverity.Fatal, errorMsg);
+				log.LogEvent( LoggingSeverity.Error, errorMsg);
 				throw new DaoGcCommonException(errorMsg, error); //rethrow error as we cannot gurantee data consistency
 			}
 
@@ -608,7 +608,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.ModfiedDaoEvent));
+						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
 					}
 				}
 				else if (row.RowState == DataRowState.Added)
@@ -620,7 +620,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.NewDaoEvent));
+						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
 					}
 				}
 			}
@@ -644,7 +644,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.DeletedDaoEvent));
+						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
 					}
 				}
 			}

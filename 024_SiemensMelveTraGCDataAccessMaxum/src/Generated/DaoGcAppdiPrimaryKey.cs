@@ -1,4 +1,3 @@
-using Siemens.MelveTra.IO.DataAccessObjects;
 using System;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.IO.DataAccessObjects;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -212,7 +212,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // before the loop.
                 string error = string.Format(errCommonErrorLoop2, ex.Message, i.ToString(), sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -362,7 +362,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     // second time with the SQL text.
                     string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     logger.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.ERROR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error);
                 }
             }
@@ -370,7 +370,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, ex.Message, sqlSelect);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
             logger.Debug(msg => logInfoEnd2);
@@ -488,7 +488,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // The row has no SQL text of its own, so "n.a." fills the SQL slot of the message.
                 string error = string.Format(errCommonError2, ex.Message, "n.a.");
                 logger.Error(msg => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
             logger.Debug(msg => logInfoEnd2);
@@ -611,7 +611,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 success = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -730,7 +730,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 success = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -774,7 +774,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 success = false;
                 string error = string.Format(errCommonError2, ex.Message, sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -852,7 +852,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // No subscriber means the change is dropped, not queued.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -860,7 +860,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcAppdo dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -881,7 +881,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.DELETE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }

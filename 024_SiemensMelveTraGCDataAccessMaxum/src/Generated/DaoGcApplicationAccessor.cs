@@ -6,9 +6,7 @@ using System.Linq;
 using System.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using DataConversionHelper = Siemens.MelveTra.GC.DbAccess.DataConversionHelper;
 using SqlDeleteBuilder = Siemens.MelveTra.GC.DbAccess.SqlDeleteBuilder;
-using Siemens.MelveTra.GC.DataAccess.Maxum.TableAccessor;
 
 #endregion
 
@@ -477,7 +475,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // DaoGcCommonException, so QueryList never returns a partial list on error.
                 string error = string.Format(errCommonErrorLoop2, e.Message, obj_pos.ToString(), sql);
                 trace.Error((msg) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -848,7 +846,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     // not found
                     string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     trace.Error((msgRetrieveError) => error);
-                    log.LogEvent(LoggingSeverity.ERROR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     // Zero rows and more than one row are both treated as errors, so ReadObject
                     // never returns null on a normal return. The key filter is expected to match
                     // exactly one record.
@@ -862,7 +860,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // as an inner exception's message.
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error((msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -1319,7 +1317,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // message. Each failure is logged here before the caller logs or wraps it again.
                 string error = string.Format(errCommonError2, e.Message, "n.a.");
                 trace.Error((msg) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -1661,7 +1659,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 updated = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error((msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -1996,7 +1994,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 inserted = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error((msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -2039,7 +2037,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 deleted = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 trace.Error((msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -2120,7 +2118,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 var element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (_daoUpdateEvent != null)
                 {
-                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcApplication>(element, ActiveDataNotificationType.Changed));            
+                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcApplication>(element, ActiveDataNotificationType.Update));            
                 }                
             }
             else if ((row != null) && (row.RowState == DataRowState.Added))
@@ -2129,7 +2127,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (_daoUpdateEvent != null)
                 {                    
-                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcApplication>(element, ActiveDataNotificationType.New));
+                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcApplication>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
-using DbAccess;
 
 //************************************************************* 
 // Code Generated with Maxum Data Access Objects Generator

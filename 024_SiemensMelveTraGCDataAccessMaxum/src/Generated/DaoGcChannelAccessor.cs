@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using DbAccess;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
@@ -569,7 +568,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcChannel element = this.ConvertRecordToObject(row, _excludedFieldnames);
                 if (null != DaoUpdateEvent)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcChannel>(element, ActiveDataNotificationType.TableChanged));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcChannel>(element, ActiveDataNotificationType.Update));
                 }
             }
             else if (null != row && DataRowState.Added == row.RowState)
@@ -577,7 +576,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcChannel element = this.ConvertRecordToObject(row, _excludedFieldnames);
                 if (null != DaoUpdateEvent)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcChannel>(element, ActiveDataNotificationType.TableInsert));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcChannel>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -595,7 +594,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcChannel element = mapOriginalPrimaryKeyToDao(row);
                 if (null != DaoUpdateEvent)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcChannel>(element, ActiveDataNotificationType.TableDelete));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcChannel>(element, ActiveDataNotificationType.Delete));
                 }
             }
         }

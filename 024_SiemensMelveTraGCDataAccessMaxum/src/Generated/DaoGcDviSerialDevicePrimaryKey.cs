@@ -1,8 +1,6 @@
 #region
 
 using System;
-using Siemens.Ic.Database.DbAccess;
-using Siemens.MelveTra.GC.Utility.Util;
 
 #endregion
 

@@ -1,7 +1,6 @@
 #region
 
 using System;
-using Siemens.MelveTra.GC.Utility.Util;
 
 #endregion
 

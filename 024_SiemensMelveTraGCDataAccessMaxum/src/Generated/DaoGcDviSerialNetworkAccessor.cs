@@ -139,7 +139,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // 0 if the failure came before the loop.
                 String error = String.Format(errCommonErrorLoop2, e.Message, index.ToString(), sql);
                 trace.Error(delegate(Object msg) { return error; }); // on exceptions we also need tracing
-                log.LogEvent(LoggingSeverity.CRITICAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(delegate(Object msg) { return logInfoEnd2; });
@@ -212,7 +212,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     // found" can be told apart.
                     String error = String.Format(errNoUnicRecord2, t.Rows.Count.ToString());
                     trace.Error(delegate(Object msgRetrieveError) { return error; });
-                    log.LogEvent(LoggingSeverity.CRITICAL, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error);
                 }
             }
@@ -220,7 +220,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 String error = String.Format(errCommonError2, e.Message, sql);
                 trace.Error(delegate(Object msgRetrieveError) { return error; }); // on exceptions we also need tracing
-                log.LogEvent(LoggingSeverity.CRITICAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(delegate(Object msg) { return logInfoEnd2; });
@@ -257,7 +257,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // message.
                 String error = String.Format(errCommonError2, e.Message, "n.a.");
                 trace.Error(delegate(Object msg) { return error; }); // on exceptions we also need tracing
-                log.LogEvent(LoggingSeverity.CRITICAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             trace.Debug(delegate(Object msg) { return logInfoEnd2; });
@@ -307,7 +307,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     result = false;
                     String error = String.Format(errCommonError2, e.Message, sql);
                     trace.Error(delegate(Object msgRetrieveError) { return error; });
-                    log.LogEvent(LoggingSeverity.CRITICAL, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error, e);
                 }
                 trace.Debug(delegate(Object msg) { return logInfoEnd2; });
@@ -355,7 +355,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     result = false;
                     String error = String.Format(errCommonError2, e.Message, sql);
                     trace.Error(delegate(Object msgRetrieveError) { return error; });
-                    log.LogEvent(LoggingSeverity.CRITICAL, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error, e);
                 }
                 trace.Debug(delegate(Object msg) { return logInfoEnd2; });
@@ -394,7 +394,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     result = false;
                     String error = String.Format(errCommonError2, e.Message, sql);
                     trace.Error(delegate(Object msgRetrieveError) { return error; });
-                    log.LogEvent(LoggingSeverity.CRITICAL, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error, e);
                 }
                 trace.Debug(delegate(Object msg) { return logInfoEnd2; });
@@ -453,13 +453,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // Conversion happens even when there is no subscriber. The result is simply
                 // discarded in that case.
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(item, ActiveDataNotificationType.VALUE_UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(item, ActiveDataNotificationType.Update));
             }
             else if ((changedRow != null) && (changedRow.RowState == DataRowState.Added))
             {
                 DaoGcDviSerialNetwork item = ConvertRecordToObject(changedRow, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(item, ActiveDataNotificationType.VALUE_NEW));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(item, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -474,7 +474,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // copy public members only (and key)
                 DaoGcDviSerialNetwork change = mapOriginalPrimaryKeyToDao(changedRow);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(change, ActiveDataNotificationType.VALUE_DELETED));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(change, ActiveDataNotificationType.Delete));
             }
         }
         // for row deleted

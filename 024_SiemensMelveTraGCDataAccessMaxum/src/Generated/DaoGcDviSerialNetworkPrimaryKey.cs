@@ -1,11 +1,8 @@
 using System;
 
-using Siemens.MelveTra.GC.Common;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 using Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
 
-using DbAccess;
-using DbAccess.Structures;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

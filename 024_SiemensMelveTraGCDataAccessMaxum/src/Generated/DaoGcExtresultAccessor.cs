@@ -4,12 +4,6 @@ using System.Data;
 using Siemens.MelveTra.GC.BusinessLogic;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.Utils;
-using Siemens.MelveTra.GC.Contracts.Daos;
-using Siemens.MelveTra.GC.Contracts.LabReading;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Helper;
-using Siemens.MelveTra.GC.DataExchangePlatform;
-using Siemens.MelveTra.GC.DateTimeManagement;
 using Siemens.MelveTra.GC.DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
@@ -929,7 +923,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcExtresult element = ConvertRecordToObject(row, _excludedFieldnames);
                 if(DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(element, ActiveDataNotificationType.ContentChanged));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(element, ActiveDataNotificationType.Update));
                 }
             }
             else if(row != null && row.RowState == DataRowState.Added)
@@ -937,7 +931,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcExtresult element = ConvertRecordToObject(row, _excludedFieldnames);
                 if(DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(element, ActiveDataNotificationType.NewRow));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -953,7 +947,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcExtresult element = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(element, ActiveDataNotificationType.RowDeleted));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcExtresult>(element, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -685,7 +685,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// With no subscriber attached, the converted object is discarded.
 				if (DaoUpdateEvent != null)
 				{
-				     DaoUpdateEvent(this, new GenericEventArgs<DaoGcEzchromResultChrompeak>(changedObject, ActiveDataNotificationType.Changed));
+				     DaoUpdateEvent(this, new GenericEventArgs<DaoGcEzchromResultChrompeak>(changedObject, ActiveDataNotificationType.Update));
 				}
 			}
 			else if ( (row != null) &&
@@ -694,7 +694,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcEzchromResultChrompeak changedObject = ConvertRecordToObject(row, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-				     DaoUpdateEvent(this, new GenericEventArgs<DaoGcEzchromResultChrompeak>(changedObject, ActiveDataNotificationType.New));
+				     DaoUpdateEvent(this, new GenericEventArgs<DaoGcEzchromResultChrompeak>(changedObject, ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -713,7 +713,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			    DaoGcEzchromResultChrompeak deletedObject = mapOriginalPrimaryKeyToDao(row);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcEzchromResultChrompeak>(deletedObject, ActiveDataNotificationType.Deleted));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcEzchromResultChrompeak>(deletedObject, ActiveDataNotificationType.Delete));
 				}
 			}
 		}

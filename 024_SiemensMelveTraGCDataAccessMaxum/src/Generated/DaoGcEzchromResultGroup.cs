@@ -1,5 +1,4 @@
 using System;
-using DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -251,7 +251,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				var error = String.Format(errCommonErrorLoop2, ex.Message, recordNumber.ToString(), sql);
 				trace.Error(msg=> error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				// Every failure reaches the caller as a DaoGcCommonException, with the original
 				// exception kept as the inner exception.
 				throw new DaoGcCommonException(error, ex);
@@ -428,7 +428,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				{
 					var error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					trace.Error(msgRetrieveError => error);
-					log.LogEvent(LoggingSeverity.ERROR, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);
 				}
 			}
@@ -436,7 +436,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				var error = String.Format(errCommonError2, ex.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -558,7 +558,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// No SQL is known at this level, so "n.a." is logged in its place.
 				var error = String.Format(errCommonError2, ex.Message, "n.a.");
 				trace.Error(msg => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -689,7 +689,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				status = false;
 				var error = String.Format(errCommonError2, ex.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -816,7 +816,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				status = false;
 				var error = String.Format(errCommonError2, ex.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 
@@ -864,7 +864,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				status = false;
 				var error = String.Format(errCommonError2, ex.Message, sql);
 				trace.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.ERROR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, ex);
 			}
 

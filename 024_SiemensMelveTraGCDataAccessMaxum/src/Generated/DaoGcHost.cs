@@ -3,8 +3,6 @@ using System.Xml.Serialization;
 using System.Linq;
 using System.Text;
 using System.Data.Common;
-using Siemens.MelveTra.GC.DataAccessUtilities.Maxum;
-using GcCU.DataAccessUtilities;
 using Siemens.MelveTra.GC.DataAccess.Maxum.Generated;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

@@ -1,3 +1,4 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
 	using System;
@@ -6,7 +7,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 	using System.Data.SqlClient;
 	using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 	using Siemens.MelveTra.GC.CommonUtilities;
-	using Siemens.MelveTra.GC.DbAccess;
 
 
 	/// <summary>
@@ -184,7 +184,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			// row index is not meaningful in that case.
 			string error = string.Format(errCommonErrorLoop2, ex.Message, nRow.ToString(), sql);
 			traceObj.Error(((object msgRetrieveError) => error));
-			log.LogEvent(LoggingSeverity.Medium, error);
+			log.LogEvent(LoggingSeverity.Warning, error);
 			throw (new DaoGcCommonException(error, ex));
 		}
 		
@@ -303,7 +303,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 				traceObj.Error (((object msgRetrieveError) => error));
-			    log.LogEvent(LoggingSeverity.Medium,error);
+			    log.LogEvent(LoggingSeverity.Warning,error);
 				// This exception is caught by the outer handler below and wrapped again, so
 				// callers find the row count message as the inner exception's message.
 				throw (new DaoGcCommonException(error));
@@ -313,7 +313,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 		{
 			string error = string.Format(errCommonError2, ex.Message, sql);
 			traceObj.Error (((object msgRetrieveError) => error));
-			log.LogEvent(LoggingSeverity.Medium, error);
+			log.LogEvent(LoggingSeverity.Warning, error);
 			throw (new DaoGcCommonException(error, ex));
 		}
 		
@@ -408,7 +408,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			
 			string error = string.Format(errCommonError2, ex.Message, "n.a.");
 			traceObj.Error (((object msg) => error));
-			log.LogEvent(LoggingSeverity.Medium, error);
+			log.LogEvent(LoggingSeverity.Warning, error);
 			throw (new DaoGcCommonException(error, ex));
 		
 		}
@@ -499,7 +499,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			res = false;
 			string error = string.Format(errCommonError2, ex.Message, sql);
 			traceObj.Error (((object msgRetrieveError) => error));
-			log.LogEvent(LoggingSeverity.Medium, error);
+			log.LogEvent(LoggingSeverity.Warning, error);
 			throw (new DaoGcCommonException(error, ex));
 		}
 		
@@ -588,7 +588,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			res = false;
 			string error = string.Format(errCommonError2, ex.Message, sql);
 			traceObj.Error (((object msg) => error));
-			log.LogEvent(LoggingSeverity.Medium, error);
+			log.LogEvent(LoggingSeverity.Warning, error);
 			throw (new DaoGcCommonException(error, ex));
 		}
 		
@@ -626,7 +626,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			res = false;
 			string error = string.Format(errCommonError2, ex.Message, sql);
 			traceObj.Error (((object msg) => error));
-			log.LogEvent(LoggingSeverity.Medium, error);
+			log.LogEvent(LoggingSeverity.Warning, error);
 			throw (new DaoGcCommonException(error, ex));
 		}
 		
@@ -702,7 +702,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcHost dao = ConvertRecordToObject(row, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcHost>(dao, ActiveDataNotificationType.Add));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcHost>(dao, ActiveDataNotificationType.Insert));
 				}
 			}
 		}

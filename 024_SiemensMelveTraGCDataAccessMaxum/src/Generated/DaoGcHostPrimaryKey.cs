@@ -1,6 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.DataAccess.MaxumDataFields;
-using Siemens.MelveTra.GC.DataAccess.MaxumInterfaces;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

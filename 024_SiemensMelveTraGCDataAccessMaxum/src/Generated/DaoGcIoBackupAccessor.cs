@@ -4,11 +4,9 @@ using System.Data;
 using System.Collections.Generic;
 
 
-using Siemens.MelveTra.GC.BusinessLogic.DataLink.Maxum.Base;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Initial;
 
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
@@ -22,7 +20,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
   /// Do not overwrite the code, but use extension-methods to extend the functionality.
   /// Do not forget to throw <see cref="DaoGcCommonException" /> exception on errors!!!
   /// </summary>
-  internal class DaoGcIoBackupAccessor : DBAccessBase, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ITableAccessorEx<DaoGcIoBackup,DaoGcIoBackupPrimaryKey>  
+  internal class DaoGcIoBackupAccessor : DBAccessBase, ITableAccessorEx<DaoGcIoBackup,DaoGcIoBackupPrimaryKey>  
   {
     /// <summary>
     /// The database table of this class
@@ -69,9 +67,9 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
       msgStart.Debug (msg => logInfoBeg2  );
       IList<DaoGcIoBackup> result = new List<DaoGcIoBackup>();
       string sql = string.Empty;
+      int i = 0;
       try
       {
-        int i = 0;
 
         SqlSelectBuilder sqlSelect = new SqlSelectBuilder(dbTable);
         sqlSelect.AddKeyBase(identifier);
@@ -227,7 +225,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         );
         // Each failure is reported twice, once to the trace and once as a critical event, before
         // it is rethrown wrapped.
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -358,7 +356,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
           msgStart.Error( 
             msgRetrieveError => error
           );
-          log.LogEvent(LoggingSeverity.Critical, error);
+          log.LogEvent(LoggingSeverity.Error, error);
           throw new DaoGcCommonException(error);
         }
       }
@@ -368,7 +366,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error( 
           msgRetrieveError => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -482,7 +480,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error(
           msg => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -587,7 +585,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error( 
           msgRetrieveError => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -688,7 +686,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error( 
           msgRetrieveError => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -732,7 +730,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         msgStart.Error( 
           msgRetrieveError => error
         );
-        log.LogEvent(LoggingSeverity.Critical, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       msgStart.Debug (msg => logInfoEnd2  );
@@ -842,7 +840,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // With no subscribers the converted object is simply dropped.
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(resultUpdated, ActiveDataNotificationType.UPDATE));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(resultUpdated, ActiveDataNotificationType.Update));
         }
       }
       else if (myDataRow != null && myDataRow.RowState == DataRowState.Added)
@@ -851,7 +849,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcIoBackup resultUpdated = ConvertRecordToObject(myDataRow, _excludedFieldnames);
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(resultUpdated, ActiveDataNotificationType.INSERT));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(resultUpdated, ActiveDataNotificationType.Insert));
         }
       }
     }
@@ -873,7 +871,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcIoBackup deletedDao = mapOriginalPrimaryKeyToDao(myDataRow);
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(deletedDao, ActiveDataNotificationType.DELETE));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(deletedDao, ActiveDataNotificationType.Delete));
         }
       }
     }

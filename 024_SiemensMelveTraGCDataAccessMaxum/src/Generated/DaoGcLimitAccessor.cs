@@ -232,7 +232,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // before the loop.
                 var error = string.Format(errCommonErrorLoop2, ex.Message, index.ToString(),sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
 
                 // Every failure reaches the caller as a DaoGcCommonException wrapping the cause,
                 // after being logged to both the trace and the event log.
@@ -403,7 +403,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     var error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 
                     logger.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.ERROR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error);
              }
 
@@ -415,7 +415,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // happened before the statement was built.
                 var error = string.Format(errCommonError2, ex.Message,sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 
                 throw new DaoGcCommonException(error, ex);
 
@@ -552,7 +552,7 @@ if (!excludedFieldnames.Contains("name"))
                 // placeholder.
                 var error = string.Format(errCommonError2, ex.Message, "n.a.");
                 logger.Error(msg => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
 
                 throw new DaoGcCommonException(error, ex);
 
@@ -704,7 +704,7 @@ if (!excludedFieldnames.Contains("name"))
                 dbResult = false;
                 var error = string.Format(errCommonError2, ex.Message,sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
 
                 throw new DaoGcCommonException(error, ex);
 
@@ -855,7 +855,7 @@ if (!excludedFieldnames.Contains("name"))
                 dbResult = false;
                 var error = string.Format(errCommonError2, ex.Message,sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
 
             }
@@ -905,7 +905,7 @@ if (!excludedFieldnames.Contains("name"))
                 dbResult = false;
                 var error = string.Format(errCommonError2, ex.Message, sql);
                 logger.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
 
             }
@@ -1048,7 +1048,7 @@ if (!excludedFieldnames.Contains("name"))
                 // row.
                 DaoGcLimit element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(element, ActiveDataNotificationType.ValueChanged));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(element, ActiveDataNotificationType.Update));
 
 
             }
@@ -1060,7 +1060,7 @@ if (!excludedFieldnames.Contains("name"))
                 DaoGcLimit element = ConvertRecordToObject(row, _excludedFieldnames);
 
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(element, ActiveDataNotificationType.RecordInserted));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(element, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -1079,7 +1079,7 @@ if (!excludedFieldnames.Contains("name"))
             if (row != null && row.RowState == DataRowState.Deleted)
             {   
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(mapOriginalPrimaryKeyToDao(row), ActiveDataNotificationType.RecordDeleted));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(mapOriginalPrimaryKeyToDao(row), ActiveDataNotificationType.Delete));
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 using Siemens.MelveTra.GC.DataAccess;
-using Siemens.MelveTra.GC.DataAccess.Base;
 using Siemens.MelveTra.GC.DbAccess;
 
 

@@ -5,7 +5,6 @@ using System.Data;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DataAccess;
-using Siemens.MelveTra.GC.DataAccess.Base;
 using Siemens.MelveTra.GC.DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

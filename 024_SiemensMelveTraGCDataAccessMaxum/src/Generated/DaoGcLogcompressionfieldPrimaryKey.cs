@@ -1,5 +1,4 @@
 using Siemens.MelveTra.GC.DataAccess;
-using Siemens.MelveTra.GC.DataAccess.Base;
 using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,13 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Siemens.MelveTra.ClassLibrary.DBManager;
-using Siemens.MelveTra.ClassLibrary.DBManager.Utils;
-using Siemens.MelveTra.ClassLibrary.DBManager.QueryBuilder;
-using Siemens.MelveTra.ClassLibrary.DBManager.QueryBuilder.Filter;
-using Siemens.MelveTra.ClassLibrary;
-using Siemens.MelveTra.ClassLibrary.Localization;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Exceptions;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
 	/// <summary>

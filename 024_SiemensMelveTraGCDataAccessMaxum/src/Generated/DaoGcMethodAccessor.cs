@@ -606,7 +606,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					// is raised.
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new GenericEventArgs<DaoGcMethod>(daoGcMethod, ActiveDataNotificationType.Modified));
+						DaoUpdateEvent(this, new GenericEventArgs<DaoGcMethod>(daoGcMethod, ActiveDataNotificationType.Update));
 					}
 				}
 				else if(Row.RowState == DataRowState.Added)
@@ -614,7 +614,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					DaoGcMethod daoGcMethod = ConvertRecordToObject(Row, _excludedFieldnames);
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new GenericEventArgs<DaoGcMethod>(daoGcMethod, ActiveDataNotificationType.Created));
+						DaoUpdateEvent(this, new GenericEventArgs<DaoGcMethod>(daoGcMethod, ActiveDataNotificationType.Insert));
 					}
                 }
 			}
@@ -633,7 +633,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					DaoGcMethod newGcSample = mapOriginalPrimaryKeyToDao(Row);
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new GenericEventArgs<DaoGcMethod>(newGcSample, ActiveDataNotificationType.Deleted));
+						DaoUpdateEvent(this, new GenericEventArgs<DaoGcMethod>(newGcSample, ActiveDataNotificationType.Delete));
 					}
 				}
 			}

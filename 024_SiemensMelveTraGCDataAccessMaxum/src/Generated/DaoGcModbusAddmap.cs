@@ -1,6 +1,3 @@
-using GcCU.CommonUtilities.DescribedException;
-using Siemens.MelveTra.GC.Core.BL.BusinessEntities;
-using Siemens.MelveTra.GC.Core.BL.Dao;
 using System;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Data;
 using System.Reflection;
-using Siemens.MelveTra.GC.BusinessLogic.Interfaces.DAO;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
 
@@ -147,7 +146,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // failure happened before the loop.
         string error = string.Format(errCommonErrorLoop2, ex.Message, recIdx.ToString(), sql);
         trace.Error(msgConvertError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -235,7 +234,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
           // The row count is part of the message that the outer catch wraps.
           string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
           trace.Error(msgRetrieveError => error);
-          log.LogEvent(LoggingSeverity.Exception, error);
+          log.LogEvent(LoggingSeverity.Error, error);
           throw new DaoGcCommonException(error);
         }
       }
@@ -244,7 +243,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // Also wraps the exception thrown above for a row count other than one.
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error(msgRetrieveError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -296,7 +295,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // The converter has no SQL text to report, so "n.a." fills that slot in the message.
         string error = string.Format(errCommonError2, ex.Message, "n.a.");
         trace.Error(msg => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       trace.Debug(msg => logInfoEnd2);
@@ -360,7 +359,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         noError = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error(msgRetrieveError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
       trace.Debug(msg => logInfoEnd2);
@@ -421,7 +420,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         noError = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error(msgRetrieveError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -461,7 +460,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         noError = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error(msgRetrieveError => error);
-        log.LogEvent(LoggingSeverity.Exception, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -540,14 +539,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcModbusAddmap _Dao = ConvertRecordToObject(row, _excludedFieldnames);
         if (axn != null)
           axn(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
-            BusinessLogic.Interfaces.ActiveDataNotificationType.Changed));
+            BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
       }
       else if (row != null && row.RowState == System.Data.DataRowState.Added)
       {
         DaoGcModbusAddmap _Dao = ConvertRecordToObject(row, _excludedFieldnames);
         if (axn != null)
           axn(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
-            BusinessLogic.Interfaces.ActiveDataNotificationType.Added));
+            BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
       }
     }
 
@@ -566,7 +565,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         if (axn != null)
           axn(this,
             new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
-              BusinessLogic.Interfaces.ActiveDataNotificationType.Deleted));
+              BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
       }
     }
     #endregion

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.DataAccess.Interfaces;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     /// <summary>

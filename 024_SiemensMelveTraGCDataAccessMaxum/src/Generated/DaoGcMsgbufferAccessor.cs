@@ -1,3 +1,4 @@
+using Siemens.MelveTra.GC.DbAccess;
 //---------------------------------------------------------------------------- -
 // Generated CS0 file for entity  'DaoGcMsgbuffer '
 //---------------------------------------------------------------------------- -
@@ -5,7 +6,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using Siemens.MelveTra.GC.DbAccess;
     using System;
     using System.Collections.Generic;
     using System.Data.SqlTypes;
@@ -626,7 +626,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     // Only Modified and Added rows raise events; other states, such as Unchanged
                     // after a commit, are ignored.
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcMsgbuffer>(newDao, ActiveDataNotificationType.ValueChanged));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcMsgbuffer>(newDao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && DataRowState.Added == row.RowState)
@@ -639,7 +639,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     // An added row is converted with the same exclusions as the original query and
                     // reported as NewItem.
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcMsgbuffer>(newDao, ActiveDataNotificationType.NewItem));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcMsgbuffer>(newDao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -665,7 +665,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     // The deleted-item event carries only the original Id; the other properties
                     // keep their defaults.
-                    DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcMsgbuffer>(newDao, ActiveDataNotificationType.ItemDeleted));
+                    DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcMsgbuffer>(newDao, ActiveDataNotificationType.Delete));
                 }
             }
         }

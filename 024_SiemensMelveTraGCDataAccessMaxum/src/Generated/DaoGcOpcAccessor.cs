@@ -143,7 +143,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // the query itself failed.
                 var error = String.Format(errCommonErrorLoop2, exx.Message, j.ToString(), sql);
                 log.Error(msgRetrieveError => error);
-                this.log.LogEvent(LoggingSeverity.Fatal, error);
+                this.log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, exx);
             }
 
@@ -228,7 +228,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                 log.Error(msgRetrieveError => error);
-                this.log.LogEvent(LoggingSeverity.Fatal, error);
+                this.log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error);
             }
         }
@@ -236,7 +236,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         {
             string error = String.Format(errCommonError2, exx.Message, sql);
             log.Error(msgRetrieveError => error);
-            this.log.LogEvent(LoggingSeverity.Fatal, error);
+            this.log.LogEvent(LoggingSeverity.Error, error);
             throw new DaoGcCommonException(error, exx);
         }
 
@@ -294,7 +294,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             // statement.
             string error = String.Format(errCommonError2, exx.Message, "n.a.");
             log.Error(msg => error);
-            this.log.LogEvent(LoggingSeverity.Fatal, error);
+            this.log.LogEvent(LoggingSeverity.Error, error);
             throw new DaoGcCommonException(error, exx);
         }
 
@@ -352,7 +352,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 result = false;
                 string error = String.Format(errCommonError2, exx.Message,sql );
                 log.Error(msgRetrieveError => error);
-                this.log.LogEvent(LoggingSeverity.Fatal, error);
+                this.log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, exx);
             }
             log.Debug(msg => logInfoEnd2);
@@ -407,7 +407,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 result = false;
                 string error = String.Format(errCommonError2, exx.Message,sql );
                 log.Error(msgRetrieveError => error);
-                this.log.LogEvent(LoggingSeverity.Fatal, error);
+                this.log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, exx);
             }
             log.Debug(msg => logInfoEnd2);
@@ -444,7 +444,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 result = false;
                 string error = String.Format(errCommonError2, exx.Message,sql );
                 log.Error(msgRetrieveError => error);
-                this.log.LogEvent(LoggingSeverity.Fatal, error);
+                this.log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, exx);
             }
             log.Debug(msg => logInfoEnd2);
@@ -519,7 +519,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 var dao = ConvertRecordToObject(row, _excludedFieldnames);
 
                 if (daoUpdateEvent != null)
-                    daoUpdateEvent(this, new GenericEventArgs<DaoGcOpc>(dao, ActiveDataNotificationType.New));
+                    daoUpdateEvent(this, new GenericEventArgs<DaoGcOpc>(dao, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -535,7 +535,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 var dao = mapOriginalPrimaryKeyToDao(row);
                 
                 if (daoUpdateEvent != null)
-                    daoUpdateEvent(this, new GenericEventArgs<DaoGcOpc>(dao, ActiveDataNotificationType.Remove));
+                    daoUpdateEvent(this, new GenericEventArgs<DaoGcOpc>(dao, ActiveDataNotificationType.Delete));
             }
         }
 

@@ -123,7 +123,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					sql);
 				
 				trace.Error((msgRetrieveError) => { return error; });
-				log.LogEvent(LoggingSeverity.kDaoError, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			trace.Debug((msg) => { return logInfoEnd2; });
@@ -187,7 +187,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					string error = string.Format(errNoUnicRecord2,
 					                                    table.Rows.Count.ToString());
 					trace.Error((msgRetrieveError) => { return error; });
-					log.LogEvent(LoggingSeverity.kDaoError, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);
 				}
 			}
@@ -200,7 +200,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 						sql);
 					
 					trace.Error((msgRetrieveError) => { return error; });
-					log.LogEvent(LoggingSeverity.kDaoError, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error, e);
 				}
 			}
@@ -253,7 +253,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					e.Message,
 					"n.a.");
 				trace.Error((msg) => { return error; });
-				log.LogEvent(LoggingSeverity.kDaoError, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 			trace.Debug((msg) => { return logInfoEnd2; });				
@@ -303,7 +303,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					sql);
 				
 				trace.Error((msgRetrieveError) => { return error; });
-				log.LogEvent(LoggingSeverity.kDaoError, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -349,7 +349,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					sql);
 				
 				trace.Error((msgRetrieveError) => { return error; });
-				log.LogEvent(LoggingSeverity.kDaoError, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -392,7 +392,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					sql);
 				
 				trace.Error((msgRetrieveError) => { return error; });
-				log.LogEvent(LoggingSeverity.kDaoError, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -443,10 +443,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// over silently.
 				if (row.RowState == DataRowState.Modified) {
 					DaoGcParameter dao = ConvertRecordToObject(row, _excludedFieldnames);
-					if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.kChanged)); }
+					if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.Update)); }
 				} else if (row.RowState == DataRowState.Added) {
 					DaoGcParameter dao = ConvertRecordToObject(row, _excludedFieldnames);
-					if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.kAdded)); }
+					if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.Insert)); }
 				}
 			}
 		}
@@ -458,7 +458,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// are taken from the original row version. The kDeleted payload therefore carries
 				// the key and nothing else.
 				DaoGcParameter dao = mapOriginalPrimaryKeyToDao(row);
-				if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.kDeleted)); }
+				if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.Delete)); }
 			}
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using DbAccess.SelectionCriteria;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,10 +1,4 @@
 using System;
-using DbAccess;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Helper;
-using Siemens.MelveTra.DataAccess.Common.Maxum;
-using Siemens.MelveTra.GC.DataAccess.Maxum.EntityHandler;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Interfaces;
-using GcBL.Interfaces.Entities;
 using System.ComponentModel;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.Rmx.Dao;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

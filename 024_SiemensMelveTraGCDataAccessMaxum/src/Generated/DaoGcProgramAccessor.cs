@@ -1,8 +1,8 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using Siemens.MelveTra.GC.DbAccess;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -14,7 +14,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
     /// (ReadActiveObject or QueryActiveList) keeps the table and raises DaoUpdateEvent for rows
     /// that are later modified, added or removed. An instance accepts only one active query.
     /// </summary>
-    internal class DaoGcProgramAccessor : Siemens.MelveTra.GC.DataAccess.Maxum.DBAccessBase, Siemens.MelveTra.GC.DataAccess.Maxum.Generated.ITableAccessorEx<DaoGcProgram, DaoGcProgramPrimaryKey>, Siemens.MelveTra.GC.DataAccess.Maxum.Generated.IActiveTableAccessor<DaoGcProgram, DaoGcProgramPrimaryKey>
+    internal class DaoGcProgramAccessor : Siemens.MelveTra.GC.DataAccess.Maxum.DBAccessBase, Siemens.MelveTra.GC.DataAccess.Maxum.ITableAccessorEx<DaoGcProgram, DaoGcProgramPrimaryKey>, Siemens.MelveTra.GC.DataAccess.Maxum.IActiveTableAccessor<DaoGcProgram, DaoGcProgramPrimaryKey>
     {
         
         private Siemens.MelveTra.GC.CommonUtilities.Logging log = Siemens.MelveTra.GC.CommonUtilities.Logging.GetInstance();
@@ -770,7 +770,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcProgram element = this.ConvertRecordToObject(row, _excludedFieldnames);
                 if ((this.DaoUpdateEvent != null))
                 {
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgram>(element, ActiveDataNotificationType.Modified));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgram>(element, ActiveDataNotificationType.Update));
                 }
             }
             else
@@ -781,7 +781,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     DaoGcProgram element = this.ConvertRecordToObject(row, _excludedFieldnames);
                     if ((this.DaoUpdateEvent != null))
                     {
-                        this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgram>(element, ActiveDataNotificationType.Added));
+                        this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgram>(element, ActiveDataNotificationType.Insert));
                     }
                 }
             }
@@ -801,7 +801,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcProgram element = mapOriginalPrimaryKeyToDao(row);
                 if ((this.DaoUpdateEvent != null))
                 {
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgram>(element, ActiveDataNotificationType.Removed));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgram>(element, ActiveDataNotificationType.Delete));
                 }
             }
         }

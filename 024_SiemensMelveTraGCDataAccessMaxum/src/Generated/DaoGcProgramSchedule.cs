@@ -1,10 +1,6 @@
 using System;
 using System.Data.SqlClient;
-using Siemens.MelveTra.DataAccess;
-using Siemens.MelveTra.DataAccess.DbServices;
 using M=Siemens.MelveTra.GC;
-using GCBL=Siemens.MelveTra.GC.BusinessLayer;
-using GcUt=Siemens.MelveTra.GC.GcUtilities;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
 	/// <summary>Table gc_program_schedule.</summary>

@@ -635,7 +635,7 @@ _registerEvents = true;
 				DaoGcProgramSchedule dbObject = this.ConvertRecordToObject(row, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgramSchedule>(dbObject, ActiveDataNotificationType.OnModifiedType));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgramSchedule>(dbObject, ActiveDataNotificationType.Update));
 				}
 			}
 			else if (row != null && row.RowState == DataRowState.Added)
@@ -643,7 +643,7 @@ _registerEvents = true;
 				DaoGcProgramSchedule dbObject = this.ConvertRecordToObject(row, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgramSchedule>(dbObject, ActiveDataNotificationType.OnAddedType));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgramSchedule>(dbObject, ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -660,7 +660,7 @@ _registerEvents = true;
 				DaoGcProgramSchedule dbObject = mapOriginalPrimaryKeyToDao(row);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgramSchedule>(dbObject, ActiveDataNotificationType.OnDeletedType));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcProgramSchedule>(dbObject, ActiveDataNotificationType.Delete));
 				}
 			}
 		}

@@ -1,7 +1,5 @@
 using System;
 
-using Siemens.MelveTra.GC.DataAccess.Generic;
-using Siemens.MelveTra.GC.Framework;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

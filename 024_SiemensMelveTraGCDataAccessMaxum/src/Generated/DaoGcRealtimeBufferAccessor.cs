@@ -247,7 +247,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// points is read as a byte, sample_interval as a double, and active and continuous
 				// as booleans; the rest are Int32. An exception from any single field aborts the
 				// whole row.
-				if (!excludedFieldnames.Contains("id")) element.Id = GetInt32FromDbField("id", row);
+				if (!excludedFieldnames.Contains("id")) element.Id = GetInt32FromDbField("id", row, 0);
 				if (!excludedFieldnames.Contains("interval")) element.Interval = GetInt32FromDbField("interval", row);
 				if (!excludedFieldnames.Contains("ticktime")) element.Ticktime = GetInt32FromDbField("ticktime", row);
 				if (!excludedFieldnames.Contains("counter")) element.Counter = GetInt32FromDbField("counter", row);
@@ -510,13 +510,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     DaoGcRealtimeBuffer element = this.ConvertRecordToObject(row, _excludedFieldnames);
                     if (DaoUpdateEvent != null)
-                        DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcRealtimeBuffer>(element, ActiveDataNotificationType.Updated));
+                        DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcRealtimeBuffer>(element, ActiveDataNotificationType.Update));
                 }
                 else if (row.RowState == DataRowState.Added)
                 {
                     DaoGcRealtimeBuffer element = this.ConvertRecordToObject(row, _excludedFieldnames);
                     if (DaoUpdateEvent != null)
-                        DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcRealtimeBuffer>(element, ActiveDataNotificationType.Inserted));
+                        DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcRealtimeBuffer>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -533,7 +533,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     // original row version. Only Id is filled in the object sent to listeners.
                     DaoGcRealtimeBuffer element = mapOriginalPrimaryKeyToDao(row);
                     if (DaoUpdateEvent != null)
-                        DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcRealtimeBuffer>(element, ActiveDataNotificationType.Deleted));
+                        DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcRealtimeBuffer>(element, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -1,6 +1,5 @@
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
-    using DbAccess.DatabaseAccessBase;
     using System;
     
     
@@ -9,7 +8,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
     /// column name and the value to AddProperty, so only the columns actually assigned are passed
     /// on.
     /// </summary>
-    internal class DaoGcRealtimeBufferPrimaryKey : DbAccess.DatabaseAccessBase.SelectionKeyBase
+    internal class DaoGcRealtimeBufferPrimaryKey : SelectionKeyBase
     {
         
         public int Id {

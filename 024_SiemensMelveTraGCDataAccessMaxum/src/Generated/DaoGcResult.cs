@@ -1,6 +1,5 @@
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
-    using DbAccess.DatabaseAccessBase;
     using System;
     
     

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.DataAccess.Interfaces;
 using System.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

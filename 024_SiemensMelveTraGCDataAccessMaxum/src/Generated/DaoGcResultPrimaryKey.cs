@@ -1,7 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.Maxum.DataAccess;
-using DSS.DBAccess.BOMgr;
-using Siemens.MelveTra.GC.CommonUtilities.Interfaces;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

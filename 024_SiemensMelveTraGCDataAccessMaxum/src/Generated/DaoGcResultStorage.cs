@@ -1,8 +1,5 @@
 using System;
-using DSS.DBAccess;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.Interfaces;
-using Siemens.MelveTra.GC.Maxum.DataAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,11 +1,10 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
     using System.Collections.Generic;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using Siemens.MelveTra.GC.DbAccess;
     using System.Data;
-    using Siemens.MelveTra.GC.DataAccess.Maxum.Extensions;
     using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
     
     
@@ -197,7 +196,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 	            // if the failure came before the loop.
 	            string error = String.Format(errCommonErrorLoop2, e.Message, rowIndex.ToString(), sql);
 				dao.Error(msg=>error);
-	            log.LogEvent(LoggingSeverity.FatalError, error);
+	            log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -331,7 +330,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     string error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					dao.Error(msgRetrieveError=>error);
-		            log.LogEvent(LoggingSeverity.FatalError, error);
+		            log.LogEvent(LoggingSeverity.Error, error);
                     // This exception is caught by the catch below, logged a second time and
                     // wrapped in another DaoGcCommonException.
                     throw new DaoGcCommonException(error);         
@@ -341,7 +340,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
             	string error = String.Format(errCommonError2, e.Message, sql);
 				dao.Error(msgRetrieveError=>error);
-		        log.LogEvent(LoggingSeverity.FatalError, error);
+		        log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);   
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -438,7 +437,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// of the query in the message.
 				string error = String.Format(errCommonError2, e.Message, "n.a.");
 				dao.Error(msg=>error);
-	            log.LogEvent(LoggingSeverity.FatalError, error);
+	            log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e); 
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -539,7 +538,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 return_value = false;                
                 string error = String.Format(errCommonError2, e.Message, sql);
 				dao.Error(msgRetrieveError=>error);
-		        log.LogEvent(LoggingSeverity.FatalError, error);
+		        log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);   
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -637,7 +636,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 return_value = false;
                 string error = String.Format(errCommonError2, e.Message, sql);
 				dao.Error(msgRetrieveError=>error);
-		        log.LogEvent(LoggingSeverity.FatalError, error);
+		        log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             dao.Debug(msg=>logInfoEnd2);
@@ -679,7 +678,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 return_value = false;
                 string error = String.Format(errCommonError2, e.Message, sql);
 				dao.Error(msgRetrieveError=>error);
-		        log.LogEvent(LoggingSeverity.FatalError, error);
+		        log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);  
             }
             dao.Debug(msg=>logInfoEnd2); 
@@ -777,7 +776,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // With no subscribers the converted row is discarded.
                 if (DaoUpdateEvent != null)
 				{
-                    DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.UpdateFromExternal)); 
+                    DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.Update)); 
                 }
             }
             else if ((localRow != null) && localRow.RowState == System.Data.DataRowState.Added)
@@ -786,7 +785,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 
                 if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.AddFromExternal)); 
+					DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.Insert)); 
                 }
             }
         }
@@ -808,7 +807,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // With no subscribers the key of the deleted row is discarded.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.DeleteFromExternal));
+                    DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -128,7 +128,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonErrorLoop2, err.Message, i.ToString(), sql);
                 traceLog.Error(msg => error);
-                log.LogEvent(LoggingSeverity.EMERGENCY, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, err);
             }
             traceLog.Debug((object msg) => logInfoEnd2);
@@ -201,7 +201,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     String error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                         traceLog.Error((object msgRetrieveError) => error);
-                    log.LogEvent(LoggingSeverity.EMERGENCY, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     // This throw is inside the try block, so the handler below wraps it again and
                     // adds the SQL text.
                     throw new DaoGcCommonException(error);
@@ -211,7 +211,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 String error = string.Format(errCommonError2, err.Message, sql);
                     traceLog.Error((object msgRetrieveError) => error);
-                log.LogEvent(LoggingSeverity.EMERGENCY, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, err);
             }
             traceLog.Debug((object msg) => logInfoEnd2);
@@ -254,7 +254,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     String error = string.Format(errCommonError2, err.Message, "n.a.");
                     traceLog.Error((object msg) => error);
-                    log.LogEvent(LoggingSeverity.EMERGENCY, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error, err);
                 }
                 traceLog.Debug((object msg) => logInfoEnd2);
@@ -309,7 +309,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                     String error = String.Format(errCommonError2, err.Message, sql);
                         traceLog.Error((object msgRetrieveError) => error);
-                    log.LogEvent(LoggingSeverity.EMERGENCY, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error, err);
                 }
                     traceLog.Debug((object msg) => logInfoEnd2);
@@ -358,7 +358,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                     String error = String.Format(errCommonError2, err.Message, sql);
                         traceLog.Error((object msg) => error);
-                    log.LogEvent(LoggingSeverity.EMERGENCY, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error, err);
                 }
                 traceLog.Debug((object msg) => logInfoEnd2);
@@ -398,7 +398,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                     String error = String.Format(errCommonError2, err.Message, sql);
                         traceLog.Error((object msg) => error);
-                    log.LogEvent(LoggingSeverity.EMERGENCY, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error, err);
                 }
                 traceLog.Debug((object msg) => logInfoEnd2);
@@ -453,13 +453,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcSequenceEntry element = this.ConvertRecordToObject(row, _excludedFieldnames);
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.DataUpdate));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.Update));
             }
             else if (row != null && row.RowState == System.Data.DataRowState.Added)
             {
                 DaoGcSequenceEntry element = this.ConvertRecordToObject(row, _excludedFieldnames);
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.DataInsert));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -474,7 +474,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSequenceEntry element = mapOriginalPrimaryKeyToDao(row);
 
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.DataDelete));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.Delete));
             }
         }
 

@@ -50,7 +50,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // No subscribers means the conversion result is simply dropped.
                 if (this.DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSneCtrl>(daoGcSneCtrl, ActiveDataNotificationType.ElementChanged));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSneCtrl>(daoGcSneCtrl, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -59,7 +59,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (this.DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSneCtrl>(daoGcSneCtrl, ActiveDataNotificationType.ElementAdded));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSneCtrl>(daoGcSneCtrl, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -76,7 +76,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSneCtrl daoGcSneCtrlPrimaryKey = mapOriginalPrimaryKeyToDao(row);
                 if (this.DaoUpdateEvent != null)
                 {
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSneCtrl>(daoGcSneCtrlPrimaryKey, ActiveDataNotificationType.ElementDeleted));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSneCtrl>(daoGcSneCtrlPrimaryKey, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.DataAccess.Maxum.DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlTypes;
-using Siemens.MelveTra.GC.DataAccess.Maxum.DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,5 +1,4 @@
 using System;
-using DbAccess;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 

@@ -183,7 +183,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				string error = string.Format(errCommonErrorLoop2, exc.Message, rowIndex.ToString(),
 					sql);
 				trc.Error(msg => error);
-				log.LogEvent(LoggingSeverity.Exception, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trc.Debug(msg => logInfoEnd2);
@@ -293,7 +293,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				{
 					string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					trc.Error(msgRetrieveError => error);
-					log.LogEvent(LoggingSeverity.Exception, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);
 				}
 			}
@@ -301,7 +301,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				string error = string.Format(errCommonError2, exc.Message, sql);
 				trc.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.Exception, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trc.Debug(msg => logInfoEnd2);
@@ -381,7 +381,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// No SQL is available at this level, so "n.a." goes in its place in the message.
 				string error = string.Format(errCommonError2, exc.Message, "n.a.");
 				trc.Error(msg => error);
-				log.LogEvent(LoggingSeverity.Exception, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trc.Debug(msg => logInfoEnd2);
@@ -467,7 +467,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				retVal = false;
 				string error = string.Format(errCommonError2, exc.Message, sql);
 				trc.Error(msgRetrieveError => error);
-				log.LogEvent(LoggingSeverity.Exception, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trc.Debug(msg => logInfoEnd2);
@@ -552,7 +552,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				retVal = false;
 				string error = string.Format(errCommonError2, exc.Message, sql);
 				trc.Error(msg => error);
-				log.LogEvent(LoggingSeverity.Exception, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trc.Debug(msg => logInfoEnd2);
@@ -586,7 +586,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				retVal = false;
 				string error = string.Format(errCommonError2, exc.Message, sql);
 				trc.Error(msg => error);
-				log.LogEvent(LoggingSeverity.Exception, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, exc);
 			}
 			trc.Debug(msg => logInfoEnd2);
@@ -644,14 +644,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcStatmon obj = ConvertRecordToObject(dataRow, _excludedFieldnames);
 
 				if (DaoUpdateEvent != null)
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Modified));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Update));
 			}
 			else if (dataRow != null && dataRow.RowState == DataRowState.Added)
 			{
 				DaoGcStatmon obj = ConvertRecordToObject(dataRow, _excludedFieldnames);
 
 				if (DaoUpdateEvent != null)
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Added));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Insert));
 			}
 		}
 
@@ -667,7 +667,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				DaoGcStatmon obj = mapOriginalPrimaryKeyToDao(dataRow);
 				if (DaoUpdateEvent != null)
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Deleted));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Delete));
 			}
 		}
 

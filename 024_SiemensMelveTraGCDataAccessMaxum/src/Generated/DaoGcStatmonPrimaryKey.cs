@@ -1,6 +1,4 @@
 using System;
-using DbAccess.Base;
-using DbAccess.Attributes;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -4,13 +4,7 @@ using System.Diagnostics;
 
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Interfaces;
-using Siemens.MelveTra.GC.DataAccess.Maxum.NamingConstants;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.DataAccess.Interfaces;
-using Siemens.MelveTra.GC.DataAccess.EventNotifications;
-using Siemens.MelveTra.GC.DataAccess.DaoBase;
-using Siemens.MelveTra.GC.DataAccess.Exceptions;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
@@ -452,7 +446,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             
             if (DaoUpdateEvent != null)
             {
-              DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmonRule>(dataObj, ActiveDataNotificationType.EntryChanged));
+              DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmonRule>(dataObj, ActiveDataNotificationType.Update));
             }
           }
           else if(row != null && row.RowState == DataRowState.Added)
@@ -461,7 +455,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
             if (DaoUpdateEvent != null)
             {
-              DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmonRule>(dataObj, ActiveDataNotificationType.EntryAdded));
+              DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmonRule>(dataObj, ActiveDataNotificationType.Insert));
             }
           }
         }
@@ -478,7 +472,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             var primaryKey = mapOriginalPrimaryKeyToDao(row);
             if (DaoUpdateEvent != null)
             {
-              DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmonRule>(primaryKey, ActiveDataNotificationType.EntryDeleted));
+              DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmonRule>(primaryKey, ActiveDataNotificationType.Delete));
             }
           }
         }

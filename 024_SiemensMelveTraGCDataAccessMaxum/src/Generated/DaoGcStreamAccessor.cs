@@ -876,8 +876,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 }
 				
 
-				// Restricting the update to the row from the key			
-                builder.AddKeyBase(obj.PrimaryKey);
 				
                 // Storing the sql string for exceptions
                 sql = builder.ToString();	
@@ -1209,7 +1207,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcStream dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcStream>(dao, ActiveDataNotificationType.RowChanged));
+                    DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcStream>(dao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -1217,7 +1215,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcStream dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcStream>(dao, ActiveDataNotificationType.RowAdded));
+                    DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcStream>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -1243,7 +1241,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcStream dao = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcStream>(dao, ActiveDataNotificationType.RowDeleted));
+                    DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcStream>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }
@@ -1256,8 +1254,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         private static DaoGcStream mapOriginalPrimaryKeyToDao(DataRow row)
         {
         	DaoGcStream dao = new DaoGcStream();
-            dao.Application_id = Siemens.MelveTra.GC.DbAccess.DataConversionHelper.GetInt32FromOriginalDbField("application_id", row);
-            dao.Stream_id = Siemens.MelveTra.GC.DbAccess.DataConversionHelper.GetInt32FromOriginalDbField("stream_id", row);
+            dao.Application_id = DataConversionHelper.GetInt32FromOriginalDbField("application_id", row);
+            dao.Stream_id = DataConversionHelper.GetInt32FromOriginalDbField("stream_id", row);
 
         	return dao;
         }

@@ -585,7 +585,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // is discarded.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcStreamMethod>(dao, ActiveDataNotificationType.Updated));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcStreamMethod>(dao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -593,7 +593,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcStreamMethod dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcStreamMethod>(dao, ActiveDataNotificationType.Created));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcStreamMethod>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -615,7 +615,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcStreamMethod dao = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcStreamMethod>(dao, ActiveDataNotificationType.Deleted));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcStreamMethod>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -737,7 +737,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSysAdhAi dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (_daoUpdateHandler != null)
                 {
-                    _daoUpdateHandler(this, new GenericEventArgs<DaoGcSysAdhAi>(dao, ActiveDataNotificationType.CHANGE));
+                    _daoUpdateHandler(this, new GenericEventArgs<DaoGcSysAdhAi>(dao, ActiveDataNotificationType.Update));
                 }
             }
 
@@ -748,7 +748,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (_daoUpdateHandler != null)
                 {
-                    _daoUpdateHandler(this, new GenericEventArgs<DaoGcSysAdhAi>(dao, ActiveDataNotificationType.INSERT));
+                    _daoUpdateHandler(this, new GenericEventArgs<DaoGcSysAdhAi>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -768,7 +768,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (_daoUpdateHandler != null)
                 {
-                    _daoUpdateHandler(this, new GenericEventArgs<DaoGcSysAdhAi>(dao, ActiveDataNotificationType.DELETE));
+                    _daoUpdateHandler(this, new GenericEventArgs<DaoGcSysAdhAi>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }

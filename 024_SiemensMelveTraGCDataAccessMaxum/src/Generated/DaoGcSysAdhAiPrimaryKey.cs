@@ -1,6 +1,5 @@
 using System;
 
-using DbAccess;
 
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 

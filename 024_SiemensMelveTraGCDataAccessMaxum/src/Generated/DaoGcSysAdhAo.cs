@@ -1,6 +1,5 @@
 using System;
 
-using DbAccess.DataHandling;
 
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 

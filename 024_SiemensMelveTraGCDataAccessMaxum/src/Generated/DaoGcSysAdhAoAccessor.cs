@@ -188,7 +188,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -319,7 +319,7 @@ return this.logInfoBeg2;
 					{
 						return error;
 					});
-					log.LogEvent(LoggingSeverity.ERR, error);
+					log.LogEvent(LoggingSeverity.Error, error);
 					throw new DaoGcCommonException(error);
 				}
 			}
@@ -330,7 +330,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -431,7 +431,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, excep);
 			}
 
@@ -541,7 +541,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -645,7 +645,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -689,7 +689,7 @@ return this.logInfoBeg2;
 				{
 					return error;
 				});
-				log.LogEvent(LoggingSeverity.ERR, error);
+				log.LogEvent(LoggingSeverity.Error, error);
 				throw new DaoGcCommonException(error, e);
 			}
 
@@ -746,7 +746,7 @@ return this.logInfoEnd2;
 				{
 					// DataTable raises its events synchronously on the thread that changes the
 					// table, so subscribers run on that thread.
-					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.UPDATEOBJECT));
+					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
 				}
 			}
 			else if (row != null && row.RowState == DataRowState.Added)
@@ -754,7 +754,7 @@ return this.logInfoEnd2;
 				DaoGcSysAdhAo dao = ConvertRecordToObject(row, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.INSERTOBJECT));
+					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -769,7 +769,7 @@ return this.logInfoEnd2;
 				DaoGcSysAdhAo dao = mapOriginalPrimaryKeyToDao(row);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.DELETEOBJECT));
+					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
 				}
 			}
 		}

@@ -1,4 +1,3 @@
-using Siemens.MelveTra.GC.DataAccess.ProviderBase;
 using System;
 using System.Data.OleDb;
 using System.Data.SqlClient;

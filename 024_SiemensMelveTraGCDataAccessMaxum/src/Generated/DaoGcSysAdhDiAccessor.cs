@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-using Siemens.MelveTra.GC.Maxum.Tables;
 
 using Siemens.MelveTra.GC.DbAccess;
 
@@ -207,7 +206,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
 
             } //try catch
@@ -288,7 +287,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                         msg => error
                     );
 
-                    log.LogEvent(LoggingSeverity.ERROR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error);
 
                 } //if
@@ -300,7 +299,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
 
             } //try catch
@@ -353,7 +352,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e1);
 
             } //try
@@ -419,7 +418,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e1);
 
             } //try
@@ -487,7 +486,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e1);
 
             } //try
@@ -537,7 +536,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                     msg => error
                 );
 
-                log.LogEvent(LoggingSeverity.ERROR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e1);
 
             } //try
@@ -594,12 +593,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
             if ((row != null) && (row.RowState == DataRowState.Modified)) {
                 DaoGcSysAdhDi obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null) {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysAdhDi>(obj, ActiveDataNotificationType.UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysAdhDi>(obj, ActiveDataNotificationType.Update));
                 }
             } else if ((row != null) && (row.RowState == DataRowState.Added)) {
                 DaoGcSysAdhDi obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null) {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysAdhDi>(obj, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysAdhDi>(obj, ActiveDataNotificationType.Insert));
                 }
             } // else ignore
         }
@@ -614,7 +613,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
             if ((row != null) && (row.RowState == DataRowState.Deleted)) {
                 DaoGcSysAdhDi obj = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null) {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysAdhDi>(obj, ActiveDataNotificationType.DELETE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysAdhDi>(obj, ActiveDataNotificationType.Delete));
                 }
             } // else ignore
         }

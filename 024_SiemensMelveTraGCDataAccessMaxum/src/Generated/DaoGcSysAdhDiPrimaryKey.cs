@@ -1,8 +1,6 @@
 using System;
 using System.Data.SqlTypes;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.Common;
-using Siemens.MelveTra.GC.DataAccess.Wrapper;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -7,7 +7,6 @@ using Siemens.MelveTra.GC.DataAccess.Maxum;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 
-using M=Siemens.MelveTra.GC.CommonUtilities.METHOD;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     /// <summary>

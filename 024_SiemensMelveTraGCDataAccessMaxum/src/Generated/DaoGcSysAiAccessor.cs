@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.DataAccess.Dao;
 using Siemens.MelveTra.GC.DbAccess;
 using System.Data;
 using System;

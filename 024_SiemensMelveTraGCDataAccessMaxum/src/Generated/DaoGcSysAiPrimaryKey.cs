@@ -1,7 +1,5 @@
 using System;
-using Siemens.MelveTra.GC.DataAccess.Generated;
 using Siemens.MelveTra.GC.CommonUtilities;
-using EC = Siemens.MelveTra.GC.CommonUtilities.ErrorCode;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Interfaces;
-using Siemens.MelveTra.GC.DataAccess.Maxum.PreGenerated;
 using Siemens.MelveTra.GC.DbAccess;
 
 #pragma warning disable 219, 162, 168
@@ -666,7 +664,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcSysAo dao = ConvertRecordToObject(dataRow, _excludedFieldnames);
 				if (_DaoUpdateEvent != null)
 				{
-					_DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysAo>(dao, ActiveDataNotificationType.New));
+					_DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysAo>(dao, ActiveDataNotificationType.Insert));
 				}
 			}
 		}

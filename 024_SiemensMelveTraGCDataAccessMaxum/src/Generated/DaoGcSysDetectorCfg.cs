@@ -1,8 +1,6 @@
 #region using
 
 using System;
-using Siemens.MelveTra.CU.Csv;
-using Siemens.MelveTra.CU.DbAccess;
 
 #endregion
 

@@ -517,14 +517,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 // With no subscriber, the converted object is dropped.
                 if(DaoUpdateEvent != null) {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDetectorCfg>(dao, ActiveDataNotificationType.UpdateEvent));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDetectorCfg>(dao, ActiveDataNotificationType.Update));
                 }
 			}
             else if(dataRow != null && dataRow.RowState == DataRowState.Added) {
                 DaoGcSysDetectorCfg dao =
                     ConvertRecordToObject(dataRow, _excludedFieldnames); 
                 if(DaoUpdateEvent != null) {
-                    DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcSysDetectorCfg>(dao, ActiveDataNotificationType.InsertEvent));
+                    DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcSysDetectorCfg>(dao, ActiveDataNotificationType.Insert));
                 }
 			}
         } // table_RowChanged
@@ -542,7 +542,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSysDetectorCfg dao =
                     mapOriginalPrimaryKeyToDao(dataRow); 
                 if(DaoUpdateEvent != null) {
-                    DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcSysDetectorCfg>(dao, ActiveDataNotificationType.DeleteEvent));
+                    DaoUpdateEvent.Invoke(this, new GenericEventArgs<DaoGcSysDetectorCfg>(dao, ActiveDataNotificationType.Delete));
                 }
 			}
         } // table_RowDeleted

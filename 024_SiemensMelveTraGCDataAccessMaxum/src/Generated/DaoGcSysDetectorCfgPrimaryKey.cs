@@ -1,7 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using DbAccess;
-using DbAccess.Attributes;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -722,7 +722,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // Raise the event
                 if (_daoUpdateEvent != null)
                 {
-                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcSysDi>(dao,ActiveDataNotificationType.Modified));
+                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcSysDi>(dao,ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -730,7 +730,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSysDi dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (_daoUpdateEvent != null)
                 {
-                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcSysDi>(dao,ActiveDataNotificationType.New));
+                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcSysDi>(dao,ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -751,7 +751,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // Raise the event
                 if (_daoUpdateEvent != null)
                 {
-                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcSysDi>(dao, ActiveDataNotificationType.Removed));
+                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcSysDi>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -682,7 +682,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcSysDviAi addedDao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null) {
-                  DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviAi>(addedDao, ActiveDataNotificationType.Add));
+                  DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviAi>(addedDao, ActiveDataNotificationType.Insert));
                 }
             }
         }

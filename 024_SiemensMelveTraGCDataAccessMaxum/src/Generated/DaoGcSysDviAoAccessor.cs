@@ -689,7 +689,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcSysDviAo daoElement = this.ConvertRecordToObject(changedRow, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviAo>(daoElement, ActiveDataNotificationType.ChangedUpdate));
+					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviAo>(daoElement, ActiveDataNotificationType.Update));
 				}
 			}
 			// Event.GoodBad.Insert
@@ -698,7 +698,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcSysDviAo daoElement = this.ConvertRecordToObject(changedRow, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviAo>(daoElement, ActiveDataNotificationType.ChangedInsert));
+					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviAo>(daoElement, ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -721,7 +721,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
 				if (DaoUpdateEvent != null)
 				{
-					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviAo>(otpObject, ActiveDataNotificationType.ChangedDelete));
+					this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviAo>(otpObject, ActiveDataNotificationType.Delete));
 				}
 			}
 		}

@@ -1,7 +1,6 @@
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
-    using Siemens.MelveTra.DataAccess.Orm;
 
     /// <summary>
     /// Data access object for table gc_sys_dvi_di.

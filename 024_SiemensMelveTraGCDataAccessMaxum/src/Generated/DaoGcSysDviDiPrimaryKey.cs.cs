@@ -1,6 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.DataAccess.MaxumDB;
-using DbAccess ;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.DataAccess.MaxumDB;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -702,7 +702,7 @@ if( obj.IsFieldUsed("dvi_id") )
                     // 1) this business unit event wont be happening right away, 
                     // 2) there could be some notable delay between DML being detected and business event being notified unavoidable (no big deal since it is a guaranteed mechanism).
                     
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviDo>(modifiedData, ActiveDataNotificationType.Modified));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviDo>(modifiedData, ActiveDataNotificationType.Update));
                 }
             }
             else if ((selectedRow != null) && (selectedRow.RowState == DataRowState.Added))
@@ -711,7 +711,7 @@ if( obj.IsFieldUsed("dvi_id") )
 
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviDo>(addedData, ActiveDataNotificationType.Inserted));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviDo>(addedData, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -731,7 +731,7 @@ if( obj.IsFieldUsed("dvi_id") )
 
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviDo>(recordKeyAndForeignKeys, ActiveDataNotificationType.Deleted));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDviDo>(recordKeyAndForeignKeys, ActiveDataNotificationType.Delete));
                 }
             }
         }

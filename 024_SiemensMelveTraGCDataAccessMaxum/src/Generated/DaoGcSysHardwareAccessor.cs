@@ -506,14 +506,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     DaoGcSysHardware changedRecord = ConvertRecordToObject(row, _excludedFieldnames);
                     if (DaoUpdateEvent != null)
                     {
-                        this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysHardware>(changedRecord, ActiveDataNotificationType.DataChanged));
+                        this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysHardware>(changedRecord, ActiveDataNotificationType.Update));
                     }
                 } else if (row.RowState == DataRowState.Added)
                 {
                     DaoGcSysHardware addedRecord = ConvertRecordToObject(row, _excludedFieldnames);
                     if (DaoUpdateEvent != null)
                     {
-                        this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysHardware>(addedRecord, ActiveDataNotificationType.DataAdded));
+                        this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysHardware>(addedRecord, ActiveDataNotificationType.Insert));
                     }
                 }
             }
@@ -538,7 +538,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     DaoGcSysHardware removedRecord = mapOriginalPrimaryKeyToDao(row);
                     if (DaoUpdateEvent != null)
                     {
-                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysHardware>(removedRecord, ActiveDataNotificationType.DataRemoved));
+                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysHardware>(removedRecord, ActiveDataNotificationType.Delete));
                     }
                 }
             }

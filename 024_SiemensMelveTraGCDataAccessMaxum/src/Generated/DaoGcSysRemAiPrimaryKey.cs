@@ -1,6 +1,4 @@
 using System;
-using DbAccess;
-using DbAccess.Structures;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

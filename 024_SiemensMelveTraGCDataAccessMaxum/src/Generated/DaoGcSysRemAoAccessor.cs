@@ -1,3 +1,4 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
@@ -5,7 +6,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
     using System.Data;
     using BusDaoGcSysRemAo = Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysRemAo>;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using Siemens.MelveTra.GC.DbAccess;
 
     /// <summary>
     /// Accessor for the sys_rem_ao table. Plain reads build a static table. After ReadActiveObject
@@ -740,14 +740,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcSysRemAo obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new BusDaoGcSysRemAo(obj, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.DATAUPDATED));
+                    this.DaoUpdateEvent(this, new BusDaoGcSysRemAo(obj, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
 
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
                 DaoGcSysRemAo obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new BusDaoGcSysRemAo(obj, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.DATAINSERTED));
+                    this.DaoUpdateEvent(this, new BusDaoGcSysRemAo(obj, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
             }
         }
 
@@ -764,7 +764,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcSysRemAo obj = mapOriginalPrimaryKeyToDao(row);
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new BusDaoGcSysRemAo(obj, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.DATADELETED));
+                    this.DaoUpdateEvent(this, new BusDaoGcSysRemAo(obj, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
             }
         }
 

@@ -155,7 +155,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                 // the loop, for example while building the query or creating the table.
                 string error = String.Format(errCommonErrorLoop2, ex.Message, rowCounter.ToString(), sql);
                 trc.Error((msgRetrieveError) => { return error; });
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
             trc.Debug((msg) => { return logInfoEnd2; });
@@ -241,13 +241,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                 }else{
                     string error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     trc.Error((msgRetrieveError) => { return error; });
-                    log.LogEvent(LoggingSeverity.Fatal, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error);
                 }
             }catch (Exception eax) {
                 string error = String.Format(errCommonError2, eax.Message, sql);
                 trc.Error((msgRetrieveError) => { return error; });
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, eax);
             }
             trc.Debug((msg) => { return logInfoEnd2; });
@@ -316,7 +316,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                 // No SQL text is available here, so "n.a." fills the query slot of the message.
                 string error = String.Format(errCommonError2, ex.Message, "n.a.");
                 trc.Error((msg) => { return error; });
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
             trc.Debug((msg) => { return logInfoEnd2; });
@@ -389,7 +389,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                 result = false;
                 string error = String.Format(errCommonError2, ex.Message, sql);
                 trc.Error((msgRetrieveError) => { return error; });
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -461,7 +461,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                 result = false;
                 string error = String.Format(errCommonError2, ex.Message, sql);
                 trc.Error((msgRetrieveError) => { return error; });
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
             trc.Debug((msg) => { return logInfoEnd2; });
@@ -494,7 +494,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
                 result = false;
                 string error = String.Format(errCommonError2, ex.Message, sql);
                 trc.Error((msgRetrieveError) => { return error; });
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
             trc.Debug((msg) => { return logInfoEnd2; });
@@ -561,7 +561,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
             } else if (row != null && row.RowState == DataRowState.Added) {
                 DaoGcSysRemDi element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null) {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDi>(element, ActiveDataNotificationType.Create));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDi>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }

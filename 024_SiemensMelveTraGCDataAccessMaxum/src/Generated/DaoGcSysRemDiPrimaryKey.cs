@@ -1,7 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.CommonUtilities.Generated;
-using Siemens.MelveTra.DBAccess.Core;
-using Siemens.MelveTra.DBAccess.Maxum;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using DbAccess.Attributes;
-using Siemens.MelveTra.GC.BusinessLayer.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DataAccess;
 

@@ -1,6 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.CommonUtilities.Logging;
-using Siemens.MelveTra.GC.DataAccess.Interfaces;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

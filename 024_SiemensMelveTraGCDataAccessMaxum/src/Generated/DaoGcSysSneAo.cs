@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.CommonUtilities.Logging;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

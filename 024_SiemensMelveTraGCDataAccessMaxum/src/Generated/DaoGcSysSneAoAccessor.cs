@@ -8,7 +8,6 @@ using System.Linq;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.Interfaces;
 
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
@@ -631,7 +630,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 	            if (DaoUpdateEvent != null)
 	            {
 	            	// Sent with Modify, carrying every field that is not excluded.
-	            	DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneAo>(dao, ActiveDataNotificationType.Modify));
+	            	DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneAo>(dao, ActiveDataNotificationType.Update));
 	            }
         	}
         	else if( row != null && row.RowState == System.Data.DataRowState.Added)
@@ -640,7 +639,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 	            if (DaoUpdateEvent != null)
 	            {
 	            	// Sent with New, converted with the stored exclusions.
-	            	DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneAo>(dao, ActiveDataNotificationType.New));
+	            	DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneAo>(dao, ActiveDataNotificationType.Insert));
 	            }
         	}
 		}

@@ -161,7 +161,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // the loop.
         string error = string.Format(errCommonErrorLoop2, ex.Message, i.ToString(), sql);
         trace.Error((object msgRetrieveError) => (object) error);
-        log.LogEvent(LoggingSeverity.Failure, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -272,7 +272,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         {
           string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
           trace.Error((object msgRetrieveError) => (object) error);
-          log.LogEvent(LoggingSeverity.Failure, error);
+          log.LogEvent(LoggingSeverity.Error, error);
           // Caught by the catch below and rethrown with the SQL text added.
           throw new DaoGcCommonException(error);
         }
@@ -281,7 +281,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
       {
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error((object msgRetrieveError) => (object) error);
-        log.LogEvent(LoggingSeverity.Failure, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -370,7 +370,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // No SQL exists at this level, so "n.a." fills the SQL slot of the message.
         string error = string.Format(errCommonError2, ex.Message, "n.a.");
         trace.Error((object msg) => error);
-        log.LogEvent(LoggingSeverity.Failure, error);
+        log.LogEvent(LoggingSeverity.Error, error);
 
         throw new DaoGcCommonException(error, ex);
       }
@@ -462,7 +462,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         res = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error((object msgRetrieveError) => (object) error);
-        log.LogEvent(LoggingSeverity.Failure, error);
+        log.LogEvent(LoggingSeverity.Error, error);
         throw new DaoGcCommonException(error, ex);
       }
 
@@ -549,7 +549,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         res = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error((object msgRetrieveError) => (object) error);
-        log.LogEvent(LoggingSeverity.Failure, error);
+        log.LogEvent(LoggingSeverity.Error, error);
 
         throw new DaoGcCommonException(error, ex);
       }
@@ -585,7 +585,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         res = false;
         string error = string.Format(errCommonError2, ex.Message, sql);
         trace.Error((object msgRetrieveError) => (object) error);
-        log.LogEvent(LoggingSeverity.Failure, error);
+        log.LogEvent(LoggingSeverity.Error, error);
 
         throw new DaoGcCommonException(error, ex);
       }
@@ -657,7 +657,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcSysSneDi tmp = ConvertRecordToObject(row, _excludedFieldnames);
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneDi>(tmp, ActiveDataNotificationType.Modify));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneDi>(tmp, ActiveDataNotificationType.Update));
         }
       }
       else if (row != null && row.RowState == DataRowState.Added)
@@ -665,7 +665,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcSysSneDi tmp = ConvertRecordToObject(row, _excludedFieldnames);
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneDi>(tmp, ActiveDataNotificationType.Add));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneDi>(tmp, ActiveDataNotificationType.Insert));
         }
       }
     }

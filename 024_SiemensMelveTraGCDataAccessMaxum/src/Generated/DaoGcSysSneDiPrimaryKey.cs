@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.BusinessLayer.Interfaces;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     /// <summary>
     ///  Primarykey DAO für GC_SYS_SNE_DI

@@ -287,7 +287,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// DaoGcCommonException with the original exception as its inner exception.
 				string error = String.Format(errCommonErrorLoop2, e.Message, i.ToString(), sql);
 				trace.Error(o => error);
-				this.log.LogEvent(LoggingSeverity.Fatal, error);
+				this.log.LogEvent(LoggingSeverity.Error, error);
 
 				throw new DaoGcCommonException(error, e);
             }
@@ -488,7 +488,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				{
 					string error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
 					trace.Error(o => error);
-					this.log.LogEvent(LoggingSeverity.Fatal, error);
+					this.log.LogEvent(LoggingSeverity.Error, error);
 
 					// This throw happens inside the try block, so the catch below receives it,
 					// logs it a second time and wraps it again. The exception the caller sees has
@@ -502,7 +502,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// above, into a DaoGcCommonException that carries the SQL text.
 				string error = String.Format(errCommonError2, e.Message, sql);
 				trace.Error(o => error);
-				this.log.LogEvent(LoggingSeverity.Fatal, error);
+				this.log.LogEvent(LoggingSeverity.Error, error);
 
 				throw new DaoGcCommonException(error, e); 
             }
@@ -730,7 +730,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// single bad row can produce several log entries.
 				string error = String.Format(errCommonError2, e.Message, "n.a.");
 				trace.Error(o => error);
-				this.log.LogEvent(LoggingSeverity.Fatal, error);
+				this.log.LogEvent(LoggingSeverity.Error, error);
 
 				throw new DaoGcCommonException(error, e);
 			}
@@ -1014,7 +1014,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				resultBoolean = false;
 				string error = String.Format(errCommonError2, e.Message, sql);
 				trace.Error(o => error);
-				this.log.LogEvent(LoggingSeverity.Fatal, error);
+				this.log.LogEvent(LoggingSeverity.Error, error);
 
 				throw new DaoGcCommonException(error, e); 
             }
@@ -1290,7 +1290,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				resultBoolean = false;
 				string error = String.Format(errCommonError2, e.Message, sql);
 				trace.Error(o => error);
-				this.log.LogEvent(LoggingSeverity.Fatal, error);
+				this.log.LogEvent(LoggingSeverity.Error, error);
 
 				throw new DaoGcCommonException(error, e); 
             }
@@ -1328,7 +1328,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				resultBoolean = false;
 				string error = String.Format(errCommonError2, e.Message, sql);
 				trace.Error(o => error);
-				this.log.LogEvent(LoggingSeverity.Fatal, error);
+				this.log.LogEvent(LoggingSeverity.Error, error);
 
 				throw new DaoGcCommonException(error, e); 
             }
@@ -1407,7 +1407,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// cost only the conversion.
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.RecordModified));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.Update));
 				}
 			}
 			else if (row != null && row.RowState == DataRowState.Added)
@@ -1416,7 +1416,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.RecordInserted));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -1436,7 +1436,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcSystemControl obj = mapOriginalPrimaryKeyToDao(row);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.RecordDeleted));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.Delete));
 				}
 			}
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.Entities;
 using Siemens.MelveTra.GC.DataAccess;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
@@ -506,7 +505,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // record is rejected.
                 if (!excludedFieldnames.Contains("id"))
                 {
-                    bol.Id = GetInt32FromDbField("id", row);
+                    bol.Id = GetInt32FromDbField("id", row, 0);
                 }
                 if (!excludedFieldnames.Contains("os_version"))
                 {
@@ -1098,7 +1097,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // The row is converted even when there are no subscribers.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemInfo>(element, ActiveDataNotificationType.Modified));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemInfo>(element, ActiveDataNotificationType.Update));
                 }
             }
 
@@ -1107,7 +1106,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemInfo element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemInfo>(element, ActiveDataNotificationType.New));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemInfo>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -1126,7 +1125,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemInfo element = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemInfo>(element, ActiveDataNotificationType.Deleted));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemInfo>(element, ActiveDataNotificationType.Delete));
                 }
             }
         }

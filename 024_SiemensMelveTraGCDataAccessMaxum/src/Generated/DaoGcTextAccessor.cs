@@ -219,7 +219,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcText eventData = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcText>(eventData, BusinessLogic.Interfaces.ActiveDataNotificationType.Modified));
+                    DaoUpdateEvent(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcText>(eventData, BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -227,7 +227,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcText eventData = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcText>(eventData, BusinessLogic.Interfaces.ActiveDataNotificationType.Added));
+                    DaoUpdateEvent(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcText>(eventData, BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -242,7 +242,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcText delData = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcText>(delData, BusinessLogic.Interfaces.ActiveDataNotificationType.Deleted));
+                    DaoUpdateEvent(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcText>(delData, BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -4,7 +4,6 @@ using System.Data;
 
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.DataAccessObject;
 using Siemens.MelveTra.GC.DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
@@ -138,7 +137,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // DaoGcCommonException.
                 string error = string.Format(errCommonErrorLoop2, e.Message, i.ToString(), sql);
                 methodTrace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -211,7 +210,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     methodTrace.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.FATAL, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     throw new DaoGcCommonException(error);
                 }
             }
@@ -219,7 +218,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, e.Message, sql);
                 methodTrace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -256,7 +255,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, e.Message, "n.a.");
                 methodTrace.Error(msg => (error));
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -309,7 +308,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 rval = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 methodTrace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
             methodTrace.Debug(msg => (logInfoEnd2));
@@ -358,7 +357,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 rval = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 methodTrace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -405,7 +404,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 rval = false;
                 string error = string.Format(errCommonError2, e.Message, sql);
                 methodTrace.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.FATAL, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 

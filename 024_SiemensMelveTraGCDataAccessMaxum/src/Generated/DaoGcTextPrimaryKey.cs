@@ -1,4 +1,3 @@
-using Siemens.MelveTra.GC.BusinessLogic.DataAccessObject;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Siemens.MelveTra.GC.BusinessLogic.DataAccessObject;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -3,8 +3,6 @@ using System;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
-    using DbAccessController = Siemens.MelveTra.Basics.DbAccess.DbAccessController;
-    using Siemens.MelveTra.Basics.DbAccess;
 
     /// <summary>
     /// Filter for stream status rows. Every property is write-only: assigning it hands the name and

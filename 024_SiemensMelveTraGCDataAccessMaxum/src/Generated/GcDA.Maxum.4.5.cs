@@ -4,7 +4,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
 	using System;
 
-	using Siemens.MelveTra.DataAccess.DbAccess;
 	
 	/// <summary>
 	/// Primary key of GC_IO_BACKUP

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlTypes;
-using DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

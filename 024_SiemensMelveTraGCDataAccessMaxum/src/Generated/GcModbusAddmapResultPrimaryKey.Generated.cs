@@ -1,7 +1,5 @@
 using System;
 
-using OSE.DataAccess;
-using DbAccess.Attributes;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

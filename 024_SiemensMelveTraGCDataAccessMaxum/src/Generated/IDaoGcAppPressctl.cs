@@ -1,7 +1,5 @@
 // *-fileheader-do-not-touch-start 10.6.2011 11:54:18 - Begin of Header -- do not touch this line*
 
-using CDBSel = DbAccess.CDBSelectionData;
-using Siemens.MelveTra.GC.DataInterface.Interfaces;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,7 +1,4 @@
 using System;
-using Siemens.MelveTra.Class2KeyAccess.DataAccessNative;
-using Siemens.MelveTra.Class2KeyAccess.DataAccessNative.Utils;
-using Siemens.MelveTra.DataObjects.DaoImplementation.Attributes;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
@@ -11,7 +8,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
     /// can be added but never read back from this object. Each assignment is handed to AddProperty
     /// under the property's own name, and a property that is never assigned passes nothing.
     /// </summary>
-    internal class DaoGcExtresultPrimaryKey : Siemens.MelveTra.Class2KeyAccess.DataAccessNative.Utils.SelectionKeyBase
+    internal class DaoGcExtresultPrimaryKey : SelectionKeyBase
     {
         /// <summary>
         /// Assigning the same property twice calls AddProperty twice with the same name. Which

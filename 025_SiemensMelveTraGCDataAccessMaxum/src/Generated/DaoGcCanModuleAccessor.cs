@@ -4,7 +4,6 @@ using System.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.DataAccess.Maxum.External;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
@@ -452,12 +451,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// carry the same fields as the first read.
 				DaoGcCanModule daoObject = ConvertRecordToObject (row, _excludedFieldnames);
 				if (DaoUpdateEvent != null) {
-					DaoUpdateEvent (this, new GenericEventArgs<DaoGcCanModule> (daoObject, ActiveDataNotificationType.Modified));
+					DaoUpdateEvent (this, new GenericEventArgs<DaoGcCanModule> (daoObject, ActiveDataNotificationType.Update));
 				}
 			} else if (row != null && row.RowState == DataRowState.Added) {
 				DaoGcCanModule daoObject = ConvertRecordToObject (row, _excludedFieldnames);
 				if (DaoUpdateEvent != null) {
-					DaoUpdateEvent (this, new GenericEventArgs<DaoGcCanModule> (daoObject, ActiveDataNotificationType.New));
+					DaoUpdateEvent (this, new GenericEventArgs<DaoGcCanModule> (daoObject, ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -475,7 +474,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// mapped.
 				DaoGcCanModule daoObject = mapOriginalPrimaryKeyToDao (row);
 				if (DaoUpdateEvent != null) {
-					DaoUpdateEvent (this, new GenericEventArgs<DaoGcCanModule> (daoObject, ActiveDataNotificationType.Deleted));
+					DaoUpdateEvent (this, new GenericEventArgs<DaoGcCanModule> (daoObject, ActiveDataNotificationType.Delete));
 				}
 			}
 		}

@@ -344,12 +344,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             var dao = ConvertRecordToObject(row, _excludedFieldnames);
             // The handler is tested for null just before raising, so an event with no subscribers
             // is silently skipped.
-            if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcDataconnection>(dao, ActiveDataNotificationType.DataModified));
+            if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcDataconnection>(dao, ActiveDataNotificationType.Update));
           }
           else if (row != null && row.RowState == DataRowState.Added)
           {
             var dao = ConvertRecordToObject(row, _excludedFieldnames);
-            if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcDataconnection>(dao, ActiveDataNotificationType.DataAdded));
+            if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcDataconnection>(dao, ActiveDataNotificationType.Insert));
           }
         }
 
@@ -363,7 +363,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             // A deleted row has no current values, so only the key is recovered from the original
             // version of the row.
             var dao = mapOriginalPrimaryKeyToDao(row);
-            if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcDataconnection>(dao, ActiveDataNotificationType.DataDeleted));
+            if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcDataconnection>(dao, ActiveDataNotificationType.Delete));
           }
           
         }

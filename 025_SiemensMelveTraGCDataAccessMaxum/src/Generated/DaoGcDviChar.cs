@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using DbAccess;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 

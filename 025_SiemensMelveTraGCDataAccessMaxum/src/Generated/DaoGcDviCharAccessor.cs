@@ -598,7 +598,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcDviChar dao = ConvertRecordToObject (row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent (this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs < DaoGcDviChar >(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Add));
+                    DaoUpdateEvent (this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs < DaoGcDviChar >(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
             }
         }
 

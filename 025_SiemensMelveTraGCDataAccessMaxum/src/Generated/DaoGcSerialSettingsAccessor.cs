@@ -116,7 +116,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // loop.
                 string error = string.Format(errCommonErrorLoop2, retrieveException.Message, i.ToString(), sql);
                 tracer.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, retrieveException);
             }
 
@@ -175,7 +175,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 {
                     string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                     tracer.Error(msgRetrieveError => error);
-                    log.LogEvent(LoggingSeverity.ERR, error);
+                    log.LogEvent(LoggingSeverity.Error, error);
                     // This exception is caught by the outer handler below and wrapped a second
                     // time.
                     throw new DaoGcCommonException(error);
@@ -185,7 +185,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 string error = string.Format(errCommonError2, retrieveException.Message, sql);
                 tracer.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, retrieveException);
             }
 
@@ -210,7 +210,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 obj = new DaoGcSerialSettings();
                 if (!excludedFieldnames.Contains("portnum"))
-                    obj.Portnum = base.GetInt32FromDbField("portnum", row);
+                    obj.Portnum = base.GetInt32FromDbField("portnum", row, 0);
                 if (!excludedFieldnames.Contains("default_use"))
                     obj.Default_use = base.GetStringFromDbField("default_use", row);
                 if (!excludedFieldnames.Contains("configuration"))
@@ -221,7 +221,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // No SQL exists at this stage, hence the placeholder.
                 string error = string.Format(errCommonError2, e.Message, "n.a.");
                 tracer.Error(msg => error);
-                log.LogEvent(LoggingSeverity.ERR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, e);
             }
 
@@ -263,7 +263,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 success = false;
                 string error = string.Format(errCommonError2, updateException.Message, sql);
                 tracer.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, updateException);
             }
 
@@ -303,7 +303,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 success = false;
                 string error = string.Format(errCommonError2, insertException.Message, sql);
                 tracer.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, insertException);
             }
 
@@ -338,7 +338,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 success = false;
                 string error = string.Format(errCommonError2, deleteException.Message, sql);
                 tracer.Error(msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.ERR, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, deleteException);
             }
 
@@ -400,13 +400,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // object matches what that query returned.
                 DaoGcSerialSettings obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.Update));
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
                 DaoGcSerialSettings obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -422,7 +422,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcSerialSettings obj = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.DELETE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.Delete));
             }
         }
 

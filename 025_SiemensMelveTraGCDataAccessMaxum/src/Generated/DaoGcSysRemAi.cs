@@ -2,8 +2,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
   using System;
   using System.Data.SqlTypes;
   using Siemens.MelveTra.GC.DataAccess;
-  using Siemens.MelveTra.GC.DataAccess.DbAccess;
-  using Siemens.MelveTra.GC.DataAccess.DbAccess.Exceptions;
 
   /// <summary>
   /// Record for one remote analog input row; each setter records its column name so only fields

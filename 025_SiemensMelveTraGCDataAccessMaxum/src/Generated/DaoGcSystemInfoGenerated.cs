@@ -1,8 +1,5 @@
 using System;
 
-using MDaP.BaseClasses;
-using MDaP.DataAccessUtil;
-using MDaP.DataAccessUtil.OracleDataAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -1,3 +1,4 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
 
@@ -7,8 +8,6 @@ using System.Data;
 
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DataAccess;
-using Siemens.MelveTra.GC.DataAccess.SqlPropertyReader;
-using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 
 
@@ -573,7 +572,7 @@ internal class DaoGcTrustedConnectionAccessor : DBAccessBase,
             {
                 // Raised on the thread that changed the table, with the same exclude list as the
                 // original query.
-                DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrustedConnection>(resultObject, ActiveDataNotificationType.UPDATE));
+                DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrustedConnection>(resultObject, ActiveDataNotificationType.Update));
             }
         }
         else if (row != null && row.RowState == DataRowState.Added)
@@ -581,7 +580,7 @@ internal class DaoGcTrustedConnectionAccessor : DBAccessBase,
             DaoGcTrustedConnection resultObject = ConvertRecordToObject(row, _excludedFieldnames);
             if (DaoUpdateEvent != null)
             {
-                DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrustedConnection>(resultObject, ActiveDataNotificationType.INSERT));
+                DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrustedConnection>(resultObject, ActiveDataNotificationType.Insert));
             }
         }
     }
@@ -602,7 +601,7 @@ internal class DaoGcTrustedConnectionAccessor : DBAccessBase,
             DaoGcTrustedConnection resultObject = mapOriginalPrimaryKeyToDao(row);
             if (DaoUpdateEvent != null)
             {
-                DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrustedConnection>(resultObject, ActiveDataNotificationType.DELETE));
+                DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrustedConnection>(resultObject, ActiveDataNotificationType.Delete));
             }
         }
     }

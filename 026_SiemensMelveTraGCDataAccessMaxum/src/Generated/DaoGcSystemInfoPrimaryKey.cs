@@ -1,6 +1,5 @@
 using System;
 
-using DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

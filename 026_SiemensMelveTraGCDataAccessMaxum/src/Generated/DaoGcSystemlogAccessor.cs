@@ -139,7 +139,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // wrapped, so callers only see DaoGcCommonException.
                 String error = String.Format(errCommonErrorLoop2, ex.Message, varI.ToString(), sql);
                 varTrace.Error( msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -217,7 +217,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                         {
                             var error = String.Format(errNoUnicRecord2, table.Rows.Count.ToString());
                             varTrace.Error( msgRetrieveError => error);
-                            log.LogEvent(LoggingSeverity.Fatal, error);
+                            log.LogEvent(LoggingSeverity.Error, error);
                             throw new DaoGcCommonException(error);
                         }
             
@@ -226,7 +226,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 String error = String.Format( errCommonError2 , ex.Message, sql);
                 varTrace.Error( msgRetrieveError => error);
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
             }
 
@@ -275,7 +275,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // No SQL text is available at this level, hence the fixed "n.a." placeholder.
                 String error = String.Format( errCommonError2 , ex.Message, "n.a.");
                 varTrace.Error( msg => error);
-                log.LogEvent(LoggingSeverity.Fatal, error);
+                log.LogEvent(LoggingSeverity.Error, error);
                 throw new DaoGcCommonException(error, ex);
              }
              varTrace.Debug( msg => String.Format(logInfoEnd2));
@@ -327,7 +327,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                  noErrorOccured = false;
                  String error = String.Format( errCommonError2 , ex.Message, sql);
                  varTrace.Error( msgRetrieveError => error);
-                 log.LogEvent(LoggingSeverity.Fatal, error);
+                 log.LogEvent(LoggingSeverity.Error, error);
                  throw new DaoGcCommonException(error, ex);
              }
              varTrace.Debug( msg => String.Format(logInfoEnd2));
@@ -379,7 +379,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                  noErrorOccured = false;
                  String error = String.Format( errCommonError2 , ex.Message, sql);
                  varTrace.Error( msg => error);
-                 log.LogEvent(LoggingSeverity.Fatal, error);
+                 log.LogEvent(LoggingSeverity.Error, error);
                  throw new DaoGcCommonException(error, ex);
              }
 
@@ -420,7 +420,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                      noErrorOccured = false;
                      String error = String.Format( errCommonError2 , ex.Message, sql);
                      varTrace.Error( msg => error);
-                     log.LogEvent(LoggingSeverity.Fatal, error);
+                     log.LogEvent(LoggingSeverity.Error, error);
                      throw new DaoGcCommonException(error, ex);
                  }
 
@@ -494,14 +494,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemlog eventArgsObject = ConvertRecordToObject(objectInTable, _excludedFieldnames);
 
                 if (_eventUpdateData != null)
-                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Modified));
+                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Update));
             }
             else if ((objectInTable != null) && (objectInTable.RowState == DataRowState.Added))
             {
                 DaoGcSystemlog eventArgsObject = ConvertRecordToObject(objectInTable, _excludedFieldnames);
 
                 if (_eventUpdateData != null)
-                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.AddedNew));
+                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -516,7 +516,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemlog eventArgsObject = mapOriginalPrimaryKeyToDao(objectInTable);
 
                 if (_eventUpdateData != null)
-                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Removed));
+                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Delete));
             }
         }
 

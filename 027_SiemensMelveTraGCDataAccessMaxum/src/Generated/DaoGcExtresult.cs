@@ -1,6 +1,4 @@
 using System;
-using Siemens.MelveTra.DbAccess;
-using Siemens.MelveTra.DbAccess.Base;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {

@@ -561,7 +561,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcTrain DaoGcTrain = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrain>(DaoGcTrain, ActiveDataNotificationType.VALUE_UPDATED));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrain>(DaoGcTrain, ActiveDataNotificationType.Update));
                 }
             }
             else
@@ -571,7 +571,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                     DaoGcTrain DaoGcTrain = ConvertRecordToObject(row, _excludedFieldnames);
                     if (DaoUpdateEvent != null)
                     {
-                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrain>(DaoGcTrain, ActiveDataNotificationType.VALUE_INSERTED));
+                        DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrain>(DaoGcTrain, ActiveDataNotificationType.Insert));
                     }
                 }
             }
@@ -594,7 +594,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcTrain DaoGcTrain = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrain>(DaoGcTrain, ActiveDataNotificationType.VALUE_DELETED));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrain>(DaoGcTrain, ActiveDataNotificationType.Delete));
                 }
             }
         }

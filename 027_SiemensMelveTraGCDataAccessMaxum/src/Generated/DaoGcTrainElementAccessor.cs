@@ -101,7 +101,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
    } catch (Exception e) {
     string error = string.Format(errCommonErrorLoop2, e.Message, i.ToString(), sql);
     trace.Error(msgRetrieveError => error);
-    log.LogEvent(LoggingSeverity.ERROR, error);
+    log.LogEvent(LoggingSeverity.Error, error);
     throw new DaoGcCommonException(error, e);
    }
    trace.Debug(msg => logInfoEnd2);
@@ -162,7 +162,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     } else {
      string error = string.Format(errNoUnicRecord2, table.Rows.Count.ToString());
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error);
     }
    } catch (Exception e) {
@@ -170,7 +170,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
      // Fehler
      string error = string.Format(errCommonError2, e.Message, sql);
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error, e);
     }
    }
@@ -210,7 +210,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     {
      string error = string.Format(errCommonError2, e.Message, "n.a.");
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error, e);
     }
    }
@@ -261,7 +261,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
      ret = false;
      string error = string.Format(errCommonError2, e.Message, sql);
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error, e);
     }
    }
@@ -301,7 +301,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
      ret = false;
      string error = string.Format(errCommonError2, e.Message, sql);
      trace.Error(msgRetrieveError => error);
-     log.LogEvent(LoggingSeverity.ERROR, error);
+     log.LogEvent(LoggingSeverity.Error, error);
      throw new DaoGcCommonException(error, e);
     }
    }
@@ -334,7 +334,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     ret = false;
     string error = string.Format(errCommonError2, e.Message, sql);
     trace.Error(msgRetrieveError => error);
-    log.LogEvent(LoggingSeverity.ERROR, error);
+    log.LogEvent(LoggingSeverity.Error, error);
     throw new DaoGcCommonException(error, e);
    }
    trace.Debug(msg => logInfoEnd2);
@@ -379,10 +379,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
    if (row != null && row.RowState == DataRowState.Modified) {
     // Get updated Task
     DaoGcTrainElement dao = ConvertRecordToObject(row, _excludedFieldnames);
-    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Updated));
+    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Update));
    } else if (row != null && row.RowState == DataRowState.Added) {
     DaoGcTrainElement dao = ConvertRecordToObject(row, _excludedFieldnames);
-    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Created));
+    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Insert));
    }
   }
 
@@ -392,7 +392,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     // Current values of a deleted row cannot be read, so only the original key values are read
     // back. The object sent with the Deleted notification holds just the three key fields.
     DaoGcTrainElement dao = mapOriginalPrimaryKeyToDao(row);
-    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Deleted));
+    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Delete));
    }
   }
 

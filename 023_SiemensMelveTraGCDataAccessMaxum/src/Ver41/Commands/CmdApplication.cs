@@ -24,7 +24,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver41.Commands
             // application_id is added without the extra false argument, unlike the other fields,
             // which suggests it serves as the row key.
             SqlUpdateBuilder sqlUpdate = new SqlUpdateBuilder("application");
-            if (type == ApplicationCommandType.SetRunMode)
+            if (type == ApplicationCommandType.RunHold)
             {
                 sqlUpdate.AddValueField("application_id", applicationId);
                 // newValue must be a GcSetRunMode; any other type throws InvalidCastException.
@@ -34,7 +34,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver41.Commands
                 _con.ExecuteNonQuery(sqlUpdate);
                 return true;
             }
-            if (type == ApplicationCommandType.SetInServiceState)
+            if (type == ApplicationCommandType.InService)
             {
                 sqlUpdate.AddValueField("application_id", applicationId);
                 // For this command and SetEnabled, newValue must be a boxed bool, or the cast
@@ -43,7 +43,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver41.Commands
                 _con.ExecuteNonQuery(sqlUpdate);
                 return true;
             }
-            if (type == ApplicationCommandType.SetEnabled)
+            if (type == ApplicationCommandType.Enable)
             {
                 sqlUpdate.AddValueField("application_id", applicationId);
                 sqlUpdate.AddValueField("enable", (bool)newValue, false);
@@ -52,7 +52,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver41.Commands
             }
             // Clears every run-control field, then deletes the application's alarms, statistics
             // rules and statistics rows.
-            if (type == ApplicationCommandType.ResetOperationControl)
+            if (type == ApplicationCommandType.PrepareDelete)
             {
                 sqlUpdate.AddValueField("application_id", applicationId);
                 sqlUpdate.AddValueField("active_app", (int?)null, false);
@@ -106,11 +106,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver41.Commands
         /// </summary>
         private static int ConvertSetRunModeToInteger(GcSetRunMode runMode)
         {
-            if (runMode == GcSetRunMode.Quick)
+            if (runMode == GcSetRunMode.SetHold)
             {
                 return 0;
             }
-            if (runMode == GcSetRunMode.Custom)
+            if (runMode == GcSetRunMode.SetRun)
             {
                 return 7;
             } 

@@ -22,6 +22,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver41.DataMapper
             dto.Name = dao.Anlz_name;
         }
 
+        protected override void MapDtoToDao(IDtoGcAnalyzerReference dto, DaoGcAnalyzer dao)
+        {
+            dao.Anlz_id = dto.Id;
+            dao.Anlz_name = dto.Name;
+        }
+
         /// <summary>
         /// The criteria argument is ignored; every call returns a new key with no fields set.
         /// </summary>

@@ -55,34 +55,34 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver43.DataMapper {
                 case TrainElementType.Program:
                     outValue = default(Nullable<int>);
                     break;
-                case TrainElementType.Module:
+                case TrainElementType.Ai:
                     outValue = 1;
                     break;
-                case TrainElementType.Integrator:
+                case TrainElementType.Ao:
                     outValue = 2;
                     break;
-                case TrainElementType.RefAnalyzer:
+                case TrainElementType.Di:
                     outValue = 3;
                     break;
-                case TrainElementType.ExtStreamGroup:
+                case TrainElementType.Do:
                     outValue = 4;
                     break;
-                case TrainElementType.ExtResultVal:
+                case TrainElementType.Temperature:
                     outValue = 5;
                     break;
-                case TrainElementType.PgmDelay:
+                case TrainElementType.Detector:
                     outValue = 6;
                     break;
-                case TrainElementType.Formula:
+                case TrainElementType.Pressure:
                     outValue = 7;
                     break;
-                case TrainElementType.Condition:
+                case TrainElementType.Column:
                     outValue = 8;
                     break;
-                case TrainElementType.IfElse:
+                case TrainElementType.Stream:
                     outValue = 9;
                     break;
-                case TrainElementType.For:
+                case TrainElementType.Method:
                     outValue = 10;
                     break;
                 case TrainElementType.DbFunction:
@@ -102,34 +102,34 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver43.DataMapper {
             if ((value.HasValue == true)) {
                 switch (value.Value) {
                     case 1:
-                        outValue = TrainElementType.Module;
+                        outValue = TrainElementType.Ai;
                         break;
                     case 2:
-                        outValue = TrainElementType.Integrator;
+                        outValue = TrainElementType.Ao;
                         break;
                     case 3:
-                        outValue = TrainElementType.RefAnalyzer;
+                        outValue = TrainElementType.Di;
                         break;
                     case 4:
-                        outValue = TrainElementType.ExtStreamGroup;
+                        outValue = TrainElementType.Do;
                         break;
                     case 5:
-                        outValue = TrainElementType.ExtResultVal;
+                        outValue = TrainElementType.Temperature;
                         break;
                     case 6:
-                        outValue = TrainElementType.PgmDelay;
+                        outValue = TrainElementType.Detector;
                         break;
                     case 7:
-                        outValue = TrainElementType.Formula;
+                        outValue = TrainElementType.Pressure;
                         break;
                     case 8:
-                        outValue = TrainElementType.Condition;
+                        outValue = TrainElementType.Column;
                         break;
                     case 9:
-                        outValue = TrainElementType.IfElse;
+                        outValue = TrainElementType.Stream;
                         break;
                     case 10:
-                        outValue = TrainElementType.For;
+                        outValue = TrainElementType.Method;
                         break;
                     case 11:
                         outValue = TrainElementType.DbFunction;

@@ -24,7 +24,14 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
         PGC202,
         PGC102,
         VirtualAnalyzer,
-        Optichrom
+        Optichrom,
+        Maxum21PlusLike,
+        MaxumIIMVP,
+        MaxumIIEdgePlus,
+        MaxumIIEdge,
+        Upgraded,
+        AstraPIMicro,
+        AstraPITrain
         
     }
 }

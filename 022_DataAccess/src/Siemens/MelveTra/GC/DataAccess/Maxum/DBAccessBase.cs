@@ -124,7 +124,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             return DataConversionHelper.GetDoubleFromDbField(sfieldName, dr);
         }
 
-        public Byte[] GetByteFromDbField(String sfieldName, DataRow dr, Byte[] defaultValue)
+        public Byte[] GetByteFromDbField(String sfieldName, DataRow dr, Byte[] defaultValue = null)
         {
             return DataConversionHelper.GetByteFromDbField(sfieldName, dr, defaultValue);
         }
@@ -134,7 +134,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             return DataConversionHelper.GetByteArrayFromDbField(sfieldName, dr);
         }
 
-        public String GetStringFromDbField(String sfieldName, DataRow dr, String defaultValue)
+        public String GetStringFromDbField(String sfieldName, DataRow dr, String defaultValue = null)
         {
             return DataConversionHelper.GetStringFromDbField(sfieldName, dr, defaultValue);
         }
