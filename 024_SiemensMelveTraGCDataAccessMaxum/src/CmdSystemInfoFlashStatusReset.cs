@@ -25,7 +25,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             CS3Trace t = OBJECT.CS3Trace(this);
             string name = base.GetNameOf(this, "Execute()");
-            log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoBeg, name));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoBeg, name));
 
             bool result = false;
             string cmd = "";
@@ -36,7 +36,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
                 // Only the system_info row with id 1 is written.
                 cmd = "update " + _dbTable + " set flash_status = " + flashStatus.ToString() + "  where id = 1";
-                log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoSql, cmd));
+                log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoSql, cmd));
 
                 t.InfoHigh(buttonPressed => "[FlashStatusResetCommand] in Dto");
 
@@ -55,7 +55,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
                 t.Error(buttonPressed => "[FlashStatusResetCommand] Error in Dto");
             }
 
-            log.TraceEventDA(LoggingSeverity.Verbose, string.Format(logInfoEnd, name));
+            log.TraceEventDA(LoggingSeverity.Information, string.Format(logInfoEnd, name));
             return result;
         }
 
