@@ -100,6 +100,8 @@ INSERT INTO indexattrs SELECT 'FK-' || m.name || '-' || f0.""from"", f.seq, m.na
         {
             _conn = new SqliteConnection("Data Source=:memory:");
             _conn.Open();
+            // The analyzer's now() (e.g. "update alarm_log set check_time = now()").
+            _conn.CreateFunction("now", () => DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture));
             Exec(seed);
             Exec(Catalog);
         }

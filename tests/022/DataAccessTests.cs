@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
+using Siemens.MelveTra.GC.BusinessLogic.Interfaces.Capabilities;
+using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.GC.DataAccess.Maxum;
+using Siemens.MelveTra.GC.DbAccess;
+using Siemens.MelveTra.GC.Network.AnalyzerStatusInterface;
+using Tests.DbAccess;
+using Xunit;
+
+namespace Tests.DataAccess
+{
+    /// <summary>
+    /// The data access as the model (018) uses it: accessors created through Lookup from the
+    /// assembly that GcAnalyzer names for the database version the stand-in reports (5.200),
+    /// on a connection to the database stand-in.
+    /// </summary>
+    public class DataAccessTests : IClassFixture<StandIn>
+    {
+        private const string Implementation = "GcDA.Maxum.5.2.dll";
+
+        private readonly StandIn _standIn;
+
+        public DataAccessTests(StandIn standIn)
+        {
+            _standIn = standIn;
+        }
+
+        private static T Create<T>()
+        {
+            return (T)Lookup.CreateObject(typeof(T), Implementation);
+        }
+
+        private RtrdbConnection Connect()
+        {
+            var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false);
+            connection.ConnectionLossHandling = false;
+            Assert.True(connection.Connect());
+            return connection;
+        }
+
+        [Fact]
+        public void ApplicationsAreRead()
+        {
+            using (RtrdbConnection connection = Connect())
+            {
+                var accessor = Create<IDtoGcApplicationAccessor>();
+                accessor.SetConnection(connection);
+
+                IDtoGcApplication application = accessor.QueryList(new DtoGcApplicationCriteria { QueryAll = true }).Single();
+
+                Assert.Equal(1, application.Id);
+                Assert.Equal("Application 1", application.Name);
+            }
+        }
+
+        [Fact]
+        public void StreamIsInsertedUpdatedAndDeleted()
+        {
+            using (RtrdbConnection connection = Connect())
+            {
+                var accessor = Create<IDtoGcStreamAccessor>();
+                accessor.SetConnection(connection);
+                var criteria = new DtoGcStreamCriteria { ApplicationId = 1 };
+                var stream = new DtoGcStream { ApplicationId = 1, Id = 7, Name = "Stream 7", Calibrate = false };
+
+                Assert.True(accessor.InsertObject(stream));
+                Assert.Equal("Stream 7", accessor.QueryList(criteria).Single(s => s.Id == 7).Name);
+
+                stream.Name = "Stream 7b";
+                Assert.True(accessor.UpdateObject(stream));
+                Assert.Equal("Stream 7b", accessor.QueryList(criteria).Single(s => s.Id == 7).Name);
+
+                Assert.True(accessor.DeleteObject(stream));
+                Assert.DoesNotContain(accessor.QueryList(criteria), s => s.Id == 7);
+            }
+        }
+
+        [Fact]
+        public void ActiveStreamStateReceivesAChangeFromAnotherConnection()
+        {
+            // The provider applies deltas on the thread that started the active query, through its
+            // synchronization context, as a program's UI thread does.
+            var context = new PumpContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                using (RtrdbConnection connection = Connect())
+                using (RtrdbConnection other = Connect())
+                using (var accessor = Create<IDtoGcStreamStateAccessor>())
+                {
+                    accessor.SetConnection(connection);
+                    var changes = new List<GenericEventArgs<IDtoGcStreamState>>();
+                    accessor.UpdateEvent += (s, e) => changes.Add(e);
+
+                    IList<IDtoGcStreamState> states = accessor.QueryActiveList(new DtoGcStreamStateCriteria());
+                    Assert.Contains(states, s => s.Id == 2 && s.Name == "Stream 2");
+
+                    Assert.True(other.ExecuteNonQuery("update stream set stream_name = 'Stream 2 changed' where application_id = 1 and stream_id = 2"));
+
+                    Assert.True(context.RunUntil(() => changes.Count > 0, TimeSpan.FromSeconds(10)));
+                    Assert.Equal(ActiveDataNotificationType.Update, changes[0].NotificationType);
+                    Assert.Equal(2, changes[0].ValueObject.Id);
+                    Assert.Equal("Stream 2 changed", changes[0].ValueObject.Name);
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+        }
+
+        /// <summary>Runs the callbacks posted to it on the thread that calls RunUntil.</summary>
+        private sealed class PumpContext : SynchronizationContext
+        {
+            private readonly BlockingCollection<Action> _posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _posted.Add(() => d(state));
+            }
+
+            public bool RunUntil(Func<bool> done, TimeSpan timeout)
+            {
+                DateTime end = DateTime.UtcNow + timeout;
+                while (!done() && DateTime.UtcNow < end)
+                {
+                    if (_posted.TryTake(out Action action, 100))
+                        action();
+                }
+                return done();
+            }
+        }
+
+        [Fact]
+        public void AlarmAcknowledgeStampsItsRow()
+        {
+            using (RtrdbConnection connection = Connect())
+            {
+                var alarms = Create<IDtoGcAlarmInfoAccessor>();
+                alarms.SetConnection(connection);
+                IDtoGcAlarmInfo alarm = alarms.QueryList(string.Empty).Single(a => a.AlarmCode == 101);
+                Assert.False(alarm.Acknowledged);
+
+                var acknowledge = Create<ICmdAlarmInfoAcknowledge>();
+                acknowledge.SetConnection(connection);
+                Assert.True(acknowledge.Execute(new List<IDtoGcAlarmInfo> { alarm }, false, false));
+
+                Assert.True(alarms.QueryList(string.Empty).Single(a => a.AlarmCode == 101).Acknowledged);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The capabilities accessor of the same assembly, as GcAnalyzerCapabilities creates it.
+    /// </summary>
+    public class AnalyzerCapabilitiesTests
+    {
+        [Fact]
+        public void CapabilitiesArePickedByAnalyzerTypeAndOthersRefused()
+        {
+            var accessor = (IAnalyzerCapabilitiesAccessor)Lookup.CreateObject(typeof(IAnalyzerCapabilitiesAccessor), "GcDA.Maxum.5.2.dll");
+
+            IAnalyzerCapabilities edge = accessor.GetAnalyzerCapabilities(NetworkAnalyzerType.MaxumIIEdge, "5.200-1");
+            Assert.Equal(SysconHardwareRevision.Syscon2, edge.SysconHardware);
+            Assert.True(edge.SupportsTrain);
+
+            IAnalyzerCapabilities microSam = accessor.GetAnalyzerCapabilities(NetworkAnalyzerType.MicroSAM, "5.200-36");
+            Assert.Equal(SerialInterfaceType.MicroSAM41, microSam.SerialInterfaceHardware);
+            Assert.True(microSam.SupportsModbusTcp);
+
+            Assert.Throws<UserMessageException>(() => accessor.GetAnalyzerCapabilities(NetworkAnalyzerType.NAU, "5.200-1"));
+        }
+    }
+}
