@@ -51,26 +51,26 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum {
         }
         
         /// <summary>
-        /// Stored values 0 to 4 and 99 each have a role; -1 and every other number give Invalid,
-        /// e.g. 5 gives Invalid and 99 gives Service.
+        /// Stored values 0 to 4 and 99 each have a role; -1 and every other number give Undefined,
+        /// e.g. 5 gives Undefined and 99 gives SystemRole.
         /// </summary>
         private AuthorizationRoles convertInt32ToLevel(int value) {
             AuthorizationRoles retVal = AuthorizationRoles.OperateRole;
             switch (value) {
                 case 0:
-                    retVal = AuthorizationRoles.MaintainRole;
+                    retVal = AuthorizationRoles.PublicRole;
                     break;
                 case 1:
                     retVal = AuthorizationRoles.OperateRole;
                     break;
                 case 2:
-                    retVal = AuthorizationRoles.SuperRole;
+                    retVal = AuthorizationRoles.CalibrateRole;
                     break;
                 case 3:
-                    retVal = AuthorizationRoles.ConfigureRole;
+                    retVal = AuthorizationRoles.MaintainRole;
                     break;
                 case 4:
-                    retVal = AuthorizationRoles.PublicRole;
+                    retVal = AuthorizationRoles.ConfigureRole;
                     break;
                 case 99:
                     retVal = AuthorizationRoles.SystemRole;
