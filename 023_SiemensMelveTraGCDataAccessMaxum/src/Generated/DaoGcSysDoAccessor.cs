@@ -512,7 +512,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // thread between the null check and the call can cause a NullReferenceException.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.UPDATED));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.Update));
                 }
             }
 
@@ -522,7 +522,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -542,7 +542,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSysDo dao = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.DELETED));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysDo>(dao, ActiveDataNotificationType.Delete));
                 }
 
             }

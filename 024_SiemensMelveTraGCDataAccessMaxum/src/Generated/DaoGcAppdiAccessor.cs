@@ -1,10 +1,10 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
 	using System;
 	using System.Data;
 	using System.Collections.Generic;
 	using Siemens.MelveTra.GC.CommonUtilities;
-	using Siemens.MelveTra.GC.DbAccess;
 
 	
 	
@@ -608,7 +608,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.ModfiedDaoEvent));
+						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
 					}
 				}
 				else if (row.RowState == DataRowState.Added)
@@ -620,7 +620,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.NewDaoEvent));
+						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
 					}
 				}
 			}
@@ -644,7 +644,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 					
 					if (DaoUpdateEvent != null)
 					{
-						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.DeletedDaoEvent));
+						DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcAppdi>(element, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
 					}
 				}
 			}

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using DataConversionHelper = Siemens.MelveTra.GC.DbAccess.DataConversionHelper;
 using SqlDeleteBuilder = Siemens.MelveTra.GC.DbAccess.SqlDeleteBuilder;
-using Siemens.MelveTra.GC.DataAccess.Maxum.TableAccessor;
 
 #endregion
 
@@ -2120,7 +2118,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 var element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (_daoUpdateEvent != null)
                 {
-                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcApplication>(element, ActiveDataNotificationType.Changed));            
+                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcApplication>(element, ActiveDataNotificationType.Update));            
                 }                
             }
             else if ((row != null) && (row.RowState == DataRowState.Added))
@@ -2129,7 +2127,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (_daoUpdateEvent != null)
                 {                    
-                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcApplication>(element, ActiveDataNotificationType.New));
+                    _daoUpdateEvent(this, new GenericEventArgs<DaoGcApplication>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }

@@ -1048,7 +1048,7 @@ if (!excludedFieldnames.Contains("name"))
                 // row.
                 DaoGcLimit element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(element, ActiveDataNotificationType.ValueChanged));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(element, ActiveDataNotificationType.Update));
 
 
             }
@@ -1060,7 +1060,7 @@ if (!excludedFieldnames.Contains("name"))
                 DaoGcLimit element = ConvertRecordToObject(row, _excludedFieldnames);
 
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(element, ActiveDataNotificationType.RecordInserted));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(element, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -1079,7 +1079,7 @@ if (!excludedFieldnames.Contains("name"))
             if (row != null && row.RowState == DataRowState.Deleted)
             {   
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(mapOriginalPrimaryKeyToDao(row), ActiveDataNotificationType.RecordDeleted));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcLimit>(mapOriginalPrimaryKeyToDao(row), ActiveDataNotificationType.Delete));
             }
         }
 

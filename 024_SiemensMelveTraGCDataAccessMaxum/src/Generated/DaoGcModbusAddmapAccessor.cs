@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Data;
 using System.Reflection;
-using Siemens.MelveTra.GC.BusinessLogic.Interfaces.DAO;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
 
@@ -540,14 +539,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcModbusAddmap _Dao = ConvertRecordToObject(row, _excludedFieldnames);
         if (axn != null)
           axn(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
-            BusinessLogic.Interfaces.ActiveDataNotificationType.Changed));
+            BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
       }
       else if (row != null && row.RowState == System.Data.DataRowState.Added)
       {
         DaoGcModbusAddmap _Dao = ConvertRecordToObject(row, _excludedFieldnames);
         if (axn != null)
           axn(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
-            BusinessLogic.Interfaces.ActiveDataNotificationType.Added));
+            BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
       }
     }
 
@@ -566,7 +565,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         if (axn != null)
           axn(this,
             new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
-              BusinessLogic.Interfaces.ActiveDataNotificationType.Deleted));
+              BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
       }
     }
     #endregion

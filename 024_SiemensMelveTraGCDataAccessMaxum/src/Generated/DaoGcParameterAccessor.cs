@@ -443,10 +443,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// over silently.
 				if (row.RowState == DataRowState.Modified) {
 					DaoGcParameter dao = ConvertRecordToObject(row, _excludedFieldnames);
-					if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.kChanged)); }
+					if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.Update)); }
 				} else if (row.RowState == DataRowState.Added) {
 					DaoGcParameter dao = ConvertRecordToObject(row, _excludedFieldnames);
-					if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.kAdded)); }
+					if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.Insert)); }
 				}
 			}
 		}
@@ -458,7 +458,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// are taken from the original row version. The kDeleted payload therefore carries
 				// the key and nothing else.
 				DaoGcParameter dao = mapOriginalPrimaryKeyToDao(row);
-				if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.kDeleted)); }
+				if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GcBL.GenericEventArgs<DaoGcParameter>(dao, GcBL.ActiveDataNotificationType.Delete)); }
 			}
 		}
 

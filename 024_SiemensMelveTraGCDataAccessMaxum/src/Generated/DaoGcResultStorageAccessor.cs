@@ -1,11 +1,10 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
     using System;
     using System.Collections.Generic;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using Siemens.MelveTra.GC.DbAccess;
     using System.Data;
-    using Siemens.MelveTra.GC.DataAccess.Maxum.Extensions;
     using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
     
     
@@ -777,7 +776,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // With no subscribers the converted row is discarded.
                 if (DaoUpdateEvent != null)
 				{
-                    DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.UpdateFromExternal)); 
+                    DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.Update)); 
                 }
             }
             else if ((localRow != null) && localRow.RowState == System.Data.DataRowState.Added)
@@ -786,7 +785,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 
                 if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.AddFromExternal)); 
+					DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.Insert)); 
                 }
             }
         }
@@ -808,7 +807,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // With no subscribers the key of the deleted row is discarded.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.DeleteFromExternal));
+                    DaoUpdateEvent(this,new GenericEventArgs<DaoGcResultStorage>(newElement, ActiveDataNotificationType.Delete));
                 }
             }
         }

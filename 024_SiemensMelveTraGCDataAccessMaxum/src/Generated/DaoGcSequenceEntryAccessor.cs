@@ -453,13 +453,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcSequenceEntry element = this.ConvertRecordToObject(row, _excludedFieldnames);
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.DataUpdate));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.Update));
             }
             else if (row != null && row.RowState == System.Data.DataRowState.Added)
             {
                 DaoGcSequenceEntry element = this.ConvertRecordToObject(row, _excludedFieldnames);
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.DataInsert));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -474,7 +474,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSequenceEntry element = mapOriginalPrimaryKeyToDao(row);
 
                 if (this.DaoUpdateEvent != null)
-                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.DataDelete));
+                    this.DaoUpdateEvent(this, new GenericEventArgs<DaoGcSequenceEntry>(element, ActiveDataNotificationType.Delete));
             }
         }
 

@@ -4,7 +4,6 @@ using System.Data;
 
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.DataAccessObject;
 using Siemens.MelveTra.GC.DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated

@@ -494,14 +494,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemlog eventArgsObject = ConvertRecordToObject(objectInTable, _excludedFieldnames);
 
                 if (_eventUpdateData != null)
-                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Modified));
+                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Update));
             }
             else if ((objectInTable != null) && (objectInTable.RowState == DataRowState.Added))
             {
                 DaoGcSystemlog eventArgsObject = ConvertRecordToObject(objectInTable, _excludedFieldnames);
 
                 if (_eventUpdateData != null)
-                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.AddedNew));
+                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -516,7 +516,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemlog eventArgsObject = mapOriginalPrimaryKeyToDao(objectInTable);
 
                 if (_eventUpdateData != null)
-                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Removed));
+                    _eventUpdateData(this, new GenericEventArgs<DaoGcSystemlog>(eventArgsObject, ActiveDataNotificationType.Delete));
             }
         }
 

@@ -26,7 +26,14 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
         VirtualAnalyzer,
         Optichrom,
         Test,
-        Log4000V
+        Log4000V,
+        Maxum21PlusLike,
+        MaxumIIMVP,
+        MaxumIIEdgePlus,
+        MaxumIIEdge,
+        Upgraded,
+        AstraPIMicro,
+        AstraPITrain
         
     }
 }
