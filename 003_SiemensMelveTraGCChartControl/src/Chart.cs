@@ -1113,10 +1113,12 @@ namespace Siemens.MelveTra.GC.ChartControl
             // Controls are laid out in Controls order. AxisTopRight controls line up leftwards
             // from the plot's top-right corner. ChartTopRight controls are squares in the band
             // above the plot, lining up leftwards from the right padding. ChartBottomLeft controls
-            // line up rightwards along the bottom.
+            // line up rightwards along the bottom, ChartTopLeft controls along the top, and
+            // ChartCenter controls sit in the middle of the chart.
             int axisTopRight = this.ScreenAxisRight - 1;
             int chartTopRight = this.ClientSize.Width - this.Padding.Right + 1;
             int chartBottomLeft = this.Padding.Left;
+            int chartTopLeft = this.Padding.Left;
 
             foreach (Control c in this.Controls)
             {
@@ -1144,6 +1146,15 @@ namespace Siemens.MelveTra.GC.ChartControl
                             c.Left = chartBottomLeft;
                             c.Top = ClientSize.Height - c.Height - 1;
                             chartBottomLeft = chartBottomLeft + c.Width + 1;
+                            break;
+                        case CustomControlLocation.ChartTopLeft:
+                            c.Left = chartTopLeft;
+                            c.Top = Padding.Top;
+                            chartTopLeft = chartTopLeft + c.Width + 1;
+                            break;
+                        case CustomControlLocation.ChartCenter:
+                            c.Left = (ClientSize.Width - c.Width) / 2;
+                            c.Top = (ClientSize.Height - c.Height) / 2;
                             break;
                         default:
                             break;
@@ -4272,7 +4283,7 @@ namespace Siemens.MelveTra.GC.ChartControl
             // region, set once on the HDC.
             if (TextAnnotationList.Any(p => p.UseDefaultAnnotationProperties))
             {
-                float fontAngle = DefaultTextAnnotation.Orientation == Orientation.Horizontal ? 0 : 90;
+                float fontAngle = DefaultTextAnnotation.Orientation == TextOrientation.Horizontal ? 0 : 90;
                 Win32.LOGFONT font = Win32.CreateLogFont(g, DefaultTextAnnotation.FontName, DefaultTextAnnotation.FontSize, DefaultTextAnnotation.FontWeight, fontAngle);
                 IntPtr fontPtr = Win32.CreateFontIndirect(font);
 

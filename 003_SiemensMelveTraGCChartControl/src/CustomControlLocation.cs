@@ -18,6 +18,14 @@ namespace Siemens.MelveTra.GC.ChartControl
 		/// <summary>
 		/// The custom control is located at chart bottom left.
 		/// </summary>
-		ChartBottomLeft
+		ChartBottomLeft,
+		/// <summary>
+		/// The custom control is located at chart top left.
+		/// </summary>
+		ChartTopLeft,
+		/// <summary>
+		/// The custom control is centred on the chart.
+		/// </summary>
+		ChartCenter
 	}
 }

@@ -193,5 +193,41 @@ namespace Siemens.MelveTra.GC.ChartControl
 		{
 			return new Rectangle();
 		}
+
+		public override bool GetOldBoundRect( out Rectangle rect )
+		{
+			rect = new Rectangle();
+			return Parent != null;
+		}
+
+		/// <summary>
+		/// Handles sit on the two end points and, as for RectAnnotation, are drawn only when
+		/// XMovable is set.
+		/// </summary>
+		public override void DrawHandles( Graphics g )
+		{
+			if ( !Visible || !XMovable || Parent == null )
+			{
+				return;
+			}
+
+			DrawHandle( g, Parent.ToScreenX( X1, XCoordinateType ) + XScreenOffset, Parent.ToScreenY( Y1, YCoordinateType ) + YScreenOffset );
+			DrawHandle( g, Parent.ToScreenX( X2, XCoordinateType ) + XScreenOffset, Parent.ToScreenY( Y2, YCoordinateType ) + YScreenOffset );
+		}
+
+		/// <summary>
+		/// The move is absolute from the end points saved by SaveOldCoordinate; Middle moves the
+		/// whole line.
+		/// </summary>
+		public override void Offset( float deltaX, float deltaY, LocationOnAnnotation draggingLocation )
+		{
+			if ( draggingLocation == LocationOnAnnotation.Middle )
+			{
+				_x1 = _oldX1 + deltaX;
+				_y1 = _oldY1 + deltaY;
+				_x2 = _oldX2 + deltaX;
+				_y2 = _oldY2 + deltaY;
+			}
+		}
 	}
 }

@@ -352,6 +352,38 @@ namespace Siemens.MelveTra.GC.ChartControl
             _oldY = _y;
         }
 
+        public override bool GetOldBoundRect(out Rectangle rect)
+        {
+            if (Parent == null)
+            {
+                rect = new Rectangle();
+                return false;
+            }
+
+            // The bounds at the saved anchor, measured in the same way as GetBoundRect.
+            float x = _x;
+            float y = _y;
+            _x = _oldX;
+            _y = _oldY;
+            rect = GetBoundRect();
+            _x = x;
+            _y = y;
+            return true;
+        }
+
+        /// <summary>
+        /// Like the other annotations, the move is absolute from the point saved by
+        /// SaveOldCoordinate. Only Middle moves a point, the one location HitTest reports.
+        /// </summary>
+        public override void Offset(float deltaX, float deltaY, LocationOnAnnotation draggingLocation)
+        {
+            if (draggingLocation == LocationOnAnnotation.Middle)
+            {
+                _x = _oldX + deltaX;
+                _y = _oldY + deltaY;
+            }
+        }
+
         /// <summary>
         /// The anchor is converted to screen space, then moved by the alignment: with Size 10 and
         /// Center on both axes, an anchor at (100,50) gives the rectangle (95,45,10,10).

@@ -280,6 +280,25 @@ namespace Siemens.MelveTra.GC.ChartControl
 			_oldY = _y;
 		}
 
+		public override bool GetOldBoundRect( out Rectangle rect )
+		{
+			if ( Parent == null )
+			{
+				rect = new Rectangle();
+				return false;
+			}
+
+			// The bounds at the saved position, measured in the same way as GetBoundRect.
+			float x = _x;
+			float y = _y;
+			_x = _oldX;
+			_y = _oldY;
+			rect = GetBoundRect();
+			_x = x;
+			_y = y;
+			return true;
+		}
+
 		public Rectangle GetBoundRect( bool includeHandles, Size textSize )
 		{
 			int textScreenX = Parent.ToScreenX(_x, XCoordinateType);

@@ -8,7 +8,7 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
 {
    public class ChartTileView : TileView
    {
-      private CustomControlLocation _customControlLocation = CustomControlLocation.TopRight;
+      private CustomControlLocation _customControlLocation = CustomControlLocation.ChartTopRight;
       private bool _addHideButtonToChart = true;
       private bool _addResizeButtonToChart = true;
       private bool _addContextMenuButtonToChart;
@@ -112,7 +112,7 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
             chart.Font = this.Font;
             if (AddHideButtonToChart)
             {
-               DrawingButton button = new DrawingButton(DrawingButtonStyle.Hide);
+               DrawingButton button = new DrawingButton(DrawingButtonStyle.Cross);
                button.BackColor = chart.TitleBarColor;
                button.Tag = "HideButton";
                button.TabStop = false;
@@ -124,7 +124,7 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
 
             if (AddResizeButtonToChart)
             {
-               DrawingButton button = new DrawingButton(DrawingButtonStyle.Resize);
+               DrawingButton button = new DrawingButton(DrawingButtonStyle.Maximize);
                button.BackColor = chart.TitleBarColor;
                button.Tag = "ResizeButton";
                button.TabStop = false;
@@ -135,7 +135,7 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
 
             if (AddContextMenuButtonToChart)
             {
-               DrawingButton button = new DrawingButton(DrawingButtonStyle.DropDown);
+               DrawingButton button = new DrawingButton(DrawingButtonStyle.DropDownTriangle);
                button.BackColor = chart.TitleBarColor;
                button.Tag = "DropDownButton";
                button.TabStop = false;
@@ -279,7 +279,7 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
                // Tiles are always a Chart or a ChartZoomView, since Add admits nothing else.
                if (chart == null) chart = (ctrl as ChartZoomView).ZoomChart;
                DrawingButton button = GetCustomControl(chart, "ResizeButton") as DrawingButton;
-               if (button != null) button.DrawingButtonStyle = DrawingButtonStyle.Resize;
+               if (button != null) button.DrawingButtonStyle = DrawingButtonStyle.Maximize;
             }
          }
          else if (visibleCount == 1)

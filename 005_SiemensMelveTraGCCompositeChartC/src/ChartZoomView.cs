@@ -34,7 +34,7 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
          TabStop = false;
          this.Margin = new Padding(0);
 
-         _zoomChart.DataCursorType = DataCursorType.Cross;
+         _zoomChart.DataCursorType = DataCursorType.Both;
          _zoomChart.DataCursorFollowMouse = true;
 
          _zoomChart.PropertyChanged += ZoomChart_PropertyChanged;
@@ -358,19 +358,19 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
          _overviewChart.XAxisZoomable = false;
          _overviewChart.YAxisZoomable = false;
          _overviewChart.ZoomBox.Visible = true;
-         _overviewChart.DataCursorType = DataCursorType.AutoCross;
+         _overviewChart.DataCursorType = DataCursorType.Both;
          _overviewChart.Title = string.Empty;
          _overviewChart.XLabel = string.Empty;
          _overviewChart.YLabel = string.Empty;
 
          _overviewChart.BackColor = this._zoomChart.BackColor;
       
-         _btnHideOverview = new Siemens.MelveTra.GC.CustomControl.DrawingButton(Siemens.MelveTra.GC.CustomControl.DrawingButtonStyle.Hide);
+         _btnHideOverview = new Siemens.MelveTra.GC.CustomControl.DrawingButton(Siemens.MelveTra.GC.CustomControl.DrawingButtonStyle.Cross);
          _btnHideOverview.TabStop = false;
          _btnHideOverview.Width = 16;
          _btnHideOverview.Height = 16;
 
-         _overviewChart.AddCustomControl(_btnHideOverview, CustomControlLocation.TopLeft);
+         _overviewChart.AddCustomControl(_btnHideOverview, CustomControlLocation.ChartTopLeft);
          
          _overviewChart.XAxisLimits = _zoomChart.XAxisLimits;
 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using Siemens.MelveTra.GC.ChartControl;
 
 
 
@@ -931,7 +932,7 @@ namespace Siemens.MelveTra.GC.CustomControl
                 }
 
 
-                if (AutoButtonSizeMode == AutoImageButtonSizeMode.Horizontal || AutoButtonSizeMode == AutoImageButtonSizeMode.Both)
+                if (AutoButtonSizeMode == AutoImageButtonSizeMode.Horizontal || AutoButtonSizeMode == AutoImageButtonSizeMode.GrowAndShrink)
                 {
                     int maxWidth = 0;
                     if (textWidth > maxWidth)
@@ -949,7 +950,7 @@ namespace Siemens.MelveTra.GC.CustomControl
                     this.Width = maxWidth + 2;
                 }
 
-                if (AutoButtonSizeMode == AutoImageButtonSizeMode.Vertical || AutoButtonSizeMode == AutoImageButtonSizeMode.Both)
+                if (AutoButtonSizeMode == AutoImageButtonSizeMode.Vertical || AutoButtonSizeMode == AutoImageButtonSizeMode.GrowAndShrink)
                 {
                     int maxHeight = this.Height;
                     if (textHeight > maxHeight)

@@ -12,7 +12,7 @@ namespace Siemens.MelveTra.GC.CustomControl
         None,
         Horizontal,
         Vertical,
-        Both
+        GrowAndShrink
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ namespace Siemens.MelveTra.GC.CustomControl
         /// </summary>
         /// <remarks>
         /// When AutoButtonSizeMode is <see cref="AutoImageButtonSizeMode.Horizontal"/> or 
-        /// AutoButtonSizeMode is <see cref="AutoImageButtonSizeMode.Both"/>, this mode behaves as it were 
+        /// AutoButtonSizeMode is <see cref="AutoImageButtonSizeMode.GrowAndShrink"/>, this mode behaves as it were 
         /// <see cref="Top"/>
         /// </remarks>
         ImageTopTextBottom,
@@ -54,7 +54,7 @@ namespace Siemens.MelveTra.GC.CustomControl
         /// </summary>
         /// <remarks>
         /// When AutoButtonSizeMode is <see cref="AutoImageButtonSizeMode.Vertical"/> or 
-        /// AutoButtonSizeMode is <see cref="AutoImageButtonSizeMode.Both"/>, this mode behaves as it were
+        /// AutoButtonSizeMode is <see cref="AutoImageButtonSizeMode.GrowAndShrink"/>, this mode behaves as it were
         /// <see cref="Left"/>.
         /// </remarks>
         ImageLeftTextRight,
