@@ -473,7 +473,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
         /// </summary>
         void OnCalChartAnnotationEvent( object sender, AnnotationEventArgs e )
         {
-            if( e.EventType == AnnotationEventType.MouseSelect )
+            if( e.EventType == AnnotationEventType.LeftClick )
             {
                 bool bUsed;
                 if (e.Annotation.FillColor == System.Drawing.Color.Black)

@@ -30,6 +30,10 @@ namespace Siemens.MelveTra.GC.ChartControl
 		/// <summary>
 		/// Right click.
 		/// </summary>
-		ContextMenuPopup
+		ContextMenuPopup,
+		/// <summary>
+		/// Removed an annotation.
+		/// </summary>
+		Removed
 	}
 }

@@ -84,6 +84,7 @@ namespace Siemens.MelveTra.GC.ChartControl
 		private SymbolStyle _symbolStyle = new SymbolStyle();
 		private bool _visible = true;
 		private object _tag = null;
+		private ChartDataType _xDataType = ChartDataType.Number;
 
 		/// <summary>
 		/// A non-null parent gets this series added to its DataCollection at once.
@@ -167,6 +168,14 @@ namespace Siemens.MelveTra.GC.ChartControl
 					Parent.OnDataSeriesChanged(this);
 				}
 			}
+		}
+		/// <summary>
+		/// What the X data values stand for.
+		/// </summary>
+		public ChartDataType XDataType
+		{
+			get { return _xDataType; }
+			set { _xDataType = value; }
 		}
 		/// <summary>
 		/// The LineStyle object that represents the LineStyle of this DataSeries.

@@ -74,7 +74,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 List<int> existedDetIdList = null;
                 List<int> existedVisibleDetIdList = null;
                 List<bool> zoomFlags = null;
-                List<DRect> zoomBoxDataRects = null;
+                List<FRect> zoomBoxDataRects = null;
                 List<bool> zoomToolBarVisible = null;
                 List<bool> zoomOverviewVisible = null;
 
@@ -334,12 +334,12 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         /// Hidden tiles add nothing to any list. Because of this, index i means the same chart in
         /// every list.
         /// </summary>
-        private void GetChromZoomStatus(out List<int> detIdList, out List<int> visibleDetIdList, out List<bool> zoomFlagList, out List<DRect> zoomBoxDataRectList, out List<bool> zoomToolBarVisibleList, out List<bool> zoomOverviewVisibleList)
+        private void GetChromZoomStatus(out List<int> detIdList, out List<int> visibleDetIdList, out List<bool> zoomFlagList, out List<FRect> zoomBoxDataRectList, out List<bool> zoomToolBarVisibleList, out List<bool> zoomOverviewVisibleList)
         {
             detIdList = new List<int>();
             visibleDetIdList = new List<int>();
             zoomFlagList = new List<bool>();
-            zoomBoxDataRectList = new List<DRect>();
+            zoomBoxDataRectList = new List<FRect>();
             zoomToolBarVisibleList = new List<bool>();
             zoomOverviewVisibleList = new List<bool>();
             foreach (ChartZoomView chartZoomView in TileView.TileControls)
@@ -359,7 +359,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                             Chart chart = chartZoomView.ZoomChart;
                             // Unzoomed charts still get an all-zero rectangle and a false flag, so
                             // the lists stay aligned.
-                            DRect zoomBoxDataRect = new DRect(0, 0, 0, 0);
+                            FRect zoomBoxDataRect = new FRect(0, 0, 0, 0);
                             bool zoomFlag = false;
                             if (chart.IsZoomed)
                             {

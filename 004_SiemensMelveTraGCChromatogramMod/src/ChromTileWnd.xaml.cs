@@ -100,7 +100,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 List<int> detIdListBak = null;
                 List<int> visibleDetIdListBak = null;
                 List<bool> zoomFlagListBak = null;
-                List<DRect> zoomBoxDataRectListBak = null;
+                List<FRect> zoomBoxDataRectListBak = null;
                 List<bool> zoomToolBarVisibleListBak = null;
                 List<bool> zoomOverviewVisibleListBak = null;
                 if (this._chromZoomViews == null)
@@ -391,7 +391,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         void InsertToolBarMenu()
         {
             ImageButton btn = new ImageButton("Chromatogram");
-            btn.AutoButtonSizeMode = AutoImageButtonSizeMode.UseImageSize | AutoImageButtonSizeMode.UseTextSize;
+            btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
             btn.Click += delegate(object s, EventArgs e)
             {
                 _chromMenu.Show(btn, new System.Drawing.Point(0, btn.Bottom));
@@ -524,14 +524,14 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         private void GetChromZoomStatus(out List<int> detIdList,
                                         out List<int> visibleDetIdList,
                                         out List<bool> zoomFlagList,
-                                        out List<DRect> zoomBoxDataRectList,
+                                        out List<FRect> zoomBoxDataRectList,
                                         out List<bool> zoomToolBarVisibleList,
                                         out List<bool> zoomOverviewVisibleList)
         {
             detIdList = new List<int>();
             visibleDetIdList = new List<int>();
             zoomFlagList = new List<bool>();
-            zoomBoxDataRectList = new List<DRect>();
+            zoomBoxDataRectList = new List<FRect>();
             zoomToolBarVisibleList = new List<bool>();
             zoomOverviewVisibleList = new List<bool>();
             foreach (ChartZoomView zoomView in this.ChromTileView.TileControls)
@@ -553,7 +553,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
                             // An unzoomed chart still gets an empty rectangle and a false flag, so
                             // that index positions stay aligned across all the lists.
-                            DRect zoomBoxDataRect = new DRect(0, 0, 0, 0);
+                            FRect zoomBoxDataRect = new FRect(0, 0, 0, 0);
                             bool zoomFlag = false;
                             if (chart.IsZoomed)
                             {

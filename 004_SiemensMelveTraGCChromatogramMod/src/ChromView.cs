@@ -41,7 +41,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 		private bool _changingCurrentItem;
 		private bool _keepZoomOnUpdateChromatograms = true;
 
-		private DataCursorType _dataCursorType = DataCursorType.Cross;
+		private DataCursorType _dataCursorType = DataCursorType.Both;
 
 		private Common.IntegrationType _intEventType = Common.IntegrationType.SetPeakWidth;
 		private ContextMenu _cmAdd;
@@ -146,7 +146,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 				bool wasZoomed = chart.IsZoomed;
 				// The zoom rectangle must be taken before the update, because updating and
 				// ZoomToFull both replace DataAxisRect.
-				DRect zoomingDataRect = new DRect(0, 0, 0, 0);
+				FRect zoomingDataRect = new FRect(0, 0, 0, 0);
 				if (this.KeepZoomOnUpdateChromatograms == true)
 				{
 					if (wasZoomed == true)
@@ -365,7 +365,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 		{
 			switch (e.EventType)
 			{
-				case AnnotationEventType.Resized:
+				case AnnotationEventType.Changed:
 					if (e.Annotation == this._currentItemRectAnnotationList[0])
 					{
 						switch (Region.Name)
@@ -397,19 +397,19 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 					}
 					break;
 
-				case AnnotationEventType.BeginDrag:
+				case AnnotationEventType.MouseDown:
 					if (Region.Name == "PeakListChromatogramRegion" && e.Annotation == this._currentItemRectAnnotationList[0])
 					{
 						// The user's cursor type is saved here so that EndDrag can put it back
 						// after the drag is over.
 						_dataCursorType = this.ZoomView.ZoomChart.DataCursorType;
-						this.ZoomView.ZoomChart.DataCursorType = DataCursorType.Cross;
+						this.ZoomView.ZoomChart.DataCursorType = DataCursorType.Both;
 						_currentItemRectAnnotationList[0].ShowVerticalCenterLine = true;
 						this.ZoomView.ZoomChart.Invalidate();
 					}
 					break;
 
-				case AnnotationEventType.EndDrag:
+				case AnnotationEventType.MouseUp:
 					if (Region.Name == "PeakListChromatogramRegion" && e.Annotation == this._currentItemRectAnnotationList[0])
 					{
 						this.ZoomView.ZoomChart.DataCursorType = _dataCursorType;
@@ -1023,7 +1023,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 			// coordinates, so its vertical extent does not depend on the signal scale.
 			rectAnno.XCoordinateType = CoordinateType.Data;
 			rectAnno.YCoordinateType = CoordinateType.View;
-			rectAnno.Rect = new DRect(0, 0, 1, 0);
+			rectAnno.Rect = new FRect(0, 0, 1, 0);
 		}
 
 		/// <summary>
@@ -1201,7 +1201,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 		private void AddZoomChartMessageControl()
 		{
 			this._btnZoomChartMessage = new ImageButton();//Select point on Chromatogram
-			this.ZoomView.ZoomChart.AddCustomControl(this._btnZoomChartMessage, CustomControlLocation.Center);
+			this.ZoomView.ZoomChart.AddCustomControl(this._btnZoomChartMessage, CustomControlLocation.ChartCenter);
 			this._btnZoomChartMessage.ForeColor = Color.Blue;
 			this._btnZoomChartMessage.IsUsedAsLabel = true;
 			this._btnZoomChartMessage.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
@@ -1378,7 +1378,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 							double startTimeOfSelectedPeak = Common.DisplayValueConversion.SecondsToDisplayTime(this._currentPeak.ExpectedRT - halfWindow);
 							double stopTimeOfSelectedPeak = Common.DisplayValueConversion.SecondsToDisplayTime(this._currentPeak.ExpectedRT + halfWindow);
 
-							this._currentItemRectAnnotationList[0].Rect = new DRect(0, startTimeOfSelectedPeak, 1, stopTimeOfSelectedPeak);
+							this._currentItemRectAnnotationList[0].Rect = new FRect(0, startTimeOfSelectedPeak, 1, stopTimeOfSelectedPeak);
 							this._currentItemRectAnnotationList[0].ShowVerticalCenterLine = false;
 							// ResizeMode.X0 limits resizing to the X direction, so only the time
 							// span can be changed.
@@ -1401,7 +1401,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 								stop = this.ZoomView.ZoomChart.XAxisLimits[1];
 							}
 
-							this._currentItemRectAnnotationList[0].Rect = new DRect(0, start, 1, stop);
+							this._currentItemRectAnnotationList[0].Rect = new FRect(0, start, 1, stop);
 							this._currentItemRectAnnotationList[0].ShowVerticalCenterLine = false;
 							this._currentItemRectAnnotationList[0].ResizeMode = ResizeMode.X0;
 							this._currentItemRectAnnotationList[0].Visible = true;

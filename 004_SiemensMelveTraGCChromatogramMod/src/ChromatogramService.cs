@@ -803,7 +803,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                         ChromAnnotation chromAnnotation = annotation.Tag as ChromAnnotation; 
                         switch (e.EventType)
                         {
-                            case AnnotationEventType.Add:
+                            case AnnotationEventType.Added:
                                 // Only annotations tagged "FreeTextAnnotation" on add are turned
                                 // into stored ChromAnnotations. The tag is then replaced so that
                                 // later change and remove events find the stored object.
@@ -816,14 +816,14 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                                     chromAnnotation.PublishEvent(EventNames.ChromAnnotationChanged);
                                 }
                                 break;
-                            case AnnotationEventType.Change:
+                            case AnnotationEventType.Changed:
                                 if (chromAnnotation != null)
                                 {
                                     chromAnnotation.UpdateFromTextAnnotation(annotation);
                                     chromAnnotation.PublishEvent(EventNames.ChromAnnotationChanged);
                                 }
                                 break;
-                            case AnnotationEventType.Remove:
+                            case AnnotationEventType.Removed:
                                 if (chromAnnotation != null)
                                 {
                                     chrom.ChromAnnotationArray.ChromAnnotationList.Remove(chromAnnotation);
@@ -933,7 +933,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
                     // update chromatogram drawing
                     AddChromXYData(chart, app.ChromatogramArray, detId);
-                    chart.DataCursorType = DataCursorType.DataPoint;
+                    chart.DataCursorType = DataCursorType.Both;
                     chart.DataCursorFollowMouse = true;
 
                     // update chromatogram annotations
@@ -1061,7 +1061,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 				TextAnnotation ann = chart.DefaultTextAnnotation;
 				ann.FontName = "Arial";
 				ann.FontSize = 10;
-                ann.FontWeight = Siemens.MelveTra.GC.ChartControl.Win32.FontWeight.FontWeightNormal;
+                ann.FontWeight = Siemens.MelveTra.GC.ChartControl.Win32.FontWeight.FW_NORMAL;
 				ann.TextColor = Color.Red;
 				ann.XCoordinateType = CoordinateType.Value;
 				ann.YCoordinateType = CoordinateType.Value;
@@ -1112,7 +1112,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 								{
 									var rtWindow = new LineAnnotation(chart, ConvertTimeUnit(peakWindowStart, timeUnit),y, ConvertTimeUnit(peakWindowEnd, timeUnit), y2);
 									rtWindow.Pen = penA;
-									rtWindow.Cap = LineCap.Arrow;
+									rtWindow.Cap = LineCap.Line;
 									rtWindow.CapSize = 4;
 									rtWindow.YScreenOffset = -5;
 									rtWindow.Selectable = false;

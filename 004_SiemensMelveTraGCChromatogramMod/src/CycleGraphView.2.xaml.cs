@@ -16,7 +16,7 @@ using Siemens.MelveTra.GC.Common;
 using Siemens.MelveTra.GC.GcModel;
 
 using Siemens.MelveTra.GC.ChartControl;
-using Siemens.MelveTra.GC.ChartControl.Win32;
+using static Siemens.MelveTra.GC.ChartControl.Win32;
 
 using Siemens.MelveTra.GC.CompositeChartControl;
 #endregion
@@ -137,7 +137,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
                         // This assumes each tick marker carries a TextAnnotation in its group;
                         // otherwise textAnnotation is null.
-                        textAnnotation.FontWeight = FontWeight.Bold;
+                        textAnnotation.FontWeight = FontWeight.FW_BOLD;
                     }
                     chart.Invalidate();
 

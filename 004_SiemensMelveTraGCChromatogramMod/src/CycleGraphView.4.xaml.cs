@@ -92,7 +92,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                 }
                 if (txtAnn != null)
                 {
-                    txtAnn.FontWeight = ChartControl.Win32.FontWeight.Bold;
+                    txtAnn.FontWeight = ChartControl.Win32.FontWeight.FW_BOLD;
                     // Changing FontWeight does not repaint on its own, so the chart is invalidated
                     // to show the bold label.
                     tickMarkChart.Invalidate();
@@ -133,7 +133,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
             chart.ClearAllAnnotations();
             chart.XLabel = "Cycle Time (s)";
             chart.YLabel = string.Empty;
-            chart.DataCursorType = DataCursorType.SingleDataPoint;
+            chart.DataCursorType = DataCursorType.Both;
             chart.DataCursorFollowMouse = true;
             chart.ShowCursorCoordinates = true;
             chart.DataCoordinatesLocation = TextLocation.BottomRight;

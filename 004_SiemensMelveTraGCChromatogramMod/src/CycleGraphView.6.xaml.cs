@@ -74,7 +74,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             chart.YAxisZoomable = true;
             chart.ZoomBox.Visible = false;
             chart.XAxisTickVisible = false;
-            chart.DataCursorType = DataCursorType.Vertical;
+            chart.DataCursorType = DataCursorType.X;
             chart.DataCursorFollowMouse = true;
             chart.ShowCursorCoordinates = true;
             chart.DataCoordinatesLocation = TextLocation.Left;

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.ChartControl;
-using Siemens.MelveTra.GC.ChartControl.Win32;
+using static Siemens.MelveTra.GC.ChartControl.Win32;
 using UiCommon.Views;
 using Utils.Logging.Interface;
 using Color = System.Drawing.Color;
@@ -111,7 +111,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                         foreach (CycleEventTickMarker<DetectorEvent> dtm in dtmList)
                         {
                             labelAnnotation = dtm.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
-                            labelAnnotation.FontWeight = FontWeight.Normal;
+                            labelAnnotation.FontWeight = FontWeight.FW_NORMAL;
                             // This is cleared so the common reset below does nothing more for
                             // detector events.
                             labelAnnotation = null;
@@ -137,7 +137,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 // case only the selection is cleared.
                 if (labelAnnotation != null)
                 {
-                    labelAnnotation.FontWeight = FontWeight.Normal;
+                    labelAnnotation.FontWeight = FontWeight.FW_NORMAL;
                 }
                 // The selection is cleared even when no label was found, so a later call does
                 // nothing.

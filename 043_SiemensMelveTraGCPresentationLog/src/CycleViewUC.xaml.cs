@@ -46,7 +46,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                               TrendPreviewChart.YLabel = "Saved Value";
                               TrendPreviewChart.BackColor = System.Drawing.Color.White;
 
-                              TrendPreviewChart.DataCursorType = DataCursorType.Vertical;
+                              TrendPreviewChart.DataCursorType = DataCursorType.X;
                               TrendPreviewChart.DataCursorFollowMouse = true;
 
                               TrendPreviewChart.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -103,7 +103,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 List<ResultData> list = vm.TrendPreviewData;
 
                 // Store old range
-                DRect adr = TrendPreviewChart.DataAxisRect;
+                FRect adr = TrendPreviewChart.DataAxisRect;
                 bool isZoomed = TrendPreviewChart.IsZoomed;
 
                 TrendPreviewChart.YLabel = string.Format("SavedValue  {0}", list.First().ValueUnits);

@@ -36,11 +36,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             Chart.YLabel = "SavedValue";
             Chart.AutoScaleYAxis = true;
             SavedValues = Chart.CreateDataSeries();
-            SavedValues.XDataType = ChartDataType.xTime;
+            SavedValues.XDataType = ChartDataType.DateTime;
             SavedValues.LineStyle.Color = Color.Green;
             SavedValues.SymbolStyle.FillColor = Color.Blue;
             SavedValues.SymbolStyle.Visible = true;
-            Chart.DataCursorType = DataCursorType.ySingle;
+            Chart.DataCursorType = DataCursorType.Y;
             Chart.DataCursorFollowMouse = true;
 
         }

@@ -15,7 +15,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public TrendUC()
         {
             InitializeComponent();
-            this.TileView.Grid.Style = CustomControl.DrawingButtonStyle.ShowSmall;
+            this.TileView.Grid.Style = CustomControl.DrawingButtonStyle.GridTile;
             this.TileView.ShowGridStyleButtons = false;
 
             this.TileView.SynchronizeChartScreenLocationLeft = true;
@@ -45,7 +45,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 return;
 
             // The saved checkbox state overrides the small style set in the constructor.
-            this.TileView.Grid.Style = vm.IsGridTileChecked ? CustomControl.DrawingButtonStyle.ShowSmall : CustomControl.DrawingButtonStyle.ShowLarge;
+            this.TileView.Grid.Style = vm.IsGridTileChecked ? CustomControl.DrawingButtonStyle.GridTile : CustomControl.DrawingButtonStyle.HorizontalTile;
 
             // CreateCharts builds the trends only once per view model, so attaching the same view
             // model again reuses its charts.
@@ -134,12 +134,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            this.TileView.Grid.Style = CustomControl.DrawingButtonStyle.ShowSmall;
+            this.TileView.Grid.Style = CustomControl.DrawingButtonStyle.GridTile;
         }
 
         private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
-            this.TileView.Grid.Style = CustomControl.DrawingButtonStyle.ShowLarge;
+            this.TileView.Grid.Style = CustomControl.DrawingButtonStyle.HorizontalTile;
         }
     }
 }

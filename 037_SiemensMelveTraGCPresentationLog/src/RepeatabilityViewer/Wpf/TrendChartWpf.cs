@@ -4,7 +4,7 @@ using System.ComponentModel.Design;
 using System.Windows.Forms;
 using System.Windows.Media;
 using Siemens.MelveTra.GC.ChartControl;
-using Siemens.MelveTra.GC.ChartControl.Win32;
+using static Siemens.MelveTra.GC.ChartControl.Win32;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.Chart.Data;
 using Siemens.MelveTra.GC.PresentationLogic.Chart.RepeatabilityViewer.Data;
@@ -209,7 +209,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.RepeatabilityViewer.Wpf
                                                                                     this.DsSqc.XDataMax,        // right, maximum value
                                                                                     lineY);                     // y
 
-            lineAnnotation.Cap = LineCap.Flat;
+            lineAnnotation.Cap = LineCap.None;
 
             lineAnnotation.LineColor = colMax;
             lineAnnotation.XScreenOffset = 0;
@@ -233,7 +233,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.RepeatabilityViewer.Wpf
             ta.TextVerticalAlign = vertAli;
             ta.FontSize = 9.0f;
             ta.TextColor = colMax;
-            ta.FontWeight = FontWeight.FW_ULTRABOLD;
+            ta.FontWeight = FontWeight.FW_EXTRABOLD;
 
         }
         #endregion // drawHorizontalLineX(colMax, lineY, vErtAli, label)
