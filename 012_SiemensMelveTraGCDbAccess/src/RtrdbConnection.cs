@@ -29,6 +29,9 @@ namespace Siemens.MelveTra.GC.DbAccess
             _threadMarshaller = new ThreadMarshaller();
             // Active mode makes the server push changes, which arrive through OnDeltaAvailable.
             QueryMode = PolyQueryMode.Active;
+            // The table gets the server's primary key, so callers can Rows.Find the rows that the
+            // server keeps up to date.
+            MissingSchemaAction = MissingSchemaAction.AddWithKey;
         }
 
         #endregion

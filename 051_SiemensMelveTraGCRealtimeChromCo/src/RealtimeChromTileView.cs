@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.CustomControl;
-using Siemens.MelveTra.GC.Chart;
 using Siemens.MelveTra.GC.ChartControl;
 using Siemens.MelveTra.GC.CompositeChartControl;
 using System.Windows.Forms;
@@ -219,22 +218,22 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
 				ImageButton ib;
 				// This button is only a label that acts as a visual separator in the toolbar.
 				ib = new ImageButton("|");
-				ib.AutoButtonSizeMode = AutoImageButtonSizeMode.SpecifiedImageSize;
+				ib.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 				ib.IsUsedAsLabel = true;
 				this.ToolBar.Controls.Add(ib);
 
-				_ibStart.AutoButtonSizeMode = AutoImageButtonSizeMode.SpecifiedImageSize;
+				_ibStart.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 				_ibStart.Click += new EventHandler(StartButton_Click);
 				_ibStart.KeyDown += new KeyEventHandler(StartButton_KeyDown);
 				this.ToolBar.Controls.Add(_ibStart);
 
 				ib = new ImageButton("Settings...");
-				ib.AutoButtonSizeMode = AutoImageButtonSizeMode.SpecifiedImageSize;
+				ib.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 				ib.Click += new EventHandler(SettingButton_Click);
 				ib.KeyDown += new KeyEventHandler(SettingButton_KeyDown);
 				this.ToolBar.Controls.Add(ib);
 
-				_ibStopAll.AutoButtonSizeMode = AutoImageButtonSizeMode.SpecifiedImageSize;
+				_ibStopAll.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 				_ibStopAll.Click += new EventHandler(StopAllButton_Click);
 				_ibStopAll.KeyDown += new KeyEventHandler(StopAllButton_KeyDown);
 				// Nothing runs yet, so Stop, Pause and Resume start disabled. Start and Clear All
@@ -242,19 +241,19 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
 				_ibStopAll.Enabled = false;
 				this.ToolBar.Controls.Add(_ibStopAll);
 
-				_ibPauseAll.AutoButtonSizeMode = AutoImageButtonSizeMode.SpecifiedImageSize;
+				_ibPauseAll.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 				_ibPauseAll.Click += new EventHandler(PauseAllButton_Click);
 				_ibPauseAll.KeyDown += new KeyEventHandler(PauseAllButton_KeyDown);
 				_ibPauseAll.Enabled = false;
 				this.ToolBar.Controls.Add(_ibPauseAll);
 
-				_ibResumeAll.AutoButtonSizeMode = AutoImageButtonSizeMode.SpecifiedImageSize;
+				_ibResumeAll.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 				_ibResumeAll.Click += new EventHandler(ResumeAllButton_Click);
 				_ibResumeAll.KeyDown += new KeyEventHandler(ResumeAllButton_KeyDown);
 				_ibResumeAll.Enabled = false;
 				this.ToolBar.Controls.Add(_ibResumeAll);
 
-				_ibClearAll.AutoButtonSizeMode = AutoImageButtonSizeMode.SpecifiedImageSize;
+				_ibClearAll.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 				_ibClearAll.Click += new EventHandler(ClearAllButton_Click);
 				_ibClearAll.KeyDown += new KeyEventHandler(ClearAllButton_KeyDown);
 				this.ToolBar.Controls.Add(_ibClearAll);

@@ -144,6 +144,10 @@ CREATE TABLE printjob (
     jobid integer, printer_id integer, status integer, printout binary, PRIMARY KEY (jobid)
 );
 
+CREATE TABLE timer (
+    id integer, PRIMARY KEY (id)
+);
+
 -- Sample rows. system_control.version 5.200 is the current database version of the clients.
 INSERT INTO system_control (id, version, revision, name, serial_number, boot_date, down_date, boot_count,
     db_ready, dm_ready, errors, warnings, notes, loop, unit, device_type, system_status, system_status_msg)
