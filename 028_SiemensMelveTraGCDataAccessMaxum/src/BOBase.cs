@@ -7,7 +7,7 @@ using Brimetia.PolyProvider;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Diagnostics.CodeAnalysis;
-using CommonUtilities;
+using System.Windows.Threading;
 
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
@@ -54,9 +54,9 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
 
                     // Deltas are applied on the dispatcher thread because the table is bound to
                     // the UI. The adapter is disposed when the stream completes.
+                    var dispatcher = Dispatcher.CurrentDispatcher;
                     activeQuery = Observable.FromEventPattern<PolyDeltaAvailableEventargs>(pda, "DeltaAvailable")
-                        .ObserveOnDispatcher() 
-                        .Subscribe(args => pda.ApplyDeltas(),
+                        .Subscribe(args => dispatcher.BeginInvokeAction(pda.ApplyDeltas),
                              ex => trc.Error(Msg => ex.Message),    // On error, there will be no new entries.
                              () =>
                             {

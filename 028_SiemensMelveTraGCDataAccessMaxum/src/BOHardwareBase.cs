@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using Siemens.MelveTra.Common;
-using Siemens.MelveTra.UserManagement;
-using Siemens.MelveTra.DbAccess;
 using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data.Common;
 using System.Data;
 using System.ComponentModel;
-using CommonUtilities;
 using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess

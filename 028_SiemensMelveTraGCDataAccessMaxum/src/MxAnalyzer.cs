@@ -199,7 +199,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
       // because UsedTablesInOrder looks each type name up by key and throws for any name that is
       // missing.
       var unorderedSplit = unordered.Split(new char[]{','});
-      ParentChildTableOrder = unorderedSplit.Select(x =>x.Trim()).Select((x, idx) => new l<string, int>(x, idx)).ToDictionary(x => x.T, x => x.Index);
+      ParentChildTableOrder = unorderedSplit.Select(x =>x.Trim()).Select((x, idx) => new { T = x, Index = idx }).ToDictionary(x => x.T, x => x.Index);
     }
 
     public PolyConnection PC { get; set; }
@@ -336,8 +336,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
              Where(buf => buf.Count() == 0).
           Subscribe(buf => { this.CS3Trace().Info(Msg => $"{IpAddress} --> AppEvents Timeout"); this.ReadAnalyzerTime(); });
 
-          mre.Set();
-          mre.Dispose();
+          // Connect clears mre as soon as Set releases it, so the event is held here.
+          var resetEvent = mre;
+          resetEvent.Set();
+          resetEvent.Dispose();
 
           if (action != null) {
             action(this);
@@ -510,7 +512,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
 
     public BO Create<BO>() where BO : IBO, new() {
       var bo = GetTable<BO>().CreateBO();
-      bo.InitCreated();
+      bo.InitCreated<BO>();
       return bo;
     }
     public bool TableExists<BO>() where BO : IBO, new() {
@@ -559,7 +561,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
     /// </summary>
     public void Save() {
       var changedTablesInOrder = this.ChangedTablesInOrder;
-      changedTablesInOrder.Reverse().ForEach(mdt=>mdt.Save1());
+      Enumerable.Reverse(changedTablesInOrder).ForEach(mdt=>mdt.Save1());
       changedTablesInOrder.ForEach(mdt => mdt.Save2());
       IsModified = false;
     }

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.BinaryIoUtil;
 
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess

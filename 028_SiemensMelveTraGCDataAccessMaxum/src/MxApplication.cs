@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
-using Siemens.MelveTra.GC.DataAccess.Entities;
-using Siemens.MelveTra.GC.Core.DataComponent.Collections;
-using Siemens.MelveTra.GC.DataAccess.BusinessObject;
-using Siemens.MelveTra.GC.Core.Dao.FilterClause;
-using Siemens.MelveTra.GC.Core.Dao;
 using System.IO;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess

@@ -19,10 +19,4 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
         SCSEC = 21, SCMIN = 22, SCHR = 23, SCDAY = 24, SCMON = 25, SCDOW = 26, SCYR = 27, DATE = 28, TIME = 29, DATETIME = 30
     }
     public enum CycleEventType { StartOfCycle = 0, ProgressInfo = 1, EndOfCycle = 2 }
-
-    /// <summary>
-    /// HardwareType values are converted to and from the stored type column through
-    /// HardwareTypeMap; only the three known types can be assigned to applications.
-    /// </summary>
-    public enum HardwareType { Unknown = 0, Detector = 1, PressureController = 2, TemperatureController = 3 }
 }

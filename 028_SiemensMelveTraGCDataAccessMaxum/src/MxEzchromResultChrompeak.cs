@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Siemens.MelveTra.Common;
-using Siemens.MelveTra.UserManagement;
-using Siemens.MelveTra.DbAccess;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
 {

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using GcCU.CommonUtilities;
-using GcDA.Core;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Brimetia.PolyProvider;
-using Siemens.MelveTra.GC.DataAccess.Core;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
 {

@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Linq;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess;
-using Siemens.MelveTra.GC.DataAccess.DataAccess2;
 using Brimetia.PolyProvider;
 using System.Reactive.Linq;
 

@@ -14,7 +14,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
         {
             // Connect takes a timeout argument of 1000; the read that follows waits for a key
             // before data is queried.
-            MxAnalyzer dal = new MxAnalyzer("10.116.38.135");
+            MxAnalyzer dal = new MxAnalyzer(System.Configuration.ConfigurationManager.AppSettings["AnalyzerAddress"] ?? "10.116.38.135");
             dal.Connect(1000);
             System.Console.Read();
 

@@ -467,7 +467,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
 {
-    using DAC;
 
     /// <summary>
     /// Translates between numeric analyzer device codes and AnalyzerDeviceType values. Unknown is

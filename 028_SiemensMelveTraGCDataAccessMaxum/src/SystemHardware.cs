@@ -1,5 +1,4 @@
 using System.Linq;
-using Siemens.MelveTra.GC.DataAccess.Core;
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
 {

@@ -144,6 +144,28 @@ CREATE TABLE printjob (
     jobid integer, printer_id integer, status integer, printout binary, PRIMARY KEY (jobid)
 );
 
+-- Live tables of 028 (MxAnalyzer): the columns its system-control query names, the system
+-- hardware, and the peak and channel tables it loads for the end of a cycle.
+ALTER TABLE system_control ADD COLUMN application_key varchar;
+ALTER TABLE system_control ADD COLUMN debug_option integer;
+
+CREATE TABLE sys_hardware (
+    hrdwr_id varchar, type integer, status integer, module_id varchar, channel integer, pic_id integer,
+    PRIMARY KEY (hrdwr_id)
+);
+
+CREATE TABLE ezchrom_result_chrompeak (
+    application_id integer, stream_id integer, method_id integer, channel integer, peak_index integer,
+    cycle_runtime datetime, peak_name varchar, retention_time float, resolution float,
+    corrected_area float, peak_height float,
+    PRIMARY KEY (application_id, stream_id, method_id, channel, peak_index)
+);
+
+CREATE TABLE channel (
+    application_id integer, method_id integer, channel integer, detectorapp integer, detectorref integer,
+    enable bool, PRIMARY KEY (application_id, method_id, channel)
+);
+
 -- Sample rows. system_control.version 5.200 is the current database version of the clients.
 INSERT INTO system_control (id, version, revision, name, serial_number, boot_date, down_date, boot_count,
     db_ready, dm_ready, errors, warnings, notes, loop, unit, device_type, system_status, system_status_msg)
@@ -183,3 +205,12 @@ INSERT INTO realtime_buffer (id, buffer_id, detectorapp, detectorref, sample_int
 VALUES (1, 1, 1, 1, 0.05, 0);
 INSERT INTO app_detector (application_id, id, hrdwr_id, name, type, ezname, chrom_status, yunits)
 VALUES (1, 1, '1', 'Detector 1', 0, 'Det1', 0, 'mV');
+-- Rows of 028's live tables: hardware types 7 detector, 8 pressure and 6 temperature controller.
+INSERT INTO sys_hardware (hrdwr_id, type, status, module_id, channel, pic_id) VALUES
+    ('11-4-1-7-1', 7, 0, 'DPM', 1, 1),
+    ('11-2-1-8-1', 8, 0, 'EPC', 1, 1),
+    ('11-4-1-6-1', 6, 0, 'DPM', 1, 1);
+INSERT INTO ezchrom_result_chrompeak (application_id, stream_id, method_id, channel, peak_index, cycle_runtime,
+    peak_name, retention_time, resolution, corrected_area, peak_height) VALUES
+    (1, 1, 1, 1, 1, '2024-01-01 08:05:00.000', 'Methane', 42.5, 2.1, 1520.0, 310.0);
+INSERT INTO channel (application_id, method_id, channel, detectorapp, detectorref, enable) VALUES (1, 1, 1, 1, 1, 1);

@@ -14,14 +14,19 @@ namespace Tests.DbAccess
     {
         private readonly Process _process;
 
-        public StandIn()
+        public StandIn() : this("127.0.0.1", 0)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
+        }
+
+        /// <summary>Runs it on the given loopback address and port (0: a free one).</summary>
+        internal StandIn(string address, int port)
+        {
+            var probe = new TcpListener(IPAddress.Parse(address), port);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            var start = new ProcessStartInfo("dotnet", "\"" + FindServer() + "\" 127.0.0.1:" + Port)
+            var start = new ProcessStartInfo("dotnet", "\"" + FindServer() + "\" " + address + ":" + Port)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -3,6 +3,7 @@ namespace Siemens.MelveTra.GC.CommonUtilities
     using System;
     using System.Reactive.Concurrency;
     using System.Reactive.Linq;
+    using System.Threading;
     using System.Windows.Threading;
 
     /// <summary>
@@ -28,12 +29,23 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 
 	    public static void BeginInvokeAction(this Dispatcher dispatcher, Action action)
 	    {
-	        dispatcher.BeginInvoke(action);
+	        dispatcher.BeginInvoke(DispatcherPriority.Normal, action);
 	    }
 
+        /// <summary>
+        /// Runs the action on the dispatcher's thread and waits for it; on that thread itself it
+        /// runs at once. An exception of the action is thrown to the caller.
+        /// </summary>
         public static void InvokeAction(this Dispatcher dispatcher, Action action)
         {
-            dispatcher.Invoke(action);
+            if (dispatcher.CheckAccess()) { action(); return; }
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                dispatcher.BeginInvoke(DispatcherPriority.Send, new Action(() => { try { action(); } catch (Exception ex) { error = ex; } finally { done.Set(); } }));
+                done.Wait();
+            }
+            if (error != null) throw error;
         }
 	}
 }

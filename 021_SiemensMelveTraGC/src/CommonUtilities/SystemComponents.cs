@@ -106,7 +106,12 @@ namespace Siemens.MelveTra.GC.CommonUtilities
         TC3 = 128155,
         TC4 = 128156,
 
-        HardwareStatus = 192192
+        HardwareStatus = 192192,
+
+        // Named by 028's controller-related set; their codes are not known here, so no hardware id
+        // decodes to them.
+        AnalogInput, DigitalInput, DigitalOutput, DigitalNegInput, DigitalNegOutput, AnalogProbeMulti,
+        SerialPortDevice, SerialPortInput, SerialPortOutput, SampleSystem, BarcodeScanner
     }
 
     public enum HardwareModuleIoExtender

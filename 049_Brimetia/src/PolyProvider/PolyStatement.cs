@@ -395,7 +395,9 @@ namespace Brimetia.PolyProvider {
 		internal int ApplyDeltas() {
 			const int NoId = 0;
 			lock (this) {
-				if (m_deltas.Count == 0) {
+				// A statement freed meanwhile (a refill disposes it) drops the deltas that were
+				// still on their way to it: its table is now kept by the new statement.
+				if (m_deltas.Count == 0 || m_statement == null) {
 					return 0;
 				}
 				int changeCount = 0;

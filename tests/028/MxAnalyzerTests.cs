@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using Brimetia.PolyProvider;
+using Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess;
+using Tests.DbAccess;
+using Xunit;
+
+namespace Tests.MaxumDataAccess
+{
+    /// <summary>
+    /// 028's live tables (MxAnalyzer) against the database stand-in. MxAnalyzer finds the analyzer
+    /// on port 4179 of its address, so each test runs a fresh stand-in there, on a loopback address
+    /// of its own.
+    /// </summary>
+    public sealed class MxAnalyzerTests : IDisposable
+    {
+        private static readonly Random Addresses = new Random();
+        private readonly StandIn _standIn;
+        private readonly string _address;
+        private readonly MxAnalyzer _analyzer;
+
+        public MxAnalyzerTests()
+        {
+            _address = "127.0.28." + Addresses.Next(2, 250);
+            _standIn = new StandIn(_address, 4179);
+            _analyzer = new MxAnalyzer(_address);
+            Assert.True(_analyzer.Connect(1000), _analyzer.Error);
+        }
+
+        public void Dispose()
+        {
+            _analyzer.Dispose();
+            _standIn.Dispose();
+        }
+
+        /// <summary>Runs a statement on the stand-in through a connection of its own.</summary>
+        private void Execute(string sql)
+        {
+            using (var connection = new PolyConnection("data service=" + _address + ":4179"))
+            {
+                connection.Open();
+                new PolyCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>The stand-in's alarm_log rows, one string each, in key order.</summary>
+        private string[] AlarmLog()
+        {
+            using (var connection = new PolyConnection("data service=" + _address + ":4179"))
+            {
+                connection.Open();
+                var table = new DataTable();
+                new PolyDataAdapter(new PolyCommand("select * from alarm_log", connection)).Fill(table);
+                return table.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).OrderBy(r => r).ToArray();
+            }
+        }
+
+        private MxAlarmLog CreateAlarm(int alarmCode)
+        {
+            var alarm = _analyzer.GetTable<MxAlarmLog>().CreateBO();
+            alarm.ApplicationId = 1;
+            alarm.StreamId = 1;
+            alarm.AlarmCode = alarmCode;
+            alarm.PostTime = DateTime.Today.AddSeconds(1);
+            alarm.Param3 = "alarmcode=" + alarmCode;
+            alarm.Persist();
+            return alarm;
+        }
+
+        [Fact]
+        public void ConnectReadsApplicationsAndHardware()
+        {
+            MxApplication app = _analyzer.Applications.First(a => a.Id == 1);
+
+            Assert.Equal("Application 1", app.Name);
+            Assert.Equal("Analyzer 1", _analyzer.Name);
+            Assert.Equal(5.2, _analyzer.VersionNumber);
+            Assert.Equal("11-4-1-6-1", _analyzer.SystemHardware.TemperatureControllers.Single().HrdwrId);
+            Assert.Equal("11-2-1-8-1", _analyzer.SystemHardware.PressureControllers.Single().HrdwrId);
+            Assert.Equal("11-4-1-7-1", _analyzer.SystemHardware.Detectors.Single().HrdwrId);
+            Assert.Equal("", _analyzer.ChangedTableInOrderStr);
+        }
+
+        [Fact]
+        public void AlarmSavedThenDeletedAndSavedLeavesAlarmLogAsBefore()
+        {
+            string[] before = AlarmLog();
+
+            CreateAlarm(666);
+            Assert.Equal("MxAlarmLog", _analyzer.ChangedTableInOrderStr);
+            _analyzer.Save();
+
+            Assert.Equal(before.Length + 1, AlarmLog().Length);
+            Assert.Contains(AlarmLog(), r => r.Contains("|666|") && r.Contains("alarmcode=666"));
+            Assert.False(_analyzer.IsModified);
+
+            _analyzer.Alarms.Single(a => a.AlarmCode == 666).Delete();
+            _analyzer.Save();
+
+            Assert.Equal(before, AlarmLog());
+            Assert.DoesNotContain(_analyzer.Alarms, a => a.AlarmCode == 666);
+        }
+
+        [Fact]
+        public void CancelDropsPendingChanges()
+        {
+            string[] before = AlarmLog();
+            int[] codes = _analyzer.Alarms.Select(a => a.AlarmCode).ToArray();
+
+            _analyzer.Alarms.ForEach(a => a.Delete());
+            CreateAlarm(777);
+            _analyzer.Cancel();
+
+            Assert.Equal(codes, _analyzer.Alarms.Select(a => a.AlarmCode).ToArray());
+            Assert.Equal("", _analyzer.ChangedTableInOrderStr);
+            Assert.False(_analyzer.IsModified);
+
+            _analyzer.Cancel();
+            _analyzer.Save();
+            Assert.Equal(before, AlarmLog());
+        }
+
+        [Fact]
+        public void CycleStartAndEndWrittenToTheAnalyzerRaiseCycleEvent()
+        {
+            var events = new List<CycleEventType>();
+            MxAnalyzer.Cycle last = null;
+            var raised = new SemaphoreSlim(0);
+            _analyzer.SubscribeToCycleEvents((a, cycle, info) => { lock (events) { events.Add(cycle.EventType); last = cycle; } raised.Release(); });
+
+            Execute("update stream set current_cyctime = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
+            Assert.True(raised.Wait(5000), "no start of cycle");
+            Execute("update stream set complete_time = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
+            Assert.True(raised.Wait(15000), "no end of cycle");
+
+            Assert.Equal("StartOfCycle,EndOfCycle", string.Join(",", events));
+            MxAnalyzer.Cycle end = last;
+            Assert.Equal(new DateTime(2024, 1, 1, 8, 5, 0), end.CycleRuntime);
+            Assert.Equal("Stream 1", end.Stream.StreamName);
+            Assert.Equal(new[] { "Methane", "Ethane" }, end.Results.OrderBy(r => r.ResultIndex).Select(r => r.ResultName));
+            Assert.Single(end.Chromatograms);
+            Assert.Single(end.EzchromResultChrompeaks);
+        }
+    }
+}
