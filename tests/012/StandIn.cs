@@ -8,13 +8,17 @@ namespace Tests.DbAccess
 {
     /// <summary>
     /// Runs the analyzer database stand-in (stubs/RtrdbServer, built with the solution) on a free
-    /// loopback port for as long as the test needs it.
+    /// loopback port (or the one given) for as long as the test needs it.
     /// </summary>
     public sealed class StandIn : IDisposable
     {
         private readonly Process _process;
 
-        public StandIn() : this("127.0.0.1", 0)
+        public StandIn() : this(0)
+        {
+        }
+
+        internal StandIn(int port) : this("127.0.0.1", port)
         {
         }
 

@@ -448,7 +448,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 // Invoke the update event; 
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.ADATANOTIFY_MODIFY));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.Update));
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
@@ -456,7 +456,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 // Invoke the update event; 
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.ADATANOTIFY_ADD));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.Insert));
 
             }
         }
@@ -474,7 +474,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 // Invoke the update event; 
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.ADATANOTIFY_REMOVE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcUsers>(element, ActiveDataNotificationType.Delete));
             }
         }
 

@@ -852,7 +852,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // No subscriber means the change is dropped, not queued.
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -860,7 +860,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcAppdo dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -881,7 +881,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                 if (DaoUpdateEvent != null)
                 {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.DELETE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcAppdo>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }

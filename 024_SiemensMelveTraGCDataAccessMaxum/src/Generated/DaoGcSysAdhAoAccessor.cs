@@ -746,7 +746,7 @@ return this.logInfoEnd2;
 				{
 					// DataTable raises its events synchronously on the thread that changes the
 					// table, so subscribers run on that thread.
-					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.UPDATEOBJECT));
+					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
 				}
 			}
 			else if (row != null && row.RowState == DataRowState.Added)
@@ -754,7 +754,7 @@ return this.logInfoEnd2;
 				DaoGcSysAdhAo dao = ConvertRecordToObject(row, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.INSERTOBJECT));
+					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -769,7 +769,7 @@ return this.logInfoEnd2;
 				DaoGcSysAdhAo dao = mapOriginalPrimaryKeyToDao(row);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.DELETEOBJECT));
+					DaoUpdateEvent(this, new Siemens.MelveTra.GC.BusinessLogic.Interfaces.GenericEventArgs<DaoGcSysAdhAo>(dao, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
 				}
 			}
 		}

@@ -561,7 +561,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
             } else if (row != null && row.RowState == DataRowState.Added) {
                 DaoGcSysRemDi element = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null) {
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDi>(element, ActiveDataNotificationType.Create));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysRemDi>(element, ActiveDataNotificationType.Insert));
                 }
             }
         }

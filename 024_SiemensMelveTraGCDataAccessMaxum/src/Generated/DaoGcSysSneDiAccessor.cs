@@ -657,7 +657,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcSysSneDi tmp = ConvertRecordToObject(row, _excludedFieldnames);
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneDi>(tmp, ActiveDataNotificationType.Modify));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneDi>(tmp, ActiveDataNotificationType.Update));
         }
       }
       else if (row != null && row.RowState == DataRowState.Added)
@@ -665,7 +665,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcSysSneDi tmp = ConvertRecordToObject(row, _excludedFieldnames);
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneDi>(tmp, ActiveDataNotificationType.Add));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcSysSneDi>(tmp, ActiveDataNotificationType.Insert));
         }
       }
     }

@@ -379,10 +379,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
    if (row != null && row.RowState == DataRowState.Modified) {
     // Get updated Task
     DaoGcTrainElement dao = ConvertRecordToObject(row, _excludedFieldnames);
-    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Updated));
+    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Update));
    } else if (row != null && row.RowState == DataRowState.Added) {
     DaoGcTrainElement dao = ConvertRecordToObject(row, _excludedFieldnames);
-    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Created));
+    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Insert));
    }
   }
 
@@ -392,7 +392,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated {
     // Current values of a deleted row cannot be read, so only the original key values are read
     // back. The object sent with the Deleted notification holds just the three key fields.
     DaoGcTrainElement dao = mapOriginalPrimaryKeyToDao(row);
-    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Deleted));
+    if (DaoUpdateEvent != null) DaoUpdateEvent(this, new GenericEventArgs<DaoGcTrainElement>(dao, ActiveDataNotificationType.Delete));
    }
   }
 

@@ -24,7 +24,16 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
         PGC202,
         PGC102,
         VirtualAnalyzer,
-        Optichrom
+        Optichrom,
+        Test,
+        Log4000V,
+        Maxum21PlusLike,
+        MaxumIIMVP,
+        MaxumIIEdgePlus,
+        MaxumIIEdge,
+        Upgraded,
+        AstraPIMicro,
+        AstraPITrain
         
     }
 }
