@@ -1,0 +1,54 @@
+using System.Data;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using Brimetia.PolyProvider;
+using Tests.Stubs;
+using Xunit;
+
+namespace Tests.Brimetia
+{
+    public class UpdateableActiveQueryTests
+    {
+        private static string[] Streams(PolyConnection connection)
+        {
+            var table = new DataTable();
+            table.Load(new PolyCommand("select stream_id, stream_name from stream order by stream_id", connection).ExecuteReader());
+            return table.Rows.Cast<DataRow>().Select(r => r[0] + "=" + r[1]).ToArray();
+        }
+
+        [Fact]
+        public void EditsOfTheTableAreWrittenBackAndItsNewRowsFollowLaterChanges()
+        {
+            using (var server = new RtrdbStandIn())
+            using (var editor = new PolyConnection("data service=" + server.DataService))
+            using (var other = new PolyConnection("data service=" + server.DataService))
+            {
+                editor.Open();
+                other.Open();
+                // The mode the live tables of the data access use.
+                var adapter = new PolyDataAdapter
+                {
+                    QueryMode = PolyQueryMode.Active | PolyQueryMode.Updateable,
+                    SelectCommand = new PolyCommand("select application_id, stream_id, stream_name from stream", editor),
+                };
+                var table = new DataTable("stream");
+                adapter.Fill(table);
+
+                table.Rows[0]["stream_name"] = "Edited";
+                table.Rows[1].Delete();
+                table.Rows.Add(1, 9, "Added");
+                Assert.Equal(3, adapter.Update());
+                Assert.Equal(new[] { "1=Edited", "9=Added" }, Streams(other));
+
+                new PolyCommand("update stream set stream_name = 'Renamed' where stream_id = 9", other).ExecuteNonQuery();
+                var watch = Stopwatch.StartNew();
+                while (adapter.DeltasWaiting == 0 && watch.ElapsedMilliseconds < 10000)
+                    Thread.Sleep(20);
+                adapter.ApplyDeltas();
+                Assert.Equal("Renamed", table.Select("stream_id = 9").Single()["stream_name"]);
+                adapter.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Siemens.MelveTra.GC.DbAccess;
+
+namespace Tests.Stubs
+{
+    /// <summary>
+    /// Test helper: runs the stand-in for the analyzer's real-time database server
+    /// (stubs/RtrdbServer, built with the solution) on a free loopback port, with its seed data,
+    /// until disposed.
+    /// </summary>
+    public sealed class RtrdbStandIn : IDisposable
+    {
+        private readonly Process _process;
+
+        public RtrdbStandIn()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            // The test runner may run a shadow copy: the original lies in tests/bin/Debug.
+            string tests = Path.GetDirectoryName(new Uri(typeof(RtrdbStandIn).Assembly.CodeBase).LocalPath);
+            string root = Path.Combine(tests, "..", "..", "..");
+            string server = Path.GetFullPath(Path.Combine(root, "stubs", "RtrdbServer", "bin", "Debug", "RtrdbServer.dll"));
+            _process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" 127.0.0.1:" + Port)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            });
+            _process.ErrorDataReceived += (sender, e) => { if (e.Data != null) Console.Error.WriteLine(e.Data); };
+            _process.BeginErrorReadLine();
+            // 012 keeps the schema it read per database version; the seed may have changed since.
+            string schemaCache = Path.Combine(RtrdbConnection.GetUserConfigPath(), "DbSchema");
+            if (Directory.Exists(schemaCache))
+                Directory.Delete(schemaCache, true);
+
+            // The stand-in prints one line once it listens.
+            string line = _process.StandardOutput.ReadLine();
+            if (line == null || !line.Contains("listening"))
+                throw new InvalidOperationException("The RTRDB stand-in did not start: " + server + ": " + line);
+        }
+
+        public int Port { get; private set; }
+
+        /// <summary>The "data service" of a PolyConnection string, e.g. "127.0.0.1:4179".</summary>
+        public string DataService
+        {
+            get { return "127.0.0.1:" + Port; }
+        }
+
+        public void Dispose()
+        {
+            if (!_process.HasExited)
+                _process.Kill();
+            _process.WaitForExit();
+            _process.Dispose();
+        }
+    }
+}
