@@ -4,6 +4,7 @@ using System.Linq;
 using System.Globalization;
 using System.ComponentModel;
 using System.Windows.Forms;
+using System.Drawing;
 
 using SyvaDex.Properties;
 

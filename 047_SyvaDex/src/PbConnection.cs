@@ -6,6 +6,7 @@ using System.IO;
 using System.Net.NetworkInformation;
 using System.Diagnostics;
 using Brimetia.PolyProvider;
+using Siemens.MelveTra.GC.DbAccess;
 
 namespace SyvaDex
 {

@@ -4,6 +4,7 @@ using System.Data;
 using System.Text;
 using System.Net.NetworkInformation;
 using Brimetia.PolyProvider;
+using Siemens.MelveTra.GC.DbAccess;
 
 namespace SyvaDex
 {
