@@ -340,13 +340,9 @@ namespace SyvaDex
         {
             int defaultPrinterId = 1;
             AnalyzerInfo analyzerInfo = new AnalyzerInfo(string.Empty, defaultPrinterId);
-            // Adding to the BindingList raises ItemAdded, and the handler already inserts a
-            // PrintJob at this index.
+            // Adding to the BindingList raises ItemAdded, and the handler inserts the PrintJob at
+            // this index.
             _analyzerInfoList.Add(analyzerInfo);
-            // This adds a second PrintJob to the end of _printJobList, beyond the one the handler
-            // inserted.
-            PrintJob printJob = new PrintJob(string.Empty, -1, defaultPrinterId, this);
-            _printJobList.Add(printJob);
             _dataGrid.SetAndEditCurrentCell(_analyzerInfoList.Count - 1, 0);
         }
 
@@ -465,9 +461,7 @@ namespace SyvaDex
                         while (reader.Peek() > 0)
                         {
                             anlzLine = reader.ReadLine().Trim();
-                            // Substring(0, 5) throws on a non-empty line shorter than five
-                            // characters, and the exception is not caught here.
-                            if (anlzLine.Length > 0 && anlzLine.Substring(0, 5) == "poll=")
+                            if (anlzLine.StartsWith("poll="))
                             {
                                 // Goes through the property setter, which restarts the timer and
                                 // fires a poll tick during construction.
@@ -475,10 +469,9 @@ namespace SyvaDex
                             }
                             else if (anlzLine.Length > 0)
                             {
-                                // A line with fewer than five comma-separated fields throws
-                                // IndexOutOfRange. A comma inside the file path shifts every later
-                                // field.
-                                string[] line = anlzLine.Split(','); // ipAddress,printerId,printerName,filePath,Print
+                                // Fields missing from a short line read as empty. A comma inside
+                                // the file path shifts every later field.
+                                string[] line = (anlzLine + ",,,,").Split(','); // ipAddress,printerId,printerName,filePath,Print
 
                                 string ipAddress = line[0];
                                 int printerId = 1;
