@@ -179,6 +179,7 @@ INSERT INTO chromatogram (application_id, stream_id, channel, cycle_runtime, met
     x_axis_title, y_axis_title, point_count, name)
 VALUES (1, 1, 1, '2024-01-01 08:05:00.000', 1, 0.05, 'Time', 'Signal', 0, 'Detector 1');
 INSERT INTO printjob (jobid, printer_id, status, printout) VALUES (1, 1, 2, X'5265706f727420310d0a');
+INSERT INTO printjob (jobid, printer_id, status, printout) VALUES (2, 2, 2, X'5265706f727420320d0a');
 INSERT INTO realtime_buffer (id, buffer_id, detectorapp, detectorref, sample_interval, active)
 VALUES (1, 1, 1, 1, 0.05, 0);
 INSERT INTO app_detector (application_id, id, hrdwr_id, name, type, ezname, chrom_status, yunits)
