@@ -374,7 +374,7 @@ INSERT INTO indexattrs SELECT 'FK-' || m.name || '-' || f0.""from"", f.seq, m.na
             {
                 Result now;
                 try { now = Run(q.Sql, q.Params); }
-                catch (DbError) { continue; }
+                catch (DbError) { continue; }   // e.g. its table was dropped: nothing to tell
                 var changes = new List<Change>();
                 var next = new Dictionary<string, Row>();
                 uint prior = 0;
