@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.DbFileLoader;
-using Tests.DbAccess;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.DbFileLoader
@@ -11,7 +11,7 @@ namespace Tests.DbFileLoader
         [Fact]
         public void ConnectOpensTheDatabaseAndRaisesConnected()
         {
-            using (var standIn = new StandIn())
+            using (var standIn = new RtrdbStandIn())
             using (var form = new Form())
             {
                 var toolBar = new ConnectionToolBar();

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Brimetia.Polyhedra;
 using Siemens.MelveTra.GC.DbAccess;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.DbAccess
@@ -12,16 +13,16 @@ namespace Tests.DbAccess
     /// <summary>
     /// RtrdbConnection (012 on 049's client) against the database stand-in, as the programs use it.
     /// </summary>
-    public class RtrdbConnectionTests : IClassFixture<StandIn>
+    public class RtrdbConnectionTests : IClassFixture<RtrdbStandIn>
     {
-        private readonly StandIn _standIn;
+        private readonly RtrdbStandIn _standIn;
 
-        public RtrdbConnectionTests(StandIn standIn)
+        public RtrdbConnectionTests(RtrdbStandIn standIn)
         {
             _standIn = standIn;
         }
 
-        private static RtrdbConnection NewConnection(StandIn standIn, string user, string password, List<DbConnectionState> states)
+        private static RtrdbConnection NewConnection(RtrdbStandIn standIn, string user, string password, List<DbConnectionState> states)
         {
             // Direct path only: the broker path needs the Windows-only pb.exe.
             var connection = new RtrdbConnection("127.0.0.1", standIn.Port, false);
@@ -144,7 +145,7 @@ namespace Tests.DbAccess
         public void LostConnectionRaisesConnectionStateChanged()
         {
             var states = new List<DbConnectionState>();
-            using (var standIn = new StandIn())
+            using (var standIn = new RtrdbStandIn())
             using (RtrdbConnection connection = NewConnection(standIn, "operate", "operate", states))
             {
                 Assert.True(connection.Connect());

@@ -54,11 +54,17 @@ namespace Tests.Stubs
             get { return "127.0.0.1:" + Port; }
         }
 
-        public void Dispose()
+        /// <summary>Ends the stand-in at once, as a lost analyzer would.</summary>
+        public void Kill()
         {
             if (!_process.HasExited)
                 _process.Kill();
             _process.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            Kill();
             _process.Dispose();
         }
     }
