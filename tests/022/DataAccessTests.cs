@@ -9,7 +9,7 @@ using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.Network.AnalyzerStatusInterface;
-using Tests.DbAccess;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.DataAccess
@@ -19,13 +19,13 @@ namespace Tests.DataAccess
     /// assembly that GcAnalyzer names for the database version the stand-in reports (5.200),
     /// on a connection to the database stand-in.
     /// </summary>
-    public class DataAccessTests : IClassFixture<StandIn>
+    public class DataAccessTests : IClassFixture<RtrdbStandIn>
     {
         private const string Implementation = "GcDA.Maxum.5.2.dll";
 
-        private readonly StandIn _standIn;
+        private readonly RtrdbStandIn _standIn;
 
-        public DataAccessTests(StandIn standIn)
+        public DataAccessTests(RtrdbStandIn standIn)
         {
             _standIn = standIn;
         }

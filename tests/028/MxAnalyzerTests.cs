@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using Brimetia.PolyProvider;
 using Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess;
-using Tests.DbAccess;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.MaxumDataAccess
@@ -18,14 +18,14 @@ namespace Tests.MaxumDataAccess
     public sealed class MxAnalyzerTests : IDisposable
     {
         private static readonly Random Addresses = new Random();
-        private readonly StandIn _standIn;
+        private readonly RtrdbStandIn _standIn;
         private readonly string _address;
         private readonly MxAnalyzer _analyzer;
 
         public MxAnalyzerTests()
         {
             _address = "127.0.28." + Addresses.Next(2, 250);
-            _standIn = new StandIn(_address, 4179);
+            _standIn = new RtrdbStandIn(_address, 4179);
             _analyzer = new MxAnalyzer(_address);
             Assert.True(_analyzer.Connect(1000), _analyzer.Error);
         }

@@ -83,7 +83,7 @@ namespace Tests.Network
             WaitForUpdate();
             Assert.Equal(NetworkAnalyzerStatus.NotAvailable, service.GetAnalyzer(quiet.ToString()).Status);
 
-            using (Connects(IPAddress.Loopback, 4179) ? null : new Tests.DbAccess.StandIn(4179))
+            using (Connects(IPAddress.Loopback, 4179) ? null : new Tests.Stubs.RtrdbStandIn("127.0.0.1", 4179))
             {
                 service.TriggerUpdate("127.0.0.1");
                 WaitForUpdate();

@@ -14,7 +14,7 @@ namespace Tests.PrintClient
     /// </summary>
     public sealed class PrintClientRun : IDisposable
     {
-        private readonly Process _standIn;
+        private readonly Tests.Stubs.RtrdbStandIn _standIn;
         private Process _client;
 
         public PrintClientRun()
@@ -22,14 +22,7 @@ namespace Tests.PrintClient
             Address = FreeAddress();
             do SpareAddress = FreeAddress(); while (SpareAddress == Address);
 
-            _standIn = Process.Start(new ProcessStartInfo("dotnet", "\"" + Find("stubs/RtrdbServer/bin/Debug/RtrdbServer.dll") + "\" " + Address + ":4179")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            });
-            string line = _standIn.StandardOutput.ReadLine();
-            if (line == null || !line.Contains("listening"))
-                throw new InvalidOperationException("The database stand-in did not start: " + line);
+            _standIn = new Tests.Stubs.RtrdbStandIn(Address, 4179);
 
             Folder = Path.Combine(Path.GetTempPath(), "SyvaDex-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
@@ -72,14 +65,12 @@ namespace Tests.PrintClient
 
         public void Dispose()
         {
-            foreach (Process process in new[] { _client, _standIn })
+            if (_client != null && !_client.HasExited)
             {
-                if (process != null && !process.HasExited)
-                {
-                    process.Kill();
-                    process.WaitForExit();
-                }
+                _client.Kill();
+                _client.WaitForExit();
             }
+            _standIn.Dispose();
             Directory.Delete(Folder, true);
         }
 

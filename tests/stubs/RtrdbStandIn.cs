@@ -16,9 +16,15 @@ namespace Tests.Stubs
     {
         private readonly Process _process;
 
-        public RtrdbStandIn()
+        public RtrdbStandIn() : this("127.0.0.1", 0)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
+        }
+
+        /// <summary>Runs it on the given loopback address and port (0: a free one).</summary>
+        internal RtrdbStandIn(string address, int port)
+        {
+            Address = address;
+            var probe = new TcpListener(IPAddress.Parse(address), port);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
@@ -27,7 +33,7 @@ namespace Tests.Stubs
             string tests = Path.GetDirectoryName(new Uri(typeof(RtrdbStandIn).Assembly.CodeBase).LocalPath);
             string root = Path.Combine(tests, "..", "..", "..");
             string server = Path.GetFullPath(Path.Combine(root, "stubs", "RtrdbServer", "bin", "Debug", "RtrdbServer.dll"));
-            _process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" 127.0.0.1:" + Port)
+            _process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + address + ":" + Port)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -46,19 +52,27 @@ namespace Tests.Stubs
                 throw new InvalidOperationException("The RTRDB stand-in did not start: " + server + ": " + line);
         }
 
-        public int Port { get; private set; }
+        public string Address { get; }
+
+        public int Port { get; }
 
         /// <summary>The "data service" of a PolyConnection string, e.g. "127.0.0.1:4179".</summary>
         public string DataService
         {
-            get { return "127.0.0.1:" + Port; }
+            get { return Address + ":" + Port; }
         }
 
-        public void Dispose()
+        /// <summary>Ends the stand-in at once, as a lost analyzer would.</summary>
+        public void Kill()
         {
             if (!_process.HasExited)
                 _process.Kill();
             _process.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            Kill();
             _process.Dispose();
         }
     }
