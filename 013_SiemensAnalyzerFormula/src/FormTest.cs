@@ -1,6 +1,5 @@
 namespace Siemens.Analyzer.Formula
 {
-    using bcFormulaParser;
     using Siemens.MelveTra.GC.DbAccess;
     using System;
     using System.ComponentModel;

@@ -5,7 +5,6 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.DbAccess.Mono;
 using Bestcode.MathParser;
 using System.Globalization;
 #endregion

@@ -144,6 +144,11 @@ CREATE TABLE printjob (
     jobid integer, printer_id integer, status integer, printout binary, PRIMARY KEY (jobid)
 );
 
+-- The formula editor (013): each result's formula, and the stream's flag that starts evaluating them.
+ALTER TABLE result ADD COLUMN formula varchar;
+ALTER TABLE result ADD COLUMN disableformula bool;
+ALTER TABLE stream ADD COLUMN triggerformula integer;
+
 -- Sample rows. system_control.version 5.200 is the current database version of the clients.
 INSERT INTO system_control (id, version, revision, name, serial_number, boot_date, down_date, boot_count,
     db_ready, dm_ready, errors, warnings, notes, loop, unit, device_type, system_status, system_status_msg)

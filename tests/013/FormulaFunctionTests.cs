@@ -1,0 +1,96 @@
+using System;
+using System.Data;
+using Bestcode.MathParser;
+using Siemens.MelveTra.GC.DbAccess;
+using Tests.DbAccess;
+using Xunit;
+using FormulaForm = Siemens.Analyzer.Formula.Formula;
+
+namespace Tests.FormulaEditor
+{
+    /// <summary>
+    /// The formula editor's functions, registered with the parser under the form's names, against
+    /// the database stand-in (application 1, stream 1: results 1 = 95.125 and 2 = 3.5).
+    /// </summary>
+    public class FormulaFunctionTests : IClassFixture<StandIn>, IDisposable
+    {
+        private readonly RtrdbConnection _connection;
+        private readonly MathParser _parser = new MathParser();
+
+        public FormulaFunctionTests(StandIn standIn)
+        {
+            _connection = new RtrdbConnection("127.0.0.1", standIn.Port, false);
+            _connection.ConnectionLossHandling = false;
+            Assert.True(_connection.Connect());
+
+            // What the form holds once connected and an application and stream are chosen.
+            FormulaForm._dbconnection = _connection;
+            FormulaForm._AppTable = _connection.CreateActiveTable("select application_id,application_name from application order by application_id");
+            var results = new SqlSelectBuilder("result");
+            foreach (string field in new[] { "application_id", "stream_id", "result_index", "result_name", "buffered_value", "value_units", "formula", "disableformula" })
+                results.AddSelectField(field);
+            FormulaForm._tblResults = _connection.CreateActiveTable(results);
+            FormulaForm._currentApplication = 1;
+            FormulaForm._currentStream = 1;
+
+            _parser.CreateFunc("R", Function("ResultFn"));
+            _parser.CreateFunc("Hold", Function("HoldFn"));
+            _parser.CreateFunc("Run", Function("RunFn"));
+        }
+
+        private static IFunction Function(string name)
+        {
+            return (IFunction)Activator.CreateInstance(typeof(FormulaForm).Assembly.GetType("Siemens.Analyzer.Formula." + name));
+        }
+
+        private double Evaluate(string formula)
+        {
+            _parser.Expression = formula;
+            return _parser.Value;
+        }
+
+        public void Dispose()
+        {
+            FormulaForm._dbconnection = null;
+            _connection.Close();
+        }
+
+        [Fact]
+        public void ResultReadsTheBufferedValueOfTheCurrentOrGivenStream()
+        {
+            Assert.Equal(3.5, Evaluate("R[2]"));
+            Assert.Equal(95.125, Evaluate("R[1,1,1]"));
+        }
+
+        [Fact]
+        public void ArithmeticOverTwoReads()
+        {
+            Assert.Equal(98.625, Evaluate("R(1)+R(2)"), 9);
+            Assert.Equal(2 * 95.125 - 3.5, Evaluate("r[1] * 2 - R[2]"), 9);
+        }
+
+        [Fact]
+        public void ASyntaxErrorIsAParserExceptionAndAFunctionsOwnErrorIsNot()
+        {
+            Assert.Throws<ParserException>(() => Evaluate("R(1)+*R(2)"));
+            Assert.Throws<ParserException>(() => Evaluate("R(1"));
+            Assert.Throws<ParserException>(() => Evaluate("Nofunction(1)"));
+
+            Exception missing = Record.Exception(() => Evaluate("R(9)"));
+            Assert.IsNotType<ParserException>(missing);
+            Assert.Equal("RFn: no Result 9", missing.Message);
+        }
+
+        [Fact]
+        public void RunAndHoldSetTheModeOfTheApplicationRow()
+        {
+            Assert.Equal(1.0, Evaluate("Run[1]"));
+            Assert.Equal(7, _connection.ExecuteScalar("select mode from application where application_id = 1"));
+
+            Assert.Equal(1.0, Evaluate("HOLD[]"));
+            Assert.Equal(0, _connection.ExecuteScalar("select mode from application where application_id = 1"));
+
+            Assert.Throws<Exception>(() => Evaluate("Hold[5]"));
+        }
+    }
+}
