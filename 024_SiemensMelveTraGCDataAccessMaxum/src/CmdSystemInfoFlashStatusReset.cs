@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.BusinessLogic.Dtos;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;

@@ -1,5 +1,4 @@
 using System;
-using Siemens.MelveTra.GC.BusinessLogic.Dtos;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
@@ -49,8 +48,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
                 t.InfoHigh(buttonPressed => "[SetDateTimeCommand] in Dto");
 
-                string resultQuery = connection.ExecuteNonQuery(updateBuilder);
-                if ((resultQuery != null) || (resultQuery.Equals (string.Empty)))
+                bool resultQuery = connection.ExecuteNonQuery(updateBuilder);
+                if (resultQuery)
                 {
                     result = true;
                 }

@@ -460,7 +460,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // subscribed.
                 if (bok != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.RecordUpdated));
+                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
@@ -468,7 +468,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemfonts dao = ConvertRecordToObject(row, _excludedFieldnames);
                 if (bok != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.RecordInserted));
+                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -496,7 +496,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemfonts dao = mapOriginalPrimaryKeyToDao(row);
                 if (bok != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.RecordDeleted));
+                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }

@@ -390,12 +390,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // A conversion error here is thrown from inside the DataTable event, not returned
                 // to any caller of this accessor.
                 DaoGcAnalyzer element = ConvertRecordToObject(row, _excludedFieldnames);
-                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.UpdateObject)); };
+                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.Update)); };
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
                 DaoGcAnalyzer element = ConvertRecordToObject(row, _excludedFieldnames);
-                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.InsertObject)); };
+                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.Insert)); };
             }
         }
 
@@ -409,7 +409,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             if (row != null && row.RowState == DataRowState.Deleted)
             {
                 DaoGcAnalyzer element = mapOriginalPrimaryKeyToDao(row);
-                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.DeleteObject)); }
+                if (DaoUpdateEvent != null) { DaoUpdateEvent(this, new GenericEventArgs<DaoGcAnalyzer>(element, ActiveDataNotificationType.Delete)); }
             }
         }
 

@@ -453,13 +453,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // Conversion happens even when there is no subscriber. The result is simply
                 // discarded in that case.
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(item, ActiveDataNotificationType.VALUE_UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(item, ActiveDataNotificationType.Update));
             }
             else if ((changedRow != null) && (changedRow.RowState == DataRowState.Added))
             {
                 DaoGcDviSerialNetwork item = ConvertRecordToObject(changedRow, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(item, ActiveDataNotificationType.VALUE_NEW));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(item, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -474,7 +474,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // copy public members only (and key)
                 DaoGcDviSerialNetwork change = mapOriginalPrimaryKeyToDao(changedRow);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(change, ActiveDataNotificationType.VALUE_DELETED));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcDviSerialNetwork>(change, ActiveDataNotificationType.Delete));
             }
         }
         // for row deleted

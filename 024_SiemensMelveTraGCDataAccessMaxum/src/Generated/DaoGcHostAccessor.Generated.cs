@@ -1,3 +1,4 @@
+using Siemens.MelveTra.GC.DbAccess;
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 {
 	using System;
@@ -6,7 +7,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 	using System.Data.SqlClient;
 	using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 	using Siemens.MelveTra.GC.CommonUtilities;
-	using Siemens.MelveTra.GC.DbAccess;
 
 
 	/// <summary>
@@ -702,7 +702,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcHost dao = ConvertRecordToObject(row, _excludedFieldnames);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcHost>(dao, ActiveDataNotificationType.Add));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcHost>(dao, ActiveDataNotificationType.Insert));
 				}
 			}
 		}

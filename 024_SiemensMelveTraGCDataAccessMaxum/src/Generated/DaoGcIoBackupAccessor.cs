@@ -4,11 +4,9 @@ using System.Data;
 using System.Collections.Generic;
 
 
-using Siemens.MelveTra.GC.BusinessLogic.DataLink.Maxum.Base;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.DataAccess.Maxum.Initial;
 
 
 namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
@@ -22,7 +20,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
   /// Do not overwrite the code, but use extension-methods to extend the functionality.
   /// Do not forget to throw <see cref="DaoGcCommonException" /> exception on errors!!!
   /// </summary>
-  internal class DaoGcIoBackupAccessor : DBAccessBase, Siemens.MelveTra.GC.BusinessLogic.Interfaces.ITableAccessorEx<DaoGcIoBackup,DaoGcIoBackupPrimaryKey>  
+  internal class DaoGcIoBackupAccessor : DBAccessBase, ITableAccessorEx<DaoGcIoBackup,DaoGcIoBackupPrimaryKey>  
   {
     /// <summary>
     /// The database table of this class
@@ -69,9 +67,9 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
       msgStart.Debug (msg => logInfoBeg2  );
       IList<DaoGcIoBackup> result = new List<DaoGcIoBackup>();
       string sql = string.Empty;
+      int i = 0;
       try
       {
-        int i = 0;
 
         SqlSelectBuilder sqlSelect = new SqlSelectBuilder(dbTable);
         sqlSelect.AddKeyBase(identifier);
@@ -842,7 +840,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // With no subscribers the converted object is simply dropped.
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(resultUpdated, ActiveDataNotificationType.UPDATE));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(resultUpdated, ActiveDataNotificationType.Update));
         }
       }
       else if (myDataRow != null && myDataRow.RowState == DataRowState.Added)
@@ -851,7 +849,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcIoBackup resultUpdated = ConvertRecordToObject(myDataRow, _excludedFieldnames);
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(resultUpdated, ActiveDataNotificationType.INSERT));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(resultUpdated, ActiveDataNotificationType.Insert));
         }
       }
     }
@@ -873,7 +871,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         DaoGcIoBackup deletedDao = mapOriginalPrimaryKeyToDao(myDataRow);
         if (DaoUpdateEvent != null)
         {
-          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(deletedDao, ActiveDataNotificationType.DELETE));
+          DaoUpdateEvent(this, new GenericEventArgs<DaoGcIoBackup>(deletedDao, ActiveDataNotificationType.Delete));
         }
       }
     }

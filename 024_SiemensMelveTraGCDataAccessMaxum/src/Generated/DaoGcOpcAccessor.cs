@@ -519,7 +519,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 var dao = ConvertRecordToObject(row, _excludedFieldnames);
 
                 if (daoUpdateEvent != null)
-                    daoUpdateEvent(this, new GenericEventArgs<DaoGcOpc>(dao, ActiveDataNotificationType.New));
+                    daoUpdateEvent(this, new GenericEventArgs<DaoGcOpc>(dao, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -535,7 +535,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 var dao = mapOriginalPrimaryKeyToDao(row);
                 
                 if (daoUpdateEvent != null)
-                    daoUpdateEvent(this, new GenericEventArgs<DaoGcOpc>(dao, ActiveDataNotificationType.Remove));
+                    daoUpdateEvent(this, new GenericEventArgs<DaoGcOpc>(dao, ActiveDataNotificationType.Delete));
             }
         }
 

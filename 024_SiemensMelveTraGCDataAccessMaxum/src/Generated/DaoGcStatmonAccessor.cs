@@ -644,14 +644,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcStatmon obj = ConvertRecordToObject(dataRow, _excludedFieldnames);
 
 				if (DaoUpdateEvent != null)
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Modified));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Update));
 			}
 			else if (dataRow != null && dataRow.RowState == DataRowState.Added)
 			{
 				DaoGcStatmon obj = ConvertRecordToObject(dataRow, _excludedFieldnames);
 
 				if (DaoUpdateEvent != null)
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Added));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Insert));
 			}
 		}
 
@@ -667,7 +667,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 			{
 				DaoGcStatmon obj = mapOriginalPrimaryKeyToDao(dataRow);
 				if (DaoUpdateEvent != null)
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Deleted));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcStatmon>(obj, ActiveDataNotificationType.Delete));
 			}
 		}
 

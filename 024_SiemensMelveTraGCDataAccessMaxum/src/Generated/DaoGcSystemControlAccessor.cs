@@ -1407,7 +1407,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				// cost only the conversion.
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.RecordModified));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.Update));
 				}
 			}
 			else if (row != null && row.RowState == DataRowState.Added)
@@ -1416,7 +1416,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.RecordInserted));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.Insert));
 				}
 			}
 		}
@@ -1436,7 +1436,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				DaoGcSystemControl obj = mapOriginalPrimaryKeyToDao(row);
 				if (DaoUpdateEvent != null)
 				{
-					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.RecordDeleted));
+					DaoUpdateEvent(this, new GenericEventArgs<DaoGcSystemControl>(obj, ActiveDataNotificationType.Delete));
 				}
 			}
 		}

@@ -210,7 +210,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 obj = new DaoGcSerialSettings();
                 if (!excludedFieldnames.Contains("portnum"))
-                    obj.Portnum = base.GetInt32FromDbField("portnum", row);
+                    obj.Portnum = base.GetInt32FromDbField("portnum", row, 0);
                 if (!excludedFieldnames.Contains("default_use"))
                     obj.Default_use = base.GetStringFromDbField("default_use", row);
                 if (!excludedFieldnames.Contains("configuration"))
@@ -400,13 +400,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 // object matches what that query returned.
                 DaoGcSerialSettings obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.UPDATE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.Update));
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
                 DaoGcSerialSettings obj = ConvertRecordToObject(row, _excludedFieldnames);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.INSERT));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.Insert));
             }
         }
 
@@ -422,7 +422,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 DaoGcSerialSettings obj = mapOriginalPrimaryKeyToDao(row);
                 if (DaoUpdateEvent != null)
-                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.DELETE));
+                    DaoUpdateEvent(this, new GenericEventArgs<DaoGcSerialSettings>(obj, ActiveDataNotificationType.Delete));
             }
         }
 
