@@ -31,7 +31,9 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
         MaxumIIEdge,
         Upgraded,
         AstraPIMicro,
-        AstraPITrain
+        AstraPITrain,
+        Test,
+        Log4000V
         
     }
 }
