@@ -3,17 +3,17 @@ using System;
 namespace Common
 {
     /// <summary>
-    /// Modes combine bitwise; eAllModes is the OR of all five single flags (1+2+4+8+16 = 31).
+    /// Modes combine bitwise; All is the OR of all five single flags (1+2+4+8+16 = 31).
     /// </summary>
     [Flags]
     public enum ActivationModeFlags
     {
-        eNone = 0,
-        eProcess = 1,  
-        eCalibration = 2,
-        eVerification = 4,
-        eBaseline = 8,
-        eReprocessing =16,
-        eAllModes = 31
+        None = 0,
+        Run = 1,  
+        Cal = 2,
+        Ver = 4,
+        Bln = 8,
+        Sav =16,
+        All = 31
     }
 }

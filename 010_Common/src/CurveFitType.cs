@@ -8,18 +8,18 @@ namespace Common
     public enum CurveFitType
     {
         [Description("Point-to-Point")]
-        ePtToPt = 0,
+        PointToPoint = 0,
 
         [Description("Linear")]
-        eLinear = 1,
+        Linear = 1,
 
         [Description("Quadratic")]
-        eQuadratic = 2,
+        Quadratic = 2,
 
         [Description("Cubic")]
-        eCubic = 3,
+        Cubic = 3,
 
         [Description("Average RF")]
-        eAvgRF = 4
+        AvgRf = 4
     }
 }

@@ -83,9 +83,9 @@ namespace Common
     /// <summary>
     /// Stored by position, so inserting or reordering members shifts every value after it.
     /// </summary>
-    eINT32 = 0,
-    eDouble,
-    eString,
+    ParamTypeInt32 = 0,
+    ParamTypeDouble,
+    ParamTypeString,
     // 0 = INT
     // 1 = Double
     // 2 = String
@@ -128,10 +128,10 @@ namespace Common
   public enum RunType
   {
     /// <summary>
-    /// Each kind is its own bit, so one run can combine several kinds with bitwise OR, e.g. eCalib
+    /// Each kind is its own bit, so one run can combine several kinds with bitwise OR, e.g. Calibration
     /// | eBeginCal = 0x06.
     /// </summary>
-    eUnknown = 0x01, eCalib = 0x02,
+    KnownAmtUnkwnComp = 0x01, Calibration = 0x02,
     eBeginCal = 0x04, eEndCal = 0x08,
     eUnSpiked = 0x10, eSpiked = 0x20,
     eSpike1 = 0x40, eSpike2 = 0x80,
@@ -139,8 +139,8 @@ namespace Common
     eShutDown = 0x400, eBeginLoop = 0x800, eEndLoop = 0x1000,
     eBeginSysSuit = 0x2000, eEndSysSuit = 0x4000, eSysSuitStd = 0x8000,
     eBeginSummary = 0x10000, eSummaryRun = 0x20000, eEndSummary = 0x40000,
-    eClearAllRF = 0x80000, eClearLevelRF = 0x100000, ePrintRF = 0x200000,
-    eAverageReps = 0x400000, eClearReps = 0x800000,
+    ClearAllCalLevels = 0x80000, ClearThisCalLevel = 0x100000, ePrintRF = 0x200000,
+    AverageRepsAmosts = 0x400000, ClearSpecifiedReps = 0x800000,
     /// <summary>
     /// Bits 0x1000000 to 0x10000000 are left unassigned; these two sit higher, and 0x40000000 is
     /// the largest single bit that keeps the value positive in an int.
@@ -178,17 +178,17 @@ namespace Common
 
   public enum SmoothFunctionType
   {
-    eFuncNone = 0,
-    eConvBoxcar = 1,
-    eConvGaussian = 2,
-    eConvSavitzky = 3,
+    None = 0,
+    Boxcar = 1,
+    Gaussian = 2,
+    SavitzkyGolay = 3,
     /// <summary>
     /// The codes are not contiguous and the wavelet ones are out of order (Haar 102, Daubechies
     /// 100), so never iterate or compare these by range.
     /// </summary>
-    eNoiseRMS = 9,
-    eNoisePointToPoint = 10,
-    eWaveHaar = 102,
+    RmsNoise = 9,
+    PeakPeakNoise = 10,
+    Wavelet = 102,
     eWaveDaubechies = 100,
     eWaveCoiflet = 200,
     eWaveSymmlet = 300,
@@ -254,9 +254,9 @@ namespace Common
   public enum QuantizeType
   {
     [DescriptionAttribute("Area")]
-    eQntArea = 0,
+    Area = 0,
     [DescriptionAttribute("Height")]
-    eQntHeight
+    Height
   }
   #endregion
 

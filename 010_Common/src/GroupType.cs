@@ -3,18 +3,18 @@ using System.ComponentModel;
 namespace Common
 {
     /// <summary>
-    /// Values are defined relative to eUncalibratedRange, giving 0, 1 and 2; these match
+    /// Values are defined relative to UncalibratedRange, giving 0, 1 and 2; these match
     /// GroupTypeEnum.
     /// </summary>
     public enum GroupType
     {
         [Description("Uncalibrated Group")]
-        eUncalibratedRange = 0,
+        UncalibratedRange = 0,
 
         [Description("Calibrated Group")]
-        eCalibratedRange = eUncalibratedRange + 1,
+        CalibratedRange = UncalibratedRange + 1,
 
         [Description("Peak Group")]
-        eNamedPeaks = eUncalibratedRange + 2
+        NamedPeak = UncalibratedRange + 2
     }
 }

@@ -9,53 +9,53 @@ namespace Common
     public enum IntegrationType : short
     {
         [Description("Width")]
-        eTypePkWidth = 0x03,			//duration of 1/2 height (seconds)"
+        SetPeakWidth = 0x03,			//duration of 1/2 height (seconds)"
         [Description("Threshold")]
-        eTypeSlopeSen = 0x01,			//pk detection threshold (uV/sec)"
+        SetThreshold = 0x01,			//pk detection threshold (uV/sec)"
         [Description("Shoulder Sensitivity")]
-        eTypeShoulderSen = 0x02,			//shoulder detect thresh. (uV/sec2)"
+        SetShoulderSensitivity = 0x02,			//shoulder detect thresh. (uV/sec2)"
         /// <summary>
         /// Value 0, which is also default(IntegrationType).
         /// </summary>
         [Description("Integration Off")]
-        eTypeIntOff = 0x00,			//integration off start: 0.000 0.000"
+        TurnIntegrationOff = 0x00,			//integration off start: 0.000 0.000"
         [Description("Valley to Valley")]
-        eTypeValleyValley = 0x04,		//flag valley to valley baseline : 0.000 0.000"
+        SetValleyToValley = 0x04,		//flag valley to valley baseline : 0.000 0.000"
         [Description("Horizontal Baseline")]
-        eTypeFwHorizBL = 0x05,			//forward holizontal baseline: T0"
+        SetHorizontalBaseline = 0x05,			//forward holizontal baseline: T0"
         /// <summary>
-        /// Kept apart from eTypeFwHorizBL (0x05); the direction is set by the code, not by its
+        /// Kept apart from SetHorizontalBaseline (0x05); the direction is set by the code, not by its
         /// position in the list.
         /// </summary>
         [Description("Backward Horizontal Baseline")]
-        eTypeBkHorizBL = 0x0D,			// backward holizontal baseline: T0"
+        SetBackwardHorizontalBaseline = 0x0D,			// backward holizontal baseline: T0"
         [Description("Tangent Skim")]
-        eTypeTanSkim = 0x06,			//tangeant skim vert. rate (uV/sec2)"
+        SetTangentSkim = 0x06,			//tangeant skim vert. rate (uV/sec2)"
         [Description("Front Tangent Skim")]
-        eTypeFrontTanSkim = 0x0B,		//Front Tangeant skim vert. rate (uV/sec2)
+        SetFrontTangentSkim = 0x0B,		//Front Tangeant skim vert. rate (uV/sec2)
         [Description("Minimum Area")]
-        eTypeMinArea = 0x07,			//minimum peak area (uV*sec)
+        SetMinimumArea = 0x07,			//minimum peak area (uV*sec)
         [Description("Negative Peak")]
-        eTypeNegPeak = 0x08,			//negative pk flag 0=neg 1=pos
+        TurnOnNegativePeak = 0x08,			//negative pk flag 0=neg 1=pos
         [Description("Disable Peak End Detection")]
-        eTypeDisableEndPeak = 0x0E,		//disable peak stop correction
+        DisablePeakEndDetection = 0x0E,		//disable peak stop correction
         [Description("Manual Baseline")]
-        eTypeManBL = 0x09,			//manual baseline correction start
+        SetManualBaseline = 0x09,			//manual baseline correction start
         [Description("Manual Peak")]
-        eTypeManPeak = 0x0A,			//manual peak insert
+        SetManualPeak = 0x0A,			//manual peak insert
         [Description("Split Peak")]
-        eTypeSplitPk = 0x0C,			//split the current peak
+        SplitCompoundPeak = 0x0C,			//split the current peak
         [Description("Force Peak Start")]
-        eTypeForcePkStart = 0x0F,		//force peak starts at the specified time
+        ForcePeakStart = 0x0F,		//force peak starts at the specified time
         [Description("Force Peak Stop")]
-        eTypeForcePkStop = 0x10,		//force peak stop at the specified time
+        ForcePeakStop = 0x10,		//force peak stop at the specified time
         [Description("Move Baseline Start")]
         eTypeMoveBLStart = 0x11,		//move baseline start
         [Description("Move Baseline Stop")]
         eTypeMoveBLStop = 0x12,			//move baseline stop
         [Description("Reset Baseline")]
-        eTypeResetBL = 0x14,			//reset baseline start
+        ResetBaseline = 0x14,			//reset baseline start
         [Description("Reset Baseline at Next Valley")]
-        eTypeResetBLValley = 0x15,		//move to next valley then reset baseline
+        ResetBaselineAtNextValley = 0x15,		//move to next valley then reset baseline
     }
 }

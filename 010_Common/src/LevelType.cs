@@ -8,8 +8,8 @@ namespace Common
     [Flags]
     public enum LevelType
     {
-        eMeasured   = 1,
-        eUsed       = 2,
-        eOldMeas    = 4
+        HasMeasured   = 1,
+        IsUsable       = 2,
+        HasOldMeasured    = 4
    };
 }

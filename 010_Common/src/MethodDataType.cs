@@ -17,30 +17,30 @@ namespace Common
         /// Valve & DO
         /// </summary>
         [Description("Valve & DO")]
-        eValve = 1,
+        DigitalOutputEvent = 1,
 
         /// <summary>
         /// Program change
         /// </summary>
         [Description("Program")]
-        eEvent = 3,
+        Program = 3,
 
         /// <summary>
         /// Detector
         /// </summary>
         [Description("Detector")]
-        eDetector = 4,
+        DataAcquisition = 4,
 
         /// <summary>
         /// Temperature
         /// </summary>
         [Description("Temperature")]
-        eTemperature = 5,
+        Temperature = 5,
 
         /// <summary>
         /// Pressure
         /// </summary>
         [Description("Pressure")]
-        ePressure = 6
+        Pressure = 6
     }
 }

@@ -11,6 +11,7 @@ namespace Common
         /// <summary>
         /// Flags can combine when an object exists in more than one place.
         /// </summary>
+        None = 0,
         Memory  = 0x1,
         Database= 0x2,  // assume database means database and Sycon flat file
         File = 0x4

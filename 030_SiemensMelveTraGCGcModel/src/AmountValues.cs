@@ -4,6 +4,7 @@ using System.Xml.Linq;
 using Csla;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -363,7 +363,7 @@ namespace Siemens.MelveTra.GC.GcModel
         /// </summary>
         Common.AlarmType GetAlarmType()
         {
-            Common.AlarmType alarmType = Common.AlarmType.NoAlarm;
+            Common.AlarmType alarmType = Common.AlarmType.None;
             if (_system_control != null)
             {
                 if ((int)_system_control.Rows[0]["errors"] > 0)
@@ -376,7 +376,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 }
                 else if ((int)_system_control.Rows[0]["notes"] > 0)
                 {
-                    alarmType = Common.AlarmType.Infomation; 
+                    alarmType = Common.AlarmType.Notes; 
                 }
             }
             return alarmType;

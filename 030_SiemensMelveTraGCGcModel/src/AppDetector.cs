@@ -3,7 +3,7 @@ using System.Data;
 using System.IO;
 using System.Xml.Linq;
 using Csla;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

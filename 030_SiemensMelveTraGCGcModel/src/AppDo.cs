@@ -6,7 +6,8 @@ using Csla;
 using Csla.Validation;
 
 using Siemens.MelveTra.GC.DbAccess;
-using Utils;
+using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
 
 namespace Siemens.MelveTra.GC.GcModel
@@ -59,7 +60,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // ---------------------
 
             // write object type
-            bw.Write((int)EZChromConfigObject.ConfigValve);
+            bw.Write((int)Common.MethodDataType.DigitalOutputEvent);
 
             // write object header
             EZChromBinaryUtilities.WriteString(bw, "[CConfigValve]");

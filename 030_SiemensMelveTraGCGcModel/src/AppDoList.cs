@@ -5,6 +5,7 @@ using System.Linq;
 
 using Csla;
 using Siemens.MelveTra.GC.DbAccess;
+using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

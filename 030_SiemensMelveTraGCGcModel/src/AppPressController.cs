@@ -6,8 +6,9 @@ using Csla;
 using Csla.Validation;
 
 using Siemens.MelveTra.GC.DbAccess;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
+using MathEx = Siemens.MelveTra.GC.CommonUtilities.MathEx;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -63,7 +64,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // ---------------------
 
             // write object type
-            bw.Write((int)EZChromConfigObject.ConfigPressure);
+            bw.Write((int)Common.MethodDataType.Pressure);
 
             // write object header
             EZChromBinaryUtilities.WriteString(bw, "[CConfigPressure]");

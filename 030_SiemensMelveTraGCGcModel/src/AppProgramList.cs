@@ -10,7 +10,6 @@ namespace Siemens.MelveTra.GC.GcModel
 #if (!SILVERLIGHT)
 	using System.Data.SqlClient;
 #else
-	using Csla.DataPortalClient;
 #endif
 
     /// <summary>

@@ -2,7 +2,7 @@ namespace Siemens.MelveTra.GC.GcModel
 {
     using Csla;
     using Csla.Core;
-    using Utils;
+    using Siemens.MelveTra.GC.CommonUtilities;
     using System;
     using System.Data;
     using System.IO;
@@ -10,7 +10,6 @@ namespace Siemens.MelveTra.GC.GcModel
 #if (!SILVERLIGHT)
 	using System.Data.SqlClient;
 #else
-	using Csla.DataPortalClient;
 #endif
 
     /// <summary>

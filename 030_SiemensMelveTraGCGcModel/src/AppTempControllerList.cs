@@ -8,7 +8,6 @@ namespace Siemens.MelveTra.GC.GcModel
 #if (!SILVERLIGHT)
 	using System.Data.SqlClient;
 #else
-	using Csla.DataPortalClient;
 #endif
     using Siemens.MelveTra.GC.DbAccess;
 

@@ -4,7 +4,6 @@ using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using System.Linq;
 using Csla;
-using Csla.Data;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -9,7 +9,7 @@ namespace Siemens.MelveTra.GC.GcModel
 	/// </summary>
 	internal class CSmoothCalc
 	{
-		private enum EErrors : int
+		internal enum EErrors : int
 		{
 			eMinError = -2,
 			eBadStreamRead = -2,
@@ -79,12 +79,12 @@ namespace Siemens.MelveTra.GC.GcModel
 
 			const double epsilon = 0.00001;
 
-			if (nFunction == Common.SmoothFunctionType.eFlatSmoothing)
+			if (nFunction == Common.SmoothFunctionType.Boxcar)
 			{
 				for (long i = 0; i < count; i++) pFactor[i] = 1.0 / Convert.ToDouble(count);
 				return true;
 			}
-			else if (nFunction == Common.SmoothFunctionType.eGaussianSmoothing)
+			else if (nFunction == Common.SmoothFunctionType.Gaussian)
 			{
 				// Iterates to a sigma whose normal density at distance r+1 equals epsilon. The
 				// weights are then scaled to sum to 1.
@@ -104,7 +104,7 @@ namespace Siemens.MelveTra.GC.GcModel
 				for (long i = -r; i <= r; ++i) pFactor[i + r] *= 1.0 / gdSum;
 				return true;
 			}
-			else if (nFunction == Common.SmoothFunctionType.eSavitzkyGolay)
+			else if (nFunction == Common.SmoothFunctionType.SavitzkyGolay)
 			{
 				// For r=2 these are −3,12,17,12,−3 over 35.
 				for (long i = -r; i <= r; ++i) pFactor[i + r] = Convert.ToDouble(3 * (3 * r * r + 3 * r - 1 - 5 * i * i)) / Convert.ToDouble((2 * r - 1) * (2 * r + 1) * (2 * r + 3));
@@ -221,7 +221,7 @@ namespace Siemens.MelveTra.GC.GcModel
 			if (!pItem.IsWavelet) return SetErrorCode(EErrors.eUnknownWavelet);
 
 			Common.SmoothFunctionType function = (Common.SmoothFunctionType)pItem.SmoothFunction;
-			Boolean bHaar = (function == Common.SmoothFunctionType.eHaar);
+			Boolean bHaar = (function == Common.SmoothFunctionType.Wavelet);
 			Boolean isSuccess = true;
 			Double pListPercent = pItem.Parameter;
 			if (pListPercent > 99.9) pListPercent = 99.9;

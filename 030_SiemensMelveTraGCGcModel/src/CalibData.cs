@@ -4,7 +4,7 @@ using System.Xml.Linq;
 using System.IO;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -17,7 +17,7 @@ namespace Siemens.MelveTra.GC.GcModel
     {
         #region Properties
 
-        private static PropertyInfo<Common.RepUseType> RepUseProperty = RegisterProperty<Common.RepUseType>(new PropertyInfo<Common.RepUseType>("RepUse", "RepUse", Common.RepUseType.NotReported));
+        private static PropertyInfo<Common.RepUseType> RepUseProperty = RegisterProperty<Common.RepUseType>(new PropertyInfo<Common.RepUseType>("RepUse", "RepUse", Common.RepUseType.eReplace));
         public Common.RepUseType RepUse
         {
             get { return GetProperty(RepUseProperty); }

@@ -3,11 +3,9 @@ using System.Linq;
 using System.Xml.XPath;
 using System.Data;
 using Csla;
-using Csla.Data;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Utils = Siemens.MelveTra.GC.CommonUtilities;
-using Common = Siemens.MelveTra.GC.Common;
 
 namespace Siemens.MelveTra.GC.GcModel 
 {

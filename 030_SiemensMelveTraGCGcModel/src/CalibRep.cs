@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using Csla;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Utils = Siemens.MelveTra.GC.CommonUtilities;
-using Common = Siemens.MelveTra.GC.Common;
 
 namespace Siemens.MelveTra.GC.GcModel 
 {
@@ -238,7 +237,7 @@ namespace Siemens.MelveTra.GC.GcModel
         /// <summary>
         /// Defaults to invalid; version 1 data never sets the status.
         /// </summary>
-        private static readonly PropertyInfo<Common.DateValidType> StatusProperty = RegisterProperty(new PropertyInfo<Common.DateValidType>("Status", "DateValidType", Common.DateValidType.invalid));
+        private static readonly PropertyInfo<Common.DateValidType> StatusProperty = RegisterProperty(new PropertyInfo<Common.DateValidType>("Status", "DateValidType", Common.DateValidType.eInvalid));
         /// <summary>
         /// Gets or sets the Status.
         /// </summary>

@@ -4,7 +4,7 @@ using System.Xml.Linq;
 using Csla.Validation;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

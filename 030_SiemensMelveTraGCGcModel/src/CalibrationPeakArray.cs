@@ -4,7 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Csla;
 using Csla.Validation;
-using Siemens.MelveTra.GC.GcCU.CommonUtilities;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel

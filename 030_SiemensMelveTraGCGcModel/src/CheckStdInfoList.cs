@@ -1,6 +1,5 @@
 using System;
 using Csla;
-using Csla.Data;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel 

@@ -59,7 +59,7 @@ namespace Siemens.MelveTra.GC.GcModel
             get { return GetProperty(FontSizeProperty); }
             set { SetProperty(FontSizeProperty, value); }
         }
-        private static PropertyInfo<Common.FontWeight> FontWeightProperty = RegisterProperty<Common.FontWeight>(new PropertyInfo<Common.FontWeight>("FontWeight", "Font Weight", Common.FontWeight.Normal));
+        private static PropertyInfo<Common.FontWeight> FontWeightProperty = RegisterProperty<Common.FontWeight>(new PropertyInfo<Common.FontWeight>("FontWeight", "Font Weight", Common.FontWeight.FW_NORMAL));
         public Common.FontWeight FontWeight
         {
             get { return GetProperty(FontWeightProperty); }

@@ -4,7 +4,6 @@ namespace Siemens.MelveTra.GC.GcModel
     using System.IO;
     using System.Xml.Linq;
     using Csla;
-    using Csla.Data;
     using Siemens.MelveTra.GC.GcModel.ObjectBase;
     using Common;
 
@@ -75,7 +74,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private string Version = string.Empty;
         private string UserName = string.Empty;
         private CreateType CreateFlag;
-        private CompletionType CompleteFlag = CompletionType.START;
+        private CompletionType CompleteFlag = CompletionType.eInProgress;
         private bool Demo;
         private short SampleVial = -1000;
         private float SampleVolume;
@@ -183,13 +182,13 @@ namespace Siemens.MelveTra.GC.GcModel
             // LoadProperty is used instead of the setters so that initial values do not mark the
             // new object dirty or run business rules.
             base.LoadProperty<DateTime>(DataAcquisitionTimeProperty, utcDataAcquisitionTime);
-            base.LoadProperty<DateValidType>(StatusProperty, DateValidType.NONE);
+            base.LoadProperty<DateValidType>(StatusProperty, DateValidType.eNull);
             base.LoadProperty<string>(MethodNameProperty, string.Empty);
             base.LoadProperty<string>(SampleIDProperty, string.Empty);
             Version = string.Empty;
             UserName = string.Empty;
-            CreateFlag = CreateType.NEW;
-            CompleteFlag = CompletionType.START;
+            CreateFlag = CreateType.eAcquired;
+            CompleteFlag = CompletionType.eInProgress;
             // New headers start with Demo set to true, SampleVial at -1000 and BCD at
             // uint.MaxValue. These are the same sentinel values as the field initializers.
             Demo = true;

@@ -6,7 +6,7 @@ namespace Siemens.MelveTra.GC.GcModel
     using Csla;
     using Siemens.MelveTra.GC.GcModel.ObjectBase;
     using Common;
-    using Utils;
+    using Siemens.MelveTra.GC.CommonUtilities;
 
     /// <summary>
     /// 色谱峰参数，这个代表单个色谱峰，而非一个色谱信号。 
@@ -40,7 +40,7 @@ namespace Siemens.MelveTra.GC.GcModel
             }
         }
 
-        private static PropertyInfo<QuantizeType> QuantizeProperty = RegisterProperty<QuantizeType>(new PropertyInfo<QuantizeType>("Quantize", "Quantize", QuantizeType.AREA));
+        private static PropertyInfo<QuantizeType> QuantizeProperty = RegisterProperty<QuantizeType>(new PropertyInfo<QuantizeType>("Quantize", "Quantize", QuantizeType.Area));
 
         //量化方式
         public QuantizeType Quantize
@@ -255,7 +255,7 @@ namespace Siemens.MelveTra.GC.GcModel
             }
         }
 
-        private static PropertyInfo<ConcErrType> ConcErrTypeProperty = RegisterProperty<ConcErrType>(new PropertyInfo<ConcErrType>("ConcErrType", "ConcErrType", ConcErrType.NO_ERROR));
+        private static PropertyInfo<ConcErrType> ConcErrTypeProperty = RegisterProperty<ConcErrType>(new PropertyInfo<ConcErrType>("ConcErrType", "ConcErrType", ConcErrType.eNoConcError));
 
         public ConcErrType ConcErrType
         {
@@ -294,7 +294,7 @@ namespace Siemens.MelveTra.GC.GcModel
 		/// This is the default for new peaks until a fit result is assigned. It is serialized as
 		/// its integer value.
 		/// </summary>
-		private FitErrorType FitErr = FitErrorType.TOO_FEW_DATA;
+		private FitErrorType FitErr = FitErrorType.eErrorNoData;
 		private bool USPValid = false;
         private int RefID;
 

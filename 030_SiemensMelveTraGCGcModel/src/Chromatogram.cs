@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 
 using Csla;
-using Siemens.MelveTra.ArrayExtensions.ObjectBase;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.UtilityFunctions;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

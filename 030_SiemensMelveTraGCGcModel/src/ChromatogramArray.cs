@@ -8,6 +8,7 @@ using Csla.Validation;
 using Siemens.MelveTra.GC.DbAccess;
 using Common;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -16,7 +17,7 @@ namespace Siemens.MelveTra.GC.GcModel
     {
         #region Business Methods
         private static PropertyInfo<ChromatogramSource> SourceProperty =
-             RegisterProperty<ChromatogramSource>(new PropertyInfo<ChromatogramSource>("Source", "Source", ChromatogramSource.None));
+             RegisterProperty<ChromatogramSource>(new PropertyInfo<ChromatogramSource>("Source", "Source", ChromatogramSource.Unknown));
         public ChromatogramSource Source
         {
             get { return GetProperty(SourceProperty); }
@@ -84,7 +85,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
             if (maxumBin.Count > 0)
             {
-                Source = ChromatogramSource.MbdFile;
+                Source = ChromatogramSource.File;
                 SourceName = System.IO.Path.GetFileName(filePath);
                 SourceFilePath = filePath;
 
@@ -542,7 +543,7 @@ namespace Siemens.MelveTra.GC.GcModel
                         // Clearing happens only after the checks above passed, so a failed load
                         // leaves the previous chromatograms in place.
                         this.ChromatogramList.ClearWithoutUndo();
-                        this.Source = ChromatogramSource.AnalyzerLatest;
+                        this.Source = ChromatogramSource.SysconLatest;
                         this.SourceName = string.Format("{0}({1})", streamName, streamId);
                         string sqlquery = string.Format("select application_id,stream_id,curr_error,curr_warning,bin_hdr,complete_flag from stream where application_id={0} and stream_id={1}", app.Id, streamId);
                         var dtStream = AnalyzerContext.Analyzer.DbConnection.CreateStaticTable(sqlquery);
@@ -660,7 +661,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     result = true;
                     this.ChromatogramList.ClearWithoutUndo();
                     this.StreamId = streamId;
-                    this.Source = ChromatogramSource.AnalyzerArchive;
+                    this.Source = ChromatogramSource.SysconArchived;
                     var stream = app.StreamList.GetStream(streamId);
                     if (stream == null)
                     {
@@ -723,7 +724,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     this.ChromDataHeader = ChromDataHeader.NewChromDataHeader(DateTime.UtcNow);
                     this.ChromatogramList.ClearWithoutUndo();
                     this.StreamId = streamId;
-                    this.Source = ChromatogramSource.AnalyzerSimulation;
+                    this.Source = ChromatogramSource.SysconSimulation;
                     // Assumes the stream exists in the application; GetStream returning null
                     // throws here.
                     this.SourceName = string.Format("{0}({1}) - Simulation", app.StreamList.GetStream(streamId).Name, streamId);
@@ -929,7 +930,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     update.AddValueField("stream_id", streamId, true);   
                     // Clearing bin_hdr and the completion flag marks the stream as having no
                     // completed cycle, mirroring what SaveToAnalyzerLatest sets.
-                    update.AddValueField("bin_hdr", null, false);
+                    update.AddValueField("bin_hdr", (byte[])null, false);
                     AnalyzerContext.Analyzer.DbConnection.ExecuteNonQuery(update);
                 }
                 if (dbVersion.FloatCompare(1.03f) > 0)
@@ -1012,7 +1013,7 @@ namespace Siemens.MelveTra.GC.GcModel
                             for (int i = 0; i < applicationCount; i++)
                             {
                                 MethodDataType enumType = (MethodDataType)reader.ReadInt32();
-                                if (enumType == MethodDataType.Detector)
+                                if (enumType == MethodDataType.DataAcquisition)
                                 {
                                     result.Add(AppDetector.ReadConfig(reader));
                                 }

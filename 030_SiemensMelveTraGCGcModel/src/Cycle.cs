@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using Csla;
 using Csla.Core;
 using Csla.Validation;
-using Csla.Serialization;
 
 using Common;
 using Siemens.MelveTra.GC.DbAccess;
@@ -582,21 +581,21 @@ namespace Siemens.MelveTra.GC.GcModel
 
                             switch (eventType)
                             {
-                                case MethodDataType.kDOEvent:
+                                case MethodDataType.DigitalOutputEvent:
                                     DoEvent doEvent = DoEvent.GetDoEvent(cycleDataReader, cycleDataObjectVersion, appId);
                                     this.DoEventList.Add(doEvent);
                                     break;
-                                case MethodDataType.kProgramEvent:
+                                case MethodDataType.Program:
                                     ProgramEvent progEvent = ProgramEvent.GetProgramEvent(cycleDataReader, cycleDataObjectVersion);
                                     this.ProgramEventList.Add(progEvent);
                                     break;
-                                case MethodDataType.kDetectorEvent:
+                                case MethodDataType.DataAcquisition:
                                     this.DetectorEventList.SetDetectorEvent(cycleDataReader, cycleDataObjectVersion, this._methodId);
                                     break;
                                 // Temperature and pressure events share one list; the tag is
                                 // passed on so the event keeps its kind.
-                                case MethodDataType.kTemperatureEvent:
-                                case MethodDataType.kPressureEvent:
+                                case MethodDataType.Temperature:
+                                case MethodDataType.Pressure:
                                     TempPressEvent tempPressEvent = TempPressEvent.GetTempPressEvent(cycleDataReader, cycleDataObjectVersion, appId, eventType);
                                     this.TempPressEventList.Add(tempPressEvent);
                                     break;

@@ -20,7 +20,7 @@ namespace Siemens.MelveTra.GC.GcModel
     public class ProgramEvent : CycleEvent<ProgramEvent>
     {
         private string _eventName = string.Empty;
-        private CompareType _compare = CompareType.GT;
+        private CompareType _compare = CompareType.eGreaterThan;
         private bool _slopeDetect;
         private int _slope;
         private double _delay;

@@ -4,10 +4,8 @@ using Csla;
 using Csla.Core;
 using Csla.Validation;
 using Common;
-using Siemens.MelveTra.GC.GcModel.Collection;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Utils.Framework;
-using Siemens.MelveTra.GC.Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -24,7 +22,7 @@ namespace Siemens.MelveTra.GC.GcModel
         /// Event type
         /// </summary>
         protected static PropertyInfo<MethodDataType>
-            EventTypeProperty = RegisterProperty<MethodDataType>(new PropertyInfo<MethodDataType>("EventType", "Cycle event type", MethodDataType.NotSet));
+            EventTypeProperty = RegisterProperty<MethodDataType>(new PropertyInfo<MethodDataType>("EventType", "Cycle event type", MethodDataType.eUnknown));
         /// <summary>
         /// Cycle event type
         /// </summary>

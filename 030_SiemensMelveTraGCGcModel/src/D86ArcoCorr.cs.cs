@@ -3,6 +3,7 @@ using System.Linq;
 using System.IO;
 using System.Xml.Linq;
 using Csla;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using Csla;
 using Csla.Validation;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Linq;
 using Csla;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -5,9 +5,8 @@ namespace Siemens.MelveTra.GC.GcModel
     using System.Xml.Linq;
     using System.IO;
     using Csla.Validation;
-    using Utils;
+    using Siemens.MelveTra.GC.CommonUtilities;
     using ObjectBase;
-    using DdoGeneral;
     using SimDisObjectBase;
 
     /// <summary>

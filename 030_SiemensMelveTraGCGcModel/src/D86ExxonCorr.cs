@@ -6,7 +6,6 @@ namespace Siemens.MelveTra.GC.GcModel
     using Csla;
     using Csla.Validation;
     using ObjectBase;
-    using DdoGeneral;
     using SimDisObjectBase;
 
     /// <summary>

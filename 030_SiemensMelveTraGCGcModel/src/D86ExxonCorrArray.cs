@@ -6,9 +6,8 @@ namespace Siemens.MelveTra.GC.GcModel
     using System.Xml.Linq;
     using System.IO;
     using Siemens.MelveTra.GC.GcModel.ObjectBase;
-    using Utils;
+    using Siemens.MelveTra.GC.CommonUtilities;
     using Csla.Validation;
-    using Constants = DdoGeneral.Constants;
  
     [Serializable()]
     public class D86ExxonCorrArray : GcBusinessListBase<D86ExxonCorrArray, D86ExxonCorr>

@@ -7,10 +7,9 @@ namespace Siemens.MelveTra.GC.GcModel
     using System.Xml.Linq;
     using System.IO;
     using Siemens.MelveTra.GC.GcModel.ObjectBase;
-    using Utils;
+    using Siemens.MelveTra.GC.CommonUtilities;
     using Csla.Validation;
     using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
-    using Constants = DdoGeneral.Constants;
 
     [Serializable()]
     public class D86ExxonCutArray : SimDisCutListBase<D86ExxonCutArray, D86ExxonCut>

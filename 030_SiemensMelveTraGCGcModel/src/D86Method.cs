@@ -1,14 +1,12 @@
 using System;
 using Csla;
-using Csla.Data;
 using Csla.Validation;
-using Csla.Rules.CommonRules;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Schema;
 using System.Xml.Xsl;
 using System.IO;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 

@@ -4,8 +4,8 @@ using System.Linq;
 using System.Xml.Linq;
 using Csla;
 using Csla.Validation;
-using Siemens.MelveTra.GC.Common;
-using Utils;
+using Common;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -29,7 +29,7 @@ namespace Siemens.MelveTra.GC.GcModel
         }
 
         static PropertyInfo<SamplingFrequencyHz> SamplingFrequencyProperty = RegisterProperty<SamplingFrequencyHz>(
-            new PropertyInfo<SamplingFrequencyHz>("SamplingFrequency", "SamplingFrequency", SamplingFrequencyHz.Hz_10));
+            new PropertyInfo<SamplingFrequencyHz>("SamplingFrequency", "SamplingFrequency", SamplingFrequencyHz._10));
 
         /// <summary>
         /// Get or set sampling frequency.
@@ -169,7 +169,7 @@ namespace Siemens.MelveTra.GC.GcModel
         /// </summary>
         internal void WriteBinary(BinaryWriter bw, uint objectVersion)
         {
-            MethodDataType dataType = MethodDataType.DetectorEvent;
+            MethodDataType dataType = MethodDataType.DataAcquisition;
             bw.Write((Int32)dataType);
             EZChromBinaryUtilities.WriteString(bw, _detHwID);
             bw.Write(Id);  
@@ -596,7 +596,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // The object starts as a child and is marked old so that a freshly built event does
             // not count as new or dirty to its parent.
             MarkAsChild();
-            EventType = MethodDataType.DetectorEvent;
+            EventType = MethodDataType.DataAcquisition;
             _applicationId = appId;
             LoadProperty(IdProperty, detId);
             // The hardware ID defaults to the detector id as text; events loaded from binary take

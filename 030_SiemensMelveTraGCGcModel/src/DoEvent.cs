@@ -21,7 +21,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private String _detName = "All";
         private int _detId = -1;
         private int _traceId;
-        private CompareType _compare = CompareType.GreaterThanOrEqual;
+        private CompareType _compare = CompareType.eGreaterThan;
         private bool _slopeDetect;
         private int _slope;
         private double _delay;
@@ -62,7 +62,7 @@ namespace Siemens.MelveTra.GC.GcModel
             set { SetProperty<double>(DurationProperty, value); }
         }
         private static PropertyInfo<ActivationModeFlags> ActivationModeProperty = RegisterProperty<ActivationModeFlags>(new PropertyInfo<ActivationModeFlags>("ActivationMode", "ActivationMode",
-                ActivationModeFlags.Ret | ActivationModeFlags.Tune | ActivationModeFlags.MS | ActivationModeFlags.PreRun | ActivationModeFlags.PostRun));
+                ActivationModeFlags.Run | ActivationModeFlags.Cal | ActivationModeFlags.Ver | ActivationModeFlags.Bln | ActivationModeFlags.Sav));
         public ActivationModeFlags ActivationMode
         {
             get { return GetProperty<ActivationModeFlags>(ActivationModeProperty); }
@@ -263,7 +263,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
             double duration = 0;
             // Files before version 4 carry no activation mode, so every mode is enabled.
-            ActivationModeFlags activationMode = ActivationModeFlags.Ret | ActivationModeFlags.Tune | ActivationModeFlags.MS | ActivationModeFlags.PreRun | ActivationModeFlags.PostRun; // default to avoid breaking change
+            ActivationModeFlags activationMode = ActivationModeFlags.Run | ActivationModeFlags.Cal | ActivationModeFlags.Ver | ActivationModeFlags.Bln | ActivationModeFlags.Sav; // default to avoid breaking change
             if (objectVersion >= 4)
             {
                 duration = br.ReadDouble();

@@ -10,13 +10,12 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Csla;
-using Csla.Data;
 using Common;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Utils;
+using MathEx = Siemens.MelveTra.GC.CommonUtilities.MathEx;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -322,12 +321,12 @@ namespace Siemens.MelveTra.GC.GcModel
             bool flag = false;
             switch (mode)
             {
-                case OperationMode.SetupLocked:
-                case OperationMode.ResetLocked:
+                case OperationMode.Load:
+                case OperationMode.Cal:
                 case OperationMode.Run:
-                case OperationMode.TPWait:
-                case OperationMode.Purge:
-                case OperationMode.BalanceWait:
+                case OperationMode.Wait:
+                case OperationMode.Flow:
+                case OperationMode.PgmWait:
                     flag = true;
                     break;
             }
@@ -432,10 +431,10 @@ namespace Siemens.MelveTra.GC.GcModel
                 // clock, followed by the total cycle time when that is not zero.
                 switch (Mode)
                 {
-                    case OperationMode.Purge:
+                    case OperationMode.Flow:
                         time = PurgeWaitClock;
                         break;
-                    case OperationMode.TPWait:
+                    case OperationMode.Wait:
                         time = TPWaitClock;
                         break;
                     case OperationMode.Run:
@@ -573,23 +572,23 @@ namespace Siemens.MelveTra.GC.GcModel
                         MethodDataType dt = (MethodDataType)br.ReadInt32();
                         switch (dt)
                         {
-                            case MethodDataType.DetectorType:
+                            case MethodDataType.DataAcquisition:
                                 // Each record carries its own type tag, so records can arrive in
                                 // any order and are routed to the list for their tag. A tag not
                                 // matched below is skipped without reading its body, so the reads
                                 // after it fall out of step with the stream.
                                 AppDetector.Bin2Xml(br, detectorElement);
                                 break;
-                            case MethodDataType.TempControllerType:
+                            case MethodDataType.Temperature:
                                 AppTempController.Bin2Xml(br, tempControllerElement);
                                 break;
-                            case MethodDataType.PressControllerType:
+                            case MethodDataType.Pressure:
                                 AppPressController.Bin2Xml(br, pressControllerElement);
                                 break;
-                            case MethodDataType.ValveType:
+                            case MethodDataType.DigitalOutputEvent:
                                 AppDo.Bin2Xml(br, valveElement);
                                 break;
-                            case MethodDataType.EventType:
+                            case MethodDataType.Program:
                                 AppProgram.Bin2Xml(br, programElement);
                                 break;
                             default:
@@ -621,7 +620,7 @@ namespace Siemens.MelveTra.GC.GcModel
         void WriteInternalEventsConfig(BinaryWriter bw)
         {
             //PC-48233 : Added Balance Detector event config as well.
-            bw.Write((int)MethodDataType.EventType);
+            bw.Write((int)MethodDataType.Program);
             EZChromBinaryUtilities.WriteString(bw, "[CConfigEvent]");
             UInt32 ObjectVersion = 1;
             bw.Write(ObjectVersion);
@@ -630,7 +629,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // entries.
             EZChromBinaryUtilities.WriteString(bw, "-1"); //Stream Step Id
 
-            bw.Write((int)MethodDataType.EventType);
+            bw.Write((int)MethodDataType.Program);
             EZChromBinaryUtilities.WriteString(bw, "[CConfigEvent]");
             bw.Write(ObjectVersion);
             EZChromBinaryUtilities.WriteString(bw, "Balance Detector");

@@ -4,9 +4,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 
 using Csla;
-using Csla.Serialization;
 
-using Siemens.MelveTra.GcUtilities;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel

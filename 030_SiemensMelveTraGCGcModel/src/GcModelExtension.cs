@@ -1,6 +1,6 @@
 using System;
 
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
@@ -27,21 +27,21 @@ namespace Siemens.MelveTra.GC.GcModel {
         }
 
         /// <summary>
-        /// Run integral, run derivative, baseline and any other value fall through to the enum's
+        /// The other wavelet types and any other value fall through to the enum's
         /// own name.
         /// </summary>
         internal static string GetFunctionName( this SmoothItem pItem ) {
             switch( pItem.SmoothFunction ) {
-            case SmoothFunctionType.NONE: return "None";
-            case SmoothFunctionType.BOXCAR: return "Boxcar";
-            case SmoothFunctionType.GAUSSIAN: return "Gaussian";
-            case SmoothFunctionType.SAVITZKY_GOLAY_5PT: return "Savitzky-Golay";
-            case SmoothFunctionType.PEAK_TO_PEAK_NOISE: return "Peak-to-peak noise";
-            case SmoothFunctionType.RMS_NOISE: return "RMS noise";
-            case SmoothFunctionType.WAVELET_HAAR: return "Wavelet (Haar)";
-            case SmoothFunctionType.RUN_INTEGRAL: 
-            case SmoothFunctionType.RUN_DERIVATIVE: 
-            case SmoothFunctionType.BASELINE: 
+            case SmoothFunctionType.None: return "None";
+            case SmoothFunctionType.Boxcar: return "Boxcar";
+            case SmoothFunctionType.Gaussian: return "Gaussian";
+            case SmoothFunctionType.SavitzkyGolay: return "Savitzky-Golay";
+            case SmoothFunctionType.PeakPeakNoise: return "Peak-to-peak noise";
+            case SmoothFunctionType.RmsNoise: return "RMS noise";
+            case SmoothFunctionType.Wavelet: return "Wavelet (Haar)";
+            case SmoothFunctionType.eWaveDaubechies: 
+            case SmoothFunctionType.eWaveCoiflet: 
+            case SmoothFunctionType.eWaveSymmlet: 
             default: return Convert.ToString(pItem.SmoothFunction);
             }
         }

@@ -3,10 +3,7 @@ using System.IO;
 using System.Xml.Linq;
 using System.Linq;
 using Csla;
-using Csla.Data;
-using Siemens.CDS.BusinessModelUtil.SystemResource;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.DGc;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel

@@ -3,11 +3,8 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using Csla;
-using Csla.Data;
 using Common;
-using Siemens.CDS.BusinessModelUtil.SystemResource;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.DGc;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel
@@ -57,7 +54,7 @@ namespace Siemens.MelveTra.GC.GcModel
             {
                 result = Group.NewGroup();
                 result.CalibObject.Id = groupArray.HighestGroupIdUsed + 1;
-                result.Type = GroupType.GroupStart;
+                result.Type = GroupType.UncalibratedRange;
                 result.CalibObject.Name = String.Format("Group({0})", result.CalibObject.Id);
                 GroupList grList = groupArray.GroupList;
                 // Inserting after the last item puts the group at the end of the list, just as Add

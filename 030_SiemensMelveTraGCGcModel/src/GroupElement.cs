@@ -6,6 +6,7 @@ using Csla;
 using Csla.Validation;
 using Common;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -79,7 +80,7 @@ namespace Siemens.MelveTra.GC.GcModel
             bw.Write((Int32)Type);
             switch (Type)
             {
-                case GroupType.GroupStart:
+                case GroupType.UncalibratedRange:
                 case GroupType.CalibratedRange:
                     bw.Write(Start);
                     bw.Write(Stop);
@@ -97,7 +98,7 @@ namespace Siemens.MelveTra.GC.GcModel
             XElement ele = new XElement("GroupElement", new XAttribute("Type", Type));
             switch (Type)
             {
-                case GroupType.GroupStart:
+                case GroupType.UncalibratedRange:
                 case GroupType.CalibratedRange:
                     ele.Add(new XAttribute("Start", Start), new XAttribute("Stop", Stop));
                     break;
@@ -129,7 +130,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool StartTimeLEStopTime(GroupElement ge, RuleArgs e)
         {
             bool result = true;
-            if (ge.Type != GroupType.CalibratedRange && ge.Type != GroupType.GroupStart)
+            if (ge.Type != GroupType.CalibratedRange && ge.Type != GroupType.UncalibratedRange)
                 return result;
             Group group = ge.GetAncestor(typeof(Group)) as Group;
             if (group == null || !group.IsUsed)
@@ -155,7 +156,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool StartTimeWithinDetectorTime(GroupElement ge, RuleArgs e)
         {
             bool result = true;
-            if (ge.Type != GroupType.CalibratedRange && ge.Type != GroupType.GroupStart)
+            if (ge.Type != GroupType.CalibratedRange && ge.Type != GroupType.UncalibratedRange)
                 return result;
             Group group = ge.GetAncestor(typeof(Group)) as Group;
             if (group == null || !group.IsUsed)
@@ -182,7 +183,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool StopTimeWithinDetectorTime(GroupElement ge, RuleArgs e)
         {
             bool result = true;
-            if (ge.Type != GroupType.CalibratedRange && ge.Type != GroupType.GroupStart)
+            if (ge.Type != GroupType.CalibratedRange && ge.Type != GroupType.UncalibratedRange)
                 return result;
             Group group = ge.GetAncestor(typeof(Group)) as Group;
             if (group == null || !group.IsUsed)
@@ -227,7 +228,7 @@ namespace Siemens.MelveTra.GC.GcModel
             LoadProperty(TypeProperty, (GroupType)br.ReadInt32());
             switch (Type)
             {
-                case GroupType.GroupStart:
+                case GroupType.UncalibratedRange:
                 case GroupType.CalibratedRange:
                     LoadProperty(StartProperty, br.ReadSingle());
                     LoadProperty(StopProperty, br.ReadSingle());

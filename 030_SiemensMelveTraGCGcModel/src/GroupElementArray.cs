@@ -5,7 +5,7 @@ using System.ComponentModel.DataAnnotations;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using System.IO;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -34,8 +34,8 @@ namespace Siemens.MelveTra.GC.GcModel
 			Group group = (this as IChild).GetAncestor(typeof(Group)) as Group;
 			switch (group.Type)
 			{
-				case GroupType.Peak:
-				case GroupType.Ratio:
+				case GroupType.UncalibratedRange:
+				case GroupType.CalibratedRange:
 					item = GroupElement.NewGroupElement();
 					item.Type = group.Type;
 					// The item joins the list before Start and Stop are set, so the times are
@@ -46,7 +46,7 @@ namespace Siemens.MelveTra.GC.GcModel
 					break;
 				// A class group stores one entry per named peak whose expected time falls in the
 				// range, ends included, rather than the range itself.
-				case GroupType.Class:
+				case GroupType.NamedPeak:
 					NamedPeakArray npa;
 					{
 						Method method = AnalyzerContext.GetParentMethod(this);
@@ -66,7 +66,7 @@ namespace Siemens.MelveTra.GC.GcModel
 								if (!this.Any(p => p.PeakNum == item2.CalibObject.Id))
 								{
 									item = GroupElement.NewGroupElement();
-									item.Type = GroupType.Class;
+									item.Type = GroupType.NamedPeak;
 									item.PeakNum = item2.CalibObject.Id;
 									base.Add(item);
 								}

@@ -3,7 +3,7 @@ using System.Xml.Linq;
 using Csla;
 
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -64,7 +64,7 @@ namespace Siemens.MelveTra.GC.GcModel
         }
 
         // ConcErrTypeProperty
-        private static PropertyInfo<ConcErrType> ConcErrTypeProperty = RegisterProperty<ConcErrType>(_ => _.ConcErrType, "ConcErrType", ConcErrType.All);
+        private static PropertyInfo<ConcErrType> ConcErrTypeProperty = RegisterProperty<ConcErrType>(_ => _.ConcErrType, "ConcErrType", ConcErrType.eNoConcError);
         /// <summary>
         /// Concentration error information which is basically a status flag. Enum values represented as binary, and are as follows:
         ///     0 - OK Concentration
@@ -331,7 +331,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private float ISTD;
         private float NORM;
         private double Quantization;
-        private FitErrorType FitErr = FitErrorType.OK;
+        private FitErrorType FitErr = FitErrorType.eErrorNone;
         private bool IncludeNPK = true;
         private int Index;
         private float AreaPerc;

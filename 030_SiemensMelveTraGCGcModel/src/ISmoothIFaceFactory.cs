@@ -1,6 +1,6 @@
 using System;
 
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.GcModel {
     /// <summary>

@@ -4,10 +4,8 @@ using Csla;
 using Csla.Core;
 using Csla.Validation;
 using Common;
-using Siemens.MelveTra.GC.GcModel.Collection;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Utils.Framework;
-using Siemens.MelveTra.GC.Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
 using System.IO;
 
@@ -22,7 +20,7 @@ namespace Siemens.MelveTra.GC.GcModel
     {
         #region Business Methods
 
-        private static PropertyInfo<IntegrationType> TypeProperty = RegisterProperty<IntegrationType>(new PropertyInfo<IntegrationType>("Type", "Type", IntegrationType.Baseline));
+        private static PropertyInfo<IntegrationType> TypeProperty = RegisterProperty<IntegrationType>(new PropertyInfo<IntegrationType>("Type", "Type", IntegrationType.SetPeakWidth));
         public IntegrationType Type
         {
             get { return GetProperty<IntegrationType>(TypeProperty); }
@@ -94,9 +92,9 @@ namespace Siemens.MelveTra.GC.GcModel
         {
             get
             {
-                return (Type != IntegrationType.ClusterBoundary) && (Type != IntegrationType.ColdSpotPeri)
-                    && (Type != IntegrationType.ColdSpotCris) && (Type != IntegrationType.PeakAreaClear)
-                    && (Type != IntegrationType.PeakAreaDownwardClear);
+                return (Type != IntegrationType.SplitCompoundPeak) && (Type != IntegrationType.ForcePeakStart)
+                    && (Type != IntegrationType.ForcePeakStop) && (Type != IntegrationType.ResetBaseline)
+                    && (Type != IntegrationType.ResetBaselineAtNextValley);
             }
         }
 
@@ -164,12 +162,12 @@ namespace Siemens.MelveTra.GC.GcModel
             }
             switch (Type)
             {
-                case IntegrationType.Baseline:
+                case IntegrationType.SetPeakWidth:
                     {
                         Value = StopTime - StartTime;
                         break;
                     }
-                case IntegrationType.SlopeSign:
+                case IntegrationType.TurnOnNegativePeak:
                     {
                         Int32 expectedSign = 0;
                         Int32 maxSlopeSens = 0;
@@ -187,7 +185,7 @@ namespace Siemens.MelveTra.GC.GcModel
                         }
                         break;
                     }
-                case IntegrationType.SlopeSensitivity:
+                case IntegrationType.SetThreshold:
                     {
                         Int32 expectedSign = 0;
                         Int32 maxSlopeSens = 0;
@@ -203,7 +201,7 @@ namespace Siemens.MelveTra.GC.GcModel
                         }
                         break;
                     }
-                case IntegrationType.PeakAreaManual:
+                case IntegrationType.SetMinimumArea:
                     {
                         float area = 0;
                         byte[] traceBytes = chromStgChan.ToByteArray();

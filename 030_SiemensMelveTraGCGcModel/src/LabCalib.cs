@@ -2,11 +2,10 @@ using System;
 using Csla;
 using Csla.Core;
 using Csla.Validation;
-using Siemens.MelveTra.GC.GcCU.CommonUtilities;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
 using System.IO;
 using System.Xml.Linq;
-using Utils;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -5,10 +5,10 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using Csla;
-using Csla.Rules.CommonRules;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -67,10 +67,10 @@ namespace Siemens.MelveTra.GC.GcModel
             }
 
             // disk
-            if ((sourceToDelete & ObjectSource.Disk) > 0)
+            if ((sourceToDelete & ObjectSource.File) > 0)
             {
                 // disk->source toggle
-                this.Source &= ~ObjectSource.Disk;
+                this.Source &= ~ObjectSource.File;
                 // The file is deleted at FilePath whatever its value; File.Delete throws on an
                 // empty or null path.
                 File.Delete(this.FilePath);
@@ -257,7 +257,7 @@ namespace Siemens.MelveTra.GC.GcModel
             foreach (TempPressEvent temp in this.Cycle.TempPressEventList.OrderBy(p => p.Id))
             {
                 if (temp.IsValid == false &&
-                    temp.EventType == MethodDataType.ControlTemp &&
+                    temp.EventType == MethodDataType.Temperature &&
                     temp.Id != controllerId)
                 {
                     controllerId = temp.Id;
@@ -276,7 +276,7 @@ namespace Siemens.MelveTra.GC.GcModel
             foreach (TempPressEvent temp in this.Cycle.TempPressEventList.OrderBy(p => p.Id))
             {
                 if (temp.IsValid == false &&
-                    temp.EventType == MethodDataType.ControlPressure &&
+                    temp.EventType == MethodDataType.Pressure &&
                     temp.Id != controllerId)
                 {
                     controllerId = temp.Id;

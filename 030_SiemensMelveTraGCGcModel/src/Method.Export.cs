@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel
@@ -69,7 +69,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 deleteReportedResults, createStreamChromatograms, resultType, runAfterExport);
 
             // get the binaries
-            float dbVers = Siemens.MelveTra.GC.Utils.MathEx.RoundToFloat(analyzer.Version);
+            float dbVers = Siemens.MelveTra.GC.CommonUtilities.MathEx.RoundToFloat(analyzer.Version);
             // The analyzer version is rounded to a float once and every versioned page below is
             // written with that same value, so all pages of one export share one layout.
             exporter.bin_cyc = this.Cycle.ToByteArray(dbVers);
@@ -248,7 +248,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 // populate this object
                 this.ReadBinary(maxumBin);
 
-                this.Source |= ObjectSource.Disk;
+                this.Source |= ObjectSource.File;
                 this.Name = Path.GetFileNameWithoutExtension(filePath);
                 this.FilePath = filePath;
 
@@ -599,7 +599,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
             maxumBin.WriteFile(filePath);
 
-            this.Source |= ObjectSource.Disk;
+            this.Source |= ObjectSource.File;
             this.FilePath = filePath;
             this.MarkAllClean();
         }

@@ -5,7 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Linq.Expressions;
 using Csla;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel

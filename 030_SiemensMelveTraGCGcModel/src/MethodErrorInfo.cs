@@ -8,7 +8,7 @@ namespace Siemens.MelveTra.GC.GcModel
     /// </summary>
     public class MethodErrorInfo
     {
-        public MethodErrorInfo(string errorDescription, Type objectType, object[] objectId)
+        public MethodErrorInfo(string errorDescription, Type objectType, params object[] objectId)
         {
             Description = errorDescription;
             ObjectType = objectType;

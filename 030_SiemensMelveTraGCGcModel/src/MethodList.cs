@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Data;
 using Common;
 
@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.GcModel
             int id = this.IndexOf(oldMethod);
             if (id >= 0)
             {
-                if ((oldMethod.Source & MethodSource.Binary) != MethodSource.None)
+                if ((oldMethod.Source & ObjectSource.File) != ObjectSource.None)
                 {
                     // add datafile based on file node
                     if (!string.IsNullOrEmpty(oldMethod.FilePath))
@@ -132,7 +132,7 @@ namespace Siemens.MelveTra.GC.GcModel
             int id = this.IndexOf(oldMethod);
             if (id >= 0)
             {
-                if ((oldMethod.Source & MethodSource.Analyzer) != MethodSource.None)
+                if ((oldMethod.Source & ObjectSource.Database) != ObjectSource.None)
                 {
                     if (AnalyzerContext.Analyzer != null && AnalyzerContext.Analyzer.Connection != null)
                     {
@@ -362,7 +362,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // object inside the list rather than disposing it. The object
             // always match the parent, it will be cleaned if all tracking objects
             // are disposed.
-            if ((met.Source & MethodSource.Analyzer) != MethodSource.None)
+            if ((met.Source & ObjectSource.Database) != ObjectSource.None)
             {
                 RemoveWithoutUndo(met);
                 met.Dispose();

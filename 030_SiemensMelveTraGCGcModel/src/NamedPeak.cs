@@ -4,9 +4,9 @@ using System.Linq;
 using System.Xml.Linq;
 
 using Csla;
-using Siemens.MelveTra.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 #pragma warning disable 660,661
 
@@ -93,7 +93,7 @@ namespace Siemens.MelveTra.GC.GcModel
         RegisterProperty<float>(new PropertyInfo<float>("ActualRT", "ActualRT"));
         
         static PropertyInfo<WindowModeType> WindowModeProperty =
-        RegisterProperty<WindowModeType>( new PropertyInfo<WindowModeType>( "WindowMode", "WindowMode", WindowModeType.Percent ) );
+        RegisterProperty<WindowModeType>( new PropertyInfo<WindowModeType>( "WindowMode", "WindowMode", WindowModeType.eWinTol ) );
 
         static PropertyInfo<float> ExpectedRTWindowProperty =
         RegisterProperty<float>( new PropertyInfo<float>( "ExpectedRTWindow", "ExpectedRTWindow" ) );
@@ -102,7 +102,7 @@ namespace Siemens.MelveTra.GC.GcModel
         RegisterProperty<float>( new PropertyInfo<float>( "ExpectedRTTolerance", "ExpectedRTTolerance" ) );
 
         static PropertyInfo<RTUpdateType> RTUpdateProperty =
-        RegisterProperty<RTUpdateType>( new PropertyInfo<RTUpdateType>( "RTUpdate", "RTUpdate", RTUpdateType.False ) );
+        RegisterProperty<RTUpdateType>( new PropertyInfo<RTUpdateType>( "RTUpdate", "RTUpdate", RTUpdateType.eRTUListNone ) );
 
         static PropertyInfo<CalibObject> CalibObjectProperty =
         RegisterProperty<CalibObject>( new PropertyInfo<CalibObject>( "CalibObject", "CalibObject", null ) );

@@ -184,7 +184,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
 		private void Dump ( Int32 nIdx = -1 )
 		{
-			CS3Trace trace = CS3Trace.OBJECT(this);
+			CS3Trace trace = this.CS3Trace();
 
 			for ( int n=0; n < m_vSpan.Count; n++ )
 				 trace.Info ( msg => string.Format ( "[{0,3}] {1,4} -> {2,4}: {3} {4}\n", n, m_vSpan[n].Left, m_vSpan[n].Right, m_vSpan[n].Noise, (nIdx==n ? "<***" : "") ) );		

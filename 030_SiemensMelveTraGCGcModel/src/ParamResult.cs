@@ -18,7 +18,7 @@ namespace Siemens.MelveTra.GC.GcModel
 		/// Defaults to SystemPeakResult and Int32. A new result therefore writes an Int32 payload
 		/// of 0 until these are set.
 		/// </summary>
-		private static PropertyInfo<Common.ParamResultID> ParamIDProperty = RegisterProperty<Common.ParamResultID>(new PropertyInfo<Common.ParamResultID>("ParamID", "ParamID", Common.ParamResultID.SystemPeakResult));
+		private static PropertyInfo<Common.ParamResultID> ParamIDProperty = RegisterProperty<Common.ParamResultID>(new PropertyInfo<Common.ParamResultID>("ParamID", "ParamID", Common.ParamResultID.eDetPeakNum));
 		private static PropertyInfo<Common.ParamType> ParamTypeProperty = RegisterProperty<Common.ParamType>(new PropertyInfo<Common.ParamType>("ParamType", "ParamType", Common.ParamType.ParamTypeInt32));
 
 		// result value

@@ -36,9 +36,9 @@ namespace Siemens.MelveTra.GC.GcModel
 		private static PropertyInfo<Single> WidthProperty = RegisterProperty<Single>(new PropertyInfo<Single>("Width", "Width", 0.0f));
 
 		private static PropertyInfo<Common.BLEventType> StartFlagProperty = RegisterProperty<Common.BLEventType>(
-			new PropertyInfo<Common.BLEventType>("StartFlag", "StartFlag", Common.BLEventType.BLPeakAfterData));
+			new PropertyInfo<Common.BLEventType>("StartFlag", "StartFlag", Common.BLEventType.eBLEUnknown));
 		private static PropertyInfo<Common.BLEventType> StopFlagProperty = RegisterProperty<Common.BLEventType>(
-			new PropertyInfo<Common.BLEventType>("StopFlag", "StopFlag", Common.BLEventType.BLPeakAfterData));
+			new PropertyInfo<Common.BLEventType>("StopFlag", "StopFlag", Common.BLEventType.eBLEUnknown));
 		//-------------------------------------------------------------------------------------------//
 
 		public Single Start
@@ -114,7 +114,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
 		private Single FrntInfl, BackInfl;
 
-		private Common.PeakType Type = Common.PeakType.PeakTypeNone;
+		private Common.PeakType Type = Common.PeakType.eTypeUnknown;
 
 		public Common.BLEventType StartFlag
 		{
@@ -199,7 +199,7 @@ namespace Siemens.MelveTra.GC.GcModel
 		{
 			// Type is set before anything is read so it has a known value even if reading throws
 			// part way through.
-			Type = Common.PeakType.PeakTypeNone;
+			Type = Common.PeakType.eTypeUnknown;
 
 			MarkAsChild();
 

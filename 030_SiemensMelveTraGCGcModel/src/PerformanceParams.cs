@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Csla;
-using GcCU;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
 using System.Linq;
 using Siemens.MelveTra.GC.DbAccess;
+using MathEx = Siemens.MelveTra.GC.CommonUtilities.MathEx;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 
-using Siemens.MelveTra.Application.ExceptionModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel

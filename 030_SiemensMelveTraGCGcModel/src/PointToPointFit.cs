@@ -4,7 +4,7 @@ using System.Xml.Linq;
 using System.IO;
 using System.Linq;
 using Csla;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

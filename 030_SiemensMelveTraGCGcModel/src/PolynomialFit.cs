@@ -4,7 +4,7 @@ using System.Xml.Linq;
 using System.IO;
 using System.Linq;
 using Csla;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -32,7 +32,7 @@ namespace Siemens.MelveTra.GC.GcModel
             set { SetProperty(OrderProperty, value); }
         }
 
-        private static PropertyInfo<Common.WeightType> WeightProperty = RegisterProperty<Common.WeightType>(new PropertyInfo<Common.WeightType>("Weight", "Weight", Common.WeightType.Equal));
+        private static PropertyInfo<Common.WeightType> WeightProperty = RegisterProperty<Common.WeightType>(new PropertyInfo<Common.WeightType>("Weight", "Weight", Common.WeightType.eWtNone));
         public Common.WeightType Weight
         {
             get { return GetProperty(WeightProperty); }

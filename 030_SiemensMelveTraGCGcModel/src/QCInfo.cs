@@ -5,7 +5,7 @@ using Common;
 using System.IO;
 using System.Data.SqlClient;
 using System.Xml.Linq;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel {
     /// <summary>

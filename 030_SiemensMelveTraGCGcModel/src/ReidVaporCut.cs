@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml.Linq;
 using Csla;
-using Csla.Serialization;
 using Csla.Core;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
@@ -44,6 +43,15 @@ namespace Siemens.MelveTra.GC.GcModel
                         new XAttribute("AvgTemp", AvgTemp)
                     );
             parent.Add(xele);
+        }
+
+        /// <summary>
+        /// Order in which the two ends' rules run, as in ResultSetupVol.
+        /// </summary>
+        private enum RuleOrder
+        {
+            FromTemp = 1,
+            ToTemp = 2
         }
 
         /// <summary>

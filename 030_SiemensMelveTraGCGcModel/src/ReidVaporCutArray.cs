@@ -1,5 +1,4 @@
 using Csla;
-using Csla.Serialization;
 using Csla.Validation;
 using System;
 using System.IO;

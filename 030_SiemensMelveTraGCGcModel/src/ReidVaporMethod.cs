@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml.Linq;
 using Csla;
-using Csla.Serialization;
 using Csla.Core;
 using Csla.Validation;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;

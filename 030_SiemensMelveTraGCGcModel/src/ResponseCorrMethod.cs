@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Csla;
-using Csla.Serialization;
 
 using System.Xml.Linq;
 using System.IO;

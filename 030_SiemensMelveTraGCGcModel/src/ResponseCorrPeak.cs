@@ -1,11 +1,10 @@
 using System;
 
 using Csla;
-using Csla.Serialization;
 
 using System.Xml.Linq;
 using System.IO;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

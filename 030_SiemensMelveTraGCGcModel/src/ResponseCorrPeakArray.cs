@@ -8,7 +8,7 @@ using System.Xml.Linq;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
 
-using Utils.GeneralUtils;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -91,7 +91,7 @@ namespace Siemens.MelveTra.GC.GcModel
 				bCalcPropertiesAvail = true;
 
 			// eAny or a name change recomputes everything, including the correction base.
-			if (nChange == EChange.eAny || (nChange & EChange.eChgName) != 0)
+			if (nChange == EChange.AllResponseCorrPeakProperties || (nChange & EChange.eChgName) != 0)
 				bCalcRelativeRF = bCalcAlternateRF = bCalcProperties = bCalcMolPercent = bCalcRTEndpoints = bCalcRMR = true;
 
 			if ((nChange & EChange.eChgRetentionTime) != 0)
@@ -356,7 +356,7 @@ namespace Siemens.MelveTra.GC.GcModel
 				int nC = (int)Math.Round((rcp.MolWeight - 2.0 * Constants.ATOMIC_WT_H) / (Constants.ATOMIC_WT_C + 2.0 * Constants.ATOMIC_WT_H));
 				// A match needs a mole weight within 4.0 of the normal C4 peak's weight and a
 				// rounded carbon count of 4, and it must not be that normal peak itself.
-				if (Utils.MathEx.DoubleCompare(rcp.MolWeight, dBaseMolWt, 4.0) == 0 && nC == nIsoButaneCarbon && rcp != rcpNormalPar)
+				if (Math.Abs(rcp.MolWeight - dBaseMolWt) <= 4.0 && nC == nIsoButaneCarbon && rcp != rcpNormalPar)
 				{
 					return rcp;
 				}

@@ -3,6 +3,7 @@ using System.IO;
 using Csla;
 using Csla.Validation;
 using System.Xml.Linq;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

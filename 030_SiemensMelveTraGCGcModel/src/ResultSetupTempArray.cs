@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GcCU.ErrorHandling;
 using System.Xml.Linq;
 using System.IO;
 using Csla;

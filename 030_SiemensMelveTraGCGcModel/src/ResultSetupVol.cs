@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using GcCU.ErrorHandling;
 using Csla.Validation;
 using System.Xml.Linq;
 using System.IO;

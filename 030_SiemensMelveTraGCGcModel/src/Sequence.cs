@@ -1,6 +1,5 @@
 using System;
 using Csla;
-using Csla.Data;
 using System.Data;
 using System.Reflection;
 using Siemens.MelveTra.GC.DbAccess;
@@ -26,7 +25,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static PropertyInfo<SequenceType> SequenceTypeProperty = RegisterProperty<SequenceType>(new PropertyInfo<SequenceType>("SequenceType", "Sequence Type", SequenceType.ProcessAndCalibration));
         private static PropertyInfo<bool> StopAtEndProperty = RegisterProperty<bool>(new PropertyInfo<bool>("StopAtEnd", "Stop at end", false));
         private static PropertyInfo<StreamMethodPairList> StreamMethodPairListProperty = RegisterProperty<StreamMethodPairList>(new PropertyInfo<StreamMethodPairList>("StreamMethodPairList"));
-        private static PropertyInfo<ObjectSource> SourceProperty = RegisterProperty<ObjectSource>(new PropertyInfo<ObjectSource>("Source", "Source", ObjectSource.Cache));
+        private static PropertyInfo<ObjectSource> SourceProperty = RegisterProperty<ObjectSource>(new PropertyInfo<ObjectSource>("Source", "Source", ObjectSource.Memory));
         private static PropertyInfo<string> FileNameProperty = RegisterProperty<string>(new PropertyInfo<string>("FilePath", "FileName", string.Empty));
         #endregion
 
@@ -185,7 +184,7 @@ namespace Siemens.MelveTra.GC.GcModel
         {
             MarkAsChild();
             ApplicationId = appId;
-            Source = ObjectSource.Cache;
+            Source = ObjectSource.Memory;
             // Clearing the flags after assigning ApplicationId and Source keeps those assignments
             // from counting as user edits. MarkNew then flags the object for insertion.
             MarkAllClean();
@@ -211,7 +210,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // A NULL stopatend reads as false.
             LoadProperty<bool>(StopAtEndProperty, !dr.IsNull("stopatend") ? (bool)(dr["stopatend"]) : false);
             // Source is set through the property. MarkOld then clears the dirty flag this sets.
-            Source = ObjectSource.Query;
+            Source = ObjectSource.Database;
             MarkOld();
             SubscribeActiveQueryEvent();
         }

@@ -2,10 +2,10 @@ using System;
 using System.Data;
 using System.Linq;
 
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel {
     /// <summary>
@@ -154,7 +154,7 @@ namespace Siemens.MelveTra.GC.GcModel {
             if( (int)dr["application_id"] != _app.Id ) return;
             int id = (int)dr["id"];
             Sequence sequence = this.FirstOrDefault( p => p.Id == id );
-            if( sequence != null && ( sequence.Source & BusinessSource.DATABASE ) > 0 ) {
+            if( sequence != null && ( sequence.Source & ObjectSource.Database ) > 0 ) {
                 Remove( sequence ); 
             }
         }

@@ -3,8 +3,6 @@ using System.ComponentModel;
 
 using Csla;
 using Csla.Core;
-using Csla.Serialization;
-using Siemens.MelveTra.GC.GcModel.Translator;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

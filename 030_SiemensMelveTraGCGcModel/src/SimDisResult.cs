@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Csla;
-using Csla.Serialization;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using System.IO;
 

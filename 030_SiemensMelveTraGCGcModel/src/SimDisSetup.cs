@@ -638,7 +638,7 @@ namespace Siemens.MelveTra.GC.GcModel
             CalibrationMethod.CheckRules();
             // Only the calibration array matching the displayed type is validated. The other
             // array's errors are neither checked nor reported.
-            if (CalibrationMethod.ShowType == SimdisCalibType.Regular)
+            if (CalibrationMethod.ShowType == SimdisCalibType.eCalReg)
                 CalibrationMethod.SimdisCalibArray.CheckRules();
             else
                 CalibrationMethod.LabCalibArray.CheckRules();
@@ -676,7 +676,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
             // This mirrors CheckAllSimDisRules: only the calibration array currently shown is
             // reported.
-            if (CalibrationMethod.ShowType == SimdisCalibType.Regular)                              // Regular Calibration
+            if (CalibrationMethod.ShowType == SimdisCalibType.eCalReg)                              // Regular Calibration
             {
                 if (!CalibrationMethod.SimdisCalibArray.IsValid)
                     errorInfo.Add(new MethodErrorInfo("SimDis Regular Calibration Method", typeof(SimDisSetup),
@@ -844,7 +844,7 @@ namespace Siemens.MelveTra.GC.GcModel
             SimDisSetup simDisSetup = null;
 
             // get from DB, assumes there is only one SimDis collection for each analysis method
-            if ((met.Source & DataSource.EZChrom_Database) != DataSource.None)
+            if ((met.Source & ObjectSource.Database) != ObjectSource.None)
             {
                 RtrdbConnection conn = met.DbConnection;
                 if (conn.IsConnected)

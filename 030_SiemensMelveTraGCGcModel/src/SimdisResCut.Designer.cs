@@ -3,10 +3,7 @@ using System.Xml.Linq;
 using System.IO;
 using System.Data.SqlClient;
 using Csla;
-using Csla.Serialization;
-using Csla.Data;
 using GO=Siemens.MelveTra.GC.GcModel.ObjectBase;
-using CIC = Siemens.MelveTra.GC.GcModel.ComponentInfoCalculation;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -1,8 +1,7 @@
 using System;
 using Csla;
-using Csla.Serialization;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.Utils; 
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -8,7 +8,7 @@ using System.IO;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.DbAccess;
 using Common;
-using GcCU.CommonUtilities;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
 
 namespace Siemens.MelveTra.GC.GcModel

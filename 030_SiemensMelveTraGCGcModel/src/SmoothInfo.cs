@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 
-using Siemens.MelveTra.GC.Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -103,7 +103,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
         public bool HasError
         {
-            get { return (m_nError != (int)Errors.NONE); }
+            get { return (m_nError != (int)CSmoothCalc.EErrors.eNoError); }
         }
 
         private double m_dNoiseWeight = 0.5;

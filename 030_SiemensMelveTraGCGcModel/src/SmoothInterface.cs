@@ -120,17 +120,17 @@ namespace Siemens.MelveTra.GC.GcModel
             int maxOscillate = 0;
             switch (pItem.SmoothFunction)
             {
-                case Common.SmoothFunctionType.Filter:
+                case Common.SmoothFunctionType.Boxcar:
                     minParam = 3;
                     maxParam = 51;
                     maxOscillate = 3;
                     break;
-                case Common.SmoothFunctionType.Gauss:
+                case Common.SmoothFunctionType.Gaussian:
                     minParam = 5;
                     maxParam = 101;
                     maxOscillate = 3;
                     break;
-                case Common.SmoothFunctionType.Lowess:
+                case Common.SmoothFunctionType.SavitzkyGolay:
                     minParam = 5;
                     maxParam = 101;
                     maxOscillate = 4;
@@ -178,7 +178,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // The reference min and max come from a width-3 filter, so that a single-sample spike
             // does not set the range.
             smoothData = traceData.ToArray();
-            var item = SmoothItem.BuildSmoothItem(Common.SmoothFunctionType.Filter, 3);
+            var item = SmoothItem.BuildSmoothItem(Common.SmoothFunctionType.Boxcar, 3);
             CSmoothCalc.ConvolutionSmooth(item, smoothData);
             var origMin = smoothData[0];
             var origMax = smoothData[0];
@@ -679,11 +679,11 @@ namespace Siemens.MelveTra.GC.GcModel
 
         private double CalcNoise(SmoothItem pItem, List<int> pData, int nNoiseStart, int dwCount)
         {
-            if (pItem.SmoothFunction == Common.SmoothFunctionType.RMSNoise)
+            if (pItem.SmoothFunction == Common.SmoothFunctionType.RmsNoise)
             {
                 return CSmoothCalc.RMSNoise(pData, nNoiseStart, dwCount);
             }
-            else if (pItem.SmoothFunction == Common.SmoothFunctionType.PeakToPeak)
+            else if (pItem.SmoothFunction == Common.SmoothFunctionType.PeakPeakNoise)
             {
                 return CSmoothCalc.PtPNoise(pData, nNoiseStart, dwCount);
             }

@@ -1,17 +1,15 @@
 using Csla;
 using Csla.Core;
-using Csla.Data;
 using Csla.Validation;
-using Csla.Serialization;
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -354,11 +352,11 @@ namespace Siemens.MelveTra.GC.GcModel
         {
             switch (nFunction)
             {
-                case SmoothFunctionType.FourierCyclic:
+                case SmoothFunctionType.eWaveOther:
                 case SmoothFunctionType.Wavelet:
-                case SmoothFunctionType.WaveletRaw:
-                case SmoothFunctionType.WaveletCyclic:
-                case SmoothFunctionType.FourierRaw:
+                case SmoothFunctionType.eWaveDaubechies:
+                case SmoothFunctionType.eWaveCoiflet:
+                case SmoothFunctionType.eWaveSymmlet:
                     return true;
                 default:
                     return false;

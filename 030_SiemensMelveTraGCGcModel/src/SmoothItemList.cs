@@ -1,5 +1,4 @@
 using Csla;
-using Csla.Serialization;
 using System;
 using System.Xml.Serialization;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;

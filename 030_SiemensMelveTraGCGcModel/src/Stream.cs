@@ -4,8 +4,9 @@ using System.Data;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel;
+using Utils = Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -43,7 +44,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // We must set the application id & id with a proper value.
             ApplicationId = appId;
 
-            Source = ObjectSource.InMemory;
+            Source = ObjectSource.Memory;
 
             // The ApplicationId and Source setters above mark the object dirty; clearing that
             // first and then marking it new leaves only the new state, so the values set here do
@@ -112,7 +113,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 LoadProperty<DateTime>(CycleTimeProperty, (DateTime)dr["current_cyctime"]);
             }
             // Existing object from database
-            Source = ObjectSource.FromDataSource;
+            Source = ObjectSource.Database;
             // LoadProperty does not mark the object dirty; MarkOld records that it matches the
             // database.
             MarkOld();
@@ -286,7 +287,7 @@ namespace Siemens.MelveTra.GC.GcModel
         /// Source tells the list whether a stream came from the database or was created locally;
         /// StreamList removes a stream on a row delete only when it came from the database.
         /// </summary>
-        private static PropertyInfo<ObjectSource> SourceProperty = RegisterProperty<ObjectSource>(new PropertyInfo<ObjectSource>("Source", "Source", ObjectSource.InMemory));
+        private static PropertyInfo<ObjectSource> SourceProperty = RegisterProperty<ObjectSource>(new PropertyInfo<ObjectSource>("Source", "Source", ObjectSource.Memory));
         /// <summary>
         /// Get the source of the object
         /// </summary>

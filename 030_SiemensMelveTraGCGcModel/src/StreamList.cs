@@ -171,7 +171,7 @@ namespace Siemens.MelveTra.GC.GcModel
             {
                 // Only streams loaded from the database are removed. A stream created in memory
                 // stays in the list even if a row with the same id is deleted.
-                if (stream.Source == Common.ObjectSource.FromDataSource)
+                if (stream.Source == Common.ObjectSource.Database)
                 {
                     // Removes the stream without recording it for undo, since the removal reflects
                     // the database rather than a user action. The stream is then disposed so it

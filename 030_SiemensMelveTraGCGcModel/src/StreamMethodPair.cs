@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using Csla;
 using Csla.Core;
-using Csla.Rules;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Common;
-using Siemens.MelveTra.GC.Utils;
-using Siemens.MelveTra.GC.GcModel.Rules;
+using Common;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel {
     /// <summary>
@@ -30,7 +28,7 @@ namespace Siemens.MelveTra.GC.GcModel {
         /// The default run type is the SAMPLE stream flag combined with the ANALYSIS run flag into
         /// one value.
         /// </summary>
-        private static PropertyInfo<Common.RunType>        RunTypeProperty = RegisterProperty<Common.RunType>( new PropertyInfo<Common.RunType>( "RunType", "Run Type", (Common.RunType)( (int)StreamType.SAMPLE | (int)Common.RunType.ANALYSIS ) ) );
+        private static PropertyInfo<Common.RunType>        RunTypeProperty = RegisterProperty<Common.RunType>( new PropertyInfo<Common.RunType>( "RunType", "Run Type", (Common.RunType)( (int)StreamType.SAMPLE | (int)Common.RunType.KnownAmtUnkwnComp ) ) );
 
         public int ApplicationId {
             get { return GetProperty<int>( ApplicationIdProperty ); }

@@ -2,8 +2,7 @@ using System;
 using System.Linq;
 
 using Csla;
-using Csla.Data;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Csla;
-using Csla.Data;
 using Csla.Validation;
 using Siemens.MelveTra.GC.DbAccess;
 using Common;
@@ -16,7 +15,7 @@ namespace Siemens.MelveTra.GC.GcModel
     {
         #region static property metadata
 
-        private static PropertyInfo<FunctionType> FunctionProperty = RegisterProperty<FunctionType>(new PropertyInfo<FunctionType>("Function", "Function", FunctionType.Standard));
+        private static PropertyInfo<FunctionType> FunctionProperty = RegisterProperty<FunctionType>(new PropertyInfo<FunctionType>("Function", "Function", FunctionType.Hold));
         private static PropertyInfo<double> HoldWaitDurationProperty = RegisterProperty<double>(new PropertyInfo<double>("HoldWaitDuration", "HoldWaitDuration", 10.0));
         private static PropertyInfo<double> RampProperty = RegisterProperty<double>(new PropertyInfo<double>("Ramp", "Ramp", 10.0));
         private static PropertyInfo<double> SetpointProperty = RegisterProperty<double>(new PropertyInfo<double>("Setpoint", "Setpoint", 100.0));

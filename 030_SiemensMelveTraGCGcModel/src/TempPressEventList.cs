@@ -6,8 +6,6 @@ using System.Xml.Linq;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Data.Common;
-using Siemens.MelveTra.GC.Data.Extensions;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -121,8 +119,8 @@ select p)
 
             foreach (TempPressEvent tpe in this)
             {
-                if ((temperature && tpe.EventType == Common.MethodDataType.TemperatureEventList) ||
-                    (!temperature && tpe.EventType == Common.MethodDataType.PressureEventList))
+                if ((temperature && tpe.EventType == Common.MethodDataType.Temperature) ||
+                    (!temperature && tpe.EventType == Common.MethodDataType.Pressure))
                 {
                     if (!idList.Contains(tpe.Id))
                         idList.Add(tpe.Id);

@@ -1,7 +1,6 @@
 using System;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase; 
-using Csla.Serialization;
 using System.IO; 
 using System.Xml.Linq; 
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Data;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel;
 
 namespace Siemens.MelveTra.GC.GcModel

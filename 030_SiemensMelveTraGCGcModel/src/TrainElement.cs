@@ -4,11 +4,9 @@ using System.Reflection;
 using System.Resources;
 
 using Csla;
-using Csla.Data;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.GcModel.Translator;
 using Common;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -44,7 +42,7 @@ namespace Siemens.MelveTra.GC.GcModel
         /// Defaults to CalibrationMethod, which is also the value used when the column is null or
         /// cleared.
         /// </summary>
-        private static PropertyInfo<TrainElementType> ElementTypeProperty = RegisterProperty<TrainElementType>(new PropertyInfo<TrainElementType>("ElementType", "Element Type", TrainElementType.CalibrationMethod));
+        private static PropertyInfo<TrainElementType> ElementTypeProperty = RegisterProperty<TrainElementType>(new PropertyInfo<TrainElementType>("ElementType", "Element Type", TrainElementType.Method));
         public TrainElementType ElementType
         {
             get { return GetProperty(ElementTypeProperty); }
@@ -163,7 +161,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 switch (e.Column.ColumnName)
                 {
                     case "element_type":
-                        ElementType = isEmpty ? TrainElementType.CalibrationMethod : (TrainElementType)e.ProposedValue;
+                        ElementType = isEmpty ? TrainElementType.Method : (TrainElementType)e.ProposedValue;
                         break;
                     case "element_reference_id":
                         // A cleared reference becomes 0.

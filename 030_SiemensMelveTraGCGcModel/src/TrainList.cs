@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 
 using Csla;
-using Csla.Data;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel

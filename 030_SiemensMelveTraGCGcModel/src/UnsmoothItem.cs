@@ -5,7 +5,7 @@ using System.Text;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using System.IO;
-using Siemens.MelveTra.Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
 
 namespace Siemens.MelveTra.GC.GcModel

@@ -5,7 +5,7 @@ using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Common;
 using System.IO;
-using GcCU.CommonUtilities;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
 
 namespace Siemens.MelveTra.GC.GcModel

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
@@ -223,7 +223,7 @@ namespace Siemens.MelveTra.GC.GcModel
             for (int i = 0; i < 2; i++) {
                 lValues.Add(fVal);
             }
-            LoadProperty(SmoothFunctionProperty, Common.SmoothFunctionType.Haar);
+            LoadProperty(SmoothFunctionProperty, Common.SmoothFunctionType.Wavelet);
             LoadProperty(NameProperty, "Haar");
             LoadProperty(RepeatProperty, 30);
             LoadProperty(PointsProperty, lValues);

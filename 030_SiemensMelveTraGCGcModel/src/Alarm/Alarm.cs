@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using Csla;
-using Csla.Data;
 using Siemens.MelveTra.GC.DbAccess;
 
 namespace Siemens.MelveTra.GC.GcModel.Alarm

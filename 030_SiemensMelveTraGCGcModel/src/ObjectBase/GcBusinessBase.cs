@@ -1,5 +1,6 @@
 using System;
 using Csla;
+using Csla.Core;
 using Siemens.MelveTra.GC.DbAccess;
 
 namespace Siemens.MelveTra.GC.GcModel.ObjectBase
@@ -80,7 +81,7 @@ namespace Siemens.MelveTra.GC.GcModel.ObjectBase
             }
         }
 
-        object IChild.GetParent()
+        public object GetParent()
         {
             return base.Parent;
         }
@@ -90,7 +91,7 @@ namespace Siemens.MelveTra.GC.GcModel.ObjectBase
         /// Subclasses do not match, and the object itself is not checked. Returns null when nothing
         /// matches.
         /// </summary>
-        object IChild.GetAncestor(Type type)
+        public object GetAncestor(Type type)
         {
             object ancestor = null;
             object p = this;

@@ -131,7 +131,7 @@ namespace Siemens.MelveTra.GC.GcModel.ObjectBase
                     if (disposing)
                     {
                         // Only the explicit Dispose path suppresses finalization.
-                        GC.SuppressFinalize(this);
+                        System.GC.SuppressFinalize(this);
                     }
                     ClearWithoutUndo();
                 }

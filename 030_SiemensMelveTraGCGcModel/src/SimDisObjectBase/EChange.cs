@@ -1,8 +1,6 @@
 using System;
 using Csla;
 using Csla.Core;
-using Csla.Data;
-using Csla.Serialization;
 
 namespace Siemens.MelveTra.GC.GcModel.SimDisObjectBase
 {

@@ -1,8 +1,7 @@
 namespace Siemens.MelveTra.GC.GcModel.SimDisObjectBase
 {
     using System;
-    using Utils;
-    using Constants = DdoGeneral.Constants;
+    using Siemens.MelveTra.GC.CommonUtilities;
     using Csla;
     using Csla.Validation;
     using System.Linq;

@@ -2,8 +2,7 @@ namespace Siemens.MelveTra.GC.GcModel.SimDisObjectBase
 {
     using System;
     using System.Linq;
-    using Utils;
-    using Constants = DdoGeneral.Constants;
+    using Siemens.MelveTra.GC.CommonUtilities;
 
     [Serializable()]
     public abstract class SimDisCutListBase<T, C> : SimDisObjectListBase<T, C>

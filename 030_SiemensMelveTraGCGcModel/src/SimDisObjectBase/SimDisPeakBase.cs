@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel.SimDisObjectBase
 {

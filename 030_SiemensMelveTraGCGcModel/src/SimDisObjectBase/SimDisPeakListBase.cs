@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Csla;
 using Csla.Validation;
-using Siemens.MelveTra.GC.GcCU.CommonUtilities;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel.SimDisObjectBase
