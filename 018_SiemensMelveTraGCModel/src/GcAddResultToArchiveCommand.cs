@@ -1,4 +1,3 @@
-using GcMethodCalculation.GcSpecification;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System;

@@ -198,7 +198,7 @@ namespace Siemens.MelveTra.GC.Model
 
             LoadProperty(alarmCodeProperty, 0);
             LoadProperty(textProperty, String.Empty);
-            LoadProperty(digitalOutputModeProperty, AlarmHandlerDigitalOutputMode.DoTagging);
+            LoadProperty(digitalOutputModeProperty, AlarmHandlerDigitalOutputMode.Default);
             LoadProperty(isEnabledProperty, false);
 
             eh.Exit();

@@ -134,7 +134,7 @@ namespace Siemens.MelveTra.GC.Model
                         this.Add(model);
                         log.Debug(msg => "AlarmInfo active update - insert done.", obj => id);
                     }
-                    else if (e.NotificationType == ActiveDataNotificationType.Remove)
+                    else if (e.NotificationType == ActiveDataNotificationType.Delete)
                     {
                         var model = this.find(dtoGcAlarmInfo.GetId());
                         if (model != null)

@@ -9,10 +9,7 @@ using Csla.Validation;
 
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.DataLayerImplementation.DataLayerContract;
-using Siemens.MelveTra.abstractBL.dl.oda;
 
-using Siemens.MelveTra.GC.CommonUtilities.Security;
 
 namespace Siemens.MelveTra.GC.Model
 {
@@ -313,7 +310,7 @@ namespace Siemens.MelveTra.GC.Model
                 // is false; if the flag is false or null, it is true.
                 bool pressButton = !(this.State.RunManualAverage == true);
                 logger.Info(buttonPressed => "[AppAiRunManualAveraging] ... (GcAnalogInput) execute command");
-                GcIoCommand.Execute(this.ParentAnalyzer, this, pressButton, IoElement.AppAi);
+                GcIoCommand.Execute(this.ParentAnalyzer, this, pressButton, IoElement.RunManualAveraging);
             }
             else
             {
@@ -512,7 +509,7 @@ namespace Siemens.MelveTra.GC.Model
             this.AverageApplicationId = null;
             this.AverageStreamId = null;
             this.AverageResultId = null;
-            this.AverageOption = AverageOptionType.Undefined;
+            this.AverageOption = AverageOptionType.Null;
 
             // The row is written with UpdateObject here, not removed. Actual removal happens later
             // in DoDelete, reached through the analyzer's deferred deletion list registered above.

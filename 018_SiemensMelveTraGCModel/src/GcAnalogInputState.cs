@@ -1,14 +1,9 @@
 using System;
 using Csla;
 using System.Reflection;
-using Siemens.MelveTra.GC.BusinessLogic.Properties;
-using Siemens.MelveTra.GC.BusinessLogic.Classes;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.BusinessLogic.Enums;
-using Siemens.MelveTra.GC.BusinessLogic.Util;
 using System.Security.Permissions;
-using Siemens.MelveTra.GC.BusinessLogic.DataTransferObjects;
 
 namespace Siemens.MelveTra.GC.Model
 {

@@ -114,7 +114,7 @@ namespace Siemens.MelveTra.GC.Model
                         }
                     }
 
-                    else if (e.NotificationType == ActiveDataNotificationType.New)
+                    else if (e.NotificationType == ActiveDataNotificationType.Insert)
                     {
                         GcAnalogInputState gcAis = GcAnalogInputState.BuildAnalogInputState(_ads.Analyzer, this, dto);
                         // Change events are switched back on so that bound views see the added

@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.Model
             var dto = e.ValueObject;
             if (dto != null)
             {
-                if (e.NotificationType == ActiveDataNotificationType.Updated)
+                if (e.NotificationType == ActiveDataNotificationType.Update)
                 {
                     var gcAnalogOutputState = this.FirstOrDefault(p =>
                         p.Id == dto.Id &&
@@ -89,7 +89,7 @@ namespace Siemens.MelveTra.GC.Model
                         gcAnalogOutputState.Refresh(dto);
                     }
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Added)
+                else if (e.NotificationType == ActiveDataNotificationType.Insert)
                 {
                     // An added entry is built against the data source's analyzer, because this
                     // handler receives no analyzer argument.
@@ -99,7 +99,7 @@ namespace Siemens.MelveTra.GC.Model
                     Add(gcAnalogOutputState);
                     IsReadOnly = true;
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Removed)
+                else if (e.NotificationType == ActiveDataNotificationType.Delete)
                 {
                     var gcAnalogOutputState = this.FirstOrDefault(p =>
                         p.Id == dto.Id &&

@@ -1248,10 +1248,10 @@ namespace Siemens.MelveTra.GC.Model
                 AuthorizationRoles role = GcIsInRoleProvider.SetAuthorizationLevel((IPrincipal)ApplicationContext.User, this, criteria.Username, criteria.Password);
                 // Only these four roles may log on. Any other role returned by
                 // SetAuthorizationLevel rejects the login even though the connection succeeded.
-                if (role == AuthorizationRoles.Administrator
-                    || role == AuthorizationRoles.Maintainer
-                    || role == AuthorizationRoles.Operator
-                    || role == AuthorizationRoles.View)
+                if (role == AuthorizationRoles.ConfigureRole
+                    || role == AuthorizationRoles.MaintainRole
+                    || role == AuthorizationRoles.OperateRole
+                    || role == AuthorizationRoles.PublicRole)
                 {
                     authorized = true;
                 }

@@ -1,7 +1,6 @@
 using System;
 
 using Csla;
-using Csla.Serialization;
 
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces.Capabilities;
 using Siemens.MelveTra.GC.CommonUtilities;

@@ -389,7 +389,7 @@ namespace Siemens.MelveTra.GC.Model
             int count = list.Count;
             // Only status 1, which maps to Cycle, counts as running. For example, statuses 1, 1
             // and 2 give "2 / 3 Running".
-            int countState1 = list.Count(p => MapIntegerToGcRunMode(p.Status) == GcRunMode.Cycle);
+            int countState1 = list.Count(p => MapIntegerToGcRunMode(p.Status) == GcRunMode.Running);
             return String.Format("{0} / {1} Running", countState1, count);
         }
 
@@ -399,24 +399,24 @@ namespace Siemens.MelveTra.GC.Model
         /// </summary>
         private static GcRunMode MapIntegerToGcRunMode(int? val)
         {
-            GcRunMode res = GcRunMode.Undefined;
+            GcRunMode res = GcRunMode.Hold;
             if(val != null)
             {
                 switch(val.Value)
                 {
-                    case 0: res = GcRunMode.Undefined; break;
-                    case 1: res = GcRunMode.Cycle; break;
-                    case 2: res = GcRunMode.HibernateMainFlow; break;
-                    case 3: res = GcRunMode.HibernateSpare; break;
-                    case 4: res = GcRunMode.ShutdownDone; break;
-                    case 5: res = GcRunMode.BootingAppl; break;
-                    case 6: res = GcRunMode.BootingSys; break;
-                    case 7: res = GcRunMode.ShuttingDown; break;
-                    case 8: res = GcRunMode.Resetting; break;
-                    case 9: res = GcRunMode.Init; break;
-                    case 10: res = GcRunMode.HotStandby; break;
+                    case 0: res = GcRunMode.Hold; break;
+                    case 1: res = GcRunMode.Running; break;
+                    case 2: res = GcRunMode.Purging; break;
+                    case 3: res = GcRunMode.Waiting; break;
+                    case 4: res = GcRunMode.Run; break;
+                    case 5: res = GcRunMode.Halt; break;
+                    case 6: res = GcRunMode.Reprocessing; break;
+                    case 7: res = GcRunMode.Finished; break;
+                    case 8: res = GcRunMode.ReprocessAndHold; break;
+                    case 9: res = GcRunMode.Loading; break;
+                    case 10: res = GcRunMode.Calibrating; break;
                     case 11: res = GcRunMode.Error; break;
-                    case 12: res = GcRunMode.Calibration; break;
+                    case 12: res = GcRunMode.PgmWait; break;
                     default: break;
                 } // end switch
             } // end if
@@ -721,8 +721,8 @@ namespace Siemens.MelveTra.GC.Model
             // arrives, and their type is OsaInAdh only when the address has an ADH part.
             if((criteria.IpAddress != null) && criteria.IpAddress.IsLoopback)
             {
-                LoadProperty(statusProperty, NetworkAnalyzerStatus.Running);
-                LoadProperty(typeProperty, NetworkAnalyzerType.Undefined);
+                LoadProperty(statusProperty, NetworkAnalyzerStatus.OK);
+                LoadProperty(typeProperty, NetworkAnalyzerType.Unknown);
                 LoadProperty(networkStateProperty, AnalyzerNetworkStates.Unknown);
             }
             else
@@ -730,11 +730,11 @@ namespace Siemens.MelveTra.GC.Model
                 LoadProperty(statusProperty, NetworkAnalyzerStatus.Unknown);
                 if(criteria.IpAddress.HasAdhPart)
                 {
-                    LoadProperty(typeProperty, NetworkAnalyzerType.OsaInAdh);
+                    LoadProperty(typeProperty, NetworkAnalyzerType.AdhAttachedAnalyzer);
                 }
                 else
                 {
-                    LoadProperty(typeProperty, NetworkAnalyzerType.Undefined);
+                    LoadProperty(typeProperty, NetworkAnalyzerType.Unknown);
                 }
                 LoadProperty(networkStateProperty, AnalyzerNetworkStates.Unknown);
             }
@@ -795,7 +795,7 @@ namespace Siemens.MelveTra.GC.Model
                     name = VirtualAnalyzerNameHelper.BuildVirtualAnalyzerName(name);
                 }
                 SetProperty(nameProperty, name);
-                SetProperty(statusProperty, NetworkAnalyzerStatus.Running);
+                SetProperty(statusProperty, NetworkAnalyzerStatus.OK);
             }
             else
             {

@@ -2,15 +2,13 @@ using System;
 using System.Linq;
 using System.Diagnostics;
 using System.Collections.Generic;
-using GcCU.CommonUtilities;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Csla;
 using Csla.Core;
 using Csla.Validation;
-using AIS.AnalyzerStatus;
+using Siemens.MelveTra.GC.Network.AnalyzerStatusInterface;
 using OBJECT = Siemens.MelveTra.GC.CommonUtilities.OBJECT;
-using AA = Siemens.MelveTra.GC.CommonUtilities.Diagnostics.AssistAction;
 using Lookup = Siemens.MelveTra.GC.CommonUtilities.Lookup;
 
 

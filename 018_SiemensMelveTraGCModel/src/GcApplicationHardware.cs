@@ -1,8 +1,6 @@
 using System;
 using Csla;
-using Siemens.MelveTra.CommonUtilities;
-using Csla.Data;
-using Siemens.MelveTra.AnalyzerConfigurationInterfaces;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.Model
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Csla;
-using Siemens.MelveTra.GC.BusinessLogic.Base;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 
@@ -42,9 +41,9 @@ namespace Siemens.MelveTra.GC.Model
         {
             get
             {
-                if (this.SneMode == GcRunMode.Idle
-                    || this.SneMode == GcRunMode.Stopped
-                    || this.SneMode == GcRunMode.NotInitialized)
+                if (this.SneMode == GcRunMode.Hold
+                    || this.SneMode == GcRunMode.Halt
+                    || this.SneMode == GcRunMode.Finished)
                 {
                     return false;
                 }
@@ -371,7 +370,7 @@ namespace Siemens.MelveTra.GC.Model
         /// </summary>
         private GcAlarmType getApplicationAlarmType(IDtoGcApplicationState dto)
         {
-            GcAlarmType alarmType = GcAlarmType.Ok;
+            GcAlarmType alarmType = GcAlarmType.OK;
 
             if (dto.CurrentError > 0)
             {

@@ -1,6 +1,5 @@
 using System;
 using Csla;
-using Siemens.MelveTra.GC.BusinessLogic.Base;
 
 namespace Siemens.MelveTra.GC.Model
 {

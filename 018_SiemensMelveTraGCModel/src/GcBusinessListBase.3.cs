@@ -5,17 +5,12 @@ using System.Linq;
 
 
 using Csla.Core;
-using Csla.Properties;
 using Csla;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.Extensions;
 
 namespace Siemens.MelveTra.GC.Model
 {
-    [Serializable()]
-    public abstract partial class GcBusinessListBase<T, C> : BusinessListBase<T, C>
-    where T : GcBusinessListBase<T, C>
-        where C : Csla.Core.IEditableBusinessObject, IAnalyzerAware
+    public abstract partial class GcBusinessListBase<T, C>
     {
         // Bug#2299 Ring Buffer List Insert fix. Validation utility method for list Insert In list borders.
         protected void ValidateInsertYIndexes(int index)

@@ -8,7 +8,7 @@ namespace Siemens.MelveTra.GC.Model
     /// Base class for the editable business lists of the analyzer model.
     /// </summary>
     [Serializable()]
-    public class GcBusinessListBase<T, C> : Csla.BusinessListBase<T, C>, IAnalyzerAware, IRecursiveValidation, IReleaseableObject, System.ComponentModel.INotifyPropertyChanged
+    public partial class GcBusinessListBase<T, C> : Csla.BusinessListBase<T, C>, IAnalyzerAware, IRecursiveValidation, IReleaseableObject, System.ComponentModel.INotifyPropertyChanged
         where T : GcBusinessListBase<T, C>
         where C : IEditableBusinessObject, IReleaseableObject
 

@@ -326,7 +326,7 @@ namespace Siemens.MelveTra.GC.Model
 
                 cS3Trace.Info(buttonPressed => "[DetectorForceBalance] ... (GcDetector) execute command");
 
-                GcIoCommand.Execute(this.ParentAnalyzer, this, toggleValue, IoElement.ForceBalance);
+                GcIoCommand.Execute(this.ParentAnalyzer, this, toggleValue, IoElement.DetectorForceBalance);
             }
             else
             {
@@ -354,7 +354,7 @@ namespace Siemens.MelveTra.GC.Model
 
                 cS3Trace.Info(buttonPressed => "[DetectorIgnite] ... (GcDetector) execute command");
 
-                GcIoCommand.Execute(this.ParentAnalyzer, this, toggleValue, IoElement.Ignite);
+                GcIoCommand.Execute(this.ParentAnalyzer, this, toggleValue, IoElement.DetectorIgnite);
             }
             else
             {
@@ -388,7 +388,7 @@ namespace Siemens.MelveTra.GC.Model
                 // already checked that the value is not null.
                 bool toggleValue = !(bool)this.State.BridgeEnable;
 
-                GcIoCommand.Execute(this.ParentAnalyzer, this, toggleValue, IoElement.BridgeEnable);
+                GcIoCommand.Execute(this.ParentAnalyzer, this, toggleValue, IoElement.DetectorBridgeToggle);
             }
             else
             {
@@ -507,7 +507,7 @@ namespace Siemens.MelveTra.GC.Model
 				LoadProperty(supportsBalanceWriteProperty, dto.SupportsBalanceWrite);
 
                 // Check to see if the parent analyter is a Record.  If so, we won't support force balance.
-                if (this.ParentAnalyzer.Type == Network.AnalyzerStatusInterface.NetworkAnalyzerType.Record)
+                if (this.ParentAnalyzer.Type == Network.AnalyzerStatusInterface.NetworkAnalyzerType.VirtualAnalyzer)
                 {
                     LoadProperty(supportsForceBalanceProperty, false);
                 }

@@ -3,7 +3,6 @@ using System.Linq;
 using Csla;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.BusinessLogic.Framework;
 
 namespace Siemens.MelveTra.GC.Model
 {

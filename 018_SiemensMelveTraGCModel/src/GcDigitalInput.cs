@@ -8,10 +8,6 @@ using System.ComponentModel;
 using Csla;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Csla.Serialization;
-using Siemens.MelveTra.GC.BusinessLogic.Rules;
-using Siemens.MelveTra.GC.Model.Expression;
-using Siemens.MelveTra.GC.BusinessLogic.Framework;
 
 namespace Siemens.MelveTra.GC.Model
 {

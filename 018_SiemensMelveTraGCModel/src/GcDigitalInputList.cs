@@ -4,7 +4,6 @@ using System.Collections;
 using System.Linq;
 
 using Csla;
-using Csla.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 

@@ -80,7 +80,7 @@ namespace Siemens.MelveTra.GC.Model
             var dto = e.ValueObject;
             if (dto != null)
             {
-                if (e.NotificationType == ActiveDataNotificationType.Updated)
+                if (e.NotificationType == ActiveDataNotificationType.Update)
                 {
                     var gcDigitalInputState = this.FirstOrDefault(p => 
                         p.Id == dto.Id && 
@@ -90,7 +90,7 @@ namespace Siemens.MelveTra.GC.Model
                         gcDigitalInputState.Refresh(dto);
                     }
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Added)
+                else if (e.NotificationType == ActiveDataNotificationType.Insert)
                 {
                     // An added entry is built against the analyzer held by the data source, since
                     // this handler receives no analyzer argument.
@@ -100,7 +100,7 @@ namespace Siemens.MelveTra.GC.Model
                     Add(gcDigitalInputState);
                     IsReadOnly = true;
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Removed)
+                else if (e.NotificationType == ActiveDataNotificationType.Delete)
                 {
                     var gcDigitalInputState = this.FirstOrDefault(p =>
                         p.Id == dto.Id &&

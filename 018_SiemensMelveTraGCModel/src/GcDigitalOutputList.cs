@@ -7,9 +7,6 @@ using Csla;
 using Csla.Validation;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.Config;
-using Siemens.MelveTra.GC.CommonUtilities.Executables;
-using Siemens.MelveTra.GC.CommonUtilities.Enums;
 
 namespace Siemens.MelveTra.GC.Model
 {

@@ -4,10 +4,7 @@ using System.Xml.Serialization;
 using Csla;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.Executables;
-using Siemens.MelveTra.GC.CommonUtilities.Enums;
 using System.Linq;
-using Siemens.MelveTra.GC.Config;
 
 namespace Siemens.MelveTra.GC.Model
 {

@@ -104,7 +104,7 @@ namespace Siemens.MelveTra.GC.Model
                 }
             }
             // New
-            else if (e.NotificationType == ActiveDataNotificationType.New)
+            else if (e.NotificationType == ActiveDataNotificationType.Insert)
             {
                 GcDigitalOutputState item = GcDigitalOutputState.BuildDigitalOutputState(_ads.Analyzer, this, dto);
 
@@ -116,7 +116,7 @@ namespace Siemens.MelveTra.GC.Model
                 IsReadOnly = true;
             }
             // Remove
-            else if (e.NotificationType == ActiveDataNotificationType.Remove)
+            else if (e.NotificationType == ActiveDataNotificationType.Delete)
             {
                 GcDigitalOutputState item =
                     this.FirstOrDefault(p => p.Id == dto.Id && p.ApplicationId == dto.ApplicationId);

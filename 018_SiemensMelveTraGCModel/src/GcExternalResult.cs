@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.Interfaces.Extract;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Csla;
 using Csla.Validation;
@@ -194,7 +193,7 @@ namespace Siemens.MelveTra.GC.Model
                         LoadProperty(remoteStreamProperty, 0);
                         LoadProperty(idProperty, id);
                         LoadProperty(nameProperty, string.Empty);
-                        LoadProperty(typeProperty, ResultType.Normal);
+                        LoadProperty(typeProperty, ResultType.Unknown);
                         LoadProperty(limitApplicationProperty, (int?)null);
                         LoadProperty(limitReferenceProperty, (int?)null);
                         LoadProperty(adhReferenceProperty, (int?)null);

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csla;
-using Siemens.MelveTra.GC.BusinessLogic;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.Searching;
 using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.Model

@@ -97,7 +97,7 @@ namespace Siemens.MelveTra.GC.Model
                         dgpds1.Refresh(dto);
                     }                 
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Create)
+                else if (e.NotificationType == ActiveDataNotificationType.Insert)
                 {
 
                     GcExternalResultState item = GcExternalResultState.BuildExternalResult(_ads.Analyzer, dto);

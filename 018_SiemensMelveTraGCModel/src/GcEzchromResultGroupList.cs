@@ -83,7 +83,7 @@ namespace Siemens.MelveTra.GC.Model
           return;
         }
       }
-      else if (e.NotificationType == ActiveDataNotificationType.New)
+      else if (e.NotificationType == ActiveDataNotificationType.Insert)
       {
         // The owning application is looked up by the notification's ApplicationId rather than
         // taken from ParentObject.

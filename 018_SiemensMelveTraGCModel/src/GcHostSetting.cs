@@ -4,7 +4,7 @@ using Csla;
 using Csla.Core;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Csla.Validation;
-using Csla.Validation.CommonRules;
+using static Csla.Validation.CommonRules;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 
 namespace Siemens.MelveTra.GC.Model
@@ -165,7 +165,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(loopProperty, 0);
             LoadProperty(unitProperty, 0);
             LoadProperty(addressProperty, String.Empty);
-            LoadProperty(typeProperty, HostType.DedicatedHost);
+            LoadProperty(typeProperty, HostType.Unknown);
             LoadProperty(enabledProperty, false);
             LoadProperty(logTransmissionProperty, false);
             LoadProperty(scaleFactorProperty, default(double?));

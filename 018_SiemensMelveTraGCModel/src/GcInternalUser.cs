@@ -1,6 +1,5 @@
 using System;
 using Csla;
-using Csla.Data;
 using Csla.Validation;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;

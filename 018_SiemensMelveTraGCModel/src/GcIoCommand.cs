@@ -2,7 +2,6 @@ using System;
 using Csla;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.Enums.Events;
 
 namespace Siemens.MelveTra.GC.Model
 {
@@ -36,7 +35,7 @@ namespace Siemens.MelveTra.GC.Model
             cmd._applicationId = digitalInput.ParentApplication.Id;
             cmd._deviceId = digitalInput.Id;
             cmd._ioType = IoCommandIoType.DigitalInput;
-            cmd._ioElement = IoElement.Invalid;
+            cmd._ioElement = IoElement.Value;
             cmd._newValue = newValue;
             cmd = DataPortal.Execute<GcIoCommand>(cmd);
             return true;
@@ -50,7 +49,7 @@ namespace Siemens.MelveTra.GC.Model
             cmd._applicationId = digitalOutput.ParentApplication.Id;
             cmd._deviceId = digitalOutput.Id;
             cmd._ioType = IoCommandIoType.DigitalOutput;
-            cmd._ioElement = IoElement.Invalid;
+            cmd._ioElement = IoElement.Value;
             cmd._newValue = newValue;
             cmd = DataPortal.Execute<GcIoCommand>(cmd);
             return true;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Security.Principal;
-using Siemens.MelveTra.GC.ClassLibrary;
 using System.Security;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 
@@ -70,7 +69,7 @@ namespace Siemens.MelveTra.GC.Model
         private AuthorizationRoles SetAuthorizationLevel(GcAnalyzer analyzer, string username, string password)
     {
       _analyzer = analyzer;
-      AuthorizationRoles authorizationLevel = AuthorizationRoles.Unknown;
+      AuthorizationRoles authorizationLevel = AuthorizationRoles.Undefined;
       authorizationLevel = GcInternalUser.GetRoleFromUsername(analyzer, username, password);
       String analyzerId = buildAnalyzerId(analyzer);
       if (_analyzerRoleList.ContainsKey(analyzerId))
@@ -110,9 +109,9 @@ namespace Siemens.MelveTra.GC.Model
         {
             if (analyzer == null)
             {
-                return AuthorizationRoles.Unknown;
+                return AuthorizationRoles.Undefined;
             }
-            AuthorizationRoles authorizationLevel = AuthorizationRoles.Unknown;
+            AuthorizationRoles authorizationLevel = AuthorizationRoles.Undefined;
             GcIsInRoleProvider provider = getInstance(principal);
             foreach (AuthorizationRoles role in Enum.GetValues(typeof(AuthorizationRoles)))
             {
@@ -126,6 +125,12 @@ namespace Siemens.MelveTra.GC.Model
 
         public static AuthorizationRoles SetAuthorizationLevel(IPrincipal principal, GcAnalyzer analyzer, string username, string password)
         {
+            // The user who logs on becomes the current user, whose roles are the levels granted here.
+            if (!(principal is GcPrincipal))
+            {
+                principal = new GcPrincipal(principal == null ? new GenericIdentity(username ?? string.Empty) : principal.Identity);
+                Csla.ApplicationContext.User = principal;
+            }
             GcIsInRoleProvider provider = getInstance(principal);
             AuthorizationRoles role = provider.SetAuthorizationLevel(analyzer, username, password);
 
@@ -133,6 +138,23 @@ namespace Siemens.MelveTra.GC.Model
         }
 
         private static Dictionary<int, GcIsInRoleProvider> providerDictionary = new Dictionary<int, GcIsInRoleProvider>();
+
+        /// <summary>
+        /// Principal of the logged-on user: a role such as "@ConfigureRole" is granted when the
+        /// analyzer in question gave the user that authorization level at login.
+        /// </summary>
+        [Serializable]
+        private class GcPrincipal : GenericPrincipal
+        {
+            public GcPrincipal(IIdentity identity) : base(identity, null)
+            {
+            }
+
+            public override bool IsInRole(string role)
+            {
+                return IsInGcRole(this, role);
+            }
+        }
 
   }
 }

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csla;
-using Siemens.MelveTra.GC.BusinessLogic;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.Searching;
 using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.Model
@@ -16,7 +14,7 @@ namespace Siemens.MelveTra.GC.Model
     /// dtoGcLimit is an intermediate object which is used when accessing the  database
     /// </summary>
     [Serializable]
-    public class GcLimit : GcBusinessBase<GcLimit>, IGcLimitBase, IDtoGcLimit
+    public class GcLimit : GcBusinessBase<GcLimit>, IGcLimitBase, IDtoGcLimit, IDeferredDeletion
     {
 
 
@@ -195,7 +193,7 @@ namespace Siemens.MelveTra.GC.Model
             {
                 // Always reports TwoSided. The registered typeProperty value does not affect what
                 // this returns.
-                return LimitType.TwoSided;
+                return LimitType.AnalogLimit;
             }
         }
 

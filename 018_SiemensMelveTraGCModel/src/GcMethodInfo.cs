@@ -106,7 +106,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(applicationIdProperty, app.Id);
             LoadProperty(idProperty, id);
             // A placeholder method type; the real type is not known for a dummy method.
-            LoadProperty(methodTypeProperty, MethodType.Fog);// dummy
+            LoadProperty(methodTypeProperty, MethodType.Unknown);// dummy
             // The name is the id as text, so method 7 shows as "7".
             LoadProperty(nameProperty, id.ToString());
             eh.Exit();

@@ -112,7 +112,7 @@ namespace Siemens.MelveTra.GC.Model
             {// Skip the null data
                 switch (e.NotificationType)
                 {
-                    case ActiveDataNotificationType.ValueRefreshNotify:
+                    case ActiveDataNotificationType.Update:
                     {// Update notification event
                         // Determine if the new method entry is similar to existed. if so, update the existed one.
                         GcMethodInfo existedMethodInfo = (from p in this where (p.Id == dto.Id && p.ApplicationId == dto.ApplicationId) select p).FirstOrDefault<GcMethodInfo>();
@@ -122,7 +122,7 @@ namespace Siemens.MelveTra.GC.Model
                         }
                         break;
                     }
-                    case ActiveDataNotificationType.InsertNotify:
+                    case ActiveDataNotificationType.Insert:
                     {// Add new method notification event
                             
                         GcMethodInfo GcMethod = GcMethodInfo.BuildGcMethodInfo(this._ads.Analyzer, this.ParentApplication, this, dto);
@@ -134,7 +134,7 @@ namespace Siemens.MelveTra.GC.Model
                 
                         break;
                     }
-                    case ActiveDataNotificationType.DeleteNotify:
+                    case ActiveDataNotificationType.Delete:
                     {// Delete method notification event
                         GcMethodInfo p = (from item in this where (item.Id == dto.Id && item.ApplicationId == dto.ApplicationId) select item).FirstOrDefault<GcMethodInfo>();
                         if (p != null)

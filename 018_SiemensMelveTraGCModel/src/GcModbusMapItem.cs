@@ -106,9 +106,9 @@ namespace Siemens.MelveTra.GC.Model
                 // data type takes one.
                 switch (this.DataType)
                 {
-                    case ModbusDataType.FLOAT_ABCD:
-                    case ModbusDataType.FLOAT_BADC:
-                    case ModbusDataType.DOUBLE_INTEGER:
+                    case ModbusDataType.Real:
+                    case ModbusDataType.SwappedReal:
+                    case ModbusDataType.Scaled:
                         length = 2;
                         break;
                     default:
@@ -507,7 +507,7 @@ namespace Siemens.MelveTra.GC.Model
             // The EUHI reference is only required for a RESULT_SCALE item with INTEGER_32 data in
             // a list. The EUHI address must equal the register address of some entry in the same
             // list, and it may be this entry itself.
-            if (list != null && target.ItemType == ModbusItemType.RESULT_SCALE && target.DataType == ModbusDataType.INTEGER_32)
+            if (list != null && target.ItemType == ModbusItemType.EUHI && target.DataType == ModbusDataType.Scaled)
             {
                 if (target.EuhiAddress == null)
                 {
@@ -693,22 +693,22 @@ namespace Siemens.MelveTra.GC.Model
             // changes the outcome.
             switch (itemType)
             {
-                case ModbusItemType.BOOL_READ:
-                case ModbusItemType.BOOL_WRITE:
-                case ModbusItemType.INT_WRITE:
-                case ModbusItemType.FLOAT_READ:
-                case ModbusItemType.FLOAT_READ_WRITE:
-                case ModbusItemType.DRIFT_CHECK:
-                case ModbusItemType.DRIFT_CHECK_12:
-                case ModbusItemType.DRIFT_CHECK_12R:
-                case ModbusItemType.DRIFT_CHECK_24:
-                case ModbusItemType.RESULT_ALARMS:
-                case ModbusItemType.RESULT_VALUES:
-                case ModbusItemType.RESULT_LIMITTIG_ALARMS:
-                case ModbusItemType.RESULT_STATUS:
-                case ModbusItemType.STREAM_STATUS:
-                case ModbusItemType.ASR_STATUS:
-                case ModbusItemType.COMMAND_RESULT:
+                case ModbusItemType.DOREAD:
+                case ModbusItemType.DOSET:
+                case ModbusItemType.SELECTSTREAM:
+                case ModbusItemType.AIREAD:
+                case ModbusItemType.DCHG:
+                case ModbusItemType.ECHG:
+                case ModbusItemType.STANDBY:
+                case ModbusItemType.CLEARALARM:
+                case ModbusItemType.DEDICATEDSTREAM:
+                case ModbusItemType.SCSEC:
+                case ModbusItemType.RESULT:
+                case ModbusItemType.SCMIN:
+                case ModbusItemType.SCHR:
+                case ModbusItemType.CURRENTSTREAM:
+                case ModbusItemType.SCDOW:
+                case ModbusItemType.PROGRAMRUN:
                     isValid = true;
                     break;
                 default:
@@ -717,15 +717,15 @@ namespace Siemens.MelveTra.GC.Model
 
             switch (itemType)
             {
-                case ModbusItemType.BOOL_STATUS:
-                case ModbusItemType.COMMAND:
-                case ModbusItemType.CURRENT_STATE:
-                case ModbusItemType.INT_STATUS:
-                case ModbusItemType.INT_READ_WRITE:
-                case ModbusItemType.FLOAT_WRITE:
-                case ModbusItemType.STREAM_ACKNOWLEDGEMENTS:
-                case ModbusItemType.RESULT_SCALE:
-                case ModbusItemType.RESULT_STATUS_EX:
+                case ModbusItemType.ALARM:
+                case ModbusItemType.CALIBRATE:
+                case ModbusItemType.DATETIME:
+                case ModbusItemType.ANALYZERSTATUS:
+                case ModbusItemType.SKIPSTREAM:
+                case ModbusItemType.RDME:
+                case ModbusItemType.SCMON:
+                case ModbusItemType.EUHI:
+                case ModbusItemType.SCDAY:
                     // For these types a stream of 0 or more passes, and only null or a negative
                     // stream fails. RESULT_SCALE gets a message that also names application and
                     // result.
@@ -737,7 +737,7 @@ namespace Siemens.MelveTra.GC.Model
                     {
                         isValid = false;
 
-                        if (itemType != ModbusItemType.RESULT_SCALE)
+                        if (itemType != ModbusItemType.EUHI)
                         {
                             e.Description = CommonUtilities.MessageBuilder.BuildMessage("steValidation_GcModbusMapItem_StreamId_IsToSet", "Valid Application and Stream (>=0) must be set for '{0}'.",
                                                                 itemType.ToString());
@@ -768,7 +768,7 @@ namespace Siemens.MelveTra.GC.Model
 
             switch (itemType)
             {
-                case ModbusItemType.BOOL_READ:
+                case ModbusItemType.DOREAD:
                     if ((address >= 20000 && address <= 49999) || (address >= 70000 && address <= 79999))
                     {
                         isValid = true;
@@ -776,10 +776,10 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "2xxxx,3xxxx,4xxxx,7xxxx";
                     break;
-                case ModbusItemType.BOOL_READ_WRITE:
+                case ModbusItemType.DIREAD:
                     // For BOOL_READ_WRITE and INT_READ_WRITE, only INTEGER_16 and INTEGER data
                     // types are checked. Any other data type fails with an empty range text.
-                    if (dataType == ModbusDataType.INTEGER_16)
+                    if (dataType == ModbusDataType.Boolean)
                     {
                         if (address >= 0 && address <= 19999)
                         {
@@ -790,7 +790,7 @@ namespace Siemens.MelveTra.GC.Model
                             rangeInfo = "0xxxx,1xxxx";
                         }
                     }
-                    else if (dataType == ModbusDataType.INTEGER)
+                    else if (dataType == ModbusDataType.Integer)
                     {
                         if (address >= 30000 && address <= 49999)
                         {
@@ -803,7 +803,7 @@ namespace Siemens.MelveTra.GC.Model
                     }
 
                     break;
-                case ModbusItemType.BOOL_WRITE:
+                case ModbusItemType.DOSET:
                     if (address >= 30000 && address <= 49999)
                     {
                         isValid = true;
@@ -811,7 +811,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "3xxxx,4xxxx";
                     break;
-                case ModbusItemType.COMMAND:
+                case ModbusItemType.CALIBRATE:
                     if (address >= 0 && address <= 9999)
                     {
                         isValid = true;
@@ -819,7 +819,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx";
                     break;
-                case ModbusItemType.INT_READ:
+                case ModbusItemType.CYCLELENGTH:
                     if (address >= 0 && address <= 9999)
                     {
                         isValid = true;
@@ -827,8 +827,8 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx";
                     break;
-                case ModbusItemType.INT_READ_WRITE:
-                    if (dataType == ModbusDataType.INTEGER_16)
+                case ModbusItemType.SKIPSTREAM:
+                    if (dataType == ModbusDataType.Boolean)
                     {
                         if (address >= 0 && address <= 19999)
                         {
@@ -839,7 +839,7 @@ namespace Siemens.MelveTra.GC.Model
                             rangeInfo = "0xxxx,1xxxx";
                         }
                     }
-                    else if (dataType == ModbusDataType.INTEGER)
+                    else if (dataType == ModbusDataType.Integer)
                     {
                         if (address >= 30000 && address <= 49999)
                         {
@@ -852,7 +852,7 @@ namespace Siemens.MelveTra.GC.Model
                     }
 
                     break;
-                case ModbusItemType.INT_WRITE:
+                case ModbusItemType.SELECTSTREAM:
                     if (address >= 30000 && address <= 49999)
                     {
                         isValid = true;
@@ -860,7 +860,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "3xxxx,4xxxx";
                     break;
-                case ModbusItemType.FLOAT_READ:
+                case ModbusItemType.AIREAD:
                     if (address >= 0 && address <= 19999)
                     {
                         isValid = true;
@@ -868,7 +868,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx,1xxxx";
                     break;
-                case ModbusItemType.FLOAT_READ_WRITE:
+                case ModbusItemType.DCHG:
                     if (address >= 30000 && address <= 49999)
                     {
                         isValid = true;
@@ -876,7 +876,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "3xxxx,4xxxx";
                     break;
-                case ModbusItemType.DRIFT_CHECK_24:
+                case ModbusItemType.DEDICATEDSTREAM:
                     if (address >= 0 && address <= 19999)
                     {
                         isValid = true;
@@ -884,7 +884,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx,1xxxx";
                     break;
-                case ModbusItemType.DRIFT_CHECK_12:
+                case ModbusItemType.STANDBY:
                     if (address >= 0 && address <= 19999)
                     {
                         isValid = true;
@@ -892,7 +892,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx,1xxxx";
                     break;
-                case ModbusItemType.DRIFT_CHECK:
+                case ModbusItemType.ECHG:
                     if (address >= 0 && address <= 9999)
                     {
                         isValid = true;
@@ -900,7 +900,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx";
                     break;
-                case ModbusItemType.RESULT_STATUS_EX:
+                case ModbusItemType.SCDAY:
                     // RESULT_STATUS_EX starts at 1, not 0. Address 0 is rejected here as well as
                     // by the duplicate rule.
                     if (address >= 1 && address <= 19999)
@@ -910,7 +910,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx,1xxxx";
                     break;
-                case ModbusItemType.CURRENT_STATE:
+                case ModbusItemType.DATETIME:
                     if (address >= 30000 && address <= 49999)
                     {
                         isValid = true;
@@ -918,7 +918,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "3xxxx,4xxxx";
                     break;
-                case ModbusItemType.FLOAT_WRITE:
+                case ModbusItemType.RDME:
                     if (address >= 40000 && address <= 49999)
                     {
                         isValid = true;
@@ -926,7 +926,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "4xxxx";
                     break;
-                case ModbusItemType.STREAM_ACKNOWLEDGEMENTS:
+                case ModbusItemType.SCMON:
                     if (address >= 0 && address <= 19999)
                     {
                         isValid = true;
@@ -937,8 +937,8 @@ namespace Siemens.MelveTra.GC.Model
                 // For RESULT_SCALE the range depends on the data type: INTEGER_32 allows 3xxxx and
                 // 4xxxx, FLOAT_ABCD allows 2xxxx and 4xxxx, and FLOAT_BADC allows 4xxxx and 7xxxx.
                 // Other data types fail with an empty range text.
-                case ModbusItemType.RESULT_SCALE:
-                    if (dataType == ModbusDataType.INTEGER_32)
+                case ModbusItemType.EUHI:
+                    if (dataType == ModbusDataType.Scaled)
                     {
                         if (address >= 30000 && address <= 49999)
                         {
@@ -947,7 +947,7 @@ namespace Siemens.MelveTra.GC.Model
 
                         rangeInfo = "3xxxx,4xxxx";
                     }
-                    else if (dataType == ModbusDataType.FLOAT_ABCD)
+                    else if (dataType == ModbusDataType.Real)
                     {
                         if ((address >= 20000 && address <= 29999) || (address >= 40000 && address <= 49999))
                         {
@@ -956,7 +956,7 @@ namespace Siemens.MelveTra.GC.Model
 
                         rangeInfo = "2xxxx,4xxxx";
                     }
-                    else if (dataType == ModbusDataType.FLOAT_BADC)
+                    else if (dataType == ModbusDataType.SwappedReal)
                     {
                         if ((address >= 40000 && address <= 49999) || (address >= 70000 && address <= 79999))
                         {
@@ -967,13 +967,13 @@ namespace Siemens.MelveTra.GC.Model
                     }
 
                     break;
-                case ModbusItemType.ASR_STATUS:
-                case ModbusItemType.RESULT_ALARMS:
-                case ModbusItemType.RESULT_LIMITTIG_ALARMS:
-                case ModbusItemType.RESULT_VALUES:
-                case ModbusItemType.RESULT_STATUS:
-                case ModbusItemType.STREAM_STATUS:
-                case ModbusItemType.DRIFT_CHECK_12R:
+                case ModbusItemType.SCDOW:
+                case ModbusItemType.SCSEC:
+                case ModbusItemType.SCMIN:
+                case ModbusItemType.RESULT:
+                case ModbusItemType.SCHR:
+                case ModbusItemType.CURRENTSTREAM:
+                case ModbusItemType.CLEARALARM:
                     if (address >= 40000 && address <= 49999)
                     {
                         isValid = true;
@@ -981,7 +981,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "4xxxx";
                     break;
-                case ModbusItemType.BOOL_STATUS:
+                case ModbusItemType.ALARM:
                     if (address >= 0 && address <= 9999)
                     {
                         isValid = true;
@@ -989,7 +989,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx";
                     break;
-                case ModbusItemType.INT_STATUS:
+                case ModbusItemType.ANALYZERSTATUS:
                     if (address >= 0 && address <= 9999)
                     {
                         isValid = true;
@@ -997,7 +997,7 @@ namespace Siemens.MelveTra.GC.Model
 
                     rangeInfo = "0xxxx";
                     break;
-                case ModbusItemType.COMMAND_RESULT:
+                case ModbusItemType.PROGRAMRUN:
                     if (address >= 0 && address <= 9999)
                     {
                         isValid = true;
@@ -1097,7 +1097,7 @@ namespace Siemens.MelveTra.GC.Model
 
             // An INT_READ_WRITE item with INTEGER data always goes out with stream 0, whatever
             // StreamId holds.
-            if (dto.ItemType == ModbusItemType.INT_READ_WRITE && dto.DataType == ModbusDataType.INTEGER)
+            if (dto.ItemType == ModbusItemType.SKIPSTREAM && dto.DataType == ModbusDataType.Integer)
             {
                 dto._streamId = 0;
             }
@@ -1130,7 +1130,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(slaveAddressProperty, 1);
             LoadProperty(descriptionProperty, string.Empty);
             LoadProperty(hostTagnameProperty, analyzer.Name);
-            LoadProperty(itemTypeProperty, ModbusItemType.RESULT_SCALE);
+            LoadProperty(itemTypeProperty, ModbusItemType.EUHI);
             // A parent analyzer without an id is stored as analyzer id 0.
             if(analyzer.Id.HasValue)
                 LoadProperty(analyzerIdProperty, analyzer.Id);
@@ -1139,7 +1139,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(applicationIdProperty, 0);
             LoadProperty(streamIdProperty, 0);
             LoadProperty(resultIdProperty, 0);
-            LoadProperty(dataTypeProperty, ModbusDataType.FLOAT_BADC);
+            LoadProperty(dataTypeProperty, ModbusDataType.SwappedReal);
             LoadProperty(valueProperty, string.Empty);
             LoadProperty(initialValueProperty, string.Empty);
             LoadProperty(modbusRegisterAddressProperty, modbusRegisterAddress);

@@ -59,7 +59,7 @@ namespace Siemens.MelveTra.GC.Model
             GcModbusMapItem modbusMapItem = GcModbusMapItem.CreateModbusMapItem(
                 ParentAnalyzer,
             nextModbusId, nextModbusRegisterAddress);
-            modbusMapItem.ItemType = ModbusItemType.Euhi;
+            modbusMapItem.ItemType = ModbusItemType.EUHI;
 
             modbusMapItem.AnalyzerId = baseResult.AnalyzerId;
             modbusMapItem.ApplicationId = baseResult.ApplicationId;
@@ -67,7 +67,7 @@ namespace Siemens.MelveTra.GC.Model
             modbusMapItem.ResultId = baseResult.ResultId;
             modbusMapItem.HostTagname = baseResult.HostTagname;
 
-            modbusMapItem.DataType = ModbusDataType.FloatingPoint4Octets;
+            modbusMapItem.DataType = ModbusDataType.Real;
 
             // An existing link on the base result keeps its address; otherwise the freshly found
             // address becomes the link.
@@ -104,7 +104,7 @@ namespace Siemens.MelveTra.GC.Model
         private GcModbusMapItem FindResultForEuhi(GcModbusMapItem item)
             {
             if ((item != null)
-                && (item.ItemType == ModbusItemType.Euhi))
+                && (item.ItemType == ModbusItemType.EUHI))
                 {
                 // When several entries share that EuhiAddress, only the first is returned.
                 return this.FirstOrDefault(p => p.EuhiAddress == item.ModbusRegisterAddress);

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 
 using Csla;
-using Csla.Data;
 using Csla.Validation;
 
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 
 using Csla;
-using Csla.Data;
 using Csla.Validation;
 
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
@@ -101,7 +100,7 @@ namespace Siemens.MelveTra.GC.Model
                         IsReadOnly = true;
                     }
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Add)
+                else if (e.NotificationType == ActiveDataNotificationType.Insert)
                 {
                     GcModbusMapItemState item = GcModbusMapItemState.BuildModbusMapItemState(_ads.Analyzer, dto);
                     // Events are turned back on before the add, so bound views see the new

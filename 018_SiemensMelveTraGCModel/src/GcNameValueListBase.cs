@@ -1,7 +1,6 @@
 namespace Siemens.MelveTra.GC.Model
 {
     using System;
-    using Siemens.MelveTra.GC.BusinessLogic.Manager;
 
     /// <summary>
     /// Common base for name/value lookups; adds nothing yet.

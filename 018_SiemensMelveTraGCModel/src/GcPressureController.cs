@@ -584,17 +584,17 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(idProperty, d.ProposedId);
             LoadProperty(nameProperty, d.ProposedName);
             // psi is used as the default display unit.
-            UnitsTypePressure un = UnitsTypePressure.psi;
+            UnitsTypePressure un = UnitsTypePressure.PSig;
             var appsettings = UnityProvider.Container.Resolve<IBaseApplicationSettingsService>();
             // A new channel's display unit follows the application-wide pressure setting. Any
             // unmapped setting falls back to psi.
             switch (appsettings.PressureUnit)
             {
-                case PressureUnits.Inhg: un = UnitsTypePressure.inhg; break;
-                case PressureUnits.Mmhg: un = UnitsTypePressure.mmhg; break;
-                case PressureUnits.ePsig: un = UnitsTypePressure.psi; break;
-                case PressureUnits.eKPa: un = UnitsTypePressure.kpa; break;
-                default: un = UnitsTypePressure.psi; break;
+                case PressureUnits.eBar: un = UnitsTypePressure.Bar; break;
+                case PressureUnits.eKgsPerSq_cm: un = UnitsTypePressure.Kgcm2; break;
+                case PressureUnits.ePsig: un = UnitsTypePressure.PSig; break;
+                case PressureUnits.eKPa: un = UnitsTypePressure.KPa; break;
+                default: un = UnitsTypePressure.PSig; break;
             }
 
             LoadProperty(unitsTypeProperty, un);
@@ -726,13 +726,13 @@ namespace Siemens.MelveTra.GC.Model
             // enums must stay in step when a unit is added.
             switch (unit)
             {
-                case UnitsTypePressure.psi:
+                case UnitsTypePressure.PSig:
                     return UnitConversion.PressureUnit.psi;
-                case UnitsTypePressure.mmhg:
-                    return UnitConversion.PressureUnit.MmHg;
-                case UnitsTypePressure.inhg:
-                    return UnitConversion.PressureUnit.InHg;
-                case UnitsTypePressure.kpa:
+                case UnitsTypePressure.Kgcm2:
+                    return UnitConversion.PressureUnit.kgcm2;
+                case UnitsTypePressure.Bar:
+                    return UnitConversion.PressureUnit.bar;
+                case UnitsTypePressure.KPa:
                     return UnitConversion.PressureUnit.kPa;
                 default:
                     // Any unit that is not one of the four listed maps to None. The conversion

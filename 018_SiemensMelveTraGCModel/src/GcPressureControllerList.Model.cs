@@ -45,7 +45,7 @@ namespace Siemens.MelveTra.GC.Model
             // 30 to 39.
             if (keyClash == true)
             {
-                item.Id = alreadyUsedIds.GetNextLowestIdInsideRange(30, 39);
+                item.Id = NumericHelper.GetNextLowestIdInsideRange(alreadyUsedIds, 30, 39);
             }
             this.Add(item);
 

@@ -250,7 +250,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(loopProperty, 0);
             LoadProperty(unitProperty, 0);
             LoadProperty(addressProperty, string.Empty);
-            LoadProperty(typeProperty, PrinterType.Undefined);
+            LoadProperty(typeProperty, PrinterType.NULL);
             // LastUsed starts empty for a new setting.
             LoadProperty(lastUsedProperty, (DateTime?)null);
             

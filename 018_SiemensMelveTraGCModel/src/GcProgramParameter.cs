@@ -174,7 +174,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(nameProperty, string.Empty);
             LoadProperty(valueProperty, string.Empty);
             LoadProperty(idInQueriedTableProperty, null);
-            LoadProperty(tableToQueryProperty, ProgramParameterTableToQueryType.EQPM);
+            LoadProperty(tableToQueryProperty, ProgramParameterTableToQueryType.NULL);
             log.Debug(msg => "End");
         }
 

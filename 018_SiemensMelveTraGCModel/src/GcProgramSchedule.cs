@@ -214,7 +214,7 @@ namespace Siemens.MelveTra.GC.Model
             // Left null so no unit count is implied until one is set.
             LoadProperty(numberOfUnitsProperty, null);
             LoadProperty(timeUnitProperty, ProgramScheduleTimeUnitType.Day);
-            LoadProperty(scheduleModeProperty, ProgramScheduleMode.Active);
+            LoadProperty(scheduleModeProperty, ProgramScheduleMode.Cyclic);
 
             //  run checks
             ValidationRules.CheckRules();

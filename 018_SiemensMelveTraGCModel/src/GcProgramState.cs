@@ -1,7 +1,6 @@
 using System;
 using Csla;
 using Siemens.MelveTra.GC.CommonUtilities;
-using GcMethodCalculation.GcSpecification;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 
 namespace Siemens.MelveTra.GC.Model

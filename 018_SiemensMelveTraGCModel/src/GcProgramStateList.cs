@@ -66,7 +66,7 @@ namespace Siemens.MelveTra.GC.Model
             if (e.ValueObject != null)
             {
                 var dto = e.ValueObject;
-                if (e.NotificationType == ActiveDataNotificationType.Updated)
+                if (e.NotificationType == ActiveDataNotificationType.Update)
                 {
                     var gcBh = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId && p.Id == dto.Id && p.Instance==dto.Instance);
                     if (gcBh != null)
@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.Model
                         this.IsReadOnly = true;
                     }
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Inserted)
+                else if (e.NotificationType == ActiveDataNotificationType.Insert)
                 {
                     GcProgramState gcBh = GcProgramState.BuildProgramState(_ads.Analyzer, dto);
                     // Turned on again here, though Child_Fetch already restored it, so the Add
@@ -90,7 +90,7 @@ namespace Siemens.MelveTra.GC.Model
                     this.Add(gcBh);
                     this.IsReadOnly = true;
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Deleted)
+                else if (e.NotificationType == ActiveDataNotificationType.Delete)
                 {
                     GcProgramState gcBh = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId && p.Id == dto.Id && p.Instance == dto.Instance);
                     if (gcBh != null)

@@ -1,9 +1,8 @@
 using System;
 using Csla;
-using Csla.Data;
 using Csla.Validation;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.AnalyzerStatusInterface;
+using Siemens.MelveTra.GC.Network.AnalyzerStatusInterface;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System.Linq.Expressions;
 using System.Linq;
@@ -154,11 +153,11 @@ namespace Siemens.MelveTra.GC.Model
             MarkAsChild();
             LoadProperty(IdProperty, id);
             LoadProperty(NameProperty, string.Empty);
-            LoadProperty(TypeProperty, RemoteAnalyzerType.Undefined);
+            LoadProperty(TypeProperty, RemoteAnalyzerType.Unknown);
             LoadProperty(IpAdddressProperty, string.Empty);
             LoadProperty(LoopProperty, default(Int32?));
             LoadProperty(UnitProperty, default(Int32?));
-            LoadProperty(StatusProperty, RemoteAnalyzerStatus.NotDetermined);
+            LoadProperty(StatusProperty, RemoteAnalyzerStatus.Unknown);
             LoadProperty(VersionProperty, string.Empty);
             LoadProperty(LastBroadcastProperty, default(DateTime?));
             wrapper.Debug(msg => "End");

@@ -1,6 +1,5 @@
 using System;
 using Csla;
-using Csla.Data;
 using System.Collections.Generic;
 using System.Linq;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;

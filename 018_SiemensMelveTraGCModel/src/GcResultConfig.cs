@@ -5,8 +5,6 @@ namespace Siemens.MelveTra.GC.Model
   using System.Linq;
 
   using Csla;
-  using Csla.DataPortalClient;
-  using Csla.Serialization;
   using Csla.Validation;
 
   using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
@@ -782,7 +780,7 @@ namespace Siemens.MelveTra.GC.Model
       LoadProperty(peakIdProperty, (int?)null);
       // New results default to a peak type with no method, channel or program, and a host high
       // range of 100.0.
-      LoadProperty(resultTypeProperty, ResultType.Peak);
+      LoadProperty(resultTypeProperty, ResultType.LocalMaxum);
       LoadProperty(methodIdProperty, (int?)null);
       LoadProperty(channelProperty, (int?)null);
       LoadProperty(programIdProperty, (int?)null);

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Csla;
-using Csla.Serialization;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System.Diagnostics.CodeAnalysis;

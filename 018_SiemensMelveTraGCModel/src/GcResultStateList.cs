@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using System.Linq;
 using Csla;
-using Csla.Serialization;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 

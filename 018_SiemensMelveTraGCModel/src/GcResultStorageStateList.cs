@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Csla;
-using Csla.Serialization;
-using Csla.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 
@@ -112,7 +110,7 @@ namespace Siemens.MelveTra.GC.Model
 			{
 				// Modified and Deleted find their target by ApplicationId alone, so when several
 				// items share one ApplicationId only the first match is refreshed or removed.
-				if (e.NotificationType == ActiveDataNotificationType.Modified)
+				if (e.NotificationType == ActiveDataNotificationType.Update)
 				{
 					// set the property values
 					var item = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId);
@@ -124,7 +122,7 @@ namespace Siemens.MelveTra.GC.Model
                         IsReadOnly = true;
                     }
 				}
-				else if (e.NotificationType == ActiveDataNotificationType.Created)
+				else if (e.NotificationType == ActiveDataNotificationType.Insert)
 				{
 					// A Created item is built with the analyzer held by the data source, since the
 					// one passed to Child_Fetch is not kept.
@@ -138,7 +136,7 @@ namespace Siemens.MelveTra.GC.Model
 				    Add(item);
 				    IsReadOnly = true;
 				}
-				else if (e.NotificationType == ActiveDataNotificationType.Deleted)
+				else if (e.NotificationType == ActiveDataNotificationType.Delete)
 				{
 					var item = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId);
 					if (item != null)

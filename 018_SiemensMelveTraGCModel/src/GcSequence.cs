@@ -222,7 +222,7 @@ namespace Siemens.MelveTra.GC.Model
           return false;
         }
 
-        return Type != SequenceType.LineSelection && Type != SequenceType.ReturnSequence;
+        return Type != SequenceType.NULL && Type != SequenceType.Unknown;
       }
     }
 
@@ -520,7 +520,7 @@ namespace Siemens.MelveTra.GC.Model
       this.Id = sequenceList.Any() ? sequenceList.Max(seq => seq.Id) + 1 : 1;
 
       // LoadProperty keeps the default type from raising change events on a new object.
-      LoadProperty(TypeProperty, SequenceType.Both);
+      LoadProperty(TypeProperty, SequenceType.MixedSequence);
 
       eh.Exit();
     }

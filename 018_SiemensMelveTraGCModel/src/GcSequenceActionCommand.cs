@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Csla;
-using Csla.Serialization;
-using Csla.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 
@@ -95,7 +93,7 @@ namespace Siemens.MelveTra.GC.Model
             cmd._sequenceId = sequence.Id;
             // A calibration sequence sends the calibrate flag; any other sequence type leaves it
             // false.
-            if (sequence.Type == SequenceType.Calibration)  // Special command for calibrations
+            if (sequence.Type == SequenceType.CalibrationSequence)  // Special command for calibrations
                 cmd._isCalibrate = true;
             
             cmd = DataPortal.Execute(cmd);

@@ -183,7 +183,7 @@ namespace Siemens.MelveTra.GC.Model
             get
             {
                 SequenceEntryRunType value = this.RunType;
-                if ((value & SequenceEntryRunType.Process) != SequenceEntryRunType.NotDefined)
+                if ((value & SequenceEntryRunType.Process) != SequenceEntryRunType.Undefined)
                     return true;
                 else
                     return false;
@@ -195,7 +195,7 @@ namespace Siemens.MelveTra.GC.Model
             get
             {
                 SequenceEntryRunType value = this.RunType;
-                if ((value & SequenceEntryRunType.Calibration) != SequenceEntryRunType.NotDefined)
+                if ((value & SequenceEntryRunType.Calibration) != SequenceEntryRunType.Undefined)
                     return true;
                 else
                     return false;
@@ -432,7 +432,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(methodIdProperty, methodId);
             LoadProperty(streamIdProperty, streamId);
             LoadProperty(Curr_calProperty, 0);
-            LoadProperty(runTypeProperty, SequenceEntryRunType.NotDefined);
+            LoadProperty(runTypeProperty, SequenceEntryRunType.Undefined);
             LoadProperty(enableOnCreateProperty, false);
 
             eh.Exit();

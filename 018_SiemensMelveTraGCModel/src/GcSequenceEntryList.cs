@@ -89,21 +89,21 @@ namespace Siemens.MelveTra.GC.Model
       // ValAfterCalAccepted, and Normal or any other kind gets Every.
       switch (parentSequence.Type)
       {
-        case SequenceType.Reference:
-          gcSequenceEntry.RunType = SequenceEntryRunType.RefEveryNSequences;
+        case SequenceType.MixedSequence:
+          gcSequenceEntry.RunType = SequenceEntryRunType.Calibration;
           break;
-        case SequenceType.Verification:
-          gcSequenceEntry.RunType = SequenceEntryRunType.ValAfterCalAccepted;
+        case SequenceType.ValidationSequence:
+          gcSequenceEntry.RunType = SequenceEntryRunType.Calibration;
           break;
-        case SequenceType.Calibration:
-          gcSequenceEntry.RunType = SequenceEntryRunType.RefEveryNSequences;
+        case SequenceType.CalibrationSequence:
+          gcSequenceEntry.RunType = SequenceEntryRunType.Calibration;
           break;
-        case SequenceType.BtexRq:
-          gcSequenceEntry.RunType = SequenceEntryRunType.RefEveryNSequences;
+        case SequenceType.Unknown:
+          gcSequenceEntry.RunType = SequenceEntryRunType.Calibration;
           break;
-        case SequenceType.Normal:
+        case SequenceType.ProcessSequence:
         default:
-          gcSequenceEntry.RunType = SequenceEntryRunType.Every;
+          gcSequenceEntry.RunType = SequenceEntryRunType.Process;
           break;
       }
       this.Add(gcSequenceEntry);

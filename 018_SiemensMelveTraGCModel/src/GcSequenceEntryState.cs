@@ -3,8 +3,6 @@ using System.Linq;
 using Csla;
 
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.CommunicationLib;
-using Siemens.MelveTra.GC.Configuration;
 using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.Model
@@ -185,11 +183,11 @@ namespace Siemens.MelveTra.GC.Model
                     case "Curr":
                     case "C,N":
                     case "C,S":
-                        return SequenceEntryScreenStatus.REMProgCurr;
+                        return SequenceEntryScreenStatus.Current;
                     default:
                         break;
                 }
-                return SequenceEntryScreenStatus.None;
+                return SequenceEntryScreenStatus.NoStatus;
             }
             if (streamState != null && streamState.Value == 0)
             {
@@ -198,13 +196,13 @@ namespace Siemens.MelveTra.GC.Model
                     case "Curr":
                     case "C,N":
                     case "C,S":
-                        return SequenceEntryScreenStatus.REMProgCurr;
+                        return SequenceEntryScreenStatus.Current;
                     case "Alwy":
-                        return SequenceEntryScreenStatus.LocalOnly;
+                        return SequenceEntryScreenStatus.Always;
                     default:
                         break;
                 }
-                return SequenceEntryScreenStatus.None;
+                return SequenceEntryScreenStatus.NoStatus;
             }
             else if (streamState != null && streamState.Value != 0)
             {
@@ -213,18 +211,18 @@ namespace Siemens.MelveTra.GC.Model
                     case "Curr":
                     case "C,N":
                     case "C,S":
-                        return SequenceEntryScreenStatus.LocalProgress;
+                        return SequenceEntryScreenStatus.CurNext;
                     case "Step":
                     case "Once":
-                        return SequenceEntryScreenStatus.LocalAdvancable;
+                        return SequenceEntryScreenStatus.Next;
                     case "Alwy":
-                        return SequenceEntryScreenStatus.LocalOnly;
+                        return SequenceEntryScreenStatus.Always;
                     default:
                         break;
                 }
-                return SequenceEntryScreenStatus.None;
+                return SequenceEntryScreenStatus.NoStatus;
             }
-            return SequenceEntryScreenStatus.None;
+            return SequenceEntryScreenStatus.NoStatus;
         }
 
         #endregion

@@ -4,10 +4,7 @@ using System.Linq;
 using Csla;
 
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.CommunicationLib;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.Configuration;
-using Siemens.MelveTra.GC.Library.CommLib.Indexer;
 
 namespace Siemens.MelveTra.GC.Model
 {
@@ -62,7 +59,7 @@ namespace Siemens.MelveTra.GC.Model
             {
                 switch (e.NotificationType)
                 {
-                    case ActiveDataNotificationType.Change:
+                    case ActiveDataNotificationType.Update:
                         GcSequenceEntryState state = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId && p.SequenceId == dto.SequenceId && p.Index == dto.Index);
                         if (state != null)
                         {
@@ -70,14 +67,14 @@ namespace Siemens.MelveTra.GC.Model
                             return;
                         }
                         break;
-                    case ActiveDataNotificationType.Create:
+                    case ActiveDataNotificationType.Insert:
                         GcSequenceEntryState child = GcSequenceEntryState.BuildGcSequenceEntry(_ads.Analyzer, dto);
                         this.RaiseListChangedEvents = true;
                         IsReadOnly = false;
                         Add(child);
                         IsReadOnly = true;
                         break;
-                    case ActiveDataNotificationType.Destroy:
+                    case ActiveDataNotificationType.Delete:
                         GcSequenceEntryState old = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId && p.SequenceId == dto.SequenceId && p.Index == dto.Index);
                         if (old != null)
                         {

@@ -7,7 +7,6 @@ using System.Xml.Schema;
 using Microsoft.Win32.SafeHandles;
 
 using Csla;
-using Csla.Data;
 
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Csla;
 using Csla.Core;
-using Csla.Data;
 using Csla.Security;
 using Csla.Validation;
 using Siemens.MelveTra.GC.CommonUtilities;
@@ -73,7 +72,7 @@ namespace Siemens.MelveTra.GC.Model
                 {
                     bool isValid = true;
                     // A port whose default usage is the printer cannot be switched to RS-485.
-                    if ((obj.Standard == SerialCommunicationStandard.Rs485) && (obj.DefaultUsage == SerialPortDefaultUsage.Printer))
+                    if ((obj.Standard == SerialCommunicationStandard.RS485) && (obj.DefaultUsage == SerialPortDefaultUsage.Printer))
                         {
 
                         isValid = false;
@@ -153,20 +152,20 @@ namespace Siemens.MelveTra.GC.Model
                 SetProperty<SerialCommunicationStandard>(standardProperty, value);
                 // On V1MultiPort hardware, RS-422 goes on Com5 and RS-485 on Com6, and the port is
                 // moved to match.
-                if (ParentAnalyzer.Capabilities.Capabilities.SerialInterfaceHardware == SerialInterfaceType.V1MultiPort)
+                if (ParentAnalyzer.Capabilities.Capabilities.SerialInterfaceHardware == SerialInterfaceType.MaxumCac4)
                     {
-                    if (value == SerialCommunicationStandard.Rs422)
+                    if (value == SerialCommunicationStandard.RS232)
                         {
-                        if (PortNumber == PortId.Com6)
+                        if (PortNumber == PortId.RS_485)
                             {
-                            SetProperty<PortId>(portNumberProperty, PortId.Com5);
+                            SetProperty<PortId>(portNumberProperty, PortId.RS_232);
                             }
                         }
-                    if (value == SerialCommunicationStandard.Rs485)
+                    if (value == SerialCommunicationStandard.RS485)
                         {
-                        if (PortNumber == PortId.Com5)
+                        if (PortNumber == PortId.RS_232)
                             {
-                            SetProperty<PortId>(portNumberProperty, PortId.Com6);
+                            SetProperty<PortId>(portNumberProperty, PortId.RS_485);
                             }
                         }
 
@@ -332,7 +331,7 @@ namespace Siemens.MelveTra.GC.Model
                 GcSerialSetting AnalyzerSerialSetting = GcSerialSetting.BuildGcSerialSetting(analyzer, item);
 
                 // Esp ports are skipped here, so they are not edited or saved through this list.
-                if (AnalyzerSerialSetting.DefaultUsage != SerialPortDefaultUsage.Esp)
+                if (AnalyzerSerialSetting.DefaultUsage != SerialPortDefaultUsage.NotUsed)
                     this.Add(AnalyzerSerialSetting);
                 }
 
@@ -357,7 +356,7 @@ namespace Siemens.MelveTra.GC.Model
 
                 // Esp ports are left out here just as in Child_Fetch, so a new list and a fetched
                 // list hold the same ports.
-                if (AnalyzerSerialSetting.DefaultUsage != SerialPortDefaultUsage.Esp)
+                if (AnalyzerSerialSetting.DefaultUsage != SerialPortDefaultUsage.NotUsed)
                     this.Add(AnalyzerSerialSetting);
                 }
 

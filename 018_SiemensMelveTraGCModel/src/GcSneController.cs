@@ -240,15 +240,15 @@ namespace Siemens.MelveTra.GC.Model
             // dirty.
             LoadProperty(idProperty, 0);
             LoadProperty(nameProperty, string.Empty);
-            LoadProperty(typeProperty, SneType.External);
+            LoadProperty(typeProperty, SneType.Unknown);
             LoadProperty(serialNumberProperty, string.Empty);
             LoadProperty(sneVersionProperty, string.Empty);
             LoadProperty(osVersionProperty, string.Empty);
-            LoadProperty(statusProperty, SneStatusType.New);
+            LoadProperty(statusProperty, SneStatusType.NotInitializedByFirstCommunication);
             LoadProperty(sneConfigProperty, default(int?));
             LoadProperty(simulationProperty, default(int?));
-            LoadProperty(loadOptionProperty, SneLoadOptionType.TakeoverOnly);
-            LoadProperty(loadStatusProperty, SneLoadStatusType.Takeover);
+            LoadProperty(loadOptionProperty, SneLoadOptionType.Unknown);
+            LoadProperty(loadStatusProperty, SneLoadStatusType.Unknown);
             LoadProperty(simMethodProperty, default(bool?));
             trace.Debug(msg => "End");
         }

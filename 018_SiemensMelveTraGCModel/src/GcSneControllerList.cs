@@ -5,7 +5,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.Culture;
 #endregion
 
 namespace Siemens.MelveTra.GC.Model

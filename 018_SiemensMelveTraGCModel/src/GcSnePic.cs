@@ -4,7 +4,6 @@ using System;
 using Csla;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.Culture;
 #endregion
 
 namespace Siemens.MelveTra.GC.Model

@@ -84,14 +84,14 @@ namespace Siemens.MelveTra.GC.Model
                 IDtoGcSnePic dto = e.ValueObject;
                 switch (e.NotificationType)
                 {
-                    case ActiveDataNotificationType.Edit:
+                    case ActiveDataNotificationType.Update:
                         GcSnePic pic = this.FirstOrDefault(p => p.HardwareId == dto.HardwareId);
                         if (pic != null)
                         {
                             pic.Refresh(dto);
                         }
                         break;
-                    case ActiveDataNotificationType.Add:
+                    case ActiveDataNotificationType.Insert:
                         {
                             GcSnePic item = GcSnePic.BuildSnePic(_ads.Analyzer, this, dto);
                             // Change events are switched on so bound views see the new item at
@@ -102,7 +102,7 @@ namespace Siemens.MelveTra.GC.Model
                             IsReadOnly = true;
                         }
                         break;
-                    case ActiveDataNotificationType.Remove:
+                    case ActiveDataNotificationType.Delete:
                         GcSnePic s = this.FirstOrDefault(p => p.HardwareId == dto.HardwareId);
                         if (s != null)
                         {

@@ -5,7 +5,7 @@ using Csla;
 using Csla.Validation;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using GcNet.DataLogger.Contracts;
+using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
 
 namespace Siemens.MelveTra.GC.Model
 {
@@ -212,11 +212,11 @@ namespace Siemens.MelveTra.GC.Model
             // LoadProperty sets values without running rules or marking the object dirty, so the
             // defaults below do not count as user edits.
             LoadProperty(idProperty, id);
-            LoadProperty(statusOptionProperty, StatusOptionType.NO);
+            LoadProperty(statusOptionProperty, StatusOptionType.NULL);
             LoadProperty(sourceKeyProperty, string.Empty);
-            LoadProperty(sourceAttributeProperty, SourceAttributeType.IN);
+            LoadProperty(sourceAttributeProperty, SourceAttributeType.NULL);
             LoadProperty(nameProperty, string.Empty);
-            LoadProperty(scanOptionProperty, ScanOptionType.IMM);
+            LoadProperty(scanOptionProperty, ScanOptionType.StoredAtEndOfCycle);
             // Action, MaxValues and ParamOffset start unset rather than at zero.
             LoadProperty(actionProperty, null);
             LoadProperty(maxValuesProperty, null);

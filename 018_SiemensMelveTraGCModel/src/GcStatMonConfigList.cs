@@ -4,7 +4,7 @@ using System.Linq;
 using Csla;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using GcNet.DataLogger.Contracts;
+using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
 
 namespace Siemens.MelveTra.GC.Model
 {

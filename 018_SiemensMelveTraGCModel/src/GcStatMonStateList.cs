@@ -58,7 +58,7 @@ namespace Siemens.MelveTra.GC.Model
             var dto = e.ValueObject;
             if (dto != null)
             {
-                if (e.NotificationType == ActiveDataNotificationType.Updated)
+                if (e.NotificationType == ActiveDataNotificationType.Update)
                 {
                     var elem = this.FirstOrDefault(p => p.Id == dto.Id);
                     if (elem != null)
@@ -66,7 +66,7 @@ namespace Siemens.MelveTra.GC.Model
                         elem.Refresh(dto);
                     }
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Inserted)
+                else if (e.NotificationType == ActiveDataNotificationType.Insert)
                 {
                     var elemObject = GcStatMonState.BuildStatMonState(_ads.Analyzer, this, dto);
                     // Turned on so bound views are told about the inserted row.
@@ -75,7 +75,7 @@ namespace Siemens.MelveTra.GC.Model
                     this.Add(elemObject);
                     this.IsReadOnly = true;
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Deleted)
+                else if (e.NotificationType == ActiveDataNotificationType.Delete)
                 {
                     var elem = this.FirstOrDefault(p => p.Id == dto.Id);
                     if (elem != null)

@@ -288,7 +288,7 @@ namespace Siemens.MelveTra.GC.Model
             g.Refresh(dto);
           }
         }
-        else if (e.NotificationType == ActiveDataNotificationType.Create)
+        else if (e.NotificationType == ActiveDataNotificationType.Insert)
         {
           // The list is read-only between changes, so it is opened only for the single Add and
           // closed again straight after.

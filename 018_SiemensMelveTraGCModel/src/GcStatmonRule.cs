@@ -148,7 +148,7 @@ namespace Siemens.MelveTra.GC.Model
             MarkAsChild();
             this.LoadProperty(idProperty, 1);
             this.LoadProperty(ruleNumberProperty, ruleId);
-            this.LoadProperty(ruleTypeProperty, RuleType.Undefined);
+            this.LoadProperty(ruleTypeProperty, RuleType.NULL);
             // Factor1__ is not loaded here, so it stays at its default until Factor1 or Factor1__
             // is set.
             this.LoadProperty(factor1Property, (double?)null);

@@ -46,7 +46,7 @@ namespace Siemens.MelveTra.GC.Model
                 if (accessor != null)
                 {
                     accessor.SetConnection(_connection);
-                    accessor.Execute(_applicationId, _streamId, StreamCommandType.LogicOff);
+                    accessor.Execute(_applicationId, _streamId, StreamCommandType.PreDeleteStream);
                 }
             }
         }

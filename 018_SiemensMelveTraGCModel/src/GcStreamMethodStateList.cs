@@ -89,7 +89,7 @@ namespace Siemens.MelveTra.GC.Model
             if (e.ValueObject != null)
             {
                 IDtoGcStreamMethodState dto = e.ValueObject;
-                if (e.NotificationType == ActiveDataNotificationType.ValueChanged)
+                if (e.NotificationType == ActiveDataNotificationType.Update)
                 {
                     // A change for a stream/method that is not in the list is dropped, not added.
                     GcStreamMethodState item = this.FirstOrDefault(p => p.StreamId == dto.StreamId
@@ -100,7 +100,7 @@ namespace Siemens.MelveTra.GC.Model
                         item.Refresh(dto);
                     }
                 } 
-                else if (e.NotificationType == ActiveDataNotificationType.NewObject)
+                else if (e.NotificationType == ActiveDataNotificationType.Insert)
                 {
                     GcStreamMethodState newItem = GcStreamMethodState.BuildStreamMethodState(_ads.Analyzer, dto);
                     // Unlike the fetch, events stay on here so bound views see the added item.
@@ -117,7 +117,7 @@ namespace Siemens.MelveTra.GC.Model
                         IsReadOnly = true;
                     }
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.DeleteObject)
+                else if (e.NotificationType == ActiveDataNotificationType.Delete)
                 {
                     // A delete for an item that is not in the list does nothing.
                     GcStreamMethodState item = this.FirstOrDefault(p => p.StreamId == dto.StreamId

@@ -134,7 +134,7 @@ namespace Siemens.MelveTra.GC.Model
         /// </summary>
         GcAlarmType GetAlarmType(IDtoGcStreamState dto)
         {
-            GcAlarmType result = GcAlarmType.None;
+            GcAlarmType result = GcAlarmType.OK;
             if (dto.CurrentError > 0)
             {
                 result = GcAlarmType.Error;
@@ -188,7 +188,7 @@ namespace Siemens.MelveTra.GC.Model
         /// </summary>
         GcAlarmType GetPreviousAlarmType(IDtoGcStreamState dto)
         {
-            GcAlarmType result = GcAlarmType.None;
+            GcAlarmType result = GcAlarmType.OK;
             if (dto.PreviousError > 0)
             {
                 result = GcAlarmType.Error;

@@ -89,7 +89,7 @@ namespace Siemens.MelveTra.GC.Model
         {
             if (e.ValueObject != null)
             {
-                if (e.NotificationType == ActiveDataNotificationType.Changed)
+                if (e.NotificationType == ActiveDataNotificationType.Update)
                 {
                     // A change for an item that is not in the list is ignored. It is not added.
                     var tmp = (from p in this where p.Id == e.ValueObject.Id && p.ApplicationId == e.ValueObject.ApplicationId select p).FirstOrDefault();
@@ -98,7 +98,7 @@ namespace Siemens.MelveTra.GC.Model
                         tmp.Refresh(e.ValueObject);
                     }
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Created)
+                else if (e.NotificationType == ActiveDataNotificationType.Insert)
                 {
                     // Each Created notification is added without a duplicate check. A repeated
                     // notification for the same key adds a second item.
@@ -119,7 +119,7 @@ namespace Siemens.MelveTra.GC.Model
                         IsReadOnly = true;
                     }
                 }
-                else if (e.NotificationType == ActiveDataNotificationType.Deleted)
+                else if (e.NotificationType == ActiveDataNotificationType.Delete)
                 {
                     // Locate item in this list with same id
                     var tmp = (from p in this where p.Id == e.ValueObject.Id && p.ApplicationId == e.ValueObject.ApplicationId select p).FirstOrDefault();

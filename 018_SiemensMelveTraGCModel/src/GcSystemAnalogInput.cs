@@ -65,7 +65,7 @@ namespace Siemens.MelveTra.GC.Model
         }
 
         // internal refreshing of Application containment
-        void IInternalSystemHardwareElement.RefreshApplicationContainment()
+        public void RefreshApplicationContainment()
         {
             // Rebuild rather than patch, so applications that no longer use this input drop out of
             // the list.
@@ -304,7 +304,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(typeProperty, type);
             // Loaded before the decoder so the two agree.
             LoadProperty(hrdwrIdProperty, hardwareId); // do this one first since hardwareIdDecoded depends on this one
-            LoadProperty(dataTypeProperty, IoDataType.SHORT);
+            LoadProperty(dataTypeProperty, IoDataType.MiliAmpere4To20);
             LoadProperty(exclusiveProperty, false);
             hardwareIdDecoded = new HardwareIdDecoder(hardwareId); // do this one after above hrdwrIdProperty // we decode earlier than usual
             eh.Exit();

@@ -49,7 +49,7 @@ namespace Siemens.MelveTra.GC.Model
         /// Unlike getApplicationIdList, this rescans even when a cached list exists, then notifies
         /// bindings of the two derived strings.
         /// </summary>
-        void IInternalSystemHardwareElement.RefreshApplicationContainment()
+        public void RefreshApplicationContainment()
         {
             _applicationIdList = fetchApplicationIdList();
             OnPropertyChanged("ApplicationNames");
@@ -258,7 +258,7 @@ namespace Siemens.MelveTra.GC.Model
             ParentAnalyzer = analyzer;
             this.LoadProperty<Siemens.MelveTra.GC.BusinessLogic.Interfaces.IoType>(typeProperty, type);
             this.LoadProperty<string>(hrdwrIdProperty, hardwareId);
-            this.LoadProperty<Siemens.MelveTra.GC.BusinessLogic.Interfaces.IoDataType>(dataTypeProperty, Siemens.MelveTra.GC.BusinessLogic.Interfaces.IoDataType.Float);
+            this.LoadProperty<Siemens.MelveTra.GC.BusinessLogic.Interfaces.IoDataType>(dataTypeProperty, Siemens.MelveTra.GC.BusinessLogic.Interfaces.IoDataType.MiliAmpere4To20);
             this.LoadProperty<Nullable<bool>>(exclusiveProperty, false);
 
             // Decode now so that SupportsWriteValue and HardwareIdDecoded match the id given at

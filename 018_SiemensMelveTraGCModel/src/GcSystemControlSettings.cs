@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Csla;
+using Csla.Validation;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces.Capabilities;

@@ -194,13 +194,13 @@ namespace Siemens.MelveTra.GC.Model
         /// </summary>
         private GcAlarmType getAnalyzerAlarmType(IDtoGcSystemControlState dto)
         {
-            GcAlarmType type = GcAlarmType.No;
+            GcAlarmType type = GcAlarmType.OK;
 
             // Same test as in GetErrorWarningInfo, so the alarm level and the info text always
             // agree on fault versus warning.
             if (dto.CurrentError != null && dto.CurrentError > 0)
             {
-                type = GcAlarmType.Fault;
+                type = GcAlarmType.Error;
             }
             else if (dto.CurrentWarning != null && dto.CurrentWarning > 0)
             {

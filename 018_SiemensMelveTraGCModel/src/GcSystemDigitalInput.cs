@@ -94,7 +94,7 @@ namespace Siemens.MelveTra.GC.Model {
 			OnPropertyChanged( "ApplicationNames" );
 			OnPropertyChanged( "ApplicationIds" );
 		}
-		void IInternalSystemHardwareElement.RefreshApplicationContainment() {
+		public void RefreshApplicationContainment() {
 			_applicationIdList = fetchApplicationIdList();
 			OnPropertyChanged( "ApplicationNames" );
 			OnPropertyChanged( "ApplicationIds" );

@@ -9,7 +9,6 @@ using Siemens.MelveTra.GC.CommonUtilities;
 
 using Csla;
 using Csla.Core;
-using Csla.Data;
 using Csla.Validation;
 
 
@@ -101,7 +100,7 @@ namespace Siemens.MelveTra.GC.Model
     /// Rebuilds the cache from the analyzer's applications instead of patching it, then notifies
     /// the two derived properties.
     /// </summary>
-    void IInternalSystemHardwareElement.RefreshApplicationContainment()
+    public void RefreshApplicationContainment()
     {
       _applicationIdList = fetchApplicationIdList();
       OnPropertyChanged("ApplicationNames");
@@ -199,7 +198,7 @@ namespace Siemens.MelveTra.GC.Model
       {
         // OptoNetWord outputs always support a scan rate; for all other types it depends on
         // whether the decoded hardware id is remote.
-        if (Type == IoType.OptoNetWord)
+        if (Type == IoType.AdhOptichrom)
         {
           return true;
         }
@@ -415,7 +414,7 @@ namespace Siemens.MelveTra.GC.Model
      
       // The decoder is filled directly here, since LoadProperty does not reset the cached decoder.
       hardwareIdDecoded = new HardwareIdDecoder(hardwareId);
-      int? moduleId = hardwareIdDecoded.ModuleId;
+      string moduleId = hardwareIdDecoded.ModuleId;
 
 
       eh.Exit();

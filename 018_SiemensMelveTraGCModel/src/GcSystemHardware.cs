@@ -195,9 +195,9 @@ namespace Siemens.MelveTra.GC.Model
                 HardwareIdDecoder hardwareIdDecoder = new HardwareIdDecoder(item.HardwareId);
                 HardwareModule module = hardwareIdDecoder.GetHardwareModule();                
                 
-                // Ids that decode to HardwareModule.None are left out, so the set holds only real
+                // Ids that decode to HardwareModule.Nothing are left out, so the set holds only real
                 // modules.
-                if(module != HardwareModule.None) 
+                if(module != HardwareModule.Nothing) 
                     result.Add(module);
             }
         }

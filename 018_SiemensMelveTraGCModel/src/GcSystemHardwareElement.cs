@@ -74,7 +74,7 @@ namespace Siemens.MelveTra.GC.Model
         /// Rebuilds the cache unconditionally, for use after applications change which hardware
         /// they contain.
         /// </summary>
-        void IInternalSystemHardwareElement.RefreshApplicationContainment()
+        public void RefreshApplicationContainment()
         {
             _applicationIdList = fetchApplicationIdList();
 
@@ -210,7 +210,7 @@ namespace Siemens.MelveTra.GC.Model
             // All three conditions must hold; a detector-configuration type whose id lacks this
             // prefix is loaded as a plain hardware element.
             return dto.Type.HasValue &&
-                dto.Type == (int)SystemHardwareType.DetectorConfiguration &&
+                dto.Type == (int)HardwareTyp.Analog &&
                 dto.HardwareId.StartsWith("11:128-255.0-0.7.");
         }
 
@@ -413,7 +413,7 @@ namespace Siemens.MelveTra.GC.Model
 			LoadProperty(picIdProperty, (int?)null);
 			// Newly created elements are always typed as detector configurations, matching the
 			// factory that creates them.
-			LoadProperty(typeProperty, (int)SystemHardwareType.DetectorConfiguration);
+			LoadProperty(typeProperty, (int)HardwareTyp.Analog);
 			LoadProperty(channelProperty, (int?)null);
 
 			eh.Exit();

@@ -32,7 +32,7 @@ namespace Siemens.MelveTra.GC.Model
       DtoGcSysHardwareCriteria crit = new DtoGcSysHardwareCriteria();
       // Each factory differs only in the filter, which decides which kind of hardware element the
       // accessor returns.
-      crit.Filter = HardwareTypFilter.StdSensor;
+      crit.Filter = HardwareTypFilter.Detector;
       return DataPortal.FetchChild<GcSystemHardwareElementList>(crit, analyzer);
     }
 
@@ -44,7 +44,7 @@ namespace Siemens.MelveTra.GC.Model
     public static GcSystemHardwareElementList BuildSystemHardwareTemperatureList(GcAnalyzer analyzer)
     {
       DtoGcSysHardwareCriteria crit = new DtoGcSysHardwareCriteria();
-      crit.Filter = HardwareTypFilter.Temperature;
+      crit.Filter = HardwareTypFilter.TemperatureController;
       return DataPortal.FetchChild<GcSystemHardwareElementList>(crit, analyzer);
     }
     /// <summary>

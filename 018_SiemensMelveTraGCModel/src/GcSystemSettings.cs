@@ -1,8 +1,6 @@
   using System;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.BusinessLogic.Property;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.DataAccess;
 
 using Csla;
 using Csla.Core;

@@ -358,7 +358,7 @@ namespace Siemens.MelveTra.GC.Model
         }
         else
         {
-          if (_internalUnit == UnitsTypeTemperature.FahrenheitCelsius)
+          if (_internalUnit == UnitsTypeTemperature.Fahrenheit)
           {
             if (!relative)
             {
@@ -369,7 +369,7 @@ namespace Siemens.MelveTra.GC.Model
               value = UnitConversion.ConvertRelativeFahrenheitToCelsius(value.Value);
             }
           }
-          if (_internalUnit == UnitsTypeTemperature.CelsiusFahrenheit)
+          if (_internalUnit == UnitsTypeTemperature.Celsius)
           {
             if (!relative)
             {
@@ -401,7 +401,7 @@ namespace Siemens.MelveTra.GC.Model
         }
         else
         {
-          if (_internalUnit == UnitsTypeTemperature.FahrenheitCelsius)
+          if (_internalUnit == UnitsTypeTemperature.Fahrenheit)
           {
             if (!relative)
             {
@@ -412,7 +412,7 @@ namespace Siemens.MelveTra.GC.Model
               return UnitConversion.ConvertRelativeCelsiusToFahrenheit(val.Value);
             }
           }
-          if (_internalUnit == UnitsTypeTemperature.CelsiusFahrenheit)
+          if (_internalUnit == UnitsTypeTemperature.Celsius)
           {
             if (!relative)
             {
@@ -606,13 +606,13 @@ namespace Siemens.MelveTra.GC.Model
       switch (iBaseApplicationSettingsService.TemperatureUnit)
       {
         case TemperatureUnits.Fahrenheit:
-          unitTypeForTemps = UnitsTypeTemperature.FahrenheitCelsius;
+          unitTypeForTemps = UnitsTypeTemperature.Fahrenheit;
           break;
         case TemperatureUnits.Celsius:
-          unitTypeForTemps = UnitsTypeTemperature.CelsiusFahrenheit;
+          unitTypeForTemps = UnitsTypeTemperature.Celsius;
           break;
         default:
-          unitTypeForTemps = UnitsTypeTemperature.FahrenheitCelsius;
+          unitTypeForTemps = UnitsTypeTemperature.Fahrenheit;
           break;
       }
       this.LoadProperty<UnitsTypeTemperature>(UnitsTypeProperty, unitTypeForTemps);

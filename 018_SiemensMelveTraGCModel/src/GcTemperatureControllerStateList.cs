@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Csla;
-using Siemens.MelveTra.CommonUtilities;
-using Siemens.MelveTra.Faults;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 

@@ -11,19 +11,19 @@ namespace Siemens.MelveTra.GC.Model
 {
     public partial class GcTrain
     {
-        public GcTrainElement AssignModule(GcDetector x) { return AssignModule(TrainElementType.GcDetector, x.Id); }
+        public GcTrainElement AssignModule(GcDetector x) { return AssignModule(TrainElementType.Detector, x.Id); }
 
-        public GcTrainElement AssignModule(GcPressureController x) { return AssignModule(TrainElementType.GcPressureController, x.Id); }
+        public GcTrainElement AssignModule(GcPressureController x) { return AssignModule(TrainElementType.Pressure, x.Id); }
 
-        public GcTrainElement AssignModule(GcTemperatureController x) { return AssignModule(TrainElementType.GcTemperatureController, x.Id); }
+        public GcTrainElement AssignModule(GcTemperatureController x) { return AssignModule(TrainElementType.Temperature, x.Id); }
 
-        public GcTrainElement AssignModule(GcAnalogInput x) { return AssignModule(TrainElementType.GcAnalogInput, x.Id); }
+        public GcTrainElement AssignModule(GcAnalogInput x) { return AssignModule(TrainElementType.Ai, x.Id); }
 
-        public GcTrainElement AssignModule(GcAnalogOutput x) { return AssignModule(TrainElementType.GcAnalogOutput, x.Id); }
+        public GcTrainElement AssignModule(GcAnalogOutput x) { return AssignModule(TrainElementType.Ao, x.Id); }
 
-        public GcTrainElement AssignModule(GcDigitalInput x) { return AssignModule(TrainElementType.GcDigitalInput, x.Id); }
+        public GcTrainElement AssignModule(GcDigitalInput x) { return AssignModule(TrainElementType.Di, x.Id); }
 
-        public GcTrainElement AssignModule(GcDigitalOutput x) { return AssignModule(TrainElementType.GcDigitalOutput, x.Id); }
+        public GcTrainElement AssignModule(GcDigitalOutput x) { return AssignModule(TrainElementType.Do, x.Id); }
 
         public GcTrainElement AssignModule(TrainElementType elementType, int modId)
         {
@@ -43,19 +43,19 @@ namespace Siemens.MelveTra.GC.Model
             }
         }
 
-        public void UnassignModule(GcDetector x) { UnassignModule(TrainElementType.GcDetector, x.Id); }
+        public void UnassignModule(GcDetector x) { UnassignModule(TrainElementType.Detector, x.Id); }
 
-        public void UnassignModule(GcPressureController x) { UnassignModule(TrainElementType.GcPressureController, x.Id); }
+        public void UnassignModule(GcPressureController x) { UnassignModule(TrainElementType.Pressure, x.Id); }
 
-        public void UnassignModule(GcTemperatureController x) { UnassignModule(TrainElementType.GcTemperatureController, x.Id); }
+        public void UnassignModule(GcTemperatureController x) { UnassignModule(TrainElementType.Temperature, x.Id); }
 
-        public void UnassignModule(GcAnalogInput x) { UnassignModule(TrainElementType.GcAnalogInput, x.Id); }
+        public void UnassignModule(GcAnalogInput x) { UnassignModule(TrainElementType.Ai, x.Id); }
 
-        public void UnassignModule(GcAnalogOutput x) { UnassignModule(TrainElementType.GcAnalogOutput, x.Id); }
+        public void UnassignModule(GcAnalogOutput x) { UnassignModule(TrainElementType.Ao, x.Id); }
 
-        public void UnassignModule(GcDigitalInput x) { UnassignModule(TrainElementType.GcDigitalInput, x.Id); }
+        public void UnassignModule(GcDigitalInput x) { UnassignModule(TrainElementType.Di, x.Id); }
 
-        public void UnassignModule(GcDigitalOutput x) { UnassignModule(TrainElementType.GcDigitalOutput, x.Id); }
+        public void UnassignModule(GcDigitalOutput x) { UnassignModule(TrainElementType.Do, x.Id); }
 
         public void UnassignModule(TrainElementType elementType, int modId)
         {
@@ -109,19 +109,19 @@ namespace Siemens.MelveTra.GC.Model
             return true;
         }
 
-        public bool IsAssigned(GcDetector x) { return IsAssigned(TrainElementType.GcDetector, x.Id); }
+        public bool IsAssigned(GcDetector x) { return IsAssigned(TrainElementType.Detector, x.Id); }
 
-        public bool IsAssigned(GcPressureController x) { return IsAssigned(TrainElementType.GcPressureController, x.Id); }
+        public bool IsAssigned(GcPressureController x) { return IsAssigned(TrainElementType.Pressure, x.Id); }
 
-        public bool IsAssigned(GcTemperatureController x) { return IsAssigned(TrainElementType.GcTemperatureController, x.Id); }
+        public bool IsAssigned(GcTemperatureController x) { return IsAssigned(TrainElementType.Temperature, x.Id); }
 
-        public bool IsAssigned(GcAnalogInput x) { return IsAssigned(TrainElementType.GcAnalogInput, x.Id); }
+        public bool IsAssigned(GcAnalogInput x) { return IsAssigned(TrainElementType.Ai, x.Id); }
 
-        public bool IsAssigned(GcAnalogOutput x) { return IsAssigned(TrainElementType.GcAnalogOutput, x.Id); }
+        public bool IsAssigned(GcAnalogOutput x) { return IsAssigned(TrainElementType.Ao, x.Id); }
 
-        public bool IsAssigned(GcDigitalInput x) { return IsAssigned(TrainElementType.GcDigitalInput, x.Id); }
+        public bool IsAssigned(GcDigitalInput x) { return IsAssigned(TrainElementType.Di, x.Id); }
 
-        public bool IsAssigned(GcDigitalOutput x) { return IsAssigned(TrainElementType.GcDigitalOutput, x.Id); }
+        public bool IsAssigned(GcDigitalOutput x) { return IsAssigned(TrainElementType.Do, x.Id); }
 
         public bool IsAssigned(TrainElementType modType, int modId)
         {

@@ -5,7 +5,6 @@ namespace Siemens.MelveTra.GC.Model
 
     using Csla;
     using Csla.Core;
-    using Csla.Data;
 
     using CommonUtilities;
     using BusinessLogic.Interfaces;
@@ -73,7 +72,7 @@ namespace Siemens.MelveTra.GC.Model
 
         /// <summary>
         /// Resolves the hardware item this step points to, matching ElementType to the hardware
-        /// list and ElementId to the item's Id. Returns null for TrainElementType.None, for any
+        /// list and ElementId to the item's Id. Returns null for TrainElementType.NULL, for any
         /// type not listed, or when no item in that list has a matching Id.
         /// </summary>
         public object ProxiedObject()
@@ -81,21 +80,21 @@ namespace Siemens.MelveTra.GC.Model
             GcApplicationHardware applicationHardware = ParentApplication.ApplicationHardware;
             switch (this.ElementType)
             {
-                case TrainElementType.AnalogInput:
+                case TrainElementType.Ai:
                     // A null ElementId never equals an int Id, so a step that has no item chosen
                     // yet finds nothing and returns null.
                     return (from hw in applicationHardware.AnalogInputList where hw.Id == this.ElementId select hw).FirstOrDefault();
-                case TrainElementType.AnalogOutput:
+                case TrainElementType.Ao:
                     return (from hw in applicationHardware.AnalogOutputList where hw.Id == this.ElementId select hw).FirstOrDefault();
-                case TrainElementType.DigitalInput:
+                case TrainElementType.Di:
                     return (from hw in applicationHardware.DigitalInputList where hw.Id == this.ElementId select hw).FirstOrDefault();
-                case TrainElementType.DigitalOutput:
+                case TrainElementType.Do:
                     return (from hw in applicationHardware.DigitalOutputList where hw.Id == this.ElementId select hw).FirstOrDefault();
-                case TrainElementType.TemperatureController:
+                case TrainElementType.Temperature:
                     return (from hw in applicationHardware.TemperatureControllerList where hw.Id == this.ElementId select hw).FirstOrDefault();
                 case TrainElementType.Detector:
                     return (from hw in applicationHardware.DetectorList where hw.Id == this.ElementId select hw).FirstOrDefault();
-                case TrainElementType.PressureController:
+                case TrainElementType.Pressure:
                     return (from hw in applicationHardware.PressureControllerList where hw.Id == this.ElementId select hw).FirstOrDefault();
             }
             return null;
@@ -159,7 +158,7 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(idProperty, id);
             // A new step starts with no type and no item, so ProxiedObject returns null and MyName
             // is empty until both are set.
-            LoadProperty(elementTypeProperty, TrainElementType.None);
+            LoadProperty(elementTypeProperty, TrainElementType.NULL);
             LoadProperty(elementIdProperty, default(int?));
             LoadProperty(nameProperty, string.Empty);
             t.Debug(msg => "End");

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Csla;
-using Csla.Data;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System.ComponentModel;
@@ -85,10 +84,10 @@ namespace Siemens.MelveTra.GC.Model
         [SuppressMessage("Microsoft.Reliability", "CA2001:AvoidCallingProblematicMethods", MessageId = "Csla.Library.ApplicationContext.set_GlobalContext(System.Collections.Hashtable)")]
         protected static void AddObjectAuthorizationRules()
         {
-            GcAuthorizationRules.AllowGet(typeof(GcUser), new AuthorizationRoles[]{AuthorizationRoles.ADM_CONFIGURE_W_ACCESS});
-            GcAuthorizationRules.AllowCreate(typeof(GcUser), new AuthorizationRoles[] { AuthorizationRoles.ADM_CONFIGURE_W_ACCESS});
-            GcAuthorizationRules.AllowDelete(typeof(GcUser), new AuthorizationRoles[] { AuthorizationRoles.ADM_CONFIGURE_W_ACCESS});
-            GcAuthorizationRules.AllowEdit(typeof(GcUser), new AuthorizationRoles[] { AuthorizationRoles.ADM_CONFIGURE_W_ACCESS});
+            GcAuthorizationRules.AllowGet(typeof(GcUser), new AuthorizationRoles[]{AuthorizationRoles.ConfigureRole});
+            GcAuthorizationRules.AllowCreate(typeof(GcUser), new AuthorizationRoles[] { AuthorizationRoles.ConfigureRole});
+            GcAuthorizationRules.AllowDelete(typeof(GcUser), new AuthorizationRoles[] { AuthorizationRoles.ConfigureRole});
+            GcAuthorizationRules.AllowEdit(typeof(GcUser), new AuthorizationRoles[] { AuthorizationRoles.ConfigureRole});
         }
 
         protected override void AddBusinessRules()
@@ -211,7 +210,7 @@ namespace Siemens.MelveTra.GC.Model
             // A new user starts with an empty password, which fails ValidPassword until one is
             // entered.
             LoadProperty(passWordProperty, string.Empty);
-            LoadProperty(levelProperty, UserLevelType.DEFAULT);
+            LoadProperty(levelProperty, UserLevelType.Operate);
 
             logger.Debug(msg => "End");
         }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 
 
 using Siemens.MelveTra.GC.CommonUtilities;
 using System.ComponentModel;
+using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
 
 namespace Siemens.MelveTra.GC.Model
 {
@@ -19,5 +21,7 @@ namespace Siemens.MelveTra.GC.Model
         bool? IsCycleLoggingReduced(string IpAddressText, string SerialNumber, string Name);
 
         void SetCycleLoggingReduced(string IpAddressText, string SerialNumber, string Name, bool p);
+
+        List<AnalyzerConfig> AnalyzerConfigs { get; }
     }
 }

@@ -4,9 +4,6 @@ using System.ComponentModel;
 using Csla;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.LanguageManagement;
-using Siemens.MelveTra.GC.AlarmManagement.Model;
-using Siemens.MelveTra.AlarmManagement.Model;
 
 namespace Siemens.MelveTra.GC.Model
 {

@@ -52,50 +52,50 @@ namespace Siemens.MelveTra.GC.Model
             ModbusItemTypes = new Dictionary<ModbusItemType, GcModbusItemTypeInfo>();
 
             // Result is also reused below as the entry for undefined, so changing it changes both.
-            ModbusItemTypes[ModbusItemType.Result] = new GcModbusItemTypeInfo(40001, range_2_3_4_7, false, true, true, true, true, new List<ModbusDataType>() { ModbusDataType.Float, ModbusDataType.Integer, ModbusDataType.UInteger });
-            ModbusItemTypes[ModbusItemType.Basis] = new GcModbusItemTypeInfo(30001, range_3_4____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Short, ModbusDataType.UInteger });
+            ModbusItemTypes[ModbusItemType.RESULT] = new GcModbusItemTypeInfo(40001, range_2_3_4_7, false, true, true, true, true, new List<ModbusDataType>() { ModbusDataType.Real, ModbusDataType.Integer, ModbusDataType.Scaled });
+            ModbusItemTypes[ModbusItemType.CYCLELENGTH] = new GcModbusItemTypeInfo(30001, range_3_4____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Integer, ModbusDataType.Scaled });
             // CalCoef allows only the holding block and a single UShort type.
-            ModbusItemTypes[ModbusItemType.CalCoef] = new GcModbusItemTypeInfo(40001, range_4______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.UShort });
-            ModbusItemTypes[ModbusItemType.EngUnits] = new GcModbusItemTypeInfo(20001, range_2_3_4_7, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Float, ModbusDataType.Integer });
-            ModbusItemTypes[ModbusItemType.StdUnits] = new GcModbusItemTypeInfo(20001, range_2_3_4_7, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Float, ModbusDataType.Integer });
-            ModbusItemTypes[ModbusItemType.LimitRange] = new GcModbusItemTypeInfo(40001, range_3_4____, false, true, true, true, true, new List<ModbusDataType>() { ModbusDataType.Signed });
+            ModbusItemTypes[ModbusItemType.SCYR] = new GcModbusItemTypeInfo(40001, range_4______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.EUHI] = new GcModbusItemTypeInfo(20001, range_2_3_4_7, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Real, ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.AIREAD] = new GcModbusItemTypeInfo(20001, range_2_3_4_7, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Real, ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.DCHG] = new GcModbusItemTypeInfo(40001, range_3_4____, false, true, true, true, true, new List<ModbusDataType>() { ModbusDataType.Integer });
             // Items starting at 1 use coil addresses and are limited to the Coded type.
-            ModbusItemTypes[ModbusItemType.GateHigh] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.CmpGateLow] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.CmpGateHigh] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.SampleDryer] = new GcModbusItemTypeInfo(30001, range_3_4____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Short, ModbusDataType.UInteger });
+            ModbusItemTypes[ModbusItemType.DOSET] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.DOREAD] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.DIREAD] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.CURRENTSTREAM] = new GcModbusItemTypeInfo(30001, range_3_4____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Integer, ModbusDataType.Scaled });
             // CurDate and GenId mix coil and register blocks, so they accept both Coded and Short.
-            ModbusItemTypes[ModbusItemType.CurDate] = new GcModbusItemTypeInfo(1, range_0_1_3_4, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Coded, ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.BasisReq] = new GcModbusItemTypeInfo(30001, range_3_4____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Short, ModbusDataType.UInteger });
-            ModbusItemTypes[ModbusItemType.MfCmd] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.MfResult] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.MfCount] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.Diag] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Coded });
+            ModbusItemTypes[ModbusItemType.DATE] = new GcModbusItemTypeInfo(1, range_0_1_3_4, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Boolean, ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.ANALYZERSTATUS] = new GcModbusItemTypeInfo(30001, range_3_4____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Integer, ModbusDataType.Scaled });
+            ModbusItemTypes[ModbusItemType.SELECTSTREAM] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.SKIPSTREAM] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.DEDICATEDSTREAM] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, false, false, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.ALARM] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Boolean });
 
-            ModbusItemTypes[ModbusItemType.SourceTest] = new GcModbusItemTypeInfo(40001, range_4______, false, true, true, true, true, new List<ModbusDataType>() { ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.Calibration] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, true, true, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.NoFlowRequests] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, false, true, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.MaintMode] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, false, true, new List<ModbusDataType>() { ModbusDataType.Coded });
-            ModbusItemTypes[ModbusItemType.AlgoCtrl] = new GcModbusItemTypeInfo(70001, range_2_3_4_7, false, true, true, false, true, new List<ModbusDataType>() { ModbusDataType.Float, ModbusDataType.Integer });
-            ModbusItemTypes[ModbusItemType.GenId] = new GcModbusItemTypeInfo(1, range_0_1_3_4, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Coded, ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.GenCommand] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Coded });
+            ModbusItemTypes[ModbusItemType.ECHG] = new GcModbusItemTypeInfo(40001, range_4______, false, true, true, true, true, new List<ModbusDataType>() { ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.CALIBRATE] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, true, true, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.STANDBY] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, false, true, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.PROGRAMRUN] = new GcModbusItemTypeInfo(1, range_0_1____, false, true, true, false, true, new List<ModbusDataType>() { ModbusDataType.Boolean });
+            ModbusItemTypes[ModbusItemType.RDME] = new GcModbusItemTypeInfo(70001, range_2_3_4_7, false, true, true, false, true, new List<ModbusDataType>() { ModbusDataType.Real, ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.DATETIME] = new GcModbusItemTypeInfo(1, range_0_1_3_4, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Boolean, ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.CLEARALARM] = new GcModbusItemTypeInfo(1, range_0______, false, true, true, true, false, new List<ModbusDataType>() { ModbusDataType.Boolean });
 
             // This group passes false for all four flags and allows only Short in the holding
             // block.
-            ModbusItemTypes[ModbusItemType.SampleDuration]     = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.TimeOffset]         = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.GenParameter1]      = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.GenParameter2]      = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Short });
+            ModbusItemTypes[ModbusItemType.SCSEC]     = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.TIME]         = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.SCMIN]      = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.SCHR]      = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Integer });
             // TimeOffset is assigned a second time with the same values; the later assignment
             // wins.
-            ModbusItemTypes[ModbusItemType.TimeOffset]         = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.MaxResult]          = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.GenParameter3]      = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Short });
-            ModbusItemTypes[ModbusItemType.GenParameter4]      = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Short });
+            ModbusItemTypes[ModbusItemType.TIME]         = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.SCDAY]          = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.SCMON]      = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Integer });
+            ModbusItemTypes[ModbusItemType.SCDOW]      = new GcModbusItemTypeInfo(40001, range_4______, false, false, false, false, false, new List<ModbusDataType>() { ModbusDataType.Integer });
 
             // undefined shares the Result instance rather than a copy, so lookups for an unset
             // type act as Result.
-            ModbusItemTypes[ModbusItemType.undefined] = ModbusItemTypes[ModbusItemType.Result];
+            ModbusItemTypes[ModbusItemType.NULL] = ModbusItemTypes[ModbusItemType.RESULT];
         }
     }
 }

@@ -61,30 +61,30 @@ namespace Siemens.MelveTra.GC.Model
     }
     public static TrainRelation[] TrainRelations(this GcPressureController x)
     {
-      return TrainRelations(x.ParentApplication, TrainElementType.PressureController, x.Id);
+      return TrainRelations(x.ParentApplication, TrainElementType.Pressure, x.Id);
     }
     public static TrainRelation[] TrainRelations(this GcTemperatureController x)
     {
-      return TrainRelations(x.ParentApplication, TrainElementType.TemperatureController, x.Id);
+      return TrainRelations(x.ParentApplication, TrainElementType.Temperature, x.Id);
     }
     public static TrainRelation[] TrainRelations(this GcAnalogInput x)
     {
-      return TrainRelations(x.ParentApplication, TrainElementType.AnalogInput, x.Id);
+      return TrainRelations(x.ParentApplication, TrainElementType.Ai, x.Id);
     }
 
     public static TrainRelation[] TrainRelations(this GcAnalogOutput x)
     {
-      return TrainRelations(x.ParentApplication, TrainElementType.AnalogOutput, x.Id);
+      return TrainRelations(x.ParentApplication, TrainElementType.Ao, x.Id);
     }
 
     public static TrainRelation[] TrainRelations(this GcDigitalInput x)
     {
-      return TrainRelations(x.ParentApplication, TrainElementType.DigitalInput, x.Id);
+      return TrainRelations(x.ParentApplication, TrainElementType.Di, x.Id);
     }
 
     public static TrainRelation[] TrainRelations(this GcDigitalOutput x)
     {
-      return TrainRelations(x.ParentApplication, TrainElementType.DigitalOutput, x.Id);
+      return TrainRelations(x.ParentApplication, TrainElementType.Do, x.Id);
     }
 
     /// <summary>
@@ -110,30 +110,30 @@ namespace Siemens.MelveTra.GC.Model
     }
     public static string TrainAssignments(this GcPressureController x)
     {
-      return TrainAssignments(x.ParentApplication, TrainElementType.PressureController, x.Id);
+      return TrainAssignments(x.ParentApplication, TrainElementType.Pressure, x.Id);
     }
     public static string TrainAssignments(this GcTemperatureController x)
     {
-      return TrainAssignments(x.ParentApplication, TrainElementType.TemperatureController, x.Id);
+      return TrainAssignments(x.ParentApplication, TrainElementType.Temperature, x.Id);
     }
     public static string TrainAssignments(this GcAnalogInput x)
     {
-      return TrainAssignments(x.ParentApplication, TrainElementType.AnalogInput, x.Id);
+      return TrainAssignments(x.ParentApplication, TrainElementType.Ai, x.Id);
     }
 
     public static string TrainAssignments(this GcAnalogOutput x)
     {
-      return TrainAssignments(x.ParentApplication, TrainElementType.AnalogOutput, x.Id);
+      return TrainAssignments(x.ParentApplication, TrainElementType.Ao, x.Id);
     }
 
     public static string TrainAssignments(this GcDigitalInput x)
     {
-      return TrainAssignments(x.ParentApplication, TrainElementType.DigitalInput, x.Id);
+      return TrainAssignments(x.ParentApplication, TrainElementType.Di, x.Id);
     }
 
     public static string TrainAssignments(this GcDigitalOutput x)
     {
-      return TrainAssignments(x.ParentApplication, TrainElementType.DigitalOutput, x.Id);
+      return TrainAssignments(x.ParentApplication, TrainElementType.Do, x.Id);
     }
 
     public static string TrainAssignments(GcApplication app, TrainElementType modType, int modId)

@@ -8,10 +8,10 @@ namespace Siemens.MelveTra.GC.Model
         string _starting;
         string _ending;
 
-        public GcTestProp(string Starting = "0.000", string Ending = "9.000")
+        public GcTestProp(string min = "0.000", string max = "9.000")
         {
-            _starting = Starting;
-            _ending = Ending;
+            _starting = min;
+            _ending = max;
         }
         /// <summary>
         /// Compares versions as strings in culture order, not as numbers, so "10.000" sorts before
