@@ -1441,7 +1441,7 @@ namespace Siemens.MelveTra.GC.Model
         /// <summary>
         /// The registry sets this key, and this class does not use it itself.
         /// </summary>
-        int? IAnalyzerRegisterObject.AnalyzerKey { get; set; }
+        public int? AnalyzerKey { get; set; }
 
         void IAnalyzerRegisterObject.RemovedFromAnalyzerRegistry()
         {

@@ -73,19 +73,19 @@ namespace Siemens.MelveTra.GC.ModelInterop
             Model_GcTrain train = GetTrain(detector, trainId);
             // A detector is part of a train only if the train exists and has it assigned under the
             // AppDetector element type with its Id.
-            return train != null && train.IsAssigned(Interfaces_TrainElementType.AppDetector, detector.Id);
+            return train != null && train.IsAssigned(Interfaces_TrainElementType.Detector, detector.Id);
         }
 
         public static bool IsElementOfTrain(this AppTempController detector, int trainId)
         {
             Model_GcTrain train = GetTrain(detector, trainId);
-            return train != null && train.IsAssigned(Interfaces_TrainElementType.AppTempController, detector.Id);
+            return train != null && train.IsAssigned(Interfaces_TrainElementType.Temperature, detector.Id);
         }
 
         public static bool IsElementOfTrain(this AppPressController detector, int trainId)
         {
             Model_GcTrain train = GetTrain(detector, trainId);
-            return train != null && train.IsAssigned(Interfaces_TrainElementType.AppPressController, detector.Id);
+            return train != null && train.IsAssigned(Interfaces_TrainElementType.Pressure, detector.Id);
         }
         
         /// <summary>

@@ -210,7 +210,7 @@ namespace Siemens.MelveTra.GC.GcModel
             return GetAnalyzer(c);
         }
 
-        int? CommonUtilities.IAnalyzerRegisterObject.AnalyzerKey { get; set; }
+        public int? AnalyzerKey { get; set; }
 
         void CommonUtilities.IAnalyzerRegisterObject.RemovedFromAnalyzerRegistry()
         {
