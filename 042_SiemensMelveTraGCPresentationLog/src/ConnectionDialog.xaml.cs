@@ -35,9 +35,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             Title = _dbConnection.IpAddress;
-            Master.Header = CommonUtilities.MessageBuilder.BuildMessage("steCaption_ConnectionDialog_Connecting",
+            Master.Header = MessageBuilder.BuildMessage("steCaption_ConnectionDialog_Connecting",
                                                                         "Connecting to {0}. Please wait...", _dbConnection.IpAddress);
-            _tbTime.Text = CommonUtilities.MessageBuilder.BuildMessage("steCaption_ConnectionDialog_Seconds", "{0} seconds", _timeS.ToString());
+            _tbTime.Text = MessageBuilder.BuildMessage("steCaption_ConnectionDialog_Seconds", "{0} seconds", _timeS.ToString());
             _connectionTimer.Interval = new TimeSpan(0, 0, 1);
             _connectionTimer.Tick += _connectionTimer_Tick;
             _connectionTimer.Start();
@@ -78,8 +78,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
                         DialogResult = true;
                         break;
 
-                    // A connection that closes during connecting is reported as a timeout.
-                    case DbConnectionState.Closed:
+                    // The connection reports TimeOut when no path could be opened in time.
+                    case DbConnectionState.TimeOut:
                         ResultValue = ConnectExResult.Timeout;
                         _pbProgress.IsEnabled = false;
                         _connectionTimer.Stop();                        

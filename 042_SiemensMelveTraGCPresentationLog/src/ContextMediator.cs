@@ -313,14 +313,14 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
             {
                 // While most exceptions are deepest exceptions that still contain GC specific stuff 
                 // exceptions in connection seem to be wrapped stupidly with every layer (stack) adding another exception to nest text.
-                var innerMostEx = CommonUtilities.ExceptionHelper.GetInnermostException(connEx);
+                var innerMostEx = ExceptionHelper.GetInnermostException(connEx);
 
                 // Prefers UserMessage text: first the outer exception, then the innermost,
                 // otherwise the outer message.
-                if (connEx is CommonUtilities.UserMessageException)
-                    message = (connEx as CommonUtilities.UserMessageException).UserMessage;
-                else if (innerMostEx is CommonUtilities.UserMessageException)
-                    message = (innerMostEx as CommonUtilities.UserMessageException).UserMessage;
+                if (connEx is UserMessageException)
+                    message = (connEx as UserMessageException).UserMessage;
+                else if (innerMostEx is UserMessageException)
+                    message = (innerMostEx as UserMessageException).UserMessage;
                 else message = connEx.Message;
             }
 

@@ -2,7 +2,6 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
 {
     using System;
     using System.Windows.Markup;
-    using Csla.Rules;
 
     /// <summary>
     /// An <see cref="MarkupExtension"/> used to fetch the list of values of enums
