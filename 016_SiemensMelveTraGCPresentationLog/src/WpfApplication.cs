@@ -94,7 +94,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
 						// cancel or a failed reconnect lets the exception continue.
 						e.Handled = false;
 
-						MessageBoxResult result = MessageDialog.Show(MessageDialog.MessageDialogType.ConfirmationCancel, "steMessage_Question_ReConnection", string.Empty);
+						MessageBoxResult result = MessageDialog.Show(MessageDialog.MessageDialogType.OkCancel, "steMessage_Question_ReConnection", string.Empty);
 
 						if (result == MessageBoxResult.OK)
 						{

@@ -236,7 +236,7 @@ namespace Siemens.MelveTra.GC.Upgrade
 
                     if (!retVal)
                     {
-                        MessageDialog.Show(MessageDialog.MessageDialogType.ERROR_OK, msg);
+                        MessageDialog.Show(MessageDialog.MessageDialogType.Error, msg);
                     }
                 }
             }

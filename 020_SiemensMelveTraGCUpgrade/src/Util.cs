@@ -421,7 +421,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             {
                 if (_dispatcher != null)
                 {
-                    _dispatcher.Invoke(new Action(() => { MessageDialog.Show(MessageDialog.MessageDialogType.Ok, MessageText, ""); }));
+                    _dispatcher.Invoke(new Action(() => { MessageDialog.Show(MessageDialog.MessageDialogType.OK, MessageText, ""); }));
                 }
             }
         }

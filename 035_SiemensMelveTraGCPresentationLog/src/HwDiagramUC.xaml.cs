@@ -256,7 +256,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
          {
             if ( navService != null )
             {
-               NavigationArgument arg = new NavigationArgument( KnownViewTypes.DockView, appId, "Detector", elem.Id );
+               NavigationArgument arg = new NavigationArgument( KnownViewTypes.Application, appId, "Detector", elem.Id );
                navService.NavigateTo( arg );
             }
          }, x => navService != null );
@@ -274,7 +274,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
          {
             if ( navService != null )
             {
-               NavigationArgument arg = new NavigationArgument( KnownViewTypes.DockView, appId, "TempController", elem.Id );
+               NavigationArgument arg = new NavigationArgument( KnownViewTypes.Application, appId, "TempController", elem.Id );
                navService.NavigateTo( arg );
             }
          }, x => navService != null );
@@ -291,7 +291,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
          {
             if ( navService != null )
             {
-               NavigationArgument arg = new NavigationArgument( KnownViewTypes.DockView, appId, "PressController", elem.Id );
+               NavigationArgument arg = new NavigationArgument( KnownViewTypes.Application, appId, "PressController", elem.Id );
                navService.NavigateTo( arg );
             }
          }, x => navService != null );

@@ -83,7 +83,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 
                 if (WindowContext.Instance.CurrentApplication != null)
                 {
-                    var param = new NavigationArgument(KnownViewTypes.SubNavigationStepView, WindowContext.Instance.CurrentApplication.Id, nodeId, arg);
+                    var param = new NavigationArgument(KnownViewTypes.Application, WindowContext.Instance.CurrentApplication.Id, nodeId, arg);
                     _navService.NavigateTo(param);
                 }
             }

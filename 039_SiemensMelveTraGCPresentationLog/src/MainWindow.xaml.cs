@@ -38,7 +38,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ElevatedConfig {
 
                 license.ShowDialog(this);
             } else {
-                MessageDialog.Show(MessageDialog.MessageDialogType.OKClose, "steMessage_Error_AdminRightsRequired", string.Empty);
+                MessageDialog.Show(MessageDialog.MessageDialogType.OK, "steMessage_Error_AdminRightsRequired", string.Empty);
             }
             // The window has no content of its own, so it is closed in both branches once the
             // dialog returns.

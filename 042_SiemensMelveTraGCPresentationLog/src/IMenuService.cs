@@ -23,7 +23,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
         /// <param name="Item">The new menu item.</param>
         /// <param name="SequenceMode">The sequence mode.</param>
         /// <param name="SeparatorMode">The separator mode.</param>
-        bool AddMenuAsChild(MenuItem Parent, MenuItem Item, MenuSequence SequenceMode = MenuSequence.Behind, MenuSeparator SeparatorMode = MenuSeparator.NoSeparator);
+        bool AddMenuAsChild(MenuItem Parent, MenuItem Item, MenuSequence SequenceMode = MenuSequence.End, MenuSeparator SeparatorMode = MenuSeparator.NoSeparator);
 
         /// <summary>
         /// Adds the menu next to sibling.
@@ -32,7 +32,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
         /// <param name="Item">The menu item.</param>
         /// <param name="SequenceMode">The sequence mode, default - Behind.</param>
         /// <param name="SeparatorMode">The separator mode.</param>
-        bool AddMenuNextToSibling(MenuItem Anchor, MenuItem Item, MenuSequence SequenceMode = MenuSequence.Behind, MenuSeparator SeparatorMode = MenuSeparator.NoSeparator);
+        bool AddMenuNextToSibling(MenuItem Anchor, MenuItem Item, MenuSequence SequenceMode = MenuSequence.End, MenuSeparator SeparatorMode = MenuSeparator.NoSeparator);
 
         /// <summary>
         /// Adds the menu.

@@ -8,16 +8,21 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
         /// <summary>
         /// Home view
         /// </summary>
-        HomeView,
+        Home,
 
         /// <summary>
         /// Analyzer
         /// </summary>
-        AnalyzerView,
+        Analyzer,
 
         /// <summary>
         /// Applications
         /// </summary>
-        ApplicationView
+        Application,
+
+        /// <summary>
+        /// None of the views (navigation stays in the current view)
+        /// </summary>
+        NONE
     }
 }

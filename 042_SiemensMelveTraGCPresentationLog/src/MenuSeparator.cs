@@ -13,16 +13,16 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
         /// <summary>
         /// Separator at relative front
         /// </summary>
-        InFront,
+        Above,
 
         /// <summary>
         /// Separator at relative back
         /// </summary>
-        Behind,
+        Below,
 
         /// <summary>
         /// Separator enclosed
         /// </summary>
-        Enclosed
+        AboveAndBelow
     }
 }

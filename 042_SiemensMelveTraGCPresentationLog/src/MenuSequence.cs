@@ -8,11 +8,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
         /// <summary>
         /// In front of last item
         /// </summary>
-        InFront,
+        Start,
 
         /// <summary>
         /// Behind last item
         /// </summary>
-        Behind
+        End
     }
 }

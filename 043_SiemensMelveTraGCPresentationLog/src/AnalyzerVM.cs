@@ -106,7 +106,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
             INavigationService navigationService = UnityProvider.Container.Resolve<IMainPresenterService>().NavigationService;
 
-            navigationService.NavigateTo(new NavigationArgument(KnownViewTypes.Gas, "AnalyzerOverview", null));
+            navigationService.NavigateTo(new NavigationArgument(KnownViewTypes.Analyzer, "AnalyzerOverview", null));
         }
 
         public string IpAddress { get; private set; }

@@ -198,7 +198,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             WindowContext context = WindowContext.Instance;
             if (context != null && context.CurrentAnalyzer != null)
             {
-                MessageDialog.MessageDialogType type = MessageDialog.MessageDialogType.DeleteApplications;
+                MessageDialog.MessageDialogType type = MessageDialog.MessageDialogType.OkCancel;
                 MessageBoxResult mresult = MessageDialog.Show(type, "steMessage_ApplicationDelete_Main", "steMessage_ApplicationDelete_Detail");
                 // Only OK deletes. Any other result leaves the list untouched.
                 if (mresult == MessageBoxResult.OK)

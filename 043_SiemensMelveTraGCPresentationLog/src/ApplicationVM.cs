@@ -150,7 +150,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 INavigationService navigationService =
                     CommonUtilities.UnityProvider.Container.Resolve<IMainPresenterService>().NavigationService;
-                NavigationArgument navArg = new NavigationArgument(KnownViewTypes.NavBarViewMultiColumn, application.Id,
+                NavigationArgument navArg = new NavigationArgument(KnownViewTypes.Application, application.Id,
                                                                    MessageBuilder.BuildMessage("steCaption_Overview"),                                                                   null)
                     ;
                 navigationService.NavigateTo(navArg);

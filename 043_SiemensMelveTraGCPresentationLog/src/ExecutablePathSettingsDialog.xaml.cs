@@ -204,7 +204,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             }
             catch (Exception ex)
             {
-                MessageDialog.Show(MessageDialog.MessageDialogType.ERROR,
+                MessageDialog.Show(MessageDialog.MessageDialogType.Error,
                     "Error while accessing file system" + Environment.NewLine + ex.Message, string.Empty);
             }
 

@@ -29,7 +29,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             : base(
                     "Analyzer View",
                     700,
-                    KnownViewTypes.AnalyzerView,
+                    KnownViewTypes.Analyzer,
                     NavigationViewType.Static,
                     null,
                     null,

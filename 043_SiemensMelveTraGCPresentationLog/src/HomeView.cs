@@ -120,7 +120,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         public KnownViewTypes GetViewCategory()
         {
-            return KnownViewTypes.Unknown;
+            return KnownViewTypes.NONE;
         }
 
 

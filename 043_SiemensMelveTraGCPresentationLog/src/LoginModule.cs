@@ -45,7 +45,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             }
 
             _mainPresenter.StartupComplete();
-            _mainPresenter.NavigationService.NavigateTo(new NavigationArgument(KnownViewTypes.configurationView));
+            _mainPresenter.NavigationService.NavigateTo(new NavigationArgument(KnownViewTypes.Analyzer));
         }
 
         #endregion
@@ -76,7 +76,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // passed software key only local addresses may be connected.
                 if (SwKeyTest.SwKeyPassed == false && !analyzerAddress.IsLocalhostAddress())
                 {
-                    MessageDialog.Show(MessageDialog.MessageDialogType.Attention,
+                    MessageDialog.Show(MessageDialog.MessageDialogType.Warning,
                         MessageBuilder.BuildMessage("steCaption_License_NotSupportedInDemoMode", "Not supported in DEMO mode."), string.Empty);
 					return false;
                 }

@@ -281,14 +281,14 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           // above.
           chromMenu.SequenceId = 150;
           chromMenu.Style = menu200buttonStyle;
-          extendedShell.MenuService.AddMenuNextToSibling(menu200, chromMenu, MenuSequence.System, MenuSeparator.Before);
+          extendedShell.MenuService.AddMenuNextToSibling(menu200, chromMenu, MenuSequence.Start, MenuSeparator.Above);
 
           MenuItemEx methodMenu = new MenuItemEx();
           methodMenu.Header = MessageBuilder.BuildMessage("steCaption_Menu_Method", "Method");
           methodMenu.Name = "Method";
           methodMenu.SequenceId = 160;
           methodMenu.Style = menu200buttonStyle;
-          extendedShell.MenuService.AddMenuNextToSibling(menu200, methodMenu, MenuSequence.System, MenuSeparator.Before);
+          extendedShell.MenuService.AddMenuNextToSibling(menu200, methodMenu, MenuSequence.Start, MenuSeparator.Above);
 
         }
 
@@ -938,7 +938,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
               else
               {
                 // The message is built from two caption keys: a main text and a detail text.
-                UiBase.MessageDialog.Show(UiBase.MessageDialog.MessageDialogType.ShowExclamationMark, "steMessage_Formula_InsufficientMain", "steMessage_Formula_InsufficientDetail");
+                UiBase.MessageDialog.Show(UiBase.MessageDialog.MessageDialogType.Warning, "steMessage_Formula_InsufficientMain", "steMessage_Formula_InsufficientDetail");
               }
             }
             catch (Exception e)

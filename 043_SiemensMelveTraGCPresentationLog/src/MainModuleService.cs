@@ -31,21 +31,21 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 arg = new ApplicationResultsPage.Argument(appId, streamId.Value);
             }
 
-            _navService.NavigateTo(new NavigationArgument(KnownViewTypes.ApplicationTabbed, appId, ResultsNodeId, arg));
+            _navService.NavigateTo(new NavigationArgument(KnownViewTypes.Application, appId, ResultsNodeId, arg));
         }
 
         public void NavigateToModbus( int modbusId )
         {
             // Modbus sits under the overview, so no application id is given, and the map id goes
             // in as the node argument.
-            var args = new NavigationArgument(KnownViewTypes.Overview, null, ModbusNodeId, modbusId );
+            var args = new NavigationArgument(KnownViewTypes.Analyzer, null, ModbusNodeId, modbusId );
 
             _navService.NavigateTo(args);
         }
 
         public void NavigateToLimits(int appId, int limitId)
         {
-            var args = new NavigationArgument(KnownViewTypes.ApplicationTabbed, appId, LimitsNodeId, limitId);
+            var args = new NavigationArgument(KnownViewTypes.Application, appId, LimitsNodeId, limitId);
 
             _navService.NavigateTo(args);
         }

@@ -44,7 +44,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     // AppId 2 and MetId 5 give "CycleEvents|AppId=2|MetId=5".
                     string argument =
                         string.Format("CycleEvents|AppId={0}|MetId={1}", app.Id, gcMethod.Id);
-                    NavigationArgument navArg = new NavigationArgument(KnownViewTypes.NavBarViewMultiColumn, app.Id,
+                    NavigationArgument navArg = new NavigationArgument(KnownViewTypes.Application, app.Id,
                                                                        argument, null);
                     navigationService.NavigateTo(navArg);
                 }

@@ -272,7 +272,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
                 var h = UnityContainerHelper.TryResolve<IMainPresenterService>(UnityProvider.Container);
 
-                var v = h.GetContentPage(KnownViewTypes.Measurements, "CycleView") as System.Windows.Controls.UserControl;
+                var v = h.GetContentPage(KnownViewTypes.Analyzer, "CycleView") as System.Windows.Controls.UserControl;
                 var trendsVM = v.DataContext as TrendsVM;
 
                 var aah = trendsVM.CycleViewVM;
@@ -305,7 +305,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 var aah = UnityContainerHelper.TryResolve<IMainPresenterService>(UnityProvider.Container);
 
-                var v = aah.GetContentPage(KnownViewTypes.Measurements, "CycleView") as System.Windows.Controls.UserControl;
+                var v = aah.GetContentPage(KnownViewTypes.Analyzer, "CycleView") as System.Windows.Controls.UserControl;
                 var trendsVM = v.DataContext as TrendsVM;
 
                 trendsVM.Trends.ForEach(trend => trend.CreateCharts());

@@ -108,7 +108,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                                                              }
                                                              catch (Exception excp)
                                                              {
-                                                                 MessageDialog.Show(MessageDialog.MessageDialogType.ERROR,
+                                                                 MessageDialog.Show(MessageDialog.MessageDialogType.Error,
                                                                  excp.GetType().ToString(), 
                                                                  excp.Message);
                                                              }

@@ -503,7 +503,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                         {
                             if (info.Address.IsLoopback)
                             {
-                                MessageDialog.Show(MessageDialog.MessageDialogType.Info, "steMessage_Info_CanNotOpenUnknownAnalyzer", string.Empty);
+                                MessageDialog.Show(MessageDialog.MessageDialogType.Information, "steMessage_Info_CanNotOpenUnknownAnalyzer", string.Empty);
                                 return;
                             }
                         }

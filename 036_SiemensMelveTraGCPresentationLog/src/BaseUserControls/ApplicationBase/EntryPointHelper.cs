@@ -44,7 +44,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls.ApplicationBase
             // exception.
             try
             {
-                MessageDialog.ShowHideDetails(MessageDialog.MessageDialogType.Fatal, details.ToString(), exData.DetailedInformation);
+                MessageDialog.ShowHideDetails(MessageDialog.MessageDialogType.Critical, details.ToString(), exData.DetailedInformation);
             }
             catch (Exception)
             {
