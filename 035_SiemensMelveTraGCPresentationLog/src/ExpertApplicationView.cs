@@ -34,7 +34,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
         /// the subscriptions below throw.
         /// </summary>
         private ExpertApplicationView(IMainPresenterService mainPresenter)
-            : base("Application View", 800, KnownViewTypes.Application, NavigationViewType.Overview, null, null, null)
+            : base("Application View", 800, KnownViewTypes.Application, NavigationViewType.TreeView, null, null, null)
         {
             _presenter = mainPresenter;
             _context = mainPresenter.GetParentWindow().DataContext as WindowContext;

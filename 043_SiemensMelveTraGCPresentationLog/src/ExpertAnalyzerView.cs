@@ -30,7 +30,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     "Analyzer View",
                     700,
                     KnownViewTypes.Analyzer,
-                    NavigationViewType.Static,
+                    NavigationViewType.TreeView,
                     null,
                     null,
                     null)

@@ -102,7 +102,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         public NavigationViewType ViewType
         {
-            get { return NavigationViewType.Standalone; }
+            get { return NavigationViewType.UserHandledView; }
         }
 
         public void ForceCurrentLogicalPathChanged()
