@@ -144,6 +144,17 @@ CREATE TABLE printjob (
     jobid integer, printer_id integer, status integer, printout binary, PRIMARY KEY (jobid)
 );
 
+CREATE TABLE sys_hardware (
+    hrdwr_id varchar, type integer, status integer, module_id varchar, channel integer,
+    pic_id integer, PRIMARY KEY (hrdwr_id)
+);
+
+CREATE TABLE sequence (
+    application_id integer, id integer, name varchar, type integer, stopatend bool, seqpgm integer,
+    seqpgmtype integer, return_app integer, return_sequence integer, default_flag integer,
+    PRIMARY KEY (application_id, id)
+);
+
 -- Sample rows. system_control.version 5.200 is the current database version of the clients.
 INSERT INTO system_control (id, version, revision, name, serial_number, boot_date, down_date, boot_count,
     db_ready, dm_ready, errors, warnings, notes, loop, unit, device_type, system_status, system_status_msg)

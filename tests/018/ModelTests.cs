@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using Csla.Validation;
+using Siemens.MelveTra.GC.DbAccess;
+using Siemens.MelveTra.GC.Model;
+using Siemens.MelveTra.GC.ModelInterop;
+using Tests.DbAccess;
+using Xunit;
+
+namespace Tests.Model
+{
+    /// <summary>
+    /// The analyzer model (018) as the workstation drives it: GcAnalyzer.GetGcAnalyzer on a
+    /// connection to the database stand-in (version 5.200, data access GcDA.Maxum.5.2), edits in
+    /// an edit level saved with SaveEx, the user list saved by itself, live state, alarm commands.
+    /// Each test starts its own stand-in, as each changes the database.
+    /// </summary>
+    public class ModelTests : IDisposable
+    {
+        private readonly StandIn _standIn = new StandIn();
+
+        public void Dispose()
+        {
+            _standIn.Dispose();
+        }
+
+        private RtrdbConnection Connect()
+        {
+            var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false);
+            connection.ConnectionLossHandling = false;
+            Assert.True(connection.Connect());
+            return connection;
+        }
+
+        private GcAnalyzer Open(string user)
+        {
+            var handle = new ConnectionHandle(Connect());
+            return GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, user, user);
+        }
+
+        private object Scalar(string sql)
+        {
+            using (RtrdbConnection connection = Connect())
+            {
+                return connection.ExecuteScalar(sql);
+            }
+        }
+
+        [Fact]
+        public void AnalyzerReadsItsApplicationsAndStreams()
+        {
+            GcAnalyzer analyzer = Open("operate");
+
+            GcApplicationInfo info = analyzer.ApplicationInfoList.Single();
+            Assert.Equal(1, info.Id);
+            Assert.Equal("Application 1", info.Name);
+            Assert.Same(info.Application, analyzer.GetApplicationById(1));
+            Assert.Equal(new[] { "Stream 1", "Stream 2" }, info.Application.StreamList.OrderBy(s => s.Id).Select(s => s.Name));
+        }
+
+        [Fact]
+        public void RenamedStreamIsSavedToTheDatabase()
+        {
+            GcAnalyzer analyzer = Open("operate");
+            analyzer.BeginEdit();
+            GcStream stream = analyzer.GetApplicationById(1).StreamList.GetStreamById(2);
+
+            stream.Name = "Stream 2 renamed";
+            Assert.True(analyzer.IsDirty);
+            analyzer = analyzer.SaveEx();
+
+            Assert.Equal("Stream 2 renamed", Scalar("select stream_name from stream where application_id = 1 and stream_id = 2"));
+            Assert.False(analyzer.IsDirty);
+        }
+
+        [Fact]
+        public void UserWithAnEmptyNameIsInvalidAndNotSaved()
+        {
+            // Users are for the configure level only: "maintain" (stored level 3) holds it.
+            Assert.Empty(GcUserList.GetUserList(Open("operate")));
+            GcUserList users = GcUserList.GetUserList(Open("maintain"));
+            GcUser user = users.Single(u => u.Name == "calibrate");
+
+            user.Name = string.Empty;
+
+            Assert.False(user.IsValid);
+            Assert.False(users.IsSavable);
+            Assert.Throws<ValidationException>(() => users.Save());
+            Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from users where name = 'calibrate'")));
+        }
+
+        [Fact]
+        public void StreamStateFollowsAChangeInTheDatabase()
+        {
+            // Live changes arrive through the synchronization context of the thread that opened
+            // the query, as on the program's UI thread.
+            var context = new PumpContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                GcAnalyzer analyzer = Open("operate");
+                GcStream stream = analyzer.GetApplicationById(1).StreamList.GetStreamById(2);
+                Assert.Equal("Stream 2", stream.State.Name);
+
+                using (RtrdbConnection other = Connect())
+                {
+                    Assert.True(other.ExecuteNonQuery("update stream set stream_name = 'Stream 2 changed' where application_id = 1 and stream_id = 2"));
+                }
+
+                Assert.True(context.RunUntil(() => stream.State.Name == "Stream 2 changed", TimeSpan.FromSeconds(10)));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+        }
+
+        [Fact]
+        public void AcknowledgedAlarmChangesItsRow()
+        {
+            GcAnalyzer analyzer = Open("operate");
+            GcAlarmInfo alarm = analyzer.AlarmInfoList.Single(a => a.AlarmCode == 101);
+            Assert.False(alarm.Acknowledged);
+
+            alarm.AcknowledgeAlarm();
+
+            Assert.NotEqual(0L, Convert.ToInt64(Scalar("select status from alarm_log where alarm_code = 101")));
+        }
+
+        /// <summary>Runs the callbacks posted to it on the thread that calls RunUntil.</summary>
+        private sealed class PumpContext : SynchronizationContext
+        {
+            private readonly BlockingCollection<Action> _posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _posted.Add(() => d(state));
+            }
+
+            public bool RunUntil(Func<bool> done, TimeSpan timeout)
+            {
+                DateTime end = DateTime.UtcNow + timeout;
+                while (!done() && DateTime.UtcNow < end)
+                {
+                    if (_posted.TryTake(out Action action, 100))
+                        action();
+                }
+                return done();
+            }
+        }
+    }
+}
