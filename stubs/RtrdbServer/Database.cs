@@ -196,7 +196,7 @@ INSERT INTO indexattrs SELECT 'FK-' || m.name || '-' || f0.""from"", f.seq, m.na
                 {
                     c.Type = TypeOf(info.Type);
                     c.Primary = info.Pk;
-                    c.Nullable = !info.NotNull;
+                    c.Nullable = !info.NotNull && !info.Pk;
                 }
                 else
                     c.Table = c.BaseName = null;
@@ -376,7 +376,7 @@ INSERT INTO indexattrs SELECT 'FK-' || m.name || '-' || f0.""from"", f.seq, m.na
             {
                 Result now;
                 try { now = Run(q.Sql, q.Params); }
-                catch (DbError) { continue; }
+                catch (DbError) { continue; }   // e.g. its table was dropped: nothing to tell
                 var changes = new List<Change>();
                 var next = new Dictionary<string, Row>();
                 uint prior = 0;

@@ -25,15 +25,15 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
         PGC102,
         VirtualAnalyzer,
         Optichrom,
+        Test,
+        Log4000V,
         Maxum21PlusLike,
         MaxumIIMVP,
         MaxumIIEdgePlus,
         MaxumIIEdge,
         Upgraded,
         AstraPIMicro,
-        AstraPITrain,
-        Test,
-        Log4000V
+        AstraPITrain
         
     }
 }
