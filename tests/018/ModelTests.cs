@@ -6,7 +6,7 @@ using Csla.Validation;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.ModelInterop;
-using Tests.DbAccess;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.Model
@@ -19,7 +19,7 @@ namespace Tests.Model
     /// </summary>
     public class ModelTests : IDisposable
     {
-        private readonly StandIn _standIn = new StandIn();
+        private readonly RtrdbStandIn _standIn = new RtrdbStandIn();
 
         public void Dispose()
         {
@@ -78,9 +78,9 @@ namespace Tests.Model
         [Fact]
         public void UserWithAnEmptyNameIsInvalidAndNotSaved()
         {
-            // Users are for the configure level only: "maintain" (stored level 3) holds it.
-            Assert.Empty(GcUserList.GetUserList(Open("operate")));
-            GcUserList users = GcUserList.GetUserList(Open("maintain"));
+            // Users are for the configure level only.
+            Assert.Empty(GcUserList.GetUserList(Open("maintain")));
+            GcUserList users = GcUserList.GetUserList(Open("configure"));
             GcUser user = users.Single(u => u.Name == "calibrate");
 
             user.Name = string.Empty;
@@ -120,13 +120,23 @@ namespace Tests.Model
         [Fact]
         public void AcknowledgedAlarmChangesItsRow()
         {
-            GcAnalyzer analyzer = Open("operate");
-            GcAlarmInfo alarm = analyzer.AlarmInfoList.Single(a => a.AlarmCode == 101);
-            Assert.False(alarm.Acknowledged);
+            var context = new PumpContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                GcAnalyzer analyzer = Open("operate");
+                GcAlarmInfo alarm = analyzer.AlarmInfoList.Single(a => a.AlarmCode == 101);
+                Assert.False(alarm.Acknowledged);
 
-            alarm.AcknowledgeAlarm();
+                alarm.AcknowledgeAlarm();
 
-            Assert.NotEqual(0L, Convert.ToInt64(Scalar("select status from alarm_log where alarm_code = 101")));
+                Assert.NotNull(Scalar("select check_time from alarm_log where alarm_code = 101"));
+                Assert.True(context.RunUntil(() => analyzer.AlarmInfoList.Single(a => a.AlarmCode == 101).Acknowledged, TimeSpan.FromSeconds(10)));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
         }
 
         /// <summary>Runs the callbacks posted to it on the thread that calls RunUntil.</summary>
