@@ -358,7 +358,7 @@ namespace Siemens.MelveTra.GC.GcModel
             bool returnVal = true;
             // An empty list passes. The first event found outside the bound ends the loop, so only
             // one message is set.
-            foreach (GcModel.DetectorEvent detEvent in target.ReadProperty<DetectorEventList>(GcModel.Cycle.DetectorEventListProperty))
+            foreach (GcModel.DetectorEvent detEvent in target.DetectorEventList)
             {
                 if (target.ReadProperty<double>(CycleStartTimeProperty) > detEvent.StartTime)
                 {
@@ -373,7 +373,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool CycleStopTimeGEDetrectorEventStopTimes<T>(T target, RuleArgs e) where T : GcModel.Cycle
         {
             bool returnVal = true;
-            foreach (GcModel.DetectorEvent detEvent in target.ReadProperty<DetectorEventList>(GcModel.Cycle.DetectorEventListProperty))
+            foreach (GcModel.DetectorEvent detEvent in target.DetectorEventList)
             {
                 if (target.ReadProperty<double>(CycleStopTimeProperty) < detEvent.StopTime)
                 {
@@ -388,7 +388,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool CycleStartTimeLETempPressEventStartTimes<T>(T target, RuleArgs e) where T : GcModel.Cycle
         {
             bool returnVal = true;
-            foreach (GcModel.TempPressEvent tempPressEvent in target.ReadProperty<TempPressEventList>(GcModel.Cycle.TempPressEventListProperty))
+            foreach (GcModel.TempPressEvent tempPressEvent in target.TempPressEventList)
             {
                 if (target.ReadProperty<double>(CycleStartTimeProperty) > tempPressEvent.StartTime)
                 {
@@ -403,7 +403,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool CycleStopTimeGETempPressEventStopTimes<T>(T target, RuleArgs e) where T : GcModel.Cycle
         {
             bool returnVal = true;
-            foreach (GcModel.TempPressEvent tempPressEvent in target.ReadProperty<TempPressEventList>(GcModel.Cycle.TempPressEventListProperty))
+            foreach (GcModel.TempPressEvent tempPressEvent in target.TempPressEventList)
             {
                 if (target.ReadProperty<double>(CycleStopTimeProperty) < tempPressEvent.StopTime)
                 {
@@ -418,7 +418,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool CycleStartTimeLEDoEventStartTimes<T>(T target, RuleArgs e) where T : GcModel.Cycle
         {
             bool returnVal = true;
-            foreach (GcModel.DoEvent doEvent in target.ReadProperty<DoEventList>(GcModel.Cycle.DoEventListProperty))
+            foreach (GcModel.DoEvent doEvent in target.DoEventList)
             {
                 if (target.ReadProperty<double>(CycleStartTimeProperty) > doEvent.StartTime)
                 {
@@ -433,7 +433,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool CycleStopTimeGEDoEventStartTimes<T>(T target, RuleArgs e) where T : GcModel.Cycle
         {
             bool returnVal = true;
-            foreach (GcModel.DoEvent doEvent in target.ReadProperty<DoEventList>(GcModel.Cycle.DoEventListProperty))
+            foreach (GcModel.DoEvent doEvent in target.DoEventList)
             {
                 if (target.ReadProperty<double>(CycleStopTimeProperty) < doEvent.StartTime)
                 {
@@ -448,7 +448,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool CycleStartTimeLEProgramEventStartTimes<T>(T target, RuleArgs e) where T : GcModel.Cycle
         {
             bool returnVal = true;
-            foreach (GcModel.ProgramEvent progEvent in target.ReadProperty<ProgramEventList>(GcModel.Cycle.ProgramEventListProperty))
+            foreach (GcModel.ProgramEvent progEvent in target.ProgramEventList)
             {
                 if (target.ReadProperty<double>(CycleStartTimeProperty) > progEvent.StartTime)
                 {
@@ -463,7 +463,7 @@ namespace Siemens.MelveTra.GC.GcModel
         private static bool CycleStopTimeGEProgramEventStartTimes<T>(T target, RuleArgs e) where T : GcModel.Cycle
         {
             bool returnVal = true;
-            foreach (GcModel.ProgramEvent progEvent in target.ReadProperty<ProgramEventList>(GcModel.Cycle.ProgramEventListProperty))
+            foreach (GcModel.ProgramEvent progEvent in target.ProgramEventList)
             {
                 if (target.ReadProperty<double>(CycleStopTimeProperty) < progEvent.StartTime)
                 {

@@ -181,6 +181,63 @@ CREATE TABLE sequence (
     PRIMARY KEY (application_id, id)
 );
 
+CREATE TABLE app_tempctl (
+    application_id integer, id integer, ezid integer, hrdwr_id varchar, name varchar, type integer,
+    ezname varchar, meas float, measapp integer, measref integer, status integer, temptype integer,
+    unitstype integer, setread float, setwrite float, setaoapp integer, setaoref integer,
+    rampread float, rampwrite float, rampaoapp integer, rampaoref integer, devread float,
+    devwrite float, devaoapp integer, devaoref integer, gainread float, gainwrite float,
+    gainaoapp integer, gainaoref integer, enable bool, runread bool, rundoapp integer,
+    rundoref integer, maxread float, maxwrite float, maxaoapp integer, maxaoref integer, pwm float,
+    pwmaiapp integer, pwmairef integer, targetai float, targetaiapp integer, targetairef integer,
+    dev float, devaiapp integer, devairef integer, heater_on bool, ondiapp integer, ondiref integer,
+    tlimit bool, limdiapp integer, limdiref integer, ots bool, otsdiapp integer, otsdiref integer,
+    rampable bool, equilibrate bool, sne_master integer, devicemin float, devicemax float,
+    maxwait integer, waitdelta float, PRIMARY KEY (application_id, id)
+);
+
+CREATE TABLE app_pressctl (
+    application_id integer, id integer, ezid integer, hrdwr_id varchar, name varchar, type integer,
+    ezname varchar, meas float, measapp integer, measref integer, status integer, epctype integer,
+    unitstype integer, outofcontrol bool, outdiapp integer, outdiref integer, pwmenread bool,
+    pwmenwrite bool, pwmendoapp integer, pwmendoref integer, setread float, setwrite float,
+    setaoapp integer, setaoref integer, devread float, devwrite float, devaoapp integer,
+    devaoref integer, maxread float, maxwrite float, maxaoapp integer, maxaoref integer,
+    rampable bool, equilibrate bool, sne_master integer, devicemin float, devicemax float,
+    maxwait integer, waitdelta float, targetai float, targetaiapp integer, targetairef integer,
+    dev float, devaiapp integer, devairef integer, pwm float, pwmaiapp integer, pwmairef integer,
+    PRIMARY KEY (application_id, id)
+);
+
+CREATE TABLE appdo (
+    application_id integer, id integer, ezid integer, name varchar, io_status integer, enable bool,
+    hrdwr_id varchar, value bool, readback bool, text0 varchar, text1 varchar, limitapp integer,
+    limitref integer, hrdwrapp integer, hrdwrref integer, auto_offtime integer, timerref integer,
+    startupvalue bool, use_startupvalue bool, injection bool, PRIMARY KEY (application_id, id)
+);
+
+CREATE TABLE program (
+    appcontext integer, id integer, instance integer, streamcontext varchar, runstream integer,
+    name varchar, iargs varchar, rargs varchar, max_exec_time integer, enable bool, status integer,
+    pgmfunction integer, dbfunction integer, pcode binary, scode binary, overrun_option integer,
+    debug_option integer, runmethod integer, timestamp datetime
+);
+
+-- The method model (030): the method's and each channel's binary sections.
+ALTER TABLE method ADD COLUMN bin_cyc binary;
+ALTER TABLE method ADD COLUMN bin_run binary;
+ALTER TABLE method ADD COLUMN bin_blh binary;
+ALTER TABLE method ADD COLUMN bin_blf binary;
+ALTER TABLE channel ADD COLUMN bin_npk binary;
+ALTER TABLE channel ADD COLUMN bin_grp binary;
+ALTER TABLE channel ADD COLUMN bin_int binary;
+ALTER TABLE channel ADD COLUMN bin_mif binary;
+ALTER TABLE channel ADD COLUMN bin_prf binary;
+ALTER TABLE channel ADD COLUMN bin_map binary;
+ALTER TABLE channel ADD COLUMN bin_bln binary;
+ALTER TABLE channel ADD COLUMN bin_smo binary;
+ALTER TABLE channel ADD COLUMN bin_sds binary;
+
 -- Sample rows. system_control.version 5.200 is the current database version of the clients.
 INSERT INTO system_control (id, version, revision, name, serial_number, boot_date, down_date, boot_count,
     db_ready, dm_ready, errors, warnings, notes, loop, unit, device_type, system_status, system_status_msg)
@@ -230,3 +287,11 @@ INSERT INTO ezchrom_result_chrompeak (application_id, stream_id, method_id, chan
     peak_name, retention_time, resolution, corrected_area, peak_height) VALUES
     (1, 1, 1, 1, 1, '2024-01-01 08:05:00.000', 'Methane', 42.5, 2.1, 1520.0, 310.0);
 INSERT INTO channel (application_id, method_id, channel, detectorapp, detectorref, enable) VALUES (1, 1, 1, 1, 1, 1);
+-- Method 1's cycle (stop time 300 s), run record, detector 1's named peaks (Methane at 42.5 s)
+-- and smoothing (boxcar, 7 points), in the binary layout the method model (030) writes.
+UPDATE method SET bin_cyc = X'5B434379636C65446174615D00020000000000000000C07240000000000000000000000000000000005B434141494261736541727261795D000400000000000000',
+    bin_run = X'5B4341616942617463685265636F72645D0006000000000000000100000000000000000000000000F03F0000000000000000000000000000F03F000000000000F03F000000000000F03F000000000000F03F000000000000F03F000000000000F03F0000000000000000000A00000053797374656D00000000000000000000000000000001000000'
+WHERE application_id = 1 AND method_id = 1;
+UPDATE channel SET bin_npk = X'5B434E616D65645065616B41727261795D000100000001000000010000005B434E616D65645065616B5D000300000000002A420000000001000000000088400000000000000000000000000000000000000000000000005B4343616C69624F626A6563745D0001000000010000004D657468616E65000000000000000000000000000000000000000000000000005B4343616C6962726174696F6E5D000100000000000000000000005B4343616C6962446174615D00020000000000000000000000000000000000000000005B4343757276654669745D00010000000000000000000000000000000000000002000000000000005B435143496E666F5D000200000000000000000000000000000000000000000000000000000000000000000000005B43436865636B537464496E666F41727261795D000100000000000000',
+    bin_smo = X'5B43536D6F6F746841727261795D0001000000010000000100000001000000010000005B43536D6F6F74684974656D5D00010000000100000001000000000000000000000000000000000000000100000007000000426F7863617200506F696E74730000000000'
+WHERE application_id = 1 AND method_id = 1 AND channel = 1;

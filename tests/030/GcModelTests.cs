@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Xml.Linq;
+using Common;
+using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.GC.DbAccess;
+using Siemens.MelveTra.GC.GcModel;
+using Siemens.MelveTra.GC.Model;
+using Siemens.MelveTra.GC.ModelInterop;
+using Tests.Stubs;
+using Xunit;
+
+namespace Tests.GcModel
+{
+    /// <summary>
+    /// The method model (030) as the workstation reaches it: the analyzer model registers its
+    /// method-model twin (019) and AnalyzerContext holds it; methods are read from the database
+    /// stand-in, whose method 1 carries a cycle and a named peak (Methane) on detector 1.
+    /// </summary>
+    public class GcModelTests : IDisposable
+    {
+        private readonly RtrdbStandIn _standIn = new RtrdbStandIn();
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+        public GcModelTests()
+        {
+            Directory.CreateDirectory(_dir);
+            var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false);
+            connection.ConnectionLossHandling = false;
+            Assert.True(connection.Connect());
+            var handle = new ConnectionHandle(connection);
+            GcAnalyzer analyzer = GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, "operate", "operate");
+            analyzer.Register();
+            AnalyzerContext.Analyzer = analyzer.GetOtherAnalyzer();
+        }
+
+        public void Dispose()
+        {
+            AnalyzerContext.Analyzer = null;
+            _standIn.Dispose();
+            Directory.Delete(_dir, true);
+        }
+
+        private string File(string name)
+        {
+            return Path.Combine(_dir, name);
+        }
+
+        /// <summary>The XML of a method file, less the path of the file it came from.</summary>
+        private XDocument Xml(string name)
+        {
+            XDocument xml = XDocument.Load(File(name));
+            xml.Root.Attribute("MethodFilePath").Remove();
+            return xml;
+        }
+
+        [Fact]
+        public void MethodExportedToBinaryAndXmlAndImportedIsEqualToTheFirst()
+        {
+            Method method = AnalyzerContext.GetMethod(1, 1);
+            method.SaveMbmFile(File("method.mbm"));
+            method.SaveXmlFile(File("method.xml"), AnalyzerContext.DefaultDatabaseVesrion);
+
+            Method imported = AnalyzerContext.GetApplication(1).MethodList.AddNewMethod();
+            imported.OpenMbmFile(File("method.mbm"));
+            imported.SaveMbmFile(File("imported.mbm"));
+            imported.SaveXmlFile(File("imported.xml"), AnalyzerContext.DefaultDatabaseVesrion);
+
+            NamedPeak peak = imported.NamedPeakArrayList.GetNamedPeakArray(1).NamedPeakList.Single();
+            Assert.Equal("Methane", peak.CalibObject.Name);
+            Assert.Equal(42.5f, peak.ExpectedRT);
+            Assert.Equal(300.0, imported.Cycle.CycleStopTime);
+            Assert.Equal(SmoothFunctionType.Boxcar, imported.SmoothArrayList.GetSmoothArray(1).SmoothItemList.Single().SmoothFunction);
+            Assert.Equal(System.IO.File.ReadAllBytes(File("method.mbm")), System.IO.File.ReadAllBytes(File("imported.mbm")));
+            Assert.Equal(Xml("method.xml").ToString(), Xml("imported.xml").ToString());
+        }
+
+        [Fact]
+        public void CalibrationObjectReadFromItsBytesIsWrittenBackUnchanged()
+        {
+            float dbVersion = AnalyzerContext.Analyzer.DbVersion;
+            NamedPeak peak = AnalyzerContext.GetMethod(1, 1).NamedPeakArrayList.GetNamedPeakArray(1).NamedPeakList.Single();
+            byte[] bytes = peak.CalibObject.ToByteArray(dbVersion);
+
+            CalibObject read = CalibObject.GetCalibObject(bytes);
+            Assert.Equal("Methane", read.Name);
+            Assert.Equal(bytes, read.ToByteArray(dbVersion));
+
+            // The calibration view's update: the engine returns the calibration, which is copied
+            // into the peak's; an unchanged one leaves the peak clean.
+            int length = bytes.Length;
+            IntPtr result = EZChromEngine.UpdateCalibration(bytes, ref length);
+            var updated = new byte[length];
+            Marshal.Copy(result, updated, 0, length);
+            EZChromEngine.FreeUnmanagedBuffer(result);
+            CalibObject.GetCalibObject(updated).CopyTo(peak.CalibObject);
+            Assert.False(peak.CalibObject.IsDirty);
+        }
+
+        [Fact]
+        public void PeakIdsMustBeUniqueAcrossTheMethod()
+        {
+            Method method = AnalyzerContext.GetMethod(1, 1);
+            NamedPeak methane = method.NamedPeakArrayList.GetNamedPeakArray(1).NamedPeakList.Single();
+            NamedPeak added = method.NamedPeakArrayList.AddPeak(1, 60f);
+            Assert.Equal(2, added.CalibObject.Id);
+            Assert.True(added.CalibObject.IsValid);
+
+            added.CalibObject.Id = methane.CalibObject.Id;
+            Assert.False(added.CalibObject.IsValid);
+
+            added.CalibObject.Id = 3;
+            Assert.True(added.CalibObject.IsValid);
+        }
+    }
+}
