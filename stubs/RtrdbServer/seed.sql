@@ -238,6 +238,19 @@ ALTER TABLE channel ADD COLUMN bin_bln binary;
 ALTER TABLE channel ADD COLUMN bin_smo binary;
 ALTER TABLE channel ADD COLUMN bin_sds binary;
 
+CREATE TABLE sequence_entry (
+    application_id integer, id integer, sqid integer, enable bool, method_id integer,
+    interrupt integer, state integer, stream_state integer, screenstatus varchar, curr_cal integer,
+    run_type integer, stream_app integer, stream_id integer, smapp integer, smstream integer,
+    smmethod integer, PRIMARY KEY (application_id, id, sqid)
+);
+
+CREATE TABLE stream_method (
+    application_id integer, stream_id integer, method_id integer, enable bool, automvr bool,
+    autolog bool, mvrpgm integer, status varchar, autotrt bool, lognow bool, mvrnow integer,
+    trtnow bool, hostref integer, PRIMARY KEY (application_id, stream_id, method_id)
+);
+
 -- Sample rows. system_control.version 5.200 is the current database version of the clients.
 INSERT INTO system_control (id, version, revision, name, serial_number, boot_date, down_date, boot_count,
     db_ready, dm_ready, errors, warnings, notes, loop, unit, device_type, system_status, system_status_msg)

@@ -139,6 +139,36 @@ namespace Tests.Model
             }
         }
 
+        [Fact]
+        public void SequenceWrittenToAFileIsReadBack()
+        {
+            GcAnalyzer analyzer = Open("operate");
+            analyzer.BeginEdit();
+            GcApplication application = analyzer.GetApplicationById(1);
+            GcSequence sequence = GcSequence.CreateGcSequence(analyzer, application);
+            sequence.Name = "Sequence A";
+            application.SequenceList.Add(sequence);
+            sequence.SequenceEntryList.CreateGcSequenceEntry(application.StreamList.GetStreamById(2), application.MethodList.Single());
+            string file = System.IO.Path.GetTempFileName();
+            try
+            {
+                sequence.WriteXml(file);
+
+                GcSequence read = GcSequence.ReadGcSequence(application, file);
+
+                Assert.Equal("Sequence A", read.Name);
+                Assert.Equal(sequence.Type, read.Type);
+                Assert.NotEqual(sequence.Id, read.Id);
+                GcSequenceEntry entry = read.SequenceEntryList.Single();
+                Assert.Equal(2, entry.StreamId);
+                Assert.Equal(1, entry.MethodId);
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
         /// <summary>Runs the callbacks posted to it on the thread that calls RunUntil.</summary>
         private sealed class PumpContext : SynchronizationContext
         {
