@@ -1,4 +1,3 @@
-using System;
 
 namespace Siemens.MelveTra.GC.Model {
 

@@ -1,6 +1,5 @@
 using System;
 using Csla;
-using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.Model
 {

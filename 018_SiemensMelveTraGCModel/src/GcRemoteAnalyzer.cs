@@ -2,7 +2,6 @@ using System;
 using Csla;
 using Csla.Validation;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.Network.AnalyzerStatusInterface;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System.Linq.Expressions;
 using System.Linq;

@@ -5,7 +5,6 @@ using Csla;
 using Csla.Validation;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
 
 namespace Siemens.MelveTra.GC.Model
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Csla;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
 
 namespace Siemens.MelveTra.GC.Model
 {

@@ -7,7 +7,6 @@ using Csla.Validation;
 
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
 
 namespace Siemens.MelveTra.GC.GcModel

@@ -5,7 +5,6 @@ using Csla.Core;
 using Csla.Validation;
 using Common;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -6,7 +6,6 @@ namespace Siemens.MelveTra.GC.GcModel
     using System.Xml.Linq;
     using System.IO;
     using Siemens.MelveTra.GC.GcModel.ObjectBase;
-    using Siemens.MelveTra.GC.CommonUtilities;
     using Csla.Validation;
  
     [Serializable()]

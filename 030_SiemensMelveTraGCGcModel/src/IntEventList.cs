@@ -3,7 +3,6 @@ using Csla;
 using Csla.Core;
 using Csla.Validation;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

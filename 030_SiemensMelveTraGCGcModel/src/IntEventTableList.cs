@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

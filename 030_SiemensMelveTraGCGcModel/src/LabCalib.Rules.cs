@@ -1,4 +1,3 @@
-using System;
 using Csla.Validation;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;

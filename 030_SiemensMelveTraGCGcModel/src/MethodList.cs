@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.CommonUtilities;
 using System.Data;
 using Common;
 

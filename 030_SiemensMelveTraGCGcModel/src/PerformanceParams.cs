@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Csla;
-using Siemens.MelveTra.GC.CommonUtilities;
 using System.Xml.Linq;
 using System.Linq;
 using Siemens.MelveTra.GC.DbAccess;

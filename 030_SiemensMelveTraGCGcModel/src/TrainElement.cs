@@ -6,7 +6,6 @@ using System.Resources;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Common;
-using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {

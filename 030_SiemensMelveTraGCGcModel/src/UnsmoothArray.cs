@@ -5,7 +5,6 @@ using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using System.IO;
 using System.Xml.Linq;
-using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
