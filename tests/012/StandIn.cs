@@ -18,14 +18,19 @@ namespace Tests.DbAccess
         {
         }
 
-        internal StandIn(int port)
+        internal StandIn(int port) : this("127.0.0.1", port)
         {
-            var probe = new TcpListener(IPAddress.Loopback, port);
+        }
+
+        /// <summary>Runs it on the given loopback address and port (0: a free one).</summary>
+        internal StandIn(string address, int port)
+        {
+            var probe = new TcpListener(IPAddress.Parse(address), port);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            var start = new ProcessStartInfo("dotnet", "\"" + FindServer() + "\" 127.0.0.1:" + Port)
+            var start = new ProcessStartInfo("dotnet", "\"" + FindServer() + "\" " + address + ":" + Port)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
