@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 
@@ -88,6 +89,26 @@ namespace Siemens.MelveTra.GC.Network.DataLogger.Contracts
         {
             get;
             set;
+        }
+
+        /// <summary>
+        /// The filter as a condition on a logged row of type TEntity: its serial number, a log time
+        /// from StartingTime to EndingTime, the application, stream and method where set above 0
+        /// and the row has them, and the result indexes where a list is given and the row has
+        /// ResultIndex. RecordCount is left to the caller.
+        /// </summary>
+        public Expression<Func<TEntity, bool>> GetPredicate<TEntity>()
+        {
+            var e = Expression.Parameter(typeof(TEntity), "e");
+            Expression body = Expression.Equal(Expression.Property(e, "SerialNumber"), Expression.Constant(SerialNumber, typeof(String)));
+            body = Expression.AndAlso(body, Expression.GreaterThanOrEqual(Expression.Property(e, "LogTime"), Expression.Constant(StartingTime)));
+            body = Expression.AndAlso(body, Expression.LessThanOrEqual(Expression.Property(e, "LogTime"), Expression.Constant(EndingTime)));
+            var ids = new Dictionary<String, Int32> { { "ApplicationId", ApplicationId }, { "StreamId", StreamId }, { "MethodId", MethodId } };
+            foreach (var id in ids.Where(id => id.Value > 0 && typeof(TEntity).GetProperty(id.Key) != null))
+                body = Expression.AndAlso(body, Expression.Equal(Expression.Property(e, id.Key), Expression.Constant(id.Value)));
+            if (ResultIds != null && typeof(TEntity).GetProperty("ResultIndex") != null)
+                body = Expression.AndAlso(body, Expression.Call(Expression.Constant(ResultIds), typeof(List<Int32>).GetMethod("Contains"), Expression.Property(e, "ResultIndex")));
+            return Expression.Lambda<Func<TEntity, bool>>(body, e);
         }
 
         /// <summary>

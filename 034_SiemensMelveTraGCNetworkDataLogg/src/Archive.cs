@@ -451,7 +451,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
 			}
 
 			var msgs = entities.GroupBy(x => x.SerialNumber).Select(g => String.Format("{1}--{0}", g.Count(), g.Key));
-			trace.Log(Msg.LEVEL.D, SavedAlarms => String.Join(" | ", msgs));
+			trace.Log(TraceLevels.Debug, SavedAlarms => String.Join(" | ", msgs));
 		}
 
 		public override string ToString()

@@ -206,7 +206,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
                 }
             }
 
-            Trace.Info(DATALOGGER_UsedArchives => Ex.join(debugInfo));
+            Trace.Info(DATALOGGER_UsedArchives => EX.join(debugInfo));
 
             return getCycles;
         }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using CU = Siemens.MelveTra.GC.CommonUtilities;
 using System.Data.SqlClient;
 
@@ -15,5 +17,12 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
             else
                 return null;
         }
+
+        /// <summary>
+        /// Null arguments are shown as "&lt;null&gt;" instead of the empty text String.Format would
+        /// give, so missing values stay visible in messages.
+        /// </summary>
+        public static string format(this string fmt, params object[] args) { return String.Format(fmt, args.Select(x => x == null ? "<null>" : x).ToArray()); }
+        public static string join<T>(this IEnumerable<T> v, string separator = ", ") { return string.Join(separator, v.Select(x => x.ToString()).ToArray()); }
     }
 }

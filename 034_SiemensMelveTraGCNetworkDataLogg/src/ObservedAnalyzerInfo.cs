@@ -1,9 +1,5 @@
 using System;
 
-using Ex = Siemens.MelveTra.GC.CommonUtilities.ExceptionExt;
-
-using Siemens.MelveTra.GC.SimpleNetworkAgents;
-using Siemens.MelveTra.GC.Maxum.NetworkAgents;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 using Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess;
 

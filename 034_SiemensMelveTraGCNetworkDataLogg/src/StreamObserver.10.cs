@@ -5,9 +5,7 @@ using System.ServiceModel;
 
 using CU = Siemens.MelveTra.GC.CommonUtilities;
 using DA = Siemens.MelveTra.GC.DataAccess.Maxum;
-using T2 = Siemens.MelveTra.GC.Data.Updater;
 
-using ReactiveExtensions;
 using DataLogger = Siemens.MelveTra.GC.Network.DataLogger;
 
 namespace Siemens.MelveTra.GC.Network.DataLogger

@@ -218,3 +218,38 @@ INSERT INTO ezchrom_result_chrompeak (application_id, stream_id, method_id, chan
     peak_name, retention_time, resolution, corrected_area, peak_height) VALUES
     (1, 1, 1, 1, 1, '2024-01-01 08:05:00.000', 'Methane', 42.5, 2.1, 1520.0, 310.0);
 INSERT INTO channel (application_id, method_id, channel, detectorapp, detectorref, enable) VALUES (1, 1, 1, 1, 1, 1);
+
+-- The data logger (034): the binary blocks it archives with a cycle (method, channel and stream
+-- blocks), the alarm handler texts it stores with an alarm, and the application's configuration
+-- tables it packs into the method's configuration block (empty here).
+ALTER TABLE method ADD COLUMN bin_run binary;
+ALTER TABLE method ADD COLUMN bin_cyc binary;
+ALTER TABLE method ADD COLUMN bin_blf binary;
+ALTER TABLE method ADD COLUMN bin_blh binary;
+ALTER TABLE channel ADD COLUMN bin_int binary;
+ALTER TABLE channel ADD COLUMN bin_mif binary;
+ALTER TABLE channel ADD COLUMN bin_npk binary;
+ALTER TABLE channel ADD COLUMN bin_grp binary;
+ALTER TABLE channel ADD COLUMN bin_prf binary;
+ALTER TABLE channel ADD COLUMN bin_map binary;
+ALTER TABLE channel ADD COLUMN bin_smo binary;
+ALTER TABLE channel ADD COLUMN bin_sds binary;
+ALTER TABLE channel ADD COLUMN bin_bln binary;
+ALTER TABLE stream ADD COLUMN bin_hdr binary;
+
+CREATE TABLE alarmhandler (
+    application_id integer, alarm_code integer, enable bool, programid integer, text varchar,
+    dosetting integer, doapp integer, doref integer, stream_flag bool,
+    PRIMARY KEY (application_id, alarm_code)
+);
+CREATE TABLE app_pressctl (application_id integer, id integer, ezid integer, hrdwr_id varchar, PRIMARY KEY (application_id, id));
+CREATE TABLE app_tempctl (application_id integer, id integer, ezid integer, hrdwr_id varchar, PRIMARY KEY (application_id, id));
+CREATE TABLE appdo (application_id integer, id integer, ezid integer, name varchar, PRIMARY KEY (application_id, id));
+CREATE TABLE program (appcontext integer, id integer, name varchar, PRIMARY KEY (appcontext, id));
+
+UPDATE method SET bin_run = X'0102', bin_cyc = X'0304' WHERE application_id = 1 AND method_id = 1;
+UPDATE channel SET bin_int = X'0506' WHERE application_id = 1 AND method_id = 1 AND channel = 1;
+UPDATE stream SET bin_hdr = X'0708' WHERE application_id = 1 AND stream_id = 1;
+INSERT INTO alarmhandler (application_id, alarm_code, enable, text) VALUES
+    (1, 101, 1, 'Stream 1 out of range'),
+    (1, 202, 1, 'Carrier gas pressure low');
