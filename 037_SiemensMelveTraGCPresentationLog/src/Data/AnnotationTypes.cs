@@ -1,5 +1,4 @@
 using System;
-using WpfChart = WPFWppChart;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.Chart.Data
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using WpfChart = WPFWppChart;
-using Siemens.MelveTra.GC.CommonBase;
 using System.Windows.Documents;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.Chart.Data

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using WpfChart = WPFWppChart;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.Chart.Data
 {

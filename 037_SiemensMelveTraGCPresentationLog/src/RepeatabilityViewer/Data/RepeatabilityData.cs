@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using Siemens.MelveTra.GC.PresentationLogic.Chart.Data;
 using System.Windows.Documents;
-using Siemens.MelveTra.GC.PresentationLogic.Utils;
-using WpfChart = WPFWppChart;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.Chart.RepeatabilityViewer.Data
 {

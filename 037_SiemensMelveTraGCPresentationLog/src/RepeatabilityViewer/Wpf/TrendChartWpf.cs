@@ -145,13 +145,13 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.RepeatabilityViewer.Wpf
                 AwZoomChart.ZoomChart.TitleBarColor = rD.Colors.BackgroundChart;
 
                 // set data
-                List<double> X = new List<double>();
-                List<double> Y = new List<double>();
+                List<float> X = new List<float>();
+                List<float> Y = new List<float>();
                 foreach (DataPointAndTime dataPointAndTime in rD.Results)
                 {
                     // Times become OLE Automation dates, days as a double, matching the DateTime X
                     // data type set below.
-                    X.Add(dataPointAndTime.Time.ToOADate());
+                    X.Add((float)dataPointAndTime.Time.ToOADate());
                     Y.Add(dataPointAndTime.Point.Y);
                 }
 
@@ -233,7 +233,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.RepeatabilityViewer.Wpf
             ta.TextVerticalAlign = vertAli;
             ta.FontSize = 9.0f;
             ta.TextColor = colMax;
-            ta.FontWeight = FontWeight.FW_EXTRABOLD;
+            ta.FontWeight = Win32.FontWeight.FW_EXTRABOLD;
 
         }
         #endregion // drawHorizontalLineX(colMax, lineY, vErtAli, label)
