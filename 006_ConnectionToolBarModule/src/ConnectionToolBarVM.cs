@@ -14,6 +14,7 @@ using Siemens.MelveTra.GC.ModelInterop;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.DbFileLoader;
 using Microsoft.Win32;
+using Siemens.MelveTra.Common.SwKeyDotNet;
 
 
 namespace ConnectionToolBarModule

@@ -1,7 +1,6 @@
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.Model;
-using Siemens.MelveTra.GC.Network.BLLInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Siemens.MelveTra.GC.Network.BLLInterfaces;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.Network.DataLogger.Contracts;

@@ -15,6 +15,11 @@ namespace Siemens.MelveTra.GC.Reporting
                 return self;
             return char.ToUpper(self[0]) + self.Substring(1);
         }
+
+        public static string Fmt(this string self, params object[] args)
+        {
+            return string.Format(self, args);
+        }
     }
 
 }

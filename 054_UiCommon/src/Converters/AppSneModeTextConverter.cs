@@ -3,7 +3,7 @@ using System.Windows.Data;
 using System.Windows;
 using System.Globalization;
 using Common;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace UiCommon.Converters
 {

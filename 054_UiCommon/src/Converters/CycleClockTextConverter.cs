@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Data;
 using Siemens.MelveTra.GC.GcModel;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Common;
 
 namespace UiCommon.Converters

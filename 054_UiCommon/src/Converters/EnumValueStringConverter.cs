@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Data;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.Globalization;
 
 namespace UiCommon.Converters

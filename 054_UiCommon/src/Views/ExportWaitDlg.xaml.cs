@@ -5,7 +5,7 @@ using System.Windows.Documents;
 using System.ComponentModel;
 using Siemens.MelveTra.GC.GcModel;
 using Common;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace UiCommon.Views
 {

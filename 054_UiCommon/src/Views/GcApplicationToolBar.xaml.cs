@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.Utils;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Microsoft.Practices.Composite.UnityExtensions;
 

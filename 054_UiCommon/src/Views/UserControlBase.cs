@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using GcPL.UiBase;
 
 namespace UiCommon.Views
 {

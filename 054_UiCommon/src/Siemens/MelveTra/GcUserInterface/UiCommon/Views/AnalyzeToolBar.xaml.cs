@@ -6,10 +6,10 @@ using System.Windows.Input;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GcUserInterface.Common;
+using Common;
 using Microsoft.Practices.Composite.UnityExtensions;
 
-namespace Siemens.MelveTra.GcUserInterface.UiCommon.Views
+namespace UiCommon.Views
 {
     public partial class AnalyzeToolBar : ToolBar
     {
