@@ -34,7 +34,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
         public List<SequenceInfoPair> SequenceInfoPairs
         {
             get { return _sequenceInfoPair; }
-            set { SetField(ref _sequenceInfoPair, value, "SequenceInfoPair"); }
+            set { SetField(ref _sequenceInfoPair, value, "SequenceInfoPairs"); }
         }
 
         public List<AppInfoPair> ApplicationInfoPairs

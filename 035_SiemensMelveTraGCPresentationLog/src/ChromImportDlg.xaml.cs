@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using Xceed.Wpf.DataGrid;
 using System.Data;
+using DataRow = System.Data.DataRow;
 using System.Linq;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
