@@ -29,8 +29,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             : base(
                     "Analyzer View",
                     700,
-                    KnownViewTypes.AnalyzerView,
-                    NavigationViewType.Static,
+                    KnownViewTypes.Analyzer,
+                    NavigationViewType.TreeView,
                     null,
                     null,
                     null)
