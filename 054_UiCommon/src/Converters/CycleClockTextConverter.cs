@@ -41,13 +41,13 @@ namespace UiCommon.Converters
             // at 0, so they show just the wait clock.
             switch (app.Mode)
             {
-                case OperationMode.Pp:
+                case OperationMode.Flow:
                     clock = app.PurgeWaitClock;
                     break;
-                case OperationMode.Tp:
+                case OperationMode.Wait:
                     clock = app.TPWaitClock;
                     break;
-                case OperationMode.Cycle:
+                case OperationMode.Run:
                 default:
                     clock = app.CycleClock;
                     cycleTime = app.CycleTime;
