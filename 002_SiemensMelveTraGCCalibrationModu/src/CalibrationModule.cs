@@ -1,6 +1,6 @@
 using Unity;
 using Unity.Lifetime;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.CalibrationModule

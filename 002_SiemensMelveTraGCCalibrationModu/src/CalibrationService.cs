@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using Microsoft.Practices.Composite.Regions;
 using Unity;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.CalibrationModule

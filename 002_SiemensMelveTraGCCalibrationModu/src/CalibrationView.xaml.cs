@@ -132,11 +132,11 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                     if (groupModel != null)
                     {
                         // disable calibration for uncalibrated and peak group
-                        if (groupModel.Type == GroupType.Uncalibrated)
+                        if (groupModel.Type == GroupType.UncalibratedRange)
                         {
                             strViewTitle = "Calibration disabled for uncalibrated group";
                         }
-                        else if (groupModel.Type == GroupType.Pk)
+                        else if (groupModel.Type == GroupType.NamedPeak)
                         {
                             strViewTitle = "Calibration disabled for peak group";
                         }
@@ -209,7 +209,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                         Group groupModel = ((ObjectBase.IChild)Model).GetAncestor(typeof(Group)) as Group;
                         if (groupModel != null)
                         {
-                            if (groupModel.Type == GroupType.Uncalibrated || groupModel.Type == GroupType.Pk)
+                            if (groupModel.Type == GroupType.UncalibratedRange || groupModel.Type == GroupType.NamedPeak)
                                 bEnabled = false;
                         }
                     }

@@ -11,7 +11,7 @@ using System.Windows.Markup;
 
 using Siemens.MelveTra.GC.UiCommon.Views;
 
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 using Siemens.MelveTra.GC.GcModel;
 

@@ -12,8 +12,6 @@ using System.Windows.Media;
 using Common;
 using UiCommon.Views;
 using Xceed.Wpf.DataGrid;
-using Siemens.MelveTra.GC.PresentationLogic.UiBase.CellEditors;
-using Siemens.MelveTra.GC.PresentationLogic.ViewModel;
 using Siemens.MelveTra.GC.GcModel;
 
 namespace Siemens.MelveTra.GC.GroupModule
@@ -410,7 +408,7 @@ namespace Siemens.MelveTra.GC.GroupModule
             {
                 groupVm.Model.PublishEvent(Common.EventNames.CurrentGroupChanged);
 
-                if (groupVm.Model.Type == Common.GroupType.TimeRange || groupVm.Model.Type == Common.GroupType.UncalibratedRange)
+                if (groupVm.Model.Type == Common.GroupType.CalibratedRange || groupVm.Model.Type == Common.GroupType.UncalibratedRange)
                 {
                     if (_timeRangeGroupDetail == null)
                     {

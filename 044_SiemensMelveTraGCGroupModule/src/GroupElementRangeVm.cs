@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Csla.Wpf;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel;
 
 namespace Siemens.MelveTra.GC.GroupModule
@@ -123,8 +123,8 @@ namespace Siemens.MelveTra.GC.GroupModule
                     if (disposing)
                     {
                         // Dispose managed resources.
-                        //CA1816: Call GC.SuppressFinalize correctly
-                        GC.SuppressFinalize(this);
+                        //CA1816: Call System.GC.SuppressFinalize correctly
+                        System.GC.SuppressFinalize(this);
                     }
 
                     // Removing the handler drops the model's reference to this view model.

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
 using Unity;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GroupModule.ViewModels;
 using Csla.Core;

@@ -126,7 +126,7 @@ namespace Siemens.MelveTra.GC.GroupModule
         foreach (NamedPeak namedPeak in _dgAvaliableNamedPeaks.SelectedItems)
         {
           GroupElement groupElement = GroupElement.NewGroupElement();
-          groupElement.Type = Common.GroupType.Peak;
+          groupElement.Type = Common.GroupType.NamedPeak;
           groupElement.PeakNum = namedPeak.CalibObject.Id;
           this.Group.GroupElementArray.Add(groupElement);
         }

@@ -11,8 +11,6 @@ using Siemens.MelveTra.GC.CommonUtilities;
 using Common;
 using Siemens.MelveTra.GC.GcModel;
 using Csla.Validation;
-using Siemens.MelveTra.GC.GroupModule.ModuleProperties;
-using Utils;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 
 #endregion Using Directives
@@ -115,7 +113,7 @@ namespace Siemens.MelveTra.GC.GroupModule
                 // groups use Collapsed, which removes the space.
                 Visibility visibility = Visibility.Hidden;
                 if (Group != null)
-                    visibility = Group.Type == GroupType.CalibratedPeak ? Visibility.Visible : Visibility.Collapsed;
+                    visibility = Group.Type == GroupType.CalibratedRange ? Visibility.Visible : Visibility.Collapsed;
                 return visibility;
             }
         }
@@ -402,7 +400,7 @@ namespace Siemens.MelveTra.GC.GroupModule
                     if (disposing)
                     {
                         // Get the object out of the finalization queue.
-                        GC.SuppressFinalize(this);
+                        System.GC.SuppressFinalize(this);
                     }
 
                     //Remove our subscription so the event manager knows to dispose of the subscription object

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using Siemens.MelveTra.GC.GcModel;
 using Csla.Wpf;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 
 namespace Siemens.MelveTra.GC.IntegrationEventModule
@@ -189,7 +189,7 @@ namespace Siemens.MelveTra.GC.IntegrationEventModule
         {
           if (disposing)
           {
-            GC.SuppressFinalize(this);
+            System.GC.SuppressFinalize(this);
           }
           if (Model != null)
             Model.PropertyChanged -= OnModelPropertyChanged;

@@ -1,7 +1,7 @@
 using Microsoft.Practices.Composite.Modularity;
 using Unity;
 using Unity.Lifetime;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 
 namespace Siemens.MelveTra.GC.IntegrationEventModule

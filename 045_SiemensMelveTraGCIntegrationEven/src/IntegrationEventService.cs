@@ -2,7 +2,7 @@ using Microsoft.Practices.Composite.Regions;
 using Unity;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using System.Linq;
 using System.Windows.Input;
 using System.Windows;

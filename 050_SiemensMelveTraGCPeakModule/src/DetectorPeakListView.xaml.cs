@@ -567,7 +567,7 @@ namespace Siemens.MelveTra.GC.PeakModule
                     {
                         foreach (Group group in groups.GroupList)
                         {
-                            if (group.Type == GroupType.Peak)
+                            if (group.Type == GroupType.NamedPeak)
                             {
                                 // Only peak-type groups are updated, and only the first element
                                 // with the old id in each group. The new ids are written one peak

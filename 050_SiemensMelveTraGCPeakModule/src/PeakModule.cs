@@ -7,7 +7,7 @@ using Microsoft.Practices.Composite.Regions;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System.Windows;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.PeakModule
 {

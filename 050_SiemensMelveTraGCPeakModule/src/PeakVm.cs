@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using Csla.Wpf;
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.PeakModule
 {

@@ -8,7 +8,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
     using System.Collections.Generic;
     using System.Linq;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using Common;
+    using global::Common;
 
     /// <summary>
     /// Interaction logic for SmoothingParameterDlg.xaml
@@ -73,7 +73,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
                     return;
                 AppDetector detector = app.DetectorList.FirstOrDefault(p => p.Id == chrom.DetectorId);
 
-                AppMethod method = AnalyzerContext.GetParentMethod(smoothItem) as AppMethod;
+                Method method = AnalyzerContext.GetParentMethod(smoothItem);
 
                 this.HeaderTextBlock.Text = Siemens.MelveTra.GC.CommonUtilities.MessageBuilder.BuildMessage(
                     "steCaption_ChromPreprocessingParameter_NoiseHeaderText",
@@ -124,7 +124,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
 
             if (smoothItem.IsConvolution || smoothItem.IsWavelet)
             {
-                DataSeries noiseSeries = CreateDataSeries(_chart, bestInfo.GetSeries(DataSeriesId.NoiseSeries));
+                DataSeries noiseSeries = CreateDataSeries(_chart, bestInfo.GetSeries(DataSeriesId.eNoise));
                 noiseSeries.LineStyle.Color = System.Drawing.Color.Red;
                 noiseSeries.Name = Siemens.MelveTra.GC.CommonUtilities.MessageBuilder.BuildMessage(
                     "steCaption_ChromPreprocessingParameter_Chart_Noise", "Noise");
@@ -138,14 +138,14 @@ namespace Siemens.MelveTra.GC.SmoothingModule
                 // the noise curve's height.
                 yAxisMaxForScaling = maxY;
 
-                DataSeries chromDistSeries = CreateNormalizedDataSeries(_chart, bestInfo.GetSeries(DataSeriesId.ChromatogramDistortion), yAxisMaxForScaling);
+                DataSeries chromDistSeries = CreateNormalizedDataSeries(_chart, bestInfo.GetSeries(DataSeriesId.eDistort), yAxisMaxForScaling);
                 chromDistSeries.LineStyle.Color = System.Drawing.Color.Green;
                 chromDistSeries.Name = Siemens.MelveTra.GC.CommonUtilities.MessageBuilder.BuildMessage(
                     "steCaption_ChromPreprocessingParameter_Chart_Distortion", "Chrom. Distortion");                
             }
             else
             {
-                DataSeries noiseSeries = CreateDataSeries(_chart, bestInfo.GetSeries(DataSeriesId.NoiseSeries));
+                DataSeries noiseSeries = CreateDataSeries(_chart, bestInfo.GetSeries(DataSeriesId.eNoise));
                 noiseSeries.LineStyle.Color = System.Drawing.Color.Red;
                 noiseSeries.Name = Siemens.MelveTra.GC.CommonUtilities.MessageBuilder.BuildMessage(
                     "steCaption_ChromPreprocessingParameter_Chart_Noise", "Noise");
@@ -157,7 +157,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
 
             if (smoothItem.IsConvolution || smoothItem.IsWavelet)
             {
-                DataSeries<Double> recommendedSeries = bestInfo.GetSeries(DataSeriesId.RecommendedSeries);
+                DataSeries<Double> recommendedSeries = bestInfo.GetSeries(DataSeriesId.eResult);
                 if (recommendedSeries != null)
                 {
                     DataSeries recSeries = CreateNormalizedDataSeries(_chart, recommendedSeries, yAxisMaxForScaling);
@@ -200,7 +200,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
 
             if (smoothItem.IsNoiseCalc)
             {
-                DataSeries<Double> recommendedSeries = bestInfo.GetSeries(DataSeriesId.ChromatogramDistortion);
+                DataSeries<Double> recommendedSeries = bestInfo.GetSeries(DataSeriesId.eDistort);
 
                 DataSeries recSeries = CreateNormalizedDataSeries(_chart, recommendedSeries, yAxisMaxForScaling);
                 recSeries.LineStyle.Color = System.Drawing.Color.DarkBlue;
@@ -214,7 +214,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
             }
 
             // stretch chart to min-max values
-            _chart.XAxisLimits = new double[] { minX, maxX };
+            _chart.XAxisLimits = new float[] { (float)minX, (float)maxX };
 
             // The Y range always includes 0 and 1, so the normalized curves stay visible even when
             // noise is small.
@@ -229,9 +229,9 @@ namespace Siemens.MelveTra.GC.SmoothingModule
             // Pads by a fiftieth of the span on each side. Range 0 to 10 gives limits -0.2 to
             // 10.2.
             double niceDifference = (maximumY - minimunY) / 50.0;
-            _chart.YAxisLimits = new double[]{ minimunY - niceDifference, maximumY + niceDifference };
+            _chart.YAxisLimits = new float[]{ (float)(minimunY - niceDifference), (float)(maximumY + niceDifference) };
 
-            if (smoothItem.SmoothFunction == SmoothFunctionType.PeakToPeakNoise)
+            if (smoothItem.SmoothFunction == SmoothFunctionType.PeakPeakNoise)
                 _chart.YLabel = MessageBuilder.BuildMessage("steCaption_ChromPreprocessingParameter_Chart_AxisPeakToPeakNoise", "Peak-To-Peak Noise [µV]");
             else
                 _chart.YLabel = MessageBuilder.BuildMessage("steCaption_ChromPreprocessingParameter_Chart_AxisRMSNoise", "RMS Noise [µV]");
@@ -292,7 +292,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
             // raises MinNum to 5.
             switch (_model.SmoothItem.SmoothFunction)
             {
-                case SmoothFunctionType.BoxCar:
+                case SmoothFunctionType.Boxcar:
                     {
                         _model.MinRec = (_model.MinRec < 0) ? 7 : _model.MinRec;
                         break;
@@ -303,7 +303,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
                         _model.MaxRec = 101;
                         break;
                     }
-                case SmoothFunctionType.SmoothingSpline:
+                case SmoothFunctionType.SavitzkyGolay:
                     {
                         _model.MinNum = 5;                        
                         _model.MinRec = (_model.MinRec < 0) ? 11 : _model.MinRec;
@@ -336,14 +336,14 @@ namespace Siemens.MelveTra.GC.SmoothingModule
             if (series == null)
                 return ds;
 
-            ds.XData = new System.Collections.Generic.List<double>();
-            ds.YData = new System.Collections.Generic.List<double>();
+            ds.XData = new System.Collections.Generic.List<float>();
+            ds.YData = new System.Collections.Generic.List<float>();
 
             for (int i = 0; i < series.Count; i++)
             {
                 DataPoint<Double> p1 = series.GetPoint(i);
-                ds.XData.Add((double)Convert.ToSingle(p1.X));
-                ds.YData.Add((double)Convert.ToSingle(p1.Y));
+                ds.XData.Add(Convert.ToSingle(p1.X));
+                ds.YData.Add(Convert.ToSingle(p1.Y));
             }
 
             return ds;
@@ -357,8 +357,8 @@ namespace Siemens.MelveTra.GC.SmoothingModule
         {
             DataSeries ds = chart.CreateDataSeries();
 
-            ds.XData = new System.Collections.Generic.List<double>();
-            ds.YData = new System.Collections.Generic.List<double>();
+            ds.XData = new System.Collections.Generic.List<float>();
+            ds.YData = new System.Collections.Generic.List<float>();
 
             double minY, maxY, minX, maxX;
             GetMinMax(series, out minY, out maxY, out minX, out maxX);
@@ -372,8 +372,8 @@ namespace Siemens.MelveTra.GC.SmoothingModule
                 DataPoint<Double> p1 = series.GetPoint(i);
                 DataPoint<Double> p2 = Norm(p1, minY, maxY);
                 p2.Y = p2.Y * scaleY;
-                ds.XData.Add(Convert.ToDouble(p2.X));
-                ds.YData.Add(Convert.ToDouble(p2.Y));
+                ds.XData.Add(Convert.ToSingle(p2.X));
+                ds.YData.Add(Convert.ToSingle(p2.Y));
             }
 
             return ds;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
 {

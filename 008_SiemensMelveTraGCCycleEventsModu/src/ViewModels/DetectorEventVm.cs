@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Csla.Core;
 

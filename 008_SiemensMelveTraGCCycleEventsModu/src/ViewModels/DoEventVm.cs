@@ -3,7 +3,7 @@ using System.ComponentModel;
 using Csla.Core;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using Csla.Core;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
 {

@@ -74,8 +74,8 @@ namespace Siemens.MelveTra.GC.GroupModule.ViewModels
                     if (disposing)
                     {
                         // Dispose managed resources.
-                        //CA1816: Call GC.SuppressFinalize correctly
-                        GC.SuppressFinalize(this);
+                        //CA1816: Call System.GC.SuppressFinalize correctly
+                        System.GC.SuppressFinalize(this);
                     }
 
                     if (Model != null)
