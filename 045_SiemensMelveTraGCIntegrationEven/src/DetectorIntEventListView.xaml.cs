@@ -20,7 +20,6 @@ using UiCommon;
 using UiCommon.Views;
 using Common;
 
-using Utils;
 
 
 namespace Siemens.MelveTra.GC.IntegrationEventModule

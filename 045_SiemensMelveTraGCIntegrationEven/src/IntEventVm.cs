@@ -89,7 +89,7 @@ namespace Siemens.MelveTra.GC.IntegrationEventModule
         if (Model != null)
         {
           // Only a peak width is a time and gets converted; other values pass through unchanged.
-          if (Model.Type == IntegrationType.PeakWidth)
+          if (Model.Type == IntegrationType.SetPeakWidth)
           {
             returnValue = (float)DisplayValueConversion.SecondsToDisplayTime(Model.Value);
           }
@@ -104,7 +104,7 @@ namespace Siemens.MelveTra.GC.IntegrationEventModule
       {
         if (Model != null)
         {
-          if (Model.Type == IntegrationType.PeakWidth)
+          if (Model.Type == IntegrationType.SetPeakWidth)
           {
             Model.Value = (float)DisplayValueConversion.DisplayTimeToSeconds(value);
           }

@@ -111,9 +111,9 @@ namespace Siemens.MelveTra.GC.IntegrationEventModule
           else
           {
             // Other event types get no message when the calculation fails.
-            if (eventType == IntegrationType.Threshold)
+            if (eventType == IntegrationType.SetThreshold)
               System.Windows.MessageBox.Show("Not enough points for Threshold calculation.\nPlease select a longer time interval.");
-            else if (eventType == IntegrationType.ShoulderSensitivity)
+            else if (eventType == IntegrationType.SetShoulderSensitivity)
               System.Windows.MessageBox.Show("Not enough points for Shoulder Sensitivity calculation.\nPlease select a longer time interval.");
           }
         }
