@@ -7,7 +7,6 @@ using System.Windows.Markup;
 using Common;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
-using Utils;
 
 namespace Siemens.MelveTra.GC.PeakModule
 {

@@ -16,7 +16,7 @@ using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 
 using UiCommon.Views;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 using Common;
 using CusSvcBase = Siemens.MelveTra.GC.CommonUtilities.IBaseApplicationSettingsService;
@@ -226,7 +226,7 @@ namespace Siemens.MelveTra.GC.PeakModule
                         var pvm = new PeakVm(peakList[e.NewIndex]);
                         // The detector id comes from the NamedPeakArray that owns the changed
                         // list, not from the peak itself.
-                        pvm.DetectorId = ((NamedPeakArray) peakList.GetAncestor(typeof (NamedPeakArray))).DetectorId;
+                        pvm.DetectorId = ((NamedPeakArray) ((Siemens.MelveTra.GC.GcModel.ObjectBase.IChild)peakList).GetAncestor(typeof (NamedPeakArray))).DetectorId;
                         _peakVmList.Add(pvm);
                     }
                     break;

@@ -18,7 +18,7 @@ namespace Siemens.MelveTra.GC.PeakModule
     using Microsoft.Practices.Composite.Events;
     using Microsoft.Practices.Composite.Regions;
     using PresentationLogic.UiBase;
-    using Utils;
+    using Siemens.MelveTra.GC.CommonUtilities;
     using Xceed.Wpf.DataGrid;
 
     //----------------------------------------------------------------------

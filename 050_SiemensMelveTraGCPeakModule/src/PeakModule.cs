@@ -276,7 +276,7 @@ namespace Siemens.MelveTra.GC.PeakModule
 
 				// Keeps only peaks whose area or height, chosen by each peak's own quantize
 				// setting, is at least the minimum size set in the dialog.
-				IQueryable<ChromPeak> filteredPeaks = dlg.ChromPeakList.Where(p => (p.Quantize == Quantize.Area ? p.Peak.Area : p.Peak.Height) >= dlg.MinPeakSize);
+				IQueryable<ChromPeak> filteredPeaks = dlg.ChromPeakList.Where(p => (p.Quantize == QuantizeType.Area ? p.Peak.Area : p.Peak.Height) >= dlg.MinPeakSize);
 
 				// Existing peaks are removed in a separate pass before any are added, so peaks
 				// added in this call are never removed again; the removals cannot be undone.
@@ -287,7 +287,7 @@ namespace Siemens.MelveTra.GC.PeakModule
 						float retentionTime = peak.Peak.Apex;
 						// Existing peaks are matched by expected time through FloatCompare, not by
 						// plain equality.
-						NamedPeak existingPeak = peaks.NamedPeakList.FirstOrDefault(p => Siemens.MelveTra.GC.Utils.MathEx.FloatCompare(p.ExpectedRT, retentionTime) == 0);
+						NamedPeak existingPeak = peaks.NamedPeakList.FirstOrDefault(p => Siemens.MelveTra.GC.CommonUtilities.MathEx.FloatCompare(p.ExpectedRT, retentionTime) == 0);
 						if (existingPeak != null)
 							peaks.NamedPeakList.RemoveWithoutUndo(existingPeak);
 					}
