@@ -155,7 +155,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
             {
                 this.OnPropertyChanged(e.PropertyName);
             }
-            else if (e.PropertyName == "Switch" && (Model as DoEvent).Switch != ValveOperation.Close)
+            else if (e.PropertyName == "Switch" && (Model as DoEvent).Switch != ValveOperation.Off)
             {
                 (Model as DoEvent).Duration = 0;
             }

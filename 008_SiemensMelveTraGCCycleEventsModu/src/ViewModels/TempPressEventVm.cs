@@ -4,10 +4,10 @@ using System.ComponentModel;
 using System.Linq;
 using Csla;
 using Siemens.MelveTra.GC.GcModel;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 using Common;
-using GcPL.UiBase;
+using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using System.Windows.Controls;
 
 namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
@@ -39,32 +39,32 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
             get
             {
                 List<string> nlist = new List<string>();
-                nlist.Add(EnumValueStringConversion.EnumValueToString(FunctionType.Setpoint));
+                nlist.Add(EnumValueStringConversion.EnumValueToString(FunctionType.Hold));
 
                 if (Model != null)
                 {
                     // Assumes the event sits under a Cycle and a GcApplication. With no such
                     // ancestor, the cast yields null and the member access throws.
-                    TempPressEventList tpl = ((Cycle)((ObjectBase.IChild)Model).GetAncestor(typeof(Cycle))).TempPressEventList;
+                    TempPressEventList tpl = ((Cycle)((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(Cycle))).TempPressEventList;
                     
                     // *** Can wait
                     int idx = tpl.Where(p => p.Id == Model.Id).ToList().IndexOf(Model);  
                     // idx is the position of this event among the cycle's events with the same
                     // controller Id. It is 0 for the first one and -1 if the event is not found,
-                    // so only that first event can offer Hold.
-                    GcApplication ga = (GcApplication)(((ObjectBase.IChild)Model).GetAncestor(typeof(GcApplication)));
-                    // Hold also requires that the matching temperature or pressure controller
-                    // reports CanWait. When no controller has this Id, Hold is not offered.
-                    if (idx <= 0 && ((Model.EventType == MethodDataType.TemperatureControllerEvent && ga.TemperatureControllerList.Any(p => p.Id == Model.Id) ? 
+                    // so only that first event can offer Wait.
+                    GcApplication ga = (GcApplication)(((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(GcApplication)));
+                    // Wait also requires that the matching temperature or pressure controller
+                    // reports CanWait. When no controller has this Id, Wait is not offered.
+                    if (idx <= 0 && ((Model.EventType == MethodDataType.Temperature && ga.TemperatureControllerList.Any(p => p.Id == Model.Id) ? 
                         ((AppTempController)ga.TemperatureControllerList.First(p => p.Id == Model.Id)).CanWait : false) ||
                         (ga.PressureControllerList.Any(p => p.Id == Model.Id) ? ((AppPressController)ga.PressureControllerList.First(p => p.Id == Model.Id)).CanWait : false)))
                     {
-                        nlist.Add(EnumValueStringConversion.EnumValueToString(FunctionType.Hold));
+                        nlist.Add(EnumValueStringConversion.EnumValueToString(FunctionType.Wait));
                     }
 
                     // Ramp is offered whenever the matching controller reports CanRamp, regardless
                     // of the event's position.
-                    if ((Model.EventType == MethodDataType.TemperatureControllerEvent && ga.TemperatureControllerList.Any(p => p.Id == Model.Id) ? 
+                    if ((Model.EventType == MethodDataType.Temperature && ga.TemperatureControllerList.Any(p => p.Id == Model.Id) ? 
                         ((AppTempController)ga.TemperatureControllerList.First(p => p.Id == Model.Id)).CanRamp : false) ||
                         (ga.PressureControllerList.Any(p => p.Id == Model.Id) && ((AppPressController)ga.PressureControllerList.First(p => p.Id == Model.Id)).CanRamp))
                     {
@@ -73,7 +73,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
 
                 }
 
-                // Setpoint is always listed first, so the list is never empty, even when Model is
+                // Hold is always listed first, so the list is never empty, even when Model is
                 // null.
                 return nlist;
             }         
@@ -136,11 +136,11 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
                     // The model rate is scaled by 60 before unit conversion. For example, a stored
                     // 0.5 shows as 30.
                     retVal = Model.Ramp * 60.0;                    
-                    if (Model.EventType == MethodDataType.TemperatureControllerEvent)
+                    if (Model.EventType == MethodDataType.Temperature)
                     {
                         retVal = DisplayValueConversion.CelsiusToDisplayTemperature(retVal);
                     }
-                    else if (Model.EventType == MethodDataType.PressureControllerEvent)
+                    else if (Model.EventType == MethodDataType.Pressure)
                     {
                         retVal = DisplayValueConversion.kPaToDisplayPressure(retVal);
                     }
@@ -156,11 +156,11 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
                     // Reverses the getter: divides by 60 first, then converts to base units. A
                     // display 30 stores 0.5 before conversion.
                     double tmpVal = value / 60.0;
-                    if (Model.EventType == MethodDataType.TemperatureControllerEvent)
+                    if (Model.EventType == MethodDataType.Temperature)
                     {
                         tmpVal = DisplayValueConversion.DisplayTemperatureToCelsius(tmpVal);
                     }
-                    else if (Model.EventType == MethodDataType.PressureControllerEvent)
+                    else if (Model.EventType == MethodDataType.Pressure)
                     {
                         tmpVal = DisplayValueConversion.DisplayPressureTokPa(tmpVal);
                     }
@@ -181,11 +181,11 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
                 {                   
                     // For an event type that is neither temperature nor pressure, the getter
                     // returns 0.
-                    if (Model.EventType == MethodDataType.TemperatureControllerEvent)
+                    if (Model.EventType == MethodDataType.Temperature)
                     {
                         retVal = DisplayValueConversion.CelsiusToDisplayTemperature(Model.Setpoint);
                     }
-                    else if (Model.EventType == MethodDataType.PressureControllerEvent)
+                    else if (Model.EventType == MethodDataType.Pressure)
                     {
                         retVal = DisplayValueConversion.kPaToDisplayPressure(Model.Setpoint);
                     }
@@ -200,11 +200,11 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
                 {
                     double tmpVal = value;
                     // For any other event type, the value is stored without conversion.
-                    if (Model.EventType == MethodDataType.TemperatureControllerEvent)
+                    if (Model.EventType == MethodDataType.Temperature)
                     {
                         tmpVal = DisplayValueConversion.DisplayTemperatureToCelsius(value);
                     }
-                    else if (Model.EventType == MethodDataType.PressureControllerEvent)
+                    else if (Model.EventType == MethodDataType.Pressure)
                     {
                         tmpVal = DisplayValueConversion.DisplayPressureTokPa(value);                        
                     }
@@ -268,11 +268,11 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
                 double retVal = 0;
                 if (Model != null)
                 {
-                if (Model.EventType == MethodDataType.TemperatureControllerEvent)
+                if (Model.EventType == MethodDataType.Temperature)
                 {
                     retVal = DisplayValueConversion.CelsiusToDisplayTemperature(Model.MaxDeviation);
                 }
-                else if (Model.EventType == MethodDataType.PressureControllerEvent)
+                else if (Model.EventType == MethodDataType.Pressure)
                 {
                     retVal = DisplayValueConversion.kPaToDisplayPressure(Model.MaxDeviation);
                 }
@@ -286,11 +286,11 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
                 if (Model != null)
                 {
                     double tmpVal = value;
-                    if (Model.EventType == MethodDataType.TemperatureControllerEvent)
+                    if (Model.EventType == MethodDataType.Temperature)
                     {
                         tmpVal = DisplayValueConversion.DisplayTemperatureToCelsius(value);                   
                     }
-                    else if (Model.EventType == MethodDataType.PressureControllerEvent)
+                    else if (Model.EventType == MethodDataType.Pressure)
                     {
                         tmpVal = DisplayValueConversion.DisplayPressureTokPa(value);                      
                     }

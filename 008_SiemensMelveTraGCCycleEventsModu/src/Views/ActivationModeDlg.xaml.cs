@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 using System.Windows;
 using System.Windows.Controls;
@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using Microsoft.Win32;
 
 
-using GcPL.UiBase;
+using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Common;
 
 namespace Siemens.MelveTra.GC.CycleEventsModule.Views

@@ -13,11 +13,9 @@ using System.Windows.Input;
 using System.Windows.Data;
 using System.Windows;
 using System.Windows.Controls;
-using Csla.Serialization;
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
 using Xceed.Wpf.Controls;
-using Csla.Collections;
 
 namespace Siemens.MelveTra.GC.CycleEventsModule.Views
 {
@@ -158,7 +156,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                     {
                         // Only detector view models are tested. Other kinds live in different
                         // model lists and would all look missing from this one.
-                        var ce = _eventVmList.FirstOrDefault(p => p.Model.EventType== MethodDataType.Detector && !eventList.Contains(p.Model));
+                        var ce = _eventVmList.FirstOrDefault(p => p.Model.EventType== MethodDataType.DataAcquisition && !eventList.Contains(p.Model));
                         if (ce != null)
                         {
                             _eventVmList.Remove(ce);
@@ -228,7 +226,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                     bool found = false;
                     while (!found)
                     {
-                        var ce = _eventVmList.FirstOrDefault(p => p.Model.EventType == MethodDataType.DO && !eventList.Contains(p.Model));
+                        var ce = _eventVmList.FirstOrDefault(p => p.Model.EventType == MethodDataType.DigitalOutputEvent && !eventList.Contains(p.Model));
                         if (ce != null)
                         {
                             _eventVmList.Remove(ce);
@@ -261,7 +259,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                     bool found = false;
                     while (!found)
                     {
-                        var ce = _eventVmList.FirstOrDefault(p => p.Model.EventType == MethodDataType.ProgramEvents && !eventList.Contains(p.Model));
+                        var ce = _eventVmList.FirstOrDefault(p => p.Model.EventType == MethodDataType.Program && !eventList.Contains(p.Model));
                         if (ce != null)
                         {
                             _eventVmList.Remove(ce);
@@ -299,7 +297,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                     // blocked, but clearing B is allowed.
                     if(treList.Count > 1 &&
                         treList[0] == tpe &&
-                        treList[1].Function == FunctionType.eRamp)
+                        treList[1].Function == FunctionType.Ramp)
                     {
                         MessageBox.Show("This event must be active because the next event for this controller is a ramp and it can not be the first active event");
                         // Marking the event handled stops the mouse-down from reaching the cell's
@@ -328,7 +326,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                         if (fieldName == "Model.Use" || fieldName == "StopTime")
                         {
                             bool doPublish = false;
-                            TempPressEventList eventList = cecm.Model.GetAncestor(typeof(TempPressEventList)) as TempPressEventList;
+                            TempPressEventList eventList = ((GcModel.ObjectBase.IChild)cecm.Model).GetAncestor(typeof(TempPressEventList)) as TempPressEventList;
 
                             // doPublish is passed as false, so the recalculation is asked not to
                             // publish.
@@ -429,7 +427,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                     {
                         // Each event kind is looked up under its own element type. The same Id
                         // under another type does not count.
-                        var trainElement = train.GetElement(TrainElementType.DetectorEvent, disp.Id);
+                        var trainElement = train.GetElement(TrainElementType.Detector, disp.Id);
                         // If this is a detector event and it is not in the selected train, don't include it 
                         if (trainElement == null)
                         {
@@ -444,7 +442,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                 {
                     if (train != null)
                     {
-                        var trainElement = train.GetElement(TrainElementType.TemperatureEvent, tpe.Id);
+                        var trainElement = train.GetElement(TrainElementType.TemperatureController, tpe.Id);
 
                         TrainElement promotedTrainElement = null;
                         // A temperature event also counts as part of the train when it appears
@@ -452,7 +450,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                         if(trainElement == null)
                         {
                             // check the if the train element has been promoted instead
-                            promotedTrainElement = train.GetElement(TrainElementType.TemperaturePromotedEvent, tpe.Id);
+                            promotedTrainElement = train.GetElement(TrainElementType.PressureController, tpe.Id);
                         }
 
                         // If this temp event is not in the selected train, don't include it 
@@ -469,7 +467,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                 {
                     if (train != null)
                     {
-                        var trainElement = train.GetElement(TrainElementType.DoEvent, DO.Id);
+                        var trainElement = train.GetElement(TrainElementType.DigitalOutput, DO.Id);
                         // If this is a DO event and it is not in the selected train, don't include it 
                         if (trainElement == null)
                         {
@@ -484,7 +482,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                 {
                     if (train != null)
                     {
-                        var trainElement = train.GetElement(TrainElementType.ProgramEvent, progVe.Id);
+                        var trainElement = train.GetElement(TrainElementType.Program, progVe.Id);
                         // If this is a program event and it is not in the selected train, don't include it
 						if (trainElement == null)
                         {

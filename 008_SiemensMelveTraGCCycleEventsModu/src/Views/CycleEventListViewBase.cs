@@ -8,7 +8,6 @@ using System.Windows.Data;
 using System.Windows.Media;
 using Microsoft.Practices.Composite.Regions;
 using Unity;
-using Utils;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;

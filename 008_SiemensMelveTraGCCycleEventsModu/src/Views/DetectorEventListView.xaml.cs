@@ -4,7 +4,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
     using System.Linq;
     using System.Windows;
     using System.Windows.Input;
-    using Utils;
+    using Siemens.MelveTra.GC.CommonUtilities;
     using Xceed.Wpf.DataGrid;
     using Microsoft.Practices.Composite.Regions;
     using System.ComponentModel;

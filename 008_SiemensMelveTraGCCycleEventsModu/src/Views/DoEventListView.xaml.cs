@@ -337,7 +337,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                     {
                         // An event is listed only when the selected train has an output element
                         // with the event's Id.
-                        var element = train.GetElement(TrainElementType.Do, e.Id);
+                        var element = train.GetElement(TrainElementType.DigitalOutput, e.Id);
                         if (element == null) continue;
                     }
                     var vm = new DoEventVm(e);
@@ -361,7 +361,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                 {
                     if (train != null)
                     {
-                        var element = train.GetElement(TrainElementType.Do, doItem.Id);
+                        var element = train.GetElement(TrainElementType.DigitalOutput, doItem.Id);
                         if (element == null) continue;
                     }
                     AppDoList.Add(doItem);

@@ -11,9 +11,7 @@ using Common;
 using Siemens.MelveTra.GC.GcModel;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Microsoft.Practices.Composite.Regions;
-using Siemens.MivoFen.CommonUtilities.Commands;
 using Siemens.MelveTra.GC.CycleEventsModule.ViewModels;
-using UI.Base;
 using UiCommon;
 using Xceed.Wpf.DataGrid;
 
@@ -388,7 +386,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                     if(train != null)
                     {
                         // only list events that belong to the selected train
-                        var tarElem = train.GetElement(TrainElementType.ProgramEvent, item.Id);
+                        var tarElem = train.GetElement(TrainElementType.Program, item.Id);
                         if(tarElem == null)
                         {
                             continue;

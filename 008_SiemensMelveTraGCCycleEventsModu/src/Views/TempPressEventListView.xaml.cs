@@ -8,10 +8,8 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Common;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CycleEventsModule.PresentationLogic;
 using Siemens.MelveTra.GC.CycleEventsModule.ViewModels;
 using Siemens.MelveTra.GC.GcModel;
-using Utils;
 using Microsoft.Practices.Composite.Regions;
 using System.Collections.Generic;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
@@ -402,14 +400,14 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
             {
                 // With no event to copy, the event type comes from the kind of controller. Any id
                 // not found among the temperature controllers is treated as pressure.
-                var methodType = MethodDataType.Method_TemperatureCycles;
+                var methodType = MethodDataType.Temperature;
                 if (app.TemperatureControllerList.Any(p => p.Id == ControllerId))
                 {
-                    methodType = MethodDataType.Method_TemperatureCycles;
+                    methodType = MethodDataType.Temperature;
                 }
                 else
                 {
-                    methodType = MethodDataType.Method_PressureCycles;
+                    methodType = MethodDataType.Pressure;
                 }
                 item = TempPressEvent.NewTempPressEvent(app.Id, ControllerId, methodType);
             }
@@ -565,11 +563,11 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
             {
                 return string.Empty;
             }
-            if(eventVmList.First().Model.EventType == MethodDataType.Method_PressureCycles)
+            if(eventVmList.First().Model.EventType == MethodDataType.Pressure)
             {
                 return PRESSURE_KEYWORD;
             }
-            else if (eventVmList.First().Model.EventType == MethodDataType.Method_TemperatureCycles)
+            else if (eventVmList.First().Model.EventType == MethodDataType.Temperature)
             {
                 return TEMPERATURE_KEYWORD;
             }
@@ -601,7 +599,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
             TempPressUnitSubtitle = string.Format("({0})", tempPressUnit);
             // For example, a temperature unit shown as C gives the ramp subtitle "(C/min)" when
             // minutes read as "min".
-            RampUnitSubtitle = string.Format("({0}/{1})", tempPressUnit, Utils.EnumValueStringConversion.EnumValueToString(TimeUnits.Minutes));
+            RampUnitSubtitle = string.Format("({0}/{1})", tempPressUnit, EnumValueStringConversion.EnumValueToString(TimeUnits.Minutes));
         }
 
         private string GetTempPressUnitString(Cycle cycle)
