@@ -8,7 +8,7 @@ namespace Siemens.MelveTra.GC.SmoothingModule
     using System.Collections.Generic;
     using System.Linq;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using global::Common;
+    using Common;
 
     /// <summary>
     /// Interaction logic for SmoothingParameterDlg.xaml
