@@ -10,18 +10,17 @@ using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
 
-using Siemens.MelveTra.GC.Framework;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.ChartControl;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
+using MathEx = Siemens.MelveTra.GC.CommonUtilities.MathEx;
 using UiCommon;
 using UiCommon.Views;
 
 using Xceed.Wpf.DataGrid;
 using System.ComponentModel;
 using Common;
-using Siemens.MelveTra.GC.Framework.Utility;
 using Group = Siemens.MelveTra.GC.GcModel.Group;
 
 
@@ -90,12 +89,12 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                         _cboCurveFitTypes.IsEnabled = (isFpdVisibility == Visibility.Collapsed && EnableCalibration);
 
                         // set curve fit type to 'linear thru zero' if it is FPD.
-                        if (isFpdVisibility == Visibility.Visible && _model.Calibration.CurveFit.Type != CurveFitType.Linear_Thru_Zero)
+                        if (isFpdVisibility == Visibility.Visible && _model.Calibration.CurveFit.Type != CurveFitType.PointToPoint)
                         {
                             // This assignment raises CurveFit.PropertyChanged, which is already
                             // subscribed above, so it triggers UpdateCalibration on the new model
                             // straight away.
-                            _model.Calibration.CurveFit.Type = CurveFitType.Linear_Thru_Zero;
+                            _model.Calibration.CurveFit.Type = CurveFitType.PointToPoint;
                         }
                     }
 
@@ -128,7 +127,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                 {
                     // A model under a Group is a group calibration and a model without one is a
                     // peak calibration; the two cases disable calibration for different reasons.
-                    Group groupModel = ((ObjectBase.IChild)Model).GetAncestor(typeof(Group)) as Group;
+                    Group groupModel = ((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(Group)) as Group;
                     if (groupModel != null)
                     {
                         // disable calibration for uncalibrated and peak group
@@ -206,7 +205,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                     bEnabled = (!Model.UseAnotherPeakCalibration) && (!Model.UseManualRf);
                     if (bEnabled)
                     {
-                        Group groupModel = ((ObjectBase.IChild)Model).GetAncestor(typeof(Group)) as Group;
+                        Group groupModel = ((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(Group)) as Group;
                         if (groupModel != null)
                         {
                             if (groupModel.Type == GroupType.UncalibratedRange || groupModel.Type == GroupType.NamedPeak)
@@ -263,10 +262,10 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                 var vis = Visibility.Hidden;
                 if (Model != null)
                 {
-                    // Force thru zero is offered only for the three "No_More_Than_One" fit types.
+                    // Force thru zero is offered only for the three polynomial fit types.
                     // Hidden is used rather than Collapsed so the panel layout does not shift.
-                    if (Model.Calibration.CurveFit.Type == CurveFitType.Linear_No_More_Than_One || Model.Calibration.CurveFit.Type == CurveFitType.Quadratic_No_More_Than_One ||
-                        Model.Calibration.CurveFit.Type == CurveFitType.Cubic_No_More_Than_One)
+                    if (Model.Calibration.CurveFit.Type == CurveFitType.Linear || Model.Calibration.CurveFit.Type == CurveFitType.Quadratic ||
+                        Model.Calibration.CurveFit.Type == CurveFitType.Cubic)
                         vis = Visibility.Visible;
                 }
 
@@ -281,7 +280,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                 var vis = Visibility.Collapsed;
                 if (Model != null)
                 {
-                    if (Model.Calibration.CalibData.RepUse == RepUseType.UseAvgV2)
+                    if (Model.Calibration.CalibData.RepUse == RepUseType.eWtAvg)
                         vis = Visibility.Visible;
                 }
 
@@ -359,14 +358,14 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                     levels.Remove(selectedLevel);
                     UpdateCalibrationCurve();
 
-                    GcApplication appl = ((ObjectBase.IChild)Model).GetAncestor(typeof(GcApplication)) as GcApplication;
+                    GcApplication appl = ((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(GcApplication)) as GcApplication;
                     // The FPD exponent is recalculated only if the deleted level had a positive
                     // amount and a positive area, since only such levels add points to the curve.
                     if (appl.IsFpd(this.DetectorId) && UpdateFpdExponentOnCalibration)
                     {
                         if (MathEx.DoubleCompare(selectedLevel.Known, 0.0) > 0 && MathEx.DoubleCompare(selectedLevel.Measured, 0.0) > 0)
                         {
-                            Method method = ((ObjectBase.IChild)Model).GetAncestor(typeof(Method)) as Method;
+                            Method method = ((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(Method)) as Method;
                             method.UpdateFpdExponent();
                         }
                     }
@@ -520,7 +519,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
 
                 if (calRep != null && dc.FieldName == "Used")
                 {
-                    CalibLevel calLevel = ((ObjectBase.IChild)calRep).GetAncestor(typeof(CalibLevel)) as CalibLevel;
+                    CalibLevel calLevel = ((GcModel.ObjectBase.IChild)calRep).GetAncestor(typeof(CalibLevel)) as CalibLevel;
                     var levels = _model.Calibration.CalibData.CalibLevelList;
                     int iLev = levels.IndexOf(calLevel);
                     int iRep = calLevel.CalibRepList.IndexOf(calRep);
@@ -581,14 +580,14 @@ namespace Siemens.MelveTra.GC.CalibrationModule
             {
                 // Peak calibrations navigate through the NamedPeakArray and group calibrations
                 // through the GroupArray; the owning array handles the actual move.
-                NamedPeakArray namedPeakArray = ((ObjectBase.IChild)Model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
+                NamedPeakArray namedPeakArray = ((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
                 if (namedPeakArray != null)
                 {
                     namedPeakArray.PublishEvent(EventNames.MoveToPrevPeak);
                 }
                 else
                 {
-                    GroupArray groupArray = ((ObjectBase.IChild)_model).GetAncestor(typeof(GroupArray)) as GroupArray;
+                    GroupArray groupArray = ((GcModel.ObjectBase.IChild)_model).GetAncestor(typeof(GroupArray)) as GroupArray;
                     if (groupArray != null)
                     {
                         groupArray.PublishEvent(EventNames.MoveToPrevGroup);
@@ -601,14 +600,14 @@ namespace Siemens.MelveTra.GC.CalibrationModule
         {
             if (Model != null)
             {
-                NamedPeakArray namedPeakArray = ((ObjectBase.IChild)Model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
+                NamedPeakArray namedPeakArray = ((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
                 if (namedPeakArray != null)
                 {
                     namedPeakArray.PublishEvent(EventNames.MoveToNextPeak);
                 }
                 else
                 {
-                    GroupArray groupArray = ((ObjectBase.IChild)_model).GetAncestor(typeof(GroupArray)) as GroupArray;
+                    GroupArray groupArray = ((GcModel.ObjectBase.IChild)_model).GetAncestor(typeof(GroupArray)) as GroupArray;
                     if (groupArray != null)
                     {
                         groupArray.PublishEvent(EventNames.MoveToNextGroup);
@@ -699,7 +698,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                             var rep = lev.CalibRepList[iRep];
                             if (rep.Rep > maxMeasured) maxMeasured = rep.Rep;
 
-                            var ann = new PointAnnotation(_chart, lev.Known, rep.Rep, PointShape.Triangle);
+                            var ann = new PointAnnotation(_chart, (float)lev.Known, (float)rep.Rep, PointShape.Diamond);
                             // The index is taken from the full level list rather than the filtered
                             // one, so that clicks can find the replicate again.
                             ann.Tag = new int[] { Model.Calibration.CalibData.CalibLevelList.IndexOf(lev), iRep };
@@ -715,14 +714,14 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                     // maximum amount of 50 gives an X limit of 55.
                     double maxKnownLimit = maxKnown * 1.1f;
                     double maxMeasuredlimit = maxMeasured * 1.1f;
-                    _chart.XAxisLimits = new double[2] { 0, maxKnownLimit };
-                    _chart.YAxisLimits = new double[2] { 0, maxMeasuredlimit };
+                    _chart.XAxisLimits = new float[2] { 0, (float)maxKnownLimit };
+                    _chart.YAxisLimits = new float[2] { 0, (float)maxMeasuredlimit };
 
                     List<double> points = null;
                     List<double> curve = null;
                     switch (Model.Calibration.CurveFit.Type)
                     {
-                        case CurveFitType.Linear_Thru_Zero:
+                        case CurveFitType.PointToPoint:
                             {
                                 int listCount = levelList.Count() + 1;
                                 points = new List<double>(listCount);
@@ -739,7 +738,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                                 }
                                 break;
                             }
-                        case CurveFitType.Linear_No_More_Than_One:
+                        case CurveFitType.Linear:
                             {
                                 // The curve is sampled at about one point per pixel of the larger
                                 // screen dimension, for example 1920 points on a 1920x1080 screen,
@@ -760,7 +759,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                                 }
                                 break;
                             }
-                        case CurveFitType.Quadratic_No_More_Than_One:
+                        case CurveFitType.Quadratic:
                             {
                                 // The quadratic and cubic fits are sampled using the chart
                                 // control's own size instead of the screen size.
@@ -778,7 +777,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                                 }
                                 break;
                             }
-                        case CurveFitType.Cubic_No_More_Than_One:
+                        case CurveFitType.Cubic:
                             {
                                 int listCount = _chart.Width > _chart.Height ? _chart.Width : _chart.Height;
                                 points = new List<double>(listCount);
@@ -794,16 +793,16 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                                 }
                                 break;
                             }
-                        // No line is drawn for User fits; the data series is still created, with
+                        // No line is drawn for average RF fits; the data series is still created, with
                         // null data.
-                        case CurveFitType.User:
+                        case CurveFitType.AvgRf:
                             break;
                     }
 
                     var ds = _chart.CreateDataSeries();
                     ds.LineStyle.Color = System.Drawing.Color.Black;
-                    ds.XData = points;
-                    ds.YData = curve;
+                    ds.XData = points == null ? null : points.ConvertAll(p => (float)p);
+                    ds.YData = curve == null ? null : curve.ConvertAll(p => (float)p);
                 }
                 _chart.Invalidate();
             }
@@ -828,14 +827,14 @@ namespace Siemens.MelveTra.GC.CalibrationModule
         {
             if (_model != null)
             {
-                NamedPeakArray namedPeakArray = ((ObjectBase.IChild)Model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
+                NamedPeakArray namedPeakArray = ((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
                 if (namedPeakArray != null)
                 {
                     namedPeakArray.PublishEvent(EventNames.PeakListChanged);
                 }
                 else
                 {
-                    GroupArray groupArray = ((ObjectBase.IChild)_model).GetAncestor(typeof(GroupArray)) as GroupArray;
+                    GroupArray groupArray = ((GcModel.ObjectBase.IChild)_model).GetAncestor(typeof(GroupArray)) as GroupArray;
                     if (groupArray != null)
                     {
                         groupArray.PublishEvent(EventNames.GroupListChanged);
@@ -899,7 +898,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                 bool bIsPeakCal = true;
                 if (_model != null)
                 {
-                    NamedPeakArray namedPeakArray = ((ObjectBase.IChild)_model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
+                    NamedPeakArray namedPeakArray = ((GcModel.ObjectBase.IChild)_model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
                     if (namedPeakArray == null)
                         bIsPeakCal = false;
                 }
@@ -920,12 +919,12 @@ namespace Siemens.MelveTra.GC.CalibrationModule
 
                 if (_model != null)
                 {
-                    NamedPeakArray namedPeakArray = ((ObjectBase.IChild)_model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
+                    NamedPeakArray namedPeakArray = ((GcModel.ObjectBase.IChild)_model).GetAncestor(typeof(NamedPeakArray)) as NamedPeakArray;
                     if (namedPeakArray != null)
                         iDetectorId = namedPeakArray.DetectorId;
                     else
                     {
-                        GroupArray groupArray = ((ObjectBase.IChild)_model).GetAncestor(typeof(GroupArray)) as GroupArray;
+                        GroupArray groupArray = ((GcModel.ObjectBase.IChild)_model).GetAncestor(typeof(GroupArray)) as GroupArray;
                         if (groupArray != null)
                             iDetectorId = groupArray.DetectorId;
                     }
