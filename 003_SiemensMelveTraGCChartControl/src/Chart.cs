@@ -777,6 +777,15 @@ namespace Siemens.MelveTra.GC.ChartControl
             Invalidate();
         }
 
+        /// <summary>
+        /// True while the chart shows a zoomed range: a zoom history entry after the full range
+        /// (entry 0) is current.
+        /// </summary>
+        public bool IsZoomed
+        {
+            get { return _dataAxisRectangleIndex > 0; }
+        }
+
         public void ZoomToFull()
         {
             if (_dataAxisRectangles.Count > 1)

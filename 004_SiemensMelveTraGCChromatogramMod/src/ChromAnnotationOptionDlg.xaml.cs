@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.ComponentModel;
-using Siemens.MelveTra.GC.ModelLib;
 
 namespace Siemens.MelveTra.GC.ChromatogramModule
 {

@@ -170,14 +170,14 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                                     // The detector ids, zoom rectangles, tool bar flags and
                                     // overview flags are parallel lists, index-aligned per visible
                                     // chart.
-                                    TileView.ShowTaggedCharts(existedVisibleDetIdList, zoomBoxDataRects, zoomToolBarVisible, zoomOverviewVisible);
+                                    TileView.SelectTaggedCharts(existedVisibleDetIdList, zoomBoxDataRects, zoomToolBarVisible, zoomOverviewVisible);
                                 }
                                 else if (gcApp.ChromatogramArray.ChromatogramList.Count > existedVisibleDetIdList.Count)
                                 {
                                     // No chart was zoomed, so only the previous visibility is
                                     // restored. This happens only when some charts had been
                                     // hidden.
-                                    TileView.ShowTaggedCharts(existedVisibleDetIdList);
+                                    TileView.SelectTaggedCharts(existedVisibleDetIdList);
                                 }
                             }
                         }

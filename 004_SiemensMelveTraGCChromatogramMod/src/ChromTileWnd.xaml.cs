@@ -13,7 +13,7 @@ using Siemens.MelveTra.GC.CompositeChartControl;
 using Siemens.MelveTra.GC.ChartControl;
 using Siemens.MelveTra.GC.ChromatogramModule.Properties;
 using Common;
-using RealtimeChromControl;
+using Siemens.MelveTra.GC.RealtimeChromControl;
 
 namespace Siemens.MelveTra.GC.ChromatogramModule
 {
@@ -200,12 +200,12 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                             // is restored, and only when some charts had been hidden.
                             if (zoomFlagListBak.Any((p) => { return p; }))
                             {
-                                this.ChromTileView.ShowTaggedCharts(visibleDetIdListBak, zoomBoxDataRectListBak,
+                                this.ChromTileView.SelectTaggedCharts(visibleDetIdListBak, zoomBoxDataRectListBak,
                                                                     zoomToolBarVisibleListBak, zoomOverviewVisibleListBak);
                             }
                             else if (app.ChromatogramArray.ChromatogramList.Count > visibleDetIdListBak.Count)
                             {
-                                this.ChromTileView.ShowTaggedCharts(visibleDetIdListBak);
+                                this.ChromTileView.SelectTaggedCharts(visibleDetIdListBak);
                             }
                         }
                     }

@@ -10,9 +10,9 @@ using System.Windows.Threading;
 using Siemens.MelveTra.GC.CustomControl;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.CommonUtilities;
+using MathEx = Siemens.MelveTra.GC.CommonUtilities.MathEx;
 using Common;
 using System.Windows.Forms;
-using Utils;
 using Siemens.MelveTra.GC.ChromatogramModule.Properties;
 using System.ComponentModel;
 
@@ -381,7 +381,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 									// back to seconds. For example, a rectangle centered at 1.5
 									// with width 0.2, in minutes, gives ExpectedRT 90 s and a
 									// window of 12 s.
-									_currentPeak.ExpectedRT = (float)Common.DisplayValueConversion.DisplayTimeToSeconds(this._currentItemRectAnnotationList[0].Rect.CenterX);
+									_currentPeak.ExpectedRT = (float)Common.DisplayValueConversion.DisplayTimeToSeconds((this._currentItemRectAnnotationList[0].Rect.Left + this._currentItemRectAnnotationList[0].Rect.Right) / 2);
 									_currentPeak.ExpectedRTWindow = (float)Common.DisplayValueConversion.DisplayTimeToSeconds(this._currentItemRectAnnotationList[0].Rect.Width);
 									_changingCurrentItem = false;
 								}
@@ -1034,7 +1034,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 		{
 			ImageButton btn = new ImageButton("Add");
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 			this.ZoomView.ToolTip.SetToolTip(btn, "Add Integration Event");
 			btn.Click += AddIntEventButton_Click;
 
@@ -1043,152 +1043,152 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Peak_Width.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Peak_Width.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Peak Width");
 			btn.Tag = Common.IntegrationType.SetPeakWidth;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Peak_Threshold.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Peak_Threshold.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Threshold");
 			btn.Tag = Common.IntegrationType.SetThreshold;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Shoulder_Sensitivity.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Shoulder_Sensitivity.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Shoulder Sensitivity");
 			btn.Tag = Common.IntegrationType.SetShoulderSensitivity;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Turn_Integration_Off.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Turn_Integration_Off.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Turn Integration Off");
 			btn.Tag = Common.IntegrationType.TurnIntegrationOff;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Valley_To_Valley.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Valley_To_Valley.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Valley to Valley");
 			btn.Tag = Common.IntegrationType.SetValleyToValley;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Horizotal_Baseline.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Horizotal_Baseline.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Horizontal Baseline");
 			btn.Tag = Common.IntegrationType.SetHorizontalBaseline;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Backward_Horizotal_Baseline.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Backward_Horizotal_Baseline.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Backward Horizontal Baseline");
 			btn.Tag = Common.IntegrationType.SetBackwardHorizontalBaseline;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Tangent_Skimming.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Tangent_Skimming.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Tangent Skim");
 			btn.Tag = Common.IntegrationType.SetTangentSkim;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Front_Tangent_Skimming.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Front_Tangent_Skimming.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Front Tangent Skim");
 			btn.Tag = Common.IntegrationType.SetFrontTangentSkim;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Select_Minimum_Area.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Select_Minimum_Area.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Minimium Area");
 			btn.Tag = Common.IntegrationType.SetMinimumArea;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Turn_On_Negative_Peak.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Turn_On_Negative_Peak.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Turn On Negative Peak");
 			btn.Tag = Common.IntegrationType.TurnOnNegativePeak;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Disable_Peak_End_Detection.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Disable_Peak_End_Detection.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Disable Peak End Detection");
 			btn.Tag = Common.IntegrationType.DisablePeakEndDetection;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Manual_Baseline.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Manual_Baseline.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Manual Baseline");
 			btn.Tag = Common.IntegrationType.SetManualBaseline;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Manual_Peak.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Manual_Peak.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Set Manual Peak");
 			btn.Tag = Common.IntegrationType.SetManualPeak;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Split_Peak.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Split_Peak.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Split Compound Peak");
 			btn.Tag = Common.IntegrationType.SplitCompoundPeak;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Force_Peak_Start.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Force_Peak_Start.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Force Peak Start");
 			btn.Tag = Common.IntegrationType.ForcePeakStart;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Force_Peak_Stop.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Force_Peak_Stop.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Force Peak Stop");
 			btn.Tag = Common.IntegrationType.ForcePeakStop;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Reset_Baseline.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Reset_Baseline.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Reset Baseline");
 			btn.Tag = Common.IntegrationType.ResetBaseline;
 			btn.Click += GraphicalIntEvent_Click;
 
 			btn = new ImageButton();
 			this.ZoomView.CustomToolBar.Add(btn);
-			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
-			btn.NormalImage = Resources.Reset_Baseline_At_Next_Valley.ToBitmap();
+			btn.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
+			btn.NormalImage = Properties.Resources.Reset_Baseline_At_Next_Valley.ToBitmap();
 			this.ZoomView.ToolTip.SetToolTip(btn, "Reset Baseline at Next Valley");
 			btn.Tag = Common.IntegrationType.ResetBaselineAtNextValley;
 			btn.Click += GraphicalIntEvent_Click;
@@ -1204,7 +1204,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 			this.ZoomView.ZoomChart.AddCustomControl(this._btnZoomChartMessage, CustomControlLocation.ChartCenter);
 			this._btnZoomChartMessage.ForeColor = Color.Blue;
 			this._btnZoomChartMessage.IsUsedAsLabel = true;
-			this._btnZoomChartMessage.AutoButtonSizeMode = AutoImageButtonSizeMode.FlipBackImageWidthWithCheckedState;
+			this._btnZoomChartMessage.AutoButtonSizeMode = AutoImageButtonSizeMode.GrowAndShrink;
 			this._btnZoomChartMessage.Visible = false;
 		}
 
@@ -1378,7 +1378,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 							double startTimeOfSelectedPeak = Common.DisplayValueConversion.SecondsToDisplayTime(this._currentPeak.ExpectedRT - halfWindow);
 							double stopTimeOfSelectedPeak = Common.DisplayValueConversion.SecondsToDisplayTime(this._currentPeak.ExpectedRT + halfWindow);
 
-							this._currentItemRectAnnotationList[0].Rect = new FRect(0, startTimeOfSelectedPeak, 1, stopTimeOfSelectedPeak);
+							this._currentItemRectAnnotationList[0].Rect = new FRect(0, (float)startTimeOfSelectedPeak, 1, (float)stopTimeOfSelectedPeak);
 							this._currentItemRectAnnotationList[0].ShowVerticalCenterLine = false;
 							// ResizeMode.X0 limits resizing to the X direction, so only the time
 							// span can be changed.
@@ -1401,7 +1401,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 								stop = this.ZoomView.ZoomChart.XAxisLimits[1];
 							}
 
-							this._currentItemRectAnnotationList[0].Rect = new FRect(0, start, 1, stop);
+							this._currentItemRectAnnotationList[0].Rect = new FRect(0, (float)start, 1, (float)stop);
 							this._currentItemRectAnnotationList[0].ShowVerticalCenterLine = false;
 							this._currentItemRectAnnotationList[0].ResizeMode = ResizeMode.X0;
 							this._currentItemRectAnnotationList[0].Visible = true;

@@ -3,7 +3,7 @@ using Unity;
 using Unity.Lifetime;
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
-using Common = Siemens.MelveTra.GC.VocChrom.Common;
+using Common;
 using Siemens.MelveTra.GC.ChromatogramModule.Properties;
 
 namespace Siemens.MelveTra.GC.ChromatogramModule

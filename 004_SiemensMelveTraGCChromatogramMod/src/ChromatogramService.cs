@@ -23,8 +23,9 @@ using Unity;
 using Siemens.MelveTra.GC.CompositeChartControl;
 using Siemens.MelveTra.GC.PresentationLogic.CommonUtilities;
 using Siemens.MelveTra.GC.CommonUtilities;
+using HorizontalAlign = Siemens.MelveTra.GC.ChartControl.HorizontalAlign;
+using VerticalAlign = Siemens.MelveTra.GC.ChartControl.VerticalAlign;
 using Siemens.MelveTra.GC.ChromatogramModule.Properties;
-using Utils;
 using MessageBox = System.Windows.MessageBox;
 using Application = System.Windows.Application;
 using ContextMenu = System.Windows.Forms.ContextMenu;
@@ -173,7 +174,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     {
                         // An empty or null detector list leaves the current tagged-chart selection
                         // unchanged.
-                        chromGridView.TileView.ShowTaggedCharts(detIdList);
+                        chromGridView.TileView.SelectTaggedCharts(detIdList);
                     }
                     region.Add(chromGridView, viewName);
                     region.Activate(chromGridView);
@@ -979,8 +980,8 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 				float samplePeriod = detTrace.TraceInfo.SamplePeriod;
 				float yMult = detTrace.TraceInfo.YMult;
 
-				List<double> xData = new List<double>(pointCount);
-				List<double> yData = new List<double>(pointCount);
+				List<float> xData = new List<float>(pointCount);
+				List<float> yData = new List<float>(pointCount);
 
 				TimeUnits timeUnit = GetDisplayTimeUnit();
 
@@ -1008,7 +1009,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 				{
 					List<int> rawTrace = chrom.UnsmoothArray.GetRawTrace();
 
-					List<double> rawYData = new List<double>(pointCount);
+					List<float> rawYData = new List<float>(pointCount);
 					for (int i = 0; i < pointCount; i++)
 					{
 						float y = yMult * rawTrace[i];
@@ -1063,9 +1064,9 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 				ann.FontSize = 10;
                 ann.FontWeight = Siemens.MelveTra.GC.ChartControl.Win32.FontWeight.FW_NORMAL;
 				ann.TextColor = Color.Red;
-				ann.XCoordinateType = CoordinateType.Value;
-				ann.YCoordinateType = CoordinateType.Value;
-				ann.Orientation = TextOrientation.TopToBottom;
+				ann.XCoordinateType = CoordinateType.Data;
+				ann.YCoordinateType = CoordinateType.Data;
+				ann.Orientation = TextOrientation.Vertical;
 				ann.TextHorizontalAlign = HorizontalAlign.Right;
 				ann.TextVerticalAlign = VerticalAlign.Bottom;
                 ann.ShowVerticalTextAtBottomIfClipped = true;
@@ -1102,8 +1103,8 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 					if (apexIndex >= 0)
 					{
 						// add named peak rt window
-						double y = chart.DataCollection[0].YData[apexIndex];
-						double y2 = y;
+						float y = chart.DataCollection[0].YData[apexIndex];
+						float y2 = y;
 						if (chromPeak.PeakNum >= 0)
 						{
 							if (settings.RtWindow)
@@ -1150,7 +1151,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                                     int startIndex = (int)Math.Round(Math.Round((double)((chromPeak.Peak.Start - delay) / samplePeriod)));
                                     y = chart.DataCollection[0].YData[startIndex];
 
-							        var startMark = new PointAnnotation(chart, ConvertTimeUnit(chromPeak.Peak.Start, timeUnit), y, PointShape.VerticalBar);
+							        var startMark = new PointAnnotation(chart, ConvertTimeUnit(chromPeak.Peak.Start, timeUnit), y, PointShape.VerticalLine);
 							        startMark.Size = 6;
 							        startMark.Pen = penA;
 							        startMark.VerticalAlign = VerticalAlign.Top;
@@ -1167,7 +1168,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                                     int endIndex = (int)Math.Round(Math.Round((double)((chromPeak.Peak.End - delay) / samplePeriod)));
                                     y = chart.DataCollection[0].YData[endIndex];
 
-							        var endMark = new PointAnnotation(chart, ConvertTimeUnit(chromPeak.Peak.End, timeUnit), y, PointShape.VerticalBar);
+							        var endMark = new PointAnnotation(chart, ConvertTimeUnit(chromPeak.Peak.End, timeUnit), y, PointShape.VerticalLine);
 							        endMark.Size = 6;
 							        endMark.Pen = penB;
 							        endMark.VerticalAlign = VerticalAlign.Center;
@@ -1243,7 +1244,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     sb.Append(" BDL");
                 }
                 // CAL is shown when the ESTD error bit is set in the concentration error flags.
-                if ((chromPeak.ConcErrType & ConcentrationErrorType.ErrorESTD) != ConcentrationErrorType.NoError)
+                if ((chromPeak.ConcErrType & ConcErrType.eFitError) != ConcErrType.eNoConcError)
                 {
                     sb.Append(" CAL");
                 }
@@ -1334,7 +1335,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             {
                 // 1083 is the parameter ID read as the current response factor. When it is absent,
                 // 0 is shown.
-                ParamResult paramResult = chromPeak.ParamResultArray.FirstOrDefault(p => p.ParamID == 1083);
+                ParamResult paramResult = chromPeak.ParamResultArray.FirstOrDefault(p => (int)p.ParamID == 1083);
                 double rf = (paramResult == null ? 0.0 : paramResult.ResultDouble);
                 sb.Append(string.Format(string.Concat(@"{0:F", settings.CurrentRfDecimals.ToString(), @"}"), rf));
                 sb.Append(" ");
@@ -1981,7 +1982,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 ms.Add("Chromatogram", mi);
 
                 // add a menu item for each GcApplication to display its chromatogram window
-                IOrderedQueryable<GcApplication> applicationArray = AnalyzerContext.Analyzer.GcApplicationList.OrderBy(p => p.Id);
+                IOrderedEnumerable<GcApplication> applicationArray = AnalyzerContext.Analyzer.GcApplicationList.OrderBy(p => p.Id);
                 for (int i = 0; i < applicationArray.Count(); i++)
                 {
                     // The first application's item gets position -1, and later ones get 0.

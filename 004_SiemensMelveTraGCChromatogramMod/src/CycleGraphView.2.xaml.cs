@@ -9,7 +9,7 @@ using System.Windows.Markup;
 
 #region Local Namespaces
 
-using Siemens.MelveTra.GC.UiCommon.Views;
+using UiCommon.Views;
 
 using Common;
 
@@ -137,7 +137,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
                         // This assumes each tick marker carries a TextAnnotation in its group;
                         // otherwise textAnnotation is null.
-                        textAnnotation.FontWeight = FontWeight.FW_BOLD;
+                        textAnnotation.FontWeight = Siemens.MelveTra.GC.ChartControl.Win32.FontWeight.FW_BOLD;
                     }
                     chart.Invalidate();
 

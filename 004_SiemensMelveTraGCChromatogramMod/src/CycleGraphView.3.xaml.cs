@@ -6,16 +6,11 @@ using System.Windows.Controls;
 using Siemens.MelveTra.GC.CustomControl;
 using Siemens.MelveTra.GC.ChartControl;
 using Siemens.MelveTra.GC.CompositeChartControl;
-using Siemens.MelveTra.GC.ControlPresenter;
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.GC.GcUtilities.Utilities;
-using Siemens.MelveTra.GC.UiCommon;
-using Siemens.MelveTra.GC.UiCommon.Commands;
-using Siemens.MelveTra.GC.UiCommon.Events;
-using Siemens.MelveTra.GC.UiCommon.Views;
-using Siemens.MelveTra.GC.Utilities;
+using UiCommon;
+using UiCommon.Views;
 using Color = System.Drawing.Color;
-using EventNames = Siemens.MelveTra.GC.GcModel.EventNames;
+using EventNames = Common.EventNames;
 using IDataErrorInfo = System.ComponentModel.IDataErrorInfo;
 using Point = System.Drawing.Point;
 
@@ -33,12 +28,12 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
             if (e.EventName == Common.EventNames.CycleEventAdded)
             {
-                var app = e.EventInfo.GetParentApplication();
+                var app = AnalyzerContext.GetParentApplication(e.EventInfo);
 
                 // This is the fallback label when no controller with the event's Id exists. It is
                 // used for both temperature and pressure events.
                 var name = "Unnamed T. Controller";
-                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                 {
                     var ctrl = app.TemperatureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                     if (ctrl != null)
@@ -56,7 +51,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 // Repaint once after the marker is added, before the timelines are touched.
                 g.Invalidate();
 
-                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                 {
                     // The first event for an Id creates a new timeline group. Later events with
                     // that Id go through the rebuild path below.
@@ -98,9 +93,9 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             }
             else if (e.EventName == Common.EventNames.CycleEventChanged)
             {
-                var app = e.EventInfo.GetParentApplication();
+                var app = AnalyzerContext.GetParentApplication(e.EventInfo);
 
-                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                 {
                     var ctrl = app.TemperatureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
 					// A change can move or retime any event of the controller, so that
@@ -116,7 +111,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 g.Invalidate();
 
                 CycleEventTimeline cet = null;
-                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                     cet = _tempEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                 else
                     cet = _pressEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
@@ -126,7 +121,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     var tdg = cet.DataSeries.Parent;
                     tdg.DataCollection.Remove(cet.DataSeries);
 
-                    if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                    if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                     {
                         _tempEventTimelineList.Remove(cet);
                     }
@@ -147,7 +142,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             }
             else if (e.EventName == Common.EventNames.CycleEventDeleted)
             {
-                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                 {
                     // Tick markers are matched by event reference, not by Id. Only the exact event
                     // instance that was deleted loses its marker.
@@ -230,7 +225,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 _currentCycleEvent = e.EventInfo;
 
                 CycleEventTickMarker<TempPressEvent> ctm = null;
-                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                     ctm = _tempEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
                 else
                     ctm = _pressEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
@@ -242,7 +237,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 g.Invalidate();
 
                 CycleEventTimeline cet = null;
-                if (e.EventInfo.EventType == Common.MethodDataType.AppTemperature)
+                if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                     cet = _tempEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                 else
                     cet = _pressEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);

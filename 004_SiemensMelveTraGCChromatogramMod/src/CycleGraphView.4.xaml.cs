@@ -36,7 +36,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                 CycleEventTimeline cycleEventTimeline = null;
                 switch (cycleEvent.EventType)
                 {
-                    case MethodDataType.Do:
+                    case MethodDataType.DigitalOutputEvent:
                         cycleEventTimeline = _doEventTimelineList.FirstOrDefault(p => p.Id == cycleEvent.Id);
                         // Markers are matched by reference to the event object, not by Id, because
                         // one controller Id can own several temperature or pressure events and
@@ -57,7 +57,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                             txtAnn = programEventTickMarker.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
                         }
                         break;
-                    case MethodDataType.Det:
+                    case MethodDataType.DataAcquisition:
                         cycleEventTimeline = _detectorEventTimelineList.FirstOrDefault(p => p.Id == cycleEvent.Id);
                         var detEventTickMarker = _detectorEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
                         if (detEventTickMarker != null)
@@ -65,7 +65,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                             txtAnn = detEventTickMarker.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
                         }
                         break;
-                    case MethodDataType.Temp:
+                    case MethodDataType.Temperature:
                         cycleEventTimeline = _tempEventTimelineList.FirstOrDefault(p => p.Id == cycleEvent.Id);
                         var tempEventTickMarker = _tempEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
                         if (tempEventTickMarker != null)
@@ -73,7 +73,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                             txtAnn = tempEventTickMarker.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
                         }
                         break;
-                    case MethodDataType.Press:
+                    case MethodDataType.Pressure:
                         cycleEventTimeline = _pressEventTimelineList.FirstOrDefault(p => p.Id == cycleEvent.Id);
                         var pressEventTickMarker = _pressEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
                         if (pressEventTickMarker != null)
@@ -136,7 +136,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
             chart.DataCursorType = DataCursorType.Both;
             chart.DataCursorFollowMouse = true;
             chart.ShowCursorCoordinates = true;
-            chart.DataCoordinatesLocation = TextLocation.BottomRight;
+            chart.DataCoordinatesLocation = TextLocation.BelowTopRight;
             chart.AutoScaleXAxis = true;
             chart.AutoScaleYAxis = true;
             chart.ShowDataSeriesLegend = true;
@@ -145,7 +145,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
             // and stop times are not drawn on the border; for a 0 to 300 s cycle the limits are
             // -15 to 315 s.
             double delta = 0.05 * (_model.CycleStopTime - _model.CycleStartTime);
-            chart.XAxisLimits = new double[] { _model.CycleStartTime - delta, _model.CycleStopTime + delta };
+            chart.XAxisLimits = new float[] { (float)(_model.CycleStartTime - delta), (float)(_model.CycleStopTime + delta) };
 
             // Chromatograms are added before the markers, and markers are added per type in a
             // fixed order, each type clearing its own list first.
@@ -188,7 +188,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                 // that belong to the train.
                 if (train != null)
                 {
-                    trainElement = train.GetElement(TrainElementType.Chrom, chromatogram.DetectorId);
+                    trainElement = train.GetElement(TrainElementType.Detector, chromatogram.DetectorId);
                     if (trainElement == null)
                         continue;
                 }
@@ -214,7 +214,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                 TrainElement trainElement;
                 if (train != null)
                 {
-                    trainElement = train.GetElement(TrainElementType.Chrom, de.Id);
+                    trainElement = train.GetElement(TrainElementType.Detector, de.Id);
                     if (trainElement == null)
                         continue;
                 }
@@ -252,7 +252,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                 TrainElement trainElement;
                 if (train != null)
                 {
-                    trainElement = train.GetElement(TrainElementType.TempCntrl, tempController.Id);
+                    trainElement = train.GetElement(TrainElementType.TemperatureController, tempController.Id);
                     if (trainElement == null)
                         continue;
                 }
@@ -308,7 +308,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                 TrainElement trainElement;
                 if (train != null)
                 {
-                    trainElement = train.GetElement(TrainElementType.PressCntrl, pressController.Id);
+                    trainElement = train.GetElement(TrainElementType.PressureController, pressController.Id);
                    
                       // Pressure controllers outside the selected train are skipped, like
                       // chromatograms and temperature controllers.

@@ -13,10 +13,9 @@ using System.Drawing.Printing;
 using Xceed.Wpf.DataGrid;
 
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.Collaboration.Interfaces;
-using Siemens.MelveTra.GC.UiBase.Views;
-using Siemens.MelveTra.GC.UiBase;
-using Siemens.MelveTra.GC.UiBase.Helpers;
+using Siemens.MelveTra.GC.PresentationLogic.UiBase;
+using HorizontalAlign = Siemens.MelveTra.GC.ChartControl.HorizontalAlign;
+using VerticalAlign = Siemens.MelveTra.GC.ChartControl.VerticalAlign;
 
 using UiCommon.Views;
 
@@ -29,7 +28,6 @@ using Siemens.MelveTra.GC.CustomControl;
 using System.Windows.Forms.Integration;
 
 using Siemens.MelveTra.GC.RealtimeChromControl;
-using Siemens.MelveTra.GC.Csla.Business;
 
 
 
@@ -118,7 +116,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 // events whose valve belongs to that train are shown.
                 if (train != null)
                 {
-                    var trainElement = train.GetElement(TrainElementType.Dovalve, dEvent.Id);
+                    var trainElement = train.GetElement(TrainElementType.DigitalOutput, dEvent.Id);
                     if (trainElement == null)
                         continue;
                 }
@@ -238,22 +236,22 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             }
 
             s.LineStyle.Color = color;
-            s.XData = xData;
-            s.YData = yData;
+            s.XData = xData.ConvertAll(v => (float)v);
+            s.YData = yData.ConvertAll(v => (float)v);
         }
 
         private PointAnnotation AddTickMarker(Siemens.MelveTra.GC.ChartControl.Chart chart, float x, string name, System.Drawing.Color color)
         {
             PointAnnotation tickMark = chart.CreatePointAnnotation();
             tickMark.Name = name;
-            tickMark.Shape = Siemens.MelveTra.GC.ChartControl.PointShape.Line;
+            tickMark.Shape = Siemens.MelveTra.GC.ChartControl.PointShape.VerticalLine;
             tickMark.SizeMode = Siemens.MelveTra.GC.ChartControl.SizeMode.Screen;
             tickMark.LineWidth = 1;
             tickMark.LineColor = color;
-            tickMark.XCoordinateType = Siemens.MelveTra.GC.ChartControl.CoordinateType.Axis;
+            tickMark.XCoordinateType = Siemens.MelveTra.GC.ChartControl.CoordinateType.Data;
             // X is in axis units (cycle time), while Y is a percentage of the plot. Y = 1 with
             // bottom alignment anchors the tick at the plot's edge whatever the vertical zoom is.
-            tickMark.YCoordinateType = Siemens.MelveTra.GC.ChartControl.CoordinateType.Percentage;
+            tickMark.YCoordinateType = Siemens.MelveTra.GC.ChartControl.CoordinateType.View;
             tickMark.X = x;
             tickMark.Y = 1;
             tickMark.VerticalAlign = VerticalAlign.Bottom;
@@ -297,7 +295,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         private void AddDetectorEventTimeline(DetectorEvent de, bool updateLayout)
         {
             Siemens.MelveTra.GC.ChartControl.Chart timelineChart = new Siemens.MelveTra.GC.ChartControl.Chart(de.Name);
-            timelineChart.TitleLocation = TextLocation.Left;
+            timelineChart.TitleLocation = TextLocation.CenterLeft;
             timelineChart.Tag = "Detector";
 
             timelineChart.XLabel = string.Empty;
@@ -309,7 +307,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             timelineChart.DataCursorType = DataCursorType.X;
             timelineChart.DataCursorFollowMouse = true;
             timelineChart.ShowCursorCoordinates = true;
-            timelineChart.DataCoordinatesLocation = TextLocation.Right;
+            timelineChart.DataCoordinatesLocation = TextLocation.CenterRight;
             Padding p = timelineChart.Padding;
             p.Top = 1;
             p.Bottom = 0;
@@ -344,14 +342,14 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 de.StopTime,
                 _model.CycleStopTime
             };
-            ds.XData = xData;
+            ds.XData = xData.ConvertAll(v => (float)v);
 
             // When the event is unused, the line stays flat at 0 while keeping the same six
             // points.
             double[] yDatas = de.Use == false ? new double[6] { 0, 0, 0, 0, 0, 0 } : new double[6] { 0, 0, 1, 1, 0, 0 };
             List<double> yData = new List<double>(yDatas);
 
-            ds.YData = yData;
+            ds.YData = yData.ConvertAll(v => (float)v);
 
             _detectorEventTimelineList.Add(new CycleEventTimeline(de.Id, ds));
 
@@ -369,7 +367,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             {
                 if (train != null)
                 {
-                    var trainElement = train.GetElement(TrainElementType.Temperature, c.Id);
+                    var trainElement = train.GetElement(TrainElementType.TemperatureController, c.Id);
                     if (trainElement == null)
                         continue;
                 }

@@ -64,7 +64,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         {
             // Create event timeline Chart and add to TileView
             Chart chart = new Chart(name);
-            chart.TitleLocation = TextLocation.BottomCenter;
+            chart.TitleLocation = TextLocation.BelowTopCenter;
             // Temperature and pressure charts are told apart by this tag text. Any event type that
             // is not Temperature is labelled as Pressure.
             chart.Tag = tpe.EventType == MethodDataType.Temperature ? "Temperature" : "Pressure";
@@ -77,7 +77,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             chart.DataCursorType = DataCursorType.X;
             chart.DataCursorFollowMouse = true;
             chart.ShowCursorCoordinates = true;
-            chart.DataCoordinatesLocation = TextLocation.Left;
+            chart.DataCoordinatesLocation = TextLocation.CenterLeft;
 
             // Eliminate extra vertical space in chart
             Padding padding = chart.Padding;
@@ -125,7 +125,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 // A rate ramp keeps the value carried over from the previous event, so it
                 // continues from wherever that event ended. A ramp as the first event starts from
                 // 0.
-                if (ev.Function != FunctionType.RateRamp)
+                if (ev.Function != FunctionType.Ramp)
                 {
                     if (ev.EventType == MethodDataType.Temperature)
                     {
@@ -146,7 +146,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
                 // Add pair of points for this event
                 timeList.Add(ev.StopTime);
-                if (ev.Function == FunctionType.RateRamp)
+                if (ev.Function == FunctionType.Ramp)
                 {
                     if (ev.EventType == MethodDataType.Temperature)
                     {
@@ -168,8 +168,8 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             timeList.Add(_model.CycleStopTime);
             valueList.Add(value);
 
-            dataSeries.XData = timeList;
-            dataSeries.YData = valueList;
+            dataSeries.XData = timeList.ConvertAll(v => (float)v);
+            dataSeries.YData = valueList.ConvertAll(v => (float)v);
 
             // Add this event timeline to our list
             CycleEventTimeline eventTimeline = new CycleEventTimeline(tpe.Id, dataSeries);
@@ -195,7 +195,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             {
                 if (train != null)
                 {
-                    TrainElement trainElement = train.GetElement(TrainElementType.DiscreteOutput, appDo.Id);
+                    TrainElement trainElement = train.GetElement(TrainElementType.DigitalOutput, appDo.Id);
 
                     // Event timeline for this device only if part of the train config
                     if (trainElement == null)
@@ -216,7 +216,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         {
             // Create event timeline Chart and add to TileView
             Chart chart = new Chart(name);
-            chart.TitleLocation = TextLocation.BottomCenter;
+            chart.TitleLocation = TextLocation.BelowTopCenter;
             chart.Tag = "Valve/DO";
             chart.XLabel = String.Empty;
             chart.YLabel = String.Empty;
@@ -229,7 +229,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             chart.DataCursorType = DataCursorType.None;
             chart.DataCursorFollowMouse = true;
             chart.ShowCursorCoordinates = true;
-            chart.DataCoordinatesLocation = TextLocation.Left;
+            chart.DataCoordinatesLocation = TextLocation.CenterLeft;
 
             // Eliminate extra vertical space in chart
             Padding padding = chart.Padding;
@@ -286,13 +286,13 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
                 // Add next 2 values
                 timeList.Add(ev.StartTime);
-                // Only Off maps to 0, so On and PulseOff both go high here. The repeated StartTime
+                // Only Off maps to 0, so On and Pulse both go high here. The repeated StartTime
                 // gives two points at one x, which draws a vertical step instead of a slope.
                 value = (ev.Switch == ValveOperation.Off) ? 0 : 1;
                 valueList.Add(value);
 
-                // If it was PulseOff, insert another value
-                if (ev.Switch == ValveOperation.PulseOff)
+                // If it was Pulse, insert another value
+                if (ev.Switch == ValveOperation.Pulse)
                 {
                     timeList.Add(ev.StartTime + ev.Duration);
                     valueList.Add(value);
@@ -307,8 +307,8 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             timeList.Add(_model.CycleStopTime);
             valueList.Add(value);
 
-            dataSeries.XData = timeList;
-            dataSeries.YData = valueList;
+            dataSeries.XData = timeList.ConvertAll(v => (float)v);
+            dataSeries.YData = valueList.ConvertAll(v => (float)v);
 
             // Add this event timeline to our list
             CycleEventTimeline eventTimeline = new CycleEventTimeline(doEvent.Id, dataSeries);
@@ -320,7 +320,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             Train train = this.GetSelectedTrain();
 
             // Add injector events
-            if ((train == null) || (train.GetElement(TrainElementType.Inlet, -1) != null))
+            if ((train == null) || (train.GetElement(TrainElementType.Program, -1) != null))
             {
                 ProgramEvent pe = _model.ProgramEventList.FirstOrDefault(p => p.Id == -1);
                 if (pe != null)
@@ -330,7 +330,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             }
 
             // Add general events
-            if ((train == null) || (train.GetElement(TrainElementType.Inlet, -2) != null))
+            if ((train == null) || (train.GetElement(TrainElementType.Program, -2) != null))
             {
                 ProgramEvent pe = _model.ProgramEventList.FirstOrDefault(p => p.Id == -2);
                 if (pe != null)
@@ -346,7 +346,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             {
                 if (train != null)
                 {
-                    TrainElement trainElement = train.GetElement(TrainElementType.Inlet, program.Id);
+                    TrainElement trainElement = train.GetElement(TrainElementType.Program, program.Id);
 
                     // Event timeline for this item only if part of the train config
                     if (trainElement == null)
@@ -366,7 +366,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         {
             // Create event timeline Chart and add to TileView
             Chart chart = new Chart(pe.Name);
-            chart.TitleLocation = TextLocation.BottomCenter;
+            chart.TitleLocation = TextLocation.BelowTopCenter;
             chart.Tag = "Program";
             chart.XLabel = String.Empty;
             chart.YLabel = String.Empty;
@@ -377,7 +377,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             chart.DataCursorType = DataCursorType.None;
             chart.DataCursorFollowMouse = true;
             chart.ShowCursorCoordinates = true;
-            chart.DataCoordinatesLocation = TextLocation.Left;
+            chart.DataCoordinatesLocation = TextLocation.CenterLeft;
 
             // Eliminate extra vertical space in chart
             Padding padding = chart.Padding;

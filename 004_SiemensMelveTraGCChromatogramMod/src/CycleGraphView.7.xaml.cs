@@ -7,7 +7,6 @@ using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.ChartControl;
 using static Siemens.MelveTra.GC.ChartControl.Win32;
 using UiCommon.Views;
-using Utils.Logging.Interface;
 using Color = System.Drawing.Color;
 using System.ComponentModel;
 
@@ -66,8 +65,8 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             // flat line from start to stop.
             xs.Add(_model.CycleStopTime);
             ys.Add(0);
-            ds.XData = xs;
-            ds.YData = ys;
+            ds.XData = xs.ConvertAll(v => (float)v);
+            ds.YData = ys.ConvertAll(v => (float)v);
 
             // The timeline is stored under the event Id, not the event itself, so all events with
             // the same Id share one timeline.
@@ -86,7 +85,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 // check the type 
                 switch (_currentCycleEvent.EventType)
                 {
-                    case Common.MethodDataType.Do:
+                    case Common.MethodDataType.DigitalOutputEvent:
                         // The other event types are matched by reference and only the first marker
                         // found is reset.
                         CycleEventTickMarker<DoEvent> doTickMarker = _doEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
@@ -102,7 +101,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                             labelAnnotation = peTickMarker.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
                         }
                         break;
-                    case Common.MethodDataType.Detector:
+                    case Common.MethodDataType.DataAcquisition:
                         DetectorEvent de = _currentCycleEvent as DetectorEvent;
                         // Detector markers are matched by Id rather than by reference, so every
                         // marker of that detector event is reset. A match with no text annotation
@@ -111,20 +110,20 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                         foreach (CycleEventTickMarker<DetectorEvent> dtm in dtmList)
                         {
                             labelAnnotation = dtm.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
-                            labelAnnotation.FontWeight = FontWeight.FW_NORMAL;
+                            labelAnnotation.FontWeight = Siemens.MelveTra.GC.ChartControl.Win32.FontWeight.FW_NORMAL;
                             // This is cleared so the common reset below does nothing more for
                             // detector events.
                             labelAnnotation = null;
                         }
                         break;
-                    case Common.MethodDataType.Temp:
+                    case Common.MethodDataType.Temperature:
                         CycleEventTickMarker<TempPressEvent> tempTickMarker = _tempEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
                         if (tempTickMarker != null)
                         {
                             labelAnnotation = tempTickMarker.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
                         }
                         break;
-                    case Common.MethodDataType.Press:
+                    case Common.MethodDataType.Pressure:
                         CycleEventTickMarker<TempPressEvent> pressTickMarker = _pressEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
                         if (pressTickMarker != null)
                         {
@@ -137,7 +136,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 // case only the selection is cleared.
                 if (labelAnnotation != null)
                 {
-                    labelAnnotation.FontWeight = FontWeight.FW_NORMAL;
+                    labelAnnotation.FontWeight = Siemens.MelveTra.GC.ChartControl.Win32.FontWeight.FW_NORMAL;
                 }
                 // The selection is cleared even when no label was found, so a later call does
                 // nothing.
@@ -260,5 +259,13 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         }
         public int Id { get; set; }
         public DataSeries DataSeries { get; set; }
+
+        /// <summary>
+        /// The event the timeline draws, kept as its series' Tag; null for a series without one.
+        /// </summary>
+        public ICycleEvent CycleEvent
+        {
+            get { return DataSeries == null ? null : DataSeries.Tag as ICycleEvent; }
+        }
     }
 }

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using System.Windows.Threading;
 using System.Xaml;
-using DbAccess;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Regions;
@@ -111,6 +110,18 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 			CycleGraphHost = new WindowsFormsHost();
 			CycleGraphHost.Child = CycleGraph;
 			Content = CycleGraphHost;
+		}
+
+		void System.Windows.Markup.IComponentConnector.InitializeComponent()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// The layout is built in code, so no markup element carries a connection id to hand on.
+		/// </summary>
+		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+		{
 		}
 
 		#endregion
@@ -221,7 +232,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 				// and stop 200 give a padding of 10 and limits of [-10, 210]. When the stop time
 				// is before the start time the padding is negative and the range shrinks inward.
 				var pm = 0.05 * (_model.CycleStopTime - _model.CycleStartTime);
-				var max = new[] {_model.CycleStartTime - pm, _model.CycleStopTime + pm};
+				var max = new[] {(float)(_model.CycleStartTime - pm), (float)(_model.CycleStopTime + pm)};
 				Chart chart = CycleGraph.TickMarkChart;
 				// DoubleCompare is used instead of == so that rounding noise in the recomputed
 				// limits does not trigger a full rebuild of every timeline when the range has not

@@ -149,7 +149,7 @@ Siemens.MelveTra.GC.ChromatogramModule
                     // Make the tick mark's text bold
                     CycleEventTickMarker<DoEvent> tickMarker = _doEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
                     TextAnnotation textAnnotation = tickMarker.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
-                    textAnnotation.FontWeight = FontWeight.FW_BOLD;
+                    textAnnotation.FontWeight = Siemens.MelveTra.GC.ChartControl.Win32.FontWeight.FW_BOLD;
                     tickMarkChart.Invalidate();
 
                     // Find the DO timeline plot associated with this event
@@ -271,7 +271,7 @@ Siemens.MelveTra.GC.ChromatogramModule
                     // Make the tick mark's text bold
                     CycleEventTickMarker<ProgramEvent> tickMarker = _programEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == _currentCycleEvent);
                     TextAnnotation textAnnotation = tickMarker.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
-                    textAnnotation.FontWeight = FontWeight.FW_BOLD;
+                    textAnnotation.FontWeight = Siemens.MelveTra.GC.ChartControl.Win32.FontWeight.FW_BOLD;
                     tickMarkChart.Invalidate();
 
                     // Find the Program timeline plot associated with this event

@@ -45,7 +45,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             Train train = app.TrainList.FirstOrDefault(p => p.Id == _trainFilterService.SelectedTrainId);
             if (train != null)
             {
-                detIdList = train.GetElementIdList(TrainElementType.FID);
+                detIdList = train.GetElementIdList(TrainElementType.Detector);
             }
 
             // The tile view is a Windows Forms control, so it is placed in the WindowsFormsHost
@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 Train train = app.TrainList.FirstOrDefault(p => p.Id == _trainFilterService.SelectedTrainId);
                 if (train != null)
                 {
-                    detIdList = train.GetElementIdList(TrainElementType.FID);
+                    detIdList = train.GetElementIdList(TrainElementType.Detector);
                 }
 
                 ((RealtimeChromTileView)this.RealtimeChromTileViewHost.Child).SelectedDetectorIdList = detIdList;

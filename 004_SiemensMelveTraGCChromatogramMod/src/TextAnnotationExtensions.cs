@@ -14,20 +14,20 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
             // ColorArgb round-trips through ToArgb when the note is updated.
             result.TextColor = Color.FromArgb(ca.ColorArgb);
-            result.TextHorizontalAlign = ca.HorizontalAlign;
-            result.TextVerticalAlign = ca.VerticalAlign;
+            result.TextHorizontalAlign = (HorizontalAlign)ca.HorizontalAlign;
+            result.TextVerticalAlign = (VerticalAlign)ca.VerticalAlign;
             result.FontName = ca.FontName;
             result.FontSize = ca.FontSize;
-            result.FontWeight = ca.FontWeight;
-            result.X = ca.X;
-            result.Y = ca.Y;
+            result.FontWeight = (Win32.FontWeight)ca.FontWeight;
+            result.X = (float)ca.X;
+            result.Y = (float)ca.Y;
             // Position is in chart control coordinates, so the stored X and Y are read back the
             // same way in UpdateFromTextAnnotation.
-            result.XCoordinateType = CoordinateType.ChartControl;
-            result.YCoordinateType = CoordinateType.ChartControl;
+            result.XCoordinateType = CoordinateType.Screen;
+            result.YCoordinateType = CoordinateType.Screen;
             result.XMovable = true;
             result.YMovable = true;
-            result.ReadOnly = false;
+            result.Selectable = true;
             result.HitTestEnabled = true;
             // The tag keeps the source note so an edited label can be matched back to it.
             result.Tag = ca;
@@ -42,11 +42,11 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             // dropped here and lost on save.
             ca.AngleDeg = 0.0f; // ignore ta.AngleDeg, at the moment
             ca.ColorArgb = ta.TextColor.ToArgb();
-            ca.HorizontalAlign = ta.TextHorizontalAlign;
-            ca.VerticalAlign = ta.TextVerticalAlign;
+            ca.HorizontalAlign = (Common.HorizontalAlign)ta.TextHorizontalAlign;
+            ca.VerticalAlign = (Common.VerticalAlign)ta.TextVerticalAlign;
             ca.FontName = ta.FontName;
             ca.FontSize = ta.FontSize;
-            ca.FontWeight = ta.FontWeight;
+            ca.FontWeight = (Common.FontWeight)ta.FontWeight;
             ca.X = ta.X;
             ca.Y = ta.Y;
         }

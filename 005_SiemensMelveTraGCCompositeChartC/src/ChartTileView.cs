@@ -98,6 +98,30 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
       }
 
       /// <summary>
+      /// Shows the tiles of detIdList as the one-list form does, and gives each shown zoom view, by
+      /// its detector's index in detIdList, the zoom tool bar and overview it had and its zoom range
+      /// (an empty range leaves the chart unzoomed).
+      /// </summary>
+      public void SelectTaggedCharts(System.Collections.Generic.List<int> detIdList, System.Collections.Generic.List<FRect> zoomBoxDataRects,
+         System.Collections.Generic.List<bool> zoomToolBarVisible, System.Collections.Generic.List<bool> zoomOverviewVisible)
+      {
+         SelectTaggedCharts(detIdList);
+         foreach (Control ctrl in Grid.Controls)
+         {
+            ChartZoomView view = ctrl as ChartZoomView;
+            var dict = view == null ? null : view.ZoomChart.Tag as System.Collections.Generic.Dictionary<string, object>;
+            if (dict == null || !dict.ContainsKey("DetectorId"))
+               continue;
+            int index = detIdList.IndexOf(int.Parse(dict["DetectorId"].ToString()));
+            if (index < 0)
+               continue;
+            view.ZoomToolBarVisible = zoomToolBarVisible[index];
+            view.ZoomOverviewVisible = zoomOverviewVisible[index];
+            view.ZoomChart.ZoomBoxDataRect = zoomBoxDataRects[index];
+         }
+      }
+
+      /// <summary>
       /// Controls that are neither a Chart nor a ChartZoomView are dropped. Buttons go onto the
       /// inner chart, while the grid holds the control as passed.
       /// </summary>

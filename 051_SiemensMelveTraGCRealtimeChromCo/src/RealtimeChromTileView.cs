@@ -28,12 +28,44 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
 		private ImageButton _ibClearAll = new ImageButton("Clear All");
 
 		private Dictionary<int, RealtimeChromView> _realtimeChroms = new Dictionary<int, RealtimeChromView>();
+		private List<int> _selectedDetectorIdList;
 
 		public RealtimeChromTileView(RtrdbConnection connection, int appId)
 		{
 			_connection = connection;
 			_appId = appId;
 			this.BackColor = Color.White;
+		}
+
+		/// <summary>
+		/// A view that shows the tiles of the detectors in detIdList only; null shows them all.
+		/// </summary>
+		public RealtimeChromTileView(RtrdbConnection connection, int appId, List<int> detIdList)
+			: this(connection, appId)
+		{
+			_selectedDetectorIdList = detIdList;
+		}
+
+		/// <summary>
+		/// The detectors whose tiles are shown; null shows every detector's tile.
+		/// </summary>
+		public List<int> SelectedDetectorIdList
+		{
+			get { return _selectedDetectorIdList; }
+			set
+			{
+				_selectedDetectorIdList = value;
+				ShowSelectedDetectors();
+			}
+		}
+
+		private void ShowSelectedDetectors()
+		{
+			foreach (KeyValuePair<int, RealtimeChromView> pair in _realtimeChroms)
+			{
+				pair.Value.Visible = _selectedDetectorIdList == null || _selectedDetectorIdList.Contains(pair.Key);
+			}
+			Grid.UpdateLayout();
 		}
 
 		/// <summary>
@@ -211,6 +243,8 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
 
 				_realtimeChroms.Add(detectorId, realtimeChromView);
 			}
+
+			ShowSelectedDetectors();
 
 			this.ToolBar.BackColor = Color.LightBlue;
 
