@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Brimetia.PolyProvider;
 using Siemens.Analyzer.GC.DBUtil;
 using Siemens.MelveTra.GC.DbAccess;
@@ -868,7 +867,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 			string selectAllStatement = @"select * from method";
 
 			DataTable sourceTable = _sourcedbConnection.CreateStaticTable(selectAllStatement);
-			DataTable targetTable = _targetdbConnection.CreateActiveTable(selectAllStatement);
+			DataTable targetTable = _targetdbConnection.CreateActiveTable("select application_id, method_id, bin_cyc from method");
 			
 			int numCol = 3;
 

@@ -571,14 +571,14 @@ namespace Siemens.Analyzer.GC.DBConverter
         {
             // Doubles single quotes so the value can sit inside a quoted SQL string literal. A
             // null value becomes an empty string.
-            return Convert.ToString(value, CultureInfo.InvariantCulture).Replace("'", "''");
+            return System.Convert.ToString(value, CultureInfo.InvariantCulture).Replace("'", "''");
         }
 
         private static string SqlId(object value)
         {
             // Forces the id through Int64 so only an integer reaches the SQL text. A non-numeric
             // id throws FormatException.
-            return Convert.ToInt64(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+            return System.Convert.ToInt64(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
         }
     }
 }

@@ -9,7 +9,6 @@ using Brimetia.PolyProvider;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.Analyzer.GC.DBUtil;
 using Siemens.MelveTra.GC.DbFileLoader;
-using Siemens.MelveTra.GC.DbFileLoader.VibraDBObject;
 namespace Siemens.Analyzer.GC.DBConverter
 {
     public partial class  DBConverterForm : Form
@@ -331,7 +330,7 @@ namespace Siemens.Analyzer.GC.DBConverter
             // The invariant culture keeps the decimal separator as a period in the SQL text. For
             // example, 1.5 stays "1.5" even under a culture that would write "1,5". A value that
             // cannot convert to decimal throws and stops the conversion.
-            return Convert.ToDecimal(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+            return System.Convert.ToDecimal(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
         }
 
         #region ConvertModbus

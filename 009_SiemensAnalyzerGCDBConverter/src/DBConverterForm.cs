@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Brimetia.PolyProvider;
-using PolyDB_Load;
 
 namespace Siemens.Analyzer.GC.DBConverter
 {

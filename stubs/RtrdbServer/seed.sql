@@ -74,7 +74,7 @@ CREATE TABLE stream (
 CREATE TABLE method (
     application_id integer, method_id integer, method_type integer, cycle_length float,
     injection_lag float, method_name varchar, flagged_for_download bool, amount_area bool,
-    acq_all_chan bool, auto_update bool, curr_cal integer, run_type integer, enable bool,
+    acq_all_chan bool, auto_update bool, curr_cal integer, run_type integer, bin_cyc binary, enable bool,
     last_download datetime, last_accept_cal datetime, cycle_length_timeout float,
     PRIMARY KEY (application_id, method_id)
 );
@@ -167,8 +167,8 @@ VALUES (1, 'Application 1', 0, 1, 1, 1, 1, 1, 1, 0, 'OK');
 INSERT INTO stream (application_id, stream_id, stream_name, calibrate, stream_status, stream_status_msg) VALUES
     (1, 1, 'Stream 1', 0, 0, 'OK'),
     (1, 2, 'Stream 2', 0, 0, 'OK');
-INSERT INTO method (application_id, method_id, method_type, cycle_length, method_name, enable)
-VALUES (1, 1, 0, 300.0, 'Method 1', 1);
+INSERT INTO method (application_id, method_id, method_type, cycle_length, method_name, bin_cyc, enable)
+VALUES (1, 1, 0, 300.0, 'Method 1', X'0102030405', 1);
 INSERT INTO alarm_log (appcontext, streamcontext, alarm_code, post_time, alarm_type, status, alarmcount)
 VALUES (1, 1, 101, '2024-01-01 08:05:00.000', 'W', 0, 1);
 INSERT INTO result (application_id, stream_id, result_index, result_type, method_id, channel, result_name,
