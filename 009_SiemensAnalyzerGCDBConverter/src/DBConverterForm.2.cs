@@ -214,7 +214,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 		private void DisableAll()
 		{
 			_btnConnectSource.Enabled = false;
-			_btnConnectSource.Enabled = false;
+			_btnConnectTarget.Enabled = false;
 			_cboIPsource.Enabled = false;
 			_cboIPtarget.Enabled = false;
 			_btnSourceDBFileBrowse.Enabled = false;

@@ -114,7 +114,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 
         /// <summary>
         /// Compares the tables the automatic conversion copies, record by record, on the
-        /// attributes both databases hold (leaving out those the configuration excludes). Each
+        /// attributes both databases hold (leaving out those the configuration lists). Each
         /// difference counts as a warning; with View compare checked, each is also logged.
         /// </summary>
         private void CompareSourceTargetContents()
@@ -123,25 +123,14 @@ namespace Siemens.Analyzer.GC.DBConverter
             _tsslStatus.Text = "Comparing source and target ...";
             AppendLogText("---------- Compare source and target ----------");
 
-            List<TableAttributes> tables = new List<TableAttributes>(_preAutomaticTables);
-            tables.AddRange(_automaticTables);
-            tables.AddRange(_postAutomaticTables);
-            List<string> compared = new List<string>();
-
-            foreach (TableAttributes conversionTable in tables)
+            foreach (TableAttributes conversionTable in _automaticTables)
             {
                 string table = conversionTable.TableName;
-                if (compared.Contains(table))
-                    continue;
-                compared.Add(table);
-
                 List<string> primaryKeys = _targetdbConnection.GetPrimaryKeys(table);
                 List<string> attributes = new List<string>();
                 GetConvertibleAttributesFromSchema(table, attributes, false);
                 GetConvertibleAttributesFromSchema(table, attributes, true);
-                int index = _automaticTables.FindIndex(ct => ct.TableName == table);
-                if (index >= 0)
-                    attributes.RemoveAll(attr => _automaticTables[index].Attributes.Contains(attr));
+                attributes.RemoveAll(attr => conversionTable.Attributes.Contains(attr));
 
                 List<string> selected = new List<string>(primaryKeys);
                 selected.AddRange(attributes);

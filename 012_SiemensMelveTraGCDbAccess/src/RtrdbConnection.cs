@@ -28,7 +28,8 @@ namespace Siemens.MelveTra.GC.DbAccess
         {
             _threadMarshaller = new ThreadMarshaller();
             // Active mode makes the server push changes, which arrive through OnDeltaAvailable.
-            QueryMode = PolyQueryMode.Active;
+            // Updateable lets ActiveDataTable write its row changes back through Update.
+            QueryMode = PolyQueryMode.Active | PolyQueryMode.Updateable;
             // The table gets the server's primary key, so callers can Rows.Find the rows that the
             // server keeps up to date.
             MissingSchemaAction = MissingSchemaAction.AddWithKey;

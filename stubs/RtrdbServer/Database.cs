@@ -87,7 +87,7 @@ CREATE TABLE tables (name varchar PRIMARY KEY, depth integer, derived_from varch
 CREATE TABLE attributes (table_name varchar, name varchar, type varchar, not_null bool, persistence bool, isarray bool, ishidden bool, isprimary bool, PRIMARY KEY (table_name, name));
 CREATE TABLE indexes (name varchar PRIMARY KEY, table_name varchar, type integer, is_unique bool, constraint_type integer, foreign_table varchar);
 CREATE TABLE indexattrs (index_name varchar, index_order integer, attr_table varchar, attr_name varchar, PRIMARY KEY (index_name, index_order));
-INSERT INTO tables SELECT name, 0, NULL, 1, NULL FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%';
+INSERT INTO tables SELECT name, 0, NULL, name NOT IN ('tables', 'attributes', 'indexes', 'indexattrs'), NULL FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%';
 INSERT INTO attributes SELECT m.name, p.name, lower(p.type), p.""notnull"" <> 0, 1, 0, 0, p.pk > 0
   FROM sqlite_master m, pragma_table_info(m.name) p WHERE m.type = 'table' AND m.name NOT LIKE 'sqlite%' ORDER BY m.name, p.cid;
 INSERT INTO indexes SELECT 'FK-' || m.name || '-' || f.""from"", m.name, 0, 0, 2, f.""table""

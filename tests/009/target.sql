@@ -143,6 +143,32 @@ CREATE TABLE printjob (
     jobid integer, printer_id integer, status integer, printout binary, PRIMARY KEY (jobid)
 );
 
+CREATE TABLE timer (
+    id integer, PRIMARY KEY (id)
+);
+
+-- Live tables of 028 (MxAnalyzer): the columns its system-control query names, the system
+-- hardware, and the peak and channel tables it loads for the end of a cycle.
+ALTER TABLE system_control ADD COLUMN application_key varchar;
+ALTER TABLE system_control ADD COLUMN debug_option integer;
+
+CREATE TABLE sys_hardware (
+    hrdwr_id varchar, type integer, status integer, module_id varchar, channel integer, pic_id integer,
+    PRIMARY KEY (hrdwr_id)
+);
+
+CREATE TABLE ezchrom_result_chrompeak (
+    application_id integer, stream_id integer, method_id integer, channel integer, peak_index integer,
+    cycle_runtime datetime, peak_name varchar, retention_time float, resolution float,
+    corrected_area float, peak_height float,
+    PRIMARY KEY (application_id, stream_id, method_id, channel, peak_index)
+);
+
+CREATE TABLE channel (
+    application_id integer, method_id integer, channel integer, detectorapp integer, detectorref integer,
+    enable bool, PRIMARY KEY (application_id, method_id, channel)
+);
+
 -- The database's own row: the version the converter converts to.
 INSERT INTO system_control (id, version, revision, name, boot_date, down_date, boot_count, db_ready, dm_ready,
     errors, warnings, notes, loop, unit, device_type, system_status, system_status_msg)

@@ -15,10 +15,20 @@ namespace Tests.Stubs
     public sealed class RtrdbStandIn : IDisposable
     {
         private readonly Process _process;
+        private readonly string _address;
 
-        public RtrdbStandIn()
+        public RtrdbStandIn() : this("127.0.0.1", 0, null)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
+        }
+
+        /// <summary>
+        /// Runs the stand-in on the given loopback address and port (0: a free one), loaded from
+        /// another seed file (null: its own).
+        /// </summary>
+        public RtrdbStandIn(string address, int port, string seed)
+        {
+            _address = address;
+            var probe = new TcpListener(IPAddress.Parse(address), port);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
@@ -27,7 +37,7 @@ namespace Tests.Stubs
             string tests = Path.GetDirectoryName(new Uri(typeof(RtrdbStandIn).Assembly.CodeBase).LocalPath);
             string root = Path.Combine(tests, "..", "..", "..");
             string server = Path.GetFullPath(Path.Combine(root, "stubs", "RtrdbServer", "bin", "Debug", "RtrdbServer.dll"));
-            _process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" 127.0.0.1:" + Port)
+            _process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + address + ":" + Port + (seed == null ? "" : " \"" + seed + "\""))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -51,7 +61,7 @@ namespace Tests.Stubs
         /// <summary>The "data service" of a PolyConnection string, e.g. "127.0.0.1:4179".</summary>
         public string DataService
         {
-            get { return "127.0.0.1:" + Port; }
+            get { return _address + ":" + Port; }
         }
 
         public void Dispose()
