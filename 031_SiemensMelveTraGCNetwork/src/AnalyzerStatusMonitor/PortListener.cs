@@ -86,9 +86,11 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusMonitor {
 
                 ProcessBuffer(stateObject.Buffer, bytesReceived, senderIPAddress);
             }
-            // Restarts the receive loop; if the socket has been closed this throws on the callback
-            // thread.
-            socket.BeginReceiveFrom(stateObject.Buffer, 0, stateObject.Buffer.Length, SocketFlags.None, ref listeningSocketEP, new AsyncCallback(OnReceive), stateObject);
+            // Restarts the receive loop; a socket that Stop has closed meanwhile ends it.
+            try {
+                socket.BeginReceiveFrom(stateObject.Buffer, 0, stateObject.Buffer.Length, SocketFlags.None, ref listeningSocketEP, new AsyncCallback(OnReceive), stateObject);
+            } catch (ObjectDisposedException) {
+            }
         }
 
         private void ProcessBuffer(byte[] buffer, int bytesReceived, string senderIPAddress) {
