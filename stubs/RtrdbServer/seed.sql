@@ -224,7 +224,6 @@ CREATE TABLE program (
 );
 
 -- The method model (030): the method's and each channel's binary sections.
-ALTER TABLE method ADD COLUMN bin_cyc binary;
 ALTER TABLE method ADD COLUMN bin_run binary;
 ALTER TABLE method ADD COLUMN bin_blh binary;
 ALTER TABLE method ADD COLUMN bin_blf binary;

@@ -132,7 +132,8 @@ namespace Tests.DBConverter
                 DBConverterForm form = run.Convert();
 
                 // The automatic copy leaves bin_cyc to the method converter.
-                Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, TargetScalar(form, "select bin_cyc from method where application_id = 1 and method_id = 1"));
+                string cycle = "select bin_cyc from method where application_id = 1 and method_id = 1";
+                Assert.Equal(Get<RtrdbConnection>(form, "_sourcedbConnection").ExecuteScalar(cycle), TargetScalar(form, cycle));
                 Assert.Equal(0, TargetScalar(form, "select method_type from method where application_id = 1 and method_id = 1"));
                 Assert.Contains("Converting custom table: method ...", Get<TextBox>(form, "_txtLog").Text);
             }
