@@ -220,7 +220,7 @@ CREATE TABLE program (
     appcontext integer, id integer, instance integer, streamcontext varchar, runstream integer,
     name varchar, iargs varchar, rargs varchar, max_exec_time integer, enable bool, status integer,
     pgmfunction integer, dbfunction integer, pcode binary, scode binary, overrun_option integer,
-    debug_option integer, runmethod integer, timestamp datetime
+    debug_option integer, runmethod integer, timestamp datetime, PRIMARY KEY (appcontext, id, instance)
 );
 
 -- The method model (030): the method's and each channel's binary sections.
