@@ -1,6 +1,6 @@
 using System;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
+using ApplicationBase = Siemens.MelveTra.GC.PresentationLogic.BaseUserControls.ApplicationBase;
 
 
 namespace Siemens.MelveTra.GC.PresentationLogic

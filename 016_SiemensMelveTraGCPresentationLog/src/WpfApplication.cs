@@ -3,9 +3,8 @@ using System.Windows;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.PresentationLogic.UserControls;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
-using Siemens.MelveTra.GC.PresentationLogic.UiBase.ContextMediator;
+using static Siemens.MelveTra.GC.PresentationLogic.UiBase.ContextMediator;
 using System.Windows.Threading;
 
 namespace Siemens.MelveTra.GC.PresentationLogic

@@ -7,6 +7,7 @@ using Siemens.MelveTra.GC.PresentationLogic.Dialogs;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using System.Windows.Input;
 using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.Common.SwKeyDotNet;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
 {

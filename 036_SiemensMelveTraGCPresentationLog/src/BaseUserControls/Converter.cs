@@ -63,20 +63,20 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
           var status = (NetworkAnalyzerStatus)value;
           switch (status)
           {
-            case NetworkAnalyzerStatus.Ok:
+            case NetworkAnalyzerStatus.OK:
               iconName = "InformationBullet";
               break;
             case NetworkAnalyzerStatus.Alarm:
               iconName = "ErrorBullet";
               break;
-            case NetworkAnalyzerStatus.Warn:
+            case NetworkAnalyzerStatus.Warning:
               iconName = "WarningBullet";
               break;
-            case NetworkAnalyzerStatus.Offline:
+            case NetworkAnalyzerStatus.NotAvailable:
               iconName = "UnknownBullet";
               break;
-            case NetworkAnalyzerStatus.NotConnected:
-              // A not-connected analyzer shows no icon at all.
+            case NetworkAnalyzerStatus.Unknown:
+              // An analyzer of unknown status shows no icon at all.
               return null;
           }
         }
@@ -103,17 +103,17 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
       string resultImage = @"/GcPL.UserControls;component/Resources/Graphics/";
       if (value != null)
       {
-        // An exact type match, so only a boxed NetworkAnalyzerStatus is mapped; Offline and
-        // NotConnected fall to the unknown icon.
+        // An exact type match, so only a boxed NetworkAnalyzerStatus is mapped; NotAvailable and
+        // Unknown fall to the unknown icon.
         if (value.GetType() == typeof(NetworkAnalyzerStatus))
         {
           var networkAnalyzerStatus = (NetworkAnalyzerStatus)value;
           switch (networkAnalyzerStatus)
           {
-            case NetworkAnalyzerStatus.Ok:
+            case NetworkAnalyzerStatus.OK:
               resultImage += "OK.ico";
               break;
-            case NetworkAnalyzerStatus.Warn:
+            case NetworkAnalyzerStatus.Warning:
               resultImage += "Warning.ico";
               break;
             case NetworkAnalyzerStatus.Alarm:
@@ -173,7 +173,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
       string statusIcon = "";
       if (analyzerType == NetworkAnalyzerType.Maxum)
         basicIcon = "Maxum";
-      else if (analyzerType == NetworkAnalyzerType.MicroSam)
+      else if (analyzerType == NetworkAnalyzerType.MicroSAM)
         basicIcon = "MicroSam";
       else if (analyzerType == NetworkAnalyzerType.NAU)
         basicIcon = "NAU";
@@ -182,18 +182,18 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
 
 
 
-      if (analyzerStatus == NetworkAnalyzerStatus.Ok)
+      if (analyzerStatus == NetworkAnalyzerStatus.OK)
         statusIcon = "_OK";
-      else if (analyzerStatus == NetworkAnalyzerStatus.Warn)
+      else if (analyzerStatus == NetworkAnalyzerStatus.Warning)
         statusIcon = "_Warning";
       else if (analyzerStatus == NetworkAnalyzerStatus.Alarm)
         statusIcon = "_Alarm";
-      else if (analyzerStatus == NetworkAnalyzerStatus.Offline)
+      else if (analyzerStatus == NetworkAnalyzerStatus.NotAvailable)
         statusIcon = "_Offline";
-      else if (analyzerStatus == NetworkAnalyzerStatus.NotConnected)
+      else if (analyzerStatus == NetworkAnalyzerStatus.Unknown)
         statusIcon = string.Empty;
 
-      // For example Maxum with Warn gives "Maxum_Warning.ico"; NotConnected or an unknown status
+      // For example Maxum with Warning gives "Maxum_Warning.ico"; Unknown or another status
       // gives the plain type icon such as "Maxum.ico".
       resultImage += basicIcon + statusIcon + ".ico";
 
@@ -308,7 +308,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
       }
       else
       {
-        result = CommonUtilities.UnitConversion.ConvertPressure(doubleValue.Value, UnitConv.ConvertToUtilsEnum(sourceValue), UnitConv.ConvertToUtilsEnum(targetValue));
+        result = CommonUtilities.UnitConversion.ConvertPressure(doubleValue.Value, Model.GcPressureController.ConvertToUtilsEnum(sourceValue), Model.GcPressureController.ConvertToUtilsEnum(targetValue));
       }
       return doubleValueConverter.Convert(result, targetType, parameter, culture);
     }
@@ -349,35 +349,6 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
     public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
     {
       throw new NotImplementedException();
-    }
-  }
-
-  /// <summary>
-  /// Maps the model pressure unit to the conversion utility's unit.
-  /// </summary>
-  internal class UnitConv
-  {
-    public static UnitConversion.PressureUnit ConvertToUtilsEnum(UnitsTypePressure unit)
-    {
-      UnitsTypePressure unitsType = unit;
-      if (unitsType == UnitsTypePressure.bar)
-      {
-        return UnitConversion.PressureUnit.bar;
-      }
-      if (unitsType == UnitsTypePressure.hPa)
-      {
-        return UnitConversion.PressureUnit.hPa;
-      }
-      if (unitsType == UnitsTypePressure.kPa)
-      {
-        return UnitConversion.PressureUnit.kPa;
-      }
-      if (unitsType == UnitsTypePressure.mbar)
-      {
-        return UnitConversion.PressureUnit.mbar;
-      }
-      // Any unit not matched above, Unknown included, is treated as psig.
-      return UnitConversion.PressureUnit.psi;
     }
   }
 }

@@ -2,6 +2,7 @@ using System.Windows;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.Common.SwKeyDotNet;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.Dialogs
 {

@@ -3,7 +3,7 @@ using System.Text;
 using System.Windows;
 using Siemens.MelveTra.GC.DataAccess.Maxum;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.PresentationLogic.UiBase.ContextMediator;
+using static Siemens.MelveTra.GC.PresentationLogic.UiBase.ContextMediator;
 using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls.ApplicationBase
