@@ -6,13 +6,15 @@ namespace Siemens.MelveTra.GC.PresentationLogic
 {
     /// <summary>
     /// Bootstrapper of the main program: the shell with its main presenter, the base module, the
-    /// main, home-view and login modules of GcPL.UserControls, the plug-ins of the Plugin folder,
-    /// and InitUiModule and LoginModule last, once every module has added its menus, toolbars and
-    /// views (LoginModule connects to the analyzer given by /analyzer:).
+    /// main and home-view modules of GcPL.UserControls, the application view's IntegrationModule,
+    /// the plug-ins of the Plugin folder, and InitUiModule and LoginModule last, once every module
+    /// has added its menus, toolbars and views (LoginModule connects to the analyzer given by
+    /// /analyzer:). The modules of other assemblies are named by type, and found when they load.
     /// </summary>
     internal class MainBootstrapper : Bootstrapper
     {
         private const string USER_CONTROLS = "Siemens.MelveTra.GC.PresentationLogic.UserControls.{0}, GcPL.UserControls";
+        private const string APPLICATION_VIEW = "Siemens.MelveTra.GC.PresentationLogic.ApplicationView.{0}, Siemens.MelveTra.GC.PresentationLogic.ApplicationView";
 
         protected override IModuleCatalog GetModuleCatalog()
         {
@@ -21,24 +23,25 @@ namespace Siemens.MelveTra.GC.PresentationLogic
 
             ModuleCatalog catalog = new ModuleCatalog();
             catalog.AddModule(typeof(BaseModule));
-            catalog.AddModule(UserControlsModule("MainModule", "BaseModule"));
-            catalog.AddModule(UserControlsModule("HomeViewModule", "BaseModule"));
+            catalog.AddModule(NamedModule(USER_CONTROLS, "MainModule", "BaseModule"));
+            catalog.AddModule(NamedModule(USER_CONTROLS, "HomeViewModule", "BaseModule"));
+            catalog.AddModule(NamedModule(APPLICATION_VIEW, "IntegrationModule", "BaseModule"));
 
             // Plugins come after the fixed modules, so they may depend on them.
             this.AddPlugins(catalog);
 
             catalog.AddModule(typeof(InitUiModule), "BaseModule", "MainModule");
-            catalog.AddModule(UserControlsModule("LoginModule", "BaseModule", "MainModule", "HomeViewModule"));
+            catalog.AddModule(NamedModule(USER_CONTROLS, "LoginModule", "BaseModule", "MainModule", "HomeViewModule"));
 
             return catalog;
         }
 
         /// <summary>
-        /// A module class of GcPL.UserControls, found by its name when the modules are loaded.
+        /// The module class of that name in the assembly the type pattern gives.
         /// </summary>
-        private static ModuleInfo UserControlsModule(string name, params string[] dependsOn)
+        private static ModuleInfo NamedModule(string typePattern, string name, params string[] dependsOn)
         {
-            var info = new ModuleInfo(name, string.Format(USER_CONTROLS, name));
+            var info = new ModuleInfo(name, string.Format(typePattern, name));
             foreach (string dependency in dependsOn)
             {
                 info.DependsOn.Add(dependency);

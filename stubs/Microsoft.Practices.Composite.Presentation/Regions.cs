@@ -2,7 +2,8 @@
 // written from its callers in this code base: regions on WPF elements. An element named with the
 // RegionManager.RegionName attached property becomes a region of the nearest region manager above
 // it (RegionManager.SetRegionManager), once one is found: at once, when a manager is attached
-// later, or when the element is loaded; a region removed from its manager joins it again when its
+// later, when the element is loaded, or when a manager is asked for a region name it does not
+// know yet (RegionManager.UpdateRegions); a region removed from its manager joins it again when its
 // element is loaded again. A ContentControl shows the region's active view (the first
 // view added is activated when none is active); an ItemsControl shows all its views. Views
 // registered with the region view registry are added when the region appears.
@@ -117,6 +118,16 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
 
         private static void OnRegionManagerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            UpdateRegions();
+        }
+
+        /// <summary>
+        /// The elements named as regions that have found no region manager yet look for one again,
+        /// e.g. those of a view just put into a region, before it is loaded; a region manager does
+        /// this before it reports a region name as unknown.
+        /// </summary>
+        public static void UpdateRegions()
+        {
             List<DependencyObject> hosts;
             lock (PendingHosts)
             {
@@ -206,6 +217,8 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
                 {
                     IRegion region;
                     if (!_regions.TryGetValue(regionName, out region))
+                        UpdateRegions();
+                    if (!_regions.TryGetValue(regionName, out region))
                         throw new KeyNotFoundException(string.Format("The region manager has no region '{0}'.", regionName));
                     return region;
                 }
@@ -251,6 +264,8 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
 
             public bool ContainsRegionWithName(string regionName)
             {
+                if (!_regions.ContainsKey(regionName))
+                    UpdateRegions();
                 return _regions.ContainsKey(regionName);
             }
 

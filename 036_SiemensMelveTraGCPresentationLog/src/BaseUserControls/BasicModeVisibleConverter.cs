@@ -7,7 +7,7 @@ using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
 {
     /// <summary>
-    /// Visibility follows only the authorised role in the shared window context. DataAnalyzer gives
+    /// Visibility follows only the authorised role in the shared window context. PublicRole gives
     /// Visible; every other role gives Collapsed.
     /// </summary>
     public class BasicModeVisibleConverter : IValueConverter
@@ -15,7 +15,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             WindowContext ctx = WindowContext.Instance;
-            if (ctx.AuthorizedRole == AuthorizationRoles.DataAnalyzer)
+            if (ctx.AuthorizedRole == AuthorizationRoles.PublicRole)
             {
                 return Visibility.Visible;
             }

@@ -52,7 +52,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             case GcAlarmType.Warning:
               iconName = "WarningBullet";
               break;
-            case GcAlarmType.Info:
+            case GcAlarmType.Information:
               iconName = "InformationBullet";
               break;
           }
@@ -308,7 +308,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
       }
       else
       {
-        result = CommonUtilities.UnitConversion.ConvertPressure(doubleValue.Value, Model.GcPressureController.ConvertToUtilsEnum(sourceValue), Model.GcPressureController.ConvertToUtilsEnum(targetValue));
+        result = UnitConversion.ConvertPressure(doubleValue.Value, Model.GcPressureController.ConvertToUtilsEnum(sourceValue), Model.GcPressureController.ConvertToUtilsEnum(targetValue));
       }
       return doubleValueConverter.Convert(result, targetType, parameter, culture);
     }

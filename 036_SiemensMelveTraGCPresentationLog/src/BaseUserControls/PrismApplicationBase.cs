@@ -95,7 +95,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                 string text = MessageBuilder.BuildMessage("steMessage_Warning_SystemManagerVersion",
                     "The installed System Manager {0} is older than {1}; the programs it provides may not work with this one.",
                     version, MinimumSystemManagerVersion);
-                MessageDialog.Show(MessageDialog.MessageDialogType.Attention, "steCaption_MainWindow", text);
+                MessageDialog.Show(MessageDialog.MessageDialogType.Warning, "steCaption_MainWindow", text);
             }
         }
     }

@@ -379,7 +379,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                                     _windowContext.CurrentAnalyzer.ApplicationInfoList.FirstOrDefault(p => p.Id == id);
                                 if (appInfo != null)
                                 {
-                                    appInfo.Application.NewRunMode(GcSetRunMode.Run);
+                                    appInfo.Application.NewRunMode(GcSetRunMode.SetRun);
                                 }
                             }
                         }
@@ -458,7 +458,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                                 _windowContext.CurrentAnalyzer.ApplicationInfoList.FirstOrDefault(p => p.Id == id);
                             if (appInfo != null)
                             {
-                                appInfo.Application.NewRunMode(GcSetRunMode.Run);
+                                appInfo.Application.NewRunMode(GcSetRunMode.SetRun);
                             }
                         }
                     }

@@ -52,7 +52,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             double? convertedValue = null;
 
             // Identical units pass the value through unchanged, so an unpaired combination such as
-            // Celsius to RelativeFahrenheit falls through every branch below and leaves
+            // Celsius to DegreeFahrenheitPerMinute falls through every branch below and leaves
             // convertedValue null.
             if (sourceUnit.Equals(targetUnit))
             {
@@ -68,19 +68,19 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                 {
                     convertedValue = UnitConversion.ConvertFahrenheitToCelsius(valueToConvert.Value);
                 }
-                // Relative and DpGas units are converted only within their own family; relative
+                // Per-minute and delta units are converted only within their own family; relative
                 // pairs use the difference formulas, so a step of 18 relative Fahrenheit becomes
                 // 10 relative Celsius, not an absolute reading.
-                if ((sourceUnit == UnitsTypeTemperature.RelativeFahrenheit && targetUnit == UnitsTypeTemperature.RelativeCelsius) ||
-                    (sourceUnit == UnitsTypeTemperature.RelativeFahrenheitDpGas && targetUnit == UnitsTypeTemperature.RelativeCelsiusDpGas))
+                if ((sourceUnit == UnitsTypeTemperature.DegreeFahrenheitPerMinute && targetUnit == UnitsTypeTemperature.DegreeCelsiusPerMinute) ||
+                    (sourceUnit == UnitsTypeTemperature.DeltaDegreeFahrenheit && targetUnit == UnitsTypeTemperature.DeltaDegreeCelsius))
                 {
                     if (valueToConvert.HasValue)
                     {
                         convertedValue = UnitConversion.ConvertRelativeFahrenheitToCelsius(valueToConvert.Value);
                     }
                 }
-                if ((sourceUnit == UnitsTypeTemperature.RelativeCelsius && targetUnit == UnitsTypeTemperature.RelativeFahrenheit) ||
-                    (sourceUnit == UnitsTypeTemperature.RelativeCelsiusDpGas && targetUnit == UnitsTypeTemperature.RelativeFahrenheitDpGas))
+                if ((sourceUnit == UnitsTypeTemperature.DegreeCelsiusPerMinute && targetUnit == UnitsTypeTemperature.DegreeFahrenheitPerMinute) ||
+                    (sourceUnit == UnitsTypeTemperature.DeltaDegreeCelsius && targetUnit == UnitsTypeTemperature.DeltaDegreeFahrenheit))
                 {
                     if (valueToConvert.HasValue)
                     {
@@ -152,8 +152,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
 
     /// <summary>
     /// This class converts these units to dependend units
-    /// Celsius --> RelativeCelsius or RelativeCelsiusDpGas
-    /// Fahrenheit --> RelativeFahrenheit or RelativeFahrenheitDpGas
+    /// Celsius --> DegreeCelsiusPerMinute or DeltaDegreeCelsius
+    /// Fahrenheit --> DegreeFahrenheitPerMinute or DeltaDegreeFahrenheit
     /// </summary>
     public class TemperatureDependentUnitConverter : IValueConverter
     {
@@ -161,8 +161,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
 
         /// <summary>
         /// This method converts these units to dependend units
-        /// Celsius --> RelativeCelsius ("OverTime") or RelativeCelsiusDpGas ("Delta")
-        /// Fahrenheit --> RelativeFahrenheit ("OverTime") or RelativeFahrenheitDpGas ("Delta")
+        /// Celsius --> DegreeCelsiusPerMinute ("OverTime") or DeltaDegreeCelsius ("Delta")
+        /// Fahrenheit --> DegreeFahrenheitPerMinute ("OverTime") or DeltaDegreeFahrenheit ("Delta")
         /// </summary>
         /// <param name="value">UnitsTypeTemperature value</param>
         /// <param name="targetType">Target Type</param>
@@ -184,11 +184,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                     {
                         if (UnitsTypeTemperature.Fahrenheit.Equals(value))
                         {
-                            modifiedUnit = UnitsTypeTemperature.RelativeFahrenheit;
+                            modifiedUnit = UnitsTypeTemperature.DegreeFahrenheitPerMinute;
                         }
                         if (UnitsTypeTemperature.Celsius.Equals(value))
                         {
-                            modifiedUnit = UnitsTypeTemperature.RelativeCelsius;
+                            modifiedUnit = UnitsTypeTemperature.DegreeCelsiusPerMinute;
                         }
                         break;
                     }
@@ -197,11 +197,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                     {
                         if (UnitsTypeTemperature.Fahrenheit.Equals(value))
                         {
-                            modifiedUnit = UnitsTypeTemperature.RelativeFahrenheitDpGas;
+                            modifiedUnit = UnitsTypeTemperature.DeltaDegreeFahrenheit;
                         }
                         if (UnitsTypeTemperature.Celsius.Equals(value))
                         {
-                            modifiedUnit = UnitsTypeTemperature.RelativeCelsiusDpGas;
+                            modifiedUnit = UnitsTypeTemperature.DeltaDegreeCelsius;
                         }
                         break;
                     }
@@ -212,7 +212,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             // must accept a string rather than the enum.
             if (unitType.Length > 1 && (unitType[1].Equals("Localize")))
             {
-                return CommonUtilities.EnumValueToStringTranslator.RetrieveTranslatedString(modifiedUnit.GetType(), modifiedUnit.ToString());
+                return EnumValueToStringTranslator.RetrieveTranslatedString(modifiedUnit.GetType(), modifiedUnit.ToString());
             }
 
             return modifiedUnit;

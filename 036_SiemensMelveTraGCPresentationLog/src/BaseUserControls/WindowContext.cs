@@ -50,7 +50,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             DependencyProperty.Register("SelectedStream", typeof(GcStream), typeof(WindowContext), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty AuthorizedRoleProperty =
-            DependencyProperty.Register("AuthorizedRole", typeof(AuthorizationRoles), typeof(WindowContext), new UIPropertyMetadata(AuthorizationRoles.None));
+            DependencyProperty.Register("AuthorizedRole", typeof(AuthorizationRoles), typeof(WindowContext), new UIPropertyMetadata(AuthorizationRoles.Undefined));
 
         /// <summary>
         /// Private, so IsBusy can only be changed through IsBusyHandler, by BusyTimespan or

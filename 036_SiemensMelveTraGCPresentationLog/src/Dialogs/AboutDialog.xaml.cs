@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Dialogs
             // for debug purpose, because marked file
             // remains in use - GC should release the 
             // file reference
-            GC.Collect();
+            System.GC.Collect();
         }
 
 
