@@ -63,8 +63,8 @@ namespace Siemens.MelveTra.GC.Reporting
 
             ChartControl.DataSeries ds = chart.CreateDataSeries();
             ds.LineStyle.Color = System.Drawing.Color.Black;
-            ds.XData = xData;
-            ds.YData = yData;
+            ds.XData = xData.ConvertAll(x => (float)x);
+            ds.YData = yData.ConvertAll(y => (float)y);
             ds.Name = d.TraceInfo.DetName;
             
             AddAnnotations(chart, c);

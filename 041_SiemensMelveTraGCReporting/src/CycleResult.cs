@@ -48,7 +48,7 @@ namespace Siemens.MelveTra.GC.Reporting
             CS3Trace trace = this.CS3Trace();
             trace.Info(appId=> AppId, streamId=> StreamId, cycleRuntime=>CycleRuntime);
 
-            GcApplication app = AnalyzerContext.GetApplication(AppId);
+            GcModel.GcApplication app = AnalyzerContext.GetApplication(AppId);
             ChromatogramArray chromarr = app.ChromatogramArray;
             try
             {
