@@ -20,8 +20,11 @@ namespace Tests.Stubs
         {
         }
 
-        /// <summary>Runs it on the given loopback address and port (0: a free one).</summary>
-        internal RtrdbStandIn(string address, int port)
+        /// <summary>
+        /// Runs the stand-in on the given loopback address and port (0: a free one), loaded from
+        /// another seed file (null: its own).
+        /// </summary>
+        internal RtrdbStandIn(string address, int port, string seed = null)
         {
             Address = address;
             var probe = new TcpListener(IPAddress.Parse(address), port);
@@ -33,7 +36,7 @@ namespace Tests.Stubs
             string tests = Path.GetDirectoryName(new Uri(typeof(RtrdbStandIn).Assembly.CodeBase).LocalPath);
             string root = Path.Combine(tests, "..", "..", "..");
             string server = Path.GetFullPath(Path.Combine(root, "stubs", "RtrdbServer", "bin", "Debug", "RtrdbServer.dll"));
-            _process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + address + ":" + Port)
+            _process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + address + ":" + Port + (seed == null ? "" : " \"" + seed + "\""))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

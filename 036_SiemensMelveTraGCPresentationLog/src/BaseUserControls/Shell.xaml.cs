@@ -8,10 +8,10 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using GcDA.Maxum;
 using Microsoft.Practices.Composite.Events;
 using Unity;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
+using Siemens.MelveTra.Common.SwKeyDotNet;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls.Properties;
@@ -379,7 +379,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                                     _windowContext.CurrentAnalyzer.ApplicationInfoList.FirstOrDefault(p => p.Id == id);
                                 if (appInfo != null)
                                 {
-                                    appInfo.Application.NewRunMode(GcSetRunMode.Run);
+                                    appInfo.Application.NewRunMode(GcSetRunMode.SetRun);
                                 }
                             }
                         }
@@ -458,7 +458,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                                 _windowContext.CurrentAnalyzer.ApplicationInfoList.FirstOrDefault(p => p.Id == id);
                             if (appInfo != null)
                             {
-                                appInfo.Application.NewRunMode(GcSetRunMode.Run);
+                                appInfo.Application.NewRunMode(GcSetRunMode.SetRun);
                             }
                         }
                     }
