@@ -124,6 +124,8 @@ namespace Siemens.MelveTra.GC.ChartControl
         private int _tickToLabelSpacePix = 1;//刻度線到刻度標籤的畫素距離
         private float _dataAxisTopPercentMargin = 0.25f;
         private float _dataAxisBottomPercentMargin = 0.05f;
+        private float _dataAxisLeftPercentMargin;
+        private float _dataAxisRightPercentMargin;
         private bool _hitTestEnabled = true;//用以關閉所有標註物件的HitTest判斷，如此滑鼠無法對這些標註物件做任何互動操作
 
         private List<float> _xTickValues = new List<float>();
@@ -1063,7 +1065,7 @@ namespace Siemens.MelveTra.GC.ChartControl
             //設定XAxisLimits和YAxisLimits
             if (_autoScaleXAxis)
             {
-                SetFullDataAxisRectX(_xDataMin, _xDataMax);
+                SetFullDataAxisRectX(_xDataMin - (_xDataMax - _xDataMin) * _dataAxisLeftPercentMargin, _xDataMax + (_xDataMax - _xDataMin) * _dataAxisRightPercentMargin);
                 _xAxisLimits = new float[] { _xDataMin, _xDataMax };
             }
             if (_autoScaleYAxis)
@@ -1358,7 +1360,7 @@ namespace Siemens.MelveTra.GC.ChartControl
                     // SetFullDataAxisRectX.
                     if (_autoScaleXAxis)
                     {
-                        SetFullDataAxisRectX(_xDataMin, _xDataMax);
+                        SetFullDataAxisRectX(_xDataMin - (_xDataMax - _xDataMin) * _dataAxisLeftPercentMargin, _xDataMax + (_xDataMax - _xDataMin) * _dataAxisRightPercentMargin);
                     }
                     else
                     {
@@ -2050,6 +2052,26 @@ namespace Siemens.MelveTra.GC.ChartControl
         {
             get { return _dataAxisBottomPercentMargin; }
             set { _dataAxisBottomPercentMargin = value; }
+        }
+
+        /// <summary>
+        /// When the X-axis is automatically scaled, the left boundary is set this fraction of the
+        /// data range below the minimum X value (0 by default).
+        /// </summary>
+        public float DataAxisLeftPercentMargin
+        {
+            get { return _dataAxisLeftPercentMargin; }
+            set { _dataAxisLeftPercentMargin = value; }
+        }
+
+        /// <summary>
+        /// When the X-axis is automatically scaled, the right boundary is set this fraction of the
+        /// data range above the maximum X value (0 by default).
+        /// </summary>
+        public float DataAxisRightPercentMargin
+        {
+            get { return _dataAxisRightPercentMargin; }
+            set { _dataAxisRightPercentMargin = value; }
         }
 
         /// <summary>
@@ -2914,7 +2936,7 @@ namespace Siemens.MelveTra.GC.ChartControl
                 _maxDataRectangle.Bottom = _yDataMin;
                 _maxDataRectangle.Top = _yDataMax;
 
-                SetFullDataAxisRectX(_xDataMin, _xDataMax);
+                SetFullDataAxisRectX(_xDataMin - (_xDataMax - _xDataMin) * _dataAxisLeftPercentMargin, _xDataMax + (_xDataMax - _xDataMin) * _dataAxisRightPercentMargin);
                 _xAxisLimits = new float[] { _xDataMin, _xDataMax };
                 SetFullDataAxisRectY(_yDataMin, _yDataMax);
                 _yAxisLimits = new float[] { _yDataMin, _yDataMax };

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System;
-using Utils;
 
 namespace Siemens.MelveTra.GC.SimDisModule
 {

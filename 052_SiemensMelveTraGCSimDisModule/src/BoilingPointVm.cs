@@ -7,7 +7,7 @@ using System.Windows;
 using System.Linq.Expressions;
 using System.Windows.Controls;
 using System.ComponentModel;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.SimDisModule
 {

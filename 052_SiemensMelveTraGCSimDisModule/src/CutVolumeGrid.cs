@@ -1,7 +1,5 @@
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.GC.UIWidgets;
-using Siemens.MelveTra.UI.UtilityWidgets.WidgetUtilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -93,7 +91,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                     // A From temperature equal to RT_NONE marks a cut starting at the beginning of
                     // the cycle; it is shown as text and locked, and any other value makes the
                     // cell editable again.
-                    if (Utils.MathEx.DoubleCompare(vm.Model.FromTemp, Constants.RT_NONE) == 0)
+                    if (MathEx.DoubleCompare(vm.Model.FromTemp, Constants.RT_NONE) == 0)
                     {
                         e.Value = "Begin of Cycle";
                         e.FormattingApplied = true;

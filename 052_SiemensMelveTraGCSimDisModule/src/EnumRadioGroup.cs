@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Siemens.MelveTra.GC.CustomControl;
 using System.Linq;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.ComponentModel;
 
 namespace Siemens.MelveTra.GC.SimDisModule

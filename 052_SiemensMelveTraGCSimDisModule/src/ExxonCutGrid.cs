@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
-using Utils;
 
 namespace Siemens.MelveTra.GC.SimDisModule
 {

@@ -1,5 +1,5 @@
 using Siemens.MelveTra.GC.GcModel;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.ComponentModel;
 using System;
 

@@ -5,9 +5,8 @@ using Microsoft.Practices.Composite.Presentation.Commands;
 using Common;
 using System.Windows;
 using System.Linq.Expressions;
-using Siemens.MelveTra.GC.GcCU.CommonUtilities;
 using System.Windows.Controls;
-using Utils;
+using Siemens.MelveTra.GC.CommonUtilities;
 
 namespace Siemens.MelveTra.GC.SimDisModule
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.Utils;
 
 using Common;
 
@@ -257,11 +256,11 @@ namespace Siemens.MelveTra.GC.SimDisModule
         /// </summary>
         private void _chkEnableAll_CheckedChanged(object sender, EventArgs e)
         {
-            if (this.SimDisView.ReidVaporMethod != null && this.SimDisView.ReidVaporMethod.ReidVaporCutArray != null)
+            if (SimDisView.ReidVaporMethod != null && SimDisView.ReidVaporMethod.ReidVaporCutArray != null)
             {
-                this.SimDisView.ReidVaporMethod.ReidVaporCutArray.SuppressRuleChecking(true);
+                SimDisView.ReidVaporMethod.ReidVaporCutArray.SuppressRuleChecking(true);
                 SetAllEnabled(this.ReidVaporGrid, _chkEnableAll.Checked);
-                this.SimDisView.ReidVaporMethod.ReidVaporCutArray.SuppressRuleChecking(false);
+                SimDisView.ReidVaporMethod.ReidVaporCutArray.SuppressRuleChecking(false);
             }
         }
 

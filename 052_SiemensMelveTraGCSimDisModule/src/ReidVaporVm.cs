@@ -5,7 +5,6 @@ using System.Linq;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.Utils;
 using Common;
 
 namespace Siemens.MelveTra.GC.SimDisModule

@@ -48,15 +48,15 @@ namespace Siemens.MelveTra.GC.SimDisModule
                 DataSeries dsCurve = CreateDataSeries();
                 dsCurve.LineStyle.Color = Color.Black;
                 dsCurve.SymbolStyle.Visible = true;
-                dsCurve.SymbolStyle.Shape = PointShape.Rectangle;
+                dsCurve.SymbolStyle.Shape = PointShape.Diamond;
                 dsCurve.SymbolStyle.FillColor = Color.Green;
 
                 List<double> mws = new List<double>();
                 List<double> rfs = new List<double>();
                 // Both lists are filled pairwise, so index i of mws goes with index i of rfs.
                 _responseCorrPeakArray.GetLinearization(mws, rfs);
-                dsCurve.XData = mws;
-                dsCurve.YData = rfs;
+                dsCurve.XData = mws.ConvertAll(v => (float)v);
+                dsCurve.YData = rfs.ConvertAll(v => (float)v);
             }
         }
 

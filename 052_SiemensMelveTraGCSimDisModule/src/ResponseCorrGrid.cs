@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using Utils;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
 using Siemens.MelveTra.GC.CommonUtilities;
@@ -290,7 +289,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
             ResponseCorrPeakVm peak = this.CurrentRow.DataBoundItem as ResponseCorrPeakVm;
             // Only the molecular weight and relative density columns show the lookup button; any
             // column other than MolWeight is treated as density.
-            PropertyType propType = this.Columns[this.CurrentCell.ColumnIndex].DataPropertyName == "MolWeight" ? PropertyType.MolecularWeight : PropertyType.RelativeDensity;
+            PropertyType propType = this.Columns[this.CurrentCell.ColumnIndex].DataPropertyName == "MolWeight" ? PropertyType.MolWeight : PropertyType.RelDensity;
 
             BoilingPointLookupDlg boilLookupDlg = new BoilingPointLookupDlg(propType, peak.Name);
             if (boilLookupDlg.ShowDialog() == DialogResult.OK)
@@ -405,7 +404,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
         private EChange UpdateResponseCorrPeakArray()
         {
-            EChange change = EChange.None;
+            EChange change = EChange.eChgNone;
             if ((SimDisView.ResponseCorrMethod != null) && (SimDisView.ResponseCorrMethod.ResponseCorrPeakArray != null))
             {
                 // Synchronizing and auto-calculating can mark the array dirty; an array that was
@@ -413,7 +412,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                 // an edit.
                 bool isDirty = SimDisView.ResponseCorrMethod.ResponseCorrPeakArray.IsDirty;
                 change |= SimDisView.ResponseCorrMethod.ResponseCorrPeakArray.SynchronizeWithNamedPeakArray(true);
-                SimDisView.ResponseCorrMethod.ResponseCorrPeakArray.AutoCalc(EChange.SpectraFitting);
+                SimDisView.ResponseCorrMethod.ResponseCorrPeakArray.AutoCalc(EChange.AllResponseCorrPeakProperties);
 
                 if (isDirty == false)
                 {

@@ -6,7 +6,6 @@ using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Csla.Core;
 using System.Windows.Forms;
-using Utils;
 
 namespace Siemens.MelveTra.GC.SimDisModule
 {
@@ -157,7 +156,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                     // edit; the peak is expected to sit inside a ResponseCorrPeakArray, and the
                     // result of the cast is not checked for null.
                     ResponseCorrPeakArray pkArray = ((IChild)Model).GetAncestor(typeof(ResponseCorrPeakArray)) as ResponseCorrPeakArray;
-                    pkArray.AutoCalc(EChange.MolWeights);
+                    pkArray.AutoCalc(EChange.eChgMolWeight);
                 }
             }
         }
@@ -172,7 +171,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                     Model.RelDensity = value;
                     // Same as for molecular weight, with relative densities as the changed input.
                     ResponseCorrPeakArray pkArray = ((IChild)Model).GetAncestor(typeof(ResponseCorrPeakArray)) as ResponseCorrPeakArray;
-                    pkArray.AutoCalc(EChange.RelDensities);
+                    pkArray.AutoCalc(EChange.eChgRelDensity);
                 }
             }
         }

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using proaUiCommon;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.CommonUtilities;
 

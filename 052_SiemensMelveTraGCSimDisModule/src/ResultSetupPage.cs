@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Siemens.MelveTra.GC.ChartControl;
 using Siemens.MelveTra.GC.SimDisModule.Properties;
-using Common = Siemens.MelveTra.GC.Common;
 using GcModel = Siemens.MelveTra.GC.GcModel;
 
 namespace Siemens.MelveTra.GC.SimDisModule
@@ -53,7 +52,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
             panel2.AutoSize = true;
             panel1.Controls.Add(panel2);
 
-            EnumRadioGroup<Common.SimDisResultType> resultTypeGroup = new EnumRadioGroup<Common.SimDisResultType>(Ui.Common.StackDirection.TopDown);
+            EnumRadioGroup<Common.SimDisResultType> resultTypeGroup = new EnumRadioGroup<Common.SimDisResultType>(StackDirection.TopDown);
             resultTypeGroup.Margin = new Padding(0, 6, 0, 0);
             resultTypeGroup.DataBindings.Add(new Binding("SelectedValue", this, "SimDisResultType", true, DataSourceUpdateMode.OnPropertyChanged));
             panel2.Controls.Add(resultTypeGroup);
@@ -267,7 +266,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                     // instead of adding series.
                     _dataSeries = this.ResultChart.CreateDataSeries();
                     _dataSeries.SymbolStyle.Visible = true;
-                    _dataSeries.SymbolStyle.Shape = PointShape.Square;
+                    _dataSeries.SymbolStyle.Shape = PointShape.Diamond;
                 }
 
                 return _dataSeries;
@@ -479,7 +478,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
         private void btnRenumberId_Click(object sender, EventArgs e)
         {
-            if (this.SimDisView.ResultSetupMethod != null && SimDisView.ResultSetupMethod.ResultSetupTempArray != null)
+            if (SimDisView.ResultSetupMethod != null && SimDisView.ResultSetupMethod.ResultSetupTempArray != null)
             {
                 // Falls back to 1 if the type matches no case.
                 int startId = 1;
@@ -523,7 +522,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
             PointSpacingDlg dlg = new PointSpacingDlg();
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                if (this.SimDisView.ResultSetupMethod != null && SimDisView.ResultSetupMethod.ResultSetupTempArray != null)
+                if (SimDisView.ResultSetupMethod != null && SimDisView.ResultSetupMethod.ResultSetupTempArray != null)
                 {
                     // Points are respaced from the user's choices of initial and final boiling
                     // point and spacing. The grid is then reloaded from the array, so it shows the
@@ -724,12 +723,12 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
         private void UpdateResultGraph()
         {
-            if (this.SimDisView.SetupMethod != null)
+            if (SimDisView.SetupMethod != null)
             {
                 string percOffText = "Percent Off [LV%]";
                 // The axis unit comes from the setup method's temperature unit, while the grid
                 // header uses the view's display unit text.
-                string boilingPointText = "Boiling Point (" + Common.DisplayValueConversion.TemperatureUnitToText(this.SimDisView.SetupMethod.TemperatureUnit) + ")";
+                string boilingPointText = "Boiling Point (" + Common.DisplayValueConversion.TemperatureUnitToText(SimDisView.SetupMethod.TemperatureUnit) + ")";
 
                 List<double> xData = new List<double>();
                 List<double> yData = new List<double>();
@@ -743,16 +742,16 @@ namespace Siemens.MelveTra.GC.SimDisModule
                         this.ResultChart.XLabel = percOffText;
                         this.ResultChart.YLabel = boilingPointText;
                         this.BoilingPointGrid.GetCurrentResults(xData, yData);
-                        this.DataSeries.XData = xData;
-                        this.DataSeries.YData = yData;
+                        this.DataSeries.XData = xData.ConvertAll(v => (float)v);
+                        this.DataSeries.YData = yData.ConvertAll(v => (float)v);
                         break;
                     case Common.SimDisResultType.SummedVolume:
                         this.ResultChart.Title = "Summed Volume";
                         this.ResultChart.XLabel = boilingPointText;
                         this.ResultChart.YLabel = percOffText;
                         this.SummedVolumeGrid.GetCurrentResults(xData, yData);
-                        this.DataSeries.XData = xData;
-                        this.DataSeries.YData = yData;
+                        this.DataSeries.XData = xData.ConvertAll(v => (float)v);
+                        this.DataSeries.YData = yData.ConvertAll(v => (float)v);
                         break;
                 }
             }

@@ -9,7 +9,6 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
     using Siemens.MelveTra.GC.GcModel;
     using Siemens.MelveTra.GC.CommonUtilities;
-    using Utils;
     using System.ComponentModel;
 
     #endregion

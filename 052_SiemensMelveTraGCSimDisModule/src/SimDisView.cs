@@ -59,13 +59,6 @@ namespace Siemens.MelveTra.GC.SimDisModule
         CorrelationCoefficients_Bird_Kimball,
     }
 
-    public enum StackDirection
-    {
-        LeftToRight,
-        TopDown,
-        RightToLeft,
-        BottomUp,
-    }
     #endregion
 
     public partial class SimDisView : UserControlBase, IDataErrorInfo
@@ -136,15 +129,15 @@ namespace Siemens.MelveTra.GC.SimDisModule
                     break;
                 case "ResultSetupTempArray":
                     this.ResultSetupTabItem.IsSelected = true;
-                    this._resultSetupPage.SimDisResultType = SimDisResultType.TemperaturePoint;
+                    this._resultSetupPage.SimDisResultType = SimDisResultType.BoilingPoint;
                     break;
                 case "ResultSetupCutArray":
                     this.ResultSetupTabItem.IsSelected = true;
-                    this._resultSetupPage.SimDisResultType = SimDisResultType.CutPoint;
+                    this._resultSetupPage.SimDisResultType = SimDisResultType.CutVolume;
                     break;
                 case "ResultSetupVolArray":
                     this.ResultSetupTabItem.IsSelected = true;
-                    this._resultSetupPage.SimDisResultType = SimDisResultType.CutVolume;
+                    this._resultSetupPage.SimDisResultType = SimDisResultType.SummedVolume;
                     break;
                 case "D86Method":
                     this.D86CorrelationTabItem.IsSelected = true;

@@ -1,7 +1,5 @@
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.GC.UIWidgets;
-using Siemens.MelveTra.UI.UtilityWidgets.WidgetUtilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -127,7 +125,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                 {
                     // RT_NONE as From temperature means the range starts at the beginning of the
                     // cycle; the cell is locked and labelled, otherwise it is made editable again.
-                    if (Utils.MathEx.DoubleCompare(vm.Model.FromTemp, Constants.RT_NONE) == 0)
+                    if (MathEx.DoubleCompare(vm.Model.FromTemp, Constants.RT_NONE) == 0)
                     {
                         e.Value = "Begin of Cycle";
                         e.FormattingApplied = true;

@@ -4,7 +4,6 @@ using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System.Linq;
-using Utils;
 
 namespace Siemens.MelveTra.GC.SimDisModule
 {

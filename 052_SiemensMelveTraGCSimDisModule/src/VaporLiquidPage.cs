@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
 using System.Linq;
-using Utils;
 
 namespace Siemens.MelveTra.GC.SimDisModule
 {
