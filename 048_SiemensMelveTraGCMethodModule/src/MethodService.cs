@@ -4,6 +4,7 @@ using Unity;
 using Microsoft.Win32;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
+using Siemens.MelveTra.GC.PresentationLogic.ApplicationView;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -338,12 +339,13 @@ namespace Siemens.MelveTra.GC.MethodModule
             }
 
             // Defaults for the export: stream chromatograms and reported results are kept, stream
-            // chromatograms are created, checkout results are used, and the options are not saved.
+            // chromatograms are created, concentration results only are reported, and the options
+            // are not saved.
             MethodExportDlg dlg = new MethodExportDlg(item);
             dlg.DeleteStreamChromatograms = false;
             dlg.DeleteReportedResults = false;
             dlg.CreateStreamChromatograms = true;
-            dlg.ResultsType = ResultsType.Checkout;
+            dlg.ResultsType = ResultsType.ConcentrationResultsOnly;
             dlg.SaveOptions = false;
             dlg.Owner = owner;
 
@@ -352,7 +354,7 @@ namespace Siemens.MelveTra.GC.MethodModule
                 int id = dlg.MethodId;
                 // The source method counts as checkout-backed when its Source flags include
                 // Checkout; this decides which object is marked clean after the export below.
-                bool isSaveFromSource = ((item.Source & ObjectSource.Checkout) == 0) ? false : true;
+                bool isSaveFromSource = ((item.Source & ObjectSource.Database) == 0) ? false : true;
                 bool targetExists = false;
                 bool targetSourceIsCheckout = false;
                 // The target id comes from the export dialog and may differ from the source id, so
@@ -364,7 +366,7 @@ namespace Siemens.MelveTra.GC.MethodModule
                 {
                     targetExists = true;
 
-                    if ((targetMethod.Source & ObjectSource.Checkout) != 0)
+                    if ((targetMethod.Source & ObjectSource.Database) != 0)
                     {
                         targetSourceIsCheckout = true;
                     }
@@ -423,7 +425,7 @@ namespace Siemens.MelveTra.GC.MethodModule
                     else if (targetExists)
                     {
                         // Add checkout to source
-                        targetMethod.Source = targetMethod.Source | ObjectSource.Checkout;
+                        targetMethod.Source = targetMethod.Source | ObjectSource.Database;
                         targetMethod.MarkAllClean();
                     }
                 }
@@ -434,7 +436,7 @@ namespace Siemens.MelveTra.GC.MethodModule
                 else if (targetExists)
                 {
                     // Add checkout to source
-                    targetMethod.Source = targetMethod.Source | ObjectSource.Checkout;
+                    targetMethod.Source = targetMethod.Source | ObjectSource.Database;
 
                     // Here the source was not checkout-backed; if it was saved over itself, it is
                     // the object that now matches the analyzer.
@@ -472,7 +474,7 @@ namespace Siemens.MelveTra.GC.MethodModule
             {
                 GcApplication app = AnalyzerContext.GetParentApplication(met);
                 // This initial value is replaced by the dialog's choice before it is used.
-                ObjectSource deleteSource = ObjectSource.Op | ObjectSource.Checkout;
+                ObjectSource deleteSource = ObjectSource.Memory | ObjectSource.Database;
                 bool deleteSequence = false;
                 MethodDeleteDlg dlg = new MethodDeleteDlg(met);
 
