@@ -1040,7 +1040,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                 case eDeviceType.eMaxumCIMFull:
                     {
                         // DB Upgrade
-                        if (fFileSelection.fCimDbBcl == (fFileSelection.fCimDbBcl & fFileSel))
+                        if (fFileSelection.fCIMDbBcl == (fFileSelection.fCIMDbBcl & fFileSel))
                         {
                             bSuccess = this.TransferFilesFtp();
                             if (bDoConversion)
@@ -1051,7 +1051,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                             break;
                         }
                         // OS Upgrade via bootloader
-                        else if (fFileSelection.fPolyCimCfg == (fFileSelection.fPolyCimCfg & fFileSel))
+                        else if (fFileSelection.fCIMOSComponents == (fFileSelection.fCIMOSComponents & fFileSel))
                         {
                             bSuccess = this.MaxumCIMOSUpgrade(fFileSel, eDevType);
                             if (!bSuccess)
@@ -1105,7 +1105,7 @@ namespace Siemens.MelveTra.GC.Upgrade
 
                         // OS Upgrade via UI -> Workspace = NULL, Session = NULL, Transfer UI Files, Transfer HW OS files, Open Workspace, Open Session, Sb1 Update
 
-                        else if (fFileSelection.fPolyCimCfg == (fFileSelection.fPolyCimCfg & fFileSel))
+                        else if (fFileSelection.fCIMOSComponents == (fFileSelection.fCIMOSComponents & fFileSel))
                         {
                             bSuccess = this.TransferFilesFtpToCIMUI();
                             bSuccess = this.MaxumCIMOSUpgrade(fFileSel, eDevType);
@@ -1159,7 +1159,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                             bHasReset = true;
                         }
                         // OS Upgrade via UI
-                        else if (fFileSelection.fPolyCimCfg == (fFileSelection.fPolyCimCfg & fFileSel))
+                        else if (fFileSelection.fCIMOSComponents == (fFileSelection.fCIMOSComponents & fFileSel))
                         {
                             bSuccess = this.TransferFilesFtpToCIMUI();
                             bSuccess = this.MaxumCIMOSUpgrade(fFileSel, eDevType);
@@ -1236,7 +1236,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                             bHasReset = true;
                         }
                         // OS Upgrade via UI
-                        else if (fFileSelection.fPolyCimCfg == (fFileSelection.fPolyCimCfg & fFileSel))
+                        else if (fFileSelection.fCIMOSComponents == (fFileSelection.fCIMOSComponents & fFileSel))
                         {
                             bSuccess = this.TransferFilesFtpToCIMUI();
                             bSuccess = this.MaxumCIMOSUpgrade(fFileSel, eDevType);
@@ -1306,7 +1306,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                             bHasReset = true;
                         }
                         // OS Upgrade via UI
-                        else if (fFileSelection.fPolyCimCfg == (fFileSelection.fPolyCimCfg & fFileSel))
+                        else if (fFileSelection.fCIMOSComponents == (fFileSelection.fCIMOSComponents & fFileSel))
                         {
                             bSuccess = this.TransferFilesFtpToCIMUI();
                             bSuccess = this.MaxumCIMOSUpgrade(fFileSel, eDevType);
@@ -1417,7 +1417,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                         }
 
                         // OS Upgrade via UI
-                        else if (fFileSelection.fPolyCimCfg == (fFileSelection.fPolyCimCfg & fFileSel))
+                        else if (fFileSelection.fCIMOSComponents == (fFileSelection.fCIMOSComponents & fFileSel))
                         {
                             bSuccess = this.TransferFilesFtpToCIMUI();
                             bSuccess = this.MaxumCIMOSUpgrade(fFileSel, eDevType);
@@ -1467,7 +1467,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                         }
 
                         // OS Upgrade via UI
-                        else if (fFileSelection.fPolyCimCfg == (fFileSelection.fPolyCimCfg & fFileSel))
+                        else if (fFileSelection.fCIMOSComponents == (fFileSelection.fCIMOSComponents & fFileSel))
                         {
                             bSuccess = this.TransferFilesFtpToCIMUI();
                             bSuccess = this.MaxumCIMOSUpgrade(fFileSel, eDevType);
@@ -2865,7 +2865,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                     // Upload Bootloader
                     if (bOK)
                     {
-                        if (fFileSelection.fBootloader == (fFileSelection.fBootloader & fFileSel) || fFileSelection.fCimBootloader == (fFileSelection.fCimBootloader & fFileSel))    // Bootloader Upload
+                        if (fFileSelection.fSysBtld == (fFileSelection.fSysBtld & fFileSel) || fFileSelection.fCIMSysBtld == (fFileSelection.fCIMSysBtld & fFileSel))    // Bootloader Upload
                         {
                             _vm.Message = MessageBuilder.BuildMessage("steMessage_Upgrade_UploadBtldMessage", "Upload bootloader to analyzer ...");
                             _worker.ReportProgress(40);
@@ -2967,7 +2967,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                     //
                     if (bOK)
                     {
-                        if (fFileSelection.fOperatingSystem == (fFileSelection.fOperatingSystem & fFileSel) || fFileSelection.fCimOperatingSystem == (fFileSelection.fCimOperatingSystem & fFileSel))    // OS Upload
+                        if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel) || fFileSelection.fCIMSysOS == (fFileSelection.fCIMSysOS & fFileSel))    // OS Upload
                         {
                             _vm.Message = MessageBuilder.BuildMessage("steMessage_Upgrade_UploadOSMessage", "Upload operating system to analyzer ...");
                             _worker.ReportProgress(60);
@@ -3165,11 +3165,11 @@ namespace Siemens.MelveTra.GC.Upgrade
 
                 for (int i = 1; i <= 2; i++)
                 {
-                    if ((fFileSelection.fSneOs == (fFileSelection.fSneOs & fFileSel)) && (i == 1))
+                    if ((fFileSelection.fSNEOS == (fFileSelection.fSNEOS & fFileSel)) && (i == 1))
                     {
                         _vm.Caption = MessageBuilder.BuildMessage("steMessage_Upgrade_SNEOSUpgradeText", "{0} - SNE OS upgrade", _ipaddress);
                     }
-                    else if ((fFileSelection.fSneApp == (fFileSelection.fSneApp & fFileSel)) && (i == 2))
+                    else if ((fFileSelection.fSNEApp == (fFileSelection.fSNEApp & fFileSel)) && (i == 2))
                     {
                         _vm.Caption = MessageBuilder.BuildMessage("steMessage_Upgrade_SNEAppUpgradeText", "{0} - SNE application upgrade", _ipaddress);
                     }
@@ -3256,11 +3256,11 @@ namespace Siemens.MelveTra.GC.Upgrade
 
                 for (int i = 1; i <= 2; i++)
                 {
-                    if ((fFileSelection.fSneOs == (fFileSelection.fSneOs & fFileSel)) && (i == 1))
+                    if ((fFileSelection.fSNEOS == (fFileSelection.fSNEOS & fFileSel)) && (i == 1))
                     {
                         _vm.Caption = MessageBuilder.BuildMessage("steMessage_Upgrade_SNEOSUpgradeText", "{0} - SNE OS upgrade", _ipaddress);
                     }
-                    else if ((fFileSelection.fSneApp == (fFileSelection.fSneApp & fFileSel)) && (i == 2))
+                    else if ((fFileSelection.fSNEApp == (fFileSelection.fSNEApp & fFileSel)) && (i == 2))
                     {
                         _vm.Caption = MessageBuilder.BuildMessage("steMessage_Upgrade_SNEAppUpgradeText", "{0} - SNE application upgrade", _ipaddress);
                     }
@@ -3355,7 +3355,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             // Full upgrade = OS + DB
 
             // Write BIOS Cmd file -> bios flash sourcecode
-            if (fFileSelection.fBootloader == (fFileSelection.fBootloader & fFileSel))
+            if (fFileSelection.fSysBtld == (fFileSelection.fSysBtld & fFileSel))
             {
                 using (var writer = new StreamWriter(localfileBios))
                 {
@@ -3373,7 +3373,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             }
 
             // Write flash Cmd file -> OS and DB flash sourcecode
-            if ((fFileSelection.fOperatingSystem == (fFileSelection.fOperatingSystem & fFileSel)) || (fFileSelection.fDbBcl == (fFileSelection.fDbBcl & fFileSel))) //OS+DB
+            if ((fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel)) || (fFileSelection.fDbBcl == (fFileSelection.fDbBcl & fFileSel))) //OS+DB
             {
                 using (var writer = new StreamWriter(localfileFlash))
                 {
@@ -3389,7 +3389,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                             {
                                 cmdLine = string.Format("L:{0:X4}:{1}", i, _foldermanager.MaxumCompactDBFileList.ElementAt(i));
                             }
-                            else if (fFileSelection.fOperatingSystem == (fFileSelection.fOperatingSystem & fFileSel)) // in order to not flood flash use correct OS Loader for databases
+                            else if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel)) // in order to not flood flash use correct OS Loader for databases
                             {
                                 cmdLine = string.Format("L:{0:X4}:{1}", i, _foldermanager.MaxumCompactOSFileList.ElementAt(1));
                             }
@@ -3402,7 +3402,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                     writer.Close();
                 }
             }
-            if (fFileSelection.fBootloader == (fFileSelection.fBootloader & fFileSel))
+            if (fFileSelection.fSysBtld == (fFileSelection.fSysBtld & fFileSel))
             {
                 _vm.Message = MessageBuilder.BuildMessage("steMessage_Upgrade_BIOSLoadingFiles", "Loading BIOS file ...");
                 _vm.IndeterminedProgress = true;
@@ -3410,7 +3410,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             }
 
             // Upgrade flash by executing command files
-            if ((fFileSelection.fOperatingSystem == (fFileSelection.fOperatingSystem & fFileSel)) || (fFileSelection.fDbBcl == (fFileSelection.fDbBcl & fFileSel))) //OS+DB
+            if ((fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel)) || (fFileSelection.fDbBcl == (fFileSelection.fDbBcl & fFileSel))) //OS+DB
             {
                 _vm.IndeterminedProgress = true;
                 _vm.Message = MessageBuilder.BuildMessage("steMessage_Upgrade_FlashLoadingFiles", "Loading flash files ...");
@@ -3581,7 +3581,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             // Full upgrade = OS + DB
 
             // Write BIOS Cmd file -> bios flash sourcecode
-            if (fFileSelection.fBootloader == (fFileSelection.fBootloader & fFileSel))
+            if (fFileSelection.fSysBtld == (fFileSelection.fSysBtld & fFileSel))
             {
                 using (var writer = new StreamWriter(localfileBios))
                 {
@@ -3603,7 +3603,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             // "END" lines, even when neither OS nor DB is selected.
             using (var writer = new StreamWriter(localfileFlash))
             {
-                if (fFileSelection.fOperatingSystem == (fFileSelection.fOperatingSystem & fFileSel))
+                if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel))
                 {
                     // Starts at index 1 because index 0 of MaxumSRAMOSFileList is the BIOS image,
                     // which is written to the BIOS command file. Only indexes 1 to 6 have a load
@@ -3628,7 +3628,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                         cmdLine = string.Format("{0:X8}:{1}", loadaddress, _foldermanager.MaxumSRAMOSFileList.ElementAt(i));
                         writer.WriteLine(cmdLine);
                     }
-                    if (fFileSelection.fOperatingSystem == (fFileSelection.fOperatingSystem & fFileSel)) //Cacsib compatible (DB+OS or only OS)
+                    if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel)) //Cacsib compatible (DB+OS or only OS)
                     {
                         writer.WriteLine("FFFFFFFF:");  // End of Sourcecode for CAC
                     }
@@ -3643,7 +3643,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                     fFileSelection ffileSelDBOnly = fFileSelection.fDbBcl | fFileSelection.fDmDat | fFileSelection.fPolyCfg |  fFileSelection.fBmpPbm | fFileSelection.fSRAMDb;
                     // Removes the DB, poly config, bootloader and OS flags so that only the
                     // remaining database-part flags are tested against ffileSelDBOnly.
-                    fFileSelection FileSelWithoutDB = (fFileSel & ~fFileSelection.fDbBcl & (~fFileSelection.fPolyCfg) & (~fFileSelection.fBootloader) & (~fFileSelection.fOperatingSystem));
+                    fFileSelection FileSelWithoutDB = (fFileSel & ~fFileSelection.fDbBcl & (~fFileSelection.fPolyCfg) & (~fFileSelection.fSysBtld) & (~fFileSelection.fSysOS));
                     // When fSRAMDb is selected or a conversion runs, fSRAMDb is added back in so
                     // that the sized header can still be written.
                     if (fFileSelection.fSRAMDb == (fFileSelection.fSRAMDb & fFileSel) || bConvertDb) // do own calculation of db to MB (converting or selecting both)
@@ -3711,14 +3711,14 @@ namespace Siemens.MelveTra.GC.Upgrade
                 writer.Close();
             }
 
-            if (fFileSelection.fBootloader == (fFileSelection.fBootloader & fFileSel))
+            if (fFileSelection.fSysBtld == (fFileSelection.fSysBtld & fFileSel))
             {
                 _vm.Message = MessageBuilder.BuildMessage("steMessage_Upgrade_BIOSLoadingFiles", "Loading BIOS file ...");
                 bSuccess = MaxupUpdateCmdFile(localfileBios);
             }
 
             // Upgrade flash by executing command files
-            if ((fFileSelection.fOperatingSystem == (fFileSelection.fOperatingSystem & fFileSel)) || (fFileSelection.fDbBcl == (fFileSelection.fDbBcl & fFileSel))) //OS+DB
+            if ((fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel)) || (fFileSelection.fDbBcl == (fFileSelection.fDbBcl & fFileSel))) //OS+DB
             {
                 _vm.Message = MessageBuilder.BuildMessage("steMessage_Upgrade_FlashLoadingFiles", "Loading flash files ...");
                 bSuccess = MaxupUpdateCmdFile(localfileFlash);
@@ -3776,25 +3776,25 @@ namespace Siemens.MelveTra.GC.Upgrade
                         switch (FileNr)
                         {
                             case 0: // MaxumBios.hex
-                                if (fFileSelection.fBios == (fFileSelection.fBios & fFileSel))
+                                if (fFileSelection.fSysBtld == (fFileSelection.fSysBtld & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
                                 break;
                             case 1: // MaxumOs.hex                                           OS Files: Add CIM flag to FileSel if CIM is connected
-                                if (fFileSelection.fOs == (fFileSelection.fOs & fFileSel))
+                                if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
                                 break;
                             case 2: // rprsherr.h
-                                if (fFileSelection.fOs == (fFileSelection.fOs & fFileSel))
+                                if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
                                 break;
                             case 3: // rprsheng.h
-                                if (fFileSelection.fOs == (fFileSelection.fOs & fFileSel))
+                                if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
@@ -3815,7 +3815,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                                 }
                                 break;
                             case 7: // polycf.cfg
-                                if (fFileSelection.fPolycfCfg == (fFileSelection.fPolycfCfg & fFileSel))
+                                if (fFileSelection.fPolyCfg == (fFileSelection.fPolyCfg & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
@@ -3834,25 +3834,25 @@ namespace Siemens.MelveTra.GC.Upgrade
                         switch (FileNr)
                         {
                             case 0: // MaxumBios.hex
-                                if (fFileSelection.fBios == (fFileSelection.fBios & fFileSel))
+                                if (fFileSelection.fSysBtld == (fFileSelection.fSysBtld & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
                                 break;
                             case 1: // MaxumOs.hex
-                                if (fFileSelection.fOs == (fFileSelection.fOs & fFileSel))
+                                if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
                                 break;
                             case 2: // rprsherr.h
-                                if (fFileSelection.fOs == (fFileSelection.fOs & fFileSel))
+                                if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
                                 break;
                             case 3: // rprsheng.h
-                                if (fFileSelection.fOs == (fFileSelection.fOs & fFileSel))
+                                if (fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
@@ -3870,7 +3870,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                                 }
                                 break;
                             case 7: // polycf.cfg
-                                if (fFileSelection.fPolycfCfg == (fFileSelection.fPolycfCfg & fFileSel))
+                                if (fFileSelection.fPolyCfg == (fFileSelection.fPolyCfg & fFileSel))
                                 {
                                     bIsFileSelected = true;
                                 }
@@ -3940,11 +3940,11 @@ namespace Siemens.MelveTra.GC.Upgrade
 
                 for (int i = 1; i <= 2; i++)
                 {
-                    if ((fFileSelection.fSneOs == (fFileSelection.fSneOs & fFileSel)) && (i == 1))
+                    if ((fFileSelection.fSNEOS == (fFileSelection.fSNEOS & fFileSel)) && (i == 1))
                     {
                         _vm.Caption = MessageBuilder.BuildMessage("steMessage_Upgrade_SNEOSUpgradeText", "{0} - SNE OS upgrade", _ipaddress);
                     }
-                    else if ((fFileSelection.fSneApp == (fFileSelection.fSneApp & fFileSel)) && (i == 2))
+                    else if ((fFileSelection.fSNEApp == (fFileSelection.fSNEApp & fFileSel)) && (i == 2))
                     {
                         _vm.Caption = MessageBuilder.BuildMessage("steMessage_Upgrade_SNEAppUpgradeText", "{0} - SNE application upgrade", _ipaddress);
                     }

@@ -15,6 +15,7 @@ using Siemens.MelveTra.GC.DbFileLoader;
 using Siemens.MelveTra.GC.PresentationLogic.Dialogs;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using SqlSelectBuilder = Siemens.MelveTra.GC.DbAccess.SqlSelectBuilder;
+using MathEx = Siemens.MelveTra.GC.DbAccess.MathEx;
 
 namespace Siemens.MelveTra.GC.Upgrade
 {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using Siemens.MelveTra.UI.Common;
 
 namespace Siemens.MelveTra.GC.Upgrade
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using Siemens.MelveTra.UI.Common;
 
 namespace Siemens.MelveTra.GC.Upgrade
 {

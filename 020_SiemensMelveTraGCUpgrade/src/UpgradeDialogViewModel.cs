@@ -781,10 +781,10 @@ namespace Siemens.MelveTra.GC.Upgrade
                         // run a second time for the coupled box. The inequality checks stop the
                         // re-entrant notification from looping.
                         _cBIsCheckedSysBtldAndSysOS = CBIsCheckedDbBcl;
-                        OnPropertyChanged("CBIsCheckedSysOS");
+                        OnPropertyChanged("CBIsCheckedSysBtldAndSysOS");
                     }
 
-                    if (propertyName == "CBIsCheckedSysOS" && _cBIsCheckedDbBcl != _cBIsCheckedSysBtldAndSysOS)
+                    if (propertyName == "CBIsCheckedSysBtldAndSysOS" && _cBIsCheckedDbBcl != _cBIsCheckedSysBtldAndSysOS)
                     {
                         _cBIsCheckedDbBcl = _cBIsCheckedSysBtldAndSysOS;
                         OnPropertyChanged("CBIsCheckedDbBcl");

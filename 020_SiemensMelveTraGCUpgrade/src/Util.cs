@@ -427,7 +427,7 @@ namespace Siemens.MelveTra.GC.Upgrade
         }
 
         //Prepare filesteps for HMI upgrade
-        public bool PrepareFileSteps (eDeviceType eDevType, ref fFileSelection fFileSel, ref fFileSelection fNextFileSel, bool bSetFileSteps)
+        public bool PrepareFileSteps (eDeviceType eDevType, ref fFileSelection fFileSel, ref fFileSelection fNextFileSel, bool bSetFileSteps = true)
         {
             CS3Trace m_oTrace = OBJECT.CS3Trace(this);
             bool retval = true;
