@@ -527,7 +527,7 @@ namespace Siemens.MelveTra.GC.DbFileLoader
             return Process.Start(startInfo);
         }
 
-        private static void TerminateAllDbProcesses()
+        public static void TerminateAllDbProcesses()
         {
             Process[] dbProcesses = Process.GetProcesses();
 
@@ -541,7 +541,7 @@ namespace Siemens.MelveTra.GC.DbFileLoader
             }
         }
 
-        private static void TerminateDbProcess(Process dbProcess)
+        public static void TerminateDbProcess(Process dbProcess)
         {
             if (dbProcess != null && dbProcess.HasExited == false)
             {

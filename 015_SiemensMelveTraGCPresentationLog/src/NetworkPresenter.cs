@@ -74,7 +74,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
         {
            var event1 = _eventAggregator.GetEvent<ActionAvailableEvent>();
 
-            var shellService = WindowContextHelper.GetShell();
+            IExtendedShellService shellService = WindowContextHelper.GetShell();
             string menuId;
             if (shellService != null)
             {
@@ -117,7 +117,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
                     new DelegateCommand(ConfigureDataLoggerCommandExecute, CommandCanExecute));
                 
                 // Separator
-                shellService.MenuService.AddSeparator(":200/---:19");
+                shellService.MenuService.AddSeparator(string.Format("{0}:200/---:19", menuId));
 
                 // tool/Import Groups
                 shellService.MenuService.AddMenu(

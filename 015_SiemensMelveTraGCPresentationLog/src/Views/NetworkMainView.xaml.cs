@@ -641,37 +641,37 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
             // determine status for the network group
             if(IsAddGroup == false)
             {
-                StatusSummary = NetworkAnalyzerStatus.Idle;
+                StatusSummary = NetworkAnalyzerStatus.NotAvailable;
                 foreach( GcAnalyzerInfo item in processedItems )
                 {
                     switch( item.Status )
                     {
-                        case NetworkAnalyzerStatus.Idle:
-                            if( StatusSummary != NetworkAnalyzerStatus.Run
+                        case NetworkAnalyzerStatus.NotAvailable:
+                            if( StatusSummary != NetworkAnalyzerStatus.OK
                                 && StatusSummary != NetworkAnalyzerStatus.Warning
-                                && StatusSummary != NetworkAnalyzerStatus.NotRegistered
-                                && StatusSummary != NetworkAnalyzerStatus.Error )
+                                && StatusSummary != NetworkAnalyzerStatus.Unknown
+                                && StatusSummary != NetworkAnalyzerStatus.Alarm )
                             {
                                 StatusSummary = item.Status;
                             }
                             break;
-                        case NetworkAnalyzerStatus.Run:
+                        case NetworkAnalyzerStatus.OK:
                             StatusSummary = item.Status;
                             break;
-                        case NetworkAnalyzerStatus.Error:
-                            if( StatusSummary != NetworkAnalyzerStatus.Run )
+                        case NetworkAnalyzerStatus.Alarm:
+                            if( StatusSummary != NetworkAnalyzerStatus.OK )
                             {
                                 StatusSummary = item.Status;
                             }
                             break;
                         case NetworkAnalyzerStatus.Warning:
-                            if( StatusSummary != NetworkAnalyzerStatus.Run
-                                && StatusSummary != NetworkAnalyzerStatus.Error )
+                            if( StatusSummary != NetworkAnalyzerStatus.OK
+                                && StatusSummary != NetworkAnalyzerStatus.Alarm )
                             {
                                 StatusSummary = item.Status;
                             }
                             break;
-                        case NetworkAnalyzerStatus.NotRegistered:
+                        case NetworkAnalyzerStatus.Unknown:
                             break;
                         default:
                             StatusSummary = NetworkAnalyzerStatus.Warning;

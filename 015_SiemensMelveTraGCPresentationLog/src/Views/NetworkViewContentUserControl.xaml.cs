@@ -178,7 +178,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
 
                     if (row != null)
                     {
-                        if (IsGcpSupportedType(row) && row.NetworkState != AnalyzerNetworkStates.NotAvailable)
+                        if (IsGcpSupportedType(row) && row.NetworkState != AnalyzerNetworkStates.Unknown)
                         {
                             e.CanExecute = true;
                         }
@@ -213,8 +213,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                 {
                     var analyzerInfo = NetworkViewGridX.CurrentItem as GcAnalyzerInfo;
                     // Backup and Restore require a non-loopback address, a type the operator
-                    // program supports, and a network state other than NotAvailable.
-                    if ((analyzerInfo != null) && (analyzerInfo.Address != null) && !analyzerInfo.Address.IsLoopback && IsGcpSupportedType(analyzerInfo) && analyzerInfo.NetworkState != AnalyzerNetworkStates.NotAvailable)
+                    // program supports, and a network state other than Unknown.
+                    if ((analyzerInfo != null) && (analyzerInfo.Address != null) && !analyzerInfo.Address.IsLoopback && IsGcpSupportedType(analyzerInfo) && analyzerInfo.NetworkState != AnalyzerNetworkStates.Unknown)
                     {
                         e.CanExecute = true;
                     }
@@ -234,7 +234,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                 , (sender, e) =>
                 {
                     var analyzerInfo = NetworkViewGridX.CurrentItem as GcAnalyzerInfo;
-                    if ((analyzerInfo != null) && (analyzerInfo.Address != null) && !analyzerInfo.Address.IsLoopback && IsGcpSupportedType(analyzerInfo) && analyzerInfo.NetworkState != AnalyzerNetworkStates.NotAvailable)
+                    if ((analyzerInfo != null) && (analyzerInfo.Address != null) && !analyzerInfo.Address.IsLoopback && IsGcpSupportedType(analyzerInfo) && analyzerInfo.NetworkState != AnalyzerNetworkStates.Unknown)
                     {
                         e.CanExecute = true;
                     }
@@ -272,13 +272,13 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                 if (analyzerInfo != null)
                 {
                     // GCP-supported types open the operator program for that analyzer's address.
-                    // GcPiaAdvanced opens a separate program with no arguments. All other types do
+                    // AstraPITrain opens a separate program with no arguments. All other types do
                     // nothing.
                     if (IsGcpSupportedType(analyzerInfo))
                     {
                         ExternalExecutables.LaunchProgram(LaunchProgramType.Hmi, analyzerInfo.Address.ToString());
                     }
-                    else if (analyzerInfo.Type == NetworkAnalyzerType.GcPiaAdvanced)
+                    else if (analyzerInfo.Type == NetworkAnalyzerType.AstraPITrain)
                     {
                         ExternalExecutables.LaunchProgram(LaunchProgramType.PiaUiApp, string.Empty);
                     }
@@ -293,7 +293,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                     {
                         if (IsGcpSupportedType(analyzerInfo))
                         {
-                            if (analyzerInfo.NetworkState != AnalyzerNetworkStates.NotAvailable)
+                            if (analyzerInfo.NetworkState != AnalyzerNetworkStates.Unknown)
                             {
                                 // Hmi is enabled only when the program it would launch is
                                 // installed, so the command is disabled rather than failing at
@@ -304,7 +304,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                                 }
                             }
                         }
-                        else if (analyzerInfo.Type == NetworkAnalyzerType.GcPiaAdvanced)
+                        else if (analyzerInfo.Type == NetworkAnalyzerType.AstraPITrain)
                         {
                             if (ExternalExecutables.IsExecutableAvailable(LaunchProgramType.PiaUiApp))
                             {
@@ -322,7 +322,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
         /// </summary>
         private static bool IsUpgradeSupportedType(GcAnalyzerInfo current)
         {
-            if (current.Type == NetworkAnalyzerType.GC_Sw32 || current.Type == NetworkAnalyzerType.PGC_Sw32 || current.Type == NetworkAnalyzerType.GC_HW20S ||
+            if (current.Type == NetworkAnalyzerType.Maxum || current.Type == NetworkAnalyzerType.MicroSAM || current.Type == NetworkAnalyzerType.NAU ||
                 current.Type == NetworkAnalyzerType.Unknown)
             {
                 return true;
@@ -331,14 +331,14 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
         }
 
         /// <summary>
-        /// GcPia counts as supported only once it reports a non-blank DbVersion.
-        /// UnknownAnalyzer_GcUnderRelay is accepted here, but it is not accepted for upgrade.
+        /// AstraPIMicro counts as supported only once it reports a non-blank DbVersion.
+        /// AdhAttachedAnalyzer is accepted here, but it is not accepted for upgrade.
         /// </summary>
         private static bool IsGcpSupportedType(GcAnalyzerInfo current)
         {
-            if (current.Type == NetworkAnalyzerType.GC_Sw32 || current.Type == NetworkAnalyzerType.PGC_Sw32 ||
-                current.Type == NetworkAnalyzerType.GC_HW20S || current.Type == NetworkAnalyzerType.UnknownAnalyzer_GcUnderRelay
-                || (current.Type == NetworkAnalyzerType.GcPia && !string.IsNullOrWhiteSpace(current.DbVersion)))
+            if (current.Type == NetworkAnalyzerType.Maxum || current.Type == NetworkAnalyzerType.MicroSAM ||
+                current.Type == NetworkAnalyzerType.NAU || current.Type == NetworkAnalyzerType.AdhAttachedAnalyzer
+                || (current.Type == NetworkAnalyzerType.AstraPIMicro && !string.IsNullOrWhiteSpace(current.DbVersion)))
             {
                 return true;
             }
