@@ -11,6 +11,7 @@ using System.IO;
 using System.Net.NetworkInformation;
 using System.Net;
 using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.Upgrade.Properties;
 
 namespace Siemens.MelveTra.GC.Upgrade
