@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using Csla.Validation;
+using Siemens.MelveTra.GC.DbAccess;
+using Siemens.MelveTra.GC.Model;
+using Siemens.MelveTra.GC.ModelInterop;
+using Tests.Stubs;
+using Xunit;
+
+namespace Tests.Model
+{
+    /// <summary>
+    /// The analyzer model (018) as the workstation drives it: GcAnalyzer.GetGcAnalyzer on a
+    /// connection to the database stand-in (version 5.200, data access GcDA.Maxum.5.2), edits in
+    /// an edit level saved with SaveEx, the user list saved by itself, live state, alarm commands.
+    /// Each test starts its own stand-in, as each changes the database.
+    /// </summary>
+    public class ModelTests : IDisposable
+    {
+        private readonly RtrdbStandIn _standIn = new RtrdbStandIn();
+
+        public void Dispose()
+        {
+            _standIn.Dispose();
+        }
+
+        private RtrdbConnection Connect()
+        {
+            var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false);
+            connection.ConnectionLossHandling = false;
+            Assert.True(connection.Connect());
+            return connection;
+        }
+
+        private GcAnalyzer Open(string user)
+        {
+            var handle = new ConnectionHandle(Connect());
+            return GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, user, user);
+        }
+
+        private object Scalar(string sql)
+        {
+            using (RtrdbConnection connection = Connect())
+            {
+                return connection.ExecuteScalar(sql);
+            }
+        }
+
+        [Fact]
+        public void AnalyzerReadsItsApplicationsAndStreams()
+        {
+            GcAnalyzer analyzer = Open("operate");
+
+            GcApplicationInfo info = analyzer.ApplicationInfoList.Single();
+            Assert.Equal(1, info.Id);
+            Assert.Equal("Application 1", info.Name);
+            Assert.Same(info.Application, analyzer.GetApplicationById(1));
+            Assert.Equal(new[] { "Stream 1", "Stream 2" }, info.Application.StreamList.OrderBy(s => s.Id).Select(s => s.Name));
+        }
+
+        [Fact]
+        public void RenamedStreamIsSavedToTheDatabase()
+        {
+            GcAnalyzer analyzer = Open("operate");
+            analyzer.BeginEdit();
+            GcStream stream = analyzer.GetApplicationById(1).StreamList.GetStreamById(2);
+
+            stream.Name = "Stream 2 renamed";
+            Assert.True(analyzer.IsDirty);
+            analyzer = analyzer.SaveEx();
+
+            Assert.Equal("Stream 2 renamed", Scalar("select stream_name from stream where application_id = 1 and stream_id = 2"));
+            Assert.False(analyzer.IsDirty);
+        }
+
+        [Fact]
+        public void UserWithAnEmptyNameIsInvalidAndNotSaved()
+        {
+            // Users are for the configure level only.
+            Assert.Empty(GcUserList.GetUserList(Open("maintain")));
+            GcUserList users = GcUserList.GetUserList(Open("configure"));
+            GcUser user = users.Single(u => u.Name == "calibrate");
+
+            user.Name = string.Empty;
+
+            Assert.False(user.IsValid);
+            Assert.False(users.IsSavable);
+            Assert.Throws<ValidationException>(() => users.Save());
+            Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from users where name = 'calibrate'")));
+        }
+
+        [Fact]
+        public void StreamStateFollowsAChangeInTheDatabase()
+        {
+            // Live changes arrive through the synchronization context of the thread that opened
+            // the query, as on the program's UI thread.
+            var context = new PumpContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                GcAnalyzer analyzer = Open("operate");
+                GcStream stream = analyzer.GetApplicationById(1).StreamList.GetStreamById(2);
+                Assert.Equal("Stream 2", stream.State.Name);
+
+                using (RtrdbConnection other = Connect())
+                {
+                    Assert.True(other.ExecuteNonQuery("update stream set stream_name = 'Stream 2 changed' where application_id = 1 and stream_id = 2"));
+                }
+
+                Assert.True(context.RunUntil(() => stream.State.Name == "Stream 2 changed", TimeSpan.FromSeconds(10)));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+        }
+
+        [Fact]
+        public void AcknowledgedAlarmChangesItsRow()
+        {
+            var context = new PumpContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                GcAnalyzer analyzer = Open("operate");
+                GcAlarmInfo alarm = analyzer.AlarmInfoList.Single(a => a.AlarmCode == 101);
+                Assert.False(alarm.Acknowledged);
+
+                alarm.AcknowledgeAlarm();
+
+                Assert.NotNull(Scalar("select check_time from alarm_log where alarm_code = 101"));
+                Assert.True(context.RunUntil(() => analyzer.AlarmInfoList.Single(a => a.AlarmCode == 101).Acknowledged, TimeSpan.FromSeconds(10)));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+        }
+
+        [Fact]
+        public void SequenceWrittenToAFileIsReadBack()
+        {
+            GcAnalyzer analyzer = Open("operate");
+            analyzer.BeginEdit();
+            GcApplication application = analyzer.GetApplicationById(1);
+            GcSequence sequence = GcSequence.CreateGcSequence(analyzer, application);
+            sequence.Name = "Sequence A";
+            application.SequenceList.Add(sequence);
+            sequence.SequenceEntryList.CreateGcSequenceEntry(application.StreamList.GetStreamById(2), application.MethodList.Single());
+            string file = System.IO.Path.GetTempFileName();
+            try
+            {
+                sequence.WriteXml(file);
+
+                GcSequence read = GcSequence.ReadGcSequence(application, file);
+
+                Assert.Equal("Sequence A", read.Name);
+                Assert.Equal(sequence.Type, read.Type);
+                Assert.NotEqual(sequence.Id, read.Id);
+                GcSequenceEntry entry = read.SequenceEntryList.Single();
+                Assert.Equal(2, entry.StreamId);
+                Assert.Equal(1, entry.MethodId);
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        /// <summary>Runs the callbacks posted to it on the thread that calls RunUntil.</summary>
+        private sealed class PumpContext : SynchronizationContext
+        {
+            private readonly BlockingCollection<Action> _posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _posted.Add(() => d(state));
+            }
+
+            public bool RunUntil(Func<bool> done, TimeSpan timeout)
+            {
+                DateTime end = DateTime.UtcNow + timeout;
+                while (!done() && DateTime.UtcNow < end)
+                {
+                    if (_posted.TryTake(out Action action, 100))
+                        action();
+                }
+                return done();
+            }
+        }
+    }
+}
