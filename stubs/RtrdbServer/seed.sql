@@ -311,8 +311,8 @@ WHERE application_id = 1 AND method_id = 1 AND channel = 1;
 
 -- The data logger (034): the binary blocks it archives with a cycle (method, channel and stream
 -- blocks), the alarm handler texts it stores with an alarm, and the application's configuration
--- tables it packs into the method's configuration block (empty here). The method and channel
--- block columns are added above.
+-- tables it packs into the method's configuration block. The method and channel
+-- block columns and the configuration tables are made above.
 ALTER TABLE stream ADD COLUMN bin_hdr binary;
 
 CREATE TABLE alarmhandler (
@@ -320,10 +320,6 @@ CREATE TABLE alarmhandler (
     dosetting integer, doapp integer, doref integer, stream_flag bool,
     PRIMARY KEY (application_id, alarm_code)
 );
-CREATE TABLE app_pressctl (application_id integer, id integer, ezid integer, hrdwr_id varchar, PRIMARY KEY (application_id, id));
-CREATE TABLE app_tempctl (application_id integer, id integer, ezid integer, hrdwr_id varchar, PRIMARY KEY (application_id, id));
-CREATE TABLE appdo (application_id integer, id integer, ezid integer, name varchar, PRIMARY KEY (application_id, id));
-CREATE TABLE program (appcontext integer, id integer, name varchar, PRIMARY KEY (appcontext, id));
 
 UPDATE channel SET bin_int = X'0506' WHERE application_id = 1 AND method_id = 1 AND channel = 1;
 UPDATE stream SET bin_hdr = X'0708' WHERE application_id = 1 AND stream_id = 1;
