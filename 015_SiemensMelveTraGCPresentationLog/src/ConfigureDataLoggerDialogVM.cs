@@ -7,7 +7,6 @@ using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.Network;
 using Siemens.MelveTra.GC.Network.DataLogger;
 using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
-using Siemens.MelveTra.GC.Network.DataLogger.Shared;
 
 namespace Siemens.MelveTra.GC.PresentationLogic {
 	/// <summary>

@@ -1,6 +1,6 @@
 namespace Siemens.MelveTra.GC.PresentationLogic
 {
-    using CommonUtilities;
+    using Siemens.MelveTra.GC.CommonUtilities;
     using Microsoft.Practices.Composite.Events;
     using Microsoft.Practices.Composite.Modularity;
     using Microsoft.Practices.Composite.Regions;

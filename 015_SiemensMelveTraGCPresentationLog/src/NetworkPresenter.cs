@@ -1,5 +1,6 @@
 namespace Siemens.MelveTra.GC.PresentationLogic
 {
+    using Siemens.MelveTra.Common.SwKeyDotNet;
     using Siemens.MelveTra.GC.CommonUtilities;
     using Siemens.MelveTra.GC.DataAccess.LocalDataAccess;
     using Siemens.MelveTra.GC.Model;

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using PressureRegulatorUnit1;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.Model.Properties;
 using Siemens.MelveTra.GC.Upgrade;
-using SamplerUnit;
-using ED = Siemens.MelveTra.GC.Model.ED;
-using UC = Siemens.MelveTra.GC.Model.UC;
 using Siemens.MelveTra.GC.PresentationLogic;
 
 namespace Siemens.MelveTra.GC.PresentationLogic {
@@ -47,7 +43,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic {
 			_monitorInterval = Settings.Default.MonitorInterval;
 
 			// Holds an option's Value, not its index in the list.
-			_selectedDelayOption = CommonUtilities.Properties.Settings.Default.ProbeIpDelay;
+			_selectedDelayOption = Siemens.MelveTra.GC.CommonUtilities.Properties.Settings.Default.ProbeIpDelay;
 			MainProc processSettings = new MainProc();
 			this._activeFtpMode = processSettings.ActiveFtpMode;
 		}
@@ -139,8 +135,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic {
 			Model.Properties.Settings.Default.SaveEx();
 			MainProc processSettings = new MainProc();
 			processSettings.ActiveFtpMode = this._activeFtpMode;
-			CommonUtilities.Properties.Settings.Default.ProbeIpDelay = _selectedDelayOption;
-			CommonUtilities.Properties.Settings.Default.SaveEx();
+			Siemens.MelveTra.GC.CommonUtilities.Properties.Settings.Default.ProbeIpDelay = _selectedDelayOption;
+			Siemens.MelveTra.GC.CommonUtilities.Properties.Settings.Default.SaveEx();
 
 		}
 	}

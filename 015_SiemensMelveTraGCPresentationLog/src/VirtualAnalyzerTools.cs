@@ -67,7 +67,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
         /// </summary>
         public static Process OpenAMDFileAsLocalDatabase(string file, bool loadDbScripts, int startupWaitSeconds)
         {
-            LocalRtrdbProcessInfo info = DbFileLoader.DbFileLoader.LoadDbFile(file, true, loadDbScripts);
+            LocalRtrdbProcessInfo info = DbFileLoader.LoadDbFile(file, true, loadDbScripts);
 
             DateTime end = DateTime.Now.AddSeconds(startupWaitSeconds);
             while (DateTime.Now < end && !VirtualAnalyzerReachable())
@@ -82,7 +82,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
         /// </summary>
         public static void CloseLocalDatabase(Process process)
         {
-            DbFileLoader.DbFileLoader.TerminateDbProcess(process);
+            DbFileLoader.TerminateDbProcess(process);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
         /// </summary>
         public static void CloseAllLocalDatabases()
         {
-            DbFileLoader.DbFileLoader.TerminateAllDbProcesses();
+            DbFileLoader.TerminateAllDbProcesses();
         }
     }
 }

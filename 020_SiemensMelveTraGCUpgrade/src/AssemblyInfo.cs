@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Runtime.CompilerServices;
 
 // General Information about an assembly is controlled through the following
 // set of attributes. Change these attribute values to modify the information
@@ -19,7 +18,6 @@ using System.Runtime.CompilerServices;
 // to COM components.  If you need to access a type in this assembly from
 // COM, set the ComVisible attribute to true on that type.
 [assembly: ComVisible(false)]
-[assembly: InternalsVisibleTo("Tests")]
 
 
 //The ThemeInfo attribute describes where any theme specific and generic resource dictionaries can be found.

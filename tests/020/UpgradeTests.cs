@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Siemens.MelveTra.GC.Upgrade;
 using Xunit;
 
@@ -10,13 +12,54 @@ namespace Tests.Upgrade
     /// <summary>
     /// The non-visual part of the upgrade procedures: the passes MainProc.UpgradeProcedure makes
     /// over the chosen components, the reset rule, the files a pass sends from the upgrade
-    /// folder, the package's version.cfg and the names of a multiple backup.
+    /// folder, the package's version.cfg and the names of a multiple backup. The classes are
+    /// internal to 020 and are reached by reflection (Mono cannot read 020's assembly attributes,
+    /// which a friend assembly would need).
     /// </summary>
     public class UpgradeTests : IDisposable
     {
-        const fFileSelection Db = fFileSelection.fDbComponents | fFileSelection.fDbBcl | fFileSelection.fPolyCfg;
-        const fFileSelection Os = fFileSelection.fOSComponents | fFileSelection.fSysBtld | fFileSelection.fSysOS;
-        const fFileSelection Sne = fFileSelection.fSNEComponents | fFileSelection.fSNEOS | fFileSelection.fSNEApp;
+        static readonly Assembly Upgrade = typeof(MainProc).Assembly;
+        const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static Type T(string name)
+        {
+            return Upgrade.GetType("Siemens.MelveTra.GC.Upgrade." + name, true);
+        }
+
+        static int F(string flags)
+        {
+            return flags.Split('|').Sum(f => (int)Enum.Parse(T("fFileSelection"), f.Trim()));
+        }
+
+        static object Sel(int value)
+        {
+            return Enum.ToObject(T("fFileSelection"), value);
+        }
+
+        static object Dev(string name)
+        {
+            return Enum.Parse(T("eDeviceType"), name);
+        }
+
+        static object New(string type, params object[] args)
+        {
+            return Activator.CreateInstance(T(type), All, null, args, null);
+        }
+
+        static object Call(object target, string method, object[] args)
+        {
+            return target.GetType().GetMethod(method, All).Invoke(target, args);
+        }
+
+        static object Get(object target, string member)
+        {
+            var field = target.GetType().GetField(member, All);
+            return field != null ? field.GetValue(target) : target.GetType().GetProperty(member, All).GetValue(target);
+        }
+
+        static readonly int Db = F("fDbComponents | fDbBcl | fPolyCfg");
+        static readonly int Os = F("fOSComponents | fSysBtld | fSysOS");
+        static readonly int Sne = F("fSNEComponents | fSNEOS | fSNEApp");
 
         readonly string dir = Path.Combine(Path.GetTempPath(), "upgrade-test-" + Guid.NewGuid().ToString("N"));
 
@@ -33,61 +76,65 @@ namespace Tests.Upgrade
         /// <summary>
         /// The upgrade task's loop: each pass takes the next step, then clears it.
         /// </summary>
-        static List<fFileSelection> Passes(eDeviceType device, fFileSelection selection)
+        static List<int> Passes(string device, int selection)
         {
-            var util = new Util("127.0.0.1", null);
-            var passes = new List<fFileSelection>();
-            var last = fFileSelection.fNoFileSelection;
-            while (selection != fFileSelection.fNoFileSelection && passes.Count < 10)
+            object util = New("Util", "127.0.0.1", null);
+            var passes = new List<int>();
+            object sel = Sel(selection);
+            object last = Sel(0);
+            while (Convert.ToInt32(sel) != 0 && passes.Count < 10)
             {
-                util.PrepareFileSteps(device, ref selection, ref last);
-                passes.Add(last);
-                util.PrepareFileSteps(device, ref selection, ref last, false);
+                var args = new[] { Dev(device), sel, last, true };
+                Call(util, "PrepareFileSteps", args);
+                sel = args[1];
+                passes.Add(Convert.ToInt32(args[2]));
+                args = new[] { Dev(device), sel, args[2], false };
+                Call(util, "PrepareFileSteps", args);
+                sel = args[1];
+                last = args[2];
             }
             return passes;
         }
 
-        static bool Has(fFileSelection selection, fFileSelection group)
+        static bool Has(int selection, string group)
         {
-            return (selection & group) == group;
+            int flag = F(group);
+            return (selection & flag) == flag;
         }
 
         [Fact]
         public void CacSibUpgradeSendsDatabaseThenSystemThenSne()
         {
-            var passes = Passes(eDeviceType.eMaxumCACSIB, Db | Os | Sne);
+            var passes = Passes("eMaxumCACSIB", Db | Os | Sne);
 
             Assert.Equal(3, passes.Count);
-            Assert.True(Has(passes[0], fFileSelection.fDbComponents) && !Has(passes[0], fFileSelection.fOSComponents) && !Has(passes[0], fFileSelection.fSNEComponents));
-            Assert.True(Has(passes[1], fFileSelection.fOSComponents) && !Has(passes[1], fFileSelection.fDbComponents) && !Has(passes[1], fFileSelection.fSNEComponents));
-            Assert.True(Has(passes[2], fFileSelection.fSNEComponents) && !Has(passes[2], fFileSelection.fDbComponents) && !Has(passes[2], fFileSelection.fOSComponents));
+            Assert.True(Has(passes[0], "fDbComponents") && !Has(passes[0], "fOSComponents") && !Has(passes[0], "fSNEComponents"));
+            Assert.True(Has(passes[1], "fOSComponents") && !Has(passes[1], "fDbComponents") && !Has(passes[1], "fSNEComponents"));
+            Assert.True(Has(passes[2], "fSNEComponents") && !Has(passes[2], "fDbComponents") && !Has(passes[2], "fOSComponents"));
         }
 
         [Fact]
         public void CimFullUpgradeSendsCimSystemBeforeCimDatabase()
         {
-            var cimDb = fFileSelection.fCIMDbComponents | fFileSelection.fCIMDbBcl | fFileSelection.fPolyCfg;
-            var cimOs = fFileSelection.fCIMOSComponents | fFileSelection.fCIMSysBtld | fFileSelection.fCIMSysOS;
-
-            var passes = Passes(eDeviceType.eMaxumCIMFull, cimDb | cimOs);
+            var passes = Passes("eMaxumCIMFull", F("fCIMDbComponents | fCIMDbBcl | fPolyCfg | fCIMOSComponents | fCIMSysBtld | fCIMSysOS"));
 
             Assert.Equal(2, passes.Count);
-            Assert.True(Has(passes[0], fFileSelection.fCIMOSComponents) && !Has(passes[0], fFileSelection.fCIMDbComponents));
-            Assert.True(Has(passes[1], fFileSelection.fCIMDbComponents) && !Has(passes[1], fFileSelection.fCIMOSComponents));
+            Assert.True(Has(passes[0], "fCIMOSComponents") && !Has(passes[0], "fCIMDbComponents"));
+            Assert.True(Has(passes[1], "fCIMDbComponents") && !Has(passes[1], "fCIMOSComponents"));
         }
 
         [Theory]
-        [InlineData((int)eDeviceType.eMaxumCompact, (int)(Db), false)]
-        [InlineData((int)eDeviceType.eMaxumCompact, (int)(Db | Os), true)]
-        [InlineData((int)eDeviceType.eMaxumCIMFull, (int)(fFileSelection.fCIMDbComponents), true)]
-        [InlineData((int)eDeviceType.eMaxumCIMFull, (int)(fFileSelection.fCIMOSComponents), false)]
-        [InlineData((int)eDeviceType.eMaxumCACSIB, (int)(Db | Os), false)]
-        [InlineData((int)eDeviceType.eMaxumCACSIB, (int)(Sne), true)]
-        public void ResetFollowsTheTransferredComponents(int device, int selection, bool reset)
+        [InlineData("eMaxumCompact", "fDbComponents", false)]
+        [InlineData("eMaxumCompact", "fDbComponents | fOSComponents", true)]
+        [InlineData("eMaxumCIMFull", "fCIMDbComponents", true)]
+        [InlineData("eMaxumCIMFull", "fCIMOSComponents", false)]
+        [InlineData("eMaxumCACSIB", "fDbComponents | fOSComponents", false)]
+        [InlineData("eMaxumCACSIB", "fSNEComponents", true)]
+        public void ResetFollowsTheTransferredComponents(string device, string selection, bool reset)
         {
-            bool doReset = !reset;
-            new Util("127.0.0.1", null).SetReset((eDeviceType)device, (fFileSelection)selection, ref doReset);
-            Assert.Equal(reset, doReset);
+            var args = new object[] { Dev(device), Sel(F(selection)), !reset };
+            Call(New("Util", "127.0.0.1", null), "SetReset", args);
+            Assert.Equal(reset, args[2]);
         }
 
         string UpgradeFolder(params string[] files)
@@ -103,55 +150,66 @@ namespace Tests.Upgrade
 
         static readonly string[] CacSibFiles = { "db.dat", "db.bcl", "polysh4_SIB.cfg", "cacsh4.bin", "Bootloader.s3", "Arbitrator.s3", "CAC_FPGA.s3", "bootload.qs", "app.qs" };
 
-        FolderManager FolderManagerFor(string folder)
+        static object FolderManagerFor(string folder)
         {
-            var folderManager = new FolderManager();
-            folderManager.AllUpgradeFolders = new List<string> { "Upgrade5.20" };
-            folderManager.AllUpgradePaths = new List<string> { folder };
+            object folderManager = New("FolderManager");
+            T("FolderManager").GetField("AllUpgradeFolders").SetValue(folderManager, new List<string> { "Upgrade5.20" });
+            T("FolderManager").GetField("AllUpgradePaths").SetValue(folderManager, new List<string> { folder });
             return folderManager;
+        }
+
+        static bool PrepareTransfer(object folderManager, int selection)
+        {
+            return (bool)Call(folderManager, "PrepareTransfer", new[] { Dev("eMaxumCACSIB"), Sel(selection), "5.100", "5.200", false });
+        }
+
+        static IEnumerable<string> FtpList(object folderManager, params string[] members)
+        {
+            return ((IEnumerable)Get(folderManager, "FtpList")).Cast<object>()
+                .Select(item => string.Join(":", members.Select(m => (string)Get(item, m))));
         }
 
         [Fact]
         public void DatabasePassSendsScriptAndSibPolyFileUnderTheAnalyzersNames()
         {
             string folder = UpgradeFolder(CacSibFiles);
-            var folderManager = FolderManagerFor(folder);
+            object folderManager = FolderManagerFor(folder);
 
-            Assert.True(folderManager.PrepareTransfer(eDeviceType.eMaxumCACSIB, Db, "5.100", "5.200"));
+            Assert.True(PrepareTransfer(folderManager, Db));
 
-            Assert.Equal(folder, folderManager.Upgradepath);
+            Assert.Equal(folder, Get(folderManager, "Upgradepath"));
             Assert.Equal(new[] { "db.bcl:db.bcl:FlashDisk", "polysh4_SIB.cfg:polysh4.cfg:FlashDisk" },
-                         folderManager.FtpList.Select(f => f.FileName + ":" + f.RemoteFileName + ":" + f.RemotePath));
+                         FtpList(folderManager, "FileName", "RemoteFileName", "RemotePath"));
         }
 
         [Fact]
         public void SnePassSendsOnlyTheChosenSneFiles()
         {
-            var folderManager = FolderManagerFor(UpgradeFolder(CacSibFiles));
+            object folderManager = FolderManagerFor(UpgradeFolder(CacSibFiles));
 
-            Assert.True(folderManager.PrepareTransfer(eDeviceType.eMaxumCACSIB, fFileSelection.fSNEComponents | fFileSelection.fSNEOS, "5.100", "5.200"));
+            Assert.True(PrepareTransfer(folderManager, F("fSNEComponents | fSNEOS")));
 
-            Assert.Equal(new[] { "bootload.qs:FlashDisk/TFTP" }, folderManager.FtpList.Select(f => f.RemoteFileName + ":" + f.RemotePath));
+            Assert.Equal(new[] { "bootload.qs:FlashDisk/TFTP" }, FtpList(folderManager, "RemoteFileName", "RemotePath"));
         }
 
         [Fact]
         public void TransferIsRefusedWhenAPackageFileIsMissing()
         {
-            var folderManager = FolderManagerFor(UpgradeFolder(CacSibFiles.Where(f => f != "Arbitrator.s3").ToArray()));
+            object folderManager = FolderManagerFor(UpgradeFolder(CacSibFiles.Where(f => f != "Arbitrator.s3").ToArray()));
 
-            Assert.False(folderManager.PrepareTransfer(eDeviceType.eMaxumCACSIB, Db, "5.100", "5.200"));
-            Assert.Empty(folderManager.FtpList);
+            Assert.False(PrepareTransfer(folderManager, Db));
+            Assert.Empty(FtpList(folderManager, "FileName"));
         }
 
         [Fact]
         public void ManualFolderOverridesTheVersionFolder()
         {
             string manual = Path.Combine(dir, "MyPackage");
-            var folderManager = FolderManagerFor(UpgradeFolder());
-            folderManager.Upgradepathmanual = manual;
+            object folderManager = FolderManagerFor(UpgradeFolder());
+            T("FolderManager").GetProperty("Upgradepathmanual").SetValue(folderManager, manual);
 
-            Assert.True(folderManager.SetUpgradeFolder("5.100", "5.200"));
-            Assert.Equal(manual, folderManager.Upgradepath);
+            Assert.True((bool)Call(folderManager, "SetUpgradeFolder", new object[] { "5.100", "5.200" }));
+            Assert.Equal(manual, Get(folderManager, "Upgradepath"));
         }
 
         [Fact]
@@ -175,41 +233,42 @@ namespace Tests.Upgrade
                 "CacSh4Btld = 5.20.1",
                 "",
             });
-            var folderManager = FolderManagerFor(folder);
+            object folderManager = FolderManagerFor(folder);
 
-            folderManager.ReadCfgVersions(folder);
+            Call(folderManager, "ReadCfgVersions", new object[] { folder });
 
-            Assert.Equal("5.200", folderManager.VerInfoSchema);
-            Assert.Equal("5.200-12", folderManager.VerInfoScript);
-            Assert.Equal("2.a5", folderManager.VerInfoSNEOS);
-            Assert.Equal("7.1", folderManager.VerInfoSNEApp);
-            Assert.Equal("5.20.3", folderManager.VerInfoCacSh4OS);
-            Assert.Equal("5.20.1", folderManager.VerInfoCacSh4Btld);
-            Assert.Equal("No Version-Info available", folderManager.VerInfoSysconOS);
+            Assert.Equal("5.200", Get(folderManager, "VerInfoSchema"));
+            Assert.Equal("5.200-12", Get(folderManager, "VerInfoScript"));
+            Assert.Equal("2.a5", Get(folderManager, "VerInfoSNEOS"));
+            Assert.Equal("7.1", Get(folderManager, "VerInfoSNEApp"));
+            Assert.Equal("5.20.3", Get(folderManager, "VerInfoCacSh4OS"));
+            Assert.Equal("5.20.1", Get(folderManager, "VerInfoCacSh4Btld"));
+            Assert.Equal("No Version-Info available", Get(folderManager, "VerInfoSysconOS"));
         }
 
         [Fact]
         public void PackageWithoutVersionCfgIsRejected()
         {
             string folder = UpgradeFolder();
-            Assert.ThrowsAny<Exception>(() => FolderManagerFor(folder).ReadCfgVersions(folder));
+            var e = Assert.Throws<TargetInvocationException>(() => Call(FolderManagerFor(folder), "ReadCfgVersions", new object[] { folder }));
+            Assert.Contains("version.cfg", e.InnerException.Message);
         }
 
         [Fact]
         public void MultipleBackupNamesTheFileAfterTheAnalyzerOrItsAddress()
         {
-            var util = new Util("10.0.0.7", null);
+            object util = New("Util", "10.0.0.7", null);
             string stamp = DateTime.Now.ToString("yyyy_MM_dd_");
 
-            string named = "";
-            util.CreateBackupName(ref named, "C:\\Backups", "GC North/1", "10.0.0.7");
-            string unnamed = "";
-            util.CreateBackupName(ref unnamed, "C:\\Backups", "", "10.0.0.7");
+            var named = new object[] { "", "C:\\Backups", "GC North/1", "10.0.0.7" };
+            Call(util, "CreateBackupName", named);
+            var unnamed = new object[] { "", "C:\\Backups", "", "10.0.0.7" };
+            Call(util, "CreateBackupName", unnamed);
 
-            Assert.StartsWith("C:\\Backups\\" + stamp, named);
-            Assert.EndsWith("_GC North_1.amd", named);
-            Assert.StartsWith("C:\\Backups\\" + stamp, unnamed);
-            Assert.EndsWith("_10_0_0_7.amd", unnamed);
+            Assert.StartsWith("C:\\Backups\\" + stamp, (string)named[0]);
+            Assert.EndsWith("_GC North_1.amd", (string)named[0]);
+            Assert.StartsWith("C:\\Backups\\" + stamp, (string)unnamed[0]);
+            Assert.EndsWith("_10_0_0_7.amd", (string)unnamed[0]);
         }
     }
 }

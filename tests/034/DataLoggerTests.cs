@@ -7,7 +7,7 @@ using Brimetia.PolyProvider;
 using Siemens.MelveTra.GC.Network.DataLogger;
 using Siemens.MelveTra.GC.Network.DataLogger.ClientProxies;
 using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
-using Tests.DbAccess;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.DataLogger
@@ -34,7 +34,7 @@ namespace Tests.DataLogger
                 Directory.Delete(ArchiveDir, true);
             Directory.CreateDirectory(ArchiveDir);
 
-            StandIn = new StandIn(Address, 4179);
+            StandIn = new RtrdbStandIn(Address, 4179);
             Handler = new DataLoggerServiceHandler();
             // Mono reads no user-scoped setting from the program's configuration: set as a program would.
             Siemens.MelveTra.GC.Network.DataLogger.ClientProxies.Properties.Settings.Default.DataLoggerMode = "Local";
@@ -52,7 +52,7 @@ namespace Tests.DataLogger
         public string Address { get; }
         public string Nobody { get; }
         public string ArchiveDir { get; }
-        public StandIn StandIn { get; }
+        public RtrdbStandIn StandIn { get; }
         public DataLoggerServiceHandler Handler { get; }
         public DataLoggerConfigProxy Proxy { get; }
         public DataLoggerConfig Saved { get; }

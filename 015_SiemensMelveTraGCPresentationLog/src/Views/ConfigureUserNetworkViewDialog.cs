@@ -8,11 +8,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Siemens.MelveTra.GC.PresentationLogic;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.PresentationLogic.GcConfig;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Xceed.Wpf.DataGrid;
-using PresentationControls;
 namespace Siemens.MelveTra.GC.PresentationLogic.Views
 {
 	/// <summary>

@@ -2,11 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using PresentationControls.Resources;
-using UserControlDataLibrary;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using UserControlDataLibrary.AnalyzerMonitor;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.Views {
 	/// <summary>

@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
             CommandBindings.Add(new CommandBinding(DeleteGroupCommand, delegate(object sender, ExecutedRoutedEventArgs e)
             {
                 MessageBoxResult mbr = MessageDialog.Show(MessageDialog.MessageDialogType.Question, "steMessage_Question_DeleteNetworkGroup", string.Empty);
-                if (mbr == MessageBoxResult.Yes)
+                if (mbr == MessageBoxResult.OK)
                 {
                     vm.RemoveCustomNetworkGroup(e.Parameter as NetworkGroupVM);
                 }

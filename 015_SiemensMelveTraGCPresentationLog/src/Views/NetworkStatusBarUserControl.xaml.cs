@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Siemens.MelveTra.GC.PresentationLogic.ViewModels;
 namespace Siemens.MelveTra.GC.PresentationLogic.Views
 {
     /// <summary>
