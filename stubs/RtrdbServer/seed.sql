@@ -321,7 +321,6 @@ CREATE TABLE alarmhandler (
     PRIMARY KEY (application_id, alarm_code)
 );
 
-UPDATE channel SET bin_int = X'0506' WHERE application_id = 1 AND method_id = 1 AND channel = 1;
 UPDATE stream SET bin_hdr = X'0708' WHERE application_id = 1 AND stream_id = 1;
 INSERT INTO alarmhandler (application_id, alarm_code, enable, text) VALUES
     (1, 101, 1, 'Stream 1 out of range'),
