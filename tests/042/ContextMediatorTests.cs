@@ -28,13 +28,11 @@ namespace Tests.UiBase
 
         public ContextMediatorTests()
         {
-            if (ServiceManager.Container == null)
-            {
-                var container = new UnityContainer();
+            IUnityContainer container = ServiceManager.Container ?? (ServiceManager.Container = new UnityContainer());
+            if (!container.IsRegistered<IEventAggregator>())
                 container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            if (!container.IsRegistered<IBaseApplicationSettingsService>())
                 container.RegisterInstance<IBaseApplicationSettingsService>(new Settings());
-                ServiceManager.Container = container;
-            }
             _mediator.SetAboutToClose(false);
         }
 
