@@ -30,9 +30,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
             ContextMediator.Instance.PostConnectionChanged += new EventHandler(Instance_PostConnectionChanged);
 
             IEventAggregator eventAggregator = UnityProvider.Container.Resolve<IEventAggregator>();
-            // The event is fetched but no handler is subscribed, so ViewModeChangedAction is never
-            // called from here.
             ViewModeChangedEvent eventForViewModeChanged = eventAggregator.GetEvent<ViewModeChangedEvent>();
+            eventForViewModeChanged.Subscribe(ViewModeChangedAction);
         }
 
         /// <summary>
