@@ -309,10 +309,8 @@ UPDATE channel SET bin_npk = X'5B434E616D65645065616B41727261795D000100000001000
     bin_smo = X'5B43536D6F6F746841727261795D0001000000010000000100000001000000010000005B43536D6F6F74684974656D5D00010000000100000001000000000000000000000000000000000000000100000007000000426F7863617200506F696E74730000000000'
 WHERE application_id = 1 AND method_id = 1 AND channel = 1;
 
--- The data logger (034): the binary blocks it archives with a cycle (method, channel and stream
--- blocks), the alarm handler texts it stores with an alarm, and the application's configuration
--- tables it packs into the method's configuration block. The method and channel
--- block columns and the configuration tables are made above.
+-- The data logger (034): the stream block it archives with a cycle, and the alarm handler texts it
+-- stores with an alarm.
 ALTER TABLE stream ADD COLUMN bin_hdr binary;
 
 CREATE TABLE alarmhandler (
