@@ -1,5 +1,6 @@
 namespace Siemens.MelveTra.GC.PresentationLogic
 {
+    using Siemens.MelveTra.Common.SwKeyDotNet;
     using Siemens.MelveTra.GC.CommonUtilities;
     using Siemens.MelveTra.GC.DataAccess.LocalDataAccess;
     using Siemens.MelveTra.GC.Model;
@@ -74,7 +75,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
         {
            var event1 = _eventAggregator.GetEvent<ActionAvailableEvent>();
 
-            var shellService = WindowContextHelper.GetShell();
+            IExtendedShellService shellService = WindowContextHelper.GetShell();
             string menuId;
             if (shellService != null)
             {
@@ -117,7 +118,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
                     new DelegateCommand(ConfigureDataLoggerCommandExecute, CommandCanExecute));
                 
                 // Separator
-                shellService.MenuService.AddSeparator(":200/---:19");
+                shellService.MenuService.AddSeparator(string.Format("{0}:200/---:19", menuId));
 
                 // tool/Import Groups
                 shellService.MenuService.AddMenu(
