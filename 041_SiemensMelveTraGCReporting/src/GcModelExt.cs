@@ -72,7 +72,7 @@ namespace Siemens.MelveTra.GC.Reporting
             /// </summary>
             public static List<GcModel.Group> IsPeakGroup(this GcModel.Group group)
             {
-                if (group.Type == global::Common.GroupType.NamedPeak)
+                if (group.Type == Common.GroupType.NamedPeak)
                     return new List<GcModel.Group>() { group };
                 else
                     return new List<GcModel.Group>();
@@ -84,7 +84,7 @@ namespace Siemens.MelveTra.GC.Reporting
             /// </summary>
             public static List<GcModel.Group> IsNotPeakGroup(this GcModel.Group group)
             {
-                if (group.Type == global::Common.GroupType.NamedPeak)
+                if (group.Type == Common.GroupType.NamedPeak)
                     return new List<GcModel.Group>();
                 else
                     return new List<GcModel.Group>() { group };
