@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using Microsoft.Win32;
 using System.IO;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Utils;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 {

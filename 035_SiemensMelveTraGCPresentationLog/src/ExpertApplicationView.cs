@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using Microsoft.Practices.Composite.Events;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.GC.PresentationLogic.ApplicationView.HardwareViewModels;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.PresentationLogic.UserControls;

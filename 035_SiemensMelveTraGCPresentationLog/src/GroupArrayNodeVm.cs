@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using UiCommon;
-using Siemens.MelveTra.GC.GcModel.Validaters;
 using Siemens.MelveTra.GC.ModelInterop;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView

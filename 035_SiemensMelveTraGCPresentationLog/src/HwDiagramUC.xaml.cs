@@ -140,7 +140,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
          _model.MethTempCtrl.Clear();
          _model.MethPresCtrl.Clear();
 
-         Analyzer currentAnalyzer = UiContextBlv.Instance.Analyzer;
+         GcModel.Analyzer currentAnalyzer = UiContextBlv.Instance.Analyzer;
 
          if ( method != null )
          {
@@ -158,7 +158,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
             foreach ( GcModel.TempPressEvent elem in method.Cycle.TempPressEventList )
             {
                // Events of any other type are ignored here.
-               if ( elem.EventType == Common.MethodDataType.TemperatureController )
+               if ( elem.EventType == Common.MethodDataType.Temperature )
                {
                   int existing = _model.MethTempCtrl.Count( p => p.Id == elem.Id );
                   if ( existing == 0 )
@@ -168,7 +168,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                      _model.MethTempCtrl.Add( des );
                   }
                }
-               else if ( elem.EventType == Common.MethodDataType.PressureController )
+               else if ( elem.EventType == Common.MethodDataType.Pressure )
                {
                   int existing = _model.MethPresCtrl.Count( p => p.Id == elem.Id );
                   if ( existing == 0 )

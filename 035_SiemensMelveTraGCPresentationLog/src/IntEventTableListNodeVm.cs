@@ -2,7 +2,6 @@ using System;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using UiCommon;
-using Siemens.MelveTra.GC.BusinessLogic.Library;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 {

@@ -21,7 +21,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
         bool _deleteStreamChromatograms = true;
         bool _deleteReportedResults = false;
         bool _createStreamChromatograms = true;
-        Common.ResultsType _resultsType = Common.ResultsType.Point;
+        Common.ResultsType _resultsType = Common.ResultsType.ConcentrationResultsOnly;
         bool _saveOptions;
         Method _method;
 
@@ -216,7 +216,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 
                     if (item != null)
                     {
-                        var source = Common.ObjectSource.Analyzer | Common.ObjectSource.Database;
+                        var source = Common.ObjectSource.Memory | Common.ObjectSource.Database;
                         var deleteSequenceEntries = false;
                         bool doDelete = true;
                         // Shift+Delete skips the dialog and deletes from both analyzer and
@@ -247,7 +247,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                         {
                             // A database-only delete just refreshes the list. Removing the method
                             // from the analyzer closes the dialog without export.
-                            if ((source & Common.ObjectSource.Analyzer) == 0)
+                            if ((source & Common.ObjectSource.Memory) == 0)
                             {
                                 OnPropertyChanged("DatabaseMethodList");
                             }

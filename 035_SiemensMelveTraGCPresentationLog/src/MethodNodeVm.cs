@@ -5,10 +5,9 @@ using System.Windows.Controls.Primitives;
 using System.ComponentModel;
 
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel;
-using Siemens.MelveTra.GC.UiCommon;
-using Siemens.MelveTra.GC.BaseUserControls;
+using UiCommon;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 {
@@ -183,8 +182,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                 Method method = ObjectInfo as Method;
                 if (method != null)
                 {
-                    _miReloadFromBinaryFile.IsEnabled = ((method.Source & ObjectSource.MBM) != ObjectSource.None);
-                    _miReloadFromAnalyzer.IsEnabled = ((method.Source & ObjectSource.Analyzer) != ObjectSource.None);
+                    _miReloadFromBinaryFile.IsEnabled = ((method.Source & ObjectSource.File) != ObjectSource.None);
+                    _miReloadFromAnalyzer.IsEnabled = ((method.Source & ObjectSource.Database) != ObjectSource.None);
                 }
 
                 return _contextMenu;
@@ -201,7 +200,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                 bool isModified = false;
                 Method method = ObjectInfo as Method;
                 if (method != null)
-                    isModified = method.IsDirty || method.Source == ObjectSource.New;
+                    isModified = method.IsDirty || method.Source == ObjectSource.Memory;
 
                 return isModified;
             }

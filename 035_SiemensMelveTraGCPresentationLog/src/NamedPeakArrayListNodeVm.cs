@@ -2,10 +2,9 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using Siemens.MelveTra.GC.Common;
+using Common;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.BaseUserControls;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 {

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Reflection;
 
 using Common;
+using Microsoft.Practices.Composite.Events;
 using Siemens.MelveTra.GC.ModelInterop;
 using GcModel = Siemens.MelveTra.GC.GcModel;
 
@@ -215,7 +216,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                 peakArray.PropertyChanged += OnPeakArrayPropertyChanged;
             }
 
-            IEventService eventService = ServiceManager.EventService;
+            IEventAggregator eventService = ServiceManager.EventService;
             // Registered with a method-group delegate so the identical delegate can be passed to
             // Unsubscribe on dispose.
             eventService.GetEvent<GenericEvent<GcModel.NamedPeakArray>>().
@@ -237,7 +238,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                 peakArray.PropertyChanged -= OnPeakArrayPropertyChanged;
             }
 
-            IEventService eventService = ServiceManager.EventService;
+            IEventAggregator eventService = ServiceManager.EventService;
             eventService.GetEvent<GenericEvent<GcModel.NamedPeakArray>>().
                          Unsubscribe(OnPeakListChanged);
         }

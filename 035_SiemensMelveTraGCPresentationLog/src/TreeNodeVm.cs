@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using Siemens.MelveTra.GC.BusinessLogic.ModelInterOp;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.PresentationLogic.UserControls.Controls;
 using Common;
-using Entities = Siemens.MelveTra.GC.GcModel.Entities;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 {
