@@ -1,7 +1,6 @@
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.Model;
-using Siemens.MelveTra.GC.Network.BLLInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,7 +48,7 @@ namespace Siemens.MelveTra.GC.Reporting
             CS3Trace trace = this.CS3Trace();
             trace.Info(appId=> AppId, streamId=> StreamId, cycleRuntime=>CycleRuntime);
 
-            GcApplication app = AnalyzerContext.GetApplication(AppId);
+            GcModel.GcApplication app = AnalyzerContext.GetApplication(AppId);
             ChromatogramArray chromarr = app.ChromatogramArray;
             try
             {
