@@ -6,7 +6,6 @@ using System.Windows.Controls.Primitives;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Events;
 
-using GcNet.DataLogger.Contracts.ModbusCom;
 
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;

@@ -1,11 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Siemens.MelveTra.GC.CommonUtilities.ExtensionUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.ErrorUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.CommonUtilities.TraceLog;
-using Siemens.MelveTra.GC.BusinessLogic.Logic.Library;
 using Microsoft.Practices.Composite.Events;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Xceed.Wpf.DataGrid;

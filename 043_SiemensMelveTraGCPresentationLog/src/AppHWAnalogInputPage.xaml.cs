@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.BL.Interfaces;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;

@@ -7,8 +7,6 @@ using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.PresentationLogic.Commands;
-using Siemens.MelveTra.GC.PresentationLogic.UiCommon;
 using Xceed.Wpf.DataGrid;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls

@@ -1,4 +1,3 @@
-using Siemens.MelveTra.GC.BusinessLogic.ApplicationElements;
 using System.Collections.Generic;
 using Siemens.MelveTra.GC.Model;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Composite.Regions;
 using Unity;
-using Siemens.MelveTra.GC.Common;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.CustomControl;
 using Siemens.MelveTra.GC.GcModel;
@@ -12,13 +11,11 @@ using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Ex = Siemens.MelveTra.GC.CommonUtilities.Extensions;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System.Reactive.Linq;
 
-using CompositeChartControl;
 using System.Reactive;
-using Siemens.MelveTra.GC.BL.Upgrade;
+using ChromData = Siemens.MelveTra.GC.PresentationLogic.CommonUtilities.ChromData;
 
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.Model;
-using Siemens.MelveTra.GC.Network.DataLogger.FilterDataContracts;
 using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
 using Siemens.MelveTra.GC.CommonUtilities;
 using System.Reactive.Linq;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.Plugin.ExtensionMethods;
 using System.Reactive.Concurrency;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls

@@ -14,8 +14,6 @@ using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 
 using Siemens.MelveTra.GC.BusinessLogic;
-using Siemens.MelveTra.GC.BusinessLogic.Factories;
-using Siemens.MelveTra.GC.BusinessLogic.QueryAndUpdate;
 
 using Siemens.MelveTra.GC.Model;
 

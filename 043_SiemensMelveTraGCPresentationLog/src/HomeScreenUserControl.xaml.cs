@@ -10,7 +10,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.BusinessLogic.Interface;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls

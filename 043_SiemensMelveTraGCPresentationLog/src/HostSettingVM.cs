@@ -4,27 +4,16 @@ using System.Collections.Generic;
 using System.Reactive.Subjects;
 using System.Linq;
 using System.Windows;
-using Siemens.MelveTra.GC.Common.DataAccess.EntityIdTranslation;
 using CT = Siemens.MelveTra.GC.CommonUtilities;
-using com = Siemens.MelveTra.GC.Common;
-using Siemens.MelveTra.GC.Common.Exceptions;
-using Siemens.MelveTra.GC.BusinessLogic.Dao;
-using Siemens.MelveTra.GC.BusinessLogic.Upgrade;
-using Siemens.MelveTra.GC.BusinessLogic.ModelInterop;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.CommonUtilities.ValidatableObject;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 
-using Siemens.MelveTra.GC.Common.Logging;
 using Microsoft.Practices.Composite.Presentation.Commands;
 
 using Xceed.Wpf.DataGrid;
 
-using log = Siemens.MelveTra.GC.Common.Logging.EventLogger;
 
 using Siemens.MelveTra.GC.Model;
-using Siemens.MelveTra.GC.Common.DataAccess;
-using Siemens.MelveTra.GC.Common.DataAccess.DbAdaptors;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 
 using HsType = Siemens.MelveTra.GC.PresentationLogic.UserControls.SystemHardwareIoTypeEnum;

@@ -9,13 +9,8 @@ using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
 
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.UiCommon;
-using Siemens.MelveTra.GC.DataLogger.ClientProxies;
-using Siemens.MelveTra.GC.Chart;
-using Siemens.MelveTra.GC.Chart.Peakdetection;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.Model;
-using Siemens.MelveTra.GC.PresentationLogic.ReportingModule;
 
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls

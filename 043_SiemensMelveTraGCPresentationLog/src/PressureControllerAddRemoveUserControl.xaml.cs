@@ -1,10 +1,7 @@
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.Localization;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.PresentationLogic.Utilities;
-using Siemens.MelveTra.GC.UiCommon.WpfExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Unity;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.BusinessLogic.Upgrade;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Siemens.MelveTra.GC.PresentationLogic.UserControls.VM;
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 {
     /// <summary>

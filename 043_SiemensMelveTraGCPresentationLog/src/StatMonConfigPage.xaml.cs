@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Siemens.MelveTra.GC.BusinessLogic.Interop;
-using Siemens.MelveTra.GC.BusinessLogic.Common;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 
 #endregion

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Siemens.MelveTra.GC.Model;
-using Siemens.MelveTra.GC.Model.EditableObjects;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 
