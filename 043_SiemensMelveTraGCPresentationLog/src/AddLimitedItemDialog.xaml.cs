@@ -22,8 +22,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
             InitializeComponent();
 
-            // Default to selecting Methods
-            Type = GcLimitedItemType.Method;
+            // Default to selecting Results
+            Type = GcLimitedItemType.Result;
 
             // By Loaded the caller has had the chance to set Appliction, which the list needs.
             Loaded += AddLimitedItemDialog_Loaded;
@@ -34,7 +34,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public static readonly DependencyProperty ApplictionProperty = DependencyProperty.Register("Appliction", typeof(GcApplication), typeof(AddLimitedItemDialog), new UIPropertyMetadata((PropertyChangedCallback)null));
         public static readonly DependencyProperty LimitBearerListProperty = DependencyProperty.Register("LimitBearerList", typeof(GcLimitBearerList), typeof(AddLimitedItemDialog), new UIPropertyMetadata((PropertyChangedCallback)null));
         public static readonly DependencyProperty LimitBearerProperty = DependencyProperty.Register("LimitBearer", typeof(GcLimitBearer), typeof(AddLimitedItemDialog), new UIPropertyMetadata((PropertyChangedCallback)null));
-        public static readonly DependencyProperty TypeProperty = DependencyProperty.Register("Type", typeof(GcLimitedItemType), typeof(AddLimitedItemDialog), new UIPropertyMetadata(GcLimitedItemType.Method));
+        public static readonly DependencyProperty TypeProperty = DependencyProperty.Register("Type", typeof(GcLimitedItemType), typeof(AddLimitedItemDialog), new UIPropertyMetadata(GcLimitedItemType.Result));
         public static readonly DependencyProperty LimitProperty = DependencyProperty.Register("Limit", typeof(IGcLimitBase), typeof(AddLimitedItemDialog), new UIPropertyMetadata((PropertyChangedCallback)null));
         #endregion
 

@@ -17,7 +17,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
             switch (type)
             {
-                case NetworkAnalyzerType.MaXum_Airless:
+                case NetworkAnalyzerType.Maxum:
                     return @"/GcPL.UserControls;component/Resources/Graphics/AnalyzerImages/MaxumII_airless.png";
                 case NetworkAnalyzerType.NAU:
                     return @"/GcPL.UserControls;component/Resources/Graphics/AnalyzerImages/NAU.png";

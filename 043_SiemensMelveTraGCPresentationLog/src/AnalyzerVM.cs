@@ -95,7 +95,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // Every type other than Microsam is shown as Maxum.
             switch (analyzerType)
             {
-                case NetworkAnalyzerType.Microsam:
+                case NetworkAnalyzerType.MicroSAM:
                     return AnalyzerTypeEnum.MicroSAM;
                 default:
                     return AnalyzerTypeEnum.Maxum;

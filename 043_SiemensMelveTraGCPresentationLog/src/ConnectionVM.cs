@@ -219,13 +219,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             bool oneIsCurrent = false;
             foreach(GcSequenceEntryState state in this._sequenceEntries)
             {
-                // Only the three current statuses count; any other status leaves the link
+                // Only the two current statuses count; any other status leaves the link
                 // unhighlighted.
                 switch (state.ScreenStatus)
                 {
-                    case SequenceEntryScreenStatus.CurrentActiveEntry:
-                    case SequenceEntryScreenStatus.CurrentPassiveEntry:
-                    case SequenceEntryScreenStatus.CurrentActivePassiveEntry:
+                    case SequenceEntryScreenStatus.CurNext:
+                    case SequenceEntryScreenStatus.Current:
                         oneIsCurrent = true;
                         break;
                 }

@@ -66,11 +66,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 }
 
                 // This must come after the flag setters, because every non-cyclic mode is stored
-                // as OneTime and told apart only by ScheduleDay.
+                // as Scheduled and told apart only by ScheduleDay.
                 if (value == ScheduleMode.Cyclic)
-                    this.Model.ScheduleMode = (ProgramScheduleMode)(((int)ProgramScheduleMode.Timed));
+                    this.Model.ScheduleMode = (ProgramScheduleMode)(((int)ProgramScheduleMode.Cyclic));
                 else
-                    this.Model.ScheduleMode = (ProgramScheduleMode)(((int)ProgramScheduleMode.OneTime));
+                    this.Model.ScheduleMode = (ProgramScheduleMode)(((int)ProgramScheduleMode.Scheduled));
 
                 // All dependent bindings are refreshed, because the flag setters raise no
                 // notifications of their own.
@@ -95,13 +95,13 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         // in the GUI
         public bool IsCyclic
         {
-            get { return this.Model.ScheduleMode == ProgramScheduleMode.Timed; }
+            get { return this.Model.ScheduleMode == ProgramScheduleMode.Cyclic; }
             set
             {
                 // A cyclic schedule has no day; an existing time unit is kept and Minute is used
                 // only when none is set.
                 this.Model.ScheduleDay = null;
-                if (this.Model.TimeUnit == ProgramScheduleTimeUnitType.Null) this.Model.TimeUnit = ProgramScheduleTimeUnitType.Minute;
+                if (this.Model.TimeUnit == ProgramScheduleTimeUnitType.NULL) this.Model.TimeUnit = ProgramScheduleTimeUnitType.Minute;
             }
         }
 
@@ -110,11 +110,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public bool IsDaily
         {
             // 127 marks a daily schedule; weekly sets are kept below it and month days above 200.
-            get { return this.Model.ScheduleMode == ProgramScheduleMode.OneTime && this.Model.ScheduleDay == 127; }
+            get { return this.Model.ScheduleMode == ProgramScheduleMode.Scheduled && this.Model.ScheduleDay == 127; }
             set
             {
                 this.Model.ScheduleDay = 127;
-                this.Model.TimeUnit = ProgramScheduleTimeUnitType.Null;
+                this.Model.TimeUnit = ProgramScheduleTimeUnitType.NULL;
             }
         }
 
@@ -122,12 +122,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         // in the GUI
         public bool IsMonthly
         {
-            get { return this.Model.ScheduleMode == ProgramScheduleMode.OneTime && this.Model.ScheduleDay > 200; }
+            get { return this.Model.ScheduleMode == ProgramScheduleMode.Scheduled && this.Model.ScheduleDay > 200; }
             set
             {
                 // Encodes as 201, which the monthly getter reads as above 200.
                 DayOfMonth = 1;
-                this.Model.TimeUnit = ProgramScheduleTimeUnitType.Null;
+                this.Model.TimeUnit = ProgramScheduleTimeUnitType.NULL;
             }
         }
 
@@ -136,11 +136,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public bool IsWeekly
         {
             // Weekly starts at 0, meaning no weekday is chosen yet.
-            get { return this.Model.ScheduleMode == ProgramScheduleMode.OneTime && this.Model.ScheduleDay < 127 && this.Model.ScheduleDay != null; }
+            get { return this.Model.ScheduleMode == ProgramScheduleMode.Scheduled && this.Model.ScheduleDay < 127 && this.Model.ScheduleDay != null; }
             set
             {
                 this.Model.ScheduleDay = 0;
-                this.Model.TimeUnit = ProgramScheduleTimeUnitType.Null;
+                this.Model.TimeUnit = ProgramScheduleTimeUnitType.NULL;
             }
         }
 
@@ -158,7 +158,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             set
             {
                 this.Model.ScheduleDay = null;
-                this.Model.TimeUnit = ProgramScheduleTimeUnitType.Null;
+                this.Model.TimeUnit = ProgramScheduleTimeUnitType.NULL;
             }
         }
         #endregion ScheduleTypes

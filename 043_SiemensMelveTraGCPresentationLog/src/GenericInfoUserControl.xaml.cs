@@ -58,15 +58,15 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            GcSetRunMode mode = GcSetRunMode.Offline;
+            GcSetRunMode mode = GcSetRunMode.SetHold;
             GcRunMode run_mode = (GcRunMode)value;
 
             // Online and AlarmList both request Offline, and every other run mode requests Online.
             // For example, Offline requests Online.
-            if (run_mode == GcRunMode.Online || run_mode == GcRunMode.AlarmList) 
-               mode = GcSetRunMode.Offline;
+            if (run_mode == GcRunMode.Running || run_mode == GcRunMode.Run) 
+               mode = GcSetRunMode.SetHold;
             else 
-                 mode = GcSetRunMode.Online;
+                 mode = GcSetRunMode.SetRun;
 
             // When the target type is GcSetRunMode the enum itself is returned. Any other target
             // type gets the string-table text for that mode.

@@ -11,17 +11,17 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         /// Returns a new array on each call, so callers may change it freely.
         /// </summary>
         public static HardwareSubmoduleType[] SubmoduleTypesTemplate { get { return new[] { 
-            HardwareSubmoduleType.AnyController,
-            HardwareSubmoduleType.Controller8C,
-            HardwareSubmoduleType.Cpu8C3,
-            HardwareSubmoduleType.ControllerConnector,
-            HardwareSubmoduleType.Cpu8C,
-            HardwareSubmoduleType.DongleLegacy,
-            HardwareSubmoduleType.ControllerPreVt12,
-            HardwareSubmoduleType.Cpu,
-            HardwareSubmoduleType.Dongle,
-            HardwareSubmoduleType.ControllerVt12,
-            HardwareSubmoduleType.AnyCpu
+            HardwareSubmoduleType.SerialPortDevice,
+            HardwareSubmoduleType.DigitalOutput,
+            HardwareSubmoduleType.SerialPortInput,
+            HardwareSubmoduleType.AnalogInput,
+            HardwareSubmoduleType.DigitalInput,
+            HardwareSubmoduleType.SerialPortOutput,
+            HardwareSubmoduleType.DigitalNegInput,
+            HardwareSubmoduleType.DigitalNegOutput,
+            HardwareSubmoduleType.AnalogProbeMulti,
+            HardwareSubmoduleType.SampleSystem,
+            HardwareSubmoduleType.BarcodeScanner
             }; } }
 
 
@@ -35,32 +35,32 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
            new HWFilter() { Name = "", ExcludeMode = true, SubmoduleTypes = new HardwareSubmoduleType[0] },    
 
             new HWFilter() { Name = "Controllers", ExcludeMode = false, SubmoduleTypes = new[] { 
-                HardwareSubmoduleType.ControllerConnector,
-                HardwareSubmoduleType.Cpu8C,
-                HardwareSubmoduleType.Controller8C,
-                HardwareSubmoduleType.ControllerPreVt12,
-                HardwareSubmoduleType.Cpu,
-                HardwareSubmoduleType.Dongle,
-                HardwareSubmoduleType.Controller,
-                HardwareSubmoduleType.DieselEngine,
-                HardwareSubmoduleType.GasTurbine,
-                HardwareSubmoduleType.Cpu2,
-                HardwareSubmoduleType.Cpu8C2
+                HardwareSubmoduleType.AnalogInput,
+                HardwareSubmoduleType.DigitalInput,
+                HardwareSubmoduleType.DigitalOutput,
+                HardwareSubmoduleType.DigitalNegInput,
+                HardwareSubmoduleType.DigitalNegOutput,
+                HardwareSubmoduleType.AnalogProbeMulti,
+                HardwareSubmoduleType.SerialPortDevice,
+                HardwareSubmoduleType.SerialPortInput,
+                HardwareSubmoduleType.SerialPortOutput,
+                HardwareSubmoduleType.SampleSystem,
+                HardwareSubmoduleType.BarcodeScanner
             }},
 
 
             new HWFilter() { Name = "NotControllerOwned", ExcludeMode = true, SubmoduleTypes = new[] { 
-                HardwareSubmoduleType.ControllerConnector,
-                HardwareSubmoduleType.Cpu8C,
-                HardwareSubmoduleType.Controller8C,
-                HardwareSubmoduleType.ControllerPreVt12,
-                HardwareSubmoduleType.Cpu,
-                HardwareSubmoduleType.Dongle,
-                HardwareSubmoduleType.Controller,
-                HardwareSubmoduleType.DieselEngine,
-                HardwareSubmoduleType.GasTurbine,
-                HardwareSubmoduleType.Cpu2,
-                HardwareSubmoduleType.Cpu8C2
+                HardwareSubmoduleType.AnalogInput,
+                HardwareSubmoduleType.DigitalInput,
+                HardwareSubmoduleType.DigitalOutput,
+                HardwareSubmoduleType.DigitalNegInput,
+                HardwareSubmoduleType.DigitalNegOutput,
+                HardwareSubmoduleType.AnalogProbeMulti,
+                HardwareSubmoduleType.SerialPortDevice,
+                HardwareSubmoduleType.SerialPortInput,
+                HardwareSubmoduleType.SerialPortOutput,
+                HardwareSubmoduleType.SampleSystem,
+                HardwareSubmoduleType.BarcodeScanner
             }},
         };}}
     }

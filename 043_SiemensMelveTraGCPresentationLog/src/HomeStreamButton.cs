@@ -28,13 +28,13 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         static HomeStreamButton()
         {
-            // Defaults are State "state" and CurrentAlarmMode NoAlarm.
+            // Defaults are State "state" and CurrentAlarmMode OK.
             StateProperty =
                 DependencyProperty.Register("State", typeof(string),
                                         typeof(HomeStreamButton), new UIPropertyMetadata("state"));
             CurrentAlarmModeProperty =
                 DependencyProperty.Register("CurrentAlarmMode", typeof(GcAlarmType),
-                                        typeof(HomeStreamButton), new UIPropertyMetadata(GcAlarmType.NoAlarm));
+                                        typeof(HomeStreamButton), new UIPropertyMetadata(GcAlarmType.OK));
             // Makes WPF look up the theme style for HomeStreamButton; without it the control
             // renders with the plain Button style.
             DefaultStyleKeyProperty.OverrideMetadata(typeof(HomeStreamButton),

@@ -264,34 +264,34 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             GcHostSetting currentItem = this.Current;
             if (currentItem != null)
             {
-                // AdhOptichrom and AfsAnalogix show both the analyzer and the address. ExternalTag
+                // Modbus and ModbusFreeform show both the analyzer and the address. ExternalResults
                 // shows only the analyzer.
-                if ((currentItem.Type == HostType.AdhOptichrom) ||
-                    (currentItem.Type == HostType.AfsAnalogix) ||
-                    (currentItem.Type == HostType.ExternalTag))
+                if ((currentItem.Type == HostType.Modbus) ||
+                    (currentItem.Type == HostType.ModbusFreeform) ||
+                    (currentItem.Type == HostType.ExternalResults))
                 {
                     IsAnalyzerVisible = true;
                 }
 
-                // InternalDummyModule matches none of these groups, so it shows no optional
+                // HCI_ResultsOnly matches none of these groups, so it shows no optional
                 // fields.
-                if ((currentItem.Type == HostType.InternalCanModule) ||
-                    (currentItem.Type == HostType.RemoteSneNode))
+                if ((currentItem.Type == HostType.HCI_H) ||
+                    (currentItem.Type == HostType.HCI_C04))
                 {
                     IsScaleFactorVisible = true;
                 }
 
-                if ((currentItem.Type == HostType.AdhOptichrom) ||
-                    (currentItem.Type == HostType.AfsAnalogix))
+                if ((currentItem.Type == HostType.Modbus) ||
+                    (currentItem.Type == HostType.ModbusFreeform))
                 {
                     IsAddressVisible = true;
                 }
 
-                if ((currentItem.Type == HostType.RemoteCanNode) ||
-                    (currentItem.Type == HostType.RemoteSneNode) ||
-                    (currentItem.Type == HostType.InternalCanModule) ||
-                    (currentItem.Type == HostType.InternalSneModule) ||
-                    (currentItem.Type == HostType.FastOptichrom))
+                if ((currentItem.Type == HostType.HCI_C01) ||
+                    (currentItem.Type == HostType.HCI_C04) ||
+                    (currentItem.Type == HostType.HCI_H) ||
+                    (currentItem.Type == HostType.HCI_A) ||
+                    (currentItem.Type == HostType.HCI_A_CycleLengthAsLastResult))
                 {
                     IsLoopAndUnitVisible = true;
                 }
@@ -307,14 +307,14 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // than a changed copy of the old list.
             var availableTypes = new List<HostType>();
 
-            availableTypes.Add(HostType.RemoteCanNode);
-            availableTypes.Add(HostType.RemoteSneNode);
-            availableTypes.Add(HostType.InternalCanModule);
-            availableTypes.Add(HostType.InternalSneModule);
-            availableTypes.Add(HostType.InternalDummyModule);
-            availableTypes.Add(HostType.AdhOptichrom);
-            availableTypes.Add(HostType.AfsAnalogix);
-            availableTypes.Add(HostType.FastOptichrom);
+            availableTypes.Add(HostType.HCI_C01);
+            availableTypes.Add(HostType.HCI_C04);
+            availableTypes.Add(HostType.HCI_H);
+            availableTypes.Add(HostType.HCI_A);
+            availableTypes.Add(HostType.HCI_ResultsOnly);
+            availableTypes.Add(HostType.Modbus);
+            availableTypes.Add(HostType.ModbusFreeform);
+            availableTypes.Add(HostType.HCI_A_CycleLengthAsLastResult);
 
             // The capability is read from the shared window context, not from this view model's
             // CurrentAnalyzer.
@@ -322,9 +322,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if ((context.CurrentAnalyzer != null) && 
                 (context.CurrentAnalyzer.Capabilities.Capabilities.SupportsHostTypeItemExternalResults))
             {
-                // ExternalTag is offered only when the current analyzer supports external results.
+                // ExternalResults is offered only when the current analyzer supports external results.
                 // Otherwise only the eight fixed types are offered.
-                availableTypes.Add(HostType.ExternalTag);
+                availableTypes.Add(HostType.ExternalResults);
             }
             AvailableTypes = availableTypes;
         }

@@ -333,14 +333,14 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     // is Indifferent.
                     switch (gl.Type)
                     {
-                        case GcLimitedItemType.GcQualityMapping:
-                        case GcLimitedItemType.GcQualityMappingExtended:
-                        case GcLimitedItemType.GcRecalibrationMapping:
-                        case GcLimitedItemType.GcRawDataStatistic:
+                        case GcLimitedItemType.Result:
+                        case GcLimitedItemType.ExternalResult:
+                        case GcLimitedItemType.AnalogInput:
+                        case GcLimitedItemType.AnalogOutput:
                             analogCount++;
                             break;
-                        case GcLimitedItemType.GcAlarmHandler:
-                        case GcLimitedItemType.GcAlarmMeasurementObject:
+                        case GcLimitedItemType.DigitalInput:
+                        case GcLimitedItemType.DigitalOutput:
                             digCount++;
                             break;
                     }

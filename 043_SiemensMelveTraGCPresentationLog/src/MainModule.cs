@@ -915,9 +915,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
               // an unset one, gets the insufficient-rights message instead of a launch.
               switch (WindowContext.Instance.AuthorizedRole)
               {
-                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.ChemStationOperator:
-                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.Administrator:
-                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.ExpertGarlic:
+                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.MaintainRole:
+                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.SuperRole:
+                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.ConfigureRole:
                   sufficientRole = true;
                   break;
               }

@@ -49,9 +49,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
                     switch (this.CurrentAnalyzer.SystemSettings.SystemInfoState.CarrierMode)
                     {
-                        case BusinessLogic.Interfaces.CarrierModeType.CIM:
+                        case BusinessLogic.Interfaces.CarrierModeType.MaxumSysconWithCimDoor:
                             return "/GcPL.UserControls;component/Resources/Graphics/AnalyzerImages/MaxumCIM.png";
-                        case BusinessLogic.Interfaces.CarrierModeType.OVEN:
+                        case BusinessLogic.Interfaces.CarrierModeType.MaxumModularOvenStandalone:
                             return "/GcPL.UserControls;component/Resources/Graphics/AnalyzerImages/MaxumModularOven.png";
                     }
                 }
@@ -73,7 +73,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     return "/GcPL.UserControls;component/Resources/Graphics/AnalyzerImages/NAU.png";
                 case Network.AnalyzerStatusInterface.NetworkAnalyzerType.MicroSAM:
                     return "/GcPL.UserControls;component/Resources/Graphics/AnalyzerImages/MicroSAM.png";
-                case Network.AnalyzerStatusInterface.NetworkAnalyzerType.UnknownAnalyzer:
+                case Network.AnalyzerStatusInterface.NetworkAnalyzerType.Unknown:
                     return "/GcPL.UserControls;component/Resources/Graphics/AnalyzerImages/UnknownAnalyzerType.png";
                 default:
                     return "/GcPL.UserControls;component/Resources/Graphics/Default.ico";

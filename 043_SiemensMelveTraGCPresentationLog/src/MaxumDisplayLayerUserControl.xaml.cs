@@ -59,7 +59,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 // This dereferences CurrentAnalyzer without a check, so callers must make sure an
                 // analyzer is present first.
-                return WindowContext.Instance.CurrentAnalyzer.Type == NetworkAnalyzerType.MAXUM;
+                return WindowContext.Instance.CurrentAnalyzer.Type == NetworkAnalyzerType.Maxum;
             }
         }
 
@@ -103,7 +103,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 CarrierModeType systemCarrierMode = windowContext.CurrentAnalyzer.SystemSettings.SystemInfoState.CarrierMode;
                 // The && order means the software version is read only for Maxum analyzers.
-                if (IsMaxum && IsDBVersionGreaterEqual51 && systemCarrierMode == CarrierModeType.ModularOven)
+                if (IsMaxum && IsDBVersionGreaterEqual51 && systemCarrierMode == CarrierModeType.MaxumModularOvenStandalone)
                 {
                     IsMaxumModularOvenStandalone = true;
                 }
@@ -141,7 +141,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // folder.
             IsMaxumModularOvenStandalone = false;
             CarrierModeType systemCarrierMode = windowContext.CurrentAnalyzer.SystemSettings.SystemInfoState.CarrierMode;
-            if (IsMaxum && IsDBVersionGreaterEqual51 && systemCarrierMode == CarrierModeType.ModularOven)
+            if (IsMaxum && IsDBVersionGreaterEqual51 && systemCarrierMode == CarrierModeType.MaxumModularOvenStandalone)
             {
                 IsMaxumModularOvenStandalone = true;
                 // This branch loads the overlays but does not restore the highlight for
@@ -149,18 +149,18 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // afterwards.
                 this.loadAllUnselectedImageFilesAsOverlaysToDesiredImageControls(windowContext.CurrentAnalyzer);
             }
-            else if (windowContext.CurrentAnalyzer.Type != NetworkAnalyzerType.MICROSAM)
+            else if (windowContext.CurrentAnalyzer.Type != NetworkAnalyzerType.MicroSAM)
             {
                 // These overlays are loaded unselected and reset the label, so the current
                 // selection has to be highlighted again afterwards. None stands in for the old
                 // value because nothing is highlighted at this point.
                 this.loadAllUnselectedImageFilesAsOverlaysToDesiredImageControls(windowContext.CurrentAnalyzer);
 
-                HardwareModule selected = HardwareModule.None;
+                HardwareModule selected = HardwareModule.Nothing;
                 string selectedHardwareId = this.SelectedHardwareId;
                 var selectedHardwareIdDecoder = new HardwareIdDecoder(selectedHardwareId);
                 selected = selectedHardwareIdDecoder.GetHardwareModule();
-                this.evaluateSelectedItems(HardwareModule.None, selected);
+                this.evaluateSelectedItems(HardwareModule.Nothing, selected);
             }
             else
             {
@@ -183,11 +183,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if (e.Property == selectedHardwareIdProperty)
             {
                 // Tricky: If MixModule Selection changes from control (Analyzer), don't know old
-                if (WindowContext.Instance.CurrentAnalyzer.Type != NetworkAnalyzerType.MICROSAM)
+                if (WindowContext.Instance.CurrentAnalyzer.Type != NetworkAnalyzerType.MicroSAM)
                 {
                     string oldHardwareId = (string)e.OldValue;
-                    HardwareModule old = HardwareModule.None;
-                    HardwareModule selected = HardwareModule.None;
+                    HardwareModule old = HardwareModule.Nothing;
+                    HardwareModule selected = HardwareModule.Nothing;
                     // A null or empty old id decodes to None, so nothing is unhighlighted on the
                     // first selection.
                     if (oldHardwareId != string.Empty && oldHardwareId != null)
@@ -225,7 +225,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
             // Both conditions must hold for the I/O extender path. Any other id, including an
             // empty one, goes down the micro-analyzer path.
-            if (hwIdDecoder.ModuleType == HardwareModuleType.IO_EXTENDER
+            if (hwIdDecoder.ModuleType == HardwareModuleType.MAC_IOC
                 && (int)hwIdDecoder.SubmoduleType == 63000)
             {
                 HardwareModuleIoExtender module = hwIdDecoder.GetHardwareModuleOfIoExtender();
@@ -246,7 +246,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private void evaluateSelectedItems(HardwareModule oldValue, HardwareModule newValue)
         {
             // A module is unhighlighted or highlighted only when its enum name matches an x:Name
-            // in this control, for example EPC1 to EPC4. HardwareModule.None has no such element,
+            // in this control, for example EPC1 to EPC4. HardwareModule.Nothing has no such element,
             // so passing it is a no-op.
             var sides = this.FindName(oldValue.ToString()) as UIElement;
             if (sides != null)
@@ -278,19 +278,19 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if (IsMaxumModularOvenStandalone)
             {
                 // MODULAROVEN gets the main controls only for maxum on its own without electronic department
-                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.MODULAROVEN, false);
+                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.BaseHardware, false);
 
                 var hardwareConfiguration = analyzer.SystemHardware.HardwareConfiguration;
                 // The modular-oven set differs from the Maxum one: there is no CENTERDPM or EPC1,
                 // and there is one SVCM instead of SVCM1 to SVCM5.
-                if (hardwareConfiguration.Contains(HardwareModule.IOCAGE))
+                if (hardwareConfiguration.Contains(HardwareModule.IOCage))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.IOCAGE, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.IOCage, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.PECM))
+                if (hardwareConfiguration.Contains(HardwareModule.PecmPco))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.PECM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.PecmPco, false);
                 }
 
                 if (hardwareConfiguration.Contains(HardwareModule.EPC2))
@@ -308,52 +308,52 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     this.loadDesiredFileToDesiredImageMaxum(HardwareModule.EPC4, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.SVCM))
+                if (hardwareConfiguration.Contains(HardwareModule.UpperRightSVCM))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.SVCM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.UpperRightSVCM, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.LTOVEN))
+                if (hardwareConfiguration.Contains(HardwareModule.LeftOven))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.LTOVEN, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.LeftOven, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.RTOVEN))
+                if (hardwareConfiguration.Contains(HardwareModule.RightOven))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.RTOVEN, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.RightOven, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.LEFTDPM))
+                if (hardwareConfiguration.Contains(HardwareModule.LeftDetector))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.LEFTDPM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.LeftDetector, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.RIGHTDPM))
+                if (hardwareConfiguration.Contains(HardwareModule.RightDetector))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.RIGHTDPM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.RightDetector, false);
                 }
             }
-            else if (analyzer.Type == NetworkAnalyzerType.MAXUM)
+            else if (analyzer.Type == NetworkAnalyzerType.Maxum)
             {
                 // ELECTRONICDPT gets the main controls and electronic department for maxum
-                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.ELECTRONICDPT, false);
+                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.BaseHardware, false);
 
                 // Only modules listed in the hardware configuration get an overlay; each is drawn
                 // unselected.
                 var hardwareConfiguration = analyzer.SystemHardware.HardwareConfiguration;
-                if (hardwareConfiguration.Contains(HardwareModule.LEFTDPM))
+                if (hardwareConfiguration.Contains(HardwareModule.LeftDetector))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.LEFTDPM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.LeftDetector, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.CENTERDPM))
+                if (hardwareConfiguration.Contains(HardwareModule.CenterDetector))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.CENTERDPM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.CenterDetector, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.RIGHTDPM))
+                if (hardwareConfiguration.Contains(HardwareModule.RightDetector))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.RIGHTDPM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.RightDetector, false);
                 }
 
                 if (hardwareConfiguration.Contains(HardwareModule.EPC1))
@@ -376,62 +376,62 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     this.loadDesiredFileToDesiredImageMaxum(HardwareModule.EPC4, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.SVCM1))
+                if (hardwareConfiguration.Contains(HardwareModule.LeftSVCM))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.SVCM1, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.LeftSVCM, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.SVCM2))
+                if (hardwareConfiguration.Contains(HardwareModule.RightSVCM))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.SVCM2, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.RightSVCM, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.SVCM3))
+                if (hardwareConfiguration.Contains(HardwareModule.UpperRightSVCM))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.SVCM3, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.UpperRightSVCM, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.CAN_CONNECTOR))
+                if (hardwareConfiguration.Contains(HardwareModule.CanConnector))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.CAN_CONNECTOR, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.CanConnector, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.SVCM4))
+                if (hardwareConfiguration.Contains(HardwareModule.CardInSlot1))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.SVCM4, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.CardInSlot1, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.SVCM5))
+                if (hardwareConfiguration.Contains(HardwareModule.CardInSlot3))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.SVCM5, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.CardInSlot3, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.ELECTRONICDPTMINUSPECM))
+                if (hardwareConfiguration.Contains(HardwareModule.CardInSlot4))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.ELECTRONICDPTMINUSPECM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.CardInSlot4, false);
                 }
 
-                if (hardwareConfiguration.Contains(HardwareModule.PECM))
+                if (hardwareConfiguration.Contains(HardwareModule.PecmPco))
                 {
-                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.PECM, false);
+                    this.loadDesiredFileToDesiredImageMaxum(HardwareModule.PecmPco, false);
                 }
             }
-            else if (analyzer.Type == NetworkAnalyzerType.MICROSAM)
+            else if (analyzer.Type == NetworkAnalyzerType.MicroSAM)
             {
                 // Overlays are cleared for single-picture analyzer types so layers from an earlier
                 // Maxum analyzer do not stay on top.
                 this.clearAllOverlays();
-                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.IRIS_MAIN, false);
+                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.BaseHardwareMicroSAM, false);
             }
-            else if (analyzer.Type == NetworkAnalyzerType.FOCUS)
+            else if (analyzer.Type == NetworkAnalyzerType.NAU)
             {
                 this.clearAllOverlays();
-                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.FOCUS_MAIN, false);
+                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.BaseHardwareNAU, false);
             }
-            else if (analyzer.Type == NetworkAnalyzerType.CCRO)
+            else if (analyzer.Type == NetworkAnalyzerType.Optichrom)
             {
                 this.clearAllOverlays();
-                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.ELECTRONICDPT, false);
+                this.loadDesiredFileToDesiredImageMaxum(HardwareModule.BaseHardware, false);
             }
         }
 
@@ -456,84 +456,84 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 HardwareModuleIoExtender eleDpt = module;
                 switch (eleDpt)
                 {
-                    case HardwareModuleIoExtender.IO_EXT_AIAI1_1_17:
+                    case HardwareModuleIoExtender.AI1_1_17:
                         filePath = dir + "11_AI1-1-17.png";
                         // Each case, the default included, sets its channel picture into
                         // MainHousing in place of the base set above, not into an overlay.
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_AIAI2_1_18:
+                    case HardwareModuleIoExtender.AI2_1_18:
                         filePath = dir + "12_AI2-1-18.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_AIAI1_1_19:
+                    case HardwareModuleIoExtender.AI1_1_19:
                         filePath = dir + "13_AI1-1-19.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_AIAI2_1_20:
+                    case HardwareModuleIoExtender.AI2_1_20:
                         filePath = dir + "14_AI2-1-20.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_AOAO1_2_17:
+                    case HardwareModuleIoExtender.AO1_2_17:
                         filePath = dir + "21_AO1-2-17.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_AOAO2_2_18:
+                    case HardwareModuleIoExtender.AO2_2_18:
                         filePath = dir + "22_AO2-2-18.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_AOAO3_2_19:
+                    case HardwareModuleIoExtender.AO3_2_19:
                         filePath = dir + "23_AO3-2-19.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_AOAO4_2_20:
+                    case HardwareModuleIoExtender.AO4_2_20:
                         filePath = dir + "24_AO4-2-20.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_DIDI1_3_1:
+                    case HardwareModuleIoExtender.DI1_3_1:
                         filePath = dir + "31_DI1-3-1.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_DIDI2_3_2:
+                    case HardwareModuleIoExtender.DI2_3_2:
                         filePath = dir + "32_DI2-3-2.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_DIDI3_3_3:
+                    case HardwareModuleIoExtender.DI3_3_3:
                         filePath = dir + "33_DI3-3-3.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_DIDI4_3_4:
+                    case HardwareModuleIoExtender.DI4_3_4:
                         filePath = dir + "34_DI4-3-4.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_DODO1_4_1:
+                    case HardwareModuleIoExtender.DO1_4_1:
                         filePath = dir + "41_DO1-4-1.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_DODO2_4_2:
+                    case HardwareModuleIoExtender.DO2_4_2:
                         filePath = dir + "42_DO2-4-2.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_DODO3_4_3:
+                    case HardwareModuleIoExtender.DO3_4_3:
                         filePath = dir + "43_DO3-4-3.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
                         break;
-                    case HardwareModuleIoExtender.IO_EXT_DODO4_4_4:
+                    case HardwareModuleIoExtender.DO4_4_4:
                         filePath = dir + "44_DO4-4-4.png";
                         this.MainHousing.Source = retrieveBitmapImage(filePath);
 
@@ -574,7 +574,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 string dir = "/GcPL.UserControls;component/Resources/Graphics/MicroSamLayerImages/";
                 // TCD modules use a different base picture from the MV and EPC modules. The
                 // selected part is then drawn on top through OtherOverlay.
-                if (module == HardwareModuleMicroSam.TCD1 || module == HardwareModuleMicroSam.TCD2 || module == HardwareModuleMicroSam.TCD3 || module == HardwareModuleMicroSam.TCD4)
+                if (module == HardwareModuleMicroSam.DetectorTcd1 || module == HardwareModuleMicroSam.DetectorTcd2 || module == HardwareModuleMicroSam.DetectorTcd3 || module == HardwareModuleMicroSam.DetectorTcd4)
                 {
                     filePath = dir + "10_baseTCD.png";
                     this.MainHousing.Source = retrieveBitmapImage(filePath);
@@ -591,51 +591,51 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // picture shows.
                 switch (eleDpt)
                 {
-                    case HardwareModuleMicroSam.TCD1:
+                    case HardwareModuleMicroSam.DetectorTcd1:
                         filePath = dir + "11_TCD1_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.TCD2:
+                    case HardwareModuleMicroSam.DetectorTcd2:
                         filePath = dir + "12_TCD2_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.TCD3:
+                    case HardwareModuleMicroSam.DetectorTcd3:
                         filePath = dir + "13_TCD3_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.TCD4:
+                    case HardwareModuleMicroSam.DetectorTcd4:
                         filePath = dir + "14_TCD4_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.EPC1:
+                    case HardwareModuleMicroSam.PressureControllerEpc1:
                         filePath = dir + "01_EPC1_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.EPC2:
+                    case HardwareModuleMicroSam.PressureControllerEpc2:
                         filePath = dir + "02_EPC2_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.EPC3:
+                    case HardwareModuleMicroSam.PressureControllerEpc3:
                         filePath = dir + "03_EPC3_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.MV1:
+                    case HardwareModuleMicroSam.ValveMv1:
                         filePath = dir + "04_MV1_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.MV2:
+                    case HardwareModuleMicroSam.ValveMv2:
                         filePath = dir + "05_MV2_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.MV3:
+                    case HardwareModuleMicroSam.ValveMv3:
                         filePath = dir + "06_MV3_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.MV4:
+                    case HardwareModuleMicroSam.ValveMv4:
                         filePath = dir + "07_MV4_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
-                    case HardwareModuleMicroSam.MV5:
+                    case HardwareModuleMicroSam.ValveMv5:
                         filePath = dir + "08_MV5_selected.png";
                         this.OtherOverlay.Source = retrieveBitmapImage(filePath);
                         break;
@@ -726,15 +726,15 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     HardwareModule module2 = module;
                     switch (module2)
                     {
-                        case HardwareModule.MODULAROVEN:
+                        case HardwareModule.BaseHardware:
                             filePath = dir + "M00_Base" + fileExtension;
                             this.MainHousing.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.PECM:
+                        case HardwareModule.PecmPco:
                             filePath = dir + "M01_PECM" + fileExtension;
                             this.PecmPco.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.IOCAGE:
+                        case HardwareModule.IOCage:
                             filePath = dir + "M02_IOCage" + fileExtension;
                             this.IOCage.Source = retrieveBitmapImage(filePath);
                             break;
@@ -750,25 +750,25 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                             filePath = dir + "M06_EPC3" + fileExtension;
                             this.EPC3.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.RTOVEN:
+                        case HardwareModule.RightOven:
                             filePath = dir + "M07_RightOven" + fileExtension;
                             this.RightOven.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.LTOVEN:
+                        case HardwareModule.LeftOven:
                             filePath = dir + "M08_LeftOven" + fileExtension;
                             this.LeftOven.Source = retrieveBitmapImage(filePath);
                             break;
                         // The generic SVCM module draws into the SVCM3 image control here. The
                         // Maxum layout uses SVCM1 to SVCM5 instead.
-                        case HardwareModule.SVCM:
+                        case HardwareModule.UpperRightSVCM:
                             filePath = dir + "M03_SVCM3" + fileExtension;
                             this.SVCM3.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.LEFTDPM:
+                        case HardwareModule.LeftDetector:
                             filePath = dir + "M09_LeftDPM" + fileExtension;
                             this.LeftDPM.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.RIGHTDPM:
+                        case HardwareModule.RightDetector:
                             filePath = dir + "M10_RightDPM" + fileExtension;
                             this.RightDPM.Source = retrieveBitmapImage(filePath);
                             break;
@@ -792,19 +792,19 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     HardwareModule module2 = module;
                     switch (module2)
                     {
-                        case HardwareModule.ELECTRONICDPT:
+                        case HardwareModule.BaseHardware:
                             filePath = dir + "00_Base" + fileExtension;
                             this.MainHousing.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.LEFTDPM:
+                        case HardwareModule.LeftDetector:
                             filePath = dir + "03_LeftDPM" + fileExtension;
                             this.LeftDetector.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.CENTERDPM:
+                        case HardwareModule.CenterDetector:
                             filePath = dir + "04_CenterDPM" + fileExtension;
                             this.CenterDetector.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.RIGHTDPM:
+                        case HardwareModule.RightDetector:
                             filePath = dir + "05_RightDPM" + fileExtension;
                             this.RightDetector.Source = retrieveBitmapImage(filePath);
                             break;
@@ -824,39 +824,39 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                             filePath = dir + "10_EPC4" + fileExtension;
                             this.EPC4.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.SVCM1:
+                        case HardwareModule.LeftSVCM:
                             filePath = dir + "01_LeftSVCM" + fileExtension;
                             this.LeftSVCM.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.SVCM2:
+                        case HardwareModule.RightSVCM:
                             filePath = dir + "14_RightSVCM" + fileExtension;
                             this.RightSVCM.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.SVCM3:
+                        case HardwareModule.UpperRightSVCM:
                             filePath = dir + "02_UpperRightSVCM" + fileExtension;
                             this.UpperRightSVCM.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.CAN_CONNECTOR:
+                        case HardwareModule.CanConnector:
                             filePath = dir + "15_CAN" + fileExtension;
                             this.CanConnector.Source = retrieveBitmapImage(filePath);
                             break;
                         // Image controls do not follow the enum names: SVCM4, SVCM5 and
                         // ELECTRONICDPTMINUSPECM draw into CardInSlot1, CardInSlot3 and
                         // CardInSlot4. A module with no case here leaves every image unchanged.
-                        case HardwareModule.SVCM4:
+                        case HardwareModule.CardInSlot1:
                             filePath = dir + "11_CardInSlot1" + fileExtension;
                             this.CardInSlot1.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.SVCM5:
+                        case HardwareModule.CardInSlot3:
                             filePath = dir + "12_CardInSlot3" + fileExtension;
                             this.CardInSlot3.Source = retrieveBitmapImage(filePath);
                             break;
-                        case HardwareModule.ELECTRONICDPTMINUSPECM:
+                        case HardwareModule.CardInSlot4:
                             filePath = dir + "13_CardInSlot4" + fileExtension;
                             this.CardInSlot4.Source = retrieveBitmapImage(filePath);
                             break;
 
-                        case HardwareModule.PECM:
+                        case HardwareModule.PecmPco:
                             filePath = dir + "16_PECM" + fileExtension;
                             this.PecmPco.Source = retrieveBitmapImage(filePath);
                             break;

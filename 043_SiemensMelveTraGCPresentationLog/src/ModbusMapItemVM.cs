@@ -382,7 +382,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // All three conditions are needed. The item must be Float, it must have an
                 // EuhiAddress, and that address must lie in the 30001 to 49999 band. Any other
                 // data type, or a null address, disables the command.
-                if (Current.DataType == ModbusDataType.Float &&
+                if (Current.DataType == ModbusDataType.Scaled &&
                     Current.EuhiAddress != null &&
                     Current.EuhiAddress.Value.IsInRange(30001, 49999))
                 {
@@ -454,33 +454,33 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // The order of adds is the order offered in the item type choice.
             IList<ModbusItemType> list = new List<ModbusItemType>();
 
-            list.Add(ModbusItemType.Result);
-            list.Add(ModbusItemType.CurrentStatus);
-            list.Add(ModbusItemType.SampleStatus);
-            list.Add(ModbusItemType.ActivityStatus);
-            list.Add(ModbusItemType.CalibrationStatus);
-            list.Add(ModbusItemType.GcProgramStatus);
-            list.Add(ModbusItemType.DigitalInput);
-            list.Add(ModbusItemType.SystemTimeDateReference);
-            list.Add(ModbusItemType.DigitalOutput);
-            list.Add(ModbusItemType.FlowLog);
-            list.Add(ModbusItemType.PressureLog);
-            list.Add(ModbusItemType.TemperatureLog);
-            list.Add(ModbusItemType.Calibrate);
-            list.Add(ModbusItemType.ProgramRun);
-            list.Add(ModbusItemType.OutDoRead);
-            list.Add(ModbusItemType.OutDoSet);
-            list.Add(ModbusItemType.OutDiRead);
-            list.Add(ModbusItemType.OutAiRead);
-            list.Add(ModbusItemType.AnalogInput);
-            list.Add(ModbusItemType.DataValidation);
-            list.Add(ModbusItemType.HostDaysAndSeconds);
-            list.Add(ModbusItemType.FlowLow);
-            list.Add(ModbusItemType.FlowHigh);
-            list.Add(ModbusItemType.PressureLow);
-            list.Add(ModbusItemType.PressureHigh);
-            list.Add(ModbusItemType.TemperatureLow);
-            list.Add(ModbusItemType.TemperatureHigh);
+            list.Add(ModbusItemType.RESULT);
+            list.Add(ModbusItemType.CYCLELENGTH);
+            list.Add(ModbusItemType.EUHI);
+            list.Add(ModbusItemType.RDME);
+            list.Add(ModbusItemType.SELECTSTREAM);
+            list.Add(ModbusItemType.SKIPSTREAM);
+            list.Add(ModbusItemType.DEDICATEDSTREAM);
+            list.Add(ModbusItemType.CURRENTSTREAM);
+            list.Add(ModbusItemType.ANALYZERSTATUS);
+            list.Add(ModbusItemType.DCHG);
+            list.Add(ModbusItemType.ECHG);
+            list.Add(ModbusItemType.STANDBY);
+            list.Add(ModbusItemType.CALIBRATE);
+            list.Add(ModbusItemType.PROGRAMRUN);
+            list.Add(ModbusItemType.DOREAD);
+            list.Add(ModbusItemType.DOSET);
+            list.Add(ModbusItemType.DIREAD);
+            list.Add(ModbusItemType.AIREAD);
+            list.Add(ModbusItemType.ALARM);
+            list.Add(ModbusItemType.CLEARALARM);
+            list.Add(ModbusItemType.SCSEC);
+            list.Add(ModbusItemType.SCMIN);
+            list.Add(ModbusItemType.SCHR);
+            list.Add(ModbusItemType.SCDAY);
+            list.Add(ModbusItemType.SCMON);
+            list.Add(ModbusItemType.SCDOW);
+            list.Add(ModbusItemType.SCYR);
 
             // The capability is read from WindowContext.Instance, not from this view model's
             // CurrentAnalyzer. With no analyzer there, Year and Day are offered instead of
@@ -489,12 +489,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if ((pl.CurrentAnalyzer != null) && 
                 pl.CurrentAnalyzer.Capabilities.Capabilities.SupportsDateTimeForModbus)
             {
-                list.Add(ModbusItemType.DateTime);
+                list.Add(ModbusItemType.DATETIME);
             }
             else
             {
-                list.Add(ModbusItemType.Year);
-                list.Add(ModbusItemType.Day);
+                list.Add(ModbusItemType.DATE);
+                list.Add(ModbusItemType.TIME);
             }
 
             AvailableModbusItemType = list;
@@ -560,37 +560,37 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
             switch (currentModbusMapItem.ItemType)
             {
-                case ModbusItemType.Result:
+                case ModbusItemType.RESULT:
                     ReferenceLabelText = MessageBuilder.BuildMessage("steCaption_GcModbusMapItem_ResultId_RESULT");
                     ReferenceLabelToolTip = MessageBuilder.BuildMessage("steToolTip_GcModbusMapItem_ResultId_RESULT");
                     break;
-                case ModbusItemType.Calibrate:
+                case ModbusItemType.CALIBRATE:
                     ReferenceLabelText = MessageBuilder.BuildMessage("steCaption_GcModbusMapItem_ResultId_CALIBRATE");
                     ReferenceLabelToolTip = MessageBuilder.BuildMessage("steToolTip_GcModbusMapItem_ResultId_CALIBRATE");
                     break;
-                case ModbusItemType.ProgramRun:
+                case ModbusItemType.PROGRAMRUN:
                     ReferenceLabelText = MessageBuilder.BuildMessage("steCaption_GcModbusMapItem_ResultId_PROGRAMRUN");
                     ReferenceLabelToolTip = MessageBuilder.BuildMessage("steToolTip_GcModbusMapItem_ResultId_PROGRAMRUN");
                     break;
-                case ModbusItemType.OutDoRead:
+                case ModbusItemType.DOREAD:
                     ReferenceLabelText = MessageBuilder.BuildMessage("steCaption_GcModbusMapItem_ResultId_DOREAD");
                     ReferenceLabelToolTip = MessageBuilder.BuildMessage("steToolTip_GcModbusMapItem_ResultId_DOREAD");
                     break;
-                case ModbusItemType.OutDoSet:
+                case ModbusItemType.DOSET:
                     ReferenceLabelText = MessageBuilder.BuildMessage("steCaption_GcModbusMapItem_ResultId_DOSET");
                     ReferenceLabelToolTip = MessageBuilder.BuildMessage("steToolTip_GcModbusMapItem_ResultId_DOSET");
                     break;
-                case ModbusItemType.OutDiRead:
+                case ModbusItemType.DIREAD:
                     ReferenceLabelText = MessageBuilder.BuildMessage("steCaption_GcModbusMapItem_ResultId_DIREAD");
                     ReferenceLabelToolTip = MessageBuilder.BuildMessage("steToolTip_GcModbusMapItem_ResultId_DIREAD");
                     break;
-                case ModbusItemType.OutAiRead:
+                case ModbusItemType.AIREAD:
                     ReferenceLabelText = MessageBuilder.BuildMessage("steCaption_GcModbusMapItem_ResultId_AIREAD");
                     ReferenceLabelToolTip = MessageBuilder.BuildMessage("steToolTip_GcModbusMapItem_ResultId_AIREAD");
                     break;
 
                 // Specialcase for Date-Time, hide the Stream-ID dialog as it is not used.
-                case ModbusItemType.SystemTimeDateReference:
+                case ModbusItemType.CURRENTSTREAM:
                     // This overrides the table value set above. Integer hides the stream ID, and
                     // every other data type shows it.
                     if (currentModbusMapItem.DataType == ModbusDataType.Integer)
@@ -622,32 +622,32 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private static string EvaluateValidAddressRange(GcModbusMapItem item)
         {
             // A null item falls back to the None entry, so the table must contain
-            // ModbusItemType.None.
+            // ModbusItemType.NULL.
             if (item == null)
             {
-                return ModbusItemSettings.ModbusItemTypes[ModbusItemType.None].ValidAddressRange;
+                return ModbusItemSettings.ModbusItemTypes[ModbusItemType.NULL].ValidAddressRange;
             }
 
             // Result, AnalogInput and SystemTimeDateReference get ranges that depend on the data
             // type. A data type not listed for them yields an empty string, not the table value.
-            if (item.ItemType == ModbusItemType.Result)
+            if (item.ItemType == ModbusItemType.RESULT)
             {
                 switch (item.DataType)
                 {
-                    case ModbusDataType.Swapped:
+                    case ModbusDataType.SwappedReal:
                         return ModbusItemSettings.SwappedResultRange;
 
-                    case ModbusDataType.Normal:
+                    case ModbusDataType.Real:
                         return ModbusItemSettings.ResultRange;
 
-                    case ModbusDataType.Float:
+                    case ModbusDataType.Scaled:
                         return ModbusItemSettings.ScaledResultRange;
 
                     default:
                         return string.Empty;
                 }
             }
-            else if (item.ItemType == ModbusItemType.AnalogInput)
+            else if (item.ItemType == ModbusItemType.ALARM)
             {
                 switch (item.DataType)
                 {
@@ -661,7 +661,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                         return string.Empty;
                 }
             }
-            else if (item.ItemType == ModbusItemType.SystemTimeDateReference)
+            else if (item.ItemType == ModbusItemType.CURRENTSTREAM)
             {
                 switch (item.DataType)
                 {
@@ -687,8 +687,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
             // The scaling address field is shown only for Result items with Float data.
             if (item != null &&
-                item.ItemType == ModbusItemType.Result &&
-                item.DataType == ModbusDataType.Float /* hardcoded: result and floating point */)
+                item.ItemType == ModbusItemType.RESULT &&
+                item.DataType == ModbusDataType.Scaled /* hardcoded: result and floating point */)
             {
                 return true;
             }

@@ -242,7 +242,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         private void CurrentTableToQueryChanged()
         {
-            if (Current.TableToQuery == ProgramParameterTableToQueryType.SqlStatement || Current.TableToQuery == ProgramParameterTableToQueryType.Continuous)
+            if (Current.TableToQuery == ProgramParameterTableToQueryType.NULL || Current.TableToQuery == ProgramParameterTableToQueryType.Unknown)
             {
                 // query or continuous aggregates --> "ID in table" is not needed
                 this.ShowIdInTable = false;

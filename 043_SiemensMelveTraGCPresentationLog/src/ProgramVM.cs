@@ -398,7 +398,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             GcProgram program = Current;
             if (program != null)
             {
-                if (program.DbFunction == ProgramDbFunctionType.FromDefinition || program.DbFunction == ProgramDbFunctionType.Manual)
+                if (program.DbFunction == ProgramDbFunctionType.NULL || program.DbFunction == ProgramDbFunctionType.Unknown)
                 {
                     this.IsProgramCodeVisible = true;
                 }

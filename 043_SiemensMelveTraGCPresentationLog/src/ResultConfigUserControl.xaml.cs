@@ -545,13 +545,13 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private void ShowFormulaEditor()
         {
             bool isAuthorized = false;
-            // Only SuperAdmin, Admin and Service may open the formula editor. Every other role
+            // Only the super, configure and maintain roles may open the formula editor. Every other role
             // gets a warning instead.
             switch(WindowContext.Instance.AuthorizedRole)
             {
-                case AuthorizationRoles.SuperAdmin:
-                case AuthorizationRoles.Admin:
-                case AuthorizationRoles.Service:
+                case AuthorizationRoles.SuperRole:
+                case AuthorizationRoles.ConfigureRole:
+                case AuthorizationRoles.MaintainRole:
                     isAuthorized = true;
                     break;
      

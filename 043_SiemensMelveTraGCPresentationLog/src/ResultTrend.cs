@@ -31,7 +31,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
   
             Chart = new Siemens.MelveTra.GC.ChartControl.Chart();
             Chart.Title = String.Format("{0}/{1}/{2}", trend.ApplicationName, trend.StreamName, resultName);
-            Chart.TitleLocation = Siemens.MelveTra.GC.ChartControl.TextLocation.Above;
+            Chart.TitleLocation = Siemens.MelveTra.GC.ChartControl.TextLocation.AboveTopCenter;
             Chart.XLabel = string.Empty;
             Chart.YLabel = "SavedValue";
             Chart.AutoScaleYAxis = true;

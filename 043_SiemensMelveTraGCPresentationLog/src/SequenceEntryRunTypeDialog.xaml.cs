@@ -27,7 +27,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private static readonly DependencyProperty AdditionalPartProperty =
             DependencyProperty.Register("AdditionalPart", typeof(SequenceEntryRunType),
                                     typeof(SequenceEntryRunTypeDialog),
-                                    new UIPropertyMetadata(SequenceEntryRunType.None));
+                                    new UIPropertyMetadata(SequenceEntryRunType.Undefined));
 
         public static readonly DependencyProperty ResultProperty =
            DependencyProperty.Register("Result", typeof(SequenceEntryRunType),
@@ -77,19 +77,19 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         private void SequenceEntryRunTypeDialog_Loaded(object sender, RoutedEventArgs e)
         {
-            RunTypeValue = Result & (SequenceEntryRunType.Run | SequenceEntryRunType.Wait);
-            if (RunTypeValue == SequenceEntryRunType.Wait)
+            RunTypeValue = Result & (SequenceEntryRunType.Process | SequenceEntryRunType.Calibration);
+            if (RunTypeValue == SequenceEntryRunType.Calibration)
             {
-                AdditionalPart = Result & (SequenceEntryRunType.UserContinue | SequenceEntryRunType.SignalValueFormat |
-                                           SequenceEntryRunType.ForceTemperature | SequenceEntryRunType.ApplyForceTemperature);
+                AdditionalPart = Result & (SequenceEntryRunType.AverageReplicates | SequenceEntryRunType.ClearReplicates |
+                                           SequenceEntryRunType.BaselineAcquisition | SequenceEntryRunType.UseSavedChromatograms);
             }
             else
             {
-                AdditionalPart = Result & (SequenceEntryRunType.ForceTemperature | SequenceEntryRunType.ApplyForceTemperature);
+                AdditionalPart = Result & (SequenceEntryRunType.BaselineAcquisition | SequenceEntryRunType.UseSavedChromatograms);
             }
 
             SequenceEntryRunType clearPart = Result & (SequenceEntryRunType.ClearAll | SequenceEntryRunType.ClearLevel);
-            if (clearPart == SequenceEntryRunType.None) ClearPart = ClearOptions.None;
+            if (clearPart == SequenceEntryRunType.Undefined) ClearPart = ClearOptions.None;
             if (clearPart == SequenceEntryRunType.ClearLevel) ClearPart = ClearOptions.Level;
             if (clearPart == SequenceEntryRunType.ClearAll) ClearPart = ClearOptions.All;
         }
@@ -100,10 +100,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
             SequenceEntryRunType clearPart = ClearOptionsToClearPart(ClearPart);
 
-            if (RunTypeValue == SequenceEntryRunType.Run)
+            if (RunTypeValue == SequenceEntryRunType.Process)
             {
-                SequenceEntryRunType forceTemperature = AdditionalPart & SequenceEntryRunType.ForceTemperature;
-                forceTemperature |= AdditionalPart & SequenceEntryRunType.ApplyForceTemperature;
+                SequenceEntryRunType forceTemperature = AdditionalPart & SequenceEntryRunType.BaselineAcquisition;
+                forceTemperature |= AdditionalPart & SequenceEntryRunType.UseSavedChromatograms;
 
                 Result = RunTypeValue | forceTemperature;
             }
@@ -117,11 +117,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         private SequenceEntryRunType ClearOptionsToClearPart(ClearOptions clearOptions)
         {
-            if (clearOptions == ClearOptions.None) return SequenceEntryRunType.None;
+            if (clearOptions == ClearOptions.None) return SequenceEntryRunType.Undefined;
             if (clearOptions == ClearOptions.Level) return SequenceEntryRunType.ClearLevel;
             if (clearOptions == ClearOptions.All) return SequenceEntryRunType.ClearAll;
 
-            return SequenceEntryRunType.None;
+            return SequenceEntryRunType.Undefined;
         }
     }
 }

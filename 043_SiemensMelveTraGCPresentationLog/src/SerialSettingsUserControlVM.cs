@@ -173,7 +173,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     ValidSerialSettings = true;
 
                 // Based on the hardware settings, suppress some of the controls
-                if (CurrentAnalyzer.Capabilities.Capabilities.SerialInterfaceHardware == SerialInterfaceType.COM)
+                if (CurrentAnalyzer.Capabilities.Capabilities.SerialInterfaceHardware == SerialInterfaceType.MicroSAM41)
                 {
                     // COM hardware shows only the COM port pulldown.
                     IsFixedPortVisible = false;
@@ -182,7 +182,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     IsComPortVisible = true;
                     IsRsPortVisible = false;
                 }
-                else if (CurrentAnalyzer.Capabilities.Capabilities.SerialInterfaceHardware == SerialInterfaceType.RS232)
+                else if (CurrentAnalyzer.Capabilities.Capabilities.SerialInterfaceHardware == SerialInterfaceType.MaxumPesos2)
                 {
                     // RS232 hardware shows only the RS port pulldown. Any other hardware type
                     // keeps the default view.

@@ -108,89 +108,89 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // Anything else throws on unboxing.
             switch ((GC.BusinessLogic.Interfaces.SourceAttributeType)value)
             {
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanAlarmState:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanClockTime:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanCommentStr:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanEntryType:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanOperator:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanOverrange:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakTrack:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRecId:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanSdlId:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanSdlRevision:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanTrackInfo:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanTriggerType:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanUnderrange:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendFileId:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendInfo:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendInfo2:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendOffset:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendRate:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendRev:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendSegmentNum:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendSegmentSize:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanRetrendTime:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanVersion:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanAlarmLimHi:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanAlarmLimLo:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanAlarmPriority:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeak:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakLimLo:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakLimHi:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanUserKey:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakTime:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakArea:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakHeight:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakWidth:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakAmount:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakRetentionTime:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakName:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakNumber:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakStatus:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanPeakUnits:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Quantize:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth5:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth10:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakWidth50:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_UspPeakWidth:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RelativeRetentionTime:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_TheorPlates:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_TheorPlatesMeter:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CapacityFactor:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Resolution:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Concentration:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_NormConcentration:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XintAtUp:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YintAtUp:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XintAtDown:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YintAtDown:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_XsectInfl:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_YsectInfl:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_FitError:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_ConcError:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Asym10:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_AreaPercent:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_HeightPercent:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_FrontTime:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BackTime:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RetentionTime:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStart:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStartHeight:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStop:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_BaselineStopHeight:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_RawArea:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CorrectedArea:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_Asymmetry:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakHeight:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakBaseWidth:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_StrinDxFrontInfl:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_StrinDxBackInfl:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakNoice:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_PeakSignalToNoise:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultChrompeak_CurrentRFF:
                     // A newly added enum member needs a case in one of these groups, otherwise it
                     // falls to the default and gets an empty caption.
                     result = MessageBuilder.BuildMessage("steCaption_GcStatMon_SourceKey_AppStrMethChanPeak", "Application Stream Method Channel Peak");
                     break;
 
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpBatchNum:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpCenturyTime:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpClockTime:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpCommentStr:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpGcMethChanNum:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpOperator:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpProcessTime:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpRecId:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpSdlId:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpSdlRevision:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrMethChanGrpVersion:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_Quantize:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_Concentration:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_NormConcentration:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_GroupQValue:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_FitError:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_ConcError:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_AreaPercent:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_HeightPercent:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_CorrectedArea:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_GroupHeight:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.EzchromeResultGroup_CurrentRF:
                     result = MessageBuilder.BuildMessage("steCaption_GcStatMon_SourceKey_AppStrMethChanGrp", "Application Stream Method Channel Group");
                     break;
 
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrResultIndexRetrendGcResultsIdx:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrResultIndexRev:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.Result_BufferedValue:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.Result_SavedValue:
                     result = MessageBuilder.BuildMessage("steCaption_GcStatMon_SourceKey_AppStrResultIndex", "Application Stream Result_index");
                     break;
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrCalIdLevel:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrCalIdRev:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.Stream_CurrrentError:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.Stream_CurrrentWarning:
                     result = MessageBuilder.BuildMessage("steCaption_GcStatMon_SourceKey_AppStr", "Application Stream");
                     break;
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppStrContextContAlarmCode:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.Alarm_Count:
                     result = MessageBuilder.BuildMessage("steCaption_GcStatMon_SourceKey_AppContStrContAlarmCode", "Appcontext Streamcontext Alarm_code");
                     break;
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppMethChanRefTypCalIdLevelAmountUnits:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppMethChanRefTypCalIdLevelArea:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppMethChanRefTypCalIdLevelBatchSize:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppMethChanRefTypCalIdLevelCalDate:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppMethChanRefTypCalIdLevelCalIdReactionTime:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_KnownConcentration:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_MeasuredValue:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_NewResponseFactor:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_ResponceFactor:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.CalibrationLevel_Residual:
                     result = MessageBuilder.BuildMessage("steCaption_GcStatMon_SourceKey_AppMethChanRefTypCalIdLevel", "Application Method Channel Ref_type Cal_id Level");
                     break;
 
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppIdLabel:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppIdRev:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppIdSdlId:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppIdSdlRevision:
-                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppIdState:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppAI_Value:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppAI_Average:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppDI_Value:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.APPAO_Readback:
+                case GC.BusinessLogic.Interfaces.SourceAttributeType.AppDO_Readback:
                     result = MessageBuilder.BuildMessage("steCaption_GcStatMon_SourceKey_AppId", "Application Id");
                     break;
 

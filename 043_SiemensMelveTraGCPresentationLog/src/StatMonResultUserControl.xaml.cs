@@ -312,7 +312,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // This gives a name such as StatMon_<analyzer>_<result>_<timestamp>. It is made valid
             // as a file name before ".csv" and the analyzer folder are added, so only the name
             // part is sanitized.
-            string result = string.Format("StatMon_{0}_{1}_{2}", analyzer, dataType, TextHelper.GetIsoDateTimeString(DateTime.Now, IsoDateTimeFormatType.FilePath));
+            string result = string.Format("StatMon_{0}_{1}_{2}", analyzer, dataType, TextHelper.GetIsoDateTimeString(DateTime.Now, IsoDateTimeFormatType.InclusiveSeconds));
             result = FileHelper.EnsureValidFileName(result);
             string fileName = FileHelper.BuildPath(folder, string.Format("{0}.csv", result));
             return fileName;

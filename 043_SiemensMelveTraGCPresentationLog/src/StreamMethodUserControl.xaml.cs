@@ -105,7 +105,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 {
                     // The four immediate-action commands share one guard and pass the
                     // application's parent analyzer; they differ only in the command type sent.
-                    GcStreamMethodCommand.Execute(this.CurrentApplication.ParentAnalyzer, this.Current, StreamMethodCommandType.MoveSampleNow);
+                    GcStreamMethodCommand.Execute(this.CurrentApplication.ParentAnalyzer, this.Current, StreamMethodCommandType.MoveNow);
                 }
             },
             delegate(object x)
@@ -124,7 +124,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 if ((this.CurrentApplication != null) && (this.Current != null))
                 {
-                    GcStreamMethodCommand.Execute(this.CurrentApplication.ParentAnalyzer, this.Current, StreamMethodCommandType.ForceMoveSampleNow);
+                    GcStreamMethodCommand.Execute(this.CurrentApplication.ParentAnalyzer, this.Current, StreamMethodCommandType.ForceMoveNow);
                 }
             },
             delegate(object x)
@@ -143,7 +143,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 if ((this.CurrentApplication != null) && (this.Current != null))
                 {
-                    GcStreamMethodCommand.Execute(this.CurrentApplication.ParentAnalyzer, this.Current, StreamMethodCommandType.TransmitStreamMethodPeriod);
+                    GcStreamMethodCommand.Execute(this.CurrentApplication.ParentAnalyzer, this.Current, StreamMethodCommandType.TransmitNow);
                 }
             },
             delegate(object x)
@@ -162,7 +162,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 if ((this.CurrentApplication != null) && (this.Current != null))
                 {
-                    GcStreamMethodCommand.Execute(this.CurrentApplication.ParentAnalyzer, this.Current, StreamMethodCommandType.LogResult);
+                    GcStreamMethodCommand.Execute(this.CurrentApplication.ParentAnalyzer, this.Current, StreamMethodCommandType.LogNow);
                 }
             },
             delegate(object x)

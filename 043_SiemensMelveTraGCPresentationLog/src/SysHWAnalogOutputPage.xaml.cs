@@ -80,7 +80,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     AddHardwareItemDialog dlg = new AddHardwareItemDialog();
                     dlg.HardwareChannelTypeList = new List<HardwareChannelType>();
                     dlg.HardwareChannelTypeList.Add(HardwareChannelType.AO);
-                    dlg.HardwareChannelTypeList.Add(HardwareChannelType.VIRTUAL);
+                    dlg.HardwareChannelTypeList.Add(HardwareChannelType.AOx);
                     dlg.ShowDialog(this.GetParentWindow());
                     SystemHardwareIoData item = dlg.Data;
                     // A null result from the dialog adds nothing.

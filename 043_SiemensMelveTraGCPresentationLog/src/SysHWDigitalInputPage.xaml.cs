@@ -90,8 +90,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           AddHardwareItemDialog dialog = new AddHardwareItemDialog();
           // The dialog offers only digital input and DTHIN channel types.
           dialog.HardwareChannelTypeList = new List<HardwareChannelType>();
-          dialog.HardwareChannelTypeList.Add(HardwareChannelType.HCT_DI);
-          dialog.HardwareChannelTypeList.Add(HardwareChannelType.HCT_DTHIN);
+          dialog.HardwareChannelTypeList.Add(HardwareChannelType.DI);
+          dialog.HardwareChannelTypeList.Add(HardwareChannelType.DIx);
           dialog.ShowDialog(Siemens.MelveTra.GC.PresentationLogic.BaseUserControls.WindowContextHelper.GetParentWindow(this));
 
           var data = dialog.Data;

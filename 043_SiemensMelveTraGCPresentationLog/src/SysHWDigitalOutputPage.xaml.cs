@@ -90,8 +90,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
           AddHardwareItemDialog dialog = new AddHardwareItemDialog();
           // The dialog offers only digital output and digital valve channel types.
           dialog.HardwareChannelTypeList = new List<HardwareChannelType>();
-          dialog.HardwareChannelTypeList.Add(HardwareChannelType.HCT_DO);
-          dialog.HardwareChannelTypeList.Add(HardwareChannelType.HCT_DVALVE);
+          dialog.HardwareChannelTypeList.Add(HardwareChannelType.DO);
+          dialog.HardwareChannelTypeList.Add(HardwareChannelType.DOx);
           dialog.ShowDialog(Siemens.MelveTra.GC.PresentationLogic.BaseUserControls.WindowContextHelper.GetParentWindow(this));
 
           var data = dialog.Data;

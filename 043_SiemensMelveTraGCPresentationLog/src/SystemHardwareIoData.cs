@@ -142,7 +142,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 // Only ADH carries the Loop, Unit, Slot and Channel addressing.
                 case SystemHardwareIoTypeEnum.AdhOptichrom:
-                    returnData.Type = IoType.ADH;
+                    returnData.Type = IoType.AdhOptichrom;
                     returnData.HardwareId = inData.HardwareId;
                     returnData.Loop = inData.Loop;
                     returnData.Slot = inData.Slot;
@@ -153,26 +153,26 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // Only the type is set here. HardwareId and RemHwId come from the remote block
                 // above.
                 case SystemHardwareIoTypeEnum.RemoteCan:
-                    returnData.Type = IoType.Remote;
+                    returnData.Type = IoType.RemoteSneOrCan;
                     break;
 
                 // Remote SNE keeps the composite HardwareId from above and adds the module and
                 // channel. Loop, Unit and Slot are not copied.
                 case SystemHardwareIoTypeEnum.RemoteSne:
-                    returnData.Type = IoType.Remote;
+                    returnData.Type = IoType.RemoteSneOrCan;
                     returnData.ModuleId = inData.ModuleId;
                     returnData.Channel = inData.Channel;
                     break;
 
                 case SystemHardwareIoTypeEnum.LocalSne:
-                    returnData.Type = IoType.Sne;
+                    returnData.Type = IoType.LocalSne;
                     returnData.HardwareId = inData.HardwareId;
                     returnData.ModuleId = inData.ModuleId;
                     returnData.Channel = inData.Channel;
                     break;
 
                 case SystemHardwareIoTypeEnum.LocalCan:
-                    returnData.Type = IoType.Can;
+                    returnData.Type = IoType.LocalCan;
                     returnData.HardwareId = inData.HardwareId;
                     break;
 
@@ -229,10 +229,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public int Slot;
         public int Channel;
         /// <summary>
-        /// PrepareForSavingIoData never assigns this field, so it stays Unknown unless another
+        /// PrepareForSavingIoData never assigns this field, so it stays Undefined unless another
         /// caller sets it.
         /// </summary>
-        public HardwareSubmoduleType SubmoduleType = HardwareSubmoduleType.Unknown;
+        public HardwareSubmoduleType SubmoduleType = HardwareSubmoduleType.Undefined;
         /// <summary>
         /// For remote types this holds the hardware id as the user entered it. HardwareId holds the
         /// "unit-hardware" composite.

@@ -76,7 +76,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     {
                         p.InfoHigh(buttonPressed => "[FlashStatusResetCommand] in UI");
                         // Resets every flash status type at once, not a single one.
-                        settings.FlashStatusReset(wc.CurrentAnalyzer, FlashStatusType.All);
+                        settings.FlashStatusReset(wc.CurrentAnalyzer, FlashStatusType.UnknownOrComplete);
                     }
                 }
             }));

@@ -197,13 +197,13 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             get
             {
                 List<Object> languageCodes = new List<object>();
-                languageCodes.Add(LanguageCountryCodeType.DE);
-                languageCodes.Add(LanguageCountryCodeType.EN_GB);
-                languageCodes.Add(LanguageCountryCodeType.EN_US);
-                languageCodes.Add(LanguageCountryCodeType.IT);
+                languageCodes.Add(LanguageCountryCodeType.German);
+                languageCodes.Add(LanguageCountryCodeType.English);
+                languageCodes.Add(LanguageCountryCodeType.French);
+                languageCodes.Add(LanguageCountryCodeType.Spanish);
                 if (SupportsChinese())
                 {
-                    languageCodes.Add(LanguageCountryCodeType.ZH_CN);
+                    languageCodes.Add(LanguageCountryCodeType.Chinese);
                 }
                 return languageCodes;
             }

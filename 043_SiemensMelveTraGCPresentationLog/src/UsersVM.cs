@@ -327,9 +327,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private void EvaluateAuthorization()
         {
             var wc = WindowContext.Instance;
-            // Only the Administrator role sees the content; every other role gets an empty
+            // Only the super role sees the content; every other role gets an empty
             // control.
-            if (wc.AuthorizedRole == GcBusinessLogic.Interfaces.AuthorizationRoles.Administrator)
+            if (wc.AuthorizedRole == GcBusinessLogic.Interfaces.AuthorizationRoles.SuperRole)
             {
                 this.ShowContent = true;
             }

@@ -16,25 +16,25 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // The five basic types are always returned, in the order they are added here.
             WindowContext windowContext = WindowContext.Instance;
             List<IoDataType> validValues = new List<IoDataType>();
-            validValues.Add(IoDataType.Integer);
-            validValues.Add(IoDataType.Float);
-            validValues.Add(IoDataType.Timedfloat);
-            validValues.Add(IoDataType.DateTime);
-            validValues.Add(IoDataType.String);
+            validValues.Add(IoDataType.Unknown);
+            validValues.Add(IoDataType.MiliAmpere0To20);
+            validValues.Add(IoDataType.MiliAmpere4To20);
+            validValues.Add(IoDataType.Volt0To10);
+            validValues.Add(IoDataType.Volt2To10);
 
-            // The six Max types are added only when the window context has a current analyzer
+            // The six Namur and unclamped types are added only when the window context has a current analyzer
             // whose capabilities report SupportsIoDataTypeMax. Otherwise the list holds just the
             // five basic types.
             if ((windowContext != null) &&
                  (windowContext.CurrentAnalyzer != null) &&
                 (windowContext.CurrentAnalyzer.Capabilities.Capabilities.SupportsIoDataTypeMax))
             {
-                validValues.Add(IoDataType.MaxInteger32);
-                validValues.Add(IoDataType.MaxInteger64);
-                validValues.Add(IoDataType.MaxString);
-                validValues.Add(IoDataType.MaxDouble);
-                validValues.Add(IoDataType.MaxDateTime);
-                validValues.Add(IoDataType.MaxTimedDouble);
+                validValues.Add(IoDataType.NamurMiliAmpere4To20);
+                validValues.Add(IoDataType.NamurMiliAmpere4To20WithLowerFailsafe);
+                validValues.Add(IoDataType.NamurMiliAmpere4To20WithUpperFailsafe);
+                validValues.Add(IoDataType.NamurMiliAmpere4To20WithLowerUpperFailsafe);
+                validValues.Add(IoDataType.MiliAmpere4To20NoClamping);
+                validValues.Add(IoDataType.MiliAmpere0ToFullscaleNoClamping);
             }
 
             return validValues;

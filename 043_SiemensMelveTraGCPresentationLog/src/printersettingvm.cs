@@ -110,7 +110,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         protected override void EvaluateNewCollection()
         {
             base.EvaluateNewCollection();
-            // Recomputed per collection because SharedNetwork depends on the current analyzer's
+            // Recomputed per collection because PrintClient depends on the current analyzer's
             // capabilities.
             EvaluateAvailableTypes();
         }
@@ -147,8 +147,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             GcPrinterSetting printerSetting = Current;
             if (printerSetting != null)
             {
-                // ADH fields apply to ISheet and ADH printers only.
-                if (printerSetting.Type == Siemens.MelveTra.GC.BusinessLogic.Interfaces.PrinterType.ISheet || printerSetting.Type == Siemens.MelveTra.GC.BusinessLogic.Interfaces.PrinterType.ADH)
+                // ADH fields apply to the two ADH printer types only.
+                if (printerSetting.Type == Siemens.MelveTra.GC.BusinessLogic.Interfaces.PrinterType.ADH_Alternative || printerSetting.Type == Siemens.MelveTra.GC.BusinessLogic.Interfaces.PrinterType.ADH_Standard)
                     IsAdhVisible = true;
                 else
                     IsAdhVisible = false;
@@ -181,19 +181,19 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private void EvaluateAvailableTypes()
         {
             IList<PrinterType> types = new List<PrinterType>();
-            // The list order is the order offered to the user: TCP, Email, SharedNetwork when
-            // supported, ADH, ISheet.
+            // The list order is the order offered to the user: TCP, Email, PrintClient when
+            // supported, ADH_Standard, ADH_Alternative.
             types.Add(PrinterType.TCP);
             types.Add(PrinterType.Email);
             WindowContext context = WindowContext.Instance;
-            // SharedNetwork is offered only when the current analyzer reports print-client
+            // PrintClient is offered only when the current analyzer reports print-client
             // support.
             if (context.CurrentAnalyzer != null && context.CurrentAnalyzer.Capabilities.Capabilities.SupportsPrintClient)
             {
-                types.Add(PrinterType.SharedNetwork);
+                types.Add(PrinterType.PrintClient);
             }
-            types.Add(PrinterType.ADH);
-            types.Add(PrinterType.ISheet);
+            types.Add(PrinterType.ADH_Standard);
+            types.Add(PrinterType.ADH_Alternative);
 
             AvailableTypes = types;
            

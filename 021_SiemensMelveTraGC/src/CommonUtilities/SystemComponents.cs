@@ -23,7 +23,10 @@ namespace Siemens.MelveTra.GC.CommonUtilities
         BaseHardware,
         BaseHardwareMicroSAM,
         BaseHardwareNAU,
-        IOCage
+        IOCage,
+        // The ovens of a standalone modular oven, drawn on its own layer picture.
+        LeftOven,
+        RightOven
     }
 
     public enum HardwareModuleType
