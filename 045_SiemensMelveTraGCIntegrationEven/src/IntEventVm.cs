@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using Siemens.MelveTra.GC.GcModel;
 using Csla.Wpf;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 
 namespace Siemens.MelveTra.GC.IntegrationEventModule
@@ -89,7 +89,7 @@ namespace Siemens.MelveTra.GC.IntegrationEventModule
         if (Model != null)
         {
           // Only a peak width is a time and gets converted; other values pass through unchanged.
-          if (Model.Type == IntegrationType.PeakWidth)
+          if (Model.Type == IntegrationType.SetPeakWidth)
           {
             returnValue = (float)DisplayValueConversion.SecondsToDisplayTime(Model.Value);
           }
@@ -104,7 +104,7 @@ namespace Siemens.MelveTra.GC.IntegrationEventModule
       {
         if (Model != null)
         {
-          if (Model.Type == IntegrationType.PeakWidth)
+          if (Model.Type == IntegrationType.SetPeakWidth)
           {
             Model.Value = (float)DisplayValueConversion.DisplayTimeToSeconds(value);
           }
@@ -189,7 +189,7 @@ namespace Siemens.MelveTra.GC.IntegrationEventModule
         {
           if (disposing)
           {
-            GC.SuppressFinalize(this);
+            System.GC.SuppressFinalize(this);
           }
           if (Model != null)
             Model.PropertyChanged -= OnModelPropertyChanged;

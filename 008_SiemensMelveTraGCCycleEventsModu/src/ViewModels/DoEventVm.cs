@@ -3,7 +3,7 @@ using System.ComponentModel;
 using Csla.Core;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
-using Siemens.MelveTra.GC.Common;
+using Common;
 
 namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
 {
@@ -155,7 +155,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
             {
                 this.OnPropertyChanged(e.PropertyName);
             }
-            else if (e.PropertyName == "Switch" && (Model as DoEvent).Switch != ValveOperation.Close)
+            else if (e.PropertyName == "Switch" && (Model as DoEvent).Switch != ValveOperation.Off)
             {
                 (Model as DoEvent).Duration = 0;
             }
