@@ -190,6 +190,8 @@ namespace Siemens.MelveTra.GC.ChartControl
         private int _maxYTickLabelWidthPix;
         private int _maxXTickLabelWidthPix;
         private Win32.LOGFONT _horizontalLogFont;
+        private Win32.LOGFONT _xTickLogFont;
+        private float _xAxisTickLabelAngleDeg;
         private Win32.LOGFONT _verticalLogFont;
         private int _fontHeightPix = 16;
 
@@ -784,6 +786,24 @@ namespace Siemens.MelveTra.GC.ChartControl
         public bool IsZoomed
         {
             get { return _dataAxisRectangleIndex > 0; }
+        }
+
+        /// <summary>
+        /// Angle in degrees (counterclockwise) at which the X axis tick labels are written; 0 is
+        /// horizontal.
+        /// </summary>
+        public float XAxisTickLabelAngleDeg
+        {
+            get { return _xAxisTickLabelAngleDeg; }
+            set
+            {
+                _xAxisTickLabelAngleDeg = value;
+                if (_graphics != null)
+                {
+                    CreateFont();
+                }
+                Invalidate();
+            }
         }
 
         public void ZoomToFull()
@@ -3287,11 +3307,11 @@ namespace Siemens.MelveTra.GC.ChartControl
                 {
                     if (x < ClientSize.Width )
                     {
-                        Size size = Win32.GetTextSize(g, _horizontalLogFont, _xTickLabels[i]);
+                        Size size = Win32.GetTextSize(g, _xTickLogFont, _xTickLabels[i]);
                         point.X = x;
                         point.Y = yTick + _tickToLabelSpacePix + _fontHeightPix / 2;
 
-                        Win32.DrawText(g, _xTickLabels[i], point, _horizontalLogFont, color);
+                        Win32.DrawText(g, _xTickLabels[i], point, _xTickLogFont, color);
                     }
                 }
                 preX = x;
@@ -3933,11 +3953,12 @@ namespace Siemens.MelveTra.GC.ChartControl
             }
             float angle = 0;
             // The same face and size come in two orientations: 0° for tick labels, title and
-            // coordinates, and 90° for the Y label. The height of "A" is the row height used by
-            // all layout.
+            // coordinates, and 90° for the Y label; the X tick labels take XAxisTickLabelAngleDeg.
+            // The height of "A" is the row height used by all layout.
             _horizontalLogFont = Win32.CreateLogFont(_graphics, Font.Name, Font.Size, Win32.FontWeight.FW_NORMAL, angle);
             angle = 90;
             _verticalLogFont = Win32.CreateLogFont(_graphics, Font.Name, Font.Size, Win32.FontWeight.FW_NORMAL, angle);
+            _xTickLogFont = Win32.CreateLogFont(_graphics, Font.Name, Font.Size, Win32.FontWeight.FW_NORMAL, _xAxisTickLabelAngleDeg);
             _fontHeightPix = Win32.GetTextSize(_graphics, _horizontalLogFont, "A").Height;
         }
 

@@ -149,7 +149,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if (application != null)
             {
                 INavigationService navigationService =
-                    CommonUtilities.UnityProvider.Container.Resolve<IMainPresenterService>().NavigationService;
+                    UnityProvider.Container.Resolve<IMainPresenterService>().NavigationService;
                 NavigationArgument navArg = new NavigationArgument(KnownViewTypes.Application, application.Id,
                                                                    MessageBuilder.BuildMessage("steCaption_Overview"),                                                                   null)
                     ;

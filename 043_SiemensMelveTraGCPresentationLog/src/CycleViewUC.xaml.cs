@@ -114,17 +114,17 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
                 // OLE Automation dates are days as a double, with the fraction giving the time of
                 // day (.5 is noon). This matches the DateTime X type set on load.
-                TrendPreviewDataSeries.XData = list.Select(r => r.CycleRuntime.LocalTime.ToOADate()).ToList();
+                TrendPreviewDataSeries.XData = list.Select(r => (float)r.CycleRuntime.LocalTime.ToOADate()).ToList();
                 // A cycle without a saved value is plotted at 0.
-                TrendPreviewDataSeries.YData = list.Select(r => r.SavedValue ?? 0).ToList();
+                TrendPreviewDataSeries.YData = list.Select(r => (float)(r.SavedValue ?? 0)).ToList();
                 // The padding of 1 keeps a flat series drawable. For example, values all equal to
                 // 5 give a Y range of 4..6.
                 TrendPreviewDataSeries.YDataMin = TrendPreviewDataSeries.YData.Min() - 1;
                 TrendPreviewDataSeries.YDataMax = TrendPreviewDataSeries.YData.Max() + 1;
 
                 // The X range comes from the requested time window, not from the data.
-                TrendPreviewDataSeries.XDataMin = vm.TrendPreviewDateTimeFrom.ToOADate(); 
-                TrendPreviewDataSeries.XDataMax = vm.TrendPreviewDateTimeTo.ToOADate(); 
+                TrendPreviewDataSeries.XDataMin = (float)vm.TrendPreviewDateTimeFrom.ToOADate(); 
+                TrendPreviewDataSeries.XDataMax = (float)vm.TrendPreviewDateTimeTo.ToOADate(); 
                 
 
                 if (isZoomed)
@@ -141,7 +141,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     if (left < min) left = min;
                     if (right > max) right = max;
 
-                    TrendPreviewChart.Zoom(left, right, true);
+                    TrendPreviewChart.Zoom((float)left, (float)right, true);
                 }
             }
 

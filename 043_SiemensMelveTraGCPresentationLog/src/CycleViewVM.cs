@@ -399,7 +399,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 if (SelectedCycle == null || SelectedCycle.Chromatograms.Count == 0)
                 {
                     this.CS3Trace().Debug(Msg => "SelectedCycle is null", Chrom => chromData == null);
-                    var chromSrvc = Common.ServiceManager.GetChromatogramService();
+                    var chromSrvc = global::Common.ServiceManager.GetChromatogramService();
                     ChromatogramsVisible = Visibility.Hidden;
                     return;
                 }
@@ -475,7 +475,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // Null channel ids are dropped and duplicates removed.
             var channelIds = channels.Where(id => id != null).Cast<int>().Distinct();
 
-            var chSrv = Common.ServiceManager.GetChromatogramService();
+            var chSrv = global::Common.ServiceManager.GetChromatogramService();
             if (chromData != null)
                 chSrv.LoadChromatograms(appId, chromData);
 
@@ -485,7 +485,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if (region != null)
             {
                 var ids = channelIds.ToList();
-                chSrv.ShowAllChromatograms(ChromatogramRegion, appId, ids, stackedLayout: true);
+                chSrv.ShowAllChromatograms(ChromatogramRegion, appId, ids, show: true);
             }
             tr.Info(Channels => Ex.join(channelIds, ", "));
         }

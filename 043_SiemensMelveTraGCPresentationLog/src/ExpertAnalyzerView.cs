@@ -37,7 +37,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
             // Replaces the fixed base caption with localized text, falling back to "Analyzer
             // View".
-            this.Caption = CommonUtilities.MessageBuilder.BuildMessage("steCaption_ViewName_AnalyzerView", "Analyzer View");
+            this.Caption = Siemens.MelveTra.GC.CommonUtilities.MessageBuilder.BuildMessage("steCaption_ViewName_AnalyzerView", "Analyzer View");
             this.initNavigationTree();
         }
 

@@ -74,7 +74,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
                 // Validation runs first so a malformed address is reported as such; without a
                 // passed software key only local addresses may be connected.
-                if (SwKeyTest.SwKeyPassed == false && !analyzerAddress.IsLocalhostAddress())
+                if (SwKeyTest.SwKeyPassed == false && !IpAddressHelper.IsLocalhostAddress(analyzerAddress))
                 {
                     MessageDialog.Show(MessageDialog.MessageDialogType.Warning,
                         MessageBuilder.BuildMessage("steCaption_License_NotSupportedInDemoMode", "Not supported in DEMO mode."), string.Empty);

@@ -416,7 +416,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         
         // The static settings object holds this handler, so it keeps the module reachable for the
         // rest of the process.
-        CommonUtilities.Properties.Settings.Default.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(pathSettings_PropertyChanged);
+        Siemens.MelveTra.GC.CommonUtilities.Properties.Settings.Default.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(pathSettings_PropertyChanged);
 
         ReportingFeature.Initialize();
       }

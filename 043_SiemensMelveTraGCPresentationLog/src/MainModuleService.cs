@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                         var fromRemoteAnalyzer = true;
                         chromatogramLoaded = chromatogramService.LoadChromatogramFromAnalyzer(appId, streamId, detId, tileId,
                           cycleRuntime,
-                          bringToFront: fromRemoteAnalyzer);
+                          showChromTileWindow: fromRemoteAnalyzer);
                     }
                 }
                 else

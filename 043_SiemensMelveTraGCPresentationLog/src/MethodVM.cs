@@ -40,7 +40,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 if (app != null)
                 {
                     INavigationService navigationService =
-                                    CommonUtilities.UnityProvider.Container.Resolve<IMainPresenterService>().NavigationService;
+                                    UnityProvider.Container.Resolve<IMainPresenterService>().NavigationService;
                     // AppId 2 and MetId 5 give "CycleEvents|AppId=2|MetId=5".
                     string argument =
                         string.Format("CycleEvents|AppId={0}|MetId={1}", app.Id, gcMethod.Id);

@@ -22,7 +22,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public DelegateCommand DeleteCommand { get; private set; }
 
         public ProgramScheduleVM()
-            : base(uiCanExecuteDepends_on_SystemInfo: true)
+            : base(useOldBehaviour: true)
         {
             AddCommand = new DelegateCommand(
                 x =>

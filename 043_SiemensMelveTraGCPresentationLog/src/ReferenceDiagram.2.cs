@@ -13,6 +13,15 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
     public class ReferenceDiagramItem : HeaderedContentControl
     {
         /// <summary>
+        /// The kind of an item, told by its colour; the diagram puts each kind in its own column,
+        /// in this order (chromatogram, Modbus entry, result and its outputs, limit, alarm handler,
+        /// alarm program or output).
+        /// </summary>
+        public enum ItemColor { Red, MagentaLight, Gold, Green, OrangeLight, BlueLight }
+
+        internal static readonly Color[] itemColors = { Colors.LightCoral, Colors.Plum, Colors.Gold, Colors.LightGreen, Colors.NavajoWhite, Colors.LightBlue };
+
+        /// <summary>
         /// Shared default for every item that has no command assigned. Its CanExecute is always
         /// false, so a bound button stays disabled and executing it does nothing.
         /// </summary>
@@ -75,6 +84,15 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // Grid.
             item.SetPosition(x, y);
             Children.Add(item);
+            return item;
+        }
+        /// <summary>
+        /// Adds an item in the column of its colour, on the given row.
+        /// </summary>
+        public ReferenceDiagramItem AddItem(string header, string content, ReferenceDiagramItem.ItemColor color, int row = 0)
+        {
+            var item = AddItem(header, content, (int)color, row);
+            item.Background = new SolidColorBrush(ReferenceDiagramItem.itemColors[(int)color]);
             return item;
         }
         public void AddConnection(ReferenceDiagramItem source, ReferenceDiagramItem target)

@@ -69,7 +69,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
 
         public ResultOrderVM()
-            : base(commonBaseProperties: true)
+            : base(useOldBehaviour: true)
         {
             // Numbering starts at 1 unless the user changes it.
             _startValue = 1;

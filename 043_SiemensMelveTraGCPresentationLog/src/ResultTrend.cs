@@ -85,23 +85,23 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
             // X values are OLE Automation dates in local time, matching the xTime data type set in
             // the constructor.
-            SavedValues.XData = ResultData.Select(r => r.CycleRuntime.LocalTime.ToOADate()).ToList();
+            SavedValues.XData = ResultData.Select(r => (float)r.CycleRuntime.LocalTime.ToOADate()).ToList();
             // A result without a saved value is plotted as 0.
-            SavedValues.YData = ResultData.Select(r => r.SavedValue == null ?  0.0 : r.SavedValue.Value).ToList();
+            SavedValues.YData = ResultData.Select(r => r.SavedValue == null ?  0.0f : (float)r.SavedValue.Value).ToList();
 
             try
             {
                 // The X axis spans the requested range even where no results fall near its ends.
-                SavedValues.XDataMin = dtFrom.ToOADate();
-                SavedValues.XDataMax = dtTo.ToOADate();
+                SavedValues.XDataMin = (float)dtFrom.ToOADate();
+                SavedValues.XDataMax = (float)dtTo.ToOADate();
             }
             catch(Exception ex)
             {
                 var tt = OBJECT.CS3Trace(this);
                 tt.Error1(Msg => ex.Message, DtFrom => dtFrom, DtTo => dtTo);
                 
-                SavedValues.XDataMin = dtFrom.ToOADate();
-                SavedValues.XDataMax = dtTo.ToOADate();
+                SavedValues.XDataMin = (float)dtFrom.ToOADate();
+                SavedValues.XDataMax = (float)dtTo.ToOADate();
             }
 
             Chart.AutoScaleYAxis = true;

@@ -61,7 +61,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 if (app != null)
                 {
                     var navigationService =
-                        CommonUtilities.UnityProvider.Container.Resolve<IMainModuleService>();
+                        UnityProvider.Container.Resolve<IMainModuleService>();
                     if (navigationService != null)
                     {
                         navigationService.NavigateToApplicationResults(app.Id, gcStream.Id);

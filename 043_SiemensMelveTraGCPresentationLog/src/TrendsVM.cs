@@ -116,7 +116,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             TrendsVM t;
             try
             {
-                t = CommonUtilities.Serializer.Deserialize<TrendsVM>(trendVmConfigPath);
+                t = Serializer.Deserialize<TrendsVM>(trendVmConfigPath);
                 if (t == null ) return;
                 // Loaded trends are pointed at this instance, not at the deserialized copy.
                 t.Trends.ForEach(trendVM => trendVM.TrendsVM = this);
@@ -139,7 +139,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 return;
             // Only TrendVM entries are saved; the cycle view is never written.
             Trends = ViewModels.Where(vm => vm is TrendVM).Cast<TrendVM>().ToList();
-                CommonUtilities.Serializer.Serialize(this, trendVmConfigPath);
+                Serializer.Serialize(this, trendVmConfigPath);
         }
 
         [DataMemberAttribute]
