@@ -55,6 +55,81 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
       }
 
       /// <summary>
+      /// All charts start their plot area at the same left screen position (the largest one).
+      /// </summary>
+      public bool SynchronizeChartScreenLocationLeft { get; set; }
+
+      /// <summary>
+      /// Moving the X cursor in one chart moves it to the same screen position in the others.
+      /// </summary>
+      public bool SynchronizeChartCursorX { get; set; }
+
+      /// <summary>
+      /// Zooming or scrolling the X axis of one chart gives the others the same X range.
+      /// </summary>
+      public bool SynchronizeChartAxisX { get; set; }
+
+      /// <summary>
+      /// Only the last chart shows the X axis ticks and their labels.
+      /// </summary>
+      public bool ShowXAxisTicksAndLabelsOnlyOnLastChart { get; set; }
+
+      private bool _synchronizing;
+
+      private System.Collections.Generic.IEnumerable<Chart> Charts
+      {
+         get
+         {
+            foreach (Control ctrl in Grid.Controls)
+            {
+               ChartZoomView view = ctrl as ChartZoomView;
+               Chart chart = view != null ? view.ZoomChart : ctrl as Chart;
+               if (chart != null)
+                  yield return chart;
+            }
+         }
+      }
+
+      /// <summary>
+      /// Hands a change of one chart's left edge, X cursor or X range on to the other charts, as
+      /// the Synchronize properties ask.
+      /// </summary>
+      private void Chart_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+      {
+         Chart source = sender as Chart;
+         if (_synchronizing || source == null)
+            return;
+         _synchronizing = true;
+         try
+         {
+            if (SynchronizeChartScreenLocationLeft && e.PropertyName == "ScreenAxisLeft")
+            {
+               int left = Charts.Max(c => c.ScreenAxisLeft);
+               foreach (Chart chart in Charts)
+                  chart.ScreenAxisLeft = left;
+            }
+            else if (SynchronizeChartCursorX && e.PropertyName == "ScreenCursorX")
+            {
+               foreach (Chart chart in Charts.Where(c => c != source))
+                  chart.ScreenCursorX = source.ScreenCursorX;
+            }
+            else if (SynchronizeChartAxisX && e.PropertyName == "DataAxisRect")
+            {
+               FRect range = source.DataAxisRect;
+               foreach (Chart chart in Charts.Where(c => c != source))
+               {
+                  FRect own = chart.DataAxisRect;
+                  chart.DataAxisRect = new FRect(own.Top, range.Left, own.Bottom, range.Right);
+               }
+            }
+         }
+         finally
+         {
+            _synchronizing = false;
+         }
+      }
+
+      /// <summary>
       /// Shows only tiles whose chart Tag carries a detector id found in detIdList and hides every
       /// other tile, including charts with no Tag or a Tag of another type. An empty list hides all
       /// tiles. Layout is recomputed once, after all visibility changes.
@@ -175,7 +250,13 @@ namespace Siemens.MelveTra.GC.CompositeChartControl
                if (view != null)
                   chart.DoubleClick += Chart_DoubleClick;
 
+               chart.PropertyChanged += Chart_PropertyChanged;
                base.Add(control, updateLayout);
+               if (ShowXAxisTicksAndLabelsOnlyOnLastChart)
+               {
+                  foreach (Chart other in Charts)
+                     other.XAxisTickVisible = other == chart;
+               }
             }
          }
       }

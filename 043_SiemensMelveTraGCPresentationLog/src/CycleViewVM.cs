@@ -143,8 +143,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 if (app == null) return;
                 var newMethod = app.MethodList.AddNewMethod();
                 newMethod.ReadBinary(maxBin);
-                // Adds the User flag and keeps the flags already set.
-                newMethod.Source |= ObjectSource.User;
+                // Adds the Memory flag and keeps the flags already set.
+                newMethod.Source |= global::Common.ObjectSource.Memory;
                 // Produces, for example, "DL - <method name> - <log time>".
                 newMethod.Name = string.Format("DL - {0} - {1}", method.MethodName, methodTime);
                 newMethod.ApplicationId = SelectedCycle.ApplicationId;

@@ -86,7 +86,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                         // When the old position lies past the shrunken list, the current item
                         // falls back to the last entry. For example, with 5 items, current at 4
                         // and 2 removed, Count becomes 3 and the last item is chosen.
-                        if (posAfterRemoval > CollectionView.Count)
+                        if (posAfterRemoval > CollectionView.Cast<object>().Count())
                         {
                             CollectionView.MoveCurrentToLast();
                         }

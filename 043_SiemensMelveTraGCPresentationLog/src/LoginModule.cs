@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Xml.Serialization;
 using Microsoft.Practices.Composite.Modularity;
+using Siemens.MelveTra.Common.SwKeyDotNet;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;

@@ -26,7 +26,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             vm.AddHardwareEvent += (s, args) => {
                 AddHardwareItemDialog dlg = new AddHardwareItemDialog();
                 dlg.HardwareChannelTypeList = args.HardwareChannelTypes;
-                dlg.ShowDialog(this.GetParentWindow());
+                dlg.ShowDialog(UIUTIL.GetParentWindow(this));
                 args.Result = dlg.Data;
             };
         }

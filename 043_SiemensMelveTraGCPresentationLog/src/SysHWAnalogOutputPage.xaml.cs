@@ -81,7 +81,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     dlg.HardwareChannelTypeList = new List<HardwareChannelType>();
                     dlg.HardwareChannelTypeList.Add(HardwareChannelType.AO);
                     dlg.HardwareChannelTypeList.Add(HardwareChannelType.AOx);
-                    dlg.ShowDialog(this.GetParentWindow());
+                    dlg.ShowDialog(UIUTIL.GetParentWindow(this));
                     SystemHardwareIoData item = dlg.Data;
                     // A null result from the dialog adds nothing.
                     if (null != item)

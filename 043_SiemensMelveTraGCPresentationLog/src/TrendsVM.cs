@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.GC.Reporting;
 using System.Runtime.Serialization;
 using System.IO;
 using PL = Siemens.MelveTra.GC.PresentationLogic;
