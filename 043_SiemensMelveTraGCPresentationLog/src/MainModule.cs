@@ -224,7 +224,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                         toolsMenu,
                         ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.Formula)), StartFormulaEditorCommand);
 
-        extendedShell.MenuService.AddSeparator("{0}:200/---:110");
+        extendedShell.MenuService.AddSeparator(string.Format("{0}:200/---:110", toolsMenu));
 
         // Add the Diagnostics menu commands
         string dignosticsMenu = "steCaption_Menu_Diagnostics";
@@ -245,7 +245,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                         "steCaption_Menu_DiagnosticsDebugLog"),
           GetDebugLogCommand);
 
-        extendedShell.MenuService.AddSeparator("{0}:200/---:130");
+        extendedShell.MenuService.AddSeparator(string.Format("{0}:200/---:130", toolsMenu));
 
         MenuItem showDbFieldsMenu = extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:135",
