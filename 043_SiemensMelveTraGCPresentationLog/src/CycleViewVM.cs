@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Composite.Regions;
 using Unity;
-using Siemens.MelveTra.GC.Common;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.CustomControl;
 using Siemens.MelveTra.GC.GcModel;
@@ -12,13 +11,11 @@ using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
-using Ex = Siemens.MelveTra.GC.CommonUtilities.Extensions;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System.Reactive.Linq;
 
-using CompositeChartControl;
 using System.Reactive;
-using Siemens.MelveTra.GC.BL.Upgrade;
+using ChromData = Siemens.MelveTra.GC.PresentationLogic.CommonUtilities.ChromData;
 
 
 namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
@@ -146,8 +143,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 if (app == null) return;
                 var newMethod = app.MethodList.AddNewMethod();
                 newMethod.ReadBinary(maxBin);
-                // Adds the User flag and keeps the flags already set.
-                newMethod.Source |= ObjectSource.User;
+                // Adds the Memory flag and keeps the flags already set.
+                newMethod.Source |= global::Common.ObjectSource.Memory;
                 // Produces, for example, "DL - <method name> - <log time>".
                 newMethod.Name = string.Format("DL - {0} - {1}", method.MethodName, methodTime);
                 newMethod.ApplicationId = SelectedCycle.ApplicationId;
@@ -402,7 +399,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 if (SelectedCycle == null || SelectedCycle.Chromatograms.Count == 0)
                 {
                     this.CS3Trace().Debug(Msg => "SelectedCycle is null", Chrom => chromData == null);
-                    var chromSrvc = Common.ServiceManager.GetChromatogramService();
+                    var chromSrvc = global::Common.ServiceManager.GetChromatogramService();
                     ChromatogramsVisible = Visibility.Hidden;
                     return;
                 }
@@ -478,7 +475,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // Null channel ids are dropped and duplicates removed.
             var channelIds = channels.Where(id => id != null).Cast<int>().Distinct();
 
-            var chSrv = Common.ServiceManager.GetChromatogramService();
+            var chSrv = global::Common.ServiceManager.GetChromatogramService();
             if (chromData != null)
                 chSrv.LoadChromatograms(appId, chromData);
 
@@ -488,7 +485,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if (region != null)
             {
                 var ids = channelIds.ToList();
-                chSrv.ShowAllChromatograms(ChromatogramRegion, appId, ids, stackedLayout: true);
+                chSrv.ShowAllChromatograms(ChromatogramRegion, appId, ids, show: true);
             }
             tr.Info(Channels => Ex.join(channelIds, ", "));
         }

@@ -4,27 +4,16 @@ using System.Collections.Generic;
 using System.Reactive.Subjects;
 using System.Linq;
 using System.Windows;
-using Siemens.MelveTra.GC.Common.DataAccess.EntityIdTranslation;
 using CT = Siemens.MelveTra.GC.CommonUtilities;
-using com = Siemens.MelveTra.GC.Common;
-using Siemens.MelveTra.GC.Common.Exceptions;
-using Siemens.MelveTra.GC.BusinessLogic.Dao;
-using Siemens.MelveTra.GC.BusinessLogic.Upgrade;
-using Siemens.MelveTra.GC.BusinessLogic.ModelInterop;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
-using Siemens.MelveTra.GC.CommonUtilities.ValidatableObject;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 
-using Siemens.MelveTra.GC.Common.Logging;
 using Microsoft.Practices.Composite.Presentation.Commands;
 
 using Xceed.Wpf.DataGrid;
 
-using log = Siemens.MelveTra.GC.Common.Logging.EventLogger;
 
 using Siemens.MelveTra.GC.Model;
-using Siemens.MelveTra.GC.Common.DataAccess;
-using Siemens.MelveTra.GC.Common.DataAccess.DbAdaptors;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 
 using HsType = Siemens.MelveTra.GC.PresentationLogic.UserControls.SystemHardwareIoTypeEnum;
@@ -97,7 +86,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                         // When the old position lies past the shrunken list, the current item
                         // falls back to the last entry. For example, with 5 items, current at 4
                         // and 2 removed, Count becomes 3 and the last item is chosen.
-                        if (posAfterRemoval > CollectionView.Count)
+                        if (posAfterRemoval > CollectionView.Cast<object>().Count())
                         {
                             CollectionView.MoveCurrentToLast();
                         }
@@ -275,34 +264,34 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             GcHostSetting currentItem = this.Current;
             if (currentItem != null)
             {
-                // AdhOptichrom and AfsAnalogix show both the analyzer and the address. ExternalTag
+                // Modbus and ModbusFreeform show both the analyzer and the address. ExternalResults
                 // shows only the analyzer.
-                if ((currentItem.Type == HostType.AdhOptichrom) ||
-                    (currentItem.Type == HostType.AfsAnalogix) ||
-                    (currentItem.Type == HostType.ExternalTag))
+                if ((currentItem.Type == HostType.Modbus) ||
+                    (currentItem.Type == HostType.ModbusFreeform) ||
+                    (currentItem.Type == HostType.ExternalResults))
                 {
                     IsAnalyzerVisible = true;
                 }
 
-                // InternalDummyModule matches none of these groups, so it shows no optional
+                // HCI_ResultsOnly matches none of these groups, so it shows no optional
                 // fields.
-                if ((currentItem.Type == HostType.InternalCanModule) ||
-                    (currentItem.Type == HostType.RemoteSneNode))
+                if ((currentItem.Type == HostType.HCI_H) ||
+                    (currentItem.Type == HostType.HCI_C04))
                 {
                     IsScaleFactorVisible = true;
                 }
 
-                if ((currentItem.Type == HostType.AdhOptichrom) ||
-                    (currentItem.Type == HostType.AfsAnalogix))
+                if ((currentItem.Type == HostType.Modbus) ||
+                    (currentItem.Type == HostType.ModbusFreeform))
                 {
                     IsAddressVisible = true;
                 }
 
-                if ((currentItem.Type == HostType.RemoteCanNode) ||
-                    (currentItem.Type == HostType.RemoteSneNode) ||
-                    (currentItem.Type == HostType.InternalCanModule) ||
-                    (currentItem.Type == HostType.InternalSneModule) ||
-                    (currentItem.Type == HostType.FastOptichrom))
+                if ((currentItem.Type == HostType.HCI_C01) ||
+                    (currentItem.Type == HostType.HCI_C04) ||
+                    (currentItem.Type == HostType.HCI_H) ||
+                    (currentItem.Type == HostType.HCI_A) ||
+                    (currentItem.Type == HostType.HCI_A_CycleLengthAsLastResult))
                 {
                     IsLoopAndUnitVisible = true;
                 }
@@ -318,14 +307,14 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // than a changed copy of the old list.
             var availableTypes = new List<HostType>();
 
-            availableTypes.Add(HostType.RemoteCanNode);
-            availableTypes.Add(HostType.RemoteSneNode);
-            availableTypes.Add(HostType.InternalCanModule);
-            availableTypes.Add(HostType.InternalSneModule);
-            availableTypes.Add(HostType.InternalDummyModule);
-            availableTypes.Add(HostType.AdhOptichrom);
-            availableTypes.Add(HostType.AfsAnalogix);
-            availableTypes.Add(HostType.FastOptichrom);
+            availableTypes.Add(HostType.HCI_C01);
+            availableTypes.Add(HostType.HCI_C04);
+            availableTypes.Add(HostType.HCI_H);
+            availableTypes.Add(HostType.HCI_A);
+            availableTypes.Add(HostType.HCI_ResultsOnly);
+            availableTypes.Add(HostType.Modbus);
+            availableTypes.Add(HostType.ModbusFreeform);
+            availableTypes.Add(HostType.HCI_A_CycleLengthAsLastResult);
 
             // The capability is read from the shared window context, not from this view model's
             // CurrentAnalyzer.
@@ -333,9 +322,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if ((context.CurrentAnalyzer != null) && 
                 (context.CurrentAnalyzer.Capabilities.Capabilities.SupportsHostTypeItemExternalResults))
             {
-                // ExternalTag is offered only when the current analyzer supports external results.
+                // ExternalResults is offered only when the current analyzer supports external results.
                 // Otherwise only the eight fixed types are offered.
-                availableTypes.Add(HostType.ExternalTag);
+                availableTypes.Add(HostType.ExternalResults);
             }
             AvailableTypes = availableTypes;
         }

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Xml.Serialization;
 using Microsoft.Practices.Composite.Modularity;
+using Siemens.MelveTra.Common.SwKeyDotNet;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
@@ -74,7 +75,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
                 // Validation runs first so a malformed address is reported as such; without a
                 // passed software key only local addresses may be connected.
-                if (SwKeyTest.SwKeyPassed == false && !analyzerAddress.IsLocalhostAddress())
+                if (SwKeyTest.SwKeyPassed == false && !IpAddressHelper.IsLocalhostAddress(analyzerAddress))
                 {
                     MessageDialog.Show(MessageDialog.MessageDialogType.Warning,
                         MessageBuilder.BuildMessage("steCaption_License_NotSupportedInDemoMode", "Not supported in DEMO mode."), string.Empty);

@@ -224,7 +224,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                         toolsMenu,
                         ExternalExecutables.GetLabelForStartingExecutable(LaunchProgramType.Formula)), StartFormulaEditorCommand);
 
-        extendedShell.MenuService.AddSeparator("{0}:200/---:110");
+        extendedShell.MenuService.AddSeparator(string.Format("{0}:200/---:110", toolsMenu));
 
         // Add the Diagnostics menu commands
         string dignosticsMenu = "steCaption_Menu_Diagnostics";
@@ -245,7 +245,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                         "steCaption_Menu_DiagnosticsDebugLog"),
           GetDebugLogCommand);
 
-        extendedShell.MenuService.AddSeparator("{0}:200/---:130");
+        extendedShell.MenuService.AddSeparator(string.Format("{0}:200/---:130", toolsMenu));
 
         MenuItem showDbFieldsMenu = extendedShell.MenuService.AddMenu(
           string.Format("{0}:200/{1}:135",
@@ -416,7 +416,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         
         // The static settings object holds this handler, so it keeps the module reachable for the
         // rest of the process.
-        CommonUtilities.Properties.Settings.Default.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(pathSettings_PropertyChanged);
+        Siemens.MelveTra.GC.CommonUtilities.Properties.Settings.Default.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(pathSettings_PropertyChanged);
 
         ReportingFeature.Initialize();
       }
@@ -915,9 +915,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
               // an unset one, gets the insufficient-rights message instead of a launch.
               switch (WindowContext.Instance.AuthorizedRole)
               {
-                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.ChemStationOperator:
-                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.Administrator:
-                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.ExpertGarlic:
+                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.MaintainRole:
+                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.SuperRole:
+                case Siemens.MelveTra.GC.BusinessLogic.Interfaces.AuthorizationRoles.ConfigureRole:
                   sufficientRole = true;
                   break;
               }

@@ -5,11 +5,10 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Siemens.MelveTra.GC.CommonUtilities;
-using Siemens.MelveTra.GC.CommonUtilities.Interfaces;
-using Siemens.MelveTra.GC.GcBL.PermissionMgmt;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.Chart;
@@ -314,7 +313,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // This gives a name such as StatMon_<analyzer>_<result>_<timestamp>. It is made valid
             // as a file name before ".csv" and the analyzer folder are added, so only the name
             // part is sanitized.
-            string result = string.Format("StatMon_{0}_{1}_{2}", analyzer, dataType, TextHelper.GetIsoDateTimeString(DateTime.Now, IsoDateTimeFormatType.FilePath));
+            string result = string.Format("StatMon_{0}_{1}_{2}", analyzer, dataType, TextHelper.GetIsoDateTimeString(DateTime.Now, IsoDateTimeFormatType.InclusiveSeconds));
             result = FileHelper.EnsureValidFileName(result);
             string fileName = FileHelper.BuildPath(folder, string.Format("{0}.csv", result));
             return fileName;

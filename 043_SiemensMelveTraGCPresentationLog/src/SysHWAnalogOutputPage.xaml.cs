@@ -80,8 +80,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     AddHardwareItemDialog dlg = new AddHardwareItemDialog();
                     dlg.HardwareChannelTypeList = new List<HardwareChannelType>();
                     dlg.HardwareChannelTypeList.Add(HardwareChannelType.AO);
-                    dlg.HardwareChannelTypeList.Add(HardwareChannelType.VIRTUAL);
-                    dlg.ShowDialog(this.GetParentWindow());
+                    dlg.HardwareChannelTypeList.Add(HardwareChannelType.AOx);
+                    dlg.ShowDialog(UIUTIL.GetParentWindow(this));
                     SystemHardwareIoData item = dlg.Data;
                     // A null result from the dialog adds nothing.
                     if (null != item)
