@@ -36,7 +36,7 @@ namespace Siemens.Analyzer.GC.HMI
         public override void Update()
         {
             ShowAllTexts(false);
-            if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.CurrentTable)
+            if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
             {
                 SetTopText1(1);
                 ShowTopText1(true);
@@ -56,7 +56,7 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if (_appai.Rows.Count > 0)
                 {
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.CurrentTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         ShowEnableKey(HMIForm.TableDataGrid.CurrentTableRowIndex);
                         if (showid)
@@ -107,7 +107,7 @@ namespace Siemens.Analyzer.GC.HMI
                 }
                 if (dvio.Count > 0)
                 {
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.CurrentTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                         ShowEnableKey(HMIForm.TableDataGrid.CurrentTableRowIndex);
                     else
                         ShowLimitKey(HMIForm.TableDataGrid.CurrentTableRowIndex);
@@ -459,7 +459,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             // The enable key is shown only in table view; its caption (244/245) follows the row's
             // enable state, with null treated as false.
-            if ((rowIndex > -1) && (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.CurrentTable))
+            if ((rowIndex > -1) && (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table))
             {
                 DataRow row = dvio[rowIndex].Row;
                 bool b = false;

@@ -69,7 +69,7 @@ namespace Siemens.Analyzer.GC.HMI
                     ShowSpecialKeys(HMIForm.TableDataGrid.CurrentRowIndex);
 
                     // Function keys are enabled only above read-only access.
-                    if (HMIForm.ScreenAccessLevel > AccessLevel.Readonly)
+                    if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Public)
                     {
                         EnableAllFunctionKeys(true);
                     }

@@ -617,7 +617,7 @@ namespace Siemens.Analyzer.GC.HMI
                     state = (CalValState)dr["calval_status"];
                 }
 
-                if (state == CalValState.NoCalVal)
+                if (state == CalValState.Unknown)
                 {
                     calstatus = HMIForm.HMIText.GetScreenText(ScreenID.Common, 59);
                 }
@@ -656,7 +656,7 @@ namespace Siemens.Analyzer.GC.HMI
                     state = (CalValState)dr["calval_status"];
                 }
 
-                if (state == CalValState.NoCalVal)
+                if (state == CalValState.Unknown)
                 {
                     valstatus = HMIForm.HMIText.GetScreenText(ScreenID.Common, 59);
                 }

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Data;
-using Siemens.Automation.CommonUtilities;
-using Siemens.MelveTra.Logging;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.Interface;
-using Siemens.Automation.DataConversion;
 
 namespace Siemens.Analyzer.GC.HMI
 {

@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Siemens.MelveTra.Logging;
-using Siemens.Automation.DataConversion;
-using Siemens.Analyzer.FileLoader;
-using Siemens.MelveTra.GC.Logging;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.Interface;
 
 namespace Siemens.Analyzer.GC.HMI
 {

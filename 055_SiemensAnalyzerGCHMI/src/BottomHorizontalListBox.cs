@@ -133,6 +133,14 @@ namespace Siemens.Analyzer.GC.HMI
         }
 
         /// <summary>
+        /// Repaints the outputs with their present readback every tick while the list runs.
+        /// </summary>
+        private void _presstimer_Tick(object sender, System.EventArgs e)
+        {
+            Invalidate();
+        }
+
+        /// <summary>
         /// True once any view has been assigned.
         /// </summary>
         private bool IsConnected()

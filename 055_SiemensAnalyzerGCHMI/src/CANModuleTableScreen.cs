@@ -67,7 +67,7 @@ namespace Siemens.Analyzer.GC.HMI
             switch (key)
             {
                 case Keys.F3:
-                    if (HMIForm.TableDataGrid.ViewMode == DataGridViewMode.CellsView && !HMIForm.TableDataGrid.Editing)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !HMIForm.TableDataGrid.Editing)
                     {
                         if (_io_backup != null)
                         {
@@ -119,7 +119,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F4:
-                    if (HMIForm.TableDataGrid.ViewMode == DataGridViewMode.CellsView && !HMIForm.TableDataGrid.Editing)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !HMIForm.TableDataGrid.Editing)
                     {
                         // Clearing or resetting is offered only for a row with a node number above
                         // 0.
@@ -153,7 +153,7 @@ namespace Siemens.Analyzer.GC.HMI
                 case Keys.Decimal:
                 case Keys.Delete:   //the same key as "." on keyboard
                     // Find row of CAN module
-                    if (HMIForm.TableDataGrid.ViewMode == DataGridViewMode.CellsView && !HMIForm.TableDataGrid.Editing &&
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !HMIForm.TableDataGrid.Editing &&
                         int.Parse(HMIForm.TableDataGrid.CurrentDataRow["node"].ToString()) > 0)
                     {
                         // An empty or non-numeric entry makes int.Parse throw; the catch leaves

@@ -212,8 +212,8 @@ namespace Siemens.Analyzer.GC.HMI
                         valstate = int.Parse(HMIForm.HMITables.CurrentApplicationRow["val_status"].ToString());
                     }
                     // check if calibrate/validate run in progress, i.e. CalModeRun
-                    if (((SequenceType)_currentSequenceRow["type"] == SequenceType.Calibrate && calstate == (int)CalValState.Run) ||
-                        ((SequenceType)_currentSequenceRow["type"] == SequenceType.Validate && valstate == (int)CalValState.Run))
+                    if (((SequenceType)_currentSequenceRow["type"] == SequenceType.Calibrate && calstate == (int)CalValState.Wait) ||
+                        ((SequenceType)_currentSequenceRow["type"] == SequenceType.Validate && valstate == (int)CalValState.Wait))
                     {
                         // During a run, F4 is offered only for manual runs. An automatic run gets
                         // Stop alone.
@@ -221,7 +221,7 @@ namespace Siemens.Analyzer.GC.HMI
                         {
                             // A mode above Idle means analysis is running, so F4 holds. At Idle or
                             // below, F4 resumes.
-                            if ((int)HMIForm.HMITables.CurrentApplicationRow["mode"] > (int)ApplicationMode.Idle)
+                            if ((int)HMIForm.HMITables.CurrentApplicationRow["mode"] > (int)ApplicationMode.Hold)
                             {
                                 SetFunctionKeyText(System.Windows.Forms.Keys.F4, ScreenID.Common, (int)CommonText.Hold);
                                 TagFunctionKey(System.Windows.Forms.Keys.F4, FunctionKeyTags.Hold);
@@ -260,12 +260,12 @@ namespace Siemens.Analyzer.GC.HMI
                         ShowFunctionKey8(true);
                     }
                     else
-                    if (valstate != (int)CalValState.Startup && 
-                        calstate != (int)CalValState.Startup &&
+                    if (valstate != (int)CalValState.Reset && 
+                        calstate != (int)CalValState.Reset &&
                         HMIForm.HMITables.CurrentApplicationRow.IsNull("curr_seq") == false &&
                         (int)HMIForm.HMITables.CurrentApplicationRow["curr_seq"] == (int)_currentSequenceRow["id"] &&
-                        valstate != (int)CalValState.Clear &&
-                        calstate != (int)CalValState.Clear)
+                        valstate != (int)CalValState.Unknown &&
+                        calstate != (int)CalValState.Unknown)
                     {
                         // Not running, but this sequence is the application's curr_seq and neither
                         // state is Startup or Clear. Only Stop is offered, so a second start
@@ -286,10 +286,10 @@ namespace Siemens.Analyzer.GC.HMI
                         // Startup. This holds even when curr_seq differs from next_seq.
                         if (dbversion == 5.2f && tversion > 17.00f || dbversion > 5.2f) // allow validation mixed seq with val files and calibration unknowns
                         {
-                            if (valstate != (int)CalValState.Run &&
-                                calstate != (int)CalValState.Run &&
-                                valstate != (int)CalValState.Startup &&
-                                calstate != (int)CalValState.Startup)
+                            if (valstate != (int)CalValState.Wait &&
+                                calstate != (int)CalValState.Wait &&
+                                valstate != (int)CalValState.Reset &&
+                                calstate != (int)CalValState.Reset)
                             {
                                 if (HMIForm.HMITables.CurrentApplicationRow.IsNull("autocal") == false && (bool)HMIForm.HMITables.CurrentApplicationRow["autocal"] == true)
                                 {
@@ -299,7 +299,7 @@ namespace Siemens.Analyzer.GC.HMI
                                 }
                                 // Manual start needs access above Connect. Auto start needs only
                                 // autocal to be true.
-                                if (HMIForm.ScreenAccessLevel > UIAccessLevel.Connect)
+                                if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Public)
                                 {
                                     SetFunctionKeyText(System.Windows.Forms.Keys.F5, (int)CalibrationValidationText.StartManualSeqText);
                                     TagFunctionKey(System.Windows.Forms.Keys.F5, FunctionKeyTags.StartManual);
@@ -317,7 +317,7 @@ namespace Siemens.Analyzer.GC.HMI
                         // checked here.
                         if ((dbversion == 5.2f && tversion <= 17.00f) || (dbversion < 5.2f))
                         {
-                            if (valstate != (int)CalValState.Run && calstate != (int)CalValState.Run &&
+                            if (valstate != (int)CalValState.Wait && calstate != (int)CalValState.Wait &&
                                 (int)HMIForm.HMITables.CurrentApplicationRow["curr_seq"] == (int)HMIForm.HMITables.CurrentApplicationRow["next_seq"])
                             {
                                 if (HMIForm.HMITables.CurrentApplicationRow.IsNull("autocal") == false && (bool)HMIForm.HMITables.CurrentApplicationRow["autocal"] == true)
@@ -326,7 +326,7 @@ namespace Siemens.Analyzer.GC.HMI
                                     TagFunctionKey(System.Windows.Forms.Keys.F4, FunctionKeyTags.StartAuto);
                                     ShowFunctionKey4(true);
                                 }
-                                if (HMIForm.ScreenAccessLevel > UIAccessLevel.Connect)
+                                if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Public)
                                 {
                                     SetFunctionKeyText(System.Windows.Forms.Keys.F5, (int)CalibrationValidationText.StartManualSeqText);
                                     TagFunctionKey(System.Windows.Forms.Keys.F5, FunctionKeyTags.StartManual);
@@ -345,7 +345,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
 
                     // F6 and F7 depend only on access level and sequence type, not on run state.
-                    if (HMIForm.ScreenAccessLevel > UIAccessLevel.Connect)
+                    if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Public)
                     {
                         if ((SequenceType)_currentSequenceRow["type"] == SequenceType.Calibrate)
                         {
@@ -632,7 +632,7 @@ namespace Siemens.Analyzer.GC.HMI
         private void DoHold()
         {
             // Hold sets the mode to Idle, and DoRun sets it back to Run.
-            string sStatement = "update application set mode=" + ((int)ApplicationMode.Idle).ToString() + " where application_id = " + HMIForm.CurrentApplicationID;
+            string sStatement = "update application set mode=" + ((int)ApplicationMode.Hold).ToString() + " where application_id = " + HMIForm.CurrentApplicationID;
             HMIForm.ExecuteSQL(sStatement);
         }
         /// <summary>
@@ -866,7 +866,7 @@ namespace Siemens.Analyzer.GC.HMI
 
             // The mode is moved to Run only from Idle or ReprocessHold. Any other mode is left as
             // it is.
-            if ((int)HMIForm.HMITables.CurrentApplicationRow["mode"] == (int)ApplicationMode.Idle ||
+            if ((int)HMIForm.HMITables.CurrentApplicationRow["mode"] == (int)ApplicationMode.Hold ||
                 (ApplicationMode)HMIForm.HMITables.CurrentApplicationRow["mode"] == ApplicationMode.ReprocessHold)
             {
                 // start analysis
@@ -904,7 +904,7 @@ namespace Siemens.Analyzer.GC.HMI
                 HMIForm.ExecuteSQL(sStatement);
             }
 
-            if ((int)HMIForm.HMITables.CurrentApplicationRow["mode"] == (int)ApplicationMode.Idle ||
+            if ((int)HMIForm.HMITables.CurrentApplicationRow["mode"] == (int)ApplicationMode.Hold ||
                 (ApplicationMode)HMIForm.HMITables.CurrentApplicationRow["mode"] == ApplicationMode.ReprocessHold)
             {
                 // start analysis
@@ -1336,7 +1336,7 @@ namespace Siemens.Analyzer.GC.HMI
                         }
                         switch (cvstatus)
                         {
-                            case CalValState.Clear:
+                            case CalValState.Unknown:
                                 {
                                     state = HMIForm.HMIText.GetScreenText(ScreenID.Common, 60);
                                 }
@@ -1389,7 +1389,7 @@ namespace Siemens.Analyzer.GC.HMI
                         }
                         switch (cvstatus)
                         {
-                            case CalValState.Clear:
+                            case CalValState.Unknown:
                                 {
                                     state = HMIForm.HMIText.GetScreenText(ScreenID.Common, 60);
                                 }

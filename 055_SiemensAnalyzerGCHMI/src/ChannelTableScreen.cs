@@ -160,7 +160,7 @@ namespace Siemens.Analyzer.GC.HMI
         protected override void OnSelectionChanged(object sender, HMIDataGrid.SelectionChangedEventArgs e)
         {
             if (!_ignoreSelectionChange)
-                if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.Mode.TABLE)
+                if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                 {
                     if (_channel != null && _channel.Rows.Count > 0)
                     {
@@ -174,7 +174,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             // Only enable changes refresh the keys here. After an apply_baseline change, the F5
             // branch in ProcessKey calls ShowEnableKeys itself.
-            if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.Mode.TABLE)
+            if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                 if (e.Column.ColumnName == "enable")
                     ShowEnableKeys(HMIForm.TableDataGrid.CurrentDataRow);
         }
@@ -202,7 +202,7 @@ namespace Siemens.Analyzer.GC.HMI
 
                     break;
                 case Keys.F4:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.Mode.TABLE
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table
                                 && HMIForm.TableDataGrid.Editing == false)
                     {
                         _frmHMI._editBox.SetupTitle(" ");
@@ -228,7 +228,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F5: // apply baseline
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.Mode.TABLE
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table
                                 && HMIForm.TableDataGrid.Editing == false)
                     {
                         DataRow currentRow = HMIForm.TableDataGrid.CurrentDataRow;
@@ -242,7 +242,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                 break;
                 case Keys.F6: // injection lag and cycle length
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.Mode.TABLE
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table
                                 && HMIForm.TableDataGrid.Editing == false)
                     {
                         _frmHMI._editBox.SetupTitle("  ");

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Siemens.Analyzer.GC.DAL;
 
 namespace Siemens.Analyzer.GC.HMI
 {
@@ -40,7 +41,7 @@ namespace Siemens.Analyzer.GC.HMI
             AddMenu(Schema.HMIText.Id.WRITE_TO_FLASH);  // 18
 
             // Screen button 3 gets a double-click handler only at service access or higher.
-            if (_frmHMI.ScreenAccessLevel >= Siemens.Analyzer.GC.DAL.Users.UserAccessLevel.ServiceAccess)
+            if (_frmHMI.ScreenAccessLevel >= HMIAccessLevel.Super)
             {
                 ((Control)HMIForm._screenbtn3).DoubleClick -= new EventHandler(_screenbtn3_DoubleClick);
                 ((Control)HMIForm._screenbtn3).DoubleClick += new EventHandler(_screenbtn3_DoubleClick);
@@ -56,7 +57,7 @@ namespace Siemens.Analyzer.GC.HMI
         private void _screenbtn3_DoubleClick(object sender, EventArgs e)
         {
             // hidden menu 
-            if (_frmHMI.ScreenAccessLevel >= Siemens.Analyzer.GC.DAL.Users.UserAccessLevel.ServiceAccess)
+            if (_frmHMI.ScreenAccessLevel >= HMIAccessLevel.Super)
             {
                 HMIForm.ChangeUIState(UIState.Hidden);
             }
@@ -65,7 +66,7 @@ namespace Siemens.Analyzer.GC.HMI
         private void _screenbtn3_DoubleClick(object sender, MouseEventArgs e)
         {
             // hidden menu 
-            if (_frmHMI.ScreenAccessLevel >= Siemens.Analyzer.GC.DAL.Users.UserAccessLevel.ServiceAccess)
+            if (_frmHMI.ScreenAccessLevel >= HMIAccessLevel.Super)
             {
                 HMIForm.ChangeUIState(UIState.Hidden);
             }

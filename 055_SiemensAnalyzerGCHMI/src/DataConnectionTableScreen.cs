@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 
-using Siemens.MelveTra.GC.LogCF;
 using Siemens.MelveTra.GC.DbAccess;
 
 namespace Siemens.Analyzer.GC.HMI

@@ -129,7 +129,7 @@ namespace Siemens.Analyzer.GC.HMI
             // Function keys beyond the base set appear only when the detector table has rows.
             if (_app_detector != null && _app_detector.Rows.Count > 0)
             {
-                if (HMIForm.TableDataGrid.ViewMode == Enums.TableDataGridViewMode.CellByCell)
+                if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                 {
                     SetFunctionKeyText(Keys.F3, 13);    // Set Balance
                     ShowFunctionKey3(true);
@@ -141,7 +141,7 @@ namespace Siemens.Analyzer.GC.HMI
                     ShowFunctionKey2(true);
                     // Above operator level F2 and F7 stay visible. Operators lose the realtime
                     // buffer and info keys, and F8 is hidden at every level.
-                    if (HMIForm.ScreenAccessLevel > ScreenAccessLevel.Operator)
+                    if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Operate)
                     {
                         ShowFunctionKey8(false);
                         ShowFunctionKey2(true);
@@ -224,7 +224,7 @@ namespace Siemens.Analyzer.GC.HMI
                 case (Keys.F4): // Ignite
                     if (!HMIForm.TableDataGrid.Editing)
                     {
-                        if (HMIForm.TableDataGrid.ViewMode == Enums.TableDataGridViewMode.CellByCell)
+                        if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                         {
                             DoIgnite();
                         }
@@ -235,7 +235,7 @@ namespace Siemens.Analyzer.GC.HMI
                 // Otherwise result stays false and the base class gets the key.
                 case (Keys.Right):
                 case (Keys.F6):   // Realtime chromatograms
-                    if (HMIForm._btnF6.Visible == true && HMIForm.TableDataGrid.ViewMode == Enums.TableDataGridViewMode.CellByCell)
+                    if (HMIForm._btnF6.Visible == true && HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         DataRow row = HMIForm.TableDataGrid.CurrentDataRow;
                         HMIForm.CurrentApplicationID = (int)HMIForm.TableDataGrid.CurrentDataRow["application_id"];
@@ -309,7 +309,7 @@ namespace Siemens.Analyzer.GC.HMI
             columnStyles.Add(new ColumnStyle("", HMIForm.HMIText.GetScreenText(_screenID, 25), "dobalancelimit", 50*v, HMIEditType.Integer, true));
             // The balance signal column is built only above operator level, so operators never get
             // the column.
-            if (HMIForm.ScreenAccessLevel > ScreenAccessLevel.Operator)
+            if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Operate)
                 columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 26), HMIForm.HMIText.GetScreenText(_screenID, 26), "balance_sig", 50*v, HMIEditType.NotEditable, true, new ColumnStyle.CellTextDelegate(GetBalanceForTableView)));
             columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID,29), "", "info", 50*v, HMIEditType.NotEditable, true, new ColumnStyle.CellTextDelegate(GetInfoForTableView)));
             columnStyles.Add(new ColumnStyle("",HMIForm.HMIText.GetScreenText(_screenID,44), "flame", 70*v, HMIEditType.NotEditable, true, new ColumnStyle.CellTextDelegate(GetFlameForTableView)));
@@ -899,7 +899,7 @@ namespace Siemens.Analyzer.GC.HMI
             // The table name check keeps F4 untouched when the grid's current row belongs to
             // another table.
             if (!_ignoreSelectionChange &&
-                HMIForm.TableDataGrid.ViewMode == Enums.TableDataGridViewMode.CellByCell &&
+                HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table &&
                 currentRow != null && currentRow.Table.TableName == "app_detector")
             {
                 bool hasflame = false;

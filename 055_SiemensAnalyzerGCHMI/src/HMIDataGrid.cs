@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Siemens.Analyzer.GC.HMI;
-using DbFileLoader;
 
 
 namespace Siemens.Analyzer.GC.HMI

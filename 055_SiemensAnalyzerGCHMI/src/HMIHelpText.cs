@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Neo.ApplicationFramework;
 
 namespace Siemens.Analyzer.GC.HMI
 {

@@ -4,10 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Siemens.MelveTra.GC.LogCF;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.Analyzer.GC.DBFileLoader;
-using Siemens.Analyzer.GC.RealtimeChromControl;
 using System.Xml.Linq;
 
 namespace Siemens.Analyzer.GC.HMI

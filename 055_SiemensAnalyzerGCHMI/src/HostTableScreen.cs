@@ -3,7 +3,6 @@ using System.Data;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Siemens.Analyzer.GC.RealtimeChromControl;
 
 namespace Siemens.Analyzer.GC.HMI
 {
@@ -50,7 +49,7 @@ namespace Siemens.Analyzer.GC.HMI
 
             // Unlike the printer screen, F7 is shown in table view even when there are no host
             // rows.
-            if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.TableView)
+            if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
             {
                 SetFunctionKeyText(Keys.F7, ScreenID.Common, 26);
                 ShowFunctionKey7(true);

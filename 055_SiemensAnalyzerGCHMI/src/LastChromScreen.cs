@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Crownjewelsoftware.DataAccess.Client;
-using CompositeChartLibrary;
 using System.Data;
 using System.Collections.Generic;
 

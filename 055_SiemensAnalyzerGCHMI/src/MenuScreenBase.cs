@@ -154,7 +154,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             if (e.Column.ColumnName == "flash_status")
             {
-                if ((((Siemens.Analyzer.GC.DAL.Schema.system_info.FlashStatus)e.Row["flash_status"]) == Siemens.Analyzer.GC.DAL.Schema.system_info.FlashStatus.Complete) || (((Siemens.Analyzer.GC.DAL.Schema.system_info.FlashStatus)e.Row["flash_status"]) == Siemens.Analyzer.GC.DAL.Schema.system_info.FlashStatus.Inactive))
+                if ((((FlashStatus)e.Row["flash_status"]) == FlashStatus.Complete) || (((FlashStatus)e.Row["flash_status"]) == FlashStatus.Unknown))
                 {
                     HMIForm.HMITables.system_info.ColumnChanged -= new DataColumnChangeEventHandler(OnFlashComplete);
                     HMIForm._messageBox.ButtonEnableDelay = 0;

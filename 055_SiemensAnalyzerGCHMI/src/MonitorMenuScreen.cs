@@ -8,6 +8,15 @@ namespace Siemens.Analyzer.GC.HMI
 	/// </summary>
 	class MonitorMenuScreen : MenuScreenBase
 	{
+		// Text numbers of the menu items (MainMenuScreen).
+		public const int MMENU_SELECTANALYZER = 19;
+		public const int MMENU_ALARMS = 20;
+		public const int MMENU_SEQUENCES = 21;
+		public const int MMENU_RTCD = 22;
+		public const int MMENU_RESULTS = 23;
+		public const int MMENU_VALIBRATIONS = 24;
+		public const int MMENU_CALIBRATIONS = 25;
+
 		/// <summary>
 		/// Keeps the previous menu selection: the index is stored under the full type name and
 		/// restored once Update has built the menus.

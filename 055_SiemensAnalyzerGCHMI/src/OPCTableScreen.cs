@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
-using Database;
 using Siemens.Analyzer.GC;
 
 namespace Siemens.Analyzer.GC.HMI
@@ -84,7 +83,7 @@ namespace Siemens.Analyzer.GC.HMI
 					}
 					break;
 				case Keys.F8:	// View Details (tableview) or Edit entry (detailsview)
-					if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.TableView)
+					if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
 					{	// table view - switch to details view
 						HMIForm.TableDataGrid.ViewMode = HMIDataGrid.DataViewMode.CurrentRowDetails;
 						Update();

@@ -5,7 +5,6 @@ using Siemens.Analyzer.GC.HMI;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using DbAccess;
 
 namespace Siemens.Analyzer.GC.HMI
 {

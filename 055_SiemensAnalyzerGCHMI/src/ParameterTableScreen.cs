@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Configuration;
 
 namespace Siemens.Analyzer.GC.HMI
 {
@@ -76,7 +75,7 @@ namespace Siemens.Analyzer.GC.HMI
         protected override void UpdateFunctionKeys()
         {
             base.UpdateFunctionKeys();
-            if (this.HMIForm.TableDataGrid.ViewMode == DataGridViewMode.Record && this._parameter != null && this._parameter.Rows.Count > 0)
+            if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && this._parameter != null && this._parameter.Rows.Count > 0)
             {
                 SetFunctionKeyText(Keys.F7, ScreenID.Common, 26);
                 ShowFunctionKey7(true);

@@ -368,7 +368,7 @@ namespace Siemens.Analyzer.GC.HMI
                 // Levels are zero-based in the table but shown one-based.
                 int levelindex = ((int)row["level"]) + 1;
 
-                if( (int)((CalibrationRefType)row["ref_type"])  == (int)CalibrationRefType.Component )
+                if( (int)((CalibrationRefType)row["ref_type"])  == (int)CalibrationRefType.Peak )
                 {
                     object[] mykey = new object[5];
                     mykey[0] = (int)row["application_id"];

@@ -454,7 +454,7 @@ namespace Siemens.Analyzer.GC.HMI
 				// at level 0 is shown as "Name(P3/2/1)".
 				deviceLevel = (int)drow["level"]+1;
 
-				if ((int)drow["ref_type"]==(int)CalibrationRefType.PEAK)
+				if ((int)drow["ref_type"]==(int)CalibrationRefType.Peak)
 				{
 					//peak
 					Object[] pkey = new Object[] {(int)drow["application_id"],
@@ -581,7 +581,7 @@ namespace Siemens.Analyzer.GC.HMI
 			string result = "";
 			double rf=0;
 
-			if ((int)drow["ref_type"]==(int)CalibrationRefType.PEAK)
+			if ((int)drow["ref_type"]==(int)CalibrationRefType.Peak)
 			{
 				Object[] pkey = new Object[] {(int)drow["application_id"],
 											  (int)drow["method_id"],
@@ -625,7 +625,7 @@ namespace Siemens.Analyzer.GC.HMI
 			string result = "0.0";
 			double rf=0;
 
-			if ((int)drow["ref_type"]==(int)CalibrationRefType.PEAK)
+			if ((int)drow["ref_type"]==(int)CalibrationRefType.Peak)
 			{
 				Object[] pkey = new Object[] {(int)drow["application_id"],
 												(int)drow["method_id"],
@@ -667,7 +667,7 @@ namespace Siemens.Analyzer.GC.HMI
 
 			double rf=0.0;
 
-			if ((int)drow["ref_type"]==(int)CalibrationRefType.PEAK)
+			if ((int)drow["ref_type"]==(int)CalibrationRefType.Peak)
 			{
 				Object[] pkey = new Object[] {(int)drow["application_id"],
 												(int)drow["method_id"],
@@ -726,7 +726,7 @@ namespace Siemens.Analyzer.GC.HMI
 			// do not show change if user has manually entered RF
 			bool rf=false;
 
-			if ((int)drow["ref_type"]==(int)CalibrationRefType.PEAK)
+			if ((int)drow["ref_type"]==(int)CalibrationRefType.Peak)
 			{
 				Object[] pkey = new Object[] {(int)drow["application_id"],
 												(int)drow["method_id"],

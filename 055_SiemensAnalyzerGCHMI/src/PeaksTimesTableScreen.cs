@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Globalization;
-using Siemens.Analyzer.GC.DbAccess;
 
 namespace Siemens.Analyzer.GC.HMI
 {

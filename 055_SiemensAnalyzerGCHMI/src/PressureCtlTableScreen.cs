@@ -6,9 +6,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using Siemens.MelveTra.GC.Utility;
 using Siemens.MelveTra.GC.DbAccess;
-using Siemens.MelveTra.GC.DataBroker;
 
 namespace Siemens.Analyzer.GC.HMI {
 	// ========================================================================
@@ -77,7 +75,7 @@ namespace Siemens.Analyzer.GC.HMI {
 		public override void Update () {
 			ShowAllTexts (false);
 			// Top text 1 labels table view; text 2 labels the other view.
-			if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.ViewModeType.Table) {
+			if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table) {
 				SetTopText1 (1);
 				ShowTopText1 (true);
 			}
@@ -97,7 +95,7 @@ namespace Siemens.Analyzer.GC.HMI {
 			// edited. F1 is hidden, and F2, F3, F6 and F7 are shown only in table view.
 			if (_app_pressctl != null && _app_pressctl.Rows.Count > 0 && ! HMIForm.TableDataGrid.Editing) {
 				ShowFunctionKey1 (false);
-				if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.ViewModeType.Table) {
+				if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table) {
 					ShowEnableKey (HMIForm.TableDataGrid.CurrentRowIndex);
 					SetFunctionKeyText (Keys.F7, ScreenID.Common, 26);
 					ShowFunctionKey7 (true);
@@ -130,7 +128,7 @@ namespace Siemens.Analyzer.GC.HMI {
 		// ----------------------------------------------------------------------
 		protected override void OnSelectionChanged (Object sender, HMIDataGrid.SelectionChangedEventArgs e) {
 			if (! _ignoreSelectionChange) {
-				if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.ViewModeType.Table) {				
+				if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table) {				
 					// F3 is updated only in table view and only when there are rows to index.
 					if (_app_pressctl != null && _app_pressctl.Rows.Count > 0) {
 						ShowEnableKey (e.SelectionIndex);
@@ -144,7 +142,7 @@ namespace Siemens.Analyzer.GC.HMI {
 		// OnApp_pressctlColumnChanged
 		// ----------------------------------------------------------------------
 		private void OnApp_pressctlColumnChanged (Object source, DataColumnChangeEventArgs e) {
-			if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.ViewModeType.Table) {				
+			if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table) {				
 				if (e.Column.ColumnName == "pwmenread") {
 					ShowEnableKey (HMIForm.TableDataGrid.CurrentTableRowIndex);
 				}
@@ -195,7 +193,7 @@ namespace Siemens.Analyzer.GC.HMI {
 					break;
 
 				case Keys.F6:
-					if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.ViewModeType.Table) {
+					if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table) {
 						DataRow currentRow = HMIForm.TableDataGrid.CurrentDataRow;
 						// Without a setpoint output the edit box is not opened, but the key still
 						// counts as handled in table view.

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Globalization;
-using Configuration;
 
 namespace Siemens.Analyzer.GC.HMI
 {
@@ -142,7 +141,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             // The F3 label follows the selected step only in record view, and only when there are
             // rows to read.
-            if (!_ignoreSelectionChange && this.HMIForm.TableDataGrid.ViewMode == DataGridViewMode.Record && this._pressure_program != null && this._pressure_program.Rows.Count > 0)
+            if (!_ignoreSelectionChange && this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && this._pressure_program != null && this._pressure_program.Rows.Count > 0)
             {
                 ShowEnableKey(this.HMIForm.TableDataGrid.CurrentDataRow);
             }
@@ -222,7 +221,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F6:
-                    if (this.HMIForm.TableDataGrid.ViewMode == DataGridViewMode.Record && !this.HMIForm.TableDataGrid.Editing)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !this.HMIForm.TableDataGrid.Editing)
                     {
                        
                         string xx = "(" + this.HMIForm.TableDataGrid.CurrentDataRow["pressctlid"].ToString() + ")";
@@ -278,7 +277,7 @@ namespace Siemens.Analyzer.GC.HMI
 
                     // The digit keys are forwarded only while the valve display is on. Otherwise
                     // they fall through to the base screen.
-                    if (this.HMIForm.TableDataGrid.ViewMode == DataGridViewMode.Record && !this.HMIForm.TableDataGrid.Editing && this.HMIForm.Valves == true)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !this.HMIForm.TableDataGrid.Editing && this.HMIForm.Valves == true)
                     {
                         this.HMIForm.BottomHorizontalListBox.ProcessKey(key);
                         handled = true;
@@ -286,7 +285,7 @@ namespace Siemens.Analyzer.GC.HMI
                     break;
 
                 case Keys.D8:
-                    if (this.HMIForm.TableDataGrid.ViewMode == DataGridViewMode.Record && !this.HMIForm.TableDataGrid.Editing)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !this.HMIForm.TableDataGrid.Editing)
                     {
                         this.HMIForm.TopHorizontalListBox.ScrollLeft();
                         handled = true;
@@ -294,7 +293,7 @@ namespace Siemens.Analyzer.GC.HMI
                     break;
 
                 case Keys.D9:
-                    if (this.HMIForm.TableDataGrid.ViewMode == DataGridViewMode.Record && !this.HMIForm.TableDataGrid.Editing)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !this.HMIForm.TableDataGrid.Editing)
                     {
                         this.HMIForm.TopHorizontalListBox.ScrollRight();
                         handled = true;
@@ -302,7 +301,7 @@ namespace Siemens.Analyzer.GC.HMI
                     break;
 
                 case Keys.Delete:
-                    if (this.HMIForm.TableDataGrid.ViewMode == DataGridViewMode.Record && !this.HMIForm.TableDataGrid.Editing)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !this.HMIForm.TableDataGrid.Editing)
                     {
                         this.HMIForm.BottomHorizontalListBox.ScrollLeft();
                         handled = true;
@@ -310,7 +309,7 @@ namespace Siemens.Analyzer.GC.HMI
                     break;
 
                 case Keys.Insert:
-                    if (this.HMIForm.TableDataGrid.ViewMode == DataGridViewMode.Record && !this.HMIForm.TableDataGrid.Editing)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !this.HMIForm.TableDataGrid.Editing)
                     {
                         this.HMIForm.BottomHorizontalListBox.ScrollRight();
                         handled = true;

@@ -3,7 +3,6 @@ using System.Data;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Siemens.Analyzer.GC.RealtimeChromControl;
 
 namespace Siemens.Analyzer.GC.HMI
 {
@@ -47,7 +46,7 @@ namespace Siemens.Analyzer.GC.HMI
                 ShowFunctionKey1(false);
 
             // F7 is shown only in table view and only when at least one printer row exists.
-            if (_printer != null && _printer.Rows.Count > 0 && HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.TableView)
+            if (_printer != null && _printer.Rows.Count > 0 && HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
             {
                 SetFunctionKeyText(Keys.F7, ScreenID.Common, 26);
                 ShowFunctionKey7(true);

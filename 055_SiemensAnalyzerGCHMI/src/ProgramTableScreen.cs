@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Siemens.MelveTra.HMI.Common;
 
 namespace Siemens.Analyzer.GC.HMI
 {
@@ -75,7 +74,7 @@ namespace Siemens.Analyzer.GC.HMI
                 // In the list view, F5 opens the schedule and F7 is shown with text 33. F1 stays
                 // hidden.
                 if (HMIForm.TableDataGrid.ViewMode ==
-                    HMIDataGrid.DataViewMode.AllRows &&
+                    HMIDataGrid.DataViewMode.Table &&
                     !HMIForm.TableDataGrid.Editing)
                 {
                     SetFunctionKeyText(Keys.F5, 34);
@@ -142,7 +141,7 @@ namespace Siemens.Analyzer.GC.HMI
                     if (!HMIForm.TableDataGrid.Editing)
                     {
                         if (HMIForm.TableDataGrid.ViewMode ==
-                            HMIDataGrid.DataViewMode.AllRows)
+                            HMIDataGrid.DataViewMode.Table)
                         {
                             // Program schedule screen processing
                             dr = HMIForm.TableDataGrid.CurrentDataRow;
@@ -344,7 +343,7 @@ namespace Siemens.Analyzer.GC.HMI
             // 35 otherwise. A null status counts as Success, so F4 then offers the run text, and a
             // null enable counts as disabled.
             if (rowIndex > -1 &&
-                HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.AllRows)
+                HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
             {
                 DataRow r = _program.DefaultView[rowIndex].Row;
 

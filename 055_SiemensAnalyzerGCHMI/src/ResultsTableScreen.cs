@@ -90,7 +90,7 @@ namespace Siemens.Analyzer.GC.HMI
 			{
 				ShowFunctionKey1(false);
 
-				if((int)HMIForm.TableDataGrid.ViewMode == (int)HMIDataGrid.DataViewMode.AllRows)
+				if((int)HMIForm.TableDataGrid.ViewMode == (int)HMIDataGrid.DataViewMode.Table)
 				{
                     SetFunctionKeyText(Keys.F3, 24); // Start/Done
                     SetFunctionKeyText(Keys.F4, 25); // Save/LogNow
@@ -304,7 +304,7 @@ namespace Siemens.Analyzer.GC.HMI
 					}
 					break;
 				case Keys.F8:
-					if(HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.AllRows)
+					if(HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
 					{
 						_frmHMI._editBox.SetupTitle(HMIForm.TableDataGrid.CurrentDataRow["result_name"].ToString());
 						_frmHMI._editBox.SetupAttributes(
@@ -327,7 +327,7 @@ namespace Siemens.Analyzer.GC.HMI
 					break;
                 case Keys.Decimal:
                 case Keys.Delete: // NumPad . key on new kybd
-					if((HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.AllRows) &&
+					if((HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table) &&
 						(HMIForm.TableDataGrid.Editing == false) )
 					{
                        int keyin;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Neo.ApplicationFramework;
 using System.Drawing;
 
 namespace Siemens.Analyzer.GC.HMI
@@ -177,7 +176,7 @@ namespace Siemens.Analyzer.GC.HMI
 				case Keys.Delete:
 					// Decimal or Delete ends the typed digits and jumps to that anlz_id, only in
 					// table view with no cell being edited.
-					if ((HMIForm.TableDataGrid.ViewMode == HMIDataGrid.HMIDataGridViewMode.Table) && (HMIForm.TableDataGrid.Editing == false))
+					if ((HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table) && (HMIForm.TableDataGrid.Editing == false))
 					{
 						try
 						{

@@ -94,7 +94,7 @@ namespace Siemens.Analyzer.GC.HMI
                 {
                     statmonText = HMIForm.HMIText.GetScreenText(_screenID, 65) + " " + MathEx.RoundToFloat(dataRow["factor1"]).ToString("F0", System.Globalization.NumberFormatInfo.InvariantInfo);
                 }
-                else if((StatmonRule)dataRow["ruletype"] == StatmonRule.MaxValue && !dataRow.IsNull("almref"))
+                else if((StatmonRule)dataRow["ruletype"] == StatmonRule.Limit && !dataRow.IsNull("almref"))
                 {
                     statmonText = HMIForm.HMIText.GetScreenText(_screenID, 63) + " " + MathEx.RoundToFloat(dataRow["factor1"]).ToString("F3", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + HMIForm.HMIText.GetScreenText(_screenID, 66) + " " + dataRow["almref"].ToString();
 

@@ -64,7 +64,7 @@ namespace Siemens.Analyzer.GC.HMI
 
                 // This access check decides the final visibility of F5 to F8 and overrides the
                 // lines above.
-                if (HMIForm.ScreenAccessLevel >= UserAccess.AccessLevel.Operator)
+                if (HMIForm.ScreenAccessLevel >= HMIAccessLevel.Operate)
                 {
                     ShowFunctionKey5(true);
                     ShowFunctionKey6(true);
@@ -135,7 +135,7 @@ namespace Siemens.Analyzer.GC.HMI
 				case Keys.F2: //Done
                     // Users above Operator level return to the maintenance menu. Everyone else
                     // returns to the monitor menu.
-                    if (HMIForm.HMITables.GetUserLevel(HMIForm.CurrentUserName) > UserAccess.AccessLevel.Operator)
+                    if (HMIForm.HMITables.GetUserLevel(HMIForm.CurrentUserName) > HMIAccessLevel.Operate)
                     {
                         HMIForm.ChangeUIState(UIState.MaintenanceMenu);
                     }

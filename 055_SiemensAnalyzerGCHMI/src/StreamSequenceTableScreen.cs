@@ -59,7 +59,7 @@ namespace Siemens.Analyzer.GC.HMI
             base.UpdateFunctionKeys();
             if (_sequence != null && _sequence.Rows.Count > 0)
             {
-                if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.DataTable)
+                if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                 {
                     SetFunctionKeyText(Keys.F1, 11);
                     ShowFunctionKey1(true);
@@ -94,7 +94,7 @@ namespace Siemens.Analyzer.GC.HMI
                         ShowFunctionKey7(true);
                         // Only levels above Operator keep F3 to F8. Lower levels keep F1 and F2,
                         // since ShowEnableKey has already shown F2 for them.
-                        if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Operator) // supervisor accessible
+                        if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Operate) // supervisor accessible
                         {
                             ShowFunctionKey1(true);
                             ShowFunctionKey2(true);
@@ -150,14 +150,14 @@ namespace Siemens.Analyzer.GC.HMI
             switch (key)
             {
                 case Keys.F1:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.DataTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         DoNextSequence();
                         returnValue = true;
                     }
                     break;
                 case Keys.F2:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.DataTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         DoEnableStream();
                         UpdateFunctionKeys();
@@ -165,14 +165,14 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F3:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.DataTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         DoStreamStep();
                         returnValue = true;
                     }
                     break;
                 case Keys.F4:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.DataTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         DoAlways();
                         UpdateFunctionKeys();
@@ -180,14 +180,14 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F5:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.DataTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         DoSetActive();
                         returnValue = true;
                     }
                     break;
                 case Keys.F6:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.DataTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         // F6 is shown only for calibrate or validate sequences, so any type other
                         // than calibrate goes to the validation view.
@@ -199,7 +199,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F7:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.DataTable)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         // Switching to detail view before UpdateFunctionKeys makes the refresh
                         // take the non-table branch and hide F1.

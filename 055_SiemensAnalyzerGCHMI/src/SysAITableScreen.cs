@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Siemens.Analyzer.GC.DbAccess;
 
 namespace Siemens.Analyzer.GC.HMI
 {
@@ -75,7 +74,7 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 case Keys.Delete:
                 case Keys.Decimal:  // Jump 
-                    if (HMIForm.TableDataGrid.ViewMode != HMIDataGrid.DataViewMode.TableView)
+                    if (HMIForm.TableDataGrid.ViewMode != HMIDataGrid.DataViewMode.Table)
                         break;
 
                     if (!HMIForm.TableDataGrid.Editing)

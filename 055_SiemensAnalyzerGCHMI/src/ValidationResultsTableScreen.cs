@@ -191,7 +191,7 @@ namespace Siemens.Analyzer.GC.HMI
                 {
                     valState = HMIForm.HMIText.GetScreenText(this._screenID, 121);
                 }
-                else if ((ValidationResultState)_row["compare_state"] == ValidationResultState.NoCompare)
+                else if ((ValidationResultState)_row["compare_state"] == ValidationResultState.Unknown)
                 {
                     valState = HMIForm.HMIText.GetScreenText(this._screenID, 123);
                 }
