@@ -1134,7 +1134,7 @@ namespace Siemens.Analyzer.GC.HMI
                     // Labels depend on stream_state. In Run, the entry codes Curr, C,N and C,S
                     // read Skip and Alwy reads On. Otherwise the same codes read Running, Step and
                     // Once read Off, and Alwy reads On.
-                    if (row.IsNull("stream_state") == false && (int)row["stream_state"] == (int)CalValSeqState.Run)
+                    if (row.IsNull("stream_state") == false && (int)row["stream_state"] == (int)StreamStates.RUN)
                     {
                         if (row.IsNull("screenstatus") == false)
                         {

@@ -57,7 +57,7 @@ namespace Siemens.Analyzer.GC.HMI
 
             // Drops series left from the previous screen before the chart is shown.
             HMIForm.Chart.DataCollection.Clear();
-            HMIForm.Chart.DataCursorType = DataCursorType.XY;
+            HMIForm.Chart.DataCursorType = DataCursorType.Both;
             HMIForm.Chart.Visible = true;
             HMIForm.Chart.DataCursorType = DataCursorType.Y;
         }

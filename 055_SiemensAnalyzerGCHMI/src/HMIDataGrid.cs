@@ -5,6 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using Siemens.MelveTra.GC.ChartControl;
 using Siemens.Analyzer.GC.HMI;
 
 

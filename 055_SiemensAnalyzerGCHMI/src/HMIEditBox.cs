@@ -6,9 +6,10 @@ using System.Windows.Forms;
 namespace Siemens.Analyzer.GC.HMI
 {
     /// <summary>
-    /// The edit dialog of the front panel: a title and up to three labelled values, each shown and
-    /// read back in its format ("F0".."F4" numbers with that many decimals, "STR" text, "PSWD"
-    /// hidden text, null the value's own text). OK or Enter accepts, Cancel or Escape drops.
+    /// The edit dialog of the front panel: a title and up to three labelled values, each shown in
+    /// its format ("F0".."F4" numbers with that many decimals, "STR" text, "PSWD" hidden text, null
+    /// the value's own text) and read back as a number (GetAttributeN) or as text
+    /// (GetAttributeNasString). OK or Enter accepts, Cancel or Escape drops.
     /// </summary>
     public class HMIEditBox : Form
     {
@@ -17,6 +18,7 @@ namespace Siemens.Analyzer.GC.HMI
         protected Label[] _labels = new Label[3];
         protected TextBox[] _texts = new TextBox[3];
         private string[] _formats = new string[3];
+        private string[] _initial = new string[3];
         private Button _btnOK = new Button();
         private Button _btnCancel = new Button();
 
@@ -88,6 +90,7 @@ namespace Siemens.Analyzer.GC.HMI
             _labels[index].Text = label ?? string.Empty;
             _texts[index].UseSystemPasswordChar = format == "PSWD";
             _texts[index].Text = used ? FormatValue(value, format) : string.Empty;
+            _initial[index] = _texts[index].Text;
         }
 
         private static string FormatValue(object value, string format)
@@ -119,21 +122,18 @@ namespace Siemens.Analyzer.GC.HMI
         }
 
         /// <summary>
-        /// The entered value: a number for the number formats (a comma counts as the decimal
-        /// point; text that is no number stays text), else the text.
+        /// The entered number (a comma counts as the decimal point); text that is no number gives
+        /// back the value the box was set up with, so nothing changes.
         /// </summary>
-        protected object GetAttribute(int index)
+        protected double GetAttribute(int index)
         {
-            string text = GetAttributeAsString(index);
-            if (IsNumberFormat(_formats[index]))
+            double number;
+            if (double.TryParse(GetAttributeAsString(index).Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out number) ||
+                double.TryParse(_initial[index], NumberStyles.Float, CultureInfo.InvariantCulture, out number))
             {
-                double number;
-                if (double.TryParse(text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out number))
-                {
-                    return number;
-                }
+                return number;
             }
-            return text;
+            return 0;
         }
 
         protected string GetAttributeAsString(int index)
@@ -141,9 +141,9 @@ namespace Siemens.Analyzer.GC.HMI
             return _texts[index].Text;
         }
 
-        public object GetAttribute1() { return GetAttribute(0); }
-        public object GetAttribute2() { return GetAttribute(1); }
-        public virtual object GetAttribute3() { return GetAttribute(2); }
+        public double GetAttribute1() { return GetAttribute(0); }
+        public double GetAttribute2() { return GetAttribute(1); }
+        public double GetAttribute3() { return GetAttribute(2); }
         public string GetAttribute1asString() { return GetAttributeAsString(0); }
         public string GetAttribute2asString() { return GetAttributeAsString(1); }
         public string GetAttribute3asString() { return GetAttributeAsString(2); }

@@ -179,13 +179,15 @@ namespace Siemens.Analyzer.GC.HMI
     }
 }
 
-namespace Siemens.Analyzer.GC.DAL.Schema
+namespace Siemens.Analyzer.GC.DAL
 {
-    /// <summary>Text numbers of the configure menu items (MainMenuScreen).</summary>
-    public static class HMIText
+    public static class Schema
     {
-        public static class Id
+        /// <summary>Text numbers of the configure menu items (MainMenuScreen).</summary>
+        public static class HMIText
         {
+            public static class Id
+            {
             public const int SYSTEM_SETUP = 10;
             public const int ALARMS = 11;
             public const int PRINTERS = 12;
@@ -195,6 +197,65 @@ namespace Siemens.Analyzer.GC.DAL.Schema
             public const int SYSIO = 16;
             public const int USERS = 17;
             public const int WRITE_TO_FLASH = 18;
+            }
+        }
+    }
+}
+
+namespace Siemens.Analyzer.GC.HMI
+{
+    /// <summary>ChannelTableScreen column text of the detector.</summary>
+    public enum Channels
+    {
+        Detector = 90
+    }
+
+    /// <summary>stream_state of a stream in a sequence.</summary>
+    public enum StreamStates
+    {
+        NOT_ACTIVE = 0,
+        RUN = 1
+    }
+
+    /// <summary>
+    /// Mask of a sequence entry's run_type: a reprocess entry runs the saved chromatogram, bit
+    /// RunTypeBits.SAVED_CHROM (28).
+    /// </summary>
+    public enum SeqLineRunType
+    {
+        ReprocessSequence = 1 << 28
+    }
+
+    /// <summary>interrupt of a sequence entry; above NONE the entry was interrupted.</summary>
+    public enum InterruptValues
+    {
+        NONE = 0
+    }
+
+    /// <summary>status of an analyzer in the analyzer table.</summary>
+    public enum AnalyzerStatus
+    {
+        Up = 0,
+        Down = 1
+    }
+
+    /// <summary>sne_type of an SNE controller.</summary>
+    public enum SNEType
+    {
+        Standard = 0,
+        SSSIConnectionServer = 1
+    }
+
+    /// <summary>Method service states of the OPC table's runstatus.</summary>
+    public static class MethodData
+    {
+        public static class ServiceState
+        {
+            public const int IDLE = 0;
+            public const int LOADED = 1;
+            public const int EXECUTING = 2;
+            public const int PAUSED = 3;
+            public const int CYCLE_NEXT = 4;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using Siemens.MelveTra.GC.ChartControl;
 
 
 namespace Siemens.Analyzer.GC.HMI

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Siemens.MelveTra.GC.DbAccess;
 using System.Data;
+using System.ComponentModel;
 
 namespace Siemens.Analyzer.GC.HMI
 {

@@ -409,7 +409,7 @@ namespace Siemens.Analyzer.GC.HMI
             }
             catch (Exception ex)
             {
-                EventLogger.Log("Connect to " + ip + " failed: " + ex.Message);
+                EventLogger.Log("Connect to " + ip + " failed: " + ex.ToString());
             }
 
             if (!connected)

@@ -318,7 +318,7 @@ namespace Siemens.Analyzer.GC.HMI
 
 						// Applications whose mode is above HMI ask for confirmation before
 						// accept_cal is sent. Otherwise it is sent at once.
-						if((int)HMIForm.HMITables.CurrentApplicationRow["mode"] > (int)AppModeInConfig.HMI)
+						if((int)HMIForm.HMITables.CurrentApplicationRow["mode"] > (int)ApplicationMode.Hold)
 						{
 							if(HMIForm._messageBox.DoModal() == DialogResult.OK)  
 							{

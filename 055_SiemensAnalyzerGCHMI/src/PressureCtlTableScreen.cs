@@ -581,7 +581,7 @@ namespace Siemens.Analyzer.GC.HMI {
 			List<NamedValue> list = new List<NamedValue> ();
 			// The hardware table is queried again on every call. The list offers only
 			// pressure-controller hardware ids, with each id used as both text and value.
-			string sqlStr = "select hrdwr_id from sys_hardware where type = " + ((int) HardwareSetup.HrdwrType.AF_PRESSCTL).ToString ();
+			string sqlStr = "select hrdwr_id from sys_hardware where type = " + ((int) SNEIOType.Pressure).ToString ();
 			DataTable DT = ((Siemens.MelveTra.GC.DbAccess.Connection) LocalHMIForm._dbConnection).CreateStaticTable (sqlStr);
 			DataRowCollection dataRows = DT.Rows;
 			foreach (DataRow row in dataRows) {

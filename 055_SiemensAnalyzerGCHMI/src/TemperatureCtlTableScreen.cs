@@ -98,7 +98,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             ShowAllTexts(false);
 
-            if (this.HMIForm.TableDataGrid.ViewMode == DepackingType.ListView)
+            if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
             {
                 this.SetTopText1(1);
                 this.ShowTopText1(true);
@@ -126,7 +126,7 @@ namespace Siemens.Analyzer.GC.HMI
                 if (this.HMIForm.TableDataGrid.Editing == false)
                 {
                     ShowFunctionKey1(false);
-                    if (this.HMIForm.TableDataGrid.ViewMode == DepackingType.ListView)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         ShowEnableKey(this.HMIForm.TableDataGrid.CurrentRowIndex);
 
@@ -149,7 +149,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             // ShowEnableKey runs only in list view, after setup, and when rows exist. The base
             // handler always runs.
-            if (this._ignoreSelectionChange == false && this.HMIForm.TableDataGrid.ViewMode == DepackingType.ListView
+            if (this._ignoreSelectionChange == false && this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table
                  && HMIForm.HMITables.DataSet.Tables.Contains(HMIConst.APP_TEMPCTL)
                  && HMIForm.HMITables.DataSet.Tables[HMIConst.APP_TEMPCTL].Rows.Count > 0)
             {
@@ -160,7 +160,7 @@ namespace Siemens.Analyzer.GC.HMI
 
         private void OnApp_tempctlColumnChanged(object sender, DataColumnChangeEventArgs e)
         {
-            if (this.HMIForm.TableDataGrid.ViewMode == DepackingType.ListView)
+            if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
             {
                 // Only runread decides the F3 label, so changes to other columns are ignored.
                 if (e.Column.ColumnName == "runread")
@@ -200,7 +200,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F6:
-                    if (this.HMIForm.TableDataGrid.ViewMode == DepackingType.ListView)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         DataRow dataRow = HMIForm.TableDataGrid.CurrentDataRow;
                         // The setpoint can only be edited when a setpoint output is assigned. In
@@ -684,7 +684,7 @@ namespace Siemens.Analyzer.GC.HMI
 			List<NamedValue> contents = new List<NamedValue>();
             // Hardware ids are read again each time the list is built, limited to temperature
             // hardware. Each id is both the shown text and the stored value.
-            string statement = "select " + HMIConst.HRDWR_ID + " from " + HMIConst.SYS_HARDWARE + " where " + HMIConst.TYPE + " = " + ((int)(HRDWRType.Temperature)).ToString();
+            string statement = "select " + HMIConst.HRDWR_ID + " from " + HMIConst.SYS_HARDWARE + " where " + HMIConst.TYPE + " = " + ((int)(SNEIOType.Temperature)).ToString();
             DataTable staticTempTable = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(statement);
 			DataRowCollection dataRows = staticTempTable.Rows;
 			foreach (DataRow row in dataRows)

@@ -114,7 +114,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             if (!_ignoreSelectionChange)
             {
-                if (HMIForm.TableDataGrid.ViewMode == HMITableDirection.Horizontal)
+                if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                 {
                     if (_temperature_program != null && _temperature_program.Rows.Count > 0)
                     {
@@ -150,7 +150,7 @@ namespace Siemens.Analyzer.GC.HMI
 				#endregion
 				#region case Keys.f6
 				case Keys.F6:
-					if (HMIForm.TableDataGrid.ViewMode == HMITableDirection.Horizontal
+					if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table
 						&& !HMIForm.TableDataGrid.Editing)
 					{
 						//get ert of this zone

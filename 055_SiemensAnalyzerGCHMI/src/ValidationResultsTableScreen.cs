@@ -69,7 +69,7 @@ namespace Siemens.Analyzer.GC.HMI
             // 1, and no edit in progress.
             base.UpdateFunctionKeys();
             
-            if (HMIForm.TableDataGrid.ViewMode == TableDataGridView.Mode.Standard)
+            if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
             {
                 if (_result != null && _result.Rows.Count > 0)
                 {

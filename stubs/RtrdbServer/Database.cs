@@ -194,7 +194,7 @@ INSERT INTO indexattrs SELECT 'FK-' || m.name || '-' || f0.""from"", f.seq, m.na
                 {
                     c.Type = TypeOf(info.Type);
                     c.Primary = info.Pk;
-                    c.Nullable = !info.NotNull;
+                    c.Nullable = !info.NotNull && !info.Pk;
                 }
                 else
                     c.Table = c.BaseName = null;
