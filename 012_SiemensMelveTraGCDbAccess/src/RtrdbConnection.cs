@@ -28,7 +28,9 @@ namespace Siemens.MelveTra.GC.DbAccess
         {
             _threadMarshaller = new ThreadMarshaller();
             // Active mode makes the server push changes, which arrive through OnDeltaAvailable.
-            QueryMode = PolyQueryMode.Active;
+            // Updateable lets ActiveDataTable write its row changes back through Update, and
+            // gives the table the server's primary key.
+            QueryMode = PolyQueryMode.Active | PolyQueryMode.Updateable;
         }
 
         #endregion

@@ -46,12 +46,12 @@ namespace Siemens.Analyzer.GC.HMI
         {
             int f = HMIForm._lcdScalingFactor;
             List<ColumnStyle> columnStyles = new List<ColumnStyle>();
-            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 11), HMIForm.HMIText.GetScreenText(_screenID, 11), "appcontext", 20 * f, HMIEditType.NotEditable, true));
-            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 12), HMIForm.HMIText.GetScreenText(_screenID, 12), "streamcontext", 20 * f, HMIEditType.NotEditable, true));
-            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 13), HMIForm.HMIText.GetScreenText(_screenID, 13), "alarm_code", 25 * f, HMIEditType.NotEditable, true));
-            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 14), HMIForm.HMIText.GetScreenText(_screenID, 14), "alarm_code", 90 * f, HMIEditType.NotEditable, true, GetAlarmText));
-            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 15), HMIForm.HMIText.GetScreenText(_screenID, 15), "alarm_type", 15 * f, HMIEditType.NotEditable, true));
-            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 16), HMIForm.HMIText.GetScreenText(_screenID, 16), "post_time", 60 * f, HMIEditType.NotEditable, true, GetPostTime));
+            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 11), HMIForm.HMIText.GetScreenText(_screenID, 11), "appcontext", 15 * f, HMIEditType.NotEditable, true));
+            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 12), HMIForm.HMIText.GetScreenText(_screenID, 12), "streamcontext", 15 * f, HMIEditType.NotEditable, true));
+            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 13), HMIForm.HMIText.GetScreenText(_screenID, 13), "alarm_code", 20 * f, HMIEditType.NotEditable, true));
+            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 14), HMIForm.HMIText.GetScreenText(_screenID, 14), "alarm_code", 80 * f, HMIEditType.NotEditable, true, GetAlarmText));
+            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 15), HMIForm.HMIText.GetScreenText(_screenID, 15), "alarm_type", 12 * f, HMIEditType.NotEditable, true));
+            columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 16), HMIForm.HMIText.GetScreenText(_screenID, 16), "post_time", 58 * f, HMIEditType.NotEditable, true, GetPostTime));
             columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 17), HMIForm.HMIText.GetScreenText(_screenID, 17), "alarmcount", 15 * f, HMIEditType.NotEditable, true));
             HMIForm.TableDataGrid.ColumnStyles = columnStyles;
             HMIForm.TableDataGrid.DataTable = _alarm_log;

@@ -232,6 +232,9 @@ namespace Siemens.Analyzer.GC.HMI
             _helpbtn.Location = new Point(5, 300);
             _helpbtn.Click += new EventHandler(OnHelpButtonClick);
             _pnlNavigationKey.Controls.Add(_helpbtn);
+            _screenbtn1.Text = HMIText.GetScreenText(ScreenID.Common, 410);
+            _screenbtn2.Text = HMIText.GetScreenText(ScreenID.Common, 411);
+            _screenbtn3.Text = HMIText.GetScreenText(ScreenID.Common, 412);
             SetupKeyButton(_appbtn, Keys.None);
             _appbtn.Size = new Size(100, 40);
             _appbtn.Location = new Point(5, 345);
@@ -271,12 +274,18 @@ namespace Siemens.Analyzer.GC.HMI
             TopHorizontalListBox.Height = 40;
             BottomHorizontalListBox.Height = 40;
             HmiMenu.Font = new Font(Font.FontFamily, 12f);
-            TableDataGrid.Visible = false;
-            HmiMenu.Visible = false;
-            Chart.Visible = false;
-            TopHorizontalListBox.Visible = false;
-            BottomHorizontalListBox.Visible = false;
 
+            _pnlLocalHMI.Controls.Add(_pnlContent);
+            _pnlLocalHMI.Controls.Add(_startPanel);
+            _pnlLocalHMI.Controls.Add(_pnlFunctionKey);
+            _pnlLocalHMI.Controls.Add(_pnlHeader);
+            Controls.Add(_pnlLocalHMI);
+            // The windows of the form and its panels are made from the top down before the shared
+            // controls go in, so a control whose window already exists is placed in the content
+            // panel's window and not left in a parentless one.
+            IntPtr handle = Handle;
+            handle = _pnlLocalHMI.Handle;
+            handle = _pnlContent.Handle;
             _pnlContent.Controls.Add(_pnlNavigationKey);
             _pnlContent.Controls.Add(_pnlMethodKey);
             _pnlContent.Controls.Add(_lbl1);
@@ -287,15 +296,15 @@ namespace Siemens.Analyzer.GC.HMI
             _pnlContent.Controls.Add(TableDataGrid);
             _pnlContent.Controls.Add(Chart);
             _pnlContent.Resize += new EventHandler(OnContentResize);
+            TableDataGrid.Visible = false;
+            HmiMenu.Visible = false;
+            Chart.Visible = false;
+            TopHorizontalListBox.Visible = false;
+            BottomHorizontalListBox.Visible = false;
 
             _startPanel.Dock = DockStyle.Fill;
             _startPanel.BackColor = Color.White;
 
-            _pnlLocalHMI.Controls.Add(_pnlContent);
-            _pnlLocalHMI.Controls.Add(_startPanel);
-            _pnlLocalHMI.Controls.Add(_pnlFunctionKey);
-            _pnlLocalHMI.Controls.Add(_pnlHeader);
-            Controls.Add(_pnlLocalHMI);
             _pnlContent.Visible = false;
             LayoutContent();
         }
@@ -829,7 +838,7 @@ namespace Siemens.Analyzer.GC.HMI
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (_currentScreen != null && !(ActiveControl is TextBox))
+            if (_currentScreen != null)
             {
                 Keys key = keyData & Keys.KeyCode;
                 if ((keyData & Keys.Modifiers) == Keys.None && key != Keys.Tab)
