@@ -118,7 +118,10 @@ namespace Siemens.Analyzer.GC.HMI
         {
             _texts[0].Focus();
             _texts[0].SelectAll();
-            return ShowDialog(_localHMIForm);
+            DialogResult result = ShowDialog(_localHMIForm);
+            // The keys go back to the front panel.
+            _localHMIForm.Activate();
+            return result;
         }
 
         /// <summary>

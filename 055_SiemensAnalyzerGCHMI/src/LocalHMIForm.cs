@@ -326,6 +326,11 @@ namespace Siemens.Analyzer.GC.HMI
         private void LayoutContent()
         {
             int width = _pnlContent.ClientSize.Width - _pnlNavigationKey.Width;
+            // Column widths are given for the analyzer's 320 pixel wide display.
+            if (width > 0)
+            {
+                TableDataGrid.ColumnWidthScaleFactor = width / 320f;
+            }
             _lbl1.SetBounds(0, 0, width, _lbl1.Height);
             _lbl2.SetBounds(0, _lbl1.Bottom, width, _lbl2.Height);
             TopHorizontalListBox.SetBounds(0, _lbl2.Bottom, width, TopHorizontalListBox.Height);

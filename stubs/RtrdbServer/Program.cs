@@ -20,6 +20,20 @@ namespace RtrdbServer
             int port = int.Parse(endpoint.Substring(colon + 1));
 
             var db = new Database(File.ReadAllText(seed));
+            // The analyzer's clock: system_control.down_date follows the time (UTC), as the
+            // front panel's watchdog expects of a running analyzer.
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    lock (db.Sync)
+                    {
+                        db.Run("update system_control set down_date = '" + DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff") + "'", null);
+                        db.Publish();
+                    }
+                    Thread.Sleep(5000);
+                }
+            }) { IsBackground = true }.Start();
             var listener = new TcpListener(address, port);
             listener.Start();
             Console.WriteLine("RTRDB stand-in listening on {0}", listener.LocalEndpoint);
