@@ -42,15 +42,18 @@ namespace Siemens.Analyzer.GC.HMI
                 _labels[i].SetBounds(10, 40 + i * 32, 190, 24);
                 _texts[i] = new TextBox();
                 _texts[i].SetBounds(210, 38 + i * 32, 200, 24);
+                _texts[i].TabIndex = i;
                 Controls.Add(_labels[i]);
                 Controls.Add(_texts[i]);
             }
             _btnOK.Text = localHMIForm.HMIText.GetScreenText(ScreenID.Common, (int)CommonText.OK_button_text);
             _btnOK.DialogResult = DialogResult.OK;
             _btnOK.SetBounds(210, 145, 95, 32);
+            _btnOK.TabIndex = 3;
             _btnCancel.Text = localHMIForm.HMIText.GetScreenText(ScreenID.Common, (int)CommonText.Cancel_button_text);
             _btnCancel.DialogResult = DialogResult.Cancel;
             _btnCancel.SetBounds(315, 145, 95, 32);
+            _btnCancel.TabIndex = 4;
             Controls.Add(_btnOK);
             Controls.Add(_btnCancel);
             AcceptButton = _btnOK;

@@ -239,12 +239,14 @@ namespace Siemens.Analyzer.GC.HMI
             _appbtn.Size = new Size(100, 40);
             _appbtn.Location = new Point(5, 345);
             _appbtn.Visible = false;
+            _appbtn.Text = HMIText.GetScreenText(ScreenID.Common, 121);
             _appbtn.Click += new EventHandler(delegate(object s, EventArgs e) { HMITables.NextApplication(); UpdateScreen(); });
             _pnlNavigationKey.Controls.Add(_appbtn);
             SetupKeyButton(_methodbtn, Keys.None);
             _methodbtn.Size = new Size(100, 40);
             _methodbtn.Location = new Point(5, 390);
             _methodbtn.Visible = false;
+            _methodbtn.Text = HMIText.GetScreenText(ScreenID.Common, 122);
             _methodbtn.Click += new EventHandler(delegate(object s, EventArgs e) { HMITables.NextMethod(); UpdateScreen(); });
             _pnlNavigationKey.Controls.Add(_methodbtn);
 
