@@ -239,3 +239,17 @@ CREATE TABLE channel (
 );
 INSERT INTO channel (application_id, method_id, channel, detectorapp, detectorref, enable, apply_baseline,
     acquisition_delay, run_duration, sample_rate) VALUES (1, 1, 1, 1, 1, 1, 0, 0.0, 300.0, 20.0);
+
+CREATE TABLE appai (
+    application_id integer, id integer, name varchar, enable bool, hrdwr_id varchar, value float,
+    io_status integer, limitapp integer, limitref integer, PRIMARY KEY (application_id, id)
+);
+CREATE TABLE appao (
+    application_id integer, id integer, name varchar, enable bool, hrdwr_id varchar, value float,
+    io_status integer, limitapp integer, limitref integer, PRIMARY KEY (application_id, id)
+);
+CREATE TABLE appdi (
+    application_id integer, id integer, name varchar, enable bool, hrdwr_id varchar, value bool,
+    io_status integer, limitapp integer, limitref integer, PRIMARY KEY (application_id, id)
+);
+INSERT INTO appai (application_id, id, name, enable, value, io_status) VALUES (1, 1, 'Detector signal', 1, 2.0, 0);
