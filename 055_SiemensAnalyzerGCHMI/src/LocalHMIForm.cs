@@ -167,6 +167,26 @@ namespace Siemens.Analyzer.GC.HMI
             _userTimer.Tick += new EventHandler(OnUserTimerTick);
         }
 
+        /// <summary>
+        /// Closing the panel releases its screen, stops its timers (the table watchdog's is
+        /// shared) and closes the connection.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _userTimer.Enabled = false;
+                ReleaseScreen();
+                HMITables.system_control = null;
+                if (_dbConnection != null)
+                {
+                    _dbConnection.Close();
+                    _dbConnection = null;
+                }
+            }
+            base.Dispose(disposing);
+        }
+
         #region Layout
         private void InitializeLayout()
         {

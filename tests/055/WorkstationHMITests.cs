@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Analyzer.GC.HMI;
+using Siemens.MelveTra.GC.DbAccess;
+using Tests.DbAccess;
+using Xunit;
+
+namespace Tests.WorkstationHMI
+{
+    /// <summary>
+    /// The front panel's form against the database stand-in, driven by its keys as the panel is.
+    /// Each test gets a stand-in of its own, so edits of one test do not reach another.
+    /// </summary>
+    public class WorkstationHMITests : IDisposable
+    {
+        private readonly StandIn _standIn = new StandIn();
+        private readonly WorkstationHMIForm _form = new WorkstationHMIForm();
+
+        public WorkstationHMITests()
+        {
+            // The table schema the client caches per database version may be from another seed.
+            string cache = Path.Combine(RtrdbConnection.GetUserConfigPath(), "DbSchema");
+            if (Directory.Exists(cache))
+                Directory.Delete(cache, true);
+            foreach (string file in Directory.GetFiles(RtrdbConnection.GetUserConfigPath(), "DbSchema*"))
+                File.Delete(file);
+
+            _form.ProcessIPAndPortCmdLine(new[] { "127.0.0.1", _standIn.Port.ToString() });
+            Assert.True(_form.Connect(_form.LocalAnalyzerIPAddress, _form.LocalAnalyzerPort));
+        }
+
+        public void Dispose()
+        {
+            _form.Dispose();
+            _standIn.Dispose();
+        }
+
+        /// <summary>Answers the next edit box with these texts, in field order, and OK.</summary>
+        private void AnswerEditBox(params string[] texts)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                if (!_form._editBox.Visible)
+                    return;
+                timer.Dispose();
+                List<TextBox> boxes = _form._editBox.Controls.OfType<TextBox>().ToList();
+                for (int i = 0; i < texts.Length; i++)
+                {
+                    if (texts[i] != null)
+                        boxes[i].Text = texts[i];
+                }
+                _form._editBox.DialogResult = DialogResult.OK;
+            };
+            timer.Start();
+        }
+
+        private DataTable Query(string sql)
+        {
+            using (var connection = new RtrdbConnection("127.0.0.1", _standIn.Port))
+            {
+                connection.RequireLogin = false;
+                Assert.True(connection.Connect());
+                return connection.CreateStaticTable(sql);
+            }
+        }
+
+        [Fact]
+        public void AlarmScreenListsTheAnalyzersAlarmsWithTheirText()
+        {
+            Assert.Equal("Monitor", _form._lbl1.Text);
+            Assert.True(_form.OnKey(Keys.D2));
+
+            DataTable alarms = _form.TableDataGrid.DataTable;
+            Assert.Equal(1, alarms.Rows.Count);
+            Assert.Equal(101, Convert.ToInt32(alarms.Rows[0]["alarm_code"]));
+            Siemens.Analyzer.GC.HMI.ColumnStyle text = _form.TableDataGrid.GetCurrentViewColumnStyles()[3];
+            Assert.Equal("Stream not calibrated", text.TextDelegate(0, 3));
+        }
+
+        [Fact]
+        public void LoginWithTheUsersPasswordRaisesTheAccessLevelAndAWrongOneIsRefused()
+        {
+            Assert.Equal(HMIAccessLevel.Operate, _form.ScreenAccessLevel);
+
+            // Maintenance needs a maintenance user: the key shows the login list, maintain first.
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.Equal("Login", _form._lbl1.Text);
+            AnswerEditBox("wrong");
+            Assert.True(_form.OnKey(Keys.F8));
+            Assert.Equal(HMIAccessLevel.Operate, _form.ScreenAccessLevel);
+            Assert.Equal("operate", _form.CurrentUserName);
+            Assert.Equal("Monitor", _form._lbl1.Text);
+
+            Assert.True(_form.OnKey(Keys.F10));
+            AnswerEditBox("maintain");
+            Assert.True(_form.OnKey(Keys.F8));
+            Assert.Equal(HMIAccessLevel.Maintain, _form.ScreenAccessLevel);
+            Assert.Equal("maintain", _form.CurrentUserName);
+            Assert.Equal("Maintenance", _form._lbl1.Text);
+        }
+
+        [Fact]
+        public void CycleLengthEditedInTheEditBoxIsWrittenToTheMethod()
+        {
+            _form.CurrentUserName = "maintain";
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D7));
+            Assert.True(_form.OnKey(Keys.D8));
+            Assert.Equal(1, _form.TableDataGrid.DataTable.DefaultView.Count);
+
+            AnswerEditBox(null, "450,5");
+            Assert.True(_form.OnKey(Keys.F6));
+
+            DataTable method = Query("select cycle_length from method where application_id = 1 and method_id = 1");
+            Assert.Equal(450.5, Convert.ToDouble(method.Rows[0]["cycle_length"]), 3);
+        }
+
+        [Fact]
+        public void LastChromatogramScreenDrawsTheStoredTrace()
+        {
+            Assert.True(_form.OnKey(Keys.D5));
+            Assert.True(_form.OnKey(Keys.F3));
+
+            Assert.Equal(1, _form.Chart.DataCollection.Count);
+            var series = _form.Chart.DataCollection[0];
+            Assert.Equal(300, series.XData.Count);
+            // The largest of the stored peaks is at 85 s: 2000 + 420000 raw units, 0.001 mV each.
+            int top = series.YData.IndexOf(series.YData.Max());
+            Assert.Equal(85f, series.XData[top]);
+            Assert.Equal(422f, series.YData[top], 1);
+            Assert.Equal("Signal (mV)", _form.Chart.YLabel);
+        }
+    }
+}
