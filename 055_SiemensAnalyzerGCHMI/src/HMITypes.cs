@@ -117,6 +117,7 @@ namespace Siemens.Analyzer.GC.HMI
         SNEDITableScreen = 115,
         SNEDOTableScreen = 116,
         SNEHardwareTableScreen = 117,
+        SerialSettingsTableScreen = 118,
         CalibrateMenuScreen = 134,
         ValidationResultsScreen = 135,
         SystemIOMenuScreen = 140,

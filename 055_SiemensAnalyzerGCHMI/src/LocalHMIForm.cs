@@ -794,6 +794,8 @@ namespace Siemens.Analyzer.GC.HMI
                 case UIState.Statmon_rule: return new StatmonRuleTableScreen(this);
                 case UIState.Extresults: return new ExtResultTableScreen(this);
                 case UIState.SysAIs: return new SysAITableScreen(this);
+                case UIState.SysAOs: return new SysAOTableScreen(this);
+                case UIState.SerialSettings: return new SerialSettingsTableScreen(this);
                 case UIState.SysDIs: return new SysDITableScreen(this);
                 case UIState.SysDOs: return new SysDOTableScreen(this);
                 case UIState.SNECtls: return new SNECtlTableScreen(this);
