@@ -4,7 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.RealtimeChromControl;
-using Tests.DbAccess;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.RealtimeChromControl
@@ -12,11 +12,11 @@ namespace Tests.RealtimeChromControl
     /// <summary>
     /// RealtimeChrom against the database stand-in on 127.0.0.1, where it runs its simulation.
     /// </summary>
-    public class RealtimeChromTests : IClassFixture<StandIn>
+    public class RealtimeChromTests : IClassFixture<RtrdbStandIn>
     {
-        private readonly StandIn _standIn;
+        private readonly RtrdbStandIn _standIn;
 
-        public RealtimeChromTests(StandIn standIn)
+        public RealtimeChromTests(RtrdbStandIn standIn)
         {
             _standIn = standIn;
         }

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Analyzer.GC.HMI;
 using Siemens.MelveTra.GC.DbAccess;
-using Tests.DbAccess;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.WorkstationHMI
@@ -17,18 +16,11 @@ namespace Tests.WorkstationHMI
     /// </summary>
     public class WorkstationHMITests : IDisposable
     {
-        private readonly StandIn _standIn = new StandIn();
+        private readonly RtrdbStandIn _standIn = new RtrdbStandIn();
         private readonly WorkstationHMIForm _form = new WorkstationHMIForm();
 
         public WorkstationHMITests()
         {
-            // The table schema the client caches per database version may be from another seed.
-            string cache = Path.Combine(RtrdbConnection.GetUserConfigPath(), "DbSchema");
-            if (Directory.Exists(cache))
-                Directory.Delete(cache, true);
-            foreach (string file in Directory.GetFiles(RtrdbConnection.GetUserConfigPath(), "DbSchema*"))
-                File.Delete(file);
-
             _form.ProcessIPAndPortCmdLine(new[] { "127.0.0.1", _standIn.Port.ToString() });
             Assert.True(_form.Connect(_form.LocalAnalyzerIPAddress, _form.LocalAnalyzerPort));
         }
