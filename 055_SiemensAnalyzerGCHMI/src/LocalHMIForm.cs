@@ -433,7 +433,8 @@ namespace Siemens.Analyzer.GC.HMI
             bool connected = false;
             try
             {
-                RtrdbConnection connection = Port > 0 ? new RtrdbConnection(ip, Port) : new RtrdbConnection(ip);
+                // The analyzer's database is reached directly, not through a local broker.
+                RtrdbConnection connection = new RtrdbConnection(ip, Port, false);
                 connection.RequireLogin = false;
                 connection.ConnectionDlgOnReconnect = false;
                 connection.ReconnectionDlgOnReconnect = false;

@@ -53,7 +53,7 @@ namespace Tests.WorkstationHMI
 
         private DataTable Query(string sql)
         {
-            using (var connection = new RtrdbConnection("127.0.0.1", _standIn.Port))
+            using (var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false))
             {
                 connection.RequireLogin = false;
                 Assert.True(connection.Connect());
