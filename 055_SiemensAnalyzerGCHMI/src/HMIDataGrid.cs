@@ -5,8 +5,8 @@ using System.Data;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using Siemens.MelveTra.GC.ChartControl;
 using Siemens.Analyzer.GC.HMI;
-using DbFileLoader;
 
 
 namespace Siemens.Analyzer.GC.HMI
