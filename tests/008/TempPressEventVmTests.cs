@@ -21,8 +21,8 @@ namespace Tests.CycleEventsModule
     /// <summary>
     /// The functions the temperature/pressure event grid offers for an event (008's
     /// TempPressEventVm.FunctionNameList): Hold always, Wait for the first event of a controller
-    /// that can wait, Ramp when the controller can ramp. The controller is the stand-in's oven of
-    /// application 1, the events are added to method 1's cycle.
+    /// that can wait, Ramp when the controller can ramp. The controller is an oven added to
+    /// application 1 (controller 9), the events are added to method 1's cycle.
     /// </summary>
     [Collection("Analyzer context")]
     public class TempPressEventVmTests : IDisposable
@@ -46,7 +46,7 @@ namespace Tests.CycleEventsModule
         private Cycle CycleWithOven(bool canWait, bool canRamp)
         {
             Assert.True(_connection.ExecuteNonQuery(string.Format(
-                "insert into app_tempctl (application_id, id, ezid, name, equilibrate, rampable) values (1, 1, 1, 'Oven', {0}, {1})",
+                "insert into app_tempctl (application_id, id, ezid, name, equilibrate, rampable) values (1, 9, 9, 'Oven', {0}, {1})",
                 canWait ? 1 : 0, canRamp ? 1 : 0)));
             var handle = new ConnectionHandle(_connection);
             GcAnalyzer analyzer = GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, "operate", "operate");
@@ -57,7 +57,7 @@ namespace Tests.CycleEventsModule
 
         private static TempPressEvent AddOvenEvent(Cycle cycle)
         {
-            TempPressEvent tpe = TempPressEvent.NewTempPressEvent(1, 1, MethodDataType.Temperature);
+            TempPressEvent tpe = TempPressEvent.NewTempPressEvent(1, 9, MethodDataType.Temperature);
             cycle.TempPressEventList.Add(tpe);
             return tpe;
         }
