@@ -126,6 +126,9 @@ namespace Tests.UiBase
             timerField.SetValue(_mediator, null);
             if (timer != null)
                 timer.Dispose();
+            var connection = _mediator.Connection as RtrdbConnection;
+            if (connection != null)
+                connection.Dispose();
             _standIn.Dispose();
         }
 
