@@ -19,7 +19,7 @@ namespace Tests.UiBase
     /// and the connection check its watchdog runs. Under Mono there is no WPF, so the parts that
     /// show windows (the connection dialog, the lost-connection message, the watchdog's report on
     /// the UI thread) are kept from running: the connection's callbacks go to a context that never
-    /// runs them, and the watchdog timer is stopped after each test.
+    /// runs them, and the watchdog timer is stopped as soon as it is started.
     /// </summary>
     public class ContextMediatorTests : IDisposable
     {
@@ -56,6 +56,25 @@ namespace Tests.UiBase
             }
         }
 
+        /// <summary>
+        /// Assigns the connection as the program does, then stops the watchdog it starts: its
+        /// report needs WPF's UI thread, which Mono lacks (the check it runs is tested directly).
+        /// </summary>
+        private void Assign(RtrdbConnection connection)
+        {
+            _mediator.Connection = connection;
+            StopWatchdog();
+        }
+
+        private void StopWatchdog()
+        {
+            FieldInfo timerField = typeof(ContextMediator).GetField("_timer", BindingFlags.Instance | BindingFlags.NonPublic);
+            var timer = (Timer)timerField.GetValue(_mediator);
+            timerField.SetValue(_mediator, null);
+            if (timer != null)
+                timer.Dispose();
+        }
+
         [Fact]
         public void NewConnectionIsOpenedAndAnnouncedAndClearsTheSelectionWhichAnUpdateKeeps()
         {
@@ -75,7 +94,7 @@ namespace Tests.UiBase
                 _mediator.ApplicationId = 2;
                 _mediator.MethodId = 5;
 
-                _mediator.Connection = connection;
+                Assign(connection);
 
                 Assert.True(connection.IsConnected);
                 Assert.Same(connection, _mediator.Connection);
@@ -87,7 +106,7 @@ namespace Tests.UiBase
                 // The same connection again is an update: it stays open and the selection returns.
                 _mediator.ApplicationId = 2;
                 _mediator.MethodId = 5;
-                _mediator.Connection = connection;
+                Assign(connection);
 
                 Assert.True(connection.IsConnected);
                 Assert.Equal(2, _mediator.ApplicationId);
@@ -105,7 +124,7 @@ namespace Tests.UiBase
         [Fact]
         public void ConnectionCheckFindsALostAnalyzerButNotWhileTheLocalDatabaseCloses()
         {
-            _mediator.Connection = NewConnection();
+            Assign(NewConnection());
             Assert.True(_mediator.TestConnectionState());
 
             _standIn.Kill();
@@ -119,13 +138,7 @@ namespace Tests.UiBase
 
         public void Dispose()
         {
-            // The watchdog would report on WPF's UI thread, which Mono lacks.
             _mediator.SetAboutToClose(true);
-            FieldInfo timerField = typeof(ContextMediator).GetField("_timer", BindingFlags.Instance | BindingFlags.NonPublic);
-            var timer = (Timer)timerField.GetValue(_mediator);
-            timerField.SetValue(_mediator, null);
-            if (timer != null)
-                timer.Dispose();
             var connection = _mediator.Connection as RtrdbConnection;
             if (connection != null)
                 connection.Dispose();
