@@ -128,6 +128,11 @@ namespace Tests.UiBase
             Assert.True(_mediator.TestConnectionState());
 
             _standIn.Kill();
+            // Checked once the client has seen the connection end (a statement freed on a
+            // connection that ended unnoticed waits for the server's answer without end).
+            var polyConnection = ((RtrdbConnection)_mediator.Connection).PolyConnection;
+            for (int i = 0; i < 100 && polyConnection.State == System.Data.ConnectionState.Open; i++)
+                Thread.Sleep(100);
 
             Assert.Throws<ContextMediator.ConnectionLostException>(() => _mediator.TestConnectionState());
             Assert.False(_mediator.TestConnectionState(false));
