@@ -497,7 +497,12 @@ INSERT INTO indexattrs SELECT 'FK-' || m.name || '-' || f0.""from"", f.seq, m.na
         private static readonly Regex Send = new Regex(@"^\s*send\s+'(?:[^']|'')*'\s+to\s+", RegexOptions.IgnoreCase);
         private static readonly Regex DateLiteral = new Regex(@"^'(\d{1,2}-[A-Za-z]{3}-\d{4}(?: \d{1,2}:\d{2}:\d{2}(?:\.\d+)?)?)'$");
         private static readonly Regex TypedParam = new Regex(@":<\w+>(\w+)");
-        private static readonly Regex KeywordTable = new Regex(@"\b(from|into|update|join)\s+(limit)\b", RegexOptions.IgnoreCase);
+        // The analyzer's SQL has no LIMIT clause: there "limit" names a table or a column (e.g.
+        // temperature_program.limit), which SQLite reads only when quoted.
+        private static readonly Regex KeywordName = new Regex(@"(?<![\w""])limit(?![\w""])", RegexOptions.IgnoreCase);
+        // A number written against the next word ("and id =1order by") is read as two tokens there;
+        // SQLite needs the space. An exponent (1e5) stays one number.
+        private static readonly Regex NumberThenWord = new Regex(@"(?<![\w.])(\d+(?:\.\d+)?)(?=[A-Za-z_])(?![eE][+-]?\d)");
 
         public static (string Sql, StatementKind Kind, int Parameters) Translate(string sql)
         {
@@ -535,7 +540,8 @@ INSERT INTO indexattrs SELECT 'FK-' || m.name || '-' || f0.""from"", f.seq, m.na
                 int k = sql.IndexOf('\'', i);
                 string text = sql.Substring(i, (k < 0 ? sql.Length : k) - i);
                 text = TypedParam.Replace(text, ":$1");
-                text = KeywordTable.Replace(text, "$1 \"$2\"");
+                text = KeywordName.Replace(text, "\"$0\"");
+                text = NumberThenWord.Replace(text, "$1 ");
                 text = Regex.Replace(text, @"\?", _ => ":p" + ++positional);
                 foreach (Match p in Regex.Matches(text, @"(?<![\w:]):([A-Za-z_]\w*)"))
                     names.Add(p.Groups[1].Value);

@@ -361,3 +361,298 @@ CREATE TABLE appdi (
     io_status integer, limitapp integer, limitref integer, PRIMARY KEY (application_id, id)
 );
 INSERT INTO appai (application_id, id, name, enable, value, io_status) VALUES (1, 1, 'Detector signal', 1, 2.0, 0);
+
+-- The front panel's (055) other screens: the tables and columns their SQL reads, with a few rows
+-- where a screen shows rows. Keys as the generated data access classes' key classes give them.
+ALTER TABLE appai ADD COLUMN unittext varchar;
+ALTER TABLE appai ADD COLUMN zero float;
+ALTER TABLE appai ADD COLUMN fullscale float;
+ALTER TABLE appai ADD COLUMN hrdwrapp integer;
+ALTER TABLE appai ADD COLUMN hrdwrref integer;
+ALTER TABLE appai ADD COLUMN avg_value float;
+ALTER TABLE appai ADD COLUMN numpoints integer;
+ALTER TABLE appai ADD COLUMN average bool;
+ALTER TABLE appai ADD COLUMN avg_option integer;
+ALTER TABLE appai ADD COLUMN avg_rate integer;
+ALTER TABLE appai ADD COLUMN avgresapp integer;
+ALTER TABLE appai ADD COLUMN avgresstr integer;
+ALTER TABLE appai ADD COLUMN avgresref integer;
+ALTER TABLE appao ADD COLUMN unittext varchar;
+ALTER TABLE appao ADD COLUMN readback float;
+ALTER TABLE appao ADD COLUMN zero float;
+ALTER TABLE appao ADD COLUMN fullscale float;
+ALTER TABLE appao ADD COLUMN hrdwrapp integer;
+ALTER TABLE appao ADD COLUMN hrdwrref integer;
+ALTER TABLE appao ADD COLUMN startupvalue float;
+ALTER TABLE appao ADD COLUMN use_startupvalue bool;
+ALTER TABLE appdi ADD COLUMN text0 varchar;
+ALTER TABLE appdi ADD COLUMN text1 varchar;
+ALTER TABLE appdi ADD COLUMN hrdwrapp integer;
+ALTER TABLE appdi ADD COLUMN hrdwrref integer;
+
+CREATE TABLE sys_ai (
+    hrdwr_id varchar, adhref integer, status integer, exclusive bool, type integer, chanformat integer,
+    timestamp datetime, fracfs_value float, rawvalue integer, datatype integer, scanenable bool,
+    scanrate integer, PRIMARY KEY (hrdwr_id)
+);
+CREATE TABLE sys_ao (
+    hrdwr_id varchar, adhref integer, status integer, exclusive bool, type integer, chanformat integer,
+    timestamp datetime, fracfs_value float, rawvalue integer, rampable bool, datatype integer,
+    use_failsafe bool, failsafe_value float, PRIMARY KEY (hrdwr_id)
+);
+CREATE TABLE sys_di (
+    hrdwr_id varchar, adhref integer, status integer, exclusive bool, type integer, chanformat integer,
+    timestamp datetime, value bool, scanenable bool, scanrate integer, failsafe_value bool,
+    use_failsafe bool, PRIMARY KEY (hrdwr_id)
+);
+CREATE TABLE sys_do (
+    hrdwr_id varchar, adhref integer, status integer, exclusive bool, type integer, chanformat integer,
+    timestamp datetime, value bool, pulse_duration integer, pulse_polarity_neg integer,
+    dotimerref integer, use_failsafe bool, failsafe_value bool, scanrate integer, PRIMARY KEY (hrdwr_id)
+);
+
+CREATE TABLE "limit" (
+    application_id integer, limit_id integer, usehihi bool, hihivalue float, hihialarmapp integer,
+    hihialarmref integer, usehi bool, hivalue float, hialarmapp integer, hialarmref integer,
+    uselo bool, lovalue float, loalarmapp integer, loalarmref integer, uselolo bool, lolovalue float,
+    loloalarmapp integer, loloalarmref integer, name varchar, PRIMARY KEY (application_id, limit_id)
+);
+
+CREATE TABLE extresult (
+    application_id integer, stream_id integer, result_index integer, result_type integer,
+    status integer, result_name varchar, anlz_id integer, remapp integer, remstr integer,
+    resnum integer, optimaname varchar, limitapp integer, limitref integer, adhref integer,
+    polltimer integer, scanrate integer, saved_value float, linkapp integer, linkstrm integer,
+    linkref integer, resapp integer, resstrm integer, resref integer, timestamp datetime,
+    PRIMARY KEY (application_id, stream_id, result_index)
+);
+
+CREATE TABLE statmon (
+    id integer, status_option integer, streamapp integer, streamref integer, sourcekey varchar,
+    sourceattribute integer, name varchar, current_value float, current_time datetime,
+    current_status integer, scan_option integer, action integer, max_values integer,
+    binvalues binary, bintimes binary, binstatus binary, counter integer, num_values integer,
+    mean float, stdev float, rangehi float, rangelo float, report varchar, paramoffset integer,
+    PRIMARY KEY (id)
+);
+CREATE TABLE statmon_rule (
+    id integer, rulenum integer, ruletype integer, factor1 float, factor2 float, factor3 float,
+    factor4 float, almapp integer, almref integer, PRIMARY KEY (id, rulenum)
+);
+
+CREATE TABLE host (
+    host_id integer, host_name varchar, loop integer, unit integer, status integer, address varchar,
+    adhref integer, type integer, host_def bool, print_def bool, scale_factor float, anlzref integer,
+    lastused datetime, PRIMARY KEY (host_id)
+);
+CREATE TABLE printer (
+    printer_id integer, printer_name varchar, loop integer, unit integer, address varchar,
+    status integer, lastused datetime, adhref integer, type integer, alarms_def bool,
+    results_def bool, calibration_def bool, PRIMARY KEY (printer_id)
+);
+
+CREATE TABLE program_schedule (
+    appcontext integer, id integer, programref integer, sched_num integer, schedule_time varchar,
+    schedule_day integer, freq_amt integer, freq_unit integer, nextruntime datetime, timerref integer,
+    PRIMARY KEY (appcontext, id, programref, sched_num)
+);
+CREATE TABLE parameter (
+    appcontext integer, streamcontext integer, parameter_id integer, parameter_name varchar,
+    value varchar, qid integer, qtype integer, PRIMARY KEY (appcontext, streamcontext, parameter_id)
+);
+
+CREATE TABLE calpeak (
+    application_id integer, method_id integer, channel integer, ref_type integer, cal_id integer,
+    name varchar, margin float, manual_rf_used bool, manual_rf float, exp_ret_time float,
+    ret_time_win float, meas_ret_time float,
+    PRIMARY KEY (application_id, method_id, channel, ref_type, cal_id)
+);
+CREATE TABLE calgroup (
+    application_id integer, method_id integer, channel integer, ref_type integer, cal_id integer,
+    name varchar, margin float, manual_rf_used bool, manual_rf float,
+    PRIMARY KEY (application_id, method_id, channel, ref_type, cal_id)
+);
+CREATE TABLE calibration_level (
+    application_id integer, method_id integer, channel integer, ref_type integer, cal_id integer,
+    level integer, known_conc float, measured_value float, new_blend float,
+    new_response_factor float, old_measured_value float, response_factor float,
+    PRIMARY KEY (application_id, method_id, channel, ref_type, cal_id, level)
+);
+
+CREATE TABLE cycle_event (
+    application_id integer, method_id integer, id integer, name varchar, start_time float,
+    duration float, program integer, detname varchar, enable bool, type integer, valveon bool,
+    appdo integer, PRIMARY KEY (application_id, method_id, id)
+);
+CREATE TABLE integration_event (
+    application_id integer, method_id integer, intevent_id integer, channel integer, enable bool,
+    event_type integer, start_time float, stop_time float, value float,
+    PRIMARY KEY (application_id, method_id, channel, intevent_id)
+);
+CREATE TABLE temperature_program (
+    application_id integer, method_id integer, tempctlid integer, step_id integer, devtype integer,
+    enable bool, hold_time float, "limit" float, maxdev float, mode integer, ramp_rate float,
+    setpoint float, start_time float, stop_time float, usemaxdev bool,
+    PRIMARY KEY (application_id, method_id, tempctlid, step_id)
+);
+CREATE TABLE pressure_program (
+    application_id integer, method_id integer, pressctlid integer, step_id integer, mode integer,
+    start_time float, stop_time float, hold_time float, enable bool, setpoint float, ramp_rate float,
+    PRIMARY KEY (application_id, method_id, pressctlid, step_id)
+);
+
+CREATE TABLE archive (
+    application_id integer, stream_id integer, cycle_runtime datetime,
+    PRIMARY KEY (application_id, stream_id, cycle_runtime)
+);
+CREATE TABLE result_storage (
+    application_id integer, cycle_runtime datetime, result_index integer, channel integer,
+    result_type integer, stream_id integer, method_id integer, program_id integer,
+    result_name varchar, value_units varchar, saved_value float, buffered_value float,
+    PRIMARY KEY (application_id, cycle_runtime, result_index)
+);
+CREATE TABLE chromatogram_storage (
+    application_id integer, cycle_runtime datetime, channel integer, stream_id integer,
+    method_id integer, markers binary, sample_interval float, point_count integer,
+    sample_delay float, x_axis_mult float, y_axis_mult float, x_axis_title varchar,
+    y_axis_title varchar, bin_int binary, bin_mif binary, bin_npk binary, bin_grp binary,
+    bin_prf binary, bin_map binary, bin_trc binary, bin_pkr binary, bin_grr binary,
+    detr_name varchar, bin_bln binary, bin_sds binary, bin_sdr binary, bin_smo binary,
+    bin_usm binary, bin_txt binary, PRIMARY KEY (application_id, cycle_runtime, channel)
+);
+
+CREATE TABLE remote_service (
+    name varchar, isopen bool, lastpoll datetime, anlz_id integer, pb_ipaddress varchar,
+    PRIMARY KEY (name)
+);
+CREATE TABLE mdataconnection (
+    id integer, machine integer, username varchar, client_type varchar, env varchar, PRIMARY KEY (id)
+);
+CREATE TABLE mmi_panel (
+    id integer, anlz_id integer, msg binary, type integer, repeatable bool, PRIMARY KEY (id)
+);
+CREATE TABLE adhbasicconnection (mmiref integer);
+
+CREATE TABLE sne_ctrl (
+    id integer, sne_name varchar, sne_type integer, serial_number varchar, sne_version varchar,
+    os_version varchar, enable bool, status integer, bus_master integer, sne_config integer,
+    simulation integer, load_option integer, load_status integer, boot_cnt integer,
+    boot_date datetime, down_date datetime, sim_method bool, sne_conn_ref integer, PRIMARY KEY (id)
+);
+CREATE TABLE sne_module (
+    hrdwr_id varchar, name varchar, status integer, serial_number varchar, revision varchar,
+    type integer, PRIMARY KEY (hrdwr_id)
+);
+CREATE TABLE can_module (
+    node integer, serial_number varchar, status integer, status_di varchar, moduleref varchar,
+    PRIMARY KEY (node)
+);
+CREATE TABLE serial_settings (
+    portnum integer, default_use varchar, configuration varchar, PRIMARY KEY (portnum)
+);
+CREATE TABLE opc (
+    anlz integer, application integer, stream integer, streamname varchar, enable bool, force bool,
+    nextstream integer, cyclelength integer, settime datetime, runstatus integer,
+    alarmstatus integer, alarmmsg varchar, sysalmstatus integer, sysmsg varchar, binversion integer,
+    numresults integer, lastreceived datetime, runevent integer, setalarm integer,
+    changeflag bool, comm_time integer, xmit_count integer, localset bool,
+    PRIMARY KEY (anlz, application, stream)
+);
+CREATE TABLE modbus_addmap (
+    modbus_address integer, slave_address integer, slave_address2 integer, deviceref varchar,
+    ref_index integer, host_tagname varchar, description varchar, data_type varchar, anlz integer,
+    application integer, stream integer, result integer, scale_factor integer, bad_value integer,
+    value varchar, lastreceived datetime, value_type varchar, initvalue varchar, configure bool,
+    write_offset integer, binref integer, binref2 integer, PRIMARY KEY (modbus_address)
+);
+
+INSERT INTO sys_ai (hrdwr_id, status, type, chanformat, timestamp, fracfs_value, rawvalue, datatype, scanenable, scanrate)
+VALUES ('11-1-1-1-1', 0, 1, 0, '2024-01-01 08:05:00.000', 0.25, 1024, 1, 1, 1000);
+INSERT INTO sys_ao (hrdwr_id, status, type, chanformat, timestamp, fracfs_value, rawvalue, datatype)
+VALUES ('11-1-1-2-1', 0, 2, 0, '2024-01-01 08:05:00.000', 0.5, 2048, 1);
+INSERT INTO sys_di (hrdwr_id, status, type, chanformat, timestamp, value, scanenable, scanrate)
+VALUES ('11-1-1-3-1', 0, 3, 0, '2024-01-01 08:05:00.000', 1, 1, 1000);
+INSERT INTO sys_do (hrdwr_id, status, type, chanformat, timestamp, value, pulse_duration, pulse_polarity_neg)
+VALUES ('11-1-1-4-1', 0, 4, 0, '2024-01-01 08:05:00.000', 0, 0, 0);
+INSERT INTO appai (application_id, id, name, enable, hrdwr_id, value, io_status, unittext, zero, fullscale)
+VALUES (1, 2, 'Sample flow', 1, '11-1-1-1-1', 12.5, 0, 'l/h', 0.0, 50.0);
+INSERT INTO appao (application_id, id, name, enable, hrdwr_id, value, io_status, unittext, readback, zero, fullscale, limitapp, limitref)
+VALUES (1, 1, 'Methane output', 1, '11-1-1-2-1', 95.125, 0, '%', 95.125, 0.0, 100.0, 1, 1);
+INSERT INTO appdi (application_id, id, name, enable, hrdwr_id, value, io_status, text0, text1)
+VALUES (1, 1, 'Sample flow alarm', 1, '11-1-1-3-1', 0, 0, 'OK', 'Low');
+INSERT INTO appdo (application_id, id, enable, name, hrdwr_id, readback, value, io_status, text0, text1)
+VALUES (1, 3, 1, 'Stream valve', '11-1-1-4-1', 0, 0, 0, 'Closed', 'Open');
+INSERT INTO "limit" (application_id, limit_id, name, usehihi, hihivalue, usehi, hivalue, uselo, lovalue, uselolo, lolovalue)
+VALUES (1, 1, 'Methane range', 0, 99.0, 1, 98.0, 1, 90.0, 0, 85.0);
+INSERT INTO extresult (application_id, stream_id, result_index, result_type, status, result_name, anlz_id, remapp,
+    remstr, resnum, saved_value, resapp, resstrm, resref, timestamp)
+VALUES (1, 1, 1, 0, 0, 'Remote methane', 1, 1, 1, 1, 95.125, 1, 1, 1, '2024-01-01 08:05:00.000');
+INSERT INTO statmon (id, name, sourcekey, sourceattribute, streamapp, streamref, current_value, current_time,
+    current_status, scan_option, action, max_values, mean, stdev, rangehi, rangelo)
+VALUES (1, 'Methane drift', 'result 1 1 1', 1, 1, 1, 95.125, '2024-01-01 08:05:00.000', 0, 0, 0, 10, 95.1, 0.02, 95.2, 95.0);
+INSERT INTO statmon_rule (id, rulenum, ruletype, factor1, almapp, almref) VALUES (1, 1, 4, 1.0, 1, 101);
+INSERT INTO host (host_id, host_name, address, loop, unit, status, type, host_def, anlzref, lastused)
+VALUES (1, 'Host 1', '127.0.0.1', 1, 1, 0, 1, 1, 1, '2024-01-01 08:05:00.000');
+INSERT INTO printer (printer_id, printer_name, address, loop, unit, status, type, alarms_def, results_def, calibration_def) VALUES
+    (1, 'Printer 1', '127.0.0.1', 1, 1, 0, 1, 1, 1, 0),
+    (2, 'Printer 2', '127.0.0.1', 1, 2, 0, 1, 0, 1, 1);
+INSERT INTO program (appcontext, id, instance, name, iargs, rargs, enable, status, max_exec_time, runstream)
+VALUES (1, 1, 1, 'Daily check', '1,2', '', 1, 0, 60, 1);
+INSERT INTO program_schedule (appcontext, id, programref, sched_num, schedule_time, schedule_day, freq_amt, freq_unit, nextruntime)
+VALUES (1, 1, 1, 1, '06:00', 127, 0, 0, '2024-01-02 06:00:00.000');
+INSERT INTO parameter (appcontext, streamcontext, parameter_id, parameter_name, value, qid, qtype) VALUES
+    (1, 0, 1, 'Check interval', '24', 0, 0),
+    (1, 0, 2, 'Check limit', '0.5', 0, 0);
+INSERT INTO calpeak (application_id, method_id, channel, ref_type, cal_id, name, margin, manual_rf_used, manual_rf,
+    exp_ret_time, ret_time_win, meas_ret_time)
+VALUES (1, 1, 1, 0, 1, 'Methane', 5.0, 0, 1.0, 42.5, 2.0, 42.4);
+INSERT INTO calgroup (application_id, method_id, channel, ref_type, cal_id, name, margin, manual_rf_used, manual_rf)
+VALUES (1, 1, 1, 1, 1, 'Light ends', 5.0, 0, 1.0);
+INSERT INTO calibration_level (application_id, method_id, channel, ref_type, cal_id, level, known_conc, measured_value,
+    new_blend, new_response_factor, old_measured_value, response_factor)
+VALUES (1, 1, 1, 0, 1, 1, 95.0, 94.8, 95.0, 1.002, 94.6, 1.0);
+INSERT INTO cycle_event (application_id, method_id, id, name, start_time, duration, program, enable, type, valveon, appdo) VALUES
+    (1, 1, 1, 'Valve 1', 0.0, 10.0, 0, 1, 1, 1, 1),
+    (1, 1, 2, 'Valve 1', 120.0, 0.0, 0, 1, 1, 0, 1);
+INSERT INTO integration_event (application_id, method_id, intevent_id, channel, enable, event_type, start_time, stop_time, value)
+VALUES (1, 1, 1, 1, 1, 1, 10.0, 280.0, 0.0);
+INSERT INTO temperature_program (application_id, method_id, tempctlid, step_id, devtype, enable, hold_time, "limit", maxdev,
+    mode, ramp_rate, setpoint, start_time, stop_time, usemaxdev)
+VALUES (1, 1, 1, 1, 0, 1, 60.0, 150.0, 1.0, 1, 0.0, 80.0, 0.0, 60.0, 0);
+INSERT INTO pressure_program (application_id, method_id, pressctlid, step_id, mode, start_time, stop_time, hold_time, enable, setpoint, ramp_rate)
+VALUES (1, 1, 1, 1, 1, 0.0, 60.0, 60.0, 1, 150.0, 0.0);
+INSERT INTO archive (application_id, stream_id, cycle_runtime) VALUES (1, 1, '2024-01-01 08:05:00.000');
+INSERT INTO result_storage (application_id, cycle_runtime, result_index, channel, result_type, stream_id, method_id,
+    result_name, value_units, saved_value, buffered_value) VALUES
+    (1, '2024-01-01 08:05:00.000', 1, 1, 0, 1, 1, 'Methane', '%', 95.125, 95.125),
+    (1, '2024-01-01 08:05:00.000', 2, 1, 0, 1, 1, 'Ethane', '%', 3.5, 3.5);
+INSERT INTO chromatogram_storage (application_id, cycle_runtime, channel, stream_id, method_id, sample_interval, point_count,
+    x_axis_title, y_axis_title, detr_name, bin_trc)
+SELECT application_id, cycle_runtime, channel, stream_id, method_id, sample_interval, point_count, x_axis_title,
+    y_axis_title, name, bin_trc FROM chromatogram WHERE application_id = 1 AND stream_id = 1 AND channel = 1;
+INSERT INTO analyzer (anlz_id, anlz_name, type, ip_address, loop, unit, status, local_ip, remref, version)
+VALUES (2, 'Optichrom 2', 32, '127.0.0.1', 1, 2, 0, 0, 'optichrom2', '');
+INSERT INTO remote_service (name, isopen, lastpoll, anlz_id) VALUES ('optichrom2', 1, '2024-01-01 08:05:00.000', 2);
+INSERT INTO mdataconnection (id, machine, username, client_type, env) VALUES (1, 2130706433, 'operate', 'rtrdb', 'HMI');
+INSERT INTO realtime_buffer (id, buffer_id, sample_interval, active) VALUES (12, 2, 0.05, 0);
+INSERT INTO sequence (application_id, id, name, type) VALUES (1, 3, 'Validation', 4);
+INSERT INTO sequence_entry (application_id, id, sqid, stream_app, stream_id, method_id, enable, interrupt, run_type,
+    screenstatus, state, stream_state) VALUES
+    (1, 2, 1, 1, 1, 1, 1, 0, 2, '', 0, 0),
+    (1, 3, 1, 1, 1, 1, 1, 0, 3, '', 0, 0);
+INSERT INTO sne_ctrl (id, sne_name, sne_type, serial_number, sne_version, os_version, enable, status, bus_master,
+    sne_config, simulation, load_option, load_status, boot_cnt, boot_date)
+VALUES (1, 'SNE 1', 1, 'SNE-0001', '5.2', '5.2', 1, 0, 1, 0, 0, 0, 0, 1, '2024-01-01 08:00:00.000');
+INSERT INTO sne_module (hrdwr_id, name, status, serial_number, revision, type) VALUES ('11-4-1', 'DPM', 0, 'DPM-0001', 'A', 1);
+INSERT INTO can_module (node, serial_number, status, status_di, moduleref) VALUES (1, 'CAN-0001', 0, '', '11-4-1');
+INSERT INTO serial_settings (portnum, default_use, configuration) VALUES (1, 'Modbus', '9600,8,N,1');
+INSERT INTO opc (anlz, application, stream, streamname, enable, force, nextstream, runstatus, numresults, xmit_count, lastreceived)
+VALUES (1, 1, 1, 'Stream 1', 1, 0, 2, 0, 2, 0, '2024-01-01 08:05:00.000');
+-- Values a running analyzer has and the panel reads: its own analyzer id, the method's injection
+-- lag, the application's current and next sequence and its calibration and validation states.
+UPDATE system_control SET lid = 1 WHERE id = 1;
+UPDATE method SET injection_lag = 0.0 WHERE application_id = 1 AND method_id = 1;
+UPDATE application SET curr_seq = 1, next_seq = 1, cal_status = 1, val_status = 1 WHERE application_id = 1;
+-- The panel's debug switches (dm_parameter 101 to 112), all off.
+INSERT INTO dm_parameter (id, value) VALUES (101, 0), (102, 0), (103, 0), (104, 0), (105, 0), (106, 0),
+    (107, 0), (108, 0), (109, 0), (110, 0), (111, 0), (112, 0);

@@ -169,6 +169,57 @@ CREATE TABLE channel (
     enable bool, PRIMARY KEY (application_id, method_id, channel)
 );
 
+-- The tables the converter converts by its own code that the source's seed holds too.
+CREATE TABLE sys_ai (
+    hrdwr_id varchar, adhref integer, status integer, exclusive bool, type integer, chanformat integer,
+    timestamp datetime, fracfs_value float, rawvalue integer, datatype integer, scanenable bool,
+    scanrate integer, PRIMARY KEY (hrdwr_id)
+);
+
+CREATE TABLE sys_ao (
+    hrdwr_id varchar, adhref integer, status integer, exclusive bool, type integer, chanformat integer,
+    timestamp datetime, fracfs_value float, rawvalue integer, rampable bool, datatype integer,
+    use_failsafe bool, failsafe_value float, PRIMARY KEY (hrdwr_id)
+);
+
+CREATE TABLE sys_di (
+    hrdwr_id varchar, adhref integer, status integer, exclusive bool, type integer, chanformat integer,
+    timestamp datetime, value bool, scanenable bool, scanrate integer, failsafe_value bool,
+    use_failsafe bool, PRIMARY KEY (hrdwr_id)
+);
+
+CREATE TABLE sys_do (
+    hrdwr_id varchar, adhref integer, status integer, exclusive bool, type integer, chanformat integer,
+    timestamp datetime, value bool, pulse_duration integer, pulse_polarity_neg integer,
+    dotimerref integer, use_failsafe bool, failsafe_value bool, scanrate integer, PRIMARY KEY (hrdwr_id)
+);
+
+CREATE TABLE extresult (
+    application_id integer, stream_id integer, result_index integer, result_type integer,
+    status integer, result_name varchar, anlz_id integer, remapp integer, remstr integer,
+    resnum integer, optimaname varchar, limitapp integer, limitref integer, adhref integer,
+    polltimer integer, scanrate integer, saved_value float, linkapp integer, linkstrm integer,
+    linkref integer, resapp integer, resstrm integer, resref integer, timestamp datetime,
+    PRIMARY KEY (application_id, stream_id, result_index)
+);
+
+CREATE TABLE can_module (
+    node integer, serial_number varchar, status integer, status_di varchar, moduleref varchar,
+    PRIMARY KEY (node)
+);
+
+CREATE TABLE serial_settings (
+    portnum integer, default_use varchar, configuration varchar, PRIMARY KEY (portnum)
+);
+
+CREATE TABLE modbus_addmap (
+    modbus_address integer, slave_address integer, slave_address2 integer, deviceref varchar,
+    ref_index integer, host_tagname varchar, description varchar, data_type varchar, anlz integer,
+    application integer, stream integer, result integer, scale_factor integer, bad_value integer,
+    value varchar, lastreceived datetime, value_type varchar, initvalue varchar, configure bool,
+    write_offset integer, binref integer, binref2 integer, PRIMARY KEY (modbus_address)
+);
+
 -- The database's own row: the version the converter converts to.
 INSERT INTO system_control (id, version, revision, name, boot_date, down_date, boot_count, db_ready, dm_ready,
     errors, warnings, notes, loop, unit, device_type, system_status, system_status_msg)
