@@ -583,7 +583,7 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 string cmd = @"select * from program_schedule" +
                     " where appcontext = " + r["appcontext"].ToString() +
-                    " and id =" + r["id"].ToString() + "order by programref,sched_num";
+                    " and id =" + r["id"].ToString() + " order by programref,sched_num";
 
                 DataTable dt = 
                     ((Siemens.MelveTra.GC.DbAccess.Connection)LocalHMIForm._dbConnection).CreateStaticTable(cmd);
