@@ -42,10 +42,15 @@ namespace Tests.Brimetia
                 Assert.Equal(new[] { "1=Edited", "9=Added" }, Streams(other));
 
                 new PolyCommand("update stream set stream_name = 'Renamed' where stream_id = 9", other).ExecuteNonQuery();
+                // The echo of the adapter's own update may still be on its way: apply until the
+                // rename has arrived, or time runs out.
                 var watch = Stopwatch.StartNew();
-                while (adapter.DeltasWaiting == 0 && watch.ElapsedMilliseconds < 10000)
+                while ((string)table.Select("stream_id = 9").Single()["stream_name"] != "Renamed" && watch.ElapsedMilliseconds < 10000)
+                {
                     Thread.Sleep(20);
-                adapter.ApplyDeltas();
+                    if (adapter.DeltasWaiting > 0)
+                        adapter.ApplyDeltas();
+                }
                 Assert.Equal("Renamed", table.Select("stream_id = 9").Single()["stream_name"]);
                 adapter.Dispose();
             }
