@@ -839,8 +839,12 @@ namespace Brimetia.PolyProvider
 
         internal void EndDelta(PolyStatement stmt)
         {
-            // Runs while the lock from BeginDelta is still held.
-            m_deltas.Add(stmt);
+            // Runs while the lock from BeginDelta is still held. A delta that ends after Tidy or
+            // OnAbort has nothing to join, as in ApplyDeltas.
+            if (m_deltas != null)
+            {
+                m_deltas.Add(stmt);
+            }
 
             bool last = (--m_deltaCount) == 0;
 
