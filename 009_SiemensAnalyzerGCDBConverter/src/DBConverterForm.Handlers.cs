@@ -163,8 +163,6 @@ namespace Siemens.Analyzer.GC.DBConverter
             }
             catch (Exception ex)
             {
-                // The direct attempt may still be retrying in the background: it is stopped.
-                connection.CancelConnectAsync();
                 error = ": " + ex.Message;
             }
             Cursor.Current = this.Cursor;

@@ -89,7 +89,17 @@ namespace Siemens.MelveTra.GC.DbAccess
             // The blocking Connect is built on the asynchronous one. Windows messages are pumped
             // while waiting, so the UI and posted callbacks keep running until a final state is
             // reached.
-            this.ConnectAsync(ipAddress, dbPort, pbRequired);
+            try
+            {
+                this.ConnectAsync(ipAddress, dbPort, pbRequired);
+            }
+            catch
+            {
+                // The gateway path threw: the direct attempt queued before it is stopped, so it
+                // does not go on retrying behind the error.
+                this.CancelConnectAsync();
+                throw;
+            }
 
             DbConnectionState state = this.DbConnectionState;
             // NewDbTimeOut and OldDbTimeOut are not treated as final here. The loop keeps waiting
