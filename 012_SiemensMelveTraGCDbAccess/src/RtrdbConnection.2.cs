@@ -89,17 +89,7 @@ namespace Siemens.MelveTra.GC.DbAccess
             // The blocking Connect is built on the asynchronous one. Windows messages are pumped
             // while waiting, so the UI and posted callbacks keep running until a final state is
             // reached.
-            try
-            {
-                this.ConnectAsync(ipAddress, dbPort, pbRequired);
-            }
-            catch
-            {
-                // The gateway path threw: the direct attempt queued before it is stopped, so it
-                // does not go on retrying behind the error.
-                this.CancelConnectAsync();
-                throw;
-            }
+            this.ConnectAsync(ipAddress, dbPort, pbRequired);
 
             DbConnectionState state = this.DbConnectionState;
             // NewDbTimeOut and OldDbTimeOut are not treated as final here. The loop keeps waiting
@@ -215,27 +205,37 @@ namespace Siemens.MelveTra.GC.DbAccess
                     case DbConnectionState.InvalidUserOrPassword:
                         break;
                     default:
-                        bool isConnected = this.LocalPbConnection.IsConnected;
-                        if (!isConnected)
+                        try
                         {
-                            isConnected = this.LocalPbConnection.Connect("localhost");
-                            DoEvents();
-                        }
-
-                        if (isConnected)
-                        {
-                            this._oldDbPort = (dbPort > 0) ? dbPort : TcpPort.DefaultOldDbPort;
-                            // A negative port means the gateway does not yet know this analyzer
-                            // address and port. It is then registered, and the port the gateway
-                            // assigns is used instead.
-                            int oldDbPbPort = this.LocalPbConnection.GetPbPort(this._ipAddress, this._oldDbPort);
-                            if (oldDbPbPort < 0)
+                            bool isConnected = this.LocalPbConnection.IsConnected;
+                            if (!isConnected)
                             {
-                                oldDbPbPort = this.LocalPbConnection.AddIpAdressToPb(this._ipAddress, this._oldDbPort);
+                                isConnected = this.LocalPbConnection.Connect("localhost");
+                                DoEvents();
                             }
 
-                            this.LocalPbConnection.Port = oldDbPbPort;
-                            System.Threading.ThreadPool.QueueUserWorkItem(ConnectOldDbAsync, oldDbPbPort);
+                            if (isConnected)
+                            {
+                                this._oldDbPort = (dbPort > 0) ? dbPort : TcpPort.DefaultOldDbPort;
+                                // A negative port means the gateway does not yet know this analyzer
+                                // address and port. It is then registered, and the port the gateway
+                                // assigns is used instead.
+                                int oldDbPbPort = this.LocalPbConnection.GetPbPort(this._ipAddress, this._oldDbPort);
+                                if (oldDbPbPort < 0)
+                                {
+                                    oldDbPbPort = this.LocalPbConnection.AddIpAdressToPb(this._ipAddress, this._oldDbPort);
+                                }
+
+                                this.LocalPbConnection.Port = oldDbPbPort;
+                                System.Threading.ThreadPool.QueueUserWorkItem(ConnectOldDbAsync, oldDbPbPort);
+                            }
+                        }
+                        catch
+                        {
+                            // The gateway path threw: the direct attempt queued above is stopped,
+                            // so it does not go on retrying behind the error.
+                            this.CancelConnectAsync();
+                            throw;
                         }
                         break;
                 }
