@@ -1085,7 +1085,7 @@ namespace Siemens.MelveTra.GC.ChartControl
             //設定XAxisLimits和YAxisLimits
             if (_autoScaleXAxis)
             {
-                SetFullDataAxisRectX(_xDataMin - (_xDataMax - _xDataMin) * _dataAxisLeftPercentMargin, _xDataMax + (_xDataMax - _xDataMin) * _dataAxisRightPercentMargin);
+                SetFullDataAxisRectXWithMargins();
                 _xAxisLimits = new float[] { _xDataMin, _xDataMax };
             }
             if (_autoScaleYAxis)
@@ -1380,7 +1380,7 @@ namespace Siemens.MelveTra.GC.ChartControl
                     // SetFullDataAxisRectX.
                     if (_autoScaleXAxis)
                     {
-                        SetFullDataAxisRectX(_xDataMin - (_xDataMax - _xDataMin) * _dataAxisLeftPercentMargin, _xDataMax + (_xDataMax - _xDataMin) * _dataAxisRightPercentMargin);
+                        SetFullDataAxisRectXWithMargins();
                     }
                     else
                     {
@@ -2956,7 +2956,7 @@ namespace Siemens.MelveTra.GC.ChartControl
                 _maxDataRectangle.Bottom = _yDataMin;
                 _maxDataRectangle.Top = _yDataMax;
 
-                SetFullDataAxisRectX(_xDataMin - (_xDataMax - _xDataMin) * _dataAxisLeftPercentMargin, _xDataMax + (_xDataMax - _xDataMin) * _dataAxisRightPercentMargin);
+                SetFullDataAxisRectX(_xDataMin, _xDataMax);
                 _xAxisLimits = new float[] { _xDataMin, _xDataMax };
                 SetFullDataAxisRectY(_yDataMin, _yDataMax);
                 _yAxisLimits = new float[] { _yDataMin, _yDataMax };
@@ -3949,6 +3949,16 @@ namespace Siemens.MelveTra.GC.ChartControl
                 UpdateAxisPositions(_graphics);
                 OnPropertyChanged("DataAxisRect");
             }
+        }
+
+        /// <summary>
+        /// Sets the full X range of an auto-scaled axis: the data range widened by the left and
+        /// right margins.
+        /// </summary>
+        private void SetFullDataAxisRectXWithMargins()
+        {
+            float span = _xDataMax - _xDataMin;
+            SetFullDataAxisRectX(_xDataMin - span * _dataAxisLeftPercentMargin, _xDataMax + span * _dataAxisRightPercentMargin);
         }
 
         /// <summary>

@@ -334,7 +334,6 @@ namespace Siemens.Analyzer.GC.DBConverter
             CloseConnection(ref _sourcedbConnection);
             CloseConnection(ref _targetdbConnection);
             TerminateProcess(ref _hSourceDBProcess);
-            TerminateProcess(ref _hTextDBProcess);
             TerminateProcess(ref _hTargetDBProcess);
         }
     }

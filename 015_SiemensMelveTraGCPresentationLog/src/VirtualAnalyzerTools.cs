@@ -2,7 +2,6 @@ namespace Siemens.MelveTra.GC.PresentationLogic
 {
     using System;
     using System.Diagnostics;
-    using System.Net.Sockets;
     using Siemens.MelveTra.GC.CommonUtilities;
     using Siemens.MelveTra.GC.DbAccess;
     using Siemens.MelveTra.GC.DbFileLoader;
@@ -20,22 +19,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
         /// </summary>
         public static bool VirtualAnalyzerReachable()
         {
-            try
-            {
-                using (TcpClient client = new TcpClient())
-                {
-                    IAsyncResult connect = client.BeginConnect("127.0.0.1", TcpPort.DefaultNewDbPort, null, null);
-                    if (connect.AsyncWaitHandle.WaitOne(500) && client.Connected)
-                    {
-                        client.EndConnect(connect);
-                        return true;
-                    }
-                }
-            }
-            catch (SocketException)
-            {
-            }
-            return false;
+            return ServiceHelper.CanConnect("127.0.0.1", TcpPort.DefaultNewDbPort, 500);
         }
 
         /// <summary>

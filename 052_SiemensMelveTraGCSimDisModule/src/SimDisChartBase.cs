@@ -28,10 +28,6 @@ namespace Siemens.MelveTra.GC.SimDisModule
             base.Dispose(disposing);
         }
 
-        void ISimDisEventTarget.SetupChanging()
-        {
-        }
-
         void ISimDisEventTarget.SetupChanged()
         {
             UpdateData();

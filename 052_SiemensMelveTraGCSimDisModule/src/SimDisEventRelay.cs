@@ -7,13 +7,12 @@ using Siemens.MelveTra.GC.GcModel;
 namespace Siemens.MelveTra.GC.SimDisModule
 {
     /// <summary>
-    /// What a SimDis page, grid or chart is told about: the shared setup changing, the display
+    /// What a SimDis page, grid or chart is told about: the shared setup changed, the display
     /// units changing, a chromatogram of the setup's application loaded or analyzed, and the SimDis
     /// method's named peak list changing.
     /// </summary>
     internal interface ISimDisEventTarget
     {
-        void SetupChanging();
         void SetupChanged();
         void TemperatureUnitChanged(TemperatureUnits newTempUnit);
         void TimeUnitChanged(TimeUnits newTimeUnit);
@@ -61,7 +60,6 @@ namespace Siemens.MelveTra.GC.SimDisModule
             if (e.EventName == SimDisEventNames.SimDisSetupChanging)
             {
                 DetachNamedPeakList();
-                _target.SetupChanging();
             }
             else if (e.EventName == SimDisEventNames.SimDisSetupChanged)
             {

@@ -246,10 +246,6 @@ namespace Siemens.MelveTra.GC.SimDisModule
             OnNumericTextBoxButtonClick(sender, e);
         }
 
-        void ISimDisEventTarget.SetupChanging()
-        {
-        }
-
         void ISimDisEventTarget.SetupChanged()
         {
             OnSimDisChanged();

@@ -117,10 +117,6 @@ namespace Siemens.MelveTra.GC.SimDisModule
             base.Dispose(disposing);
         }
 
-        void ISimDisEventTarget.SetupChanging()
-        {
-        }
-
         void ISimDisEventTarget.SetupChanged()
         {
             OnSimDisChanged();

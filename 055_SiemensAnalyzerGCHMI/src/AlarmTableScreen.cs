@@ -75,9 +75,8 @@ namespace Siemens.Analyzer.GC.HMI
             DataRow row = HMIForm.TableDataGrid.CurrentDataRow;
             if (row != null && !row.IsNull("alarm_code"))
             {
-                AlarmHelp alarmHelp = new AlarmHelp(HMIForm);
                 int code = Convert.ToInt32(row["alarm_code"]);
-                return alarmHelp.GetAlarmHelp(code) + "\r\n\r\n" + alarmHelp.GetAlarmAction(code);
+                return HMIForm.AlarmHelp.GetAlarmHelp(code) + "\r\n\r\n" + HMIForm.AlarmHelp.GetAlarmAction(code);
             }
             return base.GetHelp(name);
         }

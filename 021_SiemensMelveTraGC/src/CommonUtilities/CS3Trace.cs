@@ -209,11 +209,6 @@ namespace Siemens.MelveTra.GC.CommonUtilities
         this.isMultiLine = false;
      }
 
-     public void Info2(params System.Func<object, object>[] funcs)
-     {
-        this.Info(funcs);
-     }
-
      /// <summary>
      /// Writes at the given level, labelled as Debug, Info, Warn or Error output.
      /// </summary>
