@@ -296,13 +296,9 @@ namespace Csla
         {
             int level = _stateStack.Count + 1;
             var state = new State { Items = new List<C>(this), Deleted = new List<C>(_deletedList) };
-            foreach (C child in state.Items)
+            foreach (C child in state.Items.Concat(state.Deleted))
             {
-                child.CopyState(level, false);
-            }
-            foreach (C child in state.Deleted)
-            {
-                child.CopyState(level, false);
+                UndoableBase.CaptureValue(child, level);
             }
             state.Fields = UndoableBase.CaptureFields(this, level);
             _stateStack.Push(state);
@@ -320,10 +316,7 @@ namespace Csla
             all.AddRange(_deletedList);
             foreach (C child in all)
             {
-                while (child.EditLevel > level)
-                {
-                    child.UndoChanges(level, false);
-                }
+                UndoableBase.RestoreValue(child, level);
             }
             bool raise = RaiseListChangedEvents;
             RaiseListChangedEvents = false;
@@ -362,10 +355,7 @@ namespace Csla
             all.AddRange(_deletedList);
             foreach (C child in all)
             {
-                while (child.EditLevel > level)
-                {
-                    child.AcceptChanges(level, false);
-                }
+                UndoableBase.AcceptValue(child, level);
             }
             UndoableBase.AcceptFields(this, state.Fields, level);
         }

@@ -47,24 +47,7 @@ namespace Csla
             var business = obj as Core.BusinessBase;
             if (business != null)
             {
-                if (business.IsDeleted)
-                {
-                    if (!business.IsNew)
-                    {
-                        Call(obj, "DataPortal_DeleteSelf", NoArguments, true);
-                    }
-                    business.MarkNewFromPortal();
-                }
-                else if (business.IsNew)
-                {
-                    Call(obj, "DataPortal_Insert", NoArguments, true);
-                    business.MarkOldFromPortal();
-                }
-                else
-                {
-                    Call(obj, "DataPortal_Update", NoArguments, true);
-                    business.MarkOldFromPortal();
-                }
+                Save(business, "DataPortal_", NoArguments, false);
             }
             else if (obj is CommandBase)
             {
@@ -161,28 +144,37 @@ namespace Csla
             var business = child as Core.BusinessBase;
             if (business != null)
             {
-                if (business.IsDeleted)
-                {
-                    if (!business.IsNew)
-                    {
-                        Call(child, "Child_DeleteSelf", parameters, true);
-                    }
-                    business.MarkNewFromPortal();
-                }
-                else if (business.IsNew)
-                {
-                    Call(child, "Child_Insert", parameters, true);
-                    business.MarkOldFromPortal();
-                }
-                else if (business.IsDirty)
-                {
-                    Call(child, "Child_Update", parameters, true);
-                    business.MarkOldFromPortal();
-                }
+                Save(business, "Child_", parameters, true);
             }
             else if (child is IEditableCollection)
             {
                 Call(child, "Child_Update", parameters, true);
+            }
+        }
+
+        /// <summary>
+        /// Deletes (a stored one), inserts or updates a business object as its state says, through
+        /// its methods named with the prefix; with onlyIfDirty an unchanged one is not updated.
+        /// </summary>
+        private static void Save(Core.BusinessBase business, string prefix, object[] parameters, bool onlyIfDirty)
+        {
+            if (business.IsDeleted)
+            {
+                if (!business.IsNew)
+                {
+                    Call(business, prefix + "DeleteSelf", parameters, true);
+                }
+                business.MarkNewFromPortal();
+            }
+            else if (business.IsNew)
+            {
+                Call(business, prefix + "Insert", parameters, true);
+                business.MarkOldFromPortal();
+            }
+            else if (!onlyIfDirty || business.IsDirty)
+            {
+                Call(business, prefix + "Update", parameters, true);
+                business.MarkOldFromPortal();
             }
         }
 

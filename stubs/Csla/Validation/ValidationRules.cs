@@ -4,6 +4,7 @@
 // its rules in priority order, records the broken ones and then checks its dependent properties.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Csla.Core;
 
 namespace Csla.Validation
@@ -231,18 +232,10 @@ namespace Csla.Validation
             {
                 rules.AddRange(_instanceRules.RulesOf(propertyName));
             }
-            // A stable sort: rules of equal priority keep the order they were added in.
-            var ordered = new List<KeyValuePair<int, RuleMethod>>();
-            for (int i = 0; i < rules.Count; i++)
-            {
-                ordered.Add(new KeyValuePair<int, RuleMethod>(i, rules[i]));
-            }
-            ordered.Sort((a, b) => a.Value.Priority != b.Value.Priority ? a.Value.Priority.CompareTo(b.Value.Priority) : a.Key.CompareTo(b.Key));
-
             bool stop = false;
-            foreach (var pair in ordered)
+            // OrderBy is stable: rules of equal priority keep the order they were added in.
+            foreach (RuleMethod rule in rules.OrderBy(r => r.Priority))
             {
-                RuleMethod rule = pair.Value;
                 if (stop)
                 {
                     _brokenRules.Remove(rule.RuleName);
