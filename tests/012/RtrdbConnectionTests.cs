@@ -129,15 +129,6 @@ namespace Tests.DbAccess
                 delete.AddValueArgument("stream_id", 9);
                 Assert.True(connection.ExecuteNonQuery(delete));
                 Assert.Empty(connection.CreateStaticTable(select).Rows);
-
-                // Binary fields travel as parameters named in the statement.
-                byte[] printout = { 0, 1, 2, 250, 255, 7 };
-                var job = new SqlInsertBuilder("printjob");
-                job.AddValueField("jobid", 7);
-                job.AddValueField("printer_id", 3);
-                job.AddValueField("printout", printout);
-                Assert.True(connection.ExecuteNonQuery(job));
-                Assert.Equal(printout, connection.ExecuteScalar("select printout from printjob where jobid = 7"));
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
 using Csla.Validation;
@@ -166,28 +165,6 @@ namespace Tests.Model
             finally
             {
                 System.IO.File.Delete(file);
-            }
-        }
-
-        /// <summary>Runs the callbacks posted to it on the thread that calls RunUntil.</summary>
-        private sealed class PumpContext : SynchronizationContext
-        {
-            private readonly BlockingCollection<Action> _posted = new BlockingCollection<Action>();
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                _posted.Add(() => d(state));
-            }
-
-            public bool RunUntil(Func<bool> done, TimeSpan timeout)
-            {
-                DateTime end = DateTime.UtcNow + timeout;
-                while (!done() && DateTime.UtcNow < end)
-                {
-                    if (_posted.TryTake(out Action action, 100))
-                        action();
-                }
-                return done();
             }
         }
     }

@@ -36,20 +36,10 @@ namespace Tests.MaxumDataAccess
             _standIn.Dispose();
         }
 
-        /// <summary>Runs a statement on the stand-in through a connection of its own.</summary>
-        private void Execute(string sql)
-        {
-            using (var connection = new PolyConnection("data service=" + _address + ":4179"))
-            {
-                connection.Open();
-                new PolyCommand(sql, connection).ExecuteNonQuery();
-            }
-        }
-
         /// <summary>The stand-in's alarm_log rows, one string each, in key order.</summary>
         private string[] AlarmLog()
         {
-            using (var connection = new PolyConnection("data service=" + _address + ":4179"))
+            using (var connection = new PolyConnection("data service=" + _standIn.DataService))
             {
                 connection.Open();
                 var table = new DataTable();
@@ -131,9 +121,9 @@ namespace Tests.MaxumDataAccess
             var raised = new SemaphoreSlim(0);
             _analyzer.SubscribeToCycleEvents((a, cycle, info) => { lock (events) { events.Add(cycle.EventType); last = cycle; } raised.Release(); });
 
-            Execute("update stream set current_cyctime = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
+            _standIn.Execute("update stream set current_cyctime = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
             Assert.True(raised.Wait(5000), "no start of cycle");
-            Execute("update stream set complete_time = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
+            _standIn.Execute("update stream set complete_time = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
             Assert.True(raised.Wait(15000), "no end of cycle");
 
             Assert.Equal("StartOfCycle,EndOfCycle", string.Join(",", events));

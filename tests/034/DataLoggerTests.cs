@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Brimetia.PolyProvider;
 using Siemens.MelveTra.GC.Network.DataLogger;
 using Siemens.MelveTra.GC.Network.DataLogger.ClientProxies;
 using Siemens.MelveTra.GC.Network.DataLogger.Contracts;
@@ -60,16 +59,6 @@ namespace Tests.DataLogger
         public static DataLoggerConfig Config(string archives, long maxArchivesCount)
         {
             return new DataLoggerConfig { ArchivesDirectory = archives, MaxArchiveSizeInMB = 3500, MaxArchivesCount = maxArchivesCount, SupervisorIntervalInMinutes = 3, AnalyzerRecoveryInMinutes = 1440, AnalyzerTime_UpdateInSeconds = 60 };
-        }
-
-        /// <summary>Runs a statement on the stand-in through a connection of its own.</summary>
-        public void Execute(string sql)
-        {
-            using (var connection = new PolyConnection("data service=" + Address + ":4179"))
-            {
-                connection.Open();
-                new PolyCommand(sql, connection).ExecuteNonQuery();
-            }
         }
 
         public static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds)
@@ -141,9 +130,9 @@ namespace Tests.DataLogger
         {
             _logger.WaitForAnalyzer();
             DateTime from = DateTime.UtcNow.AddMinutes(-1);
-            _logger.Execute("update stream set current_cyctime = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
+            _logger.RtrdbStandIn.Execute("update stream set current_cyctime = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
             Thread.Sleep(1000);
-            _logger.Execute("update stream set complete_time = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
+            _logger.RtrdbStandIn.Execute("update stream set complete_time = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
 
             var service = new DataLoggerService();
             var cycles = DataLoggerFixture.WaitFor(() => service.GetCycles(DataLoggerFixture.SerialNumber, null, from, DateTime.UtcNow.AddMinutes(1), 10), cs => cs.Any(), 30);
@@ -169,7 +158,7 @@ namespace Tests.DataLogger
         {
             _logger.WaitForAnalyzer();
             DateTime from = DateTime.UtcNow.AddMinutes(-1);
-            _logger.Execute("insert into alarm_log (appcontext, streamcontext, alarm_code, post_time, latest_post_time, alarm_type, status, alarmcount, param3) " +
+            _logger.RtrdbStandIn.Execute("insert into alarm_log (appcontext, streamcontext, alarm_code, post_time, latest_post_time, alarm_type, status, alarmcount, param3) " +
                             "values (1, 1, 101, '2024-01-02 09:00:00.000', '2024-01-02 09:00:00.000', 'E', 0, 1, 'tests/034')");
 
             IDataLoggerDataContract service = new DataLoggerService();

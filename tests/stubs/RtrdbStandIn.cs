@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Brimetia.PolyProvider;
 using Siemens.MelveTra.GC.DbAccess;
 
 namespace Tests.Stubs
@@ -63,6 +64,16 @@ namespace Tests.Stubs
         public string DataService
         {
             get { return Address + ":" + Port; }
+        }
+
+        /// <summary>Runs a statement on the stand-in through a connection of its own.</summary>
+        public void Execute(string sql)
+        {
+            using (var connection = new PolyConnection("data service=" + DataService))
+            {
+                connection.Open();
+                new PolyCommand(sql, connection).ExecuteNonQuery();
+            }
         }
 
         /// <summary>Ends the stand-in at once, as a lost analyzer would.</summary>
