@@ -51,8 +51,20 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
             this.Title = title;
             this.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             // Topmost keeps the dialog above all windows, not only above its owner.
-            this.Topmost = true;
+            if (this.ShowTopmost)
+            {
+                this.Topmost = true;
+            }
             return base.ShowDialog();
+        }
+
+        /// <summary>
+        /// Whether ShowDialogWithTitle makes the dialog topmost; a dialog that is not keeps the
+        /// Topmost value it has.
+        /// </summary>
+        protected virtual bool ShowTopmost
+        {
+            get { return true; }
         }
 
         /// <summary>
