@@ -3,6 +3,7 @@ using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.Common.SwKeyDotNet;
+using UiCommon;
 
 namespace Siemens.MelveTra.GC.PresentationLogic.Dialogs
 {
@@ -19,7 +20,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Dialogs
             
             // Pending UI work is processed so earlier windows finish updating before the dialog is
             // shown.
-            DispatcherHelper.DoEvents();
+            UiHelper.DoEvents();
 
             // no valid swkey and no local analyzer -> no login
             if (!SwKeyTest.SwKeyPassed && !IpAddressHelper.IsLocalhostAddress(analyzerData))
@@ -36,7 +37,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Dialogs
 
             // The shell may be null when no window exists.
             result = loginDialog.ShowDialogWithTitle(shell, analyzerData);
-            DispatcherHelper.DoEvents();
+            UiHelper.DoEvents();
 
             data.DialogAcknowledged = result == true;
 
