@@ -69,7 +69,6 @@ namespace RtrdbServer
         public bool Ordered;
         public Dictionary<string, Row> Rows = new Dictionary<string, Row>();
         public uint NextId = 1;
-        public List<uint> FirstIds = new List<uint>();
         public Dictionary<string, uint> PendingInserts = new Dictionary<string, uint>();
     }
 
@@ -323,11 +322,9 @@ INSERT INTO indexattrs SELECT 'FK-' || m.name || '-' || f0.""from"", f.seq, m.na
                     break;
                 }
             }
+            // The first rows are numbered 1, 2, … in the order they are sent.
             foreach (var (key, values) in Keyed(q, result.Rows))
-            {
                 q.Rows[key] = new Row { Id = q.NextId++, Values = values };
-                q.FirstIds.Add(q.Rows[key].Id);
-            }
             _active.RemoveAll(a => a.Owner == owner && a.ClientId == clientId);
             _active.Add(q);
             return q;

@@ -351,7 +351,7 @@ namespace RtrdbServer
             {
                 object[] row = res.Rows[n];
                 if (q != null)
-                    WriteRow(w, new Change { Kind = Msg.RowInserted, Id = q.FirstIds[n], Values = row }, res.Columns);
+                    WriteRow(w, new Change { Kind = Msg.RowInserted, Id = (uint)n + 1, Values = row }, res.Columns);
                 else
                     for (int i = 0; i < row.Length; i++)
                         w.Value(i, res.Columns[i].Type, row[i]);
