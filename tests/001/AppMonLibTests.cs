@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using ApplicationMonitor;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.AppMonitor
@@ -31,26 +32,15 @@ namespace Tests.AppMonitor
             return File.Exists(file) ? File.ReadAllLines(file).Where(l => l.Length > 0).Select(int.Parse).ToArray() : new int[0];
         }
 
-        private static bool WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 100; i++)
-            {
-                if (condition())
-                    return true;
-                Thread.Sleep(100);
-            }
-            return false;
-        }
-
         [Fact]
         public void AStoppedProgramIsStartedAgain()
         {
             new AppMonLib(_name, "watched.sh", _folder, _name, "monitor.log", 100, 60000, _owner);
-            Assert.True(WaitFor(() => Started().Length == 1));
+            Assert.True(Wait.Until(() => Started().Length == 1, 10));
 
             Process.GetProcessById(Started()[0]).Kill();
 
-            Assert.True(WaitFor(() => Started().Length == 2));
+            Assert.True(Wait.Until(() => Started().Length == 2, 10));
             Assert.Contains("is not running: started", File.ReadAllText(Path.Combine(_folder, "monitor.log")));
         }
 
@@ -67,7 +57,7 @@ namespace Tests.AppMonitor
                 }
                 Assert.Single(Started());
 
-                Assert.True(WaitFor(() => Started().Length == 2));
+                Assert.True(Wait.Until(() => Started().Length == 2, 10));
                 Assert.Contains("No heartbeat from " + _name, File.ReadAllText(Path.Combine(_folder, "monitor.log")));
             }
         }

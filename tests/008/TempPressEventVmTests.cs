@@ -32,9 +32,7 @@ namespace Tests.CycleEventsModule
 
         public TempPressEventVmTests()
         {
-            _connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false);
-            _connection.ConnectionLossHandling = false;
-            Assert.True(_connection.Connect());
+            _connection = _standIn.Connect();
         }
 
         public void Dispose()

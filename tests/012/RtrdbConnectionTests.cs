@@ -36,14 +36,7 @@ namespace Tests.DbAccess
 
         private static bool WaitFor(List<DbConnectionState> states, DbConnectionState state)
         {
-            for (int i = 0; i < 100; i++)
-            {
-                lock (states)
-                    if (states.Contains(state))
-                        return true;
-                Thread.Sleep(100);
-            }
-            return false;
+            return Wait.Until(() => { lock (states) return states.Contains(state); }, 10);
         }
 
         [Fact]

@@ -19,9 +19,7 @@ namespace Tests.FormulaEditor
 
         public FormulaFunctionTests(RtrdbStandIn standIn)
         {
-            _connection = new RtrdbConnection("127.0.0.1", standIn.Port, false);
-            _connection.ConnectionLossHandling = false;
-            Assert.True(_connection.Connect());
+            _connection = standIn.Connect();
 
             // What the form holds once connected and an application and stream are chosen.
             FormulaForm._dbconnection = _connection;

@@ -25,23 +25,15 @@ namespace Tests.Model
             _standIn.Dispose();
         }
 
-        private RtrdbConnection Connect()
-        {
-            var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false);
-            connection.ConnectionLossHandling = false;
-            Assert.True(connection.Connect());
-            return connection;
-        }
-
         private GcAnalyzer Open(string user)
         {
-            var handle = new ConnectionHandle(Connect());
+            var handle = new ConnectionHandle(_standIn.Connect());
             return GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, user, user);
         }
 
         private object Scalar(string sql)
         {
-            using (RtrdbConnection connection = Connect())
+            using (RtrdbConnection connection = _standIn.Connect())
             {
                 return connection.ExecuteScalar(sql);
             }
@@ -103,7 +95,7 @@ namespace Tests.Model
                 GcStream stream = analyzer.GetApplicationById(1).StreamList.GetStreamById(2);
                 Assert.Equal("Stream 2", stream.State.Name);
 
-                using (RtrdbConnection other = Connect())
+                using (RtrdbConnection other = _standIn.Connect())
                 {
                     Assert.True(other.ExecuteNonQuery("update stream set stream_name = 'Stream 2 changed' where application_id = 1 and stream_id = 2"));
                 }

@@ -34,18 +34,10 @@ namespace Tests.DataAccess
             return (T)Lookup.CreateObject(typeof(T), Implementation);
         }
 
-        private RtrdbConnection Connect()
-        {
-            var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false);
-            connection.ConnectionLossHandling = false;
-            Assert.True(connection.Connect());
-            return connection;
-        }
-
         [Fact]
         public void ApplicationsAreRead()
         {
-            using (RtrdbConnection connection = Connect())
+            using (RtrdbConnection connection = _standIn.Connect())
             {
                 var accessor = Create<IDtoGcApplicationAccessor>();
                 accessor.SetConnection(connection);
@@ -60,7 +52,7 @@ namespace Tests.DataAccess
         [Fact]
         public void StreamIsInsertedUpdatedAndDeleted()
         {
-            using (RtrdbConnection connection = Connect())
+            using (RtrdbConnection connection = _standIn.Connect())
             {
                 var accessor = Create<IDtoGcStreamAccessor>();
                 accessor.SetConnection(connection);
@@ -88,8 +80,8 @@ namespace Tests.DataAccess
             SynchronizationContext.SetSynchronizationContext(context);
             try
             {
-                using (RtrdbConnection connection = Connect())
-                using (RtrdbConnection other = Connect())
+                using (RtrdbConnection connection = _standIn.Connect())
+                using (RtrdbConnection other = _standIn.Connect())
                 using (var accessor = Create<IDtoGcStreamStateAccessor>())
                 {
                     accessor.SetConnection(connection);
@@ -116,7 +108,7 @@ namespace Tests.DataAccess
         [Fact]
         public void AlarmAcknowledgeStampsItsRow()
         {
-            using (RtrdbConnection connection = Connect())
+            using (RtrdbConnection connection = _standIn.Connect())
             {
                 var alarms = Create<IDtoGcAlarmInfoAccessor>();
                 alarms.SetConnection(connection);

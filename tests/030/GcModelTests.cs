@@ -27,10 +27,7 @@ namespace Tests.GcModel
         public GcModelTests()
         {
             Directory.CreateDirectory(_dir);
-            var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false);
-            connection.ConnectionLossHandling = false;
-            Assert.True(connection.Connect());
-            var handle = new ConnectionHandle(connection);
+            var handle = new ConnectionHandle(_standIn.Connect());
             GcAnalyzer analyzer = GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, "operate", "operate");
             analyzer.Register();
             AnalyzerContext.Analyzer = analyzer.GetOtherAnalyzer();

@@ -52,17 +52,6 @@ namespace Tests.PrintClient
             get { return !_client.HasExited; }
         }
 
-        public static bool WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 300; i++)
-            {
-                if (condition())
-                    return true;
-                Thread.Sleep(100);
-            }
-            return false;
-        }
-
         public void Dispose()
         {
             if (_client != null && !_client.HasExited)

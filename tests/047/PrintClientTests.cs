@@ -1,6 +1,7 @@
 using System.Data;
 using System.IO;
 using SyvaDex;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.PrintClient
@@ -28,7 +29,7 @@ namespace Tests.PrintClient
                 string report = Path.Combine(run.Folder, "report.txt");
                 run.Start(run.Address + ",1,," + report + ",False", "poll=30");
 
-                Assert.True(PrintClientRun.WaitFor(() => Jobs(run.Address).Select("printer_id = 1").Length == 0));
+                Assert.True(Wait.Until(() => Jobs(run.Address).Select("printer_id = 1").Length == 0, 30));
                 Assert.Equal("Report 1\r\n", File.ReadAllText(report));
                 DataRow other = Assert.Single(Jobs(run.Address).Select());
                 Assert.Equal(2, other["printer_id"]);
@@ -46,7 +47,7 @@ namespace Tests.PrintClient
                 run.Start(run.SpareAddress + ",1,," + unreachableReport + ",False",
                           run.Address + ",2,," + report + ",False");
 
-                Assert.True(PrintClientRun.WaitFor(() => File.Exists(report) && File.ReadAllText(report) == "Report 2\r\n"));
+                Assert.True(Wait.Until(() => File.Exists(report) && File.ReadAllText(report) == "Report 2\r\n", 30));
                 Assert.False(File.Exists(unreachableReport));
                 Assert.True(run.ClientRuns);
             }

@@ -41,10 +41,8 @@ namespace Tests.RealtimeChromControl
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             try
             {
-                using (var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false))
+                using (RtrdbConnection connection = _standIn.Connect())
                 {
-                    connection.ConnectionLossHandling = false;
-                    Assert.True(connection.Connect());
                     var chrom = new RealtimeChrom(connection, 1, 1);
 
                     chrom.Start();

@@ -17,6 +17,15 @@ namespace Tests.Stubs
     {
         private readonly Process _process;
 
+        static RtrdbStandIn()
+        {
+            // 012 keeps the schema it read per database version; the seed may have changed since
+            // the last run.
+            string schemaCache = Path.Combine(RtrdbConnection.GetUserConfigPath(), "DbSchema");
+            if (Directory.Exists(schemaCache))
+                Directory.Delete(schemaCache, true);
+        }
+
         public RtrdbStandIn() : this("127.0.0.1", 0)
         {
         }
@@ -45,10 +54,6 @@ namespace Tests.Stubs
             });
             _process.ErrorDataReceived += (sender, e) => { if (e.Data != null) Console.Error.WriteLine(e.Data); };
             _process.BeginErrorReadLine();
-            // 012 keeps the schema it read per database version; the seed may have changed since.
-            string schemaCache = Path.Combine(RtrdbConnection.GetUserConfigPath(), "DbSchema");
-            if (Directory.Exists(schemaCache))
-                Directory.Delete(schemaCache, true);
 
             // The stand-in prints one line once it listens.
             string line = _process.StandardOutput.ReadLine();
@@ -64,6 +69,17 @@ namespace Tests.Stubs
         public string DataService
         {
             get { return Address + ":" + Port; }
+        }
+
+        /// <summary>
+        /// A connection to the stand-in on the direct path, connected, without loss handling.
+        /// </summary>
+        public RtrdbConnection Connect()
+        {
+            var connection = new RtrdbConnection(Address, Port, false);
+            connection.ConnectionLossHandling = false;
+            Xunit.Assert.True(connection.Connect());
+            return connection;
         }
 
         /// <summary>Runs a statement on the stand-in through a connection of its own.</summary>
