@@ -226,7 +226,12 @@ namespace Siemens.Analyzer.GC.DBConverter
 
                         string[] values = new string[attributes.Count];
                         for (int i = 0; i < attributes.Count; i++)
+                        {
                             values[i] = ToTextValue(row[attributes[i]]);
+                            // The load splits a serial_settings record at each "}": every value is in braces.
+                            if (table == "serial_settings" && !values[i].EndsWith("}"))
+                                values[i] = "{" + values[i] + "}";
+                        }
 
                         sw.WriteLine(table);
                         sw.WriteLine("(" + string.Join(",", attributes.ToArray()) + ")");

@@ -83,6 +83,7 @@ namespace Tests.DBConverter
                 if (_configCopied)
                     File.Delete(_config);
                 File.Delete(LogBase + "_log.txt");
+                File.Delete(LogBase + ".txt");
             }
         }
 
@@ -156,6 +157,27 @@ namespace Tests.DBConverter
                 Assert.Contains("stream (1, 2): stream_name is 'Changed', in the source 'Stream 2'", log);
                 Assert.DoesNotContain("stream (1, 1)", log);
                 Assert.StartsWith("Compare completed with ", Get<ToolStripStatusLabel>(form, "_tsslStatus").Text);
+            }
+        }
+
+        [Fact]
+        public void ATextUnloadLoadsBackIntoTheTarget()
+        {
+            using (var run = new ConverterRun(true))
+            {
+                DBConverterForm unload = run.Connect(TargetAddress);
+                Get<RadioButton>(unload, "radioTargetTxt").Checked = true;
+                Get<TextBox>(unload, "_txtTargetDBFile").Text = run.LogBase + ".txt";
+                Get<Button>(unload, "_btnStart").PerformClick();
+
+                DBConverterForm load = run.Connect(TargetAddress);
+                Get<RadioButton>(load, "radioSourceTxt").Checked = true;
+                Get<TextBox>(load, "_txtSourceDBFile").Text = run.LogBase + ".txt";
+                Get<Button>(load, "_btnStart").PerformClick();
+
+                // The load reads serial_settings apart from the other tables: its configuration holds commas.
+                Assert.Equal("9600,8,N,1", TargetScalar(load, "select configuration from serial_settings where portnum = 1"));
+                Assert.DoesNotContain("Error in converting record", Get<TextBox>(load, "_txtLog").Text);
             }
         }
 
