@@ -67,7 +67,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     // applies only to that stream.
                     var confirmationResult = MessageDialog.Show(MessageDialog.MessageDialogType.YesNo, "steMessage_StreamDelete_Main", "steMessage_StreamDelete_Detail");
 
-                    if (confirmationResult == System.Windows.MessageBoxResult.OK)
+                    if (confirmationResult == System.Windows.MessageBoxResult.Yes)
                     {
                         var field = relationalField as GcStream;
                         // Selected items that are not streams of the current list are skipped.
