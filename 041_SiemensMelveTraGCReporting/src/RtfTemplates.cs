@@ -53,6 +53,12 @@ namespace Siemens.MelveTra.GC.Reporting
             FileInfo fi1 = new FileInfo(Path.Combine(directory, "A3_Method.bak"));
             FileInfo fi2 = new FileInfo(Path.Combine(FileHelper.GetInstallPath(), "Templates", "en", "A3_Method.rtf"));
 
+            // A fresh machine has no templates folder: it is made and given the shipped header and
+            // footer, which the preview pages need (the method template is copied below).
+            if (!Directory.Exists(directory) && FileHelper.CheckDirectory(directory) && fi2.Exists)
+                foreach (var shipped in fi2.Directory.GetFiles("*.rtf").Where(f => f.Name != fi0.Name))
+                    shipped.CopyTo(Path.Combine(directory, shipped.Name));
+
             // Only the first update makes a backup. Once A3_Method.bak exists, an existing
             // A3_Method.rtf is kept as it is.
             if (fi0.Exists && !fi1.Exists && fi2.Exists)
