@@ -67,6 +67,32 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void StreamsAddedAndRemovedOnTheStreamsPageAreSaved()
+        {
+            // As 043's streams page does it: Add takes the next id, Delete (answered Yes) removes
+            // the stream from the list, Save All saves the analyzer.
+            GcAnalyzer analyzer = Open("operate");
+            analyzer.BeginEdit();
+            GcStreamList streams = analyzer.GetApplicationById(1).StreamList;
+
+            Assert.Equal(3, streams.AddItem().Id);
+            Assert.True(streams.Remove(streams.GetStreamById(1)));
+            analyzer = analyzer.SaveEx();
+
+            Assert.Equal(new long[] { 2, 3 }, StreamIds());
+            Assert.Equal(new[] { 2, 3 }, analyzer.GetApplicationById(1).StreamList.Select(s => s.Id).OrderBy(id => id));
+        }
+
+        private long[] StreamIds()
+        {
+            using (RtrdbConnection connection = _standIn.Connect())
+            {
+                return connection.CreateStaticTable("select stream_id from stream where application_id = 1 order by stream_id")
+                    .Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt64(r[0])).ToArray();
+            }
+        }
+
+        [Fact]
         public void UserWithAnEmptyNameIsInvalidAndNotSaved()
         {
             // Users are for the configure level only.
