@@ -6,7 +6,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
     {
         public OpcUserControl()
         {
-            // Builds the empty Grid from the XAML; without it nothing loads.
+            // Builds the grid of the analyzer's OPC streams from the XAML; without it nothing loads.
             InitializeComponent();
         }
     }

@@ -10,7 +10,8 @@ namespace Siemens.MelveTra.GC.SmoothingModule
     public partial class SmoothingWaveletParameterUserControl : UserControl
     {
         /// <summary>
-        /// Panel shown below the chart for wavelet denoising; its layout is empty.
+        /// Panel shown below the chart for wavelet denoising: the denoising percentage with its
+        /// allowed range and recommendation, bound to the dialog's view model.
         /// </summary>
         public SmoothingWaveletParameterUserControl()
         {

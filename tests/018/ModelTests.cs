@@ -4,7 +4,6 @@ using System.Threading;
 using Csla.Validation;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.Model;
-using Siemens.MelveTra.GC.ModelInterop;
 using Tests.Stubs;
 using Xunit;
 
@@ -25,12 +24,6 @@ namespace Tests.Model
             _standIn.Dispose();
         }
 
-        private GcAnalyzer Open(string user)
-        {
-            var handle = new ConnectionHandle(_standIn.Connect());
-            return GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, user, user);
-        }
-
         private object Scalar(string sql)
         {
             using (RtrdbConnection connection = _standIn.Connect())
@@ -42,7 +35,7 @@ namespace Tests.Model
         [Fact]
         public void AnalyzerReadsItsApplicationsAndStreams()
         {
-            GcAnalyzer analyzer = Open("operate");
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
 
             GcApplicationInfo info = analyzer.ApplicationInfoList.Single();
             Assert.Equal(1, info.Id);
@@ -54,7 +47,7 @@ namespace Tests.Model
         [Fact]
         public void RenamedStreamIsSavedToTheDatabase()
         {
-            GcAnalyzer analyzer = Open("operate");
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
             analyzer.BeginEdit();
             GcStream stream = analyzer.GetApplicationById(1).StreamList.GetStreamById(2);
 
@@ -70,8 +63,8 @@ namespace Tests.Model
         public void UserWithAnEmptyNameIsInvalidAndNotSaved()
         {
             // Users are for the configure level only.
-            Assert.Empty(GcUserList.GetUserList(Open("maintain")));
-            GcUserList users = GcUserList.GetUserList(Open("configure"));
+            Assert.Empty(GcUserList.GetUserList(_standIn.OpenAnalyzer("maintain")));
+            GcUserList users = GcUserList.GetUserList(_standIn.OpenAnalyzer("configure"));
             GcUser user = users.Single(u => u.Name == "calibrate");
 
             user.Name = string.Empty;
@@ -91,7 +84,7 @@ namespace Tests.Model
             SynchronizationContext.SetSynchronizationContext(context);
             try
             {
-                GcAnalyzer analyzer = Open("operate");
+                GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
                 GcStream stream = analyzer.GetApplicationById(1).StreamList.GetStreamById(2);
                 Assert.Equal("Stream 2", stream.State.Name);
 
@@ -115,7 +108,7 @@ namespace Tests.Model
             SynchronizationContext.SetSynchronizationContext(context);
             try
             {
-                GcAnalyzer analyzer = Open("operate");
+                GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
                 GcAlarmInfo alarm = analyzer.AlarmInfoList.Single(a => a.AlarmCode == 101);
                 Assert.False(alarm.Acknowledged);
 
@@ -133,7 +126,7 @@ namespace Tests.Model
         [Fact]
         public void SequenceWrittenToAFileIsReadBack()
         {
-            GcAnalyzer analyzer = Open("operate");
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
             analyzer.BeginEdit();
             GcApplication application = analyzer.GetApplicationById(1);
             GcSequence sequence = GcSequence.CreateGcSequence(analyzer, application);

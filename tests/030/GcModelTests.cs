@@ -27,8 +27,7 @@ namespace Tests.GcModel
         public GcModelTests()
         {
             Directory.CreateDirectory(_dir);
-            var handle = new ConnectionHandle(_standIn.Connect());
-            GcAnalyzer analyzer = GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, "operate", "operate");
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
             analyzer.Register();
             AnalyzerContext.Analyzer = analyzer.GetOtherAnalyzer();
         }

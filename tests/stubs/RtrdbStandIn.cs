@@ -5,6 +5,8 @@ using System.Net;
 using System.Net.Sockets;
 using Brimetia.PolyProvider;
 using Siemens.MelveTra.GC.DbAccess;
+using Siemens.MelveTra.GC.Model;
+using Siemens.MelveTra.GC.ModelInterop;
 
 namespace Tests.Stubs
 {
@@ -80,6 +82,13 @@ namespace Tests.Stubs
             connection.ConnectionLossHandling = false;
             Xunit.Assert.True(connection.Connect());
             return connection;
+        }
+
+        /// <summary>The analyzer model read through a connection of its own, as the given user.</summary>
+        public GcAnalyzer OpenAnalyzer(string user)
+        {
+            var handle = new ConnectionHandle(Connect());
+            return GcAnalyzer.GetGcAnalyzer(handle.Connection, handle.DbVersion, user, user);
         }
 
         /// <summary>Runs a statement on the stand-in through a connection of its own.</summary>
