@@ -162,11 +162,15 @@ namespace Microsoft.Practices.Composite.Modularity
             }
         }
 
-        /// <summary>Finds the module class and takes OnDemand and dependencies from its attributes.</summary>
+        /// <summary>
+        /// Finds the module class by its name and takes OnDemand and dependencies from its attributes;
+        /// a class given to the catalog keeps the dependencies given with it.
+        /// </summary>
         private static void Prepare(ModuleInfo module)
         {
-            if (module.Type == null)
-                module.Type = LoadType(module);
+            if (module.Type != null)
+                return;
+            module.Type = LoadType(module);
             var attribute = (ModuleAttribute)Attribute.GetCustomAttribute(module.Type, typeof(ModuleAttribute));
             if (attribute != null && attribute.OnDemand)
                 module.OnDemand = true;
