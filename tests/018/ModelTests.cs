@@ -64,7 +64,7 @@ namespace Tests.Model
         {
             // As 043's streams page does it: Add takes the next id, Delete (answered Yes) removes
             // the stream from the list, Save All saves the analyzer.
-            GcAnalyzer analyzer = Open("operate");
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
             analyzer.BeginEdit();
             GcStreamList streams = analyzer.GetApplicationById(1).StreamList;
 
