@@ -1,4 +1,5 @@
 using System;
+using Siemens.MelveTra.GC.GcModel.SimDisObjectBase;
 
 namespace Siemens.MelveTra.GC.GcModel
 {
