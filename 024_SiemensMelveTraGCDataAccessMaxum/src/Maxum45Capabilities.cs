@@ -26,8 +26,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
         public SysconHardwareRevision SysconHardware
         {
-            // No Syscon hardware revision is reported for this model, and serial ports are always
-            // reported as PCI UART.
+            // This model always reports the first Syscon hardware revision (Syscon1), and its serial
+            // ports always as MaxumPesos2.
             get { return SysconHardwareRevision.Syscon1; }
         }
 
