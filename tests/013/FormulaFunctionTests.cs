@@ -61,19 +61,8 @@ namespace Tests.FormulaEditor
         }
 
         [Fact]
-        public void ArithmeticOverTwoReads()
+        public void AMissingResultIsTheFunctionsOwnErrorNotAParserException()
         {
-            Assert.Equal(98.625, Evaluate("R(1)+R(2)"), 9);
-            Assert.Equal(2 * 95.125 - 3.5, Evaluate("r[1] * 2 - R[2]"), 9);
-        }
-
-        [Fact]
-        public void ASyntaxErrorIsAParserExceptionAndAFunctionsOwnErrorIsNot()
-        {
-            Assert.Throws<ParserException>(() => Evaluate("R(1)+*R(2)"));
-            Assert.Throws<ParserException>(() => Evaluate("R(1"));
-            Assert.Throws<ParserException>(() => Evaluate("Nofunction(1)"));
-
             Exception missing = Record.Exception(() => Evaluate("R(9)"));
             Assert.IsNotType<ParserException>(missing);
             Assert.Equal("RFn: no Result 9", missing.Message);

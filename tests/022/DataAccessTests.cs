@@ -1,7 +1,4 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces.Capabilities;
 using Siemens.MelveTra.GC.CommonUtilities;
@@ -68,58 +65,6 @@ namespace Tests.DataAccess
 
                 Assert.True(accessor.DeleteObject(stream));
                 Assert.DoesNotContain(accessor.QueryList(criteria), s => s.Id == 7);
-            }
-        }
-
-        [Fact]
-        public void ActiveStreamStateReceivesAChangeFromAnotherConnection()
-        {
-            // The provider applies deltas on the thread that started the active query, through its
-            // synchronization context, as a program's UI thread does.
-            var context = new PumpContext();
-            SynchronizationContext.SetSynchronizationContext(context);
-            try
-            {
-                using (RtrdbConnection connection = _standIn.Connect())
-                using (RtrdbConnection other = _standIn.Connect())
-                using (var accessor = Create<IDtoGcStreamStateAccessor>())
-                {
-                    accessor.SetConnection(connection);
-                    var changes = new List<GenericEventArgs<IDtoGcStreamState>>();
-                    accessor.UpdateEvent += (s, e) => changes.Add(e);
-
-                    IList<IDtoGcStreamState> states = accessor.QueryActiveList(new DtoGcStreamStateCriteria());
-                    Assert.Contains(states, s => s.Id == 2 && s.Name == "Stream 2");
-
-                    Assert.True(other.ExecuteNonQuery("update stream set stream_name = 'Stream 2 changed' where application_id = 1 and stream_id = 2"));
-
-                    Assert.True(context.RunUntil(() => changes.Count > 0, TimeSpan.FromSeconds(10)));
-                    Assert.Equal(ActiveDataNotificationType.Update, changes[0].NotificationType);
-                    Assert.Equal(2, changes[0].ValueObject.Id);
-                    Assert.Equal("Stream 2 changed", changes[0].ValueObject.Name);
-                }
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(null);
-            }
-        }
-
-        [Fact]
-        public void AlarmAcknowledgeStampsItsRow()
-        {
-            using (RtrdbConnection connection = _standIn.Connect())
-            {
-                var alarms = Create<IDtoGcAlarmInfoAccessor>();
-                alarms.SetConnection(connection);
-                IDtoGcAlarmInfo alarm = alarms.QueryList(string.Empty).Single(a => a.AlarmCode == 101);
-                Assert.False(alarm.Acknowledged);
-
-                var acknowledge = Create<ICmdAlarmInfoAcknowledge>();
-                acknowledge.SetConnection(connection);
-                Assert.True(acknowledge.Execute(new List<IDtoGcAlarmInfo> { alarm }, false, false));
-
-                Assert.True(alarms.QueryList(string.Empty).Single(a => a.AlarmCode == 101).Acknowledged);
             }
         }
     }

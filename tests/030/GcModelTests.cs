@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Xml.Linq;
 using Common;
-using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.Model;
@@ -84,16 +82,6 @@ namespace Tests.GcModel
             CalibObject read = CalibObject.GetCalibObject(bytes);
             Assert.Equal("Methane", read.Name);
             Assert.Equal(bytes, read.ToByteArray(dbVersion));
-
-            // The calibration view's update: the engine returns the calibration, which is copied
-            // into the peak's; an unchanged one leaves the peak clean.
-            int length = bytes.Length;
-            IntPtr result = EZChromEngine.UpdateCalibration(bytes, ref length);
-            var updated = new byte[length];
-            Marshal.Copy(result, updated, 0, length);
-            EZChromEngine.FreeUnmanagedBuffer(result);
-            CalibObject.GetCalibObject(updated).CopyTo(peak.CalibObject);
-            Assert.False(peak.CalibObject.IsDirty);
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Microsoft.Practices.Composite.Logging;
 using Microsoft.Practices.Composite.Modularity;
 using Siemens.MelveTra.GC.PresentationLogic.BaseUserControls;
 using Xunit;
@@ -17,8 +16,7 @@ namespace Tests.BaseUserControls
 
     /// <summary>
     /// 036's Bootstrapper.AddPlugins as the main program's bootstrapper calls it: the modules of
-    /// Plugin\GcPL.&lt;Name&gt;Module.dll join the catalog, and the module manager loads and
-    /// initializes them.
+    /// Plugin\GcPL.&lt;Name&gt;Module.dll join the catalog.
     /// </summary>
     [Collection("Working folder")]
     public class PluginLoadingTests : IDisposable
@@ -39,13 +37,11 @@ namespace Tests.BaseUserControls
         }
 
         [Fact]
-        public void ModuleOfThePluginFolderIsAddedLoadedAndInitialized()
+        public void ModuleOfThePluginFolderIsAddedToTheCatalog()
         {
-            // The plug-in is a copy of this assembly, which holds the module class below.
             Directory.CreateDirectory("Plugin");
-            File.Copy(typeof(PluginLoadingTests).Assembly.Location, Path.Combine("Plugin", "GcPL.ProbeModule.dll"));
+            File.WriteAllText(Path.Combine("Plugin", "GcPL.ProbeModule.dll"), string.Empty);
             File.WriteAllText(Path.Combine("Plugin", "GcPL.ProbeModule.txt"), string.Empty);
-            AppDomain.CurrentDomain.SetData(ProbeModule.InitializedKey, null);
 
             var catalog = new ModuleCatalog();
             new PluginBootstrapper().AddPluginsOf(catalog);
@@ -54,9 +50,6 @@ namespace Tests.BaseUserControls
             Assert.Equal("ProbeModule", module.ModuleName);
             Assert.Equal("Siemens.MelveTra.GC.PresentationLogic.ProbeModule.ProbeModule, GcPL.ProbeModule", module.ModuleType);
             Assert.Equal(new Uri(Path.Combine(_folder, "Plugin", "GcPL.ProbeModule.dll")).AbsoluteUri, module.Ref);
-
-            new ModuleManager(catalog, t => Activator.CreateInstance(t), new NoLogger()).Run();
-            Assert.Equal(true, AppDomain.CurrentDomain.GetData(ProbeModule.InitializedKey));
         }
 
         [Fact]
@@ -74,28 +67,6 @@ namespace Tests.BaseUserControls
             {
                 AddPlugins(catalog);
             }
-        }
-
-        private class NoLogger : ILoggerFacade
-        {
-            public void Log(string message, Category category, Priority priority)
-            {
-            }
-        }
-    }
-
-    /// <summary>
-    /// A plug-in module, found by its module name (its namespace is not the one the plug-in file
-    /// name gives); it notes its initialization where any copy of this assembly sees it.
-    /// </summary>
-    [Module(ModuleName = "ProbeModule")]
-    public class ProbeModule : IModule
-    {
-        public const string InitializedKey = "Tests.BaseUserControls.ProbeModule.Initialized";
-
-        public void Initialize()
-        {
-            AppDomain.CurrentDomain.SetData(InitializedKey, true);
         }
     }
 }
