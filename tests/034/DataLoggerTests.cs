@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Siemens.MelveTra.GC.Network.DataLogger;
 using Siemens.MelveTra.GC.Network.DataLogger.ClientProxies;
@@ -33,6 +34,11 @@ namespace Tests.DataLogger
                 Directory.Delete(ArchiveDir, true);
             Directory.CreateDirectory(ArchiveDir);
 
+            // Mono's WCF looks up a contract the configuration names with Type.GetType, else in the
+            // types of every loaded assembly in load order, where one that names WPF types (CSLA,
+            // 036), loaded first by another test class, throws. Type.GetType asks TypeResolve.
+            Assembly contracts = typeof(IDataLoggerConfigContract).Assembly;
+            AppDomain.CurrentDomain.TypeResolve += (sender, e) => contracts.GetType(e.Name) != null ? contracts : null;
             RtrdbStandIn = new RtrdbStandIn(Address, 4179);
             Handler = new DataLoggerServiceHandler();
             // Mono reads no user-scoped setting from the program's configuration: set as a program would.
