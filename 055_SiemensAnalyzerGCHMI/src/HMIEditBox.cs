@@ -122,8 +122,8 @@ namespace Siemens.Analyzer.GC.HMI
             _texts[0].Focus();
             _texts[0].SelectAll();
             DialogResult result = ShowDialog(_localHMIForm);
-            // The keys go back to the front panel.
-            _localHMIForm.Activate();
+            // The keys go back to the front panel (focus it: activating it needs a window manager under X11).
+            _localHMIForm.Focus();
             return result;
         }
 

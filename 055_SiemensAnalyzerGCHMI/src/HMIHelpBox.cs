@@ -124,7 +124,9 @@ namespace Siemens.Analyzer.GC.HMI
             _boxtimer.Interval = 180000;
             _boxtimer.Enabled = true;
             _boxtimer.Tick += new System.EventHandler(_boxtimer_Tick);
-            return ShowDialog();
+            DialogResult result = ShowDialog();
+            _localHMIForm.Focus();
+            return result;
         }
 
         private void _boxtimer_Tick(object sender, System.EventArgs e)

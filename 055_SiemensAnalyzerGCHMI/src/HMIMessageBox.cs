@@ -119,7 +119,9 @@ namespace Siemens.Analyzer.GC.HMI
                 }
             }
 
-            return base.ShowDialog();
+            DialogResult result = base.ShowDialog();
+            _localHMIForm.Focus();
+            return result;
         }
 
         public int ButtonEnableDelay

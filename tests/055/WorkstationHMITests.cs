@@ -51,6 +51,21 @@ namespace Tests.WorkstationHMI
             timer.Start();
         }
 
+        /// <summary>Closes the next dialog of this type that shows, with Cancel.</summary>
+        private static void CancelDialog<T>() where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                dialog.DialogResult = DialogResult.Cancel;
+            };
+            timer.Start();
+        }
+
         private DataTable Query(string sql)
         {
             using (var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false))
@@ -94,6 +109,28 @@ namespace Tests.WorkstationHMI
             Assert.Equal(HMIAccessLevel.Maintain, _form.ScreenAccessLevel);
             Assert.Equal("maintain", _form.CurrentUserName);
             Assert.Equal("Maintenance", _form._lbl1.Text);
+        }
+
+        [Fact]
+        public void KeysComeBackToThePanelAfterEachDialog()
+        {
+            // Shown as the program is, with no window manager: activating the panel would not
+            // give it the keys back, so after each dialog the focus must be in the panel.
+            _form.Show();
+            Application.DoEvents();
+            Assert.True(_form.OnKey(Keys.F10));
+            AnswerEditBox("maintain");
+            Assert.True(_form.OnKey(Keys.F8));
+            Assert.True(_form.ContainsFocus);
+
+            CancelDialog<HMIMessageBox>();
+            Assert.True(_form.OnKey(Keys.D9));
+            Assert.True(_form.ContainsFocus);
+
+            _form._helpmode = true;
+            CancelDialog<HMIHelpBox>();
+            Assert.True(_form.OnKey(Keys.D2));
+            Assert.True(_form.ContainsFocus);
         }
 
         [Fact]
