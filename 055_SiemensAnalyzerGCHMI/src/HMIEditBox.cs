@@ -119,7 +119,8 @@ namespace Siemens.Analyzer.GC.HMI
 
         public DialogResult DoModal()
         {
-            _texts[0].Focus();
+            // The first value takes the keys when the box shows (Focus does nothing while it is hidden).
+            ActiveControl = _texts[0];
             _texts[0].SelectAll();
             DialogResult result = ShowDialog(_localHMIForm);
             // The keys go back to the front panel (focus it: activating it needs a window manager under X11).

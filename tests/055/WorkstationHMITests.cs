@@ -31,7 +31,10 @@ namespace Tests.WorkstationHMI
             _standIn.Dispose();
         }
 
-        /// <summary>Answers the next edit box with these texts, in field order, and OK.</summary>
+        /// <summary>Whether the first field had the keys when the last edit box showed.</summary>
+        private bool _firstFieldFocused;
+
+        /// <summary>Answers the next edit box with these texts, in field order, and Enter.</summary>
         private void AnswerEditBox(params string[] texts)
         {
             var timer = new Timer { Interval = 100 };
@@ -41,12 +44,14 @@ namespace Tests.WorkstationHMI
                     return;
                 timer.Dispose();
                 List<TextBox> boxes = _form._editBox.Controls.OfType<TextBox>().ToList();
+                _firstFieldFocused = boxes[0].Focused;
                 for (int i = 0; i < texts.Length; i++)
                 {
                     if (texts[i] != null)
                         boxes[i].Text = texts[i];
                 }
-                _form._editBox.DialogResult = DialogResult.OK;
+                Message enter = Message.Create(boxes[0].Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Return, IntPtr.Zero);
+                boxes[0].PreProcessMessage(ref enter);
             };
             timer.Start();
         }
@@ -112,15 +117,22 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
-        public void KeysComeBackToThePanelAfterEachDialog()
+        public void KeysGoToEachDialogAndBackToThePanel()
         {
             // Shown as the program is, with no window manager: activating the panel would not
             // give it the keys back, so after each dialog the focus must be in the panel.
             _form.Show();
             Application.DoEvents();
             Assert.True(_form.OnKey(Keys.F10));
+            AnswerEditBox("wrong");
+            Assert.True(_form.OnKey(Keys.F8));
+            Assert.True(_form.ContainsFocus);
+
+            // Shown again after the Enter that closed it, the box gives its first field the keys.
+            Assert.True(_form.OnKey(Keys.F10));
             AnswerEditBox("maintain");
             Assert.True(_form.OnKey(Keys.F8));
+            Assert.True(_firstFieldFocused);
             Assert.True(_form.ContainsFocus);
 
             CancelDialog<HMIMessageBox>();
