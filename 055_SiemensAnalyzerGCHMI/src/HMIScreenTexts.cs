@@ -87,10 +87,13 @@ namespace Siemens.Analyzer.GC.HMI
         FUNC_REP = 69
     }
 
-    /// <summary>CalibrationDetailScreen texts.</summary>
+    /// <summary>
+    /// CalibrationDetailScreen texts. LEVELS titles the factors screen, read under
+    /// PeaksGroupsTableScreen, where text 10 heads the peak name columns.
+    /// </summary>
     public enum CalibrationDetailScreenText
     {
-        LEVELS = 10,
+        LEVELS = 37,
         ACCEPTCALIB = 11
     }
 

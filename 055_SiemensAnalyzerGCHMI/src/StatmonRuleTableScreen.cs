@@ -77,7 +77,7 @@ namespace Siemens.Analyzer.GC.HMI
         #region TableViewer Functions
         /// <summary>
         /// A blank is shown when ruletype or factor1 is null. Limit shows factor1 with no decimals,
-        /// so 2.6 becomes "3". MaxValue, MeanLO and StDev show three decimals plus almref, so 1.5
+        /// so 2.6 becomes "3". MeanHI, MeanLO and StDev show three decimals plus almref, so 1.5
         /// becomes "1.500". A null almref, or any other rule type, falls back to the common text
         /// 73.
         /// </summary>
@@ -94,7 +94,7 @@ namespace Siemens.Analyzer.GC.HMI
                 {
                     statmonText = HMIForm.HMIText.GetScreenText(_screenID, 65) + " " + MathEx.RoundToFloat(dataRow["factor1"]).ToString("F0", System.Globalization.NumberFormatInfo.InvariantInfo);
                 }
-                else if((StatmonRule)dataRow["ruletype"] == StatmonRule.Limit && !dataRow.IsNull("almref"))
+                else if((StatmonRule)dataRow["ruletype"] == StatmonRule.MeanHI && !dataRow.IsNull("almref"))
                 {
                     statmonText = HMIForm.HMIText.GetScreenText(_screenID, 63) + " " + MathEx.RoundToFloat(dataRow["factor1"]).ToString("F3", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + HMIForm.HMIText.GetScreenText(_screenID, 66) + " " + dataRow["almref"].ToString();
 

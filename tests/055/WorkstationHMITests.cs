@@ -162,6 +162,18 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void ArchiveKeyNamedForTheStoredChromatogramOpensIt()
+        {
+            Assert.True(_form.OnKey(Keys.D5));
+            Assert.True(_form.OnKey(Keys.F6));
+            Assert.Equal("Archive", _form._lbl1.Text);
+            Assert.Equal("Chromatogram", _form._btnF4.Text);
+
+            Assert.True(_form.OnKey(Keys.F4));
+            Assert.Equal(1, _form.Chart.DataCollection.Count);
+        }
+
+        [Fact]
         public void LastChromatogramScreenDrawsTheStoredTrace()
         {
             Assert.True(_form.OnKey(Keys.D5));
