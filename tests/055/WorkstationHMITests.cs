@@ -31,7 +31,10 @@ namespace Tests.WorkstationHMI
             _standIn.Dispose();
         }
 
-        /// <summary>Answers the next edit box with these texts, in field order, and OK.</summary>
+        /// <summary>Whether the first field had the keys when the last edit box showed.</summary>
+        private bool _firstFieldFocused;
+
+        /// <summary>Answers the next edit box with these texts, in field order, and Enter.</summary>
         private void AnswerEditBox(params string[] texts)
         {
             var timer = new Timer { Interval = 100 };
@@ -41,12 +44,29 @@ namespace Tests.WorkstationHMI
                     return;
                 timer.Dispose();
                 List<TextBox> boxes = _form._editBox.Controls.OfType<TextBox>().ToList();
+                _firstFieldFocused = boxes[0].Focused;
                 for (int i = 0; i < texts.Length; i++)
                 {
                     if (texts[i] != null)
                         boxes[i].Text = texts[i];
                 }
-                _form._editBox.DialogResult = DialogResult.OK;
+                Message enter = Message.Create(boxes[0].Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Return, IntPtr.Zero);
+                boxes[0].PreProcessMessage(ref enter);
+            };
+            timer.Start();
+        }
+
+        /// <summary>Closes the next dialog of this type that shows, with Cancel.</summary>
+        private static void CancelDialog<T>() where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                dialog.DialogResult = DialogResult.Cancel;
             };
             timer.Start();
         }
@@ -97,6 +117,35 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void KeysGoToEachDialogAndBackToThePanel()
+        {
+            // Shown as the program is, with no window manager: activating the panel would not
+            // give it the keys back, so after each dialog the focus must be in the panel.
+            _form.Show();
+            Application.DoEvents();
+            Assert.True(_form.OnKey(Keys.F10));
+            AnswerEditBox("wrong");
+            Assert.True(_form.OnKey(Keys.F8));
+            Assert.True(_form.ContainsFocus);
+
+            // Shown again after the Enter that closed it, the box gives its first field the keys.
+            Assert.True(_form.OnKey(Keys.F10));
+            AnswerEditBox("maintain");
+            Assert.True(_form.OnKey(Keys.F8));
+            Assert.True(_firstFieldFocused);
+            Assert.True(_form.ContainsFocus);
+
+            CancelDialog<HMIMessageBox>();
+            Assert.True(_form.OnKey(Keys.D9));
+            Assert.True(_form.ContainsFocus);
+
+            _form._helpmode = true;
+            CancelDialog<HMIHelpBox>();
+            Assert.True(_form.OnKey(Keys.D2));
+            Assert.True(_form.ContainsFocus);
+        }
+
+        [Fact]
         public void CycleLengthEditedInTheEditBoxIsWrittenToTheMethod()
         {
             _form.CurrentUserName = "maintain";
@@ -110,6 +159,18 @@ namespace Tests.WorkstationHMI
 
             DataTable method = Query("select cycle_length from method where application_id = 1 and method_id = 1");
             Assert.Equal(450.5, Convert.ToDouble(method.Rows[0]["cycle_length"]), 3);
+        }
+
+        [Fact]
+        public void ArchiveKeyNamedForTheStoredChromatogramOpensIt()
+        {
+            Assert.True(_form.OnKey(Keys.D5));
+            Assert.True(_form.OnKey(Keys.F6));
+            Assert.Equal("Archive", _form._lbl1.Text);
+            Assert.Equal("Chromatogram", _form._btnF4.Text);
+
+            Assert.True(_form.OnKey(Keys.F4));
+            Assert.Equal(1, _form.Chart.DataCollection.Count);
         }
 
         [Fact]
