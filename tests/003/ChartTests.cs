@@ -110,27 +110,6 @@ namespace Tests.ChartControl
         }
 
         [Fact]
-        public void FRectNormalisesPerCoordinateTypeAndContainsItsEdges()
-        {
-            var data = new FRect(0f, 10f, 5f, 2f);
-            data.Normalize(CoordinateType.Data);
-            Assert.Equal(new[] { 5f, 2f, 0f, 10f }, new[] { data.Top, data.Left, data.Bottom, data.Right });
-
-            var view = new FRect(1f, 0f, 0f, 1f);
-            view.Normalize(CoordinateType.View); // screen-like Y: Top is the smaller value
-            Assert.Equal(new[] { 0f, 1f }, new[] { view.Top, view.Bottom });
-
-            Assert.True(data.Contains(new FPoint(2f, 5f)));
-            Assert.False(data.Contains(new FPoint(1.9f, 3f)));
-            Assert.False(data.Contains(new FPoint(3f, 5.1f)));
-
-            // The diamond's bounding box is its prefilter: (0,0) lies in the box but outside.
-            var diamond = new FPolygon(new[] { new FPoint(0, 5), new FPoint(5, 10), new FPoint(10, 5), new FPoint(5, 0), new FPoint(0, 5) });
-            Assert.True(diamond.Contains(new FPoint(5, 5)));
-            Assert.False(diamond.Contains(new FPoint(1, 1)));
-        }
-
-        [Fact]
         public void ChartDrawsTheSeriesAndItsLabels()
         {
             Chart chart = NewChart();

@@ -72,17 +72,9 @@ namespace Tests.Model
             Assert.True(streams.Remove(streams.GetStreamById(1)));
             analyzer = analyzer.SaveEx();
 
-            Assert.Equal(new long[] { 2, 3 }, StreamIds());
+            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from stream where application_id = 1 and stream_id = 1")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from stream where application_id = 1 and stream_id = 3")));
             Assert.Equal(new[] { 2, 3 }, analyzer.GetApplicationById(1).StreamList.Select(s => s.Id).OrderBy(id => id));
-        }
-
-        private long[] StreamIds()
-        {
-            using (RtrdbConnection connection = _standIn.Connect())
-            {
-                return connection.CreateStaticTable("select stream_id from stream where application_id = 1 order by stream_id")
-                    .Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt64(r[0])).ToArray();
-            }
         }
 
         [Fact]

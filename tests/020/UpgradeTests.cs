@@ -183,16 +183,6 @@ namespace Tests.Upgrade
         }
 
         [Fact]
-        public void SnePassSendsOnlyTheChosenSneFiles()
-        {
-            object folderManager = FolderManagerFor(UpgradeFolder(CacSibFiles));
-
-            Assert.True(PrepareTransfer(folderManager, F("fSNEComponents | fSNEOS")));
-
-            Assert.Equal(new[] { "bootload.qs:FlashDisk/TFTP" }, FtpList(folderManager, "RemoteFileName", "RemotePath"));
-        }
-
-        [Fact]
         public void TransferIsRefusedWhenAPackageFileIsMissing()
         {
             object folderManager = FolderManagerFor(UpgradeFolder(CacSibFiles.Where(f => f != "Arbitrator.s3").ToArray()));

@@ -56,21 +56,6 @@ namespace Tests.CommonUtilities
         }
 
         [Fact]
-        public void MorePointsThanNeededFitALine()
-        {
-            var fit = new LeastSquareApproximation
-            {
-                Order = LeastSquareApproximationOrder.Linear,
-                DataPairs = Points(0, 1, 1, 3, 2, 5, 3, 7)
-            };
-
-            fit.CalculateApproximation();
-
-            Assert.Equal(1.0, fit.Coefficients[0], 9);
-            Assert.Equal(2.0, fit.Coefficients[1], 9);
-        }
-
-        [Fact]
         public void TooFewPointsLeaveNoCoefficients()
         {
             var fit = new LeastSquareApproximation

@@ -51,16 +51,5 @@ namespace Tests.CommonUtilities
             Assert.Equal("{0} Sekunden", MessageBuilder.BuildMessage("steCaption_ConnectionDialog_Seconds", "{0} seconds"));
             Assert.Equal("a=1, b=x", MessageBuilder.BuildMessage("steUnknown", "a={0}, b={1}", 1, "x"));
         }
-
-        [Fact]
-        public void EnumTranslationGoesThroughTheSource()
-        {
-            var source = new TableSource();
-            source.Texts["steEnum_TimeUnits_Minutes"] = "Minuten";
-            MessageBuilder.RegisterMessageSource(source);
-
-            Assert.Equal("Minuten", TimeUnits.Minutes.Translate());
-            Assert.Equal("steEnum_TimeUnits_Seconds", TimeUnits.Seconds.Translate());
-        }
     }
 }

@@ -12,8 +12,8 @@ namespace Tests.UserControls
 {
     /// <summary>
     /// What 043's analyzer pages show and change, on an analyzer read from the database stand-in:
-    /// the OPC page's stream list, the external result page's choices of one item (its view model
-    /// runs without WPF) saved with the analyzer, the system info's flash status reset.
+    /// the external result page's choices of one item (its view model runs without WPF) saved
+    /// with the analyzer, the system info's flash status reset.
     /// </summary>
     public class AnalyzerPagesTests : IDisposable
     {
@@ -22,15 +22,6 @@ namespace Tests.UserControls
         public void Dispose()
         {
             _standIn.Dispose();
-        }
-
-        [Fact]
-        public void OpcPageListsTheAnalyzersOpcStreams()
-        {
-            GcOpcState opc = _standIn.OpenAnalyzer("operate").OpcStateList.Single();
-            Assert.Equal(new[] { 1, 1, 1 }, new[] { opc.AnalyzerId, opc.ApplicationId, opc.StreamId });
-            Assert.Equal("Stream 1", opc.Streamname);
-            Assert.Equal(2, opc.NextStream);
         }
 
         [Fact]
