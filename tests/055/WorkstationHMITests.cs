@@ -162,6 +162,26 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void DeviceTypePickedFromItsListIsWrittenToTheAnalyzer()
+        {
+            _form.Show();   // the pick list takes its value only while it shows
+            _form.CurrentUserName = "configure";
+            Assert.True(_form.OnKey(Keys.F11));
+            Assert.True(_form.OnKey(Keys.D1));
+            for (int i = 0; i < 9; i++)
+                _form.OnKey(Keys.Down);
+
+            // The list opens on the first type; the fifth is MicroSAM, code 96.
+            Assert.True(_form.OnKey(Keys.F8));
+            for (int i = 0; i < 4; i++)
+                _form.OnKey(Keys.F2);
+            _form.OnKey(Keys.F4);
+
+            DataTable system = Query("select device_type from system_control");
+            Assert.Equal(96, Convert.ToInt32(system.Rows[0]["device_type"]));
+        }
+
+        [Fact]
         public void ArchiveKeyNamedForTheStoredChromatogramOpensIt()
         {
             Assert.True(_form.OnKey(Keys.D5));
