@@ -555,7 +555,7 @@ CREATE TABLE opc (
     nextstream integer, cyclelength integer, settime datetime, runstatus integer,
     alarmstatus integer, alarmmsg varchar, sysalmstatus integer, sysmsg varchar, binversion integer,
     numresults integer, lastreceived datetime, runevent integer, setalarm integer,
-    changeflag bool, comm_time integer, xmit_count integer, localset bool,
+    changeflag bool, comm_time integer, xmit_count integer, localset bool, results binary,
     PRIMARY KEY (anlz, application, stream)
 );
 CREATE TABLE modbus_addmap (
@@ -646,8 +646,8 @@ VALUES (1, 'SNE 1', 1, 'SNE-0001', '5.2', '5.2', 1, 0, 1, 0, 0, 0, 0, 1, '2024-0
 INSERT INTO sne_module (hrdwr_id, name, status, serial_number, revision, type) VALUES ('11-4-1', 'DPM', 0, 'DPM-0001', 'A', 1);
 INSERT INTO can_module (node, serial_number, status, status_di, moduleref) VALUES (1, 'CAN-0001', 0, '', '11-4-1');
 INSERT INTO serial_settings (portnum, default_use, configuration) VALUES (1, 'Modbus', '9600,8,N,1');
-INSERT INTO opc (anlz, application, stream, streamname, enable, force, nextstream, runstatus, numresults, xmit_count, lastreceived)
-VALUES (1, 1, 1, 'Stream 1', 1, 0, 2, 0, 2, 0, '2024-01-01 08:05:00.000');
+INSERT INTO opc (anlz, application, stream, streamname, enable, force, nextstream, runstatus, numresults, xmit_count, lastreceived, results)
+VALUES (1, 1, 1, 'Stream 1', 1, 0, 2, 0, 2, 0, '2024-01-01 08:05:00.000', X'0040BE4200006040');
 -- Values a running analyzer has and the panel reads: its own analyzer id, the method's injection
 -- lag, the application's current and next sequence and its calibration and validation states.
 UPDATE system_control SET lid = 1 WHERE id = 1;
