@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Threading;
 using Brimetia.Polyhedra;
 using Siemens.MelveTra.GC.DbAccess;
 using Tests.Stubs;

@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using Bestcode.MathParser;
 using Siemens.MelveTra.GC.DbAccess;
 using Tests.Stubs;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Common;
-using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.ModelInterop;

@@ -34,9 +34,8 @@ namespace Tests.DataLogger
                 Directory.Delete(ArchiveDir, true);
             Directory.CreateDirectory(ArchiveDir);
 
-            // Mono's WCF looks up a contract the configuration names with Type.GetType, else in the
-            // types of every loaded assembly in load order, where one that names WPF types (CSLA,
-            // 036), loaded first by another test class, throws. Type.GetType asks TypeResolve.
+            // Mono's WCF finds a configured contract by Type.GetType (which asks TypeResolve), else in
+            // each loaded assembly's types, throwing at one naming WPF types (CSLA) loaded before.
             Assembly contracts = typeof(IDataLoggerConfigContract).Assembly;
             AppDomain.CurrentDomain.TypeResolve += (sender, e) => contracts.GetType(e.Name) != null ? contracts : null;
             RtrdbStandIn = new RtrdbStandIn(Address, 4179);

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Threading;
 using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DbAccess;

@@ -1,5 +1,4 @@
 using Common;
-using Siemens.MelveTra.GC.SimDisModule;
 using Unity;
 using Xunit;
 

@@ -37,13 +37,9 @@ namespace Tests.WorkstationHMI
         /// <summary>Answers the next edit box with these texts, in field order, and Enter.</summary>
         private void AnswerEditBox(params string[] texts)
         {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
+            OnDialog<HMIEditBox>(box =>
             {
-                if (!_form._editBox.Visible)
-                    return;
-                timer.Dispose();
-                List<TextBox> boxes = _form._editBox.Controls.OfType<TextBox>().ToList();
+                List<TextBox> boxes = box.Controls.OfType<TextBox>().ToList();
                 _firstFieldFocused = boxes[0].Focused;
                 for (int i = 0; i < texts.Length; i++)
                 {
@@ -52,12 +48,11 @@ namespace Tests.WorkstationHMI
                 }
                 Message enter = Message.Create(boxes[0].Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Return, IntPtr.Zero);
                 boxes[0].PreProcessMessage(ref enter);
-            };
-            timer.Start();
+            });
         }
 
-        /// <summary>Closes the next dialog of this type that shows, with Cancel.</summary>
-        private static void CancelDialog<T>() where T : Form
+        /// <summary>Answers the next dialog of this type that shows.</summary>
+        private static void OnDialog<T>(Action<T> answer) where T : Form
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
@@ -66,17 +61,15 @@ namespace Tests.WorkstationHMI
                 if (dialog == null)
                     return;
                 timer.Dispose();
-                dialog.DialogResult = DialogResult.Cancel;
+                answer(dialog);
             };
             timer.Start();
         }
 
         private DataTable Query(string sql)
         {
-            using (var connection = new RtrdbConnection("127.0.0.1", _standIn.Port, false))
+            using (RtrdbConnection connection = _standIn.Connect())
             {
-                connection.RequireLogin = false;
-                Assert.True(connection.Connect());
                 return connection.CreateStaticTable(sql);
             }
         }
@@ -95,8 +88,12 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
-        public void LoginWithTheUsersPasswordRaisesTheAccessLevelAndAWrongOneIsRefused()
+        public void LoginWithTheUsersPasswordRaisesTheAccessLevelAndEachDialogGivesTheKeysBack()
         {
+            // Shown as the program is, with no window manager: activating the panel would not
+            // give it the keys back, so after each dialog the focus must be in the panel.
+            _form.Show();
+            Application.DoEvents();
             Assert.Equal(HMIAccessLevel.Operate, _form.ScreenAccessLevel);
 
             // Maintenance needs a maintenance user: the key shows the login list, maintain first.
@@ -107,25 +104,6 @@ namespace Tests.WorkstationHMI
             Assert.Equal(HMIAccessLevel.Operate, _form.ScreenAccessLevel);
             Assert.Equal("operate", _form.CurrentUserName);
             Assert.Equal("Monitor", _form._lbl1.Text);
-
-            Assert.True(_form.OnKey(Keys.F10));
-            AnswerEditBox("maintain");
-            Assert.True(_form.OnKey(Keys.F8));
-            Assert.Equal(HMIAccessLevel.Maintain, _form.ScreenAccessLevel);
-            Assert.Equal("maintain", _form.CurrentUserName);
-            Assert.Equal("Maintenance", _form._lbl1.Text);
-        }
-
-        [Fact]
-        public void KeysGoToEachDialogAndBackToThePanel()
-        {
-            // Shown as the program is, with no window manager: activating the panel would not
-            // give it the keys back, so after each dialog the focus must be in the panel.
-            _form.Show();
-            Application.DoEvents();
-            Assert.True(_form.OnKey(Keys.F10));
-            AnswerEditBox("wrong");
-            Assert.True(_form.OnKey(Keys.F8));
             Assert.True(_form.ContainsFocus);
 
             // Shown again after the Enter that closed it, the box gives its first field the keys.
@@ -133,14 +111,17 @@ namespace Tests.WorkstationHMI
             AnswerEditBox("maintain");
             Assert.True(_form.OnKey(Keys.F8));
             Assert.True(_firstFieldFocused);
+            Assert.Equal(HMIAccessLevel.Maintain, _form.ScreenAccessLevel);
+            Assert.Equal("maintain", _form.CurrentUserName);
+            Assert.Equal("Maintenance", _form._lbl1.Text);
             Assert.True(_form.ContainsFocus);
 
-            CancelDialog<HMIMessageBox>();
+            OnDialog<HMIMessageBox>(d => d.DialogResult = DialogResult.Cancel);
             Assert.True(_form.OnKey(Keys.D9));
             Assert.True(_form.ContainsFocus);
 
             _form._helpmode = true;
-            CancelDialog<HMIHelpBox>();
+            OnDialog<HMIHelpBox>(d => d.DialogResult = DialogResult.Cancel);
             Assert.True(_form.OnKey(Keys.D2));
             Assert.True(_form.ContainsFocus);
         }
