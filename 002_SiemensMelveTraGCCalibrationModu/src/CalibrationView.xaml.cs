@@ -356,7 +356,7 @@ namespace Siemens.MelveTra.GC.CalibrationModule
                 {
                     CalibLevelList levels = Model.Calibration.CalibData.CalibLevelList;
                     levels.Remove(selectedLevel);
-                    UpdateCalibrationCurve();
+                    UpdateCalibration();
 
                     GcApplication appl = ((GcModel.ObjectBase.IChild)Model).GetAncestor(typeof(GcApplication)) as GcApplication;
                     // The FPD exponent is recalculated only if the deleted level had a positive
