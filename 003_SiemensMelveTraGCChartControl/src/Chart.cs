@@ -424,14 +424,16 @@ namespace Siemens.MelveTra.GC.ChartControl
                     {
                         if (_dataAxisRect.Bottom > _dataAxisRectangles[0].Bottom)
                         {
-                            new_ymin = _dataAxisRect.Top - _dataAxisRect.Height / 2;
+                            new_ymin = _dataAxisRect.Bottom - _dataAxisRect.Height / 2;
                             cursor_dy = ScreenToDataY(_screenCursorY + pixels);
                             if (new_ymin > _dataAxisRectangles[0].Bottom)
                             {
+                                _dataAxisRect.Top = new_ymin + _dataAxisRect.Height;
                                 _dataAxisRect.Bottom = new_ymin;
                             }
                             else
                             {
+                                _dataAxisRect.Top = _dataAxisRectangles[0].Bottom + _dataAxisRect.Height;
                                 _dataAxisRect.Bottom = _dataAxisRectangles[0].Bottom;
                             }
                             if (cursor_dy >= _dataAxisRect.Top)
@@ -513,11 +515,13 @@ namespace Siemens.MelveTra.GC.ChartControl
                         float cursor_dx = ScreenToDataX(_screenCursorX + pixels);
                         if (new_xmin + _dataAxisRect.Width < _maxDataRectangle.Right)
                         {
+                            _dataAxisRect.Right = new_xmin + _dataAxisRect.Width;
                             _dataAxisRect.Left = new_xmin;
                         }
                         else
                         {
                             _dataAxisRect.Left = _maxDataRectangle.Right - _dataAxisRect.Width;
+                            _dataAxisRect.Right = _maxDataRectangle.Right;
                         }
                         // The cursor keeps its data value if that value is still in view;
                         // otherwise it is pinned one pixel inside the right edge.
@@ -541,10 +545,12 @@ namespace Siemens.MelveTra.GC.ChartControl
                         float cursor_dx = ScreenToDataX(_screenCursorX + pixels);
                         if (new_xmax > _maxDataRectangle.Left)
                         {
+                            _dataAxisRect.Right = new_xmax + _dataAxisRect.Width;
                             _dataAxisRect.Left = new_xmax;
                         }
                         else
                         {
+                            _dataAxisRect.Right = _maxDataRectangle.Left + _dataAxisRect.Width;
                             _dataAxisRect.Left = _maxDataRectangle.Left;
                         }
                         if (cursor_dx >= _dataAxisRect.Left)
