@@ -374,6 +374,12 @@ namespace Siemens.MelveTra.GC.ChartControl
 				x1 = x2;
 				y1 = y2;
 			}
+
+			pen.Dispose();
+			if (brush != null)
+			{
+				brush.Dispose();
+			}
 		}
 
 		private void DrawSymbol(Graphics g, Brush brush, int halfDataPointSize, int x, int y)
