@@ -176,8 +176,8 @@ namespace Siemens.MelveTra.GC.ChartControl
         /// <param name="max">Max value</param>
         public static void MinMax<T>(List<T> values, int startIdx, int endIdx, out T min, out T max) where T : IComparable<T>
         {
-            min = values[0];
-            max = values[0];
+            min = values[startIdx];
+            max = values[startIdx];
             for (int i = startIdx; i <= endIdx; i++)
             {
                 T val = values[i];
