@@ -334,6 +334,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             if (e.Key == Key.Delete)
             {
                 DeleteCurrentChromatogram();
+                e.Handled = true;
             }
         }
 
@@ -441,10 +442,10 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             {
                 case ChromSourceTargetType.Latest:
                 case ChromSourceTargetType.Simulation:
-                    // Assumes a current row. The button's enabled rule requires one for these
-                    // targets.
+                    // The button's enabled rule requires a current row for these targets, but a
+                    // delete may run without one.
                     StreamVm streamVm = ChromCollectionViewSource.View.CurrentItem as StreamVm;
-                    StreamId = streamVm.Model.Id;
+                    if (streamVm != null) StreamId = streamVm.Model.Id;
                     break;
 
                 case ChromSourceTargetType.Archived:
@@ -475,7 +476,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     StreamVm streamVm = ChromCollectionViewSource.View.CurrentItem as StreamVm;
                     // Only rows that have a chromatogram can be deleted. The prompt defaults to
                     // No.
-                    if (streamVm.HasChrom == "Yes" && (MessageBox.Show(string.Format("Do you want to delete latest chromatograms for stream '{0}'?", streamVm.Model.Name), strCaption, MessageBoxButton.YesNo, MessageBoxImage.Exclamation, MessageBoxResult.No) == MessageBoxResult.Yes))
+                    if (streamVm != null && streamVm.HasChrom == "Yes" && (MessageBox.Show(string.Format("Do you want to delete latest chromatograms for stream '{0}'?", streamVm.Model.Name), strCaption, MessageBoxButton.YesNo, MessageBoxImage.Exclamation, MessageBoxResult.No) == MessageBoxResult.Yes))
                     {
                         _gcApplication.ChromatogramArray.DeleteAnalyzerLatestChromatograms(StreamId);
                     }
@@ -494,7 +495,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 case ChromSourceTargetType.Simulation:
                     string strSimCaption = string.Format("{0} - {1}", AnalyzerContext.Analyzer.Name, _gcApplication.Name);
                     StreamVm streamVmSim = ChromCollectionViewSource.View.CurrentItem as StreamVm;
-                    if (streamVmSim.HasChrom != null
+                    if (streamVmSim != null && streamVmSim.HasChrom != null
                         && streamVmSim.HasChrom == "Yes"
                         && MessageBox.Show(string.Format("Do you want to delete simulation chromatograms for stream '{0}'?",
                         streamVmSim.Model.Name), strSimCaption, MessageBoxButton.YesNo, MessageBoxImage.Exclamation, MessageBoxResult.No)
