@@ -345,7 +345,8 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             // shows.
             Chromatogram chrom = ((Siemens.MelveTra.GC.GcModel.ObjectBase.IChild)annotation).GetAncestor(typeof(Chromatogram)) as Chromatogram;
             GcApplication app = ((Siemens.MelveTra.GC.GcModel.ObjectBase.IChild)annotation).GetAncestor(typeof(GcApplication)) as GcApplication;
-            if (annotation != null && chrom != null && app != null && app.Id == this.ApplicationId)
+            if (annotation != null && chrom != null && app != null && app.Id == this.ApplicationId
+                && this._chromZoomViews != null && this._chromZoomViews.ContainsKey(chrom.DetectorId))
             {
                 ChromatogramService.UpdateChromatogramAnnotations(this._chromZoomViews[chrom.DetectorId].ZoomChart, chrom);
             }
@@ -494,7 +495,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         void FilterChromsByTrain()
         {
             GcApplication application = AnalyzerContext.GetApplication(this.ApplicationId);
-            if (application != null)
+            if (application != null && this._chromZoomViews != null)
             {
                 // Tiles are removed and re-added from the dictionary in detector id order. The
                 // views themselves are kept, so their chart state survives the filtering.
