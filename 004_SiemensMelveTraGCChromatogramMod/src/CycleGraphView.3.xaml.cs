@@ -59,7 +59,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     if (cet == null)
                     {
                         var ctrl = app.TemperatureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
-                        AddTempPressEventTimeline(e.EventInfo, ctrl.Name, true);
+                        AddTempPressEventTimeline(e.EventInfo, ctrl != null ? ctrl.Name : name, true);
                     }
                     else
                     {
@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     if (cet == null)
                     {
                         var ctrl = app.PressureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
-                        AddTempPressEventTimeline(e.EventInfo, ctrl.Name, true);
+                        AddTempPressEventTimeline(e.EventInfo, ctrl != null ? ctrl.Name : name, true);
                     }
                     else
                     {
