@@ -152,9 +152,10 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     {
                         // The rise is Ramp times the event length, converted to display units and
                         // added on. Example: ramp 5 over 10 to 14 adds the display equivalent of
-                        // 20 °C. This adds a converted difference, so it assumes the conversion
-                        // scales by a factor with no offset.
-                        value += DisplayValueConversion.CelsiusToDisplayTemperature(ev.Ramp * (ev.StopTime - ev.StartTime));
+                        // 20 °C. The converted value of 0 °C is subtracted so that only the
+                        // difference is added and any unit offset is left out.
+                        value += DisplayValueConversion.CelsiusToDisplayTemperature(ev.Ramp * (ev.StopTime - ev.StartTime))
+                               - DisplayValueConversion.CelsiusToDisplayTemperature(0);
                     }
                     else
                     {
