@@ -559,6 +559,7 @@ namespace Siemens.MelveTra.GC.CustomControl
         }
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            base.OnMouseDown(e);
             if (_isUsedAsLabel == false)
             {
                 _pressed = true;
@@ -568,6 +569,7 @@ namespace Siemens.MelveTra.GC.CustomControl
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            base.OnMouseUp(e);
             if (_isUsedAsLabel == false)
             {
                 _pressed = false;
@@ -638,6 +640,7 @@ namespace Siemens.MelveTra.GC.CustomControl
 
         protected override void OnMouseEnter(EventArgs e)
         {
+            base.OnMouseEnter(e);
             if (this._isUsedAsLabel == false)
             {
                 _mouseEntered = true;
@@ -647,6 +650,7 @@ namespace Siemens.MelveTra.GC.CustomControl
 
         protected override void OnMouseLeave(EventArgs e)
         {
+            base.OnMouseLeave(e);
             if (this._isUsedAsLabel == false)
             {
                 _mouseEntered = false;
@@ -873,12 +877,14 @@ namespace Siemens.MelveTra.GC.CustomControl
                 }
             }
 
+            backBufferGraphics.Dispose();
+
             // step 4: draw back buffer to screen buffer
             g.DrawImage(_backBuffer, 0, 0);
 
             // The focus frame is drawn on the target graphics after the bitmap copy, so it sits on
             // top of the content.
-            if (ShowFocusCues && ContainsFocus)
+            if (ShowFocusRectangle && ShowFocusCues && ContainsFocus)
             {
                 DrawFocusRectangle(g);
             }
@@ -908,8 +914,10 @@ namespace Siemens.MelveTra.GC.CustomControl
 
         private Color GetBackgroundImageColor(Image image)
         {
-            Bitmap imageBitmap = new Bitmap(image);
-            return imageBitmap.GetPixel(0, 0);
+            using (Bitmap imageBitmap = new Bitmap(image))
+            {
+                return imageBitmap.GetPixel(0, 0);
+            }
         }
         /// <summary>
         /// Only the width starts from zero. The height starts from the current Height, so vertical
