@@ -95,9 +95,8 @@ namespace Siemens.MelveTra.GC.CustomControl
                     }
                     else
                     {
-                        // Uses Right, which is in parent coordinates, not Width; for a container
-                        // not at parent x 0 the first control starts offset by Left.
-                        int x = Right - Padding.Right;
+                        // Starts from Width, the right edge of the client area.
+                        int x = Width - Padding.Right;
                         int y = Padding.Top;
 
                         foreach (object objControl in this.Controls)
@@ -112,7 +111,7 @@ namespace Siemens.MelveTra.GC.CustomControl
                                 // Wrapping here compares against 0 and ignores Padding.Left.
                                 if ((this.Wrap) && (x < 0))
                                 {
-                                    x = Right - Padding.Right - control.Width - controlMargin.Right;
+                                    x = Width - Padding.Right - control.Width - controlMargin.Right;
                                     y += rowHeight;
                                     height += rowHeight;
                                     rowHeight = 0;
@@ -172,9 +171,8 @@ namespace Siemens.MelveTra.GC.CustomControl
                     else
                     {
                         int x = 1;
-                        // Uses Bottom, a parent coordinate, so the offset depends on where the
-                        // container sits in its parent.
-                        int y = Bottom - 1;
+                        // Starts from Height, the bottom edge of the client area.
+                        int y = Height - 1;
 
                         foreach (Control control in this.Controls)
                         {
@@ -184,7 +182,7 @@ namespace Siemens.MelveTra.GC.CustomControl
 
                                 if ((this.Wrap) && (y < 0))
                                 {
-                                    y = Bottom - 1 - control.Height;
+                                    y = Height - 1 - control.Height;
                                     x += columnWidth + 1;
                                     width += columnWidth + 1;
                                     columnWidth = 0;
