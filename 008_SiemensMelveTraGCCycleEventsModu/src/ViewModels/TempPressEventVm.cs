@@ -153,9 +153,9 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
             {
                 if (Model != null)
                 {
-                    // Reverses the getter: divides by 60 first, then converts to base units. A
-                    // display 30 stores 0.5 before conversion.
-                    double tmpVal = value / 60.0;
+                    // Reverses the getter: converts to base units first, then divides by 60. A
+                    // converted 30 stores 0.5.
+                    double tmpVal = value;
                     if (Model.EventType == MethodDataType.Temperature)
                     {
                         tmpVal = DisplayValueConversion.DisplayTemperatureToCelsius(tmpVal);
@@ -165,7 +165,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.ViewModels
                         tmpVal = DisplayValueConversion.DisplayPressureTokPa(tmpVal);
                     }
 
-                    Model.Ramp = tmpVal;
+                    Model.Ramp = tmpVal / 60.0;
                 }
             }
         }
