@@ -190,9 +190,9 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
             }
             // copy last entry (or, if no entry available: create a suitable instance)
             DoEvent newDoEvent = null;
-            // Copying the last event keeps its settings for the new row; with an empty list, a
-            // fresh event is bound to the first output that passes the filter.
-            var existingDo = Model.DoEventList.LastOrDefault();
+            // Copying the last event whose output passes the filter keeps its settings for the new
+            // row; with no such event, a fresh event is bound to the first output that passes the filter.
+            var existingDo = Model.DoEventList.LastOrDefault(p => AppDoList.Any(d => d.Id == p.Id));
             if (existingDo != null)
             {
                 newDoEvent = existingDo.NewClone();
