@@ -239,6 +239,8 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
 
         protected override void Dispose(bool disposing)
         {
+            _eventThrottleTimer.Stop();
+            _eventThrottleTimer.Tick -= OnEventThrottleTimerTick;
             //Stop listening to changes of the event list
             if (Model != null)
             {
