@@ -832,7 +832,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                     }
 
                     // modbus 2 always starts port 3
-                    modbust5st = modbust5st.Substring(2);
+                    modbust5st = modbust5st.Length > 2 ? modbust5st.Substring(2) : string.Empty;
                     soParts =  modbust5st.Split(',');
 
                     try
@@ -949,6 +949,10 @@ namespace Siemens.Analyzer.GC.DBConverter
 					{
 						update += "0:" + sourceRow["hrdwr_id"].ToString().Substring(3).Replace("'", "''") + "'";
 					}
+					else
+					{
+						update += sourceRow["hrdwr_id"].ToString().Replace("'", "''") + "'";
+					}
 				}
 				else if (_cbxNoemSNE.Checked)
 				{
@@ -957,6 +961,10 @@ namespace Siemens.Analyzer.GC.DBConverter
 					if (sourceRow["hrdwr_id"].ToString().Substring(0, 2) == "0:" && sourceRow["hrdwr_id"].ToString().Substring(0, 3) != "0:0")
 					{
 						update += "11:" + sourceRow["hrdwr_id"].ToString().Substring(2).Replace("'", "''") + "'";
+					}
+					else
+					{
+						update += sourceRow["hrdwr_id"].ToString().Replace("'", "''") + "'";
 					}
 				}
 				else
