@@ -542,7 +542,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                     }
                     
                 }
-                else if (float.Parse(_targetdbConnection.DbVersion, NumberFormatInfo.InvariantInfo) > 3.3 && float.Parse(_sourcedbConnection.DbVersion, NumberFormatInfo.InvariantInfo) > 3.3)
+                else if (ntblfld > 3 && float.Parse(_targetdbConnection.DbVersion, NumberFormatInfo.InvariantInfo) > 3.3 && float.Parse(_sourcedbConnection.DbVersion, NumberFormatInfo.InvariantInfo) > 3.3)
                 {
                     newobj[3] = row["scanrate"];
                     newobj[4] = row["pulse_duration"];
