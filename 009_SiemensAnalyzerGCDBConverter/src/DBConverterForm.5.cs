@@ -145,7 +145,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                                     if (valueType == "RESULT")
                                     {
                                         buf = "insert into " + tablename + " (ref_index,host_tagname,description,data_type,modbus_address,anlz,application,stream, result,value_type,initvalue,slave_address,scale_factor,bad_value,configure) "
-                                        + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString() + "," + bvvalue.ToString() + ",true)";
+                                        + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString(NumberFormatInfo.InvariantInfo) + "," + bvvalue.ToString() + ",true)";
                                     }
 
                                     if (euhiaddress > 0)
@@ -157,14 +157,14 @@ namespace Siemens.Analyzer.GC.DBConverter
                                     else if (valueType == "ANALYZERSTATUS")
                                     {
                                         buf = "insert into " + tablename + " (ref_index,host_tagname,description,data_type,modbus_address,anlz,application,stream, result,value_type,initvalue,slave_address,scale_factor,bad_value,time_left,configure) "
-                                        + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString() + "," + bvvalue.ToString() + ",0,true)";
+                                        + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString(NumberFormatInfo.InvariantInfo) + "," + bvvalue.ToString() + ",0,true)";
 
                                     }
 
                                     else if (valueType == "EUHI")
                                     {
                                         buf = "insert into " + tablename + " (ref_index,host_tagname,description,data_type,modbus_address,anlz,application,stream, result,value_type,initvalue,slave_address,scale_factor,bad_value,configure) "
-                                        + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString() + "," + bvvalue.ToString() + ",true)";
+                                        + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString(NumberFormatInfo.InvariantInfo) + "," + bvvalue.ToString() + ",true)";
                                         euhiadds.Add(buf);
                                         buf = ""; //dont do it until all modbus addresses are loaded
                                     }
@@ -174,7 +174,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                                         if (dtype == "D" && float.Parse(_lblTargetDBVersion.Text.Substring(0, 5), NumberFormatInfo.InvariantInfo) < 5.0)
                                         { //Time and Date occupy 2 slots so compute 2nd and 3rd for old versions
                                             buf = "insert into " + tablename + " (ref_index,host_tagname,description,data_type,modbus_address,anlz,application,stream, result,value_type,initvalue,slave_address,scale_factor,bad_value,configure) "
-                                            + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'TIME','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString() + "," + bvvalue.ToString() + ",true)";
+                                            + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'TIME','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString(NumberFormatInfo.InvariantInfo) + "," + bvvalue.ToString() + ",true)";
                                             if (buf != string.Empty)
                                             {
                                                 _targetdbConnection.ExecuteNonQuery(buf);
@@ -184,13 +184,13 @@ namespace Siemens.Analyzer.GC.DBConverter
                                             valueType = "DATE";
 
                                             buf = "insert into " + tablename + " (ref_index,host_tagname,description,data_type,modbus_address,anlz,application,stream, result,value_type,initvalue,slave_address,scale_factor,bad_value,configure) "
-                                            + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + (Int32.Parse(values[4]) + 2).ToString() + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString() + "," + bvvalue.ToString() + ",true)";
+                                            + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + (Int32.Parse(values[4]) + 2).ToString() + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString(NumberFormatInfo.InvariantInfo) + "," + bvvalue.ToString() + ",true)";
 
                                         }
                                         else if (dtype != string.Empty)
                                         {
                                             buf = "insert into " + tablename + " (ref_index,host_tagname,description,data_type,modbus_address,anlz,application,stream, result,value_type,initvalue,slave_address,scale_factor,bad_value,configure) "
-                                            + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString() + "," + bvvalue.ToString() + ",true)";
+                                            + "values (" + indexvalue + ",'" + values[1] + "','" + description + "','" + dtype + "'," + values[4] + "," + anz_value.ToString() + "," + app_value.ToString() + "," + stream_value.ToString() + "," + result_value.ToString() + ",'" + valueType + "','" + values[10] + "'," + slave2_value.ToString() + "," + sfactorvalue.ToString(NumberFormatInfo.InvariantInfo) + "," + bvvalue.ToString() + ",true)";
                                         }
                                     }//end else
 
@@ -227,14 +227,30 @@ namespace Siemens.Analyzer.GC.DBConverter
             { //do euhi inserts
                 for (int i = 0; i < euhiadds.Count; i++)
                 {
-                    _targetdbConnection.ExecuteNonQuery(euhiadds[i]);
-                    AppendLogText(euhiadds[i]);
-                    loadcount++;
+                    try
+                    {
+                        _targetdbConnection.ExecuteNonQuery(euhiadds[i]);
+                        AppendLogText(euhiadds[i]);
+                        loadcount++;
+                    }
+                    catch (Exception exp)
+                    {
+                        AppendLogText("   Error loading : " + euhiadds[i] + " " + exp.Message);
+                        errorcount++;
+                    }
                 }
                 for (int j = 0; j < euhiupdates.Count; j++)
                 {
-                    _targetdbConnection.ExecuteNonQuery(euhiupdates[j]);
-                    AppendLogText(euhiupdates[j]);
+                    try
+                    {
+                        _targetdbConnection.ExecuteNonQuery(euhiupdates[j]);
+                        AppendLogText(euhiupdates[j]);
+                    }
+                    catch (Exception exp)
+                    {
+                        AppendLogText("   Error loading : " + euhiupdates[j] + " " + exp.Message);
+                        errorcount++;
+                    }
                 }
             }
             catch
@@ -507,7 +523,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                     if (sr.Peek() > 0)//skip the version line
                     {
                         line = sr.ReadLine().Trim();
-                        while (line.Substring(0, 2) == "--" || line.Substring(0, 2) == "//")
+                        while (line.Length == 0 || line.StartsWith("--") || line.StartsWith("//"))
                             line = sr.ReadLine().Trim();
                         float unloadversion = float.Parse(line.Substring(0, 5), NumberFormatInfo.InvariantInfo);
                         lajka = line.Contains("generated");
@@ -687,7 +703,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                                         char[] pcode = new char[plength];
                                         if (plength > 0)
                                         {
-                                            string filename = Path.GetFileNameWithoutExtension(Filename) + ".bin";
+                                            string filename = Path.ChangeExtension(Filename, ".bin");
                                             if (File.Exists(filename))
                                             {
                                                 using (FileStream fsread = File.OpenRead(filename))
