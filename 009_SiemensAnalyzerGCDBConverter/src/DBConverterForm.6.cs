@@ -59,7 +59,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 
                         string nextRecord = sr.ReadLine().Trim();
                         
-                        while (nextRecord.Substring(0, 2) == "--" || nextRecord.Substring(0, 2) == "//")
+                        while (nextRecord.Length == 0 || nextRecord.StartsWith("--") || nextRecord.StartsWith("//"))
                             nextRecord = sr.ReadLine().Trim();
 
                         deleteAppsGenerated = nextRecord.ToLower().Contains("generated");
@@ -206,6 +206,24 @@ namespace Siemens.Analyzer.GC.DBConverter
 
 							try
 							{
+								// if table name equals 'program' then skkip the blob record
+								if (line == "program")
+								{
+									if ((deleteAppsUnloaded) || (deleteAppsGenerated))
+									{
+										int blobLength = int.Parse(header);
+										StringBuilder sbBlob = new StringBuilder(blobLength);
+										int lineLength = blobLength;
+										while (lineLength > 0)
+										{
+											header = sr.ReadLine();
+											lineLength -= header.Length + 1;
+										}
+										header = sr.ReadLine();
+										blobLength = int.Parse(header);
+									}
+								}
+
 								string pk = String.Empty;
 								string attr = String.Empty;
 								for (int i = 0; i < primaryKeyList.Count; i++)
@@ -230,24 +248,6 @@ namespace Siemens.Analyzer.GC.DBConverter
                                     if (!(targetDataTable.Rows.Contains(primaryKeyValues)))
 					 					_targetdbConnection.ExecuteNonQuery(selStmt, parameterList);
 								tableA++;
-
-								// if table name equals 'program' then skkip the blob record
-								if (line == "program")
-								{
-									if ((deleteAppsUnloaded) || (deleteAppsGenerated))
-									{
-										int blobLength = int.Parse(header);
-										StringBuilder sbBlob = new StringBuilder(blobLength);
-										int lineLength = blobLength;
-										while (lineLength > 0)
-										{
-											header = sr.ReadLine();
-											lineLength -= header.Length + 1;
-										}
-										header = sr.ReadLine();
-										blobLength = int.Parse(header);
-									}
-								}
 							}
 							catch (Exception e)
 							{
@@ -315,7 +315,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 
 							// skip if the source and target primary keys do not match
 							if (sourcePK.Count != targetPK.Count ||
-								sourcePK.Exists(pk => targetPK.Contains(pk)) == false)
+								sourcePK.TrueForAll(pk => targetPK.Contains(pk)) == false)
 								continue;
 
 							if (this._postAutomaticTables.Exists(ct => ct.TableName == table) == false)
@@ -341,7 +341,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 
 							// skip if the source and target primary keys do not match
 							if (sourcePK.Count != targetPK.Count ||
-								sourcePK.Exists(pk => targetPK.Contains(pk)) == false)
+								sourcePK.TrueForAll(pk => targetPK.Contains(pk)) == false)
 								continue;
 
 							if (this._preAutomaticTables.Exists(ct => ct.TableName == table) == false)
@@ -378,7 +378,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 
 							// skip if the source and target primary keys do not match
 							if (sourcePK.Count != targetPK.Count ||
-								sourcePK.Exists(pk => targetPK.Contains(pk)) == false)
+								sourcePK.TrueForAll(pk => targetPK.Contains(pk)) == false)
 								continue;
 
 							if (this._automaticTables.Exists(ct => ct.TableName == table) == false)
@@ -398,7 +398,9 @@ namespace Siemens.Analyzer.GC.DBConverter
 			TableAttributes ctItem = new TableAttributes(table);
 			tableAttributes.Add(ctItem);
 			// read next record for attributes
-			if (sr.Peek() >= 0)
+			while (sr.Peek() == ' ' || sr.Peek() == '\t')
+				sr.Read();
+			if (sr.Peek() == '(')
 			{
 				string record = sr.ReadLine().Trim();
 				if (record.StartsWith("("))
