@@ -507,7 +507,7 @@ namespace Siemens.MelveTra.GC.DbFileLoader
 			bool terminateUnusedPBProcess = false;
 			// The local database process is killed only if the current target is loopback
 			// (localhost or 127.x).
-			bool isLocalConnection = _cboIpAddress.Text.ToLower() == "localhost" || _cboIpAddress.Text.ToLower().StartsWith("127.") ? true : false;
+			bool isLocalConnection = _ipAddress.ToLower() == "localhost" || _ipAddress.ToLower().StartsWith("127.") ? true : false;
 			bool terminateLocalProcess = isLocalConnection;
 			// This returns early if a Disconnecting handler cancels, and the current connection
 			// then stays open.
@@ -545,7 +545,7 @@ namespace Siemens.MelveTra.GC.DbFileLoader
 		{
 			bool runAsync = false;
 			bool terminateUnusedPBProcess = false;
-			bool isLocalConnection = _cboIpAddress.Text.ToLower() == "localhost" || _cboIpAddress.Text.ToLower().StartsWith("127.") ? true : false;
+			bool isLocalConnection = _ipAddress.ToLower() == "localhost" || _ipAddress.ToLower().StartsWith("127.") ? true : false;
 			bool terminateLocalProcess = isLocalConnection;
 			bool disconnected = this.Disconnect(terminateUnusedPBProcess, terminateLocalProcess, runAsync);
 			if (!disconnected)
