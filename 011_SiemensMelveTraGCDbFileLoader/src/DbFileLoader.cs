@@ -231,6 +231,9 @@ namespace Siemens.MelveTra.GC.DbFileLoader
 
             LocalRtrdbProcessInfo dbProcessInfoTemp = LoadDbFile(dbFilePath, rtrdbFilePath, dbScriptFilePath, dbConfigFileName, useDefaultDbPort, localPbForNewDb, terminateAllDbIfNecessary, polyhedraDbFileVersion, carrierMode);
             RtrdbConnection dbConnection = new RtrdbConnection();
+            bool probeHandedOver = false;
+            try
+            {
             dbConnection.RequireLogin = false;
 
             if (dbConnection.Connect("localhost", dbProcessInfoTemp.DbPort, dbProcessInfoTemp.PbRequired) == true)
@@ -279,9 +282,15 @@ namespace Siemens.MelveTra.GC.DbFileLoader
                 {
                     TerminateDbProcess(dbProcessInfoTemp.LocalRtrdbProcess);
                 }
+                probeHandedOver = true;
             }
-
-            dbConnection.Dispose();
+            }
+            finally
+            {
+                if (probeHandedOver == false)
+                    TerminateDbProcess(dbProcessInfoTemp.LocalRtrdbProcess);
+                dbConnection.Dispose();
+            }
 
             return dbVersion;
         }
