@@ -141,15 +141,22 @@ namespace Siemens.MelveTra.GC.DbAccess
 
                             if (_localPbProcess != null)
                             {
-                                try
+                                // The broker may need a moment before it listens, so the connect
+                                // is retried until the open timeout has passed or the broker has exited.
+                                Stopwatch startWatch = Stopwatch.StartNew();
+                                while (!connectionOK)
                                 {
-                                    // The retry comes right after the start; if the broker is not
-                                    // listening yet, this fails silently and false is returned.
-                                    _polyConnection.Open();
-                                    connectionOK = true;
-                                }
-                                catch (Exception)
-                                {
+                                    try
+                                    {
+                                        _polyConnection.Open();
+                                        connectionOK = true;
+                                    }
+                                    catch (Exception)
+                                    {
+                                        if (_localPbProcess.HasExited || startWatch.Elapsed.TotalSeconds >= DbAccessSettings.OpenConnectionTimeOutS)
+                                            break;
+                                        System.Threading.Thread.Sleep(250);
+                                    }
                                 }
                             }
                         }
