@@ -81,7 +81,16 @@ namespace Siemens.MelveTra.GC.DbAccess
 
                 activePortsBuffer = Marshal.AllocHGlobal((int)newBytesSize);
 
-                GetTcpTable(activePortsBuffer, ref newBytesSize, true);
+                int result = GetTcpTable(activePortsBuffer, ref newBytesSize, true);
+                while (result == 122) // ERROR_INSUFFICIENT_BUFFER: the table grew since the size query
+                {
+                    Marshal.FreeHGlobal(activePortsBuffer);
+                    activePortsBuffer = IntPtr.Zero;
+                    activePortsBuffer = Marshal.AllocHGlobal(newBytesSize);
+                    result = GetTcpTable(activePortsBuffer, ref newBytesSize, true);
+                }
+                if (result != 0)
+                    return activePorts;
 
                 // The buffer starts with a 4-byte entry count, followed by the rows.
                 int tableNEntries = Marshal.ReadInt32(activePortsBuffer, 0);
@@ -96,11 +105,11 @@ namespace Siemens.MelveTra.GC.DbAccess
                     mibr = (MIB_TCPROW)Marshal.PtrToStructure(rtePtr, typeof(MIB_TCPROW));
 
                     // The port is kept in the low 16 bits in network byte order. Casting to short
-                    // and swapping gives host order, but ports above 32767 come out negative, so
-                    // they never match a positive port number.
+                    // and swapping gives host order; ports above 32767 come out negative, so the
+                    // value is read back as unsigned before it is stored.
                     short ss = IPAddress.NetworkToHostOrder((short)mibr.localPort);
 
-                    activePorts.Add((int)ss);
+                    activePorts.Add((int)(ushort)ss);
                 }
             }
             finally
