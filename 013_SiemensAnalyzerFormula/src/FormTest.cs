@@ -325,6 +325,7 @@ namespace Siemens.Analyzer.Formula
                                 if ((_formula.IndexOf("[") < 0) || (_formula.IndexOf("]") < 0))
                                 {
                                     this.ReportFailure(writer, row, _formula);
+                                    continue;
                                 }
                                 // The argument is the text between the first "[" and the last "]".
                                 // For example, "AO[2,5]" gives "2,5".
@@ -469,6 +470,10 @@ namespace Siemens.Analyzer.Formula
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                Formula._StreamTable.ColumnChanged -= new DataColumnChangeEventHandler(this.OnStreamColumnChanged);
             }
             base.Dispose(disposing);
         }
