@@ -1673,7 +1673,8 @@ namespace Siemens.Analyzer.Formula
 				{
 					DataRowView item = (DataRowView)_lbxfunctionTable.SelectedItem;
 					string str = item["formName"].ToString();
-					_functionTable_item = str.Substring(0, str.IndexOf(" :"));
+					int sepIndex = str.IndexOf(" :");
+					_functionTable_item = sepIndex >= 0 ? str.Substring(0, sepIndex) : str;
 				}
 			}
 		}
