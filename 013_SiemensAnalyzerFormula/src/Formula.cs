@@ -436,6 +436,8 @@ namespace Siemens.Analyzer.Formula
             {
                 _sql = "Update result set limitapp=null,limitref=null where application_id =" + Formula._currentApplication.ToString() + " and stream_id = " + Formula._currentStream + " and result_index = " + Formula._currentRow["result_index"].ToString();
                 Formula._dbconnection.ExecuteNonQuery(_sql);
+                Formula._currentRow["limitapp"] = DBNull.Value;
+                Formula._currentRow["limitref"] = DBNull.Value;
             }
 
             return 1.0;
