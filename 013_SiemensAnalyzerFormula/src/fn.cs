@@ -885,11 +885,11 @@ namespace Siemens.Analyzer.Formula
                     // Negative buffered values count as zero in both the total and the output.
                     if((double)rows[0]["buffered_value"]>=0) 
                     {
-                        // Results whose units contain PPM after the first character are scaled by
-                        // 10000 before summing. For example, 50 ppm adds 500000 to the total, the
-                        // same as 50 ppm expressed in percent times one million.
+                        // Results whose units contain PPM after the first character are divided by
+                        // 10000 before summing. For example, 50 ppm adds 0.005 to the total, the
+                        // same as 50 ppm expressed in percent.
                         if(!rows[0].IsNull("value_units") && rows[0]["value_units"].ToString().ToUpper().IndexOf("PPM")>0)
-                            Formula._normvalues.Add((double)rows[0]["buffered_value"]*10000) ;
+                            Formula._normvalues.Add((double)rows[0]["buffered_value"]/10000) ;
                         else
                             Formula._normvalues.Add((double)rows[0]["buffered_value"]) ;
                     }
