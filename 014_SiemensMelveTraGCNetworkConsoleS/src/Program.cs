@@ -108,8 +108,8 @@ namespace Siemens.MelveTra.GC.Network.ConsoleServiceHost
                     //Create data logger service instance.
                     _dataLoggerService = new DataLoggerServiceHandler();
 
-                    // Exceptions thrown during startup are only logged, so the window keeps
-                    // running without a service and OnExit then has nothing to dispose.
+                    // Exceptions thrown during startup are logged, shown to the user and end the
+                    // application, so OnExit then has nothing to dispose.
                     if (_dataLoggerService != null)
                     {
                         // IsRunning is false when this instance could not start recording, which
@@ -133,6 +133,9 @@ namespace Siemens.MelveTra.GC.Network.ConsoleServiceHost
                 catch (Exception ex)
                 {
                     trace.LogException(ex);
+                    MessageBox.Show(ex.Message, MessageBuilder.BuildMessage("steCaption_DL_Title"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    Program.ForceShutdown = true;
+                    Shutdown();
                 }
             }
 
