@@ -282,6 +282,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic
         private void LocalDatabaseChanged()
         {
             OpenLocalDatabaseCmd.RaiseCanExecuteChanged();
+            SaveLocalDatabaseAsCmd.RaiseCanExecuteChanged();
             CloseLocalDatabaseCmd.RaiseCanExecuteChanged();
         }
 
