@@ -47,13 +47,13 @@ namespace Siemens.MelveTra.GC.Model
         #region Server-Side
 
         /// <summary>
-        /// The result field is never set here, so Result stays false after execution.
+        /// The result is the one the data access returns: false for an unknown item type.
         /// </summary>
         protected override void DataPortal_Execute()
         {
             ICmdModbusMapSave iCmdModbusMapSave = (ICmdModbusMapSave)Lookup.CreateObject(typeof(ICmdModbusMapSave), _analyzer.Implementation);
             iCmdModbusMapSave.SetConnection(_analyzer.GetConnection());
-            iCmdModbusMapSave.Execute(_item);
+            _result = iCmdModbusMapSave.Execute(_item);
         }
         
         #endregion Server-Side
