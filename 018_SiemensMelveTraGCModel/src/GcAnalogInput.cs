@@ -149,13 +149,17 @@ namespace Siemens.MelveTra.GC.Model
         [NotUndoable]
         [NonSerialized] // non-serialized
         private HardwareIdDecoder hardwareIdDecoded = null;
+        [NotUndoable]
+        [NonSerialized] // non-serialized
+        private string hardwareIdDecodedFrom = null;
         public HardwareIdDecoder HardwareIdDecoded
         {
             get
             {
-                if (hardwareIdDecoded == null)
+                if (hardwareIdDecoded == null || hardwareIdDecodedFrom != this.HardwareId)
                 {
                     hardwareIdDecoded = new HardwareIdDecoder(this.HardwareId);
+                    hardwareIdDecodedFrom = this.HardwareId;
                 }
                 return hardwareIdDecoded;
             }
