@@ -67,6 +67,7 @@ namespace Siemens.MelveTra.GC.Model
         string prevProp = this.HardwareId;
         string newProp = value;
         SetProperty(hardwareIdProperty, value);
+        this.hardwareIdDecoded = null;
         // The old and the new hardware channel are both refreshed, so the channel losing this
         // output and the channel gaining it each update their application containment.
         RefreshApplicationContainment(prevProp);
@@ -98,7 +99,7 @@ namespace Siemens.MelveTra.GC.Model
 
     /// <summary>
     /// Cached decoding of HardwareId; it is not undoable or serialized, and the HardwareId setter
-    /// does not clear it, so it can hold the decoding of an earlier id until rebuilt.
+    /// clears it so it is rebuilt from the new id on the next read.
     /// </summary>
     [NotUndoable] [NonSerialized] private HardwareIdDecoder hardwareIdDecoded;
 
