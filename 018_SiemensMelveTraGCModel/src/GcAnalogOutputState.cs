@@ -239,6 +239,8 @@ namespace Siemens.MelveTra.GC.Model
             SetProperty(unitTextProperty, dto.UnitText);
             SetProperty(zeroProperty, dto.Zero);
             SetProperty(fullScaleProperty, dto.FullScale);
+            SetProperty(useStartupValueProperty, dto.UseStartupValue.GetValueOrDefault(false));
+            SetProperty(startupValueProperty, dto.StartupValue.GetValueOrDefault(0));
             // ParentAnalyzer is used here where Child_Fetch was given the analyzer directly; a
             // null ParentAnalyzer leaves BelongsTo empty.
             SetProperty(belongsToProperty, ExtractBelongsTo(ParentAnalyzer, dto));
