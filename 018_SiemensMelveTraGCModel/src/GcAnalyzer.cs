@@ -1631,7 +1631,7 @@ namespace Siemens.MelveTra.GC.Model
 
                                     //Determine which applications are running
                                     IQueryable<GcApplicationInfo> runningApplications =
-                                        ApplicationInfoList.Where(ai => ai.Application.State.IsRunning == true);
+                                        ApplicationInfoList.Where(ai => ai.Application.State != null && ai.Application.State.IsRunning == true);
 
                                     bool thereAreRunningDirtySequences = false;
 
