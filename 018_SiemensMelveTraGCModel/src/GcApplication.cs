@@ -751,6 +751,7 @@ namespace Siemens.MelveTra.GC.Model
 			LoadProperty(RemoteMasterProperty__, dto.RemoteMaster.ToStr());
 			LoadProperty(MasterSlaveDelayProperty, dto.MasterSlaveDelay);
 			LoadProperty(MasterSlaveDelayProperty__, dto.MasterSlaveDelay.ToStr());
+			LoadProperty(MasterSlaveCalValWaitProperty, dto.MasterSlaveCalValWait);
 		}
 
 		/// <summary>
