@@ -116,6 +116,7 @@ namespace Siemens.MelveTra.GC.Model
                 if (_applicationInfo != null)
                 {
                     GcSequence currentSeq = _applicationInfo.Application.GetSequenceById(CurrentSequenceId);
+                    _currentSequenceEntry = null;
                     if (currentSeq != null)
                     {
                         // FirstOrDefault returns null when no entry has that index.
@@ -166,19 +167,24 @@ namespace Siemens.MelveTra.GC.Model
         [NotUndoable]
         [NonSerialized]
         private GcSequenceEntry _nextSequenceEntry = null;
+        [NotUndoable]
+        [NonSerialized]
+        private int _nextSequenceEntrySequenceId;
         /// <summary>
-        /// Cached like CurrentSequence, but keyed on the entry Index and looked up again only when
-        /// NextSequenceEntryId changes.
+        /// Cached like CurrentSequence, but keyed on the entry Index and the sequence Id, and looked
+        /// up again only when NextSequenceEntryId or NextSequenceId changes.
         /// </summary>
         public GcSequenceEntry NextSequenceEntry
         {
             get
             {
-                if (_nextSequenceEntry == null || _nextSequenceEntry.Index != NextSequenceEntryId)
+                if (_nextSequenceEntry == null || _nextSequenceEntry.Index != NextSequenceEntryId || _nextSequenceEntrySequenceId != NextSequenceId)
                 {
                     if (_applicationInfo != null)
                     {
                         GcSequence nextSeq = _applicationInfo.Application.GetSequenceById(NextSequenceId);
+                        _nextSequenceEntrySequenceId = NextSequenceId;
+                        _nextSequenceEntry = null;
                         if (nextSeq != null)
                         {
                             _nextSequenceEntry = nextSeq.GetSequenceEntryList().FirstOrDefault(entry => entry.Index == this.NextSequenceEntryId);
