@@ -350,9 +350,9 @@ namespace Siemens.MelveTra.GC.Model
             {
                 if (brokenRule.Severity == RuleSeverity.Error)
                 {
-                    // Only the first error-severity rule is judged; its answer replaces any result
-                    // found among the children.
-                    return IsRuleCritical(brokenRule);
+                    // Only the first error-severity rule is judged; a critical result found among
+                    // the children still counts.
+                    return hasCriticalBrokenRule || IsRuleCritical(brokenRule);
                 }
             }
 
