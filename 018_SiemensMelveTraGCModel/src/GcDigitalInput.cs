@@ -69,6 +69,7 @@ namespace Siemens.MelveTra.GC.Model
                 var oldValue = HardwareId;
                 var newValue = value;
                 SetProperty(hardwareIdProperty, value);
+                hardwareIdDecoded = null;
                 RefreshApplicationContainment(oldValue);
                 RefreshApplicationContainment(newValue);
             }
@@ -96,7 +97,7 @@ namespace Siemens.MelveTra.GC.Model
         public HardwareIdDecoder HardwareIdDecoded
         {
             get {
-                // The decoder is built once and cached; it is not serialized, so after
+                // The decoder is built on demand and cached; it is not serialized, so after
                 // deserialization it is rebuilt on first access.
                 if (hardwareIdDecoded == null)
                 {
@@ -353,7 +354,7 @@ namespace Siemens.MelveTra.GC.Model
             this.LoadProperty(enableProperty, dto.Enable);
             this.LoadProperty(hardwareIdProperty, dto.HardwareId);
             // The cached decoder is filled from the fetched id here; a later HardwareId change
-            // does not rebuild it.
+            // clears it so it is rebuilt on next access.
             hardwareIdDecoded = new HardwareIdDecoder(dto.HardwareId);
             this.LoadProperty(text0Property, dto.Text0);
             this.LoadProperty(text1Property, dto.Text1);
