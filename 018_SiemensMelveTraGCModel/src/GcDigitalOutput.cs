@@ -118,6 +118,7 @@ namespace Siemens.MelveTra.GC.Model
                 var oldProp = this.HardwareId;
                 var newProp = value;
                 SetProperty(hardwareIdProperty, value);
+                hardwareIdDecoded = null;
                 RefreshApplicationContainment(oldProp);
                 RefreshApplicationContainment(newProp);
           
@@ -150,8 +151,8 @@ namespace Siemens.MelveTra.GC.Model
         {
             get
             {
-                // The cached decoder is not cleared when HardwareId changes, so it can keep
-                // describing an earlier id.
+                // The cached decoder is cleared when HardwareId is set and is rebuilt here
+                // on demand.
                 if (hardwareIdDecoded == null)
                     hardwareIdDecoded = new HardwareIdDecoder(HardwareId);
                 return hardwareIdDecoded;
