@@ -94,14 +94,12 @@ namespace Siemens.MelveTra.GC.Model
         private static GcIsInRoleProvider getInstance(IPrincipal principal)
         {
             // check if dictionary contains reference for the principal
-            int hashCode = principal.GetHashCode();
-            if (!providerDictionary.ContainsKey(hashCode))
+            if (!providerDictionary.ContainsKey(principal))
             {
                 // add to dictionary if not
-                int key = principal.GetHashCode();
-                providerDictionary.Add(key, new GcIsInRoleProvider());
+                providerDictionary.Add(principal, new GcIsInRoleProvider());
             }
-            GcIsInRoleProvider provider = providerDictionary[hashCode];
+            GcIsInRoleProvider provider = providerDictionary[principal];
             return provider;
         }
 
@@ -137,7 +135,7 @@ namespace Siemens.MelveTra.GC.Model
             return role;
         }
 
-        private static Dictionary<int, GcIsInRoleProvider> providerDictionary = new Dictionary<int, GcIsInRoleProvider>();
+        private static Dictionary<IPrincipal, GcIsInRoleProvider> providerDictionary = new Dictionary<IPrincipal, GcIsInRoleProvider>();
 
         /// <summary>
         /// Principal of the logged-on user: a role such as "@ConfigureRole" is granted when the
