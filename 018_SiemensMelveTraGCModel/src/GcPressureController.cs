@@ -204,7 +204,7 @@ namespace Siemens.MelveTra.GC.Model
             }
             // The lookup compares hardware ids exactly. When no element matches, nothing is
             // refreshed.
-            IInternalSystemHardwareElement controller = ParentAnalyzer.SystemHardware.SystemHardwareTemperatureControllerList.FirstOrDefault(p => p.HardwareId == prop);
+            IInternalSystemHardwareElement controller = ParentAnalyzer.SystemHardware.SystemHardwarePressureControllerList.FirstOrDefault(p => p.HardwareId == prop);
             if (controller != null)
             {
                 controller.RefreshApplicationContainment();
@@ -598,6 +598,7 @@ namespace Siemens.MelveTra.GC.Model
             }
 
             LoadProperty(unitsTypeProperty, un);
+            _internalUnit = ConvertToUtilsEnum(un);
             eh.Exit();
         }
 
