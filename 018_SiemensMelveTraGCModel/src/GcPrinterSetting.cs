@@ -96,11 +96,13 @@ namespace Siemens.MelveTra.GC.Model
             get { return GetProperty(typeProperty); }
             set 
             { 
+                var typeChanged = !GetProperty(typeProperty).Equals(value);
                 SetProperty(typeProperty, value); 
                 // Changing the printer type always clears the address, since an address entered
                 // for one type is not carried over to another; set Type before Address, or the new
                 // address is wiped.
-                this.Address = string.Empty;
+                if (typeChanged)
+                    this.Address = string.Empty;
             }
         }
 
