@@ -358,7 +358,7 @@ namespace Siemens.MelveTra.GC.Model
 
         /// <summary>
         /// Applies an updated DTO through SetProperty so each changed value raises its own notice.
-        /// Status is not copied here, unlike in Child_Fetch, so it keeps its fetched value. dto
+        /// Status is copied here as in Child_Fetch, so it follows each update. dto
         /// must not be null.
         /// </summary>
         internal void Refresh(IDtoGcResultState dto)
@@ -366,6 +366,7 @@ namespace Siemens.MelveTra.GC.Model
             SetProperty(applicationIdProperty, dto.ApplicationId);
             SetProperty(streamIdProperty, dto.StreamId);
             SetProperty(idProperty, dto.Id);          
+            SetProperty(statusProperty, dto.Status);
             SetProperty(methodIdProperty, dto.MethodId);
             SetProperty(channelProperty, dto.Channel);
             SetProperty(nameProperty, dto.Name);
