@@ -148,10 +148,9 @@ namespace Siemens.MelveTra.GC.Model
 
             LoadProperty<Int32>(idProperty, dto.Id);
             LoadProperty<String>(nameProperty, dto.Name);
-            // StreamApplication and StreamReference start as null here even though the DTO carries
-            // them; they get values only on the first Refresh.
-            LoadProperty<Int32?>(streamApplicationProperty, null);
-            LoadProperty<Int32?>(streamReferenceProperty, null);
+            // StreamApplication and StreamReference are taken from the DTO like the other values.
+            LoadProperty<Int32?>(streamApplicationProperty, dto.StreamApplication);
+            LoadProperty<Int32?>(streamReferenceProperty, dto.StreamReference);
             LoadProperty<Double?>(currentValueProperty, dto.CurrentValue);
             LoadProperty<DateTime?>(currentTimeProperty, dto.CurrentTime);
             LoadProperty<Int32?>(currentStatusProperty, dto.CurrentStatus);
