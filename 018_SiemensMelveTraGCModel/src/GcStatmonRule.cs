@@ -109,7 +109,11 @@ namespace Siemens.MelveTra.GC.Model
         public int? ApplicationId
         {
             get { return GetProperty(ApplicationIdProperty); }
-            set { SetProperty(ApplicationIdProperty, value); }
+            set
+            {
+                SetProperty(ApplicationIdProperty, value);
+                CheckValidationRules();
+            }
         }
 
         public int? AlarmId
