@@ -87,12 +87,16 @@ namespace Siemens.MelveTra.GC.Model
         /// <summary>
         /// Cached valve objects are NonSerialized and NotUndoable, so after a serialization round
         /// trip or an undo only the id survives. This rebuilds the cache from the id on first read.
-        /// It only looks up when the cache is empty and an id is set, and First throws if no
-        /// digital output in the application hardware has that id.
+        /// It looks up when an id is set and the cache is empty or holds another id, and First
+        /// throws if no digital output in the application hardware has that id.
         /// </summary>
         private void resyncSampleValveFromId(ref GcDigitalOutput sampleValve, int? sampleValveId)
         {
-            if (sampleValve == null && sampleValveId != null)
+            if (sampleValveId == null)
+            {
+                sampleValve = null;
+            }
+            else if (sampleValve == null || sampleValve.Id != sampleValveId.Value)
             {
                 sampleValve = this.ParentApplication.ApplicationHardware.DigitalOutputList.First(obj => obj.Id == sampleValveId.Value);
             }
