@@ -124,7 +124,7 @@ namespace Siemens.MelveTra.GC.Model
         public string HardwareId
         {
             get { return GetProperty(hrdwrIdProperty); }
-            set { SetProperty(hrdwrIdProperty, value); }
+            set { SetProperty(hrdwrIdProperty, value); hardwareIdDecoded = null; }
         }
         public string HardwareIdNorm
         {
