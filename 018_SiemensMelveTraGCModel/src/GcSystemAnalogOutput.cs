@@ -146,7 +146,7 @@ namespace Siemens.MelveTra.GC.Model
         public String HardwareId
         {
             get { return GetProperty(hrdwrIdProperty); }
-            set { SetProperty(hrdwrIdProperty, value); }
+            set { SetProperty(hrdwrIdProperty, value); hardwareIdDecoded = null; }
         }
         public string HardwareIdNorm
         {
@@ -154,8 +154,8 @@ namespace Siemens.MelveTra.GC.Model
         }
         /// <summary>
         /// Built lazily because the field is NonSerialized and NotUndoable, so it is null after
-        /// deserialization. It keeps reflecting the id it was first built from, even if the
-        /// HardwareId setter assigns a new value afterwards.
+        /// deserialization. The HardwareId setter clears it, so it is rebuilt from the new id on
+        /// the next read.
         /// </summary>
         public HardwareIdDecoder HardwareIdDecoded
         {
@@ -289,7 +289,7 @@ namespace Siemens.MelveTra.GC.Model
             // set properties
             this.LoadProperty(hrdwrIdProperty, dto.HardwareId);
             // Rebuild the decoder from the fetched id here; HardwareIdDecoded reuses a decoder
-            // once it exists and never rebuilds it when HardwareId changes later.
+            // once it exists until the HardwareId setter clears it.
             this.hardwareIdDecoded = new HardwareIdDecoder(dto.HardwareId);
             this.LoadProperty(typeProperty, dto.Type);
             this.LoadProperty(statusProperty, dto.Status);
