@@ -160,11 +160,11 @@ namespace Siemens.MelveTra.GC.Model
             LoadProperty(downDateProperty, dto.DownDate);
             LoadProperty(analyzerAlarmLevelProperty, getAnalyzerAlarmType(dto));
             LoadProperty(errorWarningsInfoProperty, GetErrorWarningInfo(_ads.Analyzer, dto));
-            // Database save time, incoming message and device type start empty or Unknown on
-            // fetch; they are only filled by the first update event.
-            LoadProperty(databaseLastSaveProperty, null);
-            LoadProperty(inMessageProperty, String.Empty);
-            LoadProperty(analyzerDeviceTypeProperty, AnalyzerDeviceType.Unknown);
+            // Database save time, incoming message and device type are taken from the initial
+            // read on fetch and refreshed by later update events.
+            LoadProperty(databaseLastSaveProperty, dto.DatabaseLastSave);
+            LoadProperty(inMessageProperty, dto.InMessage);
+            LoadProperty(analyzerDeviceTypeProperty, dto.AnalyzerDeviceType);
             LoadProperty(databaseLoadFileProperty, dto.DatabaseLoadFile);
             t.Debug(msg => "End");
         }
