@@ -167,6 +167,8 @@ namespace Siemens.MelveTra.GC.Model
         {
             EH eh = new EH(Logging.GetInstance());
 
+            ParentAnalyzer = analyzer;
+
             var dal = (IDtoGcSystemDetectorConfigurationAccessor)Lookup.CreateObject(
                 typeof(IDtoGcSystemDetectorConfigurationAccessor), analyzer.Implementation);
 
