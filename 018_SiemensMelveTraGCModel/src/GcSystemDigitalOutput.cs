@@ -126,6 +126,7 @@ namespace Siemens.MelveTra.GC.Model
       set
       {
         SetProperty(hrdwrIdProperty, value);
+        hardwareIdDecoded = null;
       }
     }
 
