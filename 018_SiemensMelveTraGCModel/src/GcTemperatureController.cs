@@ -171,6 +171,7 @@ namespace Siemens.MelveTra.GC.Model
         string prop = this.HardwareId;
         string val = value;
         SetProperty(HardwareIdProperty, value);
+        hardwareIdDecoded = null;
         RefreshApplicationContainment(prop);
         RefreshApplicationContainment(val);
       }
