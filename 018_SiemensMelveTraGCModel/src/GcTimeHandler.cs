@@ -27,6 +27,11 @@ namespace Siemens.MelveTra.GC.Model
             //nothing really to do
         }
 
+        private GcTimeHandler(bool supportsBias)
+        {
+            _supportsBias = supportsBias;
+        }
+
         public GcTimeHandler(IBaseApplicationSettingsService settings, bool supportsBias)
         {
             _supportsBias = supportsBias;
@@ -119,12 +124,12 @@ namespace Siemens.MelveTra.GC.Model
         }
 
         /// <summary>
-        /// Builds a handler with a fixed mode and no settings subscription; supportsBias is not
-        /// stored, so GetBias always reads it as false here.
+        /// Builds a handler with a fixed mode and no settings subscription; supportsBias is
+        /// stored for GetBias.
         /// </summary>
         public static GcTimeHandler BuildTimeHandler(int? timeZoneMinutesWest, string daylighton, string daylightoff, bool supportsBias, LocalTimeMode mode)
         {
-            GcTimeHandler handler = new GcTimeHandler();
+            GcTimeHandler handler = new GcTimeHandler(supportsBias);
 
             handler.TimeOffset = OffsetToTimeSpan(timeZoneMinutesWest);
             handler.DayLightOn = daylighton;
@@ -308,12 +313,12 @@ namespace Siemens.MelveTra.GC.Model
             DayOfWeek wday = (DayOfWeek)Int32.Parse(ary[2]);
             int daytimeMinutes = Int32.Parse(ary[3]);
 
-            // 1440 minutes gives hour 24, which the DateTime constructor rejects even though
-            // validation allows it.
+            // 1440 minutes gives hour 24, so the time of day is added after the date is
+            // aligned.
             int hour = daytimeMinutes / 60;
             daytimeMinutes -= hour * 60;
 
-            DateTime result = new DateTime(year, month, 1, hour, daytimeMinutes,0);
+            DateTime result = new DateTime(year, month, 1);
 
             // 1. align the weekday
             var wday_act = cal.GetDayOfWeek(result);
@@ -332,13 +337,15 @@ namespace Siemens.MelveTra.GC.Model
             if (cal.GetMonth(result) > month)
                 result = cal.AddDays(result, -7);
 
+            result = result.AddHours(hour).AddMinutes(daytimeMinutes);
+
             return result;
         }
 
         /// <summary>
         /// Only works when both DST strings are set and valid; otherwise it always reports standard
-        /// time. The interval is taken within one calendar year, so a rule whose on date comes
-        /// after its off date never matches.
+        /// time. When the on date comes after the off date within a year, the interval wraps
+        /// across the year end.
         /// </summary>
         private bool IsInDayLightInterval(DateTime input)
         {
@@ -354,7 +361,10 @@ namespace Siemens.MelveTra.GC.Model
                 // that bias; with the default -1 hour it ends one hour earlier.
                 dateDaylightoff += GetBias(BiasMode.DstBias);
 
-                if (dateDaylighton.CompareTo(input) <= 0 && dateDaylightoff.CompareTo(input) > 0)
+                bool inInterval = dateDaylighton.CompareTo(dateDaylightoff) <= 0
+                    ? dateDaylighton.CompareTo(input) <= 0 && dateDaylightoff.CompareTo(input) > 0
+                    : dateDaylighton.CompareTo(input) <= 0 || dateDaylightoff.CompareTo(input) > 0;
+                if (inInterval)
                 {
                     return true;
                 }
