@@ -42,7 +42,7 @@ namespace Siemens.MelveTra.GC.Model
         public TrainElementType ElementType
         {
             get { return GetProperty(elementTypeProperty); }
-            set { SetProperty(elementTypeProperty, value); }
+            set { SetProperty(elementTypeProperty, value); proxiedObject = null; }
         }
 
         private static PropertyInfo<int?> elementIdProperty = RegisterProperty<int?>(o => o.ElementId);
@@ -52,7 +52,7 @@ namespace Siemens.MelveTra.GC.Model
         public int? ElementId
         {
             get { return GetProperty(elementIdProperty); }
-            set { SetProperty(elementIdProperty, value); }
+            set { SetProperty(elementIdProperty, value); proxiedObject = null; }
         }
 
         private static PropertyInfo<string> nameProperty = RegisterProperty<string>(c => c.Name);
@@ -106,8 +106,7 @@ namespace Siemens.MelveTra.GC.Model
             {
                 // The hardware item is looked up on first read and then kept. A null result is not
                 // kept, so the lookup runs again on each read until it finds an item. Changing
-                // ElementType or ElementId does not clear the kept item, so after a successful
-                // lookup MyName keeps showing the old item's name.
+                // ElementType or ElementId clears the kept item, so the next read looks it up again.
                 proxiedObject = proxiedObject ?? ProxiedObject();
                 // The hardware list types share no declared type here, so Name is read through
                 // dynamic. An item without a readable Name fails at run time, and a non-string
