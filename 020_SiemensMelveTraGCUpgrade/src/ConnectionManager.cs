@@ -895,8 +895,8 @@ namespace Siemens.MelveTra.GC.Upgrade
 
             bSuccess = FtpMhClientInterop.GetFile2(remotepathfilename, localpathfilename);
             FileInfo fileInfo = new FileInfo(localpathfilename);
-            // FileInfo.Length throws when the download did not create the local file.
-            long length = fileInfo.Length;
+            // A local file that the download did not create counts as length 0.
+            long length = fileInfo.Exists ? fileInfo.Length : 0;
             if (bSuccess && (length != 0))
             {
                 fileInfo.Delete();
@@ -926,7 +926,7 @@ namespace Siemens.MelveTra.GC.Upgrade
 
                 bSuccess = FtpMhClientInterop.GetFile2(remotepathfilename, localpathfilename);
                 FileInfo fileInfo1 = new FileInfo(localpathfilename);
-                long length1 = fileInfo1.Length;
+                long length1 = fileInfo1.Exists ? fileInfo1.Length : 0;
                 if (!bSuccess || (length1 == 0))
                 {
                     bSuccess = false;
@@ -990,7 +990,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                 {
                     bSuccess = BackupDb(eDevType, amdfile);
                     _bIsBackupExecuted = true;
-                    if (bDoConversion)
+                    if (bSuccess && bDoConversion)
                         bSuccess = ConvertDb(ref amdfile, toDbVersion);
 
                     L.Info(msg => "HandleUpgrades / BackupDb returns: " + bSuccess);
@@ -1073,9 +1073,10 @@ namespace Siemens.MelveTra.GC.Upgrade
                             if (TryLogintoCIM())
                             {
                                 bSuccess = this.TransferFilesFtp();
-                                if (bDoConversion)
+                                if (bSuccess && bDoConversion)
                                     bSuccess = this.RestoreDb(eDevType, amdfile, toDbVersion, bDoConversion);
-                                bSuccess = this.TransferFilesFtpToCIMUI();
+                                if (bSuccess)
+                                    bSuccess = this.TransferFilesFtpToCIMUI();
                                 if (!bSuccess)
                                     eErrMsgID = eErrMsg.eErrHandleDbTransferFailed;
                                 // no reset here -> reset after db conversion during backup and restore
@@ -1123,10 +1124,11 @@ namespace Siemens.MelveTra.GC.Upgrade
                             if (TryLogintoCIM())
                             {
                                 bSuccess = this.TransferFilesFtp();
-                                if (bDoConversion)
+                                if (bSuccess && bDoConversion)
                                     bSuccess = this.RestoreDb(eDevType, amdfile, toDbVersion, bDoConversion);
 
-                                bSuccess = this.TransferFilesFtpToCIMUI();
+                                if (bSuccess)
+                                    bSuccess = this.TransferFilesFtpToCIMUI();
                                 if (!bSuccess)
                                     eErrMsgID = eErrMsg.eErrHandleDbTransferFailed;
                                 // no reset here -> reset after db conversion during backup and restore
@@ -1215,9 +1217,10 @@ namespace Siemens.MelveTra.GC.Upgrade
                             if (TryLogintoCIM())
                             {
                                 bSuccess = this.MaxumCompactCIMDbOSUpgrade(fFileSel); // Flash Files from maxum to maxumcim dir
-                                if (bDoConversion)
+                                if (bSuccess && bDoConversion)
                                     bSuccess = this.RestoreDb(eDevType, amdfile, toDbVersion, bDoConversion);
-                                bSuccess = this.TransferFilesFtpToCIMUI();
+                                if (bSuccess)
+                                    bSuccess = this.TransferFilesFtpToCIMUI();
                                 if (!bSuccess)
                                     eErrMsgID = eErrMsg.eErrHandleDbTransferFailed;
                                 // no reset here -> reset after db conversion during backup and restore
@@ -1864,6 +1867,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             bool bExistsBoot1Log = false;
             bool bExistsDebug2Log = false;
             bool bExistsDebug1Log = false;
+            bool bExistsSerialLog0 = false;
 
             long fileSize = 0;
 
@@ -1923,6 +1927,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                         {
                             if (fileSize > 0)
                             {
+                                bExistsSerialLog0 = true;
                                 iFileCount++;
                             }
                             fileSize = 0;
@@ -1944,15 +1949,15 @@ namespace Siemens.MelveTra.GC.Upgrade
                 if (Util.Timeout)
                     return false;
 
-                // Only eMaxumCompact uses the boot/debug branch, even though eMaxumCompactCIM
-                // counted those files above.
-                if (eDevType != eDeviceType.eMaxumCompact)
+                // eMaxumCompact and eMaxumCompactCIM use the boot/debug branch, matching the
+                // files counted above.
+                if (eDevType != eDeviceType.eMaxumCompact && eDevType != eDeviceType.eMaxumCompactCIM)
                 {
-                    // When both serial logs exist, SerialLog0 is fetched first and SerialLog1
-                    // second. When only one exists, the code always asks for SerialLog1.
-                    if (iFileCount == 2 && i == 0)
+                    // SerialLog0 is fetched first when it exists, and SerialLog1 after it.
+                    if (bExistsSerialLog0)
                     {
                         bSuccess = FtpMhClientInterop.GetFile2("\\FlashDisk\\" + strPathSerialLogEnd, localfolder + strPathSerialLogEnd);
+                        bExistsSerialLog0 = false;
                     }
                     else
                     {
@@ -2080,9 +2085,9 @@ namespace Siemens.MelveTra.GC.Upgrade
                         {
                             if (remotepathfilename.EndsWith(".dat"))
                             {
-                                // Removes the third character, turning a load file name like
+                                // Replaces the ".dat" extension with ".8", turning a load file name like
                                 // "12.dat" into the on-device name "12.8".
-                                remotepathfilename = remotepathfilename.Remove(2, 1); // 12.dat to 12.8 adaption
+                                remotepathfilename = remotepathfilename.Substring(0, remotepathfilename.Length - 4) + ".8"; // 12.dat to 12.8 adaption
                             }
                             else
                             {
@@ -3112,7 +3117,7 @@ namespace Siemens.MelveTra.GC.Upgrade
 
         /// <summary>
         /// Runs the bootloader OS upgrade and then waits for FTP on 21 (CIM full) or 50021 (CIM
-        /// UI). Only the wait's result is returned.
+        /// UI). It returns false when either the upgrade or the wait fails.
         /// </summary>
         public bool MaxumCIMOSUpgrade(fFileSelection fFileSel, eDeviceType eDevType) // CIMUI only
         {
@@ -3125,11 +3130,11 @@ namespace Siemens.MelveTra.GC.Upgrade
 
             if (eDevType == eDeviceType.eMaxumCIMFull)
             {
-                bSuccess = ConnectionManager_BldrWaitForFtp("21");
+                bSuccess = ConnectionManager_BldrWaitForFtp("21") && bSuccess;
             }
             else
             {
-                bSuccess = ConnectionManager_BldrWaitForFtp("50021");
+                bSuccess = ConnectionManager_BldrWaitForFtp("50021") && bSuccess;
             }
             L.Info(msg => "Maxum II OS ::MaxumCIMOSUpgrade returns: " + bSuccess);
             return bSuccess;
@@ -3380,12 +3385,10 @@ namespace Siemens.MelveTra.GC.Upgrade
                 {
                     for (int i = 0; i < _foldermanager.MaxumCompactDBFileList.Count(); i++)
                     {
-                        if (IsFileSelected(i, fFileSel, eDeviceType.eMaxumCompact))
+                        if (IsFileSelected(i, fFileSel, eDeviceType.eMaxumCompact) && (i != 4 || fFileSelection.fSysOS == (fFileSelection.fSysOS & fFileSel)))
                         {
-                            // Index 4 is db.dat. Its line is written only when the OS is also
-                            // selected, and then it uses OS list entry 1 as the loader. Otherwise
-                            // cmdLine keeps the text from the previous iteration and that text is
-                            // written again.
+                            // Index 4 is db.dat, a dummy in the DB list. It is loaded with OS list
+                            // entry 1, so its line is written only when the OS is also selected.
                             if (i != 4) // db.dat
                             {
                                 cmdLine = string.Format("L:{0:X4}:{1}", i, _foldermanager.MaxumCompactDBFileList.ElementAt(i));
@@ -3442,6 +3445,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                 return bSuccess;
             }
 
+            bool bAllTransfersOk = true;
             int iPercentPerFile = 1;
             // The progress step reuses CMD_RESET (12). Eight files at 12 % each reach 96 %, and
             // the file count in the message is fixed at "8".
@@ -3476,12 +3480,13 @@ namespace Siemens.MelveTra.GC.Upgrade
                     else
                         localFile = _foldermanager.Upgradepath + "\\polycf.cfg";
 
-                    // A failed transfer is only logged. The loop goes on and the method still
-                    // returns true.
+                    // A failed transfer is logged and the loop goes on. The method then
+                    // returns false.
                     bSuccess = FtpMhClientInterop.PutFile2(item, localFile);
 
                     if (!bSuccess)
                     {
+                        bAllTransfersOk = false;
                         L.Error(msg => "MaxumCompactFlashUpgrade: transfer of file: " + localFile + " to /" + item + " fails !");
                     }
                     else
@@ -3522,6 +3527,7 @@ namespace Siemens.MelveTra.GC.Upgrade
 
             if (!bSuccess)
             {
+                bAllTransfersOk = false;
                 L.Error(msg => "MaxumCompactFlashUpgrade: transfer of file: " + localfile + " to /" + ResetFile + " fails !");
             }
             else
@@ -3537,11 +3543,10 @@ namespace Siemens.MelveTra.GC.Upgrade
                 fileInfo.Delete();
             }
 
-            L.Info(msg => "MaxumCompactFlashUpgrade returns: true");
+            L.Info(msg => "MaxumCompactFlashUpgrade returns: " + bAllTransfersOk);
 
-            // Always reports success. Callers cannot see transfer or delete failures from this
-            // method.
-            return true;
+            // Reports failure when a transfer failed. Delete failures are only logged.
+            return bAllTransfersOk;
         }
 
         public bool MaxumSRAMCIMDbOSUpgrade(fFileSelection fFileSel, bool bConvertDb)
