@@ -20,6 +20,8 @@ namespace Siemens.MelveTra.GC.Upgrade
             removeRoute.StartInfo.RedirectStandardOutput = true;
             removeRoute.StartInfo.StandardOutputEncoding = System.Text.Encoding.ASCII;
             removeRoute.Start();
+            removeRoute.StandardOutput.ReadToEnd();
+            removeRoute.WaitForExit();
 
             IPAddress gateway;
             if (!IPAddress.TryParse(ipaddress, out gateway))
