@@ -657,17 +657,14 @@ namespace Siemens.MelveTra.GC.Upgrade
                         // FW Version >= 5.0:       Location: FlashDisk/Setup/FlashDisk, poly_SIB.cfg
                         // Usage: copy to FlashDisk prior upgrade, poly.cfg copy has to be renamed.
 
-                        if (!ToDbVersion.Equals("5.000"))
-                        {
-                            // For any target other than "5.000", the last entry (polysh4.cfg) is
-                            // replaced by polysh4_SIB.cfg. This changes the shared
-                            // MaxumCacSibDBFileList, and SetupFtpFileList later checks this entry
-                            // to choose the remote name. Repeating the call replaces the last
-                            // entry again, so the list length stays three.
-                            i = MaxumCacSibDBFileList.Count;
-                            MaxumCacSibDBFileList.RemoveAt(i - 1);
-                            MaxumCacSibDBFileList.Add(Filepolysh4sib);
-                        }
+                        // For any target other than "5.000" the last entry is set to
+                        // polysh4_SIB.cfg, for "5.000" back to polysh4.cfg. This changes the shared
+                        // MaxumCacSibDBFileList, and SetupFtpFileList later checks this entry
+                        // to choose the remote name. Repeating the call replaces the last
+                        // entry again, so the list length stays three.
+                        i = MaxumCacSibDBFileList.Count;
+                        MaxumCacSibDBFileList.RemoveAt(i - 1);
+                        MaxumCacSibDBFileList.Add(ToDbVersion.Equals("5.000") ? Filepolysh4 : Filepolysh4sib);
 
                         FolderList.AddRange(MaxumCacSibDBFileList);
                         FolderList.AddRange(MaxumCacSibOSFileList);
@@ -1095,7 +1092,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                         if (1 == (1 & (int)fNextFileSel) || (8192 == (8192 & (int)fNextFileSel)))       // is database transfer possible yet?
                         {
                             // use all files!
-                            bSuccess = SetupFtpFileList(eDevType, fNextFileSel);
+                            bSuccess = bSuccess && SetupFtpFileList(eDevType, fNextFileSel);
                         }        
                         else if (8 != (8 & (int)fNextFileSel))
                         {
@@ -1453,6 +1450,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                             {
                                 sw.WriteLine(LogLine);
                             }
+                            sr.Close();
                         }
 
                         sw.Close();
@@ -1499,6 +1497,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                             {
                                 sw.WriteLine(LogLine);
                             }
+                            sr.Close();
                         }
 
                         break;
@@ -1515,8 +1514,10 @@ namespace Siemens.MelveTra.GC.Upgrade
                             // entries from serillog1.txt needs to be processed first
                             if ((FilesToAccess == 2) && (LogFileCount == 1))
                                 LogFileInput = targetpath + "//SerialLog0.txt";
-                            else
+                            else if (File.Exists(targetpath + "//SerialLog1.txt"))
                                 LogFileInput = targetpath + "//SerialLog1.txt";
+                            else
+                                LogFileInput = targetpath + "//SerialLog0.txt";
 
                             if (File.Exists(LogFileInput))
                             {
