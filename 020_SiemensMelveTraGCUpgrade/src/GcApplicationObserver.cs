@@ -32,6 +32,8 @@ namespace Siemens.MelveTra.GC.Upgrade
           System.Threading.Thread.Sleep(100);
         }
       }
+      if (db.Error != null)
+        throw new InvalidOperationException("Could not connect to " + ipAddress + ": " + db.Error);
       // Only these six columns are fetched; SetHold and TestIfRunning read "mode" and "sne_mode"
       // from them.
       AppTable = ((Table)db.Tables.application).Select(
