@@ -1252,13 +1252,13 @@ namespace Siemens.MelveTra.GC.Upgrade
                             {
                                 res3 = MessageDialog.Show(MessageDialog.MessageDialogType.TimerOK, direction, String.Empty);
                             }));
-                            // After a declined conversion the restore ends with true only when the
-                            // notice returns OK. Otherwise it goes on to convert anyway, because
-                            // the version check below is repeated.
+                            // After a declined conversion the restore ends with true, whatever
+                            // the notice returns.
                             if (res3 == MessageBoxResult.OK)
                             {
                                 return true;
                             }
+                            return true;
                         }
                     }
                     if (Util.ConvertToDecimal(amdfileversion) != Util.ConvertToDecimal(DbVersion))
@@ -1472,6 +1472,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             catch (Exception e)
             {
                 trace.LogException(e);
+                bSuccess = false;
             }
 
             if (bSuccess == true)
