@@ -123,10 +123,12 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 
          watcher.Changed += delegate(object obj, FileSystemEventArgs e)
          {
-            // Brief wait so the writer can finish before the file is read; a failed read throws
-            // inside the watcher callback.
+            // Brief wait so the writer can finish before the file is read; a failed read keeps
+            // the current maps.
             System.Threading.Thread.Sleep(100);
-            var newConfig = CS3TraceConfig.ReadConfig(ConfigFile);
+            CS3TraceConfig newConfig;
+            try { newConfig = CS3TraceConfig.ReadConfig(ConfigFile); }
+            catch (IOException) { return; }
             // Each map is replaced as a whole, so readers see either the old or the new
             // dictionary, not a partly filled one.
             this.TraceLevelMap = newConfig.TraceLevelMap;
