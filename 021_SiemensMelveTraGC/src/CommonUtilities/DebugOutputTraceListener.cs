@@ -16,6 +16,7 @@ namespace Siemens.MelveTra.GC.CommonUtilities
     {
         private IPEndPoint ipEndPoint;
         private bool needsDisposing;
+        private bool retrying;
 
         public DebugOutputTraceListener() {
             // Port 13001 must match the argument passed to the viewer process when it is launched.
@@ -91,11 +92,17 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                 }
             }
             catch (SocketException) {
-                // On a socket failure the viewer is relaunched and the message retried; the retry
-                // recurses for as long as launches succeed but connects keep failing.
-                var success = TryStart_DebugOutputListener();
+                // On a socket failure the viewer is relaunched and the message retried once; if the
+                // retry also fails, output is dropped from then on.
+                var success = !retrying && TryStart_DebugOutputListener();
                 if(success) {
-                    sendMessage(message);
+                    retrying = true;
+                    try {
+                        sendMessage(message);
+                    }
+                    finally {
+                        retrying = false;
+                    }
                 }
                 else {
                     ipEndPoint = null;
