@@ -173,6 +173,8 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                                 originalDataPairs.Add(data);
                             }
 
+                            this.DataPairs = new List<LeastSquareApproximationDataPair>(originalDataPairs);
+
                             // Add zero data points to pull the approximation through the origin
                             for (int i = 0; i < 100; i++)
                             {
@@ -184,15 +186,25 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 
                         if (this.ForceThroughZero)
                         {
-                            // Zeroing the constant after the fit means ApproximatedValues were
-                            // computed with the unzeroed term and do not exactly match the
-                            // returned coefficients.
+                            // The constant is zeroed after the fit; ApproximatedValues are
+                            // recomputed below from the returned coefficients.
                             this.Coefficients[0] = 0.0;
 
-                            // The caller's own list was extended in place; the property is then
-                            // pointed at a fresh copy of the original points, not at the caller's
-                            // list.
+                            // A working copy was extended; the property is then pointed at a
+                            // fresh copy of the original points, not at the caller's list.
                             this.DataPairs = originalDataPairs;
+
+                            this.approximatedValues = new List<double>();
+                            for (int i = 0; i < this.DataPairs.Count; i++)
+                            {
+                                double value = 0.0;
+                                for (int j = 0; j < this.coefficients.Count; j++)
+                                {
+                                    value += this.coefficients[j] * Math.Pow(this.DataPairs[i].x, (double)j);
+                                }
+
+                                this.approximatedValues.Add(value);
+                            }
                         }
                     }
 
