@@ -285,8 +285,8 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 
         public PropertyValuePair( SettingsPropertyValue value ) {
             Name = value.Name;
-            // Throws if SerializedValue is null.
-            Value = value.SerializedValue.ToString();
+            // A null SerializedValue is stored as a null Value.
+            Value = value.SerializedValue == null ? null : value.SerializedValue.ToString();
             // Stored under the serializeAs attribute, but reading ignores it and uses only Value.
             Type = value.Property.PropertyType.ToString();
         }
