@@ -181,11 +181,17 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
       object value = this.connection.ExecuteScalar(sql);
       chrom_status = int.Parse(value.ToString());
 
+      // retrieve buffer id
+      //
+      SqlSelectBuilder select = new SqlSelectBuilder("realtime_buffer");
+      select.AddSelectField("buffer_id");
+      select.AddValueArgument("id", id);
+      int buffer_id = int.Parse(this.connection.CreateStaticTable(select).Rows[0]["buffer_id"].ToString());
+
       // clear buffer bit in mask
-      int chrom_id = (1 << (id - 1));
-      // Subtraction, not a bit clear: if that bit was not set, chrom_status drops below its old
-      // value and other bits change.
-      chrom_status -= chrom_id;
+      int chrom_id = (1 << buffer_id);
+      // Clears only bit buffer_id; other bits are kept.
+      chrom_status &= ~chrom_id;
 
       // update chrom status for this detector
       //
