@@ -103,6 +103,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             CommonUtilities.CS3Trace cs3t = CommonUtilities.OBJECT.CS3Trace(this);
             cs3t.Info();
+            if (dto.ItemType == ModbusItemType.RESULT)
+            {
+                internalResultAccessor.SetDbConnection(_con);
+                var daoResult = internalResultAccessor.CreateObject();
+                MapDtoToDao(dto, daoResult);
+                internalResultAccessor.DeleteObject(daoResult);
+                return true;
+            }
             internalAccessor.SetDbConnection(_con);
             var dao = internalAccessor.CreateObject();
             MapDtoToDao(dto, dao);
