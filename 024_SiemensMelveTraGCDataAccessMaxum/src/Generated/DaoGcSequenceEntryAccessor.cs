@@ -343,6 +343,9 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 				    if (obj.IsFieldUsed("run_type")) sqlStatement.AddValueField("run_type", obj.Run_type);
 				    if (obj.IsFieldUsed("stream_app")) sqlStatement.AddValueField("stream_app", obj.Stream_app);
 				    if (obj.IsFieldUsed("stream_id")) sqlStatement.AddValueField("stream_id", obj.Stream_id);
+				    if (obj.IsFieldUsed("smapp")) sqlStatement.AddValueField("smapp", obj.Smapp);
+				    if (obj.IsFieldUsed("smstream")) sqlStatement.AddValueField("smstream", obj.Smstream);
+				    if (obj.IsFieldUsed("smmethod")) sqlStatement.AddValueField("smmethod", obj.Smmethod);
 
                     sql = sqlStatement.ToString();
                         traceLog.Debug((object msg) => String.Format(logInfoSql, sql));
