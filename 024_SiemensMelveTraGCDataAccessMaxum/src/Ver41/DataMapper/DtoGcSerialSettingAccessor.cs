@@ -216,8 +216,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver41.DataMapper
 
                 }
                 encodedValues.Append(':');
-                // No fifth field is written. On reading back, COM1 and COM2 therefore return as
-                // R232.
+                // The standard is written as a fifth field after the stop bits, so it survives
+                // reading back.
                 encodedValues.Append(InterfaceEnumsConverters.ConvertBaudrateTypeToNullableInt(dto.BaudRate));
                 encodedValues.Append(',');
                 switch (dto.Parity)
@@ -250,6 +250,15 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver41.DataMapper
                         break;
                     case SerialStopBits.Two:
                         encodedValues.Append('2');
+                        break;
+                }
+                switch (dto.Standard)
+                {
+                    case SerialCommunicationStandard.R232:
+                        encodedValues.Append(",232");
+                        break;
+                    case SerialCommunicationStandard.R485:
+                        encodedValues.Append(",485");
                         break;
                 }
 
