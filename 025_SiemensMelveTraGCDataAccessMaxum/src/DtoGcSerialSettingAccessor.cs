@@ -143,8 +143,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
                 // Only a fourth field of "2" gives two stop bits. Anything else, including a
                 // missing fourth field, gives one stop bit. With exactly three fields, elements[3]
-                // is out of range and throws.
-                if (elements[3].Equals("2"))
+                // is not read.
+                if ((elements.Length > 3) && elements[3].Equals("2"))
                 {
                     dto.StopBits = SerialStopBits.Two;
                 }
