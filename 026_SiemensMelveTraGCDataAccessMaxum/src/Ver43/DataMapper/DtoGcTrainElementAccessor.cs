@@ -11,14 +11,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver43.DataMapper
     internal class DtoGcTrainElementAccessor : DtoGcGenericAccessorBase<IDtoGcTrainElement, DtoGcTrainElement, DtoGcTrainElementCriteria, DaoGcTrainElement, DaoGcTrainElementAccessor, DaoGcTrainElementPrimaryKey>, IDtoGcTrainElementAccessor
     {
         /// <summary>
-        /// Element_name is written by MapDtoToDao but not read here, so a loaded DTO keeps its
-        /// default Name.
+        /// Element_name is written by MapDtoToDao and read back here into the DTO Name.
         /// </summary>
         protected override void MapDaoToDto(DaoGcTrainElement dao, DtoGcTrainElement dto)
         {
             dto.ApplicationId = dao.Application_id;
             dto.TrainId = dao.Train_id;
             dto.Id = dao.Element_id;
+            dto.Name = dao.Element_name;
             dto.ElementId = dao.Element_reference_id;
             dto.ElementType = TrainModuleTypeMapToDto(dao.Element_type);
         }
