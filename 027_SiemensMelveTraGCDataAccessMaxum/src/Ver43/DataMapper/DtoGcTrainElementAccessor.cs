@@ -13,7 +13,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver43.DataMapper {
     internal class DtoGcTrainElementAccessor : DtoGcGenericAccessorBase<IDtoGcTrainElement, DtoGcTrainElement, DtoGcTrainElementCriteria, DaoGcTrainElement, DaoGcTrainElementAccessor, DaoGcTrainElementPrimaryKey>, IDtoGcTrainElementAccessor {
         
         /// <summary>
-        /// Element_name is not copied onto the business object here, although MapDtoToDao writes
+        /// Element_name is copied onto the business object here, as MapDtoToDao writes
         /// Name into it.
         /// </summary>
         protected override void MapDaoToDto(DaoGcTrainElement dao, DtoGcTrainElement dto) {
@@ -21,6 +21,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Ver43.DataMapper {
             dto.TrainId = dao.Train_id;
             dto.Id = dao.Element_id;
             dto.ElementId = dao.Element_reference_id;
+            dto.Name = dao.Element_name;
             dto.ElementType = TrainModuleTypeMapToDto(dao.Element_type);
         }
         
