@@ -63,13 +63,24 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
                                 pda.Dispose(); 
                                  
                             });
-                    // If creating the adapter or filling fails, the failure is only logged and pda
-                    // may stay null, so a later Save or Cancel would fail.
+                    // If creating the adapter or filling fails, the failure is logged, the adapter
+                    // is released and the exception is passed on to the caller.
                     trc.Log(3, Analyzer_IP => DAL.IpAddress, TAB => BOName);  //47060011
                 }
                 catch(Exception ex)
                 {
                       trc.Warn2(Msg => ex.Message);   //837
+                      if (activeQuery != null)
+                      {
+                          activeQuery.Dispose();
+                          activeQuery = null;
+                      }
+                      if (pda != null)
+                      {
+                          pda.Dispose();
+                          pda = null;
+                      }
+                      throw;
                 }
             }
         }
