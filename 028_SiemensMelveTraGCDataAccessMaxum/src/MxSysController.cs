@@ -135,7 +135,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess
             {
                 // Joins the names of the parents of all assignments with commas; each assignment
                 // must expose Parent() at run time because the call is dynamic.
-                return string.Join<object>(",", from b in this.Buddies() select ((dynamic)b).Parent().Name);
+                return string.Join<object>(",", from b in (this.Buddies() ?? new IBO[0]) select ((dynamic)b).Parent().Name);
             }
         }
 
