@@ -88,7 +88,7 @@ namespace Siemens.MelveTra.GC.GcModel.Alarm
 
         public static AlarmList GetAlarms()
         {
-            return new AlarmList();
+            return DataPortal.Fetch<AlarmList>();
         }
 
         private AlarmList()
