@@ -346,7 +346,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     Name = (string)e.ProposedValue;
                     break;
                 case "down_date":
-                    Time = ((DateTime)e.ProposedValue).ToLocalTime ();
+                    Time = (DateTime)e.ProposedValue;
                     break;
                 case "notes":
                 case "errors":
