@@ -134,7 +134,7 @@ namespace Siemens.MelveTra.GC.GcModel
 				return false;
 			}
 
-			long radius = pParameter / 2;
+			long radius = (pParameter - 1) / 2;
 
 			double[] pSum = new double[radius + 1];
 			// At the left edge the kernel is cut off and renormalised by the weights actually
@@ -665,7 +665,11 @@ namespace Siemens.MelveTra.GC.GcModel
 						continue;
 					}
 
-					dY = RMSAdd(pdX, pdX2, u, dwHiwd, out dX, out dX2, dwTotal);
+					Double dAddX, dAddX2;
+					RMSAdd(pdX, pdX2, u, dwHiwd, out dAddX, out dAddX2, dwTotal);
+					dX += dAddX;
+					dX2 += dAddX2;
+					dY = RMSSqrt(dX, dX2, dwTotal);
 					dwHiwd = u - 1;
 					if (dY >= dChkLow && dY <= dChkMax)
 					{
@@ -702,7 +706,11 @@ namespace Siemens.MelveTra.GC.GcModel
 						continue;
 					}
 
-					dY = RMSAdd(pdX, pdX2, dwHiwd + dwRightEdge, d + dwRightEdge, out dX, out dX2, dwTotal);
+					Double dAddX, dAddX2;
+					RMSAdd(pdX, pdX2, dwHiwd + dwRightEdge, d + dwRightEdge, out dAddX, out dAddX2, dwTotal);
+					dX += dAddX;
+					dX2 += dAddX2;
+					dY = RMSSqrt(dX, dX2, dwTotal);
 					dwHiwd = d + 1;
 					if (dY >= dChkLow && dY <= dChkMax)
 					{
