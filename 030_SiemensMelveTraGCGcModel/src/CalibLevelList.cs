@@ -47,7 +47,7 @@ namespace Siemens.MelveTra.GC.GcModel
             }
             foreach (CalibLevel srcLevel in this)
             {
-                // A matching level is updated in place and an unmatched one is added, so dest ends
+                // A matching level is updated in place and a copy of an unmatched one is added, so dest ends
                 // up with exactly the source's levels.
                 CalibLevel destLevel = dest.FirstOrDefault(p => p.Level == srcLevel.Level);
                 if (destLevel != null)
@@ -56,7 +56,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 }
                 else
                 {
-                    dest.Add(srcLevel);
+                    dest.Add(srcLevel.NewClone());
                 }
             }
         }
