@@ -588,7 +588,7 @@ namespace Siemens.MelveTra.GC.GcModel
             base.LoadProperty<float>(Width10Property, br.ReadSingle());
             base.LoadProperty<float>(Width50Property, br.ReadSingle());
             base.LoadProperty<float>(WidthUSPProperty, br.ReadSingle());
-            base.LoadProperty((Csla.Core.IPropertyInfo)RelativeRTProperty, br.ReadSingle());
+            base.LoadProperty<int>(RelativeRTProperty, br.ReadInt32());
             TPlates = br.ReadSingle();
             TPlatesPerMeter = br.ReadSingle();
             base.LoadProperty<float>(CapacityProperty, br.ReadSingle());
