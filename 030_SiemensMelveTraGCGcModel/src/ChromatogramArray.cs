@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -474,9 +475,9 @@ namespace Siemens.MelveTra.GC.GcModel
             bool result = false;
             // Returns true without touching the database when chromatograms are already loaded for
             // this stream and the same cycle time, compared to the second. With DateTime.MaxValue,
-            // the "latest" request, this short-circuit only hits if CycleTime was itself stored as
-            // MaxValue by an earlier latest load.
-            if (this.ChromatogramList.Count > 0 && streamId == this.StreamId && cycleTime.ToString("yyyy-MM-dd HH:mm:ss") == this.CycleTime.ToString("yyyy-MM-dd HH:mm:ss"))
+            // the "latest" request, this short-circuit never hits and the database is always
+            // read.
+            if (this.ChromatogramList.Count > 0 && streamId == this.StreamId && cycleTime < DateTime.MaxValue && cycleTime.ToString("yyyy-MM-dd HH:mm:ss") == this.CycleTime.ToString("yyyy-MM-dd HH:mm:ss"))
             {
                 result = true;
             }
@@ -653,8 +654,8 @@ namespace Siemens.MelveTra.GC.GcModel
                 // The cached-table filter and the SQL query below use the same window, so the
                 // fresh query is expected to return the same rows.
                 table.RowFilter = "application_id = '" + app.Id.ToString() 
-                    + "' and cycle_runtime > '" + fromTime.ToString("dd-MMM-yyyy HH:mm:ss") 
-                    + "' and cycle_runtime < '" + toTime.ToString("dd-MMM-yyyy HH:mm:ss") 
+                    + "' and cycle_runtime > '" + fromTime.ToString("dd-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture) 
+                    + "' and cycle_runtime < '" + toTime.ToString("dd-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture) 
                     + "' and stream_id = '" + streamId.ToString() + "'";
                 if (table.Count > 0)
                 {
@@ -677,11 +678,11 @@ namespace Siemens.MelveTra.GC.GcModel
                     string sqlquery = string.Empty;   
                     if(AnalyzerContext.Analyzer.DbVersion.FloatCompare(5.1f) >= 0)
                     {
-                        sqlquery = string.Format("select application_id,cycle_runtime,channel,bin_pkr,bin_grr,bin_npk,bin_grp,bin_trc, bin_sdr,bin_txt from chromatogram_storage where application_id={0} and cycle_runtime>'{1}' and cycle_runtime<'{2}' and stream_id={3}", app.Id, fromTime.ToString("dd-MMM-yyyy HH:mm:ss"), toTime.ToString("dd-MMM-yyyy HH:mm:ss"), streamId);
+                        sqlquery = string.Format("select application_id,cycle_runtime,channel,bin_pkr,bin_grr,bin_npk,bin_grp,bin_trc, bin_sdr,bin_txt from chromatogram_storage where application_id={0} and cycle_runtime>'{1}' and cycle_runtime<'{2}' and stream_id={3}", app.Id, fromTime.ToString("dd-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture), toTime.ToString("dd-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture), streamId);
                     }
                     else
                     {
-                        sqlquery = string.Format("select application_id,cycle_runtime,channel,bin_pkr,bin_grr,bin_npk,bin_grp,bin_trc, bin_sdr from chromatogram_storage where application_id={0} and cycle_runtime>'{1}' and cycle_runtime<'{2}' and stream_id={3}", app.Id, fromTime.ToString("dd-MMM-yyyy HH:mm:ss"), toTime.ToString("dd-MMM-yyyy HH:mm:ss"), streamId);
+                        sqlquery = string.Format("select application_id,cycle_runtime,channel,bin_pkr,bin_grr,bin_npk,bin_grp,bin_trc, bin_sdr from chromatogram_storage where application_id={0} and cycle_runtime>'{1}' and cycle_runtime<'{2}' and stream_id={3}", app.Id, fromTime.ToString("dd-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture), toTime.ToString("dd-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture), streamId);
                     }
                     var dt = AnalyzerContext.Analyzer.DbConnection.CreateStaticTable(sqlquery);
                     table = dt.AsDataView();
