@@ -190,8 +190,10 @@ namespace Siemens.MelveTra.GC.GcModel
             // then the event array. The constructor reads stop time before start time, so keep
             // this order.
             EZChromBinaryUtilities.WriteString(bw, "[CCycleData]");
-            // Always version 2 here, even when the flag words are left out for dbVersion < 1.
+            // Version 2 carries the flag words; version 1 is written when they are left out for dbVersion < 1.
             uint ObjectVersion = 2;
+            if (DbAccess.MathEx.FloatCompare(dbVersion, 1.0f) < 0)
+                ObjectVersion = 1;
             bw.Write(ObjectVersion);
             bw.Write(this.CycleStopTime);
             bw.Write(this.CycleStartTime);
