@@ -30,9 +30,9 @@ namespace Siemens.MelveTra.GC.GcModel
             // NOTE: the result collection IDs should be renumbered last, but it suffices to simply
             // make sure that the result IDs are outside the range of the metadata IDs.
             SimDisSetup setup = ((IChild)this).GetAncestor(typeof(SimDisSetup)) as SimDisSetup;
-            // setup is not null-checked here, unlike in Insert. Min throws on an empty Exxon
-            // array.
-            if (setup.D86Method.D86ExxonTempArray.Min(p => p.ID) < nextID)
+            // setup is null-checked here, as in Insert, and an empty Exxon array is skipped.
+            if (setup != null && setup.D86Method.D86ExxonTempArray.Any() &&
+                setup.D86Method.D86ExxonTempArray.Min(p => p.ID) < nextID)
             {
                 setup.D86Method.D86ExxonTempArray.RenumberResultIds(nextID);
             }
