@@ -131,10 +131,8 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
 
         public static void MinMax<T>(List<T> values, int startIdx, int endIdx, out T min, out T max) where T : IComparable<T>
         {
-            // The seed is taken from index 0, not startIdx, so values outside the range can become
-            // the result.
-            min = values[0];
-            max = values[0];
+            min = values[startIdx];
+            max = values[startIdx];
             for (int idx = startIdx; idx <= endIdx; idx++)
             {
                 T min2 = values[idx];
