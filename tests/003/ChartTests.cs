@@ -87,6 +87,23 @@ namespace Tests.ChartControl
         }
 
         [Fact]
+        public void CursorPushedPastTheBottomOrRightEdgeScrollsTheViewKeepingItsSize()
+        {
+            Chart chart = NewChart();
+            FRect full = chart.DataAxisRect;
+            chart.ZoomIn();
+            chart.DataCursorType = DataCursorType.Both;
+
+            chart.ScreenCursorY = chart.ScreenAxisBottom - 1;
+            chart.MoveYCursor(5);
+            Assert.Equal(new[] { full.Bottom, full.Bottom + full.Height / 2 }, new[] { chart.DataAxisRect.Bottom, chart.DataAxisRect.Top });
+
+            chart.ScreenCursorX = chart.ScreenAxisRight - 1;
+            chart.MoveXCursor(5);
+            Assert.Equal(new[] { 50f, 100f }, X(chart));
+        }
+
+        [Fact]
         public void RectAnnotationHitTestPrefersCornersThenEdgesAndADragKeepsItNormalised()
         {
             Chart chart = NewChart();
