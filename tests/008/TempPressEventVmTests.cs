@@ -1,11 +1,14 @@
 using System;
+using System.ComponentModel;
 using Common;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.CycleEventsModule.ViewModels;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.GcModel;
 using Siemens.MelveTra.GC.Model;
 using Siemens.MelveTra.GC.ModelInterop;
 using Tests.Stubs;
+using Unity;
 using Xunit;
 
 namespace Tests.CycleEventsModule
@@ -78,6 +81,45 @@ namespace Tests.CycleEventsModule
             TempPressEvent first = AddOvenEvent(cycle);
 
             Assert.Equal(new[] { "Hold", "Ramp" }, new TempPressEventVm(first).FunctionNameList);
+        }
+
+        [Fact]
+        public void RampEnteredInFahrenheitShowsAsEntered()
+        {
+            Cycle cycle = CycleWithOven(false, true);
+            var vm = new TempPressEventVm(AddOvenEvent(cycle));
+            IUnityContainer previous = ServiceManager.Container;
+            ServiceManager.Container = new UnityContainer();
+            ServiceManager.Container.RegisterInstance<IBaseApplicationSettingsService>(new FahrenheitSettings());
+            try
+            {
+                vm.Ramp = 36;
+                Assert.Equal(36, vm.Ramp);
+            }
+            finally
+            {
+                ServiceManager.Container = previous;
+            }
+        }
+
+        private sealed class FahrenheitSettings : IBaseApplicationSettingsService
+        {
+            public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
+            public LocalTimeMode LocalTimeMode { get { return default(LocalTimeMode); } }
+            public TimeUnits TimeUnit { get { return default(TimeUnits); } }
+            public int TimeDisplayDecimalPlace { get { return 0; } }
+            public TemperatureUnits TemperatureUnit { get { return TemperatureUnits.Fahrenheit; } }
+            public int TemperatureDisplayDecimalPlace { get { return 2; } }
+            public PressureUnits PressureUnit { get { return default(PressureUnits); } }
+            public int PressureDisplayDecimalPlace { get { return 0; } }
+            public VoltageUnits VoltageUnit { get { return default(VoltageUnits); } }
+            public int VoltageDisplayDecimalPlace { get { return 0; } }
+            public int ConcentrationDisplayDecimalPlace { get { return 0; } }
+            public bool ExportAnalysisSourceBinaries { get { return false; } }
+            public bool ExportAnalysisResultBinaries { get { return false; } }
+            public bool AutoRefreshOnSave { get { return false; } }
+            public bool TrainFeatureVisible { get { return false; } }
+            public int CheckConnectionTimeout { get { return 5; } }
         }
     }
 }
