@@ -53,8 +53,7 @@ namespace Siemens.MelveTra.GC.Model
         {
             get
             {
-                // The decoder is created once and reused; setting HardwareId does not clear it, so
-                // it can still reflect an earlier id.
+                // The decoder is created once and reused until setting HardwareId clears it.
                 if (this.hardwareIdDecoded == null)
                 {
                     this.hardwareIdDecoded = new HardwareIdDecoder(this.HardwareId);
@@ -106,6 +105,7 @@ namespace Siemens.MelveTra.GC.Model
                 var newHwId = value;
 
                 SetProperty(hardwareIdProperty, value);
+                this.hardwareIdDecoded = null;
 
                 // Both refreshes run after SetProperty, so each hardware element sees the new
                 // value when it recomputes.
