@@ -110,12 +110,11 @@ namespace Siemens.MelveTra.GC.Model {
 
 		public string HardwareId { 
 			get { return GetProperty( hrdwrIdProperty ); }
-			set { SetProperty( hrdwrIdProperty, value ); }
+			set { SetProperty( hrdwrIdProperty, value ); hardwareIdDecoded = null; }
 		}
 
 		/// <summary>
-		/// Decoded once and cached; HardwareId can change later through its setter without this
-		/// cached decoder being rebuilt.
+		/// Decoded once and cached; the HardwareId setter clears it so it is rebuilt.
 		/// </summary>
 		public HardwareIdDecoder HardwareIdDecoded {
 			get {
