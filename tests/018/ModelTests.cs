@@ -60,6 +60,32 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void MasterSlaveCalValWaitIsKeptWhenTheAnalyzerIsSaved()
+        {
+            _standIn.Execute("update application set ms_calval_wait = 30 where application_id = 1");
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
+            analyzer.BeginEdit();
+            analyzer.GetApplicationById(1).StreamList.GetStreamById(2).Name = "Stream 2 renamed";
+
+            analyzer = analyzer.SaveEx();
+
+            Assert.Equal(30L, Convert.ToInt64(Scalar("select ms_calval_wait from application where application_id = 1")));
+        }
+
+        [Fact]
+        public void HoldIsNeededForAnEditedRunningSequenceBesideANewApplication()
+        {
+            _standIn.Execute("update application set sne_mode = 1 where application_id = 1");
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
+            analyzer.BeginEdit();
+            GcApplication application = analyzer.GetApplicationById(1);
+            application.SequenceList.GetSequenceById(1).Name = "Normal sequence renamed";
+            analyzer.ApplicationInfoList.AddNewApplication(analyzer.ApplicationInfoList.FindNextId());
+
+            Assert.True(analyzer.IsHoldNeededForSave);
+        }
+
+        [Fact]
         public void StreamsAddedAndRemovedOnTheStreamsPageAreSaved()
         {
             // As 043's streams page does it: Add takes the next id, Delete (answered Yes) removes
