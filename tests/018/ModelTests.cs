@@ -146,6 +146,29 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void NextSequenceEntryFollowsAChangeOfTheNextSequence()
+        {
+            _standIn.Execute("update application set next_seq = 1, next_seq_pos = 1 where application_id = 1");
+            var context = new PumpContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
+                GcApplicationState state = analyzer.ApplicationInfoList.GetApplicationInfoById(1).State;
+                Assert.Equal(1, state.NextSequenceEntry.SequenceId);
+
+                _standIn.Execute("update application set next_seq = 2 where application_id = 1");
+
+                Assert.True(context.RunUntil(() => state.NextSequenceId == 2, TimeSpan.FromSeconds(10)));
+                Assert.Equal(2, state.NextSequenceEntry.SequenceId);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+        }
+
+        [Fact]
         public void AcknowledgedAlarmChangesItsRow()
         {
             var context = new PumpContext();
