@@ -119,8 +119,8 @@ namespace Siemens.MelveTra.GC.Model
             get
             {
                 // The decoder is built on first use and cached. It is marked NonSerialized and
-                // NotUndoable, so it is rebuilt after deserialization. A later HardwareId change
-                // does not replace a decoder that already exists.
+                // NotUndoable, so it is rebuilt after deserialization. The HardwareId setter
+                // clears it.
                 if (hardwareIdDecoded == null)
                 {
                     hardwareIdDecoded = new HardwareIdDecoder(HardwareId);
@@ -189,6 +189,7 @@ namespace Siemens.MelveTra.GC.Model
                 var oldhwid = HardwareId;
                 var newhwid = value;
                 SetProperty(hardwareIdProperty, value);
+                hardwareIdDecoded = null;
                 RefreshApplicationContainment(oldhwid);
                 RefreshApplicationContainment(newhwid);
             }
