@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using Csla.Validation;
+using Siemens.MelveTra.GC.CommonUtilities;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.Model;
 using Tests.Stubs;
@@ -218,6 +219,52 @@ namespace Tests.Model
             {
                 System.IO.File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void PrinterWhoseTypeIsSetAgainKeepsItsAddress()
+        {
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
+            analyzer.BeginEdit();
+            GcPrinterSetting printer = analyzer.PrinterSettings.Single(p => p.Id == 1);
+
+            printer.Type = printer.Type;
+            printer.Name = "Printer 1 renamed";
+            analyzer = analyzer.SaveEx();
+
+            Assert.Equal("127.0.0.1", Scalar("select address from printer where printer_id = 1"));
+        }
+
+        [Fact]
+        public void ResultStateFollowsAStatusChangeInTheDatabase()
+        {
+            var context = new PumpContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
+                GcResultState result = analyzer.GetApplicationById(1).ResultStateList.Single(r => r.StreamId == 1 && r.Id == 1);
+
+                using (RtrdbConnection other = _standIn.Connect())
+                {
+                    Assert.True(other.ExecuteNonQuery("update result set status = 2 where application_id = 1 and stream_id = 1 and result_index = 1"));
+                }
+
+                Assert.True(context.RunUntil(() => result.Status == 2, TimeSpan.FromSeconds(10)));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+        }
+
+        [Fact]
+        public void DaylightSavingThatStartsAtMidnightConvertsSummerTime()
+        {
+            // 1440 minutes (24:00) is a valid time of day in a daylight string.
+            GcTimeHandler handler = GcTimeHandler.BuildTimeHandler(0, "3.5.6.1440", "10.5.0.180", false, LocalTimeMode.UseSettingsFromAnalyzer);
+
+            Assert.Equal(new DateTime(2024, 7, 1, 13, 0, 0), handler.ConvertToDisplayTime(new DateTime(2024, 7, 1, 12, 0, 0)));
         }
     }
 }
