@@ -192,6 +192,21 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void NewSequenceEntryIsSavedWithItsStreamMethod()
+        {
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
+            analyzer.BeginEdit();
+            GcApplication application = analyzer.GetApplicationById(1);
+            GcSequence sequence = GcSequence.CreateGcSequence(analyzer, application);
+            sequence.Name = "Sequence B";
+            application.SequenceList.Add(sequence);
+            sequence.SequenceEntryList.CreateGcSequenceEntry(application.StreamList.GetStreamById(2), application.MethodList.Single());
+            analyzer = analyzer.SaveEx();
+
+            Assert.Equal("1 2 1", Scalar("select smapp || ' ' || smstream || ' ' || smmethod from sequence_entry where application_id = 1 and id = " + sequence.Id));
+        }
+
+        [Fact]
         public void SequenceWrittenToAFileIsReadBack()
         {
             GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
