@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using Csla.Validation;
 using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.Model;
 using Tests.Stubs;
@@ -204,6 +205,17 @@ namespace Tests.Model
             analyzer = analyzer.SaveEx();
 
             Assert.Equal("1 2 1", Scalar("select smapp || ' ' || smstream || ' ' || smmethod from sequence_entry where application_id = 1 and id = " + sequence.Id));
+        }
+
+        [Fact]
+        public void SerialSettingWithoutStopBitsReadsAsOneStopBit()
+        {
+            _standIn.Execute("update serial_settings set default_use = 'M', configuration = '9600,n,8' where portnum = 1");
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("operate");
+
+            GcSerialSetting port1 = analyzer.SerialSettings.Single(s => s.PortNumber == PortId.Port1);
+
+            Assert.Equal(SerialStopBits.One, port1.StopBits);
         }
 
         [Fact]
