@@ -87,7 +87,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 }
                 else
                 {
-                    dest.Add(srcRep);
+                    dest.Add(srcRep.NewClone());
                 }
             }
         }
