@@ -21,9 +21,7 @@ namespace Siemens.MelveTra.GC.GcModel
             {
                 if (dest.Count <= i)
                 {
-                    // The source object itself is added rather than a copy, so from then on both
-                    // lists share it.
-                    dest.Add(this[i]);
+                    dest.Add(this[i].NewClone());
                 }
                 else
                 {
