@@ -29,12 +29,9 @@ namespace Siemens.MelveTra.GC.GcModel
             SimDisSetup GCSetup = ((ObjectBase.IChild)GCResSetupMethod).GetAncestor(typeof(SimDisSetup)) as SimDisSetup;
 
             D86ArcoCorrArray arcoArr = GCSetup.D86Method.D86ArcoCorrArray;
-            // Min throws if the correction array is empty.
-            int firstPostIdCut = arcoArr.Min(p => p.ID);
-
             // This uses a less-than-or-equal test where the temperature list uses less-than, so
-            // corrections starting exactly at nextId are also moved.
-            if (firstPostIdCut <= nextId)
+            // corrections starting exactly at nextId are also moved. An empty array is skipped.
+            if (arcoArr.Any() && arcoArr.Min(p => p.ID) <= nextId)
                 GCSetup.D86Method.D86ArcoCorrArray.RenumberResultIds(nextId);
 
             SuppressRuleChecking(false);
