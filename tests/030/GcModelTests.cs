@@ -97,5 +97,22 @@ namespace Tests.GcModel
             added.CalibObject.Id = 3;
             Assert.True(added.CalibObject.IsValid);
         }
+
+        [Fact]
+        public void CalibrationLevelCopiedToAnotherPeakIsItsOwn()
+        {
+            Method method = AnalyzerContext.GetMethod(1, 1);
+            CalibData methane = method.NamedPeakArrayList.GetNamedPeakArray(1).NamedPeakList.Single().CalibObject.Calibration.CalibData;
+            CalibData added = method.NamedPeakArrayList.AddPeak(1, 60f).CalibObject.Calibration.CalibData;
+            CalibLevel level = CalibLevel.NewCalibLevel();
+            level.Level = 1;
+            level.Known = 10.0;
+            methane.CalibLevelList.Add(level);
+
+            methane.CopyTo(added);
+            added.CalibLevelList.Single().Known = 20.0;
+
+            Assert.Equal(10.0, methane.CalibLevelList.Single().Known);
+        }
     }
 }
