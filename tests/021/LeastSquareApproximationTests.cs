@@ -56,6 +56,24 @@ namespace Tests.CommonUtilities
         }
 
         [Fact]
+        public void ForcedThroughZeroFitLeavesTheCallersPointsAlone()
+        {
+            // y = 2x through four points, fitted by a line forced through the origin
+            var points = Points(1, 2, 2, 4, 3, 6, 4, 8);
+            var fit = new LeastSquareApproximation
+            {
+                Order = LeastSquareApproximationOrder.Linear,
+                ForceThroughZero = true,
+                DataPairs = points
+            };
+
+            fit.CalculateApproximation();
+
+            Assert.Equal(4, points.Count);
+            Assert.Equal(new[] { 2.0, 4.0, 6.0, 8.0 }, fit.ApproximatedValues.Select(v => System.Math.Round(v, 9)));
+        }
+
+        [Fact]
         public void TooFewPointsLeaveNoCoefficients()
         {
             var fit = new LeastSquareApproximation
