@@ -183,6 +183,18 @@ namespace Tests.Upgrade
         }
 
         [Fact]
+        public void A500TargetAfterANewerOneSendsThePlainPolyFileAgain()
+        {
+            string folder = UpgradeFolder(CacSibFiles.Concat(new[] { "polysh4.cfg" }).ToArray());
+            object folderManager = FolderManagerFor(folder);
+            Assert.True(PrepareTransfer(folderManager, Db));
+
+            Assert.True((bool)Call(folderManager, "PrepareTransfer", new[] { Dev("eMaxumCACSIB"), Sel(Db), "5.100", "5.000", false }));
+
+            Assert.Contains("polysh4.cfg:polysh4.cfg:FlashDisk", FtpList(folderManager, "FileName", "RemoteFileName", "RemotePath"));
+        }
+
+        [Fact]
         public void TransferIsRefusedWhenAPackageFileIsMissing()
         {
             object folderManager = FolderManagerFor(UpgradeFolder(CacSibFiles.Where(f => f != "Arbitrator.s3").ToArray()));
