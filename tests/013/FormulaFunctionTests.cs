@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Bestcode.MathParser;
 using Siemens.MelveTra.GC.DbAccess;
 using Tests.Stubs;
@@ -77,6 +78,20 @@ namespace Tests.FormulaEditor
             Assert.Equal(0, _connection.ExecuteScalar("select mode from application where application_id = 1"));
 
             Assert.Throws<Exception>(() => Evaluate("Hold[5]"));
+        }
+
+        [Fact]
+        public void NormalizeCountsAPpmResultAsItsShareInPercent()
+        {
+            // A copy of the results, so that the normalized values stay out of the database.
+            FormulaForm._tblResults = _connection.CreateStaticTable("select application_id, stream_id, result_index, buffered_value, value_units from result");
+            DataRow ethane = FormulaForm._tblResults.Select("result_index = 2")[0];
+            ethane["value_units"] = "vppm";
+            ethane["buffered_value"] = 48750.0;
+            _parser.CreateFunc("Normalize", Function("NormFn"));
+
+            Assert.Equal(100.0, Evaluate("Normalize[1,2,\"replace\"]"), 6);
+            Assert.Equal(4.875, (double)ethane["buffered_value"], 6);
         }
     }
 }
