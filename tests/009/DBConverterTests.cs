@@ -141,6 +141,20 @@ namespace Tests.DBConverter
         }
 
         [Fact]
+        public void ToEmSNEUpdatesTheTypeOfHardwareThatKeepsItsId()
+        {
+            using (var run = new ConverterRun(true))
+            {
+                DBConverterForm form = run.Connect(TargetAddress);
+                Get<CheckBox>(form, "_cbxemSNE").Checked = true;
+                Get<Button>(form, "_btnStart").PerformClick();
+
+                Assert.Contains("Converting custom table: sys_hardware ...", Get<TextBox>(form, "_txtLog").Text);
+                Assert.DoesNotContain("skipping sys_hardware update", Get<TextBox>(form, "_txtLog").Text);
+            }
+        }
+
+        [Fact]
         public void CompareReportsARecordThatDiffers()
         {
             using (var run = new ConverterRun(true))
