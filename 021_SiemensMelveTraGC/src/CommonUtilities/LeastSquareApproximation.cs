@@ -103,17 +103,7 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                             this.coefficients.Add(matrixX[i, 0]);
                         }
 
-                        this.approximatedValues = new List<double>();
-                        for (int i = 0; i < this.DataPairs.Count; i++)
-                        {
-                            double value = 0.0;
-                            for(int j = 0; j < (int)this.Order + 1; j++)
-                            {
-                                value += this.coefficients[j] * Math.Pow(this.DataPairs[i].x, (double)j);
-                            }
-
-                            this.approximatedValues.Add(value);
-                        }                        
+                        this.CalculateApproximatedValues();
                     }
                     else if (this.DataPairs.Count == (int)this.Order && this.ForceThroughZero)
                     {
@@ -150,17 +140,7 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                             this.coefficients.Add(matrixX[i, 0]);
                         }
 
-                        this.approximatedValues = new List<double>();
-                        for (int i = 0; i < this.DataPairs.Count; i++)
-                        {
-                            double value = 0.0;
-                            for (int j = 0; j < (int)this.Order + 1; j++)
-                            {
-                                value += this.coefficients[j] * Math.Pow(this.DataPairs[i].x, (double)j);
-                            }
-
-                            this.approximatedValues.Add(value);
-                        }
+                        this.CalculateApproximatedValues();
                     }
                     else
                     {
@@ -194,17 +174,7 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                             // fresh copy of the original points, not at the caller's list.
                             this.DataPairs = originalDataPairs;
 
-                            this.approximatedValues = new List<double>();
-                            for (int i = 0; i < this.DataPairs.Count; i++)
-                            {
-                                double value = 0.0;
-                                for (int j = 0; j < this.coefficients.Count; j++)
-                                {
-                                    value += this.coefficients[j] * Math.Pow(this.DataPairs[i].x, (double)j);
-                                }
-
-                                this.approximatedValues.Add(value);
-                            }
+                            this.CalculateApproximatedValues();
                         }
                     }
 
@@ -223,6 +193,24 @@ namespace Siemens.MelveTra.GC.CommonUtilities
             }
 
             _trace.Info(msg => "End");
+        }
+
+        /// <summary>
+        /// The polynomial of the coefficients at each x of DataPairs.
+        /// </summary>
+        private void CalculateApproximatedValues()
+        {
+            this.approximatedValues = new List<double>();
+            for (int i = 0; i < this.DataPairs.Count; i++)
+            {
+                double value = 0.0;
+                for (int j = 0; j < this.coefficients.Count; j++)
+                {
+                    value += this.coefficients[j] * Math.Pow(this.DataPairs[i].x, (double)j);
+                }
+
+                this.approximatedValues.Add(value);
+            }
         }
 
         /// <summary>
