@@ -384,7 +384,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     return 1;
 
                 Stream stream = this.StreamList.GetStream(this.CurrentStreamId);
-                if (stream == null || stream.PreviousCycleTime == stream.CompleteTime)
+                if (stream != null && stream.PreviousCycleTime != stream.CompleteTime)
                     return 1;
             }
 
