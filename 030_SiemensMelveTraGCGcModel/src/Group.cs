@@ -163,7 +163,7 @@ namespace Siemens.MelveTra.GC.GcModel {
             bw.Write((int)Type);
             bw.Write(IncludeNPKFlag ? 1 : 0);
             WriteGroupElementArray(bw);
-            CalibObject.WriteBinary(bw, dbVersion);
+            (CalibObject ?? CalibObject.NewCalibObject()).WriteBinary(bw, dbVersion);
         }
 
         public void WriteXml(XElement parent, float dbVersion) {
@@ -189,7 +189,7 @@ namespace Siemens.MelveTra.GC.GcModel {
 
             xeGroup.Add(xeGroupElementArray);
 
-            CalibObject.WriteXml(xeGroup, dbVersion);
+            (CalibObject ?? CalibObject.NewCalibObject()).WriteXml(xeGroup, dbVersion);
 
             parent.Add(xeGroup);
         }
