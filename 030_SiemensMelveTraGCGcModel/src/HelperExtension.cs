@@ -31,7 +31,7 @@ namespace Siemens.MelveTra.GC.GcModel
             }
 
             // Rounds half up: 0.26 / 0.1 + 0.5 = 3.1, which gives index 3.
-            return Convert.ToInt32((fTime / trace.SamplePeriod) + 0.5f);
+            return (int)Math.Floor((fTime / trace.SamplePeriod) + 0.5f);
         }
     }
 }
