@@ -149,7 +149,7 @@ namespace Siemens.MelveTra.GC.GcModel
         public bool CalcValue(ChromStgChan chromStgChan)
         {
             bool successful = true;
-            if (StartTime < chromStgChan.Delay)
+            if (!ApplyToEntireTime && StartTime < chromStgChan.Delay)
             {
                 StartTime = chromStgChan.Delay;
             }
@@ -298,6 +298,7 @@ namespace Siemens.MelveTra.GC.GcModel
             // either one changes.
             ValidationRules.AddDependentProperty(UsedProperty, StartTimeProperty, false);
             ValidationRules.AddDependentProperty(UsedProperty, StopTimeProperty, false);
+            ValidationRules.AddDependentProperty(TypeProperty, StartTimeProperty, false);
             ValidationRules.AddDependentProperty(TypeProperty, StopTimeProperty, false);
         }
 
