@@ -175,6 +175,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 int version = br.ReadInt32();
                 int reserved = br.ReadInt32();
                 int size = br.ReadInt32();
+                int first = Count;
                 for (int i = 0; i < size; i++)
                 {
                     MaxumBinItem item = new MaxumBinItem();
@@ -183,7 +184,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 }
                 for (int i = 0; i < size; i++)
                 {
-                    this[i].ReadData(br);
+                    this[first + i].ReadData(br);
                 }
             }
             return result;
