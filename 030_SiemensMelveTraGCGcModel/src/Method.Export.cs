@@ -441,8 +441,8 @@ namespace Siemens.MelveTra.GC.GcModel
             float dbVers = AnalyzerContext.Analyzer.DbVersion;
             GcApplication app = AnalyzerContext.GetApplication(this.ApplicationId);
 
-            // configuration
-            byte[] pageToConvert = app.ToByteArray();
+            // configuration - an orphan method has no application and writes its own configuration
+            byte[] pageToConvert = (app != null) ? app.ToByteArray() : this.Config;
             if (pageToConvert != null)
             {
                 // Items that are not tied to a detector are stored under detector id minus one.
@@ -471,7 +471,9 @@ namespace Siemens.MelveTra.GC.GcModel
             }
 
             // detector specific objects - some db fields depend on detector id
-            foreach (AppDetector appDet in app.DetectorList)
+            // an orphan method takes its detector ids from its own tables, since there is no application to ask
+            List<int> detIds = (app != null) ? app.GetDetectorIdList() : this.IntEventTableList.Select(o => o.DetectorId).Distinct().ToList();
+            foreach (var appDet in detIds.Select(id => new { Id = id }))
             {
                 // integration
                 IntEventTable intEventTableList = this.IntEventTableList.FirstOrDefault(o => o.DetectorId == appDet.Id);
