@@ -107,7 +107,7 @@ namespace Siemens.MelveTra.GC.GcModel
             _totalSteps += bin_sds_list.Keys.Count;
             // Progress is the integer percentage (100 * step) / _totalSteps, with the step
             // incremented before each report.
-            _currentStep = 1;
+            _currentStep = 0;
             if (DeleteStreamChromatograms)
             {
                 DeleteChromatograms();
@@ -226,9 +226,9 @@ namespace Siemens.MelveTra.GC.GcModel
             try
             {
                 var scalar = Connection.ExecuteScalar(sqlText);
-                // A query that completes counts as an existing row. Any exception counts as absent
+                // A query that returns a row counts as an existing row. Any exception counts as absent
                 // and leads to an insert.
-                exists = true;
+                exists = scalar != null && scalar != DBNull.Value;
             }
             catch (Exception)
             {
