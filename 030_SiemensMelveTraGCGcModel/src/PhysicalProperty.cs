@@ -354,9 +354,10 @@ namespace Siemens.MelveTra.GC.GcModel
                 string normalizedName = NormalizeName(name);
                 // The lookup key must be normalized the same way ReadFile built NameMap, otherwise
                 // case or punctuation variants will miss.
-                if (NameMap.ContainsKey(normalizedName))
+                var nameMap = NameMap;
+                if (nameMap != null && nameMap.ContainsKey(normalizedName))
                 {
-                    set = NameMap[normalizedName];
+                    set = nameMap[normalizedName];
                 }
             }
 
