@@ -80,12 +80,18 @@ namespace Siemens.MelveTra.GC.GcModel
             bw.Write((int)Weight);
             // The cast changes which Write overload is chosen, so version 1 writes 4 bytes here
             // and version 2 writes 8.
-            bw.Write(writeVersion == 1 ? (float)GoodnessFit : GoodnessFit);
+            if (writeVersion == 1)
+                bw.Write((float)GoodnessFit);
+            else
+                bw.Write(GoodnessFit);
             bw.Write(CoeffPoints);
             // Loops on CoeffPoints rather than Coeff.Count, so Coeff must hold at least
             // CoeffPoints entries or indexing throws.
             for (int i = 0; i < CoeffPoints; i++)
-                bw.Write(writeVersion == 1 ? (float)Coeff[i] : Coeff[i]);
+                if (writeVersion == 1)
+                    bw.Write((float)Coeff[i]);
+                else
+                    bw.Write(Coeff[i]);
         }
 
         #endregion
