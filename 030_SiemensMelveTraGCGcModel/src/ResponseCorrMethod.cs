@@ -57,11 +57,11 @@ namespace Siemens.MelveTra.GC.GcModel
                         const double SUM_DIFF_LIMIT = 50;
                         if (sumKnownPeakPercentLV > SUM_DIFF_LIMIT)
                         {
-                            double diff = 100-sumKnownPeakPercentLV;
+                            double diff = Math.Abs(100-sumKnownPeakPercentLV);
                             // Rounds the gap up to hundredths plus about 0.01 so the new tolerance
                             // covers it. Example: sum 99.5 gives diff 0.5, floor(50 + 1.01) / 100
-                            // = 0.51. A sum over 100 makes diff negative; sum 100.3 gives
-                            // floor(-30 + 1.01) / 100 = -0.29.
+                            // = 0.51. A sum over 100 uses the absolute gap; sum 100.3 gives
+                            // floor(30 + 1.01) / 100 = 0.31.
                             SumTolerance = Math.Floor(diff * 100 + 1.01) / 100;
                         }
 
