@@ -128,6 +128,7 @@ namespace Siemens.MelveTra.GC.GcModel
     /// Child object holding the map items for one detector; the detector id is not part of the
     /// binary blob and is supplied by the caller when loading.
     /// </summary>
+    [Serializable]
     public class ResultMap : GcModel.ObjectBase.GcBusinessBase<ResultMap>
     {
         #region  Meta Properties
