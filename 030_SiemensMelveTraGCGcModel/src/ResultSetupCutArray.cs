@@ -34,9 +34,9 @@ namespace Siemens.MelveTra.GC.GcModel
             rsm.BaseCutID = startId;
             
             // Example: three cuts from 200 give nextId 203; a lowest volume ID of 201 is below
-            // that, so the volumes are renumbered from 203. Min throws if the volume list is
-            // empty.
-            if (rsm.ResultSetupVolArray.Min(p => p.ID) < nextId)
+            // that, so the volumes are renumbered from 203. An empty volume list is left as
+            // it is.
+            if (rsm.ResultSetupVolArray.Any() && rsm.ResultSetupVolArray.Min(p => p.ID) < nextId)
             { // BaseCutID must be greater than BaseVolID so that ResultSetupVolArray Ids may be numbered.
                 rsm.ResultSetupVolArray.RenumberResultIds(nextId);
             }
