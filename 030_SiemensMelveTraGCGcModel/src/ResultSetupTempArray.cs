@@ -63,8 +63,8 @@ namespace Siemens.MelveTra.GC.GcModel
                 this.Add(ResultSetupTemp.NewResultSetupTemp(newID++, maxDefault));
 
             ResultSetupCutArray resultSetupCutArray = GCResSetupTemp.ResultSetupCutArray;
-            // Min throws on an empty sequence, so this needs at least one cut to be present.
-            int firstPostIdCut = resultSetupCutArray.Min(p => p.ID);
+            // With no cuts present there is nothing to renumber, so the lowest cut ID defaults high.
+            int firstPostIdCut = resultSetupCutArray.Select(p => p.ID).DefaultIfEmpty(int.MaxValue).Min();
 
             // Cuts are renumbered only when the new temperature IDs would run into the cut ID
             // range.
@@ -90,7 +90,7 @@ namespace Siemens.MelveTra.GC.GcModel
             GCResSetupTemp.BaseTempID = startId;
 
             ResultSetupCutArray resultSetupCutArray = GCResSetupTemp.ResultSetupCutArray;
-            int firstPostIdCut = resultSetupCutArray.Min(p => p.ID);
+            int firstPostIdCut = resultSetupCutArray.Select(p => p.ID).DefaultIfEmpty(int.MaxValue).Min();
 
             // The same chain applies as in respacing: cuts move up only when they would collide
             // with the temperature IDs.
