@@ -587,8 +587,8 @@ namespace Siemens.MelveTra.GC.GcModel
 
         /// <summary>
         /// Builds the run-type mask directly from the arguments. It starts from KnownAmtUnkwnComp
-        /// and then clears it together with Calibration, so a level of 0 or below leaves neither
-        /// flag set, unlike the CalLevel setter.
+        /// and then clears it together with Calibration. It then sets Calibration for a level above
+        /// 0 and KnownAmtUnkwnComp otherwise, like the CalLevel setter.
         /// </summary>
         private RunRecord(int calLevel, bool clearAllCalLevels,
             bool clearThisCalLevel, bool clearReps, bool averageReps)
@@ -599,6 +599,8 @@ namespace Siemens.MelveTra.GC.GcModel
             runType &= ~(Common.RunType.KnownAmtUnkwnComp | Common.RunType.Calibration);
             if (calLevel > 0)
                 runType |= Common.RunType.Calibration;
+            else
+                runType |= Common.RunType.KnownAmtUnkwnComp;
             if (clearAllCalLevels)
                 runType |= Common.RunType.ClearAllCalLevels;
             if (clearThisCalLevel)
