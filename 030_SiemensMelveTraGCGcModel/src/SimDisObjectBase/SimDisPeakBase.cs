@@ -60,11 +60,11 @@ namespace Siemens.MelveTra.GC.GcModel.SimDisObjectBase
                     {
                         theRf = MeasuredValue / KnownConc;
                     }
-                    // When the ratio stayed zero, inverting it yields positive infinity rather
-                    // than zero.
+                    // Only a positive ratio is inverted, so a ratio that stayed zero remains
+                    // zero.
                     if (theMethod.RunRecord.AmountOverArea)
                     {
-                        theRf = 1.0 / theRf;
+                        theRf = (MathEx.DoubleCompare(theRf, 0) > 0) ? 1.0 / theRf : 0.0;
                     }
                     else
                     {
