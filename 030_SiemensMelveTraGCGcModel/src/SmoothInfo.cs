@@ -230,19 +230,20 @@ namespace Siemens.MelveTra.GC.GcModel
                     bw.Write((Double)this.NoiseWeight);
                     bw.Write((Double)this.NoiseStart);
                     bw.Write((Double)this.NoiseEnd);
-                    int nSeries = GetSeriesCount();
+                    int nSeries = m_vData.Count == 0 ? 0 : m_vData.Keys.Max() + 1;
                     bw.Write(nSeries);
-                    // Series are written by index 0 to count-1, so a gap in the keys gives a null
-                    // series here. The writer also reads every point's X and Y, so a series with
-                    // null slots cannot be written.
+                    // Series are written by index 0 up to the highest key; a gap in the keys is
+                    // written as an empty series, which the reader does not add. Null slots are
+                    // written as (0, 0).
                     for (int s = 0; s < nSeries; s++)
                     {
                         DataSeries<Double> pSeries = GetSeries(s);
-                        bw.Write(pSeries.Count);
-                        for (int i = 0; i < pSeries.Count; i++)
+                        bw.Write(pSeries == null ? 0 : pSeries.Count);
+                        for (int i = 0; pSeries != null && i < pSeries.Count; i++)
                         {
-                            bw.Write((Double)pSeries.Data[i].X);
-                            bw.Write((Double)pSeries.Data[i].Y);
+                            DataPoint<Double> pPoint = pSeries.Data[i];
+                            bw.Write(pPoint != null ? (Double)pPoint.X : 0.0);
+                            bw.Write(pPoint != null ? (Double)pPoint.Y : 0.0);
                         }
                     }
                 }
