@@ -335,7 +335,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 this._deviceNum = br.ReadInt32();
                 LoadProperty<string>(DeviceTypeProperty, EZChromBinaryUtilities.ReadString(br));
                 // Turns the version 3 alias back into the name used in memory.
-                if ((eventType == MethodDataType.Temperature) && (this.DeviceType == "TCD Block"))
+                if ((objectVersion == 3) && (eventType == MethodDataType.Temperature) && (this.DeviceType == "TCD Block"))
                     LoadProperty<string>(DeviceTypeProperty, "Methanator");
 
             }
