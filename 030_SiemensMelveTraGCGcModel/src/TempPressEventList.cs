@@ -90,9 +90,9 @@ namespace Siemens.MelveTra.GC.GcModel
         {
             string listName;
             // Writes one element per controller, named for example "TemperatureEventList_3", in
-            // ascending controller order with its events sorted by start time. Events of either
-            // type are matched by Id alone, so temperature and pressure controllers with the same
-            // Id are mixed together.
+            // ascending controller order with its events sorted by start time. Events are matched
+            // by Id and by event type, so temperature and pressure controllers with the same Id
+            // are kept apart.
             foreach (int controllerId in GetControllerIdSortedList(temperature))
             {
                 listName = temperature ? "TemperatureEventList_" :
@@ -100,7 +100,8 @@ namespace Siemens.MelveTra.GC.GcModel
                 listName += controllerId.ToString();
                 XElement tpel = new XElement(listName);
                 foreach (TempPressEvent tpe in from p in this
-where (p.Id == controllerId)
+where (p.Id == controllerId && p.EventType == (temperature ?
+    Common.MethodDataType.Temperature : Common.MethodDataType.Pressure))
 orderby p.StartTime
 select p)
                 {
