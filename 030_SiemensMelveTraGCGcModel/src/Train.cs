@@ -78,7 +78,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 {
                     if (IsNew)
                     {
-                        LoadProperty(TrainElementListProperty, TrainList.NewTrainList());
+                        LoadProperty<TrainElementList>(TrainElementListProperty, TrainElementList.NewTrainElementList());
                     }
                     else
                     {
