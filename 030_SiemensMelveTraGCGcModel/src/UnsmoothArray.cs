@@ -87,8 +87,7 @@ namespace Siemens.MelveTra.GC.GcModel
         public byte[] ToByteArray(float dbVersion)
         {
             // The layout is tag, version, detector id, item count, then the items. When dbVersion
-            // is below 4.2, the items write nothing while the count is still written, so such
-            // output cannot be read back by the constructor below.
+            // is below 4.2, the items write nothing, so the count is then stored as zero.
             byte[] bin = null;
 
             using (MemoryStream ms = new MemoryStream())
@@ -103,11 +102,23 @@ namespace Siemens.MelveTra.GC.GcModel
                     bw.Write(DetectorId);
 
                     // List of item list count
+                    bw.Flush();
+                    long countPos = ms.Position;
                     bw.Write(UnsmoothItemList.Count);
+                    bw.Flush();
+                    long itemsPos = ms.Position;
 
                     foreach (var item in UnsmoothItemList)
                     {
                         item.WriteBinary(bw, dbVersion);
+                    }
+                    bw.Flush();
+                    if (ms.Position == itemsPos && UnsmoothItemList.Count > 0)
+                    {
+                        ms.Position = countPos;
+                        bw.Write(0);
+                        bw.Flush();
+                        ms.Position = ms.Length;
                     }
                 }
                 bin = ms.ToArray();
