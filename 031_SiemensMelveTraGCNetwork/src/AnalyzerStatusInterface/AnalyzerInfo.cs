@@ -198,14 +198,16 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
 
         /// <summary>
         /// Two records are equal when their addresses print the same text; name, type and status
-        /// are ignored. An argument that is not an AnalyzerInfo throws instead of returning false.
+        /// are ignored. An argument that is null or not an AnalyzerInfo returns false.
         /// </summary>
         public override bool Equals(Object obj)
         {
             bool isEqual = false;
             try
             {
-                AnalyzerInfo rhs = (AnalyzerInfo)obj;
+                AnalyzerInfo rhs = obj as AnalyzerInfo;
+                if (rhs == null)
+                    return false;
                 if (this.IpAddress.ToString() == rhs.IpAddress.ToString())
                     isEqual = true;
                 else
