@@ -58,9 +58,10 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusInterface
 
         private List<ApplicationInfo> CopyApplicationInfoList()
         {
+            // The field starts null; a null ApplicationInfoList is copied as null.
+            if (ApplicationInfoList == null)
+            { return null; }
             List<ApplicationInfo> newApplicationInfoList = new List<ApplicationInfo>();
-            // Copy requires ApplicationInfoList to be set first: the field starts null and is read
-            // here without a check.
             foreach (ApplicationInfo appInfo in ApplicationInfoList)
             { newApplicationInfoList.Add(appInfo.Copy()); }
             return newApplicationInfoList;
