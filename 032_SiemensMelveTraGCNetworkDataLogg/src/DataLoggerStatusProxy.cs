@@ -98,9 +98,9 @@ namespace Siemens.MelveTra.GC.Network.DataLogger.ClientProxies
 
         public DataLoggerStatusProxyImpl(string host, int port)
         {
-            // Accepts only IP addresses, stricter than the host check in the config proxy, so a
-            // remote host name in settings leaves the endpoint unset.
-            if (IpAddressHelper.IsValidIpAddress(host))
+            // Accepts IP addresses and host names; an empty or malformed host leaves the
+            // endpoint unset.
+            if (IpAddressHelper.IsValidIpAddress(host) || Uri.CheckHostName(host) == UriHostNameType.Dns)
             {
                 EndpointAddressBuilder builder =
                     new EndpointAddressBuilder(this.Endpoint.Address);
