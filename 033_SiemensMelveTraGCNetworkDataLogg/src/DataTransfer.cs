@@ -461,17 +461,17 @@ namespace Siemens.MelveTra.GC.Network.DataLogger.Contracts
                 CycleData mbd = Service<IDataLoggerDataContract>.Call(DataLoggerAddress, svc => svc.GetMbd(this));
                 // The returned detail overwrites the results, chromatograms, alarms and their
                 // counts, so any local changes to those lists are lost.
-                method = mbd.Method;
-                results = mbd.Results;
+                method = mbd.method;
+                results = mbd.results;
                 ResultCount = mbd.ResultCount;
-                chromatograms = mbd.Chromatograms;
+                chromatograms = mbd.chromatograms;
                 ChromCount = mbd.ChromCount;
-                alarms = mbd.Alarms;
+                alarms = mbd.alarms;
                 AlarmCount = mbd.AlarmCount;
                 c.Info(GetMbd => String.Format("Results/Chroms/Alarms={0}/{1}/{2}", ResultCount, ChromCount, AlarmCount));
                 // Links each chromatogram to the channel of the method with the same id. First
-                // throws when no channel matches, or when chromatograms or Channels is null.
-                chromatograms.ForEach(chrom => chrom.Channel = Method.Channels.First(ch => ch.ChannelId == chrom.ChannelId));
+                // throws when no channel matches, or when chromatograms, the method or Channels is null.
+                chromatograms.ForEach(chrom => chrom.Channel = method.Channels.First(ch => ch.ChannelId == chrom.ChannelId));
             }
         }
 
