@@ -222,7 +222,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
 
             res = res.Where(c => c.LogTime >= dtFrom && c.LogTime <= dtTo);
 
-            var l = res.Take(maxCnt).Select(c => Conversions.ToCycleData(c)).ToList<CycleData>();
+            var l = res.OrderByDescending(c => c.Id).Take(maxCnt).OrderBy(c => c.Id).Select(c => Conversions.ToCycleData(c)).ToList<CycleData>();
             l.Reverse();
 
             return l;
