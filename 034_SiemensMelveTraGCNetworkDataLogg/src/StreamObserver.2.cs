@@ -95,9 +95,9 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
             }
             else
             {
-                // Names here are not cut to length as they are on insert, so longer names reach
-                // the database as they are.
-                asi.Name = this.AnalyzerObserver.Name;
+                // Names here are cut to length as they are on insert, so they fit
+                // the database columns.
+                asi.Name = this.AnalyzerObserver.Name.TakeN(32);
                 asi.ApplicationName = cyc.ApplicationName;
                 asi.StreamName = cyc.StreamName;
                 asi.LastCycleRuntime = cyc.CycleRuntime;
