@@ -47,6 +47,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
             // Handlers are attached on Loaded rather than here because WPF throws if DialogResult
             // is set before the dialog is shown.
             this.Loaded += ExportWaitDlg_Loaded;
+            this.Closed += (s, args) => UnregisterEventHandlers();
         }
 
         public bool RunAfterExport
