@@ -46,6 +46,14 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
       /// bindings apart.
       /// </summary>
       private DoubleValueConverter _doubleValueConverter = new DoubleValueConverter();
+      /// <summary>
+      /// Settings service whose PropertyChanged event this control listens to.
+      /// </summary>
+      private IBaseApplicationSettingsService _settings;
+      /// <summary>
+      /// True while the control is unloaded and its event handlers are detached.
+      /// </summary>
+      private bool _detached;
 
       #region Constructurs
 
@@ -64,6 +72,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
          IBaseApplicationSettingsService settings = Siemens.MelveTra.GC.CommonUtilities.UnityProvider.Container.Resolve<IBaseApplicationSettingsService>();
 
          settings.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(settings_PropertyChanged);
+         _settings = settings;
+         Loaded += new RoutedEventHandler( HwDiagramUC_Loaded );
+         Unloaded += new RoutedEventHandler( HwDiagramUC_Unloaded );
       }
 
       public HwDiagramUC( Siemens.MelveTra.GC.GcModel.Method met )
@@ -83,6 +94,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
          IBaseApplicationSettingsService settings = Siemens.MelveTra.GC.CommonUtilities.UnityProvider.Container.Resolve<IBaseApplicationSettingsService>();
 
          settings.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(settings_PropertyChanged);
+         _settings = settings;
+         Loaded += new RoutedEventHandler( HwDiagramUC_Loaded );
+         Unloaded += new RoutedEventHandler( HwDiagramUC_Unloaded );
       }
 
       #endregion
@@ -104,6 +118,31 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
          Init();
       }
 
+      private void HwDiagramUC_Unloaded( object sender, RoutedEventArgs e )
+      {
+         WindowContext.Instance.ApplicationChanged -= new EventHandler( Instance_ApplicationChanged );
+         if ( _settings != null )
+         {
+            _settings.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler( settings_PropertyChanged );
+         }
+         _detached = true;
+      }
+
+      private void HwDiagramUC_Loaded( object sender, RoutedEventArgs e )
+      {
+         if ( !_detached )
+         {
+            return;
+         }
+         _detached = false;
+         WindowContext.Instance.ApplicationChanged += new EventHandler( Instance_ApplicationChanged );
+         if ( _settings != null )
+         {
+            _settings.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler( settings_PropertyChanged );
+         }
+         Init();
+      }
+
       #endregion
 
       #region Initialization
@@ -115,7 +154,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
 
          // BuildModel must run first, because BuildMethodModel looks its hardware up in the Hw
          // lists that BuildModel has just refilled.
-         if ( WindowContext.Instance.SelectedMethod != null )
+         if ( ShowSelectedMethod )
          {
             BuildMethodModel( Method );
          }
