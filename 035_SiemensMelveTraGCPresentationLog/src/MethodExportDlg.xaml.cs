@@ -265,7 +265,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                     break;
                 case Key.Up:
                 case Key.Down:
-                    OnSelectMethod();
+                    Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(OnSelectMethod));
                     break;
                 case Key.Right:
                     break;
