@@ -134,7 +134,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                                     // The node is pointed at the reloaded Method instance, and
                                     // navigation reselects it by application and method id so the
                                     // views show the new object.
+                                    method.PropertyChanged -= OnMethodPropertyChanged;
                                     ObjectInfo = newMethod;
+                                    newMethod.PropertyChanged += OnMethodPropertyChanged;
                                     IAppNavService appNavService = ServiceManager.GetAppNavService();
                                     appNavService.SelectNavigationNode(typeof(Method), newMethod.ApplicationId, newMethod.Id);
                                 }
@@ -160,7 +162,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.ApplicationView
                                 Method newMethod = methodList.ReloadMethodFromAnalyzer(method);
                                 if (newMethod != null)
                                 {
+                                    method.PropertyChanged -= OnMethodPropertyChanged;
                                     ObjectInfo = newMethod;
+                                    newMethod.PropertyChanged += OnMethodPropertyChanged;
                                     IAppNavService appNavService = ServiceManager.GetAppNavService();
                                     appNavService.SelectNavigationNode(typeof(Method), newMethod.ApplicationId, newMethod.Id);
                                 }
