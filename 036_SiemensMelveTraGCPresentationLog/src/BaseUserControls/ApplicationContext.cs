@@ -234,10 +234,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
 
                     // local addition of an AnalyzerInfo object
                     GcAnalyzerInfo gai = AnalyzerInfoList.FirstOrDefault(p => p.IpAddressText == ka.IPAddress);
-                    if (gai == null)
+                    AdhAwareAddress addr;
+                    if (gai == null && AdhAwareAddress.TryParse(ka.IPAddress, out addr))
                     {
                         // updates relevant properties of the GcAnalyzerInfo affected, and saves
-                        AddAnalyzerInfo(ka.IPAddress, true); // ipaddress because AdhAware address may change db address in future!
+                        AnalyzerInfoList.AddAnalyzerIfMissing(_service, ka.Name, addr, ka.Version, ka.SNO, ka.LastUpdate, ka.Polling); // ipaddress because AdhAware address may change db address in future!
                     }
                 }
             }
