@@ -94,14 +94,16 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             get { return _cvs; }
             set
             {
-                // The old filter handler is taken off the old source, but it is not attached to
-                // the new one here; that only happens when CollectionViewSourceFilter is set. So
-                // set the source first, then the filter.
+                // The filter handler is taken off the old source and attached to the new one.
                 if (_cvs != null && _filter != null)
                 {
                     _cvs.Filter -= _filter.FilterEventHandler; 
                 }
                 SetField(ref _cvs, value, "CollectionViewSource");
+                if (_cvs != null && _filter != null)
+                {
+                    _cvs.Filter += _filter.FilterEventHandler;
+                }
                 OnPropertyChanged("CollectionView");
             }
         }
