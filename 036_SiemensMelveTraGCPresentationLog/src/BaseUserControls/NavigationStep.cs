@@ -66,7 +66,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
         }
 
 
-        public bool IsActive { get { return _isAlive; } set {this.SetField<bool>(ref _isAlive, value, "IsAlive"); } }
+        public bool IsActive { get { return _isAlive; } set {this.SetField<bool>(ref _isAlive, value, "IsActive"); } }
 
         public Type ContentElementType { get { return _contentElementType; } set {this.SetField<Type>(ref _contentElementType, value, "ContentElementType"); } }
  
