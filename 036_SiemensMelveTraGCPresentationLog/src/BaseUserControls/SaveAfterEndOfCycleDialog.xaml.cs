@@ -104,7 +104,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
         }
 
         /// <summary>
-        /// Throws NullReferenceException when the Loaded handler returned early and no view model
+        /// Returns an empty list when the Loaded handler returned early and no view model
         /// was set.
         /// </summary>
         public List<int> SetToRunList
@@ -112,7 +112,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             get
             {
                 var res = DataContext as SaveAfterEndOfCycleVM;
-                return res.SetToRunList;
+                return res != null ? res.SetToRunList : new List<int>();
             }
         }
     }
