@@ -325,7 +325,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                 {
                     var brokenRules = FormatBrokenRules(analyzer.GetMessagesFromAllBrokenRules());
                     // A critical broken rule blocks the save outright. Other broken rules only ask
-                    // the user, and only No aborts. Cancel continues with the save like Yes.
+                    // the user, and only Yes continues with the save. No and Cancel abort.
                     if (analyzer.HasCriticalBrokenRule())
                     {
                         MessageDialog.Show(MessageDialog.MessageDialogType.Error,
@@ -337,7 +337,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                     MessageBoxResult result = MessageDialog.Show(MessageDialog.MessageDialogType.YesNoCancel,
                                                    "steMessage_Question_ValidationIssues",
                                                    brokenRules + MessageBuilder.BuildMessage("steMessage_Question_ValidationIssuesSave", "\n\nDo you want to save?"));
-                    if (result == MessageBoxResult.No)
+                    if (result != MessageBoxResult.Yes)
                         return;
                 }
                 else if (!analyzer.IsDirty)
