@@ -188,7 +188,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             {
                 CurrentNavigationView = newView;
                 // raise event for list of navigation views
-                NavigationViewChanged(this, new EventArgs());
+                EventHandler navigationViewChanged = NavigationViewChanged;
+                if (navigationViewChanged != null)
+                {
+                    navigationViewChanged(this, new EventArgs());
+                }
             }
 
             return succeeded;
@@ -375,7 +379,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             SetTimeHandler(null);
 
             ConnectionHandle connection = new ConnectionHandle(ContextMediator.Instance.Connection);
-            if (connection == null)
+            if (ContextMediator.Instance.Connection == null)
             {
                 SetValue(CurrentAnalyzerProperty, null);
                 return;
@@ -530,8 +534,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
             GcAnalyzer analyzer =null;
             try
             {
-                // Exceptions are logged and then rethrown, so the caller sees the original
-                // exception. On a normal return ed is null.
+                // Exceptions are logged and returned through ed with a null analyzer. On a
+                // normal return ed is null.
                 if (connection.IsConnected == false)
                 {
                     throw new UserMessageException(String.Format("Connection failed. Couldn't connect to {0}", connection.IpAddress,connection.Port));
@@ -547,13 +551,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                 // The exception is raised to the UI
                 ex = cs3trace.LogException(e);
                 analyzer = null;
-                throw;
             }
             catch (Exception e)
             {
                 ex = cs3trace.LogException(e);
                 analyzer = null;
-                throw;
             }
 			ed = ex;
             return analyzer;
