@@ -296,6 +296,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.Data
             tempIndex /= Convert.ToDouble(this[1].Point.X - this[0].Point.X);
 
             int index = Convert.ToInt32(Math.Round(tempIndex));
+            index = Math.Max(0, Math.Min(index, this.Count - 1));
 
             var iter = this.FindDirection(index, x);
             if (iter == Direction.IsNearest)
@@ -332,14 +333,15 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.Data
 
         private Direction FindDirection(int index, float x)
         {
-            // At the last index the point is accepted only if its X is already beyond x.
+            // At the last index the point is accepted unless its X is beyond x.
             if ((index + 1) == this.Count)
             {
                 var point = this[index].Point;
                 if (point.X > x)
                 {
-                    return Direction.IsNearest;
+                    return Direction.Lower;
                 }
+                return Direction.IsNearest;
             }
 
             if (index >= this.Count)
@@ -347,11 +349,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Chart.Data
                 return Direction.OutOfBound;
             }
 
-            // At the first index any x to the right of its X counts as found.
+            // At the first index any x to the left of the next X counts as found.
             if (index == 0)
             {
-                var point = this[index].Point;
-                if (point.X < x)
+                var point = this[index + 1].Point;
+                if (point.X > x)
                 {
                     return Direction.IsNearest;
                 }
