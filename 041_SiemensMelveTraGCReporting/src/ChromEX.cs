@@ -96,11 +96,22 @@ namespace Siemens.MelveTra.GC.Reporting
             return bm;
             }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public static BitmapSource ConvertGDI_To_WPF(sd.Bitmap bm)
             {
-            // The HBITMAP from GetHbitmap is never released, so each call holds one GDI handle.
+            // The HBITMAP from GetHbitmap is released once the WPF copy has been made.
             IntPtr handle = bm.GetHbitmap();
-            BitmapSource img = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            BitmapSource img;
+            try
+                {
+                img = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                }
+            finally
+                {
+                DeleteObject(handle);
+                }
 
             return img;
             }
