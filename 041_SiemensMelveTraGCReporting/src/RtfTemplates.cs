@@ -31,6 +31,8 @@ namespace Siemens.MelveTra.GC.Reporting
         /// Starts unset, so GetTemplates waits for the first background load to finish.
         /// </summary>
         ManualResetEvent mre = new ManualResetEvent(false);
+        readonly object readLock = new object();
+        int pendingReads;
         FileSystemWatcher watcher = new FileSystemWatcher();
 
         public RtfTemplates(string directory = null)
@@ -90,17 +92,33 @@ namespace Siemens.MelveTra.GC.Reporting
         {
             // Reading runs on a worker thread. The event is set in the continuation, so it is set
             // even when reading throws.
+            lock (readLock)
+            {
+                // Reset so that callers of GetTemplates wait for the read that is now running.
+                pendingReads++;
+                mre.Reset();
+            }
             Task.Factory.StartNew(() => ReadTemplates()).ContinueWith(
-                (task) => mre.Set()
+                (task) => { lock (readLock) { if (--pendingReads == 0) mre.Set(); } }
             );
         }
 
         void ReadTemplates()
         {
-            // Reset so that callers of GetTemplates wait for the read that is now running.
-            mre.Reset();
             var files = Directory.GetFiles(directory, "*.rtf").Where(f => !IsWordBackup(f));
-            templates = files.Select(f => new RtfTemplate(f)).Where(t => t.Error == null).ToList();
+            templates = files.Select(f => TryLoadTemplate(f)).Where(t => t != null && t.Error == null).ToList();
+        }
+
+        private static RtfTemplate TryLoadTemplate(string file)
+        {
+            try
+            {
+                return new RtfTemplate(file);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         public RtfTemplate[] GetTemplates(Type templateType = null)
@@ -213,7 +231,8 @@ namespace Siemens.MelveTra.GC.Reporting
         {
             get
             {
-                return RtfTemplateContext.GetTypeEx(Shebang);
+                var shebang = Shebang;
+                return shebang == null ? null : RtfTemplateContext.GetTypeEx(shebang);
             }
         }
 
