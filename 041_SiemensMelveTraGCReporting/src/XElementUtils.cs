@@ -80,10 +80,10 @@ namespace Siemens.MelveTra.GC.Reporting
 
             foreach (var para in paragraphs)
             {
-                // "@@@ref" paragraphs were already replaced by ResolveReferences, so only group
-                // markers are left to match here.
+                // "@@@ref" paragraphs that ResolveReferences could not replace are skipped, so only
+                // group markers are matched here.
                 var m = regex.Match(para.Value);
-                if (m.Success)
+                if (m.Success && !m.Groups[1].Value.StartsWith("@"))
                 {
                     var groupName = m.Groups[1].Value;
                     if (groupName != "")
@@ -237,7 +237,7 @@ namespace Siemens.MelveTra.GC.Reporting
             if (data is System.Collections.IEnumerable)
             {
                 var g = new XElement("group", new object[] { doc.Elements(), new XAttribute("name", "MyObjectList") });
-                doc.RemoveAll();
+                doc.RemoveNodes();
                 doc.Add(g);
 
                 data = new ObjectListContainer<object>(data);
