@@ -85,6 +85,7 @@ namespace Siemens.MelveTra.GC.Reporting
             ReportPaginator paginator = new ReportPaginator(self, header, footer, pageSize, marginSize);
             MemoryStream ms = new MemoryStream();
             System.IO.Packaging.Package pkg = System.IO.Packaging.Package.Open(ms, FileMode.Create, FileAccess.ReadWrite);
+            PackageStore.RemovePackage(new Uri("pack://temp.xps"));
             PackageStore.AddPackage(new Uri("pack://temp.xps"), pkg);
             XpsDocument xpsDoc = new XpsDocument(pkg, System.IO.Packaging.CompressionOption.SuperFast, "pack://temp.xps");
             XpsSerializationManager xsm = new XpsSerializationManager(new XpsPackagingPolicy(xpsDoc), false);
