@@ -141,9 +141,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
                     conn.Connect();
 
                 SetFieldWithoutEqualityCheck<RtrdbConnection>(ref _Connection, conn, "Connection");
-                _Connection.ConnectionStateChanged += _Connection_ConnectionStateChanged;
-                _Connection.Closed += _Connection_Closed;
-                _Connection.Connected += _Connection_Connected;
+                if ((_Connection != null) && (!itsUpdate))
+                {
+                    _Connection.ConnectionStateChanged += _Connection_ConnectionStateChanged;
+                    _Connection.Closed += _Connection_Closed;
+                    _Connection.Connected += _Connection_Connected;
+                }
 
                 // restart the timer for testing connectivity to database
                 if (_timer != null)
