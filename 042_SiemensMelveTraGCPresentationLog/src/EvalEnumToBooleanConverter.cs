@@ -133,7 +133,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
                     if (boolVal)
                         return toEnum;
                     else
-                        return (default(int));
+                        return Binding.DoNothing;
                 }
 
                 if (backup.GetType() != targetType)
