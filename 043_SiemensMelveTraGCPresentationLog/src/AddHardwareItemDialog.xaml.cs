@@ -74,8 +74,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 String msg = MessageBuilder.BuildMessage("steMsg_AddHwItemDialog_ListIsEmpty",
                                                           "The list of expected hardwareChannelType not defined or empty");
-                MessageBox.Show(String.Format(MessageBuilder.BuildMessage("steMsg_AddHwItemDialog_AddItem",
-                                                                          "Problems in AddHardwareItemDialog\n") + msg));
+                MessageBox.Show(MessageBuilder.BuildMessage("steMsg_AddHwItemDialog_AddItem",
+                                                                          "Problems in AddHardwareItemDialog\n") + msg);
                 return;                                                                            
             }
                         
