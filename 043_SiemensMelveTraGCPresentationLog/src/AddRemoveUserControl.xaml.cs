@@ -169,6 +169,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             AddColumnToGrids(fromDataGrid, "HardwareIdDecoded.SubmoduleType", MessageBuilder.BuildMessage("steColumnCaption_Hardware_HardwareId_SubmoduleType"), "sys_hardware / hrdwr_id", true, true);
             AddColumnToGrids(fromDataGrid, "HardwareIdDecoded.ChannelId", MessageBuilder.BuildMessage("steColumnCaption_Hardware_HardwareId_ChannelId"), "sys_hardware / channel", true, false);
             AddColumnToGrids(fromDataGrid, "HardwareIdDecoded.SignalName", MessageBuilder.BuildMessage("steColumnCaption_Hardware_HardwareId_SignalName"), "sys_hardware / hrdwr_id", true, false);
+            AddColumnToGrids(toDataGrid, "HardwareId", MessageBuilder.BuildMessage("steColumnCaption_Hardware_HardwareId"), "sys_hardware / hrdwr_id", true, false);
+            AddColumnToGrids(toDataGrid, "HardwareIdDecoded.SubmoduleType", MessageBuilder.BuildMessage("steColumnCaption_Hardware_HardwareId_SubmoduleType"), "sys_hardware / hrdwr_id", true, true);
+            AddColumnToGrids(toDataGrid, "HardwareIdDecoded.ChannelId", MessageBuilder.BuildMessage("steColumnCaption_Hardware_HardwareId_ChannelId"), "sys_hardware / channel", true, false);
+            AddColumnToGrids(toDataGrid, "HardwareIdDecoded.SignalName", MessageBuilder.BuildMessage("steColumnCaption_Hardware_HardwareId_SignalName"), "sys_hardware / hrdwr_id", true, false);
         }
         #endregion Datagrid preparation
     }
