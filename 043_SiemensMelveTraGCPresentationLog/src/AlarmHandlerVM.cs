@@ -84,6 +84,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 		{
 			base.OnApplicationChanged();
 			InitDgcv();
+			// The base constructor calls this before AddCommand exists.
+			if (this.AddCommand != null)
+				this.AddCommand.RaiseCanExecuteChanged();
 		}
 
 		protected override void EvaluateSelectionChanged()
