@@ -83,7 +83,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private void AcknowledgeAll_Click(object sender, RoutedEventArgs e)
         {
             WindowContext context = WindowContext.Instance;
-            GcAlarmInfoList alarmInfoList = context.CurrentAnalyzer.AlarmInfoList;
+            GcAlarmInfoList alarmInfoList = context.CurrentAnalyzer != null ? context.CurrentAnalyzer.AlarmInfoList : null;
             if (alarmInfoList != null)
             {
                 alarmInfoList.AcknowledgeAllAlarms();
@@ -117,7 +117,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private void ClearAllImpl()
         {
             WindowContext context = WindowContext.Instance;
-            GcAlarmInfoList alarmInfoList = context.CurrentAnalyzer.AlarmInfoList;
+            GcAlarmInfoList alarmInfoList = context.CurrentAnalyzer != null ? context.CurrentAnalyzer.AlarmInfoList : null;
             
             // The wait cursor covers only the clear call. A null alarm list leaves nothing to
             // clear.
