@@ -68,6 +68,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             GcApplication app = wc.CurrentApplication;
 
             GcAnalogOutput aop = null;
+            if (getToList() == null)
+                return;
 
             // With notifications suspended, adding several outputs yields a single reset from
             // ResetBindings rather than one grid update per item.
