@@ -92,10 +92,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
                 }));
 
-            // With no context or no application at construction, the page returns before binding,
+            // With no context at construction, the page returns before binding,
             // filtering and subscribing, so it stays empty even if an application is loaded later.
             var currentCtx = WindowContext.Instance;
-            if (currentCtx == null || currentCtx.CurrentApplication == null)
+            if (currentCtx == null)
             {
                 return;
             }
