@@ -119,9 +119,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 }));
 
             var currentCtx = WindowContext.Instance;
-            // With no context or application at construction, nothing is bound or subscribed, and
+            // With no context at construction, nothing is bound or subscribed, and
             // the page stays empty even after an application loads.
-            if (currentCtx == null || currentCtx.CurrentApplication == null)
+            if (currentCtx == null)
             {
                 return;
             }
