@@ -63,15 +63,18 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                               // keeps no reference to an unloaded view.
                               vm.TrendPreviewDataChangedEvent += TrendPreviewDataChangedEvent_Handler;
 
-                              Unloaded +=
+                              RoutedEventHandler onUnloaded = null;
+                              onUnloaded =
                                   (s, e) =>
                                       {
+                                          Unloaded -= onUnloaded;
                                           vm.TrendPreviewDataChangedEvent -= TrendPreviewDataChangedEvent_Handler;
 
                                           var rm = UnityProvider.Container.Resolve<IRegionManager>();
                                           rm.Regions.Remove(_regionName);
                                           _regionName = null;
                                       };
+                              Unloaded += onUnloaded;
 
                               #endregion
 
