@@ -106,7 +106,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     TimeSpanInDays = TrendPreviewTimeSpan
                 };
                 TrendsVM.AddTrend.Execute(trend);
-            });
+            },
+            x => SelectedCycle != null);
 
             ImportMethodOfCycle = new DelegateCommand((param) => {
 
@@ -349,6 +350,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // chromatogram list.
                 SetField(ref selectedCycle, value);
                 ImportMethodOfCycle.RaiseCanExecuteChanged();
+                CreateTrend.RaiseCanExecuteChanged();
                 if (value == null)
                 {
                     SelectedCycle_ChromData = null;
