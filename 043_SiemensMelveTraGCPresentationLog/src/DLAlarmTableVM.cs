@@ -23,6 +23,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
 		private string lastError;
 		private bool isLoading;
+		private int loadVersion;
 
 		#endregion
 
@@ -110,12 +111,17 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 				EndingTime = this.DateTimeTo
 			};
 			this.IsLoading = true;
+			var version = ++this.loadVersion;
 			// The service call runs off the UI thread. The result is marshalled back to the
 			// dispatcher before bound properties are touched. Failures arrive in r.Error rather
 			// than as exceptions.
 			Observable.Start(() => Service<IDataLoggerDataContract>.CallSafe(DLAddress, svc => svc.GetAlarmDataCollection(filter)))
 			.ObserveOnDispatcher()
 			.Subscribe((r) => {
+				if (version != this.loadVersion)
+				{
+					return;
+				}
 				if (r.Error != null)
 				{
 					// On error the table is cleared, not left showing the previous rows.
