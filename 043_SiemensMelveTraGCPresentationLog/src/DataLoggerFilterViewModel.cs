@@ -191,7 +191,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 			if (SelectedMode == FilterMode.MovingWindow)
 			{
 				var window = TimeSpan.Zero;
-				switch (MovingWindowBase)
+				switch (_movingWindowBase)
 				{
 					case FilterMovingWindowBase.Minute:
 						window = new TimeSpan(0, _movingWindowSpan, 0);
