@@ -26,6 +26,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
     /// </summary>
     internal class DetectorAddRemoveUserControl : AddRemoveUserControl
     {
+        private PropertyChangedEventHandler trainFilterHandler;
+
         public DetectorAddRemoveUserControl()
         {
             Siemens.MelveTra.GC.PresentationLogic.BaseUserControls.WindowContext.Instance.ApplicationChanged += new EventHandler(Instance_ApplicationChanged);
@@ -127,7 +129,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     // The filter is attached after the view is assigned. The handler below re-runs
                     // it whenever TrainFilter changes.
                     dgcvs.Filter += TrainFilter.Global.Filter;
-                    TrainFilter.Global.PropertyChanged += new PropertyChangedEventHandler((s, e) =>
+                    if (trainFilterHandler != null)
+                        TrainFilter.Global.PropertyChanged -= trainFilterHandler;
+                    trainFilterHandler = new PropertyChangedEventHandler((s, e) =>
                     {
                         // Refresh failures are logged and not thrown back into the filter's
                         // PropertyChanged call.
@@ -141,6 +145,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                             OBJECT.CS3Trace(this).Error(Exception => ex.Message);
                         }
                     });
+                    TrainFilter.Global.PropertyChanged += trainFilterHandler;
                 }
                 else
                 {
