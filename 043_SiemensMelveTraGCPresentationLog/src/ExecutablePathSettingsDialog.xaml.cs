@@ -213,6 +213,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         private void ExecutablePathSettingsDialog_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            if (this.DialogResult != true)
+            {
+                Properties.Settings.Default.Reload();
+            }
         }
 
         private void ExecutablePathSettingsDialog_Loaded(object sender, RoutedEventArgs e)
