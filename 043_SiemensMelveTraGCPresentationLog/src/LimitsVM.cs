@@ -315,8 +315,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
             if (_limitedItems != null && _limitedItems.Source != null)
             {
-                // A source that is not an IQueryable<GcLimitedItem> yields Indifferent.
-                IQueryable<GcLimitedItem> srcEnum = _limitedItems.Source as IQueryable<GcLimitedItem>;
+                // A source that is not an IEnumerable<GcLimitedItem> yields Indifferent.
+                IEnumerable<GcLimitedItem> srcEnum = _limitedItems.Source as IEnumerable<GcLimitedItem>;
                 if (srcEnum == null) return EvaluateLimitUsersResult.Indifferent;                
                 
                 int count = srcEnum.Count();
