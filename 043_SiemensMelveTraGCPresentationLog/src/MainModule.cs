@@ -1021,6 +1021,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
     private void context_AnalyzerChanged(object sender, EventArgs e)
     {
         UpdateWindowTitle();
+
+        // The commands exist only when the shell offers extended services.
+        if (SaveToFlashCommand == null)
+        {
+          return;
+        }
       
         ((DelegateCommand<object>)SaveToFlashCommand).RaiseCanExecuteChanged();
         ((DelegateCommand<object>)BackupUnitCommand).RaiseCanExecuteChanged();
