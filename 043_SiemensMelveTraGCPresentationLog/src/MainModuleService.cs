@@ -96,7 +96,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public bool ChromatogramAvailable(int appId, int streamId, DateTime cycleRuntime, int detId)
         {
             var chromatogramService = ServiceManager.GetChromatogramService();
-            var chromatogramLoaded = chromatogramService.ChromatogramsLoaded(appId, streamId, detId, cycleRuntime);
+            var chromatogramLoaded = chromatogramService != null && chromatogramService.ChromatogramsLoaded(appId, streamId, detId, cycleRuntime);
 
             return chromatogramLoaded;
         }
@@ -107,7 +107,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public bool ChromatogramAvailableOnAnalyzer(int appId, int streamId, DateTime cycleRuntime, int detId)
         {
             var chromatogramService = ServiceManager.GetChromatogramService();
-            var available = chromatogramService.ChromatogramsAvailableOnAnalyzer(appId, streamId, detId, cycleRuntime);
+            var available = chromatogramService != null && chromatogramService.ChromatogramsAvailableOnAnalyzer(appId, streamId, detId, cycleRuntime);
 
             return available;
         }
