@@ -180,7 +180,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
             // Only SelectedHardwareId changes are handled. The base call runs first so normal
             // dependency property handling is kept.
-            if (e.Property == selectedHardwareIdProperty)
+            if (e.Property == selectedHardwareIdProperty && WindowContext.Instance.CurrentAnalyzer != null)
             {
                 // Tricky: If MixModule Selection changes from control (Analyzer), don't know old
                 if (WindowContext.Instance.CurrentAnalyzer.Type != NetworkAnalyzerType.MicroSAM)
@@ -274,6 +274,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 return;
             } // No Analyzer -> Off line
+
+            this.clearAllOverlays();
 
             if (IsMaxumModularOvenStandalone)
             {
