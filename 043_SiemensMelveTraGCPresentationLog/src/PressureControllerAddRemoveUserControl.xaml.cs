@@ -18,6 +18,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 	/// </summary>
 	internal class PressureControllerAddRemoveUserControl : AddRemoveUserControl
 	{
+		private DataGridCollectionViewSource toViewSource;
+		private bool trainFilterHooked;
+
 		public PressureControllerAddRemoveUserControl()
 		{
 			WindowContext.Instance.ApplicationChanged += Instance_ApplicationChanged;
@@ -98,18 +101,24 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 					// filter changes, and any refresh error is logged instead of passed to the
 					// filter's PropertyChanged caller.
 					dgcvs.Filter += TrainFilter.Global.Filter;
-					TrainFilter.Global.PropertyChanged += (s, e) =>
+					toViewSource = dgcvs;
+					if (!trainFilterHooked)
 					{
-						try
+						trainFilterHooked = true;
+						TrainFilter.Global.PropertyChanged += (s, e) =>
 						{
-							if (dgcvs.View != null)
-								dgcvs.View.Refresh();
-						}
-						catch (Exception ex)
-						{
-							OBJECT.CS3Trace(this).Error(Exception => ex.Message);
-						}
-					};
+							try
+							{
+								var source = toViewSource;
+								if (source != null && source.View != null)
+									source.View.Refresh();
+							}
+							catch (Exception ex)
+							{
+								OBJECT.CS3Trace(this).Error(Exception => ex.Message);
+							}
+						};
+					}
 				}
 				else
 					clearData();
