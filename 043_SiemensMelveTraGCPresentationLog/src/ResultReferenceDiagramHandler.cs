@@ -43,7 +43,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 }, x =>
                 {
                     IMainModuleService mainModService = Siemens.MelveTra.GC.CommonUtilities.UnityProvider.Container.Resolve<IMainModuleService>();
-                    if (mainModService != null)
+                    if (mainModService != null && result.CycleRuntime.HasValue)
                     {
                         // The command is enabled if the chromatogram is stored in the database or,
                         // failing that, is still available on the analyzer.
