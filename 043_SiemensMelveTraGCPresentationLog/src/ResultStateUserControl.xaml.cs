@@ -98,9 +98,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                                                              // rethrown, so the grid stays usable.
                                                              try
                                                              {
-                                                                 // write the result to storage
-                                                                 GcResultState result = ResultViewerGrid.SelectedItem as GcResultState;
-                                                                 if (result != null)
+                                                                 // write the result to storage; the command archives a
+                                                                 // whole stream, so it is sent once per selected stream
+                                                                 foreach (GcResultState result in ResultViewerGrid.SelectedItems.OfType<GcResultState>()
+                                                                     .GroupBy(r => new { r.ApplicationId, r.StreamId }).Select(g => g.First()).ToList())
                                                                  {
                                                                      result.AddResultToArchive();
                                                                  }
@@ -116,8 +117,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                                                      },
                                                      (sender, e) =>
                                                      {
-                                                         // Enabled by the selection count, but the handler
-                                                         // archives only SelectedItem.
+                                                         // Enabled by the selection count; the handler
+                                                         // archives every selected item.
                                                          e.CanExecute = ResultViewerGrid.SelectedItems.Count > 0;
                                                      }
                                                      ));
@@ -228,9 +229,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         void ResultStateList_ListChanged(object sender, ListChangedEventArgs e)
         {
-            // Only add and delete change which rows exist; other change types such as ItemChanged
+            // Only add, delete and reset change which rows exist; other change types such as ItemChanged
             // are left to the items' own updates, without a rebuild.
-            if (e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted)
+            if (e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted || e.ListChangedType == ListChangedType.Reset)
                 initData();
         }
         private void DiagramCommand()
