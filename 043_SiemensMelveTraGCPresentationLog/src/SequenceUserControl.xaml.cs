@@ -51,7 +51,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 			base.DataContext = this;
 			base.CommandBindings.Add(new CommandBinding(SequenceCommands.CreateStreamCommand, delegate(object sender, ExecutedRoutedEventArgs e)
 			{
-				GcStreamList gcStreamList = ((CollectionView)StreamList).SourceCollection as GcStreamList;
+				GcStreamList gcStreamList = (application != null) ? ((CollectionView)StreamList).SourceCollection as GcStreamList : null;
 				if (gcStreamList != null)
 				{
 					GcStream gcStream = gcStreamList.AddItem();
@@ -281,7 +281,18 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 					if (result != false)
 					{
 						string fileName = saveFileDialog.FileName;
-						gcSequence.WriteXml(fileName);
+						try
+						{
+							gcSequence.WriteXml(fileName);
+						}
+						catch (UserMessageException userMessageException)
+						{
+							MessageDialog.ShowHideDetails(MessageDialog.MessageDialogType.Error, userMessageException.UserMessage, userMessageException.Message);
+						}
+						catch (Exception exception)
+						{
+							MessageDialog.ShowHideDetails(MessageDialog.MessageDialogType.Error, MessageBuilder.BuildMessage("steMessage_SequenceFile_CouldNotWrite", "Couldn't write file."), exception.Message);
+						}
 						// Only a file that now exists updates the remembered folder.
 						if (File.Exists(fileName))
 						{
