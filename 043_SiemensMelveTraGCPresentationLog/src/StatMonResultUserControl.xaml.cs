@@ -67,7 +67,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         void export()
         {
             var analyzer = WindowContext.Instance.CurrentAnalyzer;
-            if (analyzer != null)
+            if (analyzer != null && _statMonResult != null)
             {
                 string fileName = GetExportCsvFileName(analyzer.Name, _statMonResult.Name);
 
@@ -414,9 +414,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 var view = new DataGridCollectionViewSource();
                 view.Source = (CurrentAnalyzer.StatmonRuleList);
                 CollectionViewSource = view;
-                // An existing current item is kept. The first rule is picked only when nothing is
-                // current, and it stays null if the list is empty.
-                if (CurrentItem == null)
+                // An existing current item of this analyzer is kept. The first rule is picked when
+                // nothing of this analyzer is current, and it stays null if the list is empty.
+                if (CurrentItem == null || !CurrentAnalyzer.StatmonRuleList.Contains(CurrentItem))
                 {
                     CurrentItem = CurrentAnalyzer.StatmonRuleList.FirstOrDefault();
                     SelectedItem = CurrentItem;
