@@ -166,7 +166,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 _dgcvs.Source = ctx.CurrentAnalyzer.SystemHardware.SystemAnalogOutputList;
                 // This refreshes the view when the shared filter changes, so rows are filtered
                 // again.
-                HWFilter.Global.PropertyChanged += (s, e) => _dgcvs.View.Refresh();
+                HWFilter.Global.PropertyChanged -= HWFilter_PropertyChanged;
+                HWFilter.Global.PropertyChanged += HWFilter_PropertyChanged;
             }
             else
             {
@@ -191,6 +192,12 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         private void ctx_AnalyzerChanged(object sender, EventArgs e)
         {
             initBindings(sender as WindowContext);
+        }
+
+        private void HWFilter_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (_dgcvs.View != null)
+                _dgcvs.View.Refresh();
         }
     }
 }
