@@ -37,6 +37,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
     //BindingHelper
     DataGridCollectionViewSource _dgcvs = new DataGridCollectionViewSource();
+    bool _globalFilterHooked;
 
     #region Constructor
 
@@ -195,11 +196,16 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         // Rerun on every analyzer change, so the grid always follows the current analyzer's
         // digital input list.
         _dgcvs.Source = ctx.CurrentAnalyzer.SystemHardware.SystemDigitalInputList;
-        ((INPC)HWFilter.Global).PropertyChanged += (s, e) =>
+        if (!_globalFilterHooked)
         {
-          // Reapplies the global hardware filter whenever one of its properties changes.
-          _dgcvs.View.Refresh();
-        };
+          _globalFilterHooked = true;
+          ((INPC)HWFilter.Global).PropertyChanged += (s, e) =>
+          {
+            // Reapplies the global hardware filter whenever one of its properties changes.
+            if (_dgcvs.View != null)
+              _dgcvs.View.Refresh();
+          };
+        }
       }
       else
       {
