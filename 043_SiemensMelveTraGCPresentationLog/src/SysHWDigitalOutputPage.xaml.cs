@@ -37,6 +37,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
     //BindingHelper
     DataGridCollectionViewSource _dgcvs = new DataGridCollectionViewSource();
+    bool _globalFilterSubscribed = false;
 
     #region Constructor
 
@@ -195,11 +196,16 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         // Rerun on every analyzer change, so the grid always follows the current analyzer's
         // digital output list.
         _dgcvs.Source = ctx.CurrentAnalyzer.SystemHardware.SystemDigitalOutputList;
-        ((INPC)HWFilter.Global).PropertyChanged += (s, e) =>
+        if (!_globalFilterSubscribed)
         {
-          // Reapplies the global hardware filter whenever one of its properties changes.
-          _dgcvs.View.Refresh();
-        };
+          _globalFilterSubscribed = true;
+          ((INPC)HWFilter.Global).PropertyChanged += (s, e) =>
+          {
+            // Reapplies the global hardware filter whenever one of its properties changes.
+            if (_dgcvs.View != null)
+              _dgcvs.View.Refresh();
+          };
+        }
       }
       else
       {
