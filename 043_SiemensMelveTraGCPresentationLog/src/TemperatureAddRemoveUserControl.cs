@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -18,6 +19,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
     /// </summary>
     class TemperatureAddRemoveUserControl : AddRemoveUserControl
     {
+        /// <summary>
+        /// Handler that refreshes the assigned list when the global train filter changes.
+        /// </summary>
+        private PropertyChangedEventHandler trainFilterChangedHandler;
+
         #region #------- Constructor
 
         /// <summary>
@@ -143,7 +149,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                     // handler below refreshes it whenever the filter's settings change.
                     dgcvs.Filter += TrainFilter.Global.Filter;
 
-                    TrainFilter.Global.PropertyChanged +=
+                    if (trainFilterChangedHandler != null)
+                        TrainFilter.Global.PropertyChanged -= trainFilterChangedHandler;
+
+                    trainFilterChangedHandler =
                         (s, e) =>
                         {
                             try
@@ -156,6 +165,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                                 Siemens.MelveTra.GC.CommonUtilities.OBJECT.CS3Trace((Object) this).Error(Exception => ex.Message);
                             }
                         };
+                    TrainFilter.Global.PropertyChanged += trainFilterChangedHandler;
                 }
                 else
                     clearData();
