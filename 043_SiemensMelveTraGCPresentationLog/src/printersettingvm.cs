@@ -91,6 +91,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             base.OnAnalyzerChanged();
             // Rebuilds the view so the grid follows the newly chosen analyzer's printers.
             InitDgcv();
+            // Add depends on the current analyzer, so its enabled state is refreshed here.
+            if (AddCommand != null)
+            {
+                AddCommand.RaiseCanExecuteChanged();
+            }
         }
 
 
