@@ -25,12 +25,13 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
             this.Loaded += delegate(object sender, RoutedEventArgs args)
             {
-                return;
+                this.TileView.RemoveAll();
+                UpdateView();
             };
     
             this.Unloaded += delegate(object sender, RoutedEventArgs args)
             {
-                // Drops all chart tiles. They are added again only by UpdateView after a data
+                // Drops all chart tiles. They are added again by UpdateView on load or after a data
                 // context change.
                 this.TileView.RemoveAll();
             };
