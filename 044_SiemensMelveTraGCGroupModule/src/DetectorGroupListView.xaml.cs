@@ -310,7 +310,7 @@ namespace Siemens.MelveTra.GC.GroupModule
             {
                 switch (cell.FieldName)
                 {
-                    case "Model.CalibObject.Name":
+                    case "Name":
                         if (string.IsNullOrEmpty(cell.Content as string))
                         {
                             groupVm.Model.CalibObject.Name = "Unnamed";
