@@ -176,6 +176,9 @@ namespace SyvaDex
         {
             // no restrictions, process digit
             int start = this.SelectionStart;
+            // a char typed in front of a leading sign goes after it
+            if (start == 0 && this.SelectionLength == 0 && this.Text.StartsWith(_negativeSign, StringComparison.Ordinal))
+                start = _negativeSign.Length;
 
             // remove selected (assumes overwrite) and insert new char at sel start
             string temp = this.Text.Remove(start, this.SelectionLength);
