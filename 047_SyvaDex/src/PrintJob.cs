@@ -60,16 +60,20 @@ namespace SyvaDex
                     // finishes. When the connect failed, printjob is null and Print receives null.
                     _form.Invoke(new System.Windows.Forms.MethodInvoker(() => printed = _form.Print(IpAddress, PrinterId, printjob)));
 					// Jobs are deleted only after a reported print, so a failed print leaves them
-					// queued for the next cycle. The delete matches on printer and status, not on
-					// the jobids printed, so any job that reached status 2 during printing is
-					// removed unprinted.
-					if (connected && printed)
-						rtrDb.ExecuteNonQuery(String.Format("delete from printjob where printer_id = {0} and status = 2", PrinterId));
+					// queued for the next cycle. The delete matches on printer, status and the
+					// jobids fetched, so any job that reached status 2 during printing stays queued.
+					if (connected && printed && printjob != null && printjob.Rows.Count > 0)
+					{
+						System.Collections.Generic.List<string> ids = new System.Collections.Generic.List<string>();
+						foreach (DataRow row in printjob.Rows)
+							ids.Add(Convert.ToString(row["jobid"]));
+						rtrDb.ExecuteNonQuery(String.Format("delete from printjob where printer_id = {0} and status = 2 and jobid in ({1})", PrinterId, String.Join(",", ids.ToArray())));
+					}
                 }
             }
 			catch (Exception ex)
             {
-                string msg = String.Format("Exception\r\n" + ex.ToString());
+                string msg = String.Format("Exception\r\n{0}", ex.ToString());
                 _form.Invoke(new System.Windows.Forms.MethodInvoker(() => MainWindow.LogToFile(msg)));
             }
 			// Reached after an exception as well, so a failing job does not block later cycles.
