@@ -423,8 +423,9 @@ namespace SyvaDex
 
                             continue;
 
-                        // Unlike the update builder, float (System.Single) is not handled here and
-                        // falls to the default ToString() branch.
+                        // Like the update builder, float (System.Single) is handled here together
+                        // with double.
+                        case "System.Single":
                         case "System.Double":
                             valueText = MathEx.RoundToInvariantFloatString(attributes[a].Value);
                             if (valueText == string.Empty)
