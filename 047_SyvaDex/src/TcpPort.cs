@@ -65,6 +65,16 @@ namespace SyvaDex
                 // allocate buffer and get table
                 buffer = Marshal.AllocHGlobal(bytesNeeded);
                 result = GetTcpTable(buffer, ref bytesNeeded, true);
+                while (result == 122)
+                {
+                    // The table grew since the size was reported; retry with the new size.
+                    Marshal.FreeHGlobal(buffer);
+                    buffer = IntPtr.Zero;
+                    buffer = Marshal.AllocHGlobal(bytesNeeded);
+                    result = GetTcpTable(buffer, ref bytesNeeded, true);
+                }
+                if (result != 0)
+                    return activePorts;
 
                 // marshal the table into MIB_TCPROW structs using the value in the first 4 bytes
                 int rowCount = Marshal.ReadInt32(buffer,0);
