@@ -171,7 +171,7 @@ namespace Siemens.MelveTra.GC.MethodModule
                     {
                         Method method = _methodVmList[i].Model;
 
-                        if (methodList.Contains(method) == false)
+                        if (_appList.Any(a => a.MethodList.Contains(method)) == false)
                         {
                             _methodVmList.RemoveAt(i);
                             count = count - 1;
