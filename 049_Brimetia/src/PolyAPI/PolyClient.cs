@@ -371,6 +371,12 @@ namespace Brimetia.PolyAPI
 				return;
 			}
 
+			if (bytes == 0)
+			{	// Normally happens if the server shuts down
+				Abort(PolyError.ErrorCode(ErrorSeverity.Error, ErrorSubsystem.ADO, ErrorCode.ConnectionTerminated), "Connection closed by remote end");
+				return;
+			}
+
 			// Got some data - if we have got the whole message body, complete the asynchronous event
 			// Otherwise, read more of the message
 			m_readOffset += bytes;
@@ -463,7 +469,8 @@ namespace Brimetia.PolyAPI
 					return;
 
 				default:
-					throw new PolyAPIException(String.Format("Unhandled client message, type {0}", msg.Type.ToString()));
+					Abort(PolyError.ErrorCode(ErrorSeverity.Error, ErrorSubsystem.ADO, ErrorCode.ConnectionTerminated), String.Format("Unhandled client message, type {0}", msg.Type.ToString()));
+					return;
 				}
 
 				if (status)
@@ -720,10 +727,13 @@ namespace Brimetia.PolyAPI
 				// Add message to queue and tell writer to start
 				m_txMessages.AddLast(msg);
 
-				// m_writing is set only by code outside this class. In the code shown, each call
-				// starts ProcessWriteQueue and so another write chain.
+				// m_writing is set here when a write chain starts, so later calls leave the
+				// message for the running chain.
 				if ( !m_writing )
+				{
+					m_writing = true;
 					ProcessWriteQueue();
+				}
 			}
 		}
 
