@@ -200,7 +200,8 @@ namespace Brimetia.PolyAPI
       CheckRead( 4 );
       if ( ByteSwapping )
         Swap4();
-      int length = Long();
+      int length = BitConverter.ToInt32( m_buf, m_offset );
+      m_offset += 4;
       if ( length < 0 )
         throw new PolyAPIException( "Invalid string length" );
       CheckContinuation();
@@ -255,7 +256,8 @@ namespace Brimetia.PolyAPI
       CheckRead( 4 );
       if ( ByteSwapping )
         Swap4();
-      int length = Long();
+      int length = BitConverter.ToInt32( m_buf, m_offset );
+      m_offset += 4;
       if ( length < 0 )
         throw new PolyAPIException( "Invalid binary length" );
       System.IO.MemoryStream res = new System.IO.MemoryStream();
@@ -664,12 +666,13 @@ namespace Brimetia.PolyAPI
         int i = 1;
         byte* ptr = (byte*)&i;
         bool swp = *ptr == 0;
-        Swapping = ( swp != BigEndian );
+        Swapping = swp;
         if ( !swp )
   	      Poly.Swap( ref Length );
       }
       
       BigEndian = ( UByte() != 0 );
+      Swapping = ( Swapping != BigEndian );
       InfoFlags = UByte();
       UShort();
       ExpectedVersion = ULong();
