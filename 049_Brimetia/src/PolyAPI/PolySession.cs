@@ -16,6 +16,7 @@ namespace Brimetia.PolyAPI
 
 		private Timer m_timer;
 		private bool m_timedOut;
+		private readonly object m_timerLock = new object();
 		private static uint s_nextId = 1000;
 
 		public PolySession(IPolySession session)
@@ -64,14 +65,17 @@ namespace Brimetia.PolyAPI
 
 			// Once the timeout has fired, its error has already been reported, so a late reply is
 			// freed and dropped. ServerId is still updated above.
-			if (m_timedOut)
+			lock (m_timerLock)
 			{
-				reply.Free();
-				return;
+				if (m_timedOut)
+				{
+					reply.Free();
+					return;
+				}
+				// Stopping the timer before dispatch keeps it from reporting a timeout while the reply
+				// is being handled.
+				CancelTimeout();
 			}
-			// Stopping the timer before dispatch keeps it from reporting a timeout while the reply
-			// is being handled.
-			CancelTimeout();
 
 			switch (reply.Type)
 			{
@@ -196,33 +200,46 @@ namespace Brimetia.PolyAPI
 		/// <param name="time">Secs until timeout expires</param>
 		public void SetTimeout(int time)
 		{
-			if (m_timer != null)
+			lock (m_timerLock)
 			{
-				// Seconds become milliseconds, so 30 gives 30000. An infinite period makes the
-				// timer fire only once.
-				m_timer.Change(time * 1000, Timeout.Infinite);
+				if (m_timer != null)
+				{
+					// Seconds become milliseconds, so 30 gives 30000. An infinite period makes the
+					// timer fire only once.
+					m_timer.Change(time * 1000, Timeout.Infinite);
+				}
+				else
+				{
+					m_timer = new Timer(new TimerCallback(TimeoutExpired), null, time * 1000, Timeout.Infinite);
+				}
+				// Clearing the flag lets the next reply be handled again.
+				m_timedOut = false;
 			}
-			else
-			{
-				m_timer = new Timer(new TimerCallback(TimeoutExpired), null, time * 1000, Timeout.Infinite);
-			}
-			// Clearing the flag lets the next reply be handled again.
-			m_timedOut = false;
 		}
 
 		public void CancelTimeout()
 		{
-			if (m_timer != null)
+			lock (m_timerLock)
 			{
-				m_timer.Dispose();
-				m_timer = null;
+				if (m_timer != null)
+				{
+					m_timer.Dispose();
+					m_timer = null;
+				}
 			}
 		}
 
 		private void TimeoutExpired(object state)
 		{
-			CancelTimeout();
-			m_timedOut = true;
+			lock (m_timerLock)
+			{
+				if (m_timer == null)
+				{
+					return;
+				}
+				CancelTimeout();
+				m_timedOut = true;
+			}
 			m_session.OnError(PolyError.ErrorCode(ErrorSeverity.Error, ErrorSubsystem.ADO, ErrorCode.CommandTimeout), "Command Timeout expired");
 		}
 
