@@ -219,8 +219,7 @@ namespace Brimetia.PolyProvider
             }
 
             // The transaction is created and bound to existing commands and adapters before Begin
-            // runs. If Begin throws, m_transaction stays set and every later BeginTransaction call
-            // fails.
+            // runs. If Begin throws, the binding is undone and m_transaction is cleared.
             m_transaction = new PolyTransaction(this, level);
 
             // bind all commands to this transaction already created on this connection
@@ -238,7 +237,15 @@ namespace Brimetia.PolyProvider
             }
 
             // finally tell the transaction to actually open itself
-            m_transaction.Begin();
+            try
+            {
+                m_transaction.Begin();
+            }
+            catch
+            {
+                TransactionComplete(m_transaction);
+                throw;
+            }
 
             return m_transaction;
         }
@@ -565,6 +572,8 @@ namespace Brimetia.PolyProvider
                 // The adapter is built on this connection and disposed once the schema is loaded.
                 // The cached DataSet outlives it and is kept in m_schema until SchemaInvalid is
                 // set or the cache is rebuilt.
+                try
+                {
                 using (PolyDataAdapter da = new PolyDataAdapter(this))
                 {
                     // first set up a schema definition
@@ -665,6 +674,13 @@ namespace Brimetia.PolyProvider
                         table["isview"] = true;
                     }
                 }
+                }
+                catch
+                {
+                    m_schema.Dispose();
+                    m_schema = null;
+                    throw;
+                }
             }
 
             return m_schema;
@@ -750,13 +766,8 @@ namespace Brimetia.PolyProvider
             DataRow[] rows = null;           
             if (!String.IsNullOrEmpty(name))
             {
-                // The lookup pairs the index name with the value passed as "name" against the key
-                // (index_name, index_order). That is the key set up in GetSchemaDataSet.
-                DataRow attrRow = indexattrs.Rows.Find( new object[] { index, name } );
-                if (attrRow!=null)
-                {
-                    rows = new DataRow[] { attrRow };
-                }
+                // The lookup matches the index name and the column name passed as "name".
+                rows = indexattrs.Select(String.Format("index_name = '{0}' and attr_name = '{1}'", EscapeFilterValue(index), EscapeFilterValue(name)));
             }
             else if (!String.IsNullOrEmpty(index))
             {
