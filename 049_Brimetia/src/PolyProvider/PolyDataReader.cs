@@ -199,9 +199,15 @@ namespace Brimetia.PolyProvider
             if (Switches.Methods.Enabled) {
                 Diag.Trace.WriteLine("PolyDataReader.NextResult");
             }
-            // Moves the underlying statement on to its next result set; the column list and field
-            // array are not rebuilt here, so they still describe the first result.
-            return m_statement.Data.Next();
+            // Moves the underlying statement on to its next result set; the column list, field
+            // array and name map are rebuilt to describe that result.
+            if (!m_statement.Data.Next()) {
+                return false;
+            }
+            m_columns = m_statement.GetColumns();
+            m_fields  = new object[m_columns.Length];
+            m_names   = null;
+            return true;
         }
 
         /// <summary>
@@ -456,8 +462,8 @@ namespace Brimetia.PolyProvider
             if (Switches.Methods.Enabled) {
                 Diag.Trace.WriteLine("PolyDataReader.GetOtdinal - "+name);
             }
-            // The name map is built on first use and kept for the reader's lifetime, since the
-            // columns never change.
+            // The name map is built on first use and kept until the columns change with the
+            // next result set.
             if (m_names == null) {
                 m_names = new Dictionary<string,int>(StringComparer.OrdinalIgnoreCase);
                 for (int c=0; c<m_columns.Length; ++c) {
