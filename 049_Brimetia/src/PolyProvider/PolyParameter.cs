@@ -106,14 +106,6 @@ namespace Brimetia.PolyProvider
     public override void ResetDbType()
     {
       m_type = Brimetia.Polyhedra.PolyDbType.Char;
-      m_isNullable = true;
-      m_name = null;
-      m_sourceColumn = null;
-      m_version = DataRowVersion.Current;
-      m_value = null;
-      m_size = 0;
-      m_direction = ParameterDirection.Input;
-      m_sourceNullable = true;
     }
 
     #endregion
