@@ -248,8 +248,9 @@ namespace Brimetia.PolyProvider {
 					// An existing primary key must list the server's key columns in the same order
 					// as the server reports them.
 					if (p.IsPrimary && primary != null) {
-						if (primary.Count >= m_table.PrimaryKey.Length ||
-							m_table.PrimaryKey[primary.Count] != c) {
+						if (m_table.PrimaryKey.Length > 0 &&
+							(primary.Count >= m_table.PrimaryKey.Length ||
+							m_table.PrimaryKey[primary.Count] != c)) {
 							throw new PolyProviderException("Primary key order mismatch");
 						}
 						primary.Add(c);
@@ -381,7 +382,7 @@ namespace Brimetia.PolyProvider {
 						if (Switches.Data.TraceVerbose) {
 							Trace.WriteLine("Delete row, id = " + clientId);
 						}
-						m_changedRows.Add(args.Row, clientId);
+						m_changedRows[args.Row] = clientId;
 						FreezeRow(args.Row);
 					}
 				}
@@ -458,6 +459,9 @@ namespace Brimetia.PolyProvider {
 								m_addedRows.Remove(row.ClientId);
 								m_idMap.Add(row.ServerId, r);
 								m_rowMap.Add(r, row.ServerId);
+							}
+							if (r.RowState == DataRowState.Unchanged) {
+								UnfreezeRow(r, false);
 							}
 							object[] oldData;
 							// A row with local edits not yet committed is frozen. The server's new
