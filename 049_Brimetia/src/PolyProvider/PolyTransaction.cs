@@ -71,7 +71,11 @@ namespace Brimetia.PolyProvider
             // before throwing.
             if (m_result != 0)
             {
-                m_tran.Dispose(true);
+                PolyTran tran = m_tran;
+                if (tran != null)
+                {
+                    tran.Dispose(true);
+                }
                 m_tran = null;
 
                 throw new PolyError(m_error, m_result);
@@ -141,7 +145,11 @@ namespace Brimetia.PolyProvider
         private void Dead()
         {
             //Tidy
-            m_tran.Dispose();
+            PolyTran tran = m_tran;
+            if (tran != null)
+            {
+                tran.Dispose();
+            }
             m_tran = null;
 
             // Tells the connection this transaction is finished, then drops the reference so that
@@ -250,9 +258,10 @@ namespace Brimetia.PolyProvider
             // forever.
             m_sync.Set();
 
-            if (m_connection != null)
+            PolyConnection connection = m_connection;
+            if (connection != null)
             {
-                m_connection.TransactionComplete(this);
+                connection.TransactionComplete(this);
             }
             m_tran = null;
 
