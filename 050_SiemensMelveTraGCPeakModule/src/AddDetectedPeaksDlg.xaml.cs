@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Markup;
 using Common;
 using Siemens.MelveTra.GC.CommonUtilities;
@@ -64,8 +65,8 @@ namespace Siemens.MelveTra.GC.PeakModule
                     _startTime = value;
                     UpdateChromPeakList();
                     UpdateMinPeakSizeList();
-                    // The list is cleared and refilled in place, so this notification is what
-                    // tells bindings it changed. MinPeakSize keeps its old value, which may now
+                    // The list is cleared and refilled in place, so its default view is refreshed
+                    // when it is rebuilt. MinPeakSize keeps its old value, which may now
                     // exclude every peak.
                     OnPropertyChanged("MinPeakSizeList");
                     OnPropertyChanged("PeaksDetectedText");
@@ -242,6 +243,7 @@ namespace Siemens.MelveTra.GC.PeakModule
             // duplicates are kept. Each peak uses area or height according to its own Quantize
             // value.
             if (ChromPeakList != null) MinPeakSizeList.AddRange(ChromPeakList.Select(p => p.Quantize == QuantizeType.Area ? p.Peak.Area : p.Peak.Height).OrderBy(p => p));
+            CollectionViewSource.GetDefaultView(MinPeakSizeList).Refresh();
         }
 
         private int PeakSIncluded
