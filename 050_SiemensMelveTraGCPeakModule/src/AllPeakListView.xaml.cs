@@ -235,14 +235,16 @@ namespace Siemens.MelveTra.GC.PeakModule
                     {
                         var count = _peakVmList.Count;
                         int i = 0;
-                        // This removes every entry whose model is no longer in the changed list.
+                        var detectorId = ((NamedPeakArray) ((Siemens.MelveTra.GC.GcModel.ObjectBase.IChild)peakList).GetAncestor(typeof (NamedPeakArray))).DetectorId;
+                        // This removes every entry of the changed list's detector whose model is
+                        // no longer in the changed list.
                         // Only a kept entry advances i. A removal shifts the next entry into slot
                         // i and shrinks count, so no entry is skipped and the index never passes
                         // the end.
                         while (i < count)
                         {
                             NamedPeak peak = _peakVmList[i].Model;
-                            if (peakList.Contains(peak))
+                            if (_peakVmList[i].DetectorId != detectorId || peakList.Contains(peak))
                             {
                                 i++;
                                 continue;
