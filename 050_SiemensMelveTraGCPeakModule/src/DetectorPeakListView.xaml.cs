@@ -550,6 +550,7 @@ namespace Siemens.MelveTra.GC.PeakModule
                 int detId = Model.DetectorId;
                 Method method = AnalyzerContext.GetParentMethod(Model);
                 GroupArray groups = method.GroupArrayList.FirstOrDefault(p => p.DetectorId == detId);
+                HashSet<GroupElement> renumberedElements = new HashSet<GroupElement>();
 
                 System.ComponentModel.ICollectionView view = PeakCollectionViewSource.View;
                 // IDs are given in the grid's current display order, starting at StartId and going
@@ -573,10 +574,11 @@ namespace Siemens.MelveTra.GC.PeakModule
                                 // with the old id in each group. The new ids are written one peak
                                 // at a time, so an old id can equal a new id already given to an
                                 // earlier peak.
-                                GroupElement ge = group.GroupElementArray.FirstOrDefault(p => p.PeakNum == oldId);
+                                GroupElement ge = group.GroupElementArray.FirstOrDefault(p => p.PeakNum == oldId && !renumberedElements.Contains(p));
                                 if (ge != null)
                                 {
                                     ge.PeakNum = nextId;
+                                    renumberedElements.Add(ge);
                                 }
                             }
                         }
