@@ -137,6 +137,7 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
                 }
                 // Reset so that the next start waits again for the detector columns.
                 _realtimeBufferStarted = false;
+                _oldPointsPos = -1;
 
                 _xData.Clear();
                 _yData.Clear();
@@ -444,6 +445,11 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
             if (res)
             {
                 res = _connection.ExecuteNonQuery(cmd);
+                if (!res)
+                {
+                    _bufferId = -1;
+                    _realtimeBufferPK = -1;
+                }
             }
 
             if (res)
@@ -559,8 +565,8 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
         private static void SetDetectorRealtimeChromStatus(RtrdbConnection connection, int bufId, int appId, int detId, bool turnOnRealtimeChrom)
         {
             // C# masks an int shift count to 5 bits, so buffer 32 would wrap to bit 0. That is why
-            // ids of 32 and above are refused.
-            if (bufId >= 32)
+            // ids of 32 and above, and negative ids, are refused.
+            if (bufId < 0 || bufId >= 32)
             {
                 // don't use buffer_id >= 32
                 return;
