@@ -262,7 +262,8 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
                case Keys.Enter:
                    // Marked handled so the focused control does not also act on the key.
                    e.Handled = true;
-                   OK();
+                   if ( _btnOK.Enabled )
+                       OK();
                    break;
 
                case Keys.Escape:
@@ -398,7 +399,8 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
            }
 
            _txtMaxDisplayTime.BackColor = Color.White;
-           ShowError( "", false );
+           if ( !_yAxisError )
+               ShowError( "", false );
        }
 
        private void ValidateAutoScaleYAxis()
@@ -421,6 +423,7 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
        /// </summary>
        private void ValidateYAxisMinMax( BindingCompleteEventArgs e, TextBox textBox )
        {
+           _yAxisError = true;
            if ( !string.IsNullOrEmpty( e.ErrorText ) )
            {
                textBox.BackColor = Color.Orange;
@@ -436,7 +439,9 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
            }
 
            textBox.BackColor = Color.White;
-           ShowError( "", false );
+           _yAxisError = false;
+           if ( _txtMaxDisplayTime.BackColor != Color.Orange )
+               ShowError( "", false );
        }
 
        /// <summary>
@@ -495,6 +500,8 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
 
        private int _clientWidth;
        private int _clientHeight;
+
+       private bool _yAxisError;
 
        private DataTable _app_detector;
 
