@@ -226,10 +226,10 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
 			RealtimeChromView realtimeChromView;
 			foreach(DataRow dr in _app_detector.Rows)
 			{
-				// A null id or name makes these casts throw. A duplicate detector id makes the
+				// A null id makes this cast throw; a null name becomes an empty string. A duplicate detector id makes the
 				// dictionary Add below throw after the view has already been added to the tile.
 				detectorId = (int)dr["id"];
-				name = (string)dr["name"];
+				name = Convert.ToString(dr["name"]);
 
 				realtimeChromView = new RealtimeChromView(_connection, _appId, detectorId, name);
 				realtimeChromView.ZoomChart.BackColor = this.BackColor;
