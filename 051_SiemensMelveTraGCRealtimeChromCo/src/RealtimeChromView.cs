@@ -183,7 +183,8 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
 				// accepted dialog always gets past this check.
 				if (_setting != value)
 				{
-					if (_setting.AutoScaleYAxis != value.AutoScaleYAxis)
+					if (_setting.AutoScaleYAxis != value.AutoScaleYAxis
+						|| (!value.AutoScaleYAxis && (_setting.YAxisMin != value.YAxisMin || _setting.YAxisMax != value.YAxisMax)))
 					{
 						if (value.AutoScaleYAxis)
 							ZoomChart.AutoScaleYAxis = true;
