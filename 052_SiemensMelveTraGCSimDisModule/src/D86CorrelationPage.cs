@@ -404,6 +404,10 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
         private void _chkEnableAll_CheckedChanged(object sender, EventArgs e)
         {
+            if (updatingDataGridView || SimDisView.D86Method == null)
+            {
+                return;
+            }
             bool check = _chkEnableAll.Checked;
 
             switch (D86CorrelationType)
@@ -785,9 +789,9 @@ namespace Siemens.MelveTra.GC.SimDisModule
         {
             // The flag stops re-entry through CellValueChanged while the box state is being
             // computed and set.
-            if (!_updatingDataGridView)
+            if (!updatingDataGridView)
             {
-                _updatingDataGridView = true;
+                updatingDataGridView = true;
                 // Checked is kept for the coefficient type, which has no enable column and whose
                 // box is disabled.
                 CheckState state = CheckState.Checked;
@@ -809,7 +813,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
                 _chkEnableAll.CheckState = state;
 
-                _updatingDataGridView = false;
+                updatingDataGridView = false;
             }
         }
 
@@ -839,6 +843,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
         {
             string csFormat = string.Empty;
 
+            display = display.Replace("{", "{{").Replace("}", "}}");
             switch (resultType)
             {
                 case D86CorrelationType.CorrelationFactors_Ford:
