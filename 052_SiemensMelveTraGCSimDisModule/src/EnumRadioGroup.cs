@@ -30,6 +30,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
         private T _selectedValue;
         private StackDirection _stackDirection;
         private int _radioButtonSpace;
+        private bool _initialized;
 
         public EnumRadioGroup()
         {
@@ -42,13 +43,17 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
         #region Event Handler
         /// <summary>
-        /// The buttons are built when the handle is created, not in the constructor. Before that
+        /// The buttons are built when the handle is first created, not in the constructor. Before that
         /// the group has no buttons, and setting SelectedValue does nothing.
         /// </summary>
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            Init();
+            if (!_initialized)
+            {
+                _initialized = true;
+                Init();
+            }
         }
 
         private void radioButton_CheckedChanged(object sender, EventArgs e)
