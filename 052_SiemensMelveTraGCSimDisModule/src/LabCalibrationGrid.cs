@@ -54,8 +54,11 @@ namespace Siemens.MelveTra.GC.SimDisModule
         {
             base.OnCellFormatting(e);
 
-            // Looked up before the column check, so every formatted cell needs a valid row and
-            // column index.
+            // Looked up before the column check, so header cells (index -1) are skipped first.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
             DataGridViewCell cell = Rows[e.RowIndex].Cells[e.ColumnIndex];
 
             // Skipped while editing so the editor shows the typed text rather than the formatted
