@@ -83,6 +83,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
             panelCutRange.Controls.Add(labelStart);
 
             _txtStartId.Width = 70;
+            _txtStartId.Maximum = int.MaxValue;
             _txtStartId.Margin = new Padding(0);
             // With OnPropertyChanged updates the property is set as the user types, so OK toggles
             // without leaving the box.
