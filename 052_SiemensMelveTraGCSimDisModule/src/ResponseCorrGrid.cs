@@ -44,6 +44,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
         {
             base.OnTimeUnitChanged(newTimeUnit);
             UpdateGrid();
+            UpdateData();
         }
 
         public override void UpdateData()
