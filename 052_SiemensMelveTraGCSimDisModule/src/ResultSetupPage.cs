@@ -73,6 +73,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
             _btnPointSpacing.Text = "Point spacing...";
             _btnPointSpacing.FlatStyle = FlatStyle.System;
             _btnPointSpacing.AutoSize = true;
+            _btnPointSpacing.Enabled = (this.SimDisResultType == Common.SimDisResultType.BoilingPoint);
             _btnPointSpacing.Click += new EventHandler(_btnPointSpacing_Click);
             panel4.Controls.Add(_btnPointSpacing);
 
@@ -428,7 +429,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                     // The "#" is rewritten to composite-format slots here instead of "%s", because
                     // string.Format needs "{0}" and "{1}". For example, "T#" becomes "T{0}" for
                     // boiling points and "T{0}{1}" for volumes.
-                    string resultNameCS = DisplayToNameCS(this.SimDisResultType, resultName);
+                    string resultNameCS = DisplayToNameCS(this.SimDisResultType, resultName.Replace("{", "{{").Replace("}", "}}"));
 
                     switch (this.SimDisResultType)
                     {
@@ -507,10 +508,12 @@ namespace Siemens.MelveTra.GC.SimDisModule
                             SimDisView.ResultSetupMethod.ResultSetupTempArray.RenumberId(dlg.StartId, true);
                             break;
                         case Common.SimDisResultType.CutVolume:
-                            SimDisView.ResultSetupMethod.ResultSetupCutArray.RenumberId(dlg.StartId, true);
+                            if (SimDisView.ResultSetupMethod.ResultSetupCutArray != null)
+                                SimDisView.ResultSetupMethod.ResultSetupCutArray.RenumberId(dlg.StartId, true);
                             break;
                         case Common.SimDisResultType.SummedVolume:
-                            SimDisView.ResultSetupMethod.ResultSetupVolArray.RenumberId(dlg.StartId, true);
+                            if (SimDisView.ResultSetupMethod.ResultSetupVolArray != null)
+                                SimDisView.ResultSetupMethod.ResultSetupVolArray.RenumberId(dlg.StartId, true);
                             break;
                     }
                 }
@@ -539,7 +542,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
         private void _chkEnableAll_CheckedChanged(object sender, EventArgs e)
         {
-            if (SimDisView.ResultSetupMethod != null)
+            if (SimDisView.ResultSetupMethod != null && !_updatingDataGridView)
             {
                 bool enabled = _chkEnableAll.Checked;
 
