@@ -263,6 +263,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
             base.OnBindingSourceListChanged(sender, e);
 
             if (e.ListChangedType == ListChangedType.ItemChanged
+                && e.PropertyDescriptor != null
                 && e.PropertyDescriptor.Name == "ID")
             {
                 // The ID column is bound through DataPropertyName "ID"; choosing a peak changes
