@@ -556,9 +556,10 @@ namespace Siemens.MelveTra.GC.SimDisModule
 					Method method = SimDisView.SimDisMethod;
 
 					// FirstOrDefault returns null when no detector event matches DetID, and the
-					// next line then dereferences it.
+					// time then stays 0.
 					DetectorEvent detectorEvent = method.Cycle.DetectorEventList.FirstOrDefault(p => p.Id == SimDisView.SetupMethod.DetID);
-					startTime = DisplayValueConversion.SecondsToDisplayTime(detectorEvent.StartTime);
+					if (detectorEvent != null)
+						startTime = DisplayValueConversion.SecondsToDisplayTime(detectorEvent.StartTime);
 				}
 
 				return startTime;
@@ -569,7 +570,8 @@ namespace Siemens.MelveTra.GC.SimDisModule
 				{
 					Method method = SimDisView.SimDisMethod;
 					DetectorEvent detectorEvent = method.Cycle.DetectorEventList.FirstOrDefault(p => p.Id == SimDisView.SetupMethod.DetID);
-					detectorEvent.StartTime = DisplayValueConversion.DisplayTimeToSeconds(value);
+					if (detectorEvent != null)
+						detectorEvent.StartTime = DisplayValueConversion.DisplayTimeToSeconds(value);
 					// Raises a change notification for all properties, so the detector and
 					// integration boxes, and their error icons, re-validate together.
 					OnPropertyChanged("");
@@ -588,7 +590,8 @@ namespace Siemens.MelveTra.GC.SimDisModule
 					Method method = SimDisView.SimDisMethod;
 
 					DetectorEvent detectorEvent = method.Cycle.DetectorEventList.FirstOrDefault(p => p.Id == SimDisView.SetupMethod.DetID);
-					stopTime = DisplayValueConversion.SecondsToDisplayTime(detectorEvent.StopTime);
+					if (detectorEvent != null)
+						stopTime = DisplayValueConversion.SecondsToDisplayTime(detectorEvent.StopTime);
 				}
 
 				return stopTime;
@@ -599,7 +602,8 @@ namespace Siemens.MelveTra.GC.SimDisModule
 				{
 					Method method = SimDisView.SimDisMethod;
 					DetectorEvent detectorEvent = method.Cycle.DetectorEventList.FirstOrDefault(p => p.Id == SimDisView.SetupMethod.DetID);
-					detectorEvent.StopTime = DisplayValueConversion.DisplayTimeToSeconds(value);
+					if (detectorEvent != null)
+						detectorEvent.StopTime = DisplayValueConversion.DisplayTimeToSeconds(value);
 					OnPropertyChanged("");
 				}
 			}
@@ -973,7 +977,8 @@ namespace Siemens.MelveTra.GC.SimDisModule
 						{
 							 Method method = SimDisView.SimDisMethod;
 							 DetectorEvent detectorEvent = method.Cycle.DetectorEventList.FirstOrDefault(p => p.Id == SimDisView.SetupMethod.DetID);
-							 returnValue = ((System.ComponentModel.IDataErrorInfo)detectorEvent)[propertyName];
+							 if (detectorEvent != null)
+								 returnValue = ((System.ComponentModel.IDataErrorInfo)detectorEvent)[propertyName];
 
 							 break;
 						}
