@@ -530,9 +530,9 @@ namespace Siemens.MelveTra.GC.SimDisModule
                 _dgvcToColumn.HeaderText = string.Format("To Temp.\n({0})", tempUnitText);
                 for (int i = 2; i < Columns.Count; i++)
                 {
-                    // Header shows the point's BoilingPoint value as stored, followed by the
-                    // display unit's text.
-                    Columns[i].HeaderText = string.Format("{0}{1}\nCoeff.", SimDisView.D86Method.D86ExxonTempArray[i - 2].BoilingPoint, tempUnitText);
+                    // Header shows the point's BoilingPoint converted to the display unit,
+                    // followed by the display unit's text.
+                    Columns[i].HeaderText = string.Format("{0}{1}\nCoeff.", SimDisView.CelsiusToSimDisDisplayTemperature(SimDisView.D86Method.D86ExxonTempArray[i - 2].BoilingPoint), tempUnitText);
                 }
             }
         }
