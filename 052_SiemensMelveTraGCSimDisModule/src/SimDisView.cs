@@ -181,9 +181,10 @@ namespace Siemens.MelveTra.GC.SimDisModule
             if (this.Parent != null)
             {
                 Window parentWindow = Window.GetWindow(this);
-                // GetWindow returns null when the parent is not inside a Window, which would throw
-                // here.
-                parentWindow.Closed += new EventHandler(this.ParentWindow_Closed);
+                // GetWindow returns null when the parent is not inside a Window, and then no handler
+                // is added.
+                if (parentWindow != null)
+                    parentWindow.Closed += new EventHandler(this.ParentWindow_Closed);
             }
 
             if (oldParent != null)
@@ -438,11 +439,12 @@ namespace Siemens.MelveTra.GC.SimDisModule
         }
 
         /// <summary>
-        /// Throws if SimDisSetup or its SetupMethod is null when the event arrives.
+        /// Does nothing when no SimDisSetup is current; throws if its SetupMethod is null when the
+        /// event arrives.
         /// </summary>
         private void OndPeakIdRenumbered(EventParameters<GcModel.NamedPeakArray> e)
         {
-            if (e.EventName == EventNames.PeakIdRenumbered)
+            if (e.EventName == EventNames.PeakIdRenumbered && SimDisSetup != null)
             {
                 // Only a renumbering on the detector this setup uses triggers the ID recheck.
                 int detId = SimDisSetup.SetupMethod.DetID;
@@ -490,6 +492,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
             {
                 if (show)
                 {
+                    this._cbChromatogram.Content = "Hide Chromatogram";
                     this._grid.RowDefinitions[0].Height = new GridLength(1, GridUnitType.Star);
                     // Auto height lets the 5-pixel splitter show; the tabs and the chromatogram
                     // then split the rest 1:1.
@@ -498,6 +501,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                 }
                 else
                 {
+                    this._cbChromatogram.Content = "Show Chromatogram";
                     // The tab row keeps its height, so hiding just collapses the splitter and
                     // chromatogram rows.
                     this._grid.RowDefinitions[1].Height = new GridLength(0, GridUnitType.Pixel);
