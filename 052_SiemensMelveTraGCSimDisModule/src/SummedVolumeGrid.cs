@@ -231,7 +231,11 @@ namespace Siemens.MelveTra.GC.SimDisModule
             var vmList = new List<SummedVolumeVm>();
             foreach (DataGridViewRow row in SelectedRows)
             {
-                vmList.Add(row.DataBoundItem as SummedVolumeVm);
+                var rowVm = row.DataBoundItem as SummedVolumeVm;
+                if (rowVm != null)
+                {
+                    vmList.Add(rowVm);
+                }
             }
             foreach (var vm in vmList)
             {
