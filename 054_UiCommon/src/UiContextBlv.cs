@@ -100,9 +100,13 @@ namespace UiCommon
             }
 
             // AnalyzerContext must be set before this line, because converters and helpers read
-            // AnalyzerContext.Analyzer and not this property. A null analyzer throws on the next
-            // line.
+            // AnalyzerContext.Analyzer and not this property. A null analyzer leaves nothing to
+            // hook.
             AnalyzerContext.Analyzer = _instance.Analyzer;
+            if (AnalyzerContext.Analyzer == null)
+            {
+                return;
+            }
 
             AnalyzerContext.Analyzer.DbConnection.Closed += new EventHandler<EventArgs>(DbConnection_Closed);
             foreach (GcApplication app in AnalyzerContext.Analyzer.GcApplicationList)
