@@ -35,6 +35,7 @@ namespace UiCommon.Views
       // The handler is subscribed once the window has loaded. It is removed on every path that
       // closes the dialog.
       this.Loaded += new RoutedEventHandler(ExportWaitDlg_Loaded);
+      this.Closed += (s, e) => UnregisterEventHandlers();
 
       // If no object matches objectId, the name stays empty and the title shows only the id.
       string name = string.Empty;
