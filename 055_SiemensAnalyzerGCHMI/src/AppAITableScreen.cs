@@ -82,7 +82,14 @@ namespace Siemens.Analyzer.GC.HMI
 
         public override void CurrentApplicationChanged(Object sender, EventArgs e)
         {
+            if (_appai != null)
+            {
+                _appai.ColumnChanged -= new DataColumnChangeEventHandler(OnAppaiColumnChanged);
+                _appai.DefaultView.ListChanged -= new System.ComponentModel.ListChangedEventHandler(DataView_ListChanged);
+            }
             SetQuery();
+            _appai.DefaultView.ListChanged += new System.ComponentModel.ListChangedEventHandler(DataView_ListChanged);
+            _appai.ColumnChanged += new DataColumnChangeEventHandler(OnAppaiColumnChanged);
         }
 
         protected override void OnSelectionChanged(Object sender, HMIDataGrid.SelectionChangedEventArgs e)
@@ -297,8 +304,9 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 // Key order must be (application_id, id) to match the view's lookup.
                 object[] keys = new object[] { HMIForm.CurrentApplicationID, HMIForm.ScreenContextId };
-                int index = dvio.Find(keys);
-                DataRow row = index >= 0 ? dvio[index].Row : null;
+                DataView dvfind = new DataView(_appai, null, "application_id, id", DataViewRowState.CurrentRows);
+                int index = dvfind.Find(keys);
+                DataRow row = index >= 0 ? dvfind[index].Row : null;
                 if (row != null)
                 {
                     HMIForm.TableDataGrid.SetCurrentDataRow(row, true);
