@@ -94,7 +94,14 @@ namespace Siemens.Analyzer.GC.HMI
 
         public override void CurrentApplicationChanged(object sender, EventArgs e)
         {
+            if (_appao != null)
+            {
+                _appao.DefaultView.ListChanged -= new ListChangedEventHandler(this.DataView_ListChanged);
+                _appao.ColumnChanged -= new DataColumnChangeEventHandler(OnAppaoColumnChanged);
+            }
             SetQuery();
+            _appao.DefaultView.ListChanged += new ListChangedEventHandler(this.DataView_ListChanged);
+            _appao.ColumnChanged += new DataColumnChangeEventHandler(OnAppaoColumnChanged);
         }
 
         /// <summary>
