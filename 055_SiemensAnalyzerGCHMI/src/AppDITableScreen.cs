@@ -84,7 +84,14 @@ namespace Siemens.Analyzer.GC.HMI
 
         public override void CurrentApplicationChanged(object sender, EventArgs e)
         {
+            if (_appdi != null)
+            {
+                _appdi.DefaultView.ListChanged -= new System.ComponentModel.ListChangedEventHandler(DataView_ListChanged);
+                _appdi.ColumnChanged -= new DataColumnChangeEventHandler(OnAppdiColumnChanged);
+            }
             SetQuery();
+            _appdi.DefaultView.ListChanged += new System.ComponentModel.ListChangedEventHandler(DataView_ListChanged);
+            _appdi.ColumnChanged += new DataColumnChangeEventHandler(OnAppdiColumnChanged);
         }
 
         protected override void OnSelectionChanged(object sender, HMIDataGrid.SelectionChangedEventArgs e)
@@ -328,8 +335,11 @@ namespace Siemens.Analyzer.GC.HMI
                         + " where hrdwr_id = '" + QuoteSql(row["hrdwr_id"].ToString()) + "'";
                     // One query per point. Only the first sys_di row for the hardware id is used.
                     _sys_di = LocalHMIForm._dbConnection.CreateStaticTable(sql);
-                    row["chanformat"] = _sys_di.Rows[0]["chanformat"];
-                    row["scanrate"] = _sys_di.Rows[0]["scanrate"];
+                    if (_sys_di.Rows.Count > 0)
+                    {
+                        row["chanformat"] = _sys_di.Rows[0]["chanformat"];
+                        row["scanrate"] = _sys_di.Rows[0]["scanrate"];
+                    }
                 }
             }
             // GetLimit looks rows up here by (application_id, limit_id) with Rows.Find, which
@@ -402,8 +412,7 @@ namespace Siemens.Analyzer.GC.HMI
             if (HMIForm.ScreenContextId > 0 && HMIForm.ScreenContextLimit != String.Empty)
             {
                 object[] findValues = new object[] { HMIForm.CurrentApplicationID, HMIForm.ScreenContextId };
-                int foundIndex = dvio.Find(findValues);
-                DataRow row = foundIndex >= 0 ? dvio[foundIndex].Row : null;
+                DataRow row = _appdi.Rows.Find(findValues);
                 if (row != null)
                 {
                     HMIForm.TableDataGrid.SetCurrentDataRow(row, true);
@@ -461,7 +470,7 @@ namespace Siemens.Analyzer.GC.HMI
                 {
                     object[] findValues = new object[] { (int)row["limitapp"], (int)row["limitref"]};
                     DataRow foundrow = _limit.Rows.Find(findValues);
-                    if (!foundrow.IsNull("name"))
+                    if (foundrow != null && !foundrow.IsNull("name"))
                     {
                         // Shows the limit id followed by its name, such as "3 Purge".
                         rval = row["limitref"].ToString() + " " + foundrow["name"].ToString();
