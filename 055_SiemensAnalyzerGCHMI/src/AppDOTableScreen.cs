@@ -110,7 +110,14 @@ namespace Siemens.Analyzer.GC.HMI
         }
         public override void CurrentApplicationChanged(object sender, EventArgs e)
         {
+            if (_appdo != null)
+            {
+                _appdo.DefaultView.ListChanged -= DataView_ListChanged;
+                _appdo.ColumnChanged -= new System.Data.DataColumnChangeEventHandler(OnAppDoColumnChanged);
+            }
             SetQuery();
+            _appdo.DefaultView.ListChanged += new ListChangedEventHandler(DataView_ListChanged);
+            _appdo.ColumnChanged += new System.Data.DataColumnChangeEventHandler(OnAppDoColumnChanged);
         }
         protected override void OnSelectionChanged(object sender, HMIDataGrid.SelectionChangedEventArgs e)
         {
