@@ -110,7 +110,7 @@ namespace Siemens.Analyzer.GC.HMI
         public override string GetHelp(string _name)
         {
             string _help = string.Empty;
-            if (_name.Contains("D"))
+            if (_name.Length == 2 && _name[0] == 'D' && Char.IsDigit(_name[1]))
             {
                 // Substring(1) drops the leading "D", and subtracting 1 makes the id zero-based.
                 Int32 _ID = Int32.Parse( _name.Substring(1))-1;
