@@ -631,7 +631,7 @@ namespace Siemens.Analyzer.GC.HMI
                 }
                 else if (state == CalValState.Fail)
                 {
-                    calstatus = HMIForm.HMIText.GetScreenText(ScreenID.CalibrationSequenceScreen, 44);
+                    calstatus = state.ToString();
                 }
             }
 
@@ -670,7 +670,7 @@ namespace Siemens.Analyzer.GC.HMI
                 }
                 else if (state == CalValState.Fail)
                 {
-                    valstatus = HMIForm.HMIText.GetScreenText(ScreenID.CalibrationSequenceScreen, 44);
+                    valstatus = state.ToString();
                 }
             }
 
