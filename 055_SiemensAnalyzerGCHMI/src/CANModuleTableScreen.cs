@@ -154,7 +154,7 @@ namespace Siemens.Analyzer.GC.HMI
                 case Keys.Delete:   //the same key as "." on keyboard
                     // Find row of CAN module
                     if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !HMIForm.TableDataGrid.Editing &&
-                        int.Parse(HMIForm.TableDataGrid.CurrentDataRow["node"].ToString()) > 0)
+                        int.Parse(HMIForm.TableDataGrid.CurrentDataRow[_io_backup != null ? "nodenumber" : "node"].ToString()) > 0)
                     {
                         // An empty or non-numeric entry makes int.Parse throw; the catch leaves
                         // the selection unchanged and keeps _numkeyin.
