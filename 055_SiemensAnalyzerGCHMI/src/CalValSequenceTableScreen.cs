@@ -229,13 +229,14 @@ namespace Siemens.Analyzer.GC.HMI
                             }
                             else
                             {
-                                // Only the sequence id is compared, because the loop scans the
-                                // table rows, not the filtered view. Any entry marked "Alwy" in
+                                // The application and sequence id are both compared, because the loop
+                                // scans the table rows, not the filtered view. Any entry marked "Alwy" in
                                 // the current sequence turns F4 into RunStream instead of Run.
                                 bool ItemsAlwaysOn = false;
                                 foreach (DataRow dr in _sequence_entry.Rows)
                                 {
-                                    if (dr["screenstatus"].ToString() == "Alwy" && (int)dr["id"] == CurrentSequence)
+                                    if (dr["screenstatus"].ToString() == "Alwy" && (int)dr["id"] == CurrentSequence &&
+                                        dr["application_id"].ToString() == HMIForm.CurrentApplicationID.ToString())
                                     {
                                         ItemsAlwaysOn = true;
                                     }
@@ -833,9 +834,12 @@ namespace Siemens.Analyzer.GC.HMI
                 HMIForm._messageBox.Buttons = HMIMessageBox.HMIMessageBoxButtons.OKCancel;
                 if (HMIForm._messageBox.DoModal() == DialogResult.OK)
                 {
-                    _updatedisabled = true;
+                    _updatedisabled = false;
                 }
-                return;
+                else
+                {
+                    return;
+                }
             }
 
             // resume current stream
@@ -1108,7 +1112,7 @@ namespace Siemens.Analyzer.GC.HMI
             // sequence other than the application's active_sequence read only Skip or dashes.
             if (row != null)
             {
-                if ((bool)row["enable"] == false)
+                if (row.IsNull("enable") == false && (bool)row["enable"] == false)
                 {
                     state = "Disabled";
                 }
@@ -1212,6 +1216,10 @@ namespace Siemens.Analyzer.GC.HMI
                 dvSequence = this._sequence.DefaultView;
                 dvSequence.RowFilter = "application_id = " + HMIForm.CurrentApplicationID;
                 dvSequence.Sort = "id";
+            }
+            else
+            {
+                return;
             }
 
             // CurrentSequence of 0 means no sequence has been chosen yet. The view is sorted by
