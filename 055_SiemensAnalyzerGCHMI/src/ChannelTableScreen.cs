@@ -146,10 +146,14 @@ namespace Siemens.Analyzer.GC.HMI
         public override void CurrentApplicationChanged(object sender, EventArgs e)
         { // just reset the filter
             SetFilter();  
+            FillInMethodInfo();
+            Update();
         }
         public override void CurrentMethodChanged(object sender, EventArgs e)
         { // just reset the filter
             SetFilter();
+            FillInMethodInfo();
+            Update();
         }
         public void OnMethodColumnChange(object sender, DataColumnChangeEventArgs e)
         {
@@ -186,7 +190,7 @@ namespace Siemens.Analyzer.GC.HMI
             switch (key)
             {
                 case Keys.F3: // enable disable
-                    if (HMIForm.TableDataGrid.Editing == false)
+                    if (HMIForm.TableDataGrid.Editing == false && HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         DataRow currentRow = HMIForm.TableDataGrid.CurrentDataRow;
                         bool enable = false;
@@ -252,7 +256,7 @@ namespace Siemens.Analyzer.GC.HMI
                         int lx = (_frmHMI.Size.Width - _frmHMI._editBox.Size.Width) / 2;
                         int ly = (_frmHMI.Size.Height - _frmHMI._editBox.Size.Height) / 2;
                         _frmHMI._editBox.Location = new Point(_frmHMI.Location.X + lx, _frmHMI.Location.Y + ly);
-                        if (_frmHMI._editBox.DoModal() == DialogResult.OK)
+                        if (_frmHMI._editBox.DoModal() == DialogResult.OK && _methodRow != null)
                         {
                             // Each assignment raises OnMethodColumnChange, which copies the new
                             // values into every channel row and redraws the top text, so this
