@@ -132,7 +132,10 @@ namespace Siemens.Analyzer.GC.HMI
                         handled = true;
                         break;
                     case Keys.D0:
-                        HMIForm.ChangeUIState(UIState.Hidden);
+                        if (_frmHMI.ScreenAccessLevel >= HMIAccessLevel.Super)
+                        {
+                            HMIForm.ChangeUIState(UIState.Hidden);
+                        }
                         handled = true;
                         break;
                     default:
@@ -157,11 +160,12 @@ namespace Siemens.Analyzer.GC.HMI
         {
             string ret = string.Empty;
 
-            if (_name.Contains("D"))
+            int digit;
+            if (_name.Contains("D") && int.TryParse(_name.Substring(1), out digit))
             {
-                // A name containing "D" is read as a digit key name, and help ids are zero-based:
+                // A name containing "D" followed by a number is read as a digit key name, and help ids are zero-based:
                 // "D3" looks up "Configure2".
-                int index = (int.Parse(_name.Substring(1)) - 1);
+                int index = (digit - 1);
                 ret = _frmHMI.HMIHelpText.GetScreenHelp(_screenID, "Configure" + index.ToString());
             }
             else
