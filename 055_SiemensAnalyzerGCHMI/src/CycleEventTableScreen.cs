@@ -89,7 +89,7 @@ namespace Siemens.Analyzer.GC.HMI
             switch (key)
             {
                 case Keys.F3:
-                    if (!HMIForm.TableDataGrid.Editing)
+                    if (!HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         DataRow row = HMIForm.TableDataGrid.CurrentDataRow;
                         bool enable = false;
@@ -103,7 +103,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F6:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !HMIForm.TableDataGrid.Editing)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         _frmHMI._editBox.SetupTitle(
                                         HMIForm.TableDataGrid.CurrentDataRow["name"].ToString());
