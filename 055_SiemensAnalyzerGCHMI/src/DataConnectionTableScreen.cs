@@ -23,7 +23,7 @@ namespace Siemens.Analyzer.GC.HMI
       //on the master it seems to be a cfg database table.  Use the mdataconnection table instead
       string strSQL = "select * from mdataconnection order by machine";//not really sorting by machine
       _mdataconnection = LocalHMIForm._dbConnection.CreateActiveTable(strSQL);
-      if (_mdataconnection.Rows.Count == 0)
+      if (_mdataconnection == null || _mdataconnection.Rows.Count == 0)
       {
         strSQL = "select * from dataconnection order by machine";
         _mdataconnection = LocalHMIForm._dbConnection.CreateActiveTable(strSQL);
