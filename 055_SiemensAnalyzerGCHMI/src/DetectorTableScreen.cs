@@ -676,7 +676,7 @@ namespace Siemens.Analyzer.GC.HMI
             if (_app_detector != null && rowIndex >= 0 && dvDetector.Count > rowIndex)
             {
                 DataRow row = dvDetector[rowIndex].Row;
-                DataRow[] gainrows = row.GetParentRows("GainRelation");
+                DataRow[] gainrows = row.GetParentRows("GainDORelation");
 
                 if (gainrows.Length > 0 && !row.IsNull("gaindoref"))
                 {
