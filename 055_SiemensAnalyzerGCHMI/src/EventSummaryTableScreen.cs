@@ -220,7 +220,7 @@ namespace Siemens.Analyzer.GC.HMI
                 dvevents = _events.DefaultView;
                 // The filter is rebuilt from the current ids on every call, so it always reflects
                 // the latest selection.
-                dvevents.RowFilter = "application_id = " + HMIForm.CurrentApplicationID + "and method_id = " + HMIForm.CurrentMethodID;
+                dvevents.RowFilter = "application_id = " + HMIForm.CurrentApplicationID + " and method_id = " + HMIForm.CurrentMethodID;
                 dvevents.Sort = "start_time ASC";
             }
         }
