@@ -384,6 +384,10 @@ namespace Siemens.Analyzer.GC.HMI
 			List<NamedValue> limitList = new List<NamedValue>();
 			foreach(DataRow row in _limit.Rows)
 			{
+				if ((int)row["application_id"] != HMIForm.CurrentApplicationID)
+				{
+					continue;
+				}
 				if (!row.IsNull("name"))
 				{
 					limitList.Add(new NamedValue(row["limit_id"].ToString() + " " + row["name"].ToString(), (int)row["limit_id"]));
