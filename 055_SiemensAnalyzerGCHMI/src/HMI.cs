@@ -485,7 +485,7 @@ namespace Siemens.Analyzer.GC.HMI
             textFormat.Alignment = StringAlignment.Near;
 
             // Highlight the selection
-            if( (this.SelectedIndex >= this.FirstVisibleMenuIndex) ||
+            if( (this.SelectedIndex >= this.FirstVisibleMenuIndex) &&
                 (this.SelectedIndex <= this.LastVisibleMenuIndex) )
             {
                 // The blue highlight is painted before the rows, and the selected row gets no gray
@@ -1168,11 +1168,11 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 writer.WriteStartElement("add");
                 writer.WriteStartAttribute("key", string.Empty);
-                // Key and value text are written into the attributes exactly as they are held.
-                writer.WriteRaw(_settings.GetKey(i));
+                // Key and value text are written into the attributes with XML escaping applied.
+                writer.WriteString(_settings.GetKey(i));
                 writer.WriteEndAttribute();
                 writer.WriteStartAttribute("value", string.Empty);
-                writer.WriteRaw(_settings.Get(i));
+                writer.WriteString(_settings.Get(i));
                 writer.WriteEndAttribute();
                 writer.WriteEndElement();
             }
