@@ -309,7 +309,21 @@ namespace Siemens.Analyzer.GC.HMI
                         // come first.
                         CurrentTableRowIndex = dataRowIndex;
                     }
-                    EditingColumnIndex = dataColumnIndex;
+                    List<ColumnStyle> csl = GetCurrentViewColumnStyles();
+                    if (csl[dataColumnIndex].EditType == HMIEditType.Boolean)
+                    {
+                        bool boolVal = false;
+                        if (CurrentDataRow.IsNull(csl[dataColumnIndex].MappingName) == false)
+                        {
+                            boolVal = (bool)CurrentDataRow[csl[dataColumnIndex].MappingName];
+                        }
+                        CurrentDataRow[csl[dataColumnIndex].MappingName] = !boolVal;
+                        Invalidate();
+                    }
+                    else
+                    {
+                        EditingColumnIndex = dataColumnIndex;
+                    }
                     retVal = true;
                 }
                 else
@@ -392,7 +406,15 @@ namespace Siemens.Analyzer.GC.HMI
             int nextCol = GetPrevEditableColumn(EditingColumnIndex - 1, true);
             if (nextCol >= 0)
             {
-                retVal = PrepareEdit(nextCol);
+                bool proceed = true;
+                if (EditingColumnIndex > -1)
+                {
+                    proceed = AcceptEdit();
+                }
+                if (proceed)
+                {
+                    retVal = PrepareEdit(nextCol);
+                }
             }
             
             return retVal;
@@ -1342,7 +1364,7 @@ namespace Siemens.Analyzer.GC.HMI
                     return;
                 }
             }
-            else if (row.Equals(this.CurrentDataRow) == true)
+            else if (ViewMode == DataViewMode.CurrentRowDetails && row.Equals(this.CurrentDataRow) == true)
             {
 
                 // Determine the range of the row being updated
@@ -1392,7 +1414,7 @@ namespace Siemens.Analyzer.GC.HMI
             // No redraw when we set this.
             if ( _settingScrollBar == false && this.DataTable!=null &&
                     FirstVisibleRowIndex != _scrollBar.Value && 
-                    _scrollBar.Value < this.DataTable.Rows.Count)
+                    _scrollBar.Value < GetDataRows())
             {
 
                 // Only a thumb position set by the user gets here; the view's own setter then
@@ -2969,6 +2991,10 @@ namespace Siemens.Analyzer.GC.HMI
 
 
                     _frmHMI._editBox.SetupAttributes(cs.DetailHeaderText, CurrentDataRow[columnIndex].ToString(), null, null, null, null,null, null,null);
+                }
+                else if (cs.EditType == HMIEditType.IPAddress)
+                {
+                    _frmHMI._editBox.SetupAttributes(cs.DetailHeaderText, CurrentDataRow[columnIndex].ToString(), null, null, null, null, null, null, null);
                 }
                 // Nothing is written unless the box returns OK.
                 if (_frmHMI._editBox.DoModal() == DialogResult.OK)
