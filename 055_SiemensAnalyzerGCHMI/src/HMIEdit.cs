@@ -132,7 +132,7 @@ namespace Siemens.Analyzer.GC.HMI
         public decimal DecimalValue
         {
             // Also throws for empty text or a lone "-".
-            get { return decimal.Parse(Text); }
+            get { return decimal.Parse(Text.Replace(",", "."), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture); }
         }
         public bool AllowSpace
         {
