@@ -142,6 +142,7 @@ namespace Siemens.Analyzer.GC.HMI
         /// </summary>
         private void _ok_Click(object sender, System.EventArgs e)
         {
+            _boxtimer.Enabled = false;
             this.Visible = false;
             _actionText.Visible = false;
             label2.Visible = false;
