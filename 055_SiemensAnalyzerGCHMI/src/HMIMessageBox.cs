@@ -258,8 +258,8 @@ namespace Siemens.Analyzer.GC.HMI
                     buttonHeight = ButtonSize.Height;
                     break;
                 case HMIMessageBoxButtons.Choice:
-                    buttonWidth = (int)(ButtonSize.Width * 2.2);
-                    buttonHeight = ButtonSize.Height;
+                    buttonWidth = (int)(_btnChoice1.Width * 2.2);
+                    buttonHeight = _btnChoice1.Height;
                     break;
                 default:
                     break;
@@ -294,8 +294,8 @@ namespace Siemens.Analyzer.GC.HMI
                 case HMIMessageBoxButtons.Choice:
                     _btnChoice1.Top = (int)(textSizeF.Height + charSizeF.Width*2);
                     _btnChoice2.Top = _btnChoice1.Top;
-                    _btnChoice1.Left = (int)(this.ClientSize.Width / 2 - ButtonSize.Width * 1.1);
-                    _btnChoice2.Left = (int)(this.ClientSize.Width / 2 + ButtonSize.Width * 0.1);
+                    _btnChoice1.Left = (int)(this.ClientSize.Width / 2 - _btnChoice1.Width * 1.1);
+                    _btnChoice2.Left = (int)(this.ClientSize.Width / 2 + _btnChoice1.Width * 0.1);
                     break;
                 default:
                     break;
