@@ -27,7 +27,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             e.Graphics.DrawRectangle(_blackPen, 0, 0, this.Size.Width-1, this.Size.Height-1);
 
-            if (Value >= Minimum && Value <= Maximum)
+            if (Value >= Minimum && Value <= Maximum && Maximum > Minimum)
             {
                 // Integer math multiplies before dividing. Width 200, range 0 to 100 and value 50
                 // give a 100 px bar.
