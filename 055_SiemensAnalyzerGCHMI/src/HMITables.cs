@@ -131,6 +131,8 @@ namespace Siemens.Analyzer.GC.HMI
     {
       // The check compares how far down_date now lies from UTC against _lastdiff. For example,
       // _lastdiff = -100 s and down_date - now = -170 s gives 70 s, which is over the 60 s limit.
+      if (_system_control == null || _system_control.Rows[0].IsNull("down_date"))
+        return;
       TimeSpan diff = (DateTime)_system_control.Rows[0]["down_date"] - DateTime.UtcNow;
       diff = (_frmHMI._lastdiff) - (diff);
       // dbready is true when db_ready is null, so a reconnect happens only while db_ready holds a
@@ -158,11 +160,11 @@ namespace Siemens.Analyzer.GC.HMI
                           "hostname, ip_address,ip_address_mask,ip_address_gateway,ethernet_type," +
                           "syslog,timeserver, boot,ethernet_address, time, date, ip_lan2, ip_lan2_mask from dvi_syscon_info";
           _dvi_syscon_info = LocalHMIForm._dbConnection.CreateActiveTable(strSQL);
-          // The copy runs only if both tables are already loaded.
-          if (_system_control != null && _system_info != null)
+          // The copy runs only if system_control is already loaded.
+          if (_system_control != null)
           {
-            _system_control.Rows[0]["tzminuteswest"] = _system_info.Rows[0]["tzminuteswest"];
-            _system_control.Rows[0]["timeserver"] = _system_info.Rows[0]["timeserver"];
+            _system_control.Rows[0]["tzminuteswest"] = _dvi_syscon_info.Rows[0]["tzminuteswest"];
+            _system_control.Rows[0]["timeserver"] = _dvi_syscon_info.Rows[0]["timeserver"];
           }
         }
         return _dvi_syscon_info;
