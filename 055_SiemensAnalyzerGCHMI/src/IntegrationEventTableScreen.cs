@@ -136,7 +136,7 @@ namespace Siemens.Analyzer.GC.HMI
                 // A null enable counts as disabled, so the first press on such a row stores true.
                 case Keys.F3:
 
-                    if (!HMIForm.TableDataGrid.Editing)
+                    if (!HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         DataRow row = HMIForm.TableDataGrid.CurrentDataRow;
                         bool enable = false;
@@ -153,7 +153,7 @@ namespace Siemens.Analyzer.GC.HMI
                 // back. On cancel the row is left as it was, yet the key still counts as handled
                 // so the base screen does not act on F6.
                 case Keys.F6:
-                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !HMIForm.TableDataGrid.Editing)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         _frmHMI._editBox.SetupTitle("");
                         _frmHMI._editBox.SetupAttributes(HMIForm.HMIText.GetScreenText(
@@ -177,7 +177,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
             }
-            // Other keys, and F3/F6 pressed while the grid is editing, go to the base screen.
+            // Other keys, and F3/F6 pressed while the grid is editing or with no current row, go to the base screen.
             if (!handled)
             {
                 handled = base.ProcessKey(key);
@@ -310,13 +310,13 @@ namespace Siemens.Analyzer.GC.HMI
             return detNameStr;
         }
         /// <summary>
-        /// A null row shows "Enable". Otherwise the enable column is cast directly to bool, so it
-        /// must not be DBNull here.
+        /// A null row or a null enable shows "Enable". Otherwise the enable column is cast
+        /// directly to bool.
         /// </summary>
         void ShowEnableKey(DataRow row)
         {
             bool enable = false;
-            if (row != null)
+            if (row != null && !row.IsNull("enable"))
             {
                 enable = (bool)(row["enable"]);
             }
