@@ -293,7 +293,7 @@ namespace Siemens.Analyzer.GC.HMI
                 if((bool)row["usehihi"] && !row.IsNull("hihivalue"))
                 {
 
-                    if (!row.IsNull("hihialarmapp"))
+                    if (!row.IsNull("hihialarmapp") && !row.IsNull("hihialarmref"))
                     {
                         // "F3" with the invariant culture always prints three decimals with a dot.
                         // Example: 12.5 gives "if value >12.500 Alarm: 7".
@@ -346,7 +346,7 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if ((bool)row["usehi"] && !row.IsNull("hivalue"))
                 {
-                    if (!row.IsNull("hialarmapp"))
+                    if (!row.IsNull("hialarmapp") && !row.IsNull("hialarmref"))
                     {
                         hi = "if value >" + MathEx.RoundToFloat(row["hivalue"]).ToString("F3", CultureInfo.InvariantCulture) + " Alarm: " +
                             ((int)row["hialarmref"]);
