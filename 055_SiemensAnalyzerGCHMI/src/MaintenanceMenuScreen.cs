@@ -122,12 +122,13 @@ namespace Siemens.Analyzer.GC.HMI
         public override string GetHelp(string _name)
         {
             string _help = string.Empty;
+            int _menuitem;
 
-            if (_name.Contains("D"))
+            if (_name.Contains("D") && int.TryParse(_name.Substring(1), out _menuitem))
             {
                 // Help keys are zero-based: "D1" looks up "Maintenance0", and "D0" looks up
                 // "Maintenance-1". Other key names are appended unchanged.
-                int _menuitem = (int.Parse(_name.Substring(1))) - 1;
+                _menuitem = _menuitem - 1;
                 _help = _frmHMI.HMIHelpText.GetScreenHelp(_screenID, "Maintenance" + _menuitem.ToString());
             }
             else
