@@ -30,8 +30,7 @@ namespace Siemens.Analyzer.GC.HMI
             HMIForm._pnlMethodKey.Visible = true;
             HMIForm._methodbtn.Visible = true;
             HMIForm._lblMethod.Visible = true;
-            HMIForm.TopHorizontalListBox.Start();
-            HMIForm.BottomHorizontalListBox.Start();
+            SetFilter();
             this.Update();
 
             // Restores the menu position saved for this screen, keyed by the full type name.
@@ -284,7 +283,7 @@ namespace Siemens.Analyzer.GC.HMI
         public override string GetHelp(string _name)
         {
             string helpkey = string.Empty;
-            if (_name.Contains("D"))
+            if (_name.Length == 2 && _name[0] == 'D' && char.IsDigit(_name[1]))
             {
                 int keyid = Int32.Parse(_name.Substring(1)) - 1;
                 helpkey = _frmHMI.HMIHelpText.GetScreenHelp(_screenID, keyid.ToString());
