@@ -121,7 +121,7 @@ namespace Siemens.Analyzer.GC.HMI
 
 			// Digit keys arrive as "D1".."D9" and map to zero-based help names, e.g. "D3" gives
 			// "Monitor2". Other keys use the name as is, e.g. "F1" gives "MonitorF1".
-			if (_name.Contains("D"))
+			if (_name.Length == 2 && _name[0] == 'D' && char.IsDigit(_name[1]))
 			{
 				//its a digit, take off the 'D' is there for sanitizing
 				int tempInt = (int.Parse(_name.Substring(1))) - 1;
