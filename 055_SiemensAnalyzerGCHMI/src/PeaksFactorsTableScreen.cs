@@ -223,7 +223,12 @@ namespace Siemens.Analyzer.GC.HMI
 							// e.ProposedValue is the value just written to calpeak or calgroup.
 							// The target column must exist under the same name in
 							// _calibration_level.
-							row[e.Column.ColumnName] = e.ProposedValue;
+							if (e.Column.ColumnName == "name")
+								row["name"] = e.ProposedValue.ToString() +
+									(((int)row["ref_type"]==(int)CalibrationRefType.Peak) ? "(P" : "(G") +
+									(int)row["cal_id"] + "/" + (int)row["channel"] + "/" + ((int)row["level"]+1) + ")";
+							else
+								row[e.Column.ColumnName] = e.ProposedValue;
 						}
 						HMIForm.TableDataGrid.Invalidate();
 					}
@@ -360,10 +365,11 @@ namespace Siemens.Analyzer.GC.HMI
 													 (int)currentRow["cal_id"]  };
 
 						_calpeakrow = _calpeak.Rows.Find(pkey);
+						DataRow clearRow = (_calpeakrow != null) ? _calpeakrow : _calgroup.Rows.Find(pkey);
 
 						//clear manual rf
-						_calpeakrow["manual_rf_used"]=false;
-						_calpeakrow["manual_rf"]= 0.0;
+						clearRow["manual_rf_used"]=false;
+						clearRow["manual_rf"]= 0.0;
 						ClearAllFunctionKeyTags();
 						UpdateFunctionKeys();
 						bAccept = true;
