@@ -191,6 +191,11 @@ namespace Siemens.Analyzer.GC.HMI
                         // Find matches these values against the table's primary key columns in
                         // order, so that key must be (application_id, id).
                         DataRow AppPressCtl = _app_pressctl.Rows.Find(values2find);
+                        if (AppPressCtl == null)
+                        {
+                            handled = true;
+                            break;
+                        }
 
                         // Reset so the dialog opens with zeros rather than values left from an
                         // earlier use.
@@ -227,15 +232,15 @@ namespace Siemens.Analyzer.GC.HMI
                         string xx = "(" + this.HMIForm.TableDataGrid.CurrentDataRow["pressctlid"].ToString() + ")";
                         object[] values2find = {this.HMIForm.CurrentApplicationID, (int)this.HMIForm.TableDataGrid.CurrentDataRow["pressctlid"]};
                         DataRow AppPressCtl = _app_pressctl.Rows.Find(values2find);
-                        // Stays kPa when the controller has no unit set, so the value is shown
-                        // unconverted.
-                        PressureUnits displayunits = PressureUnits.KPA;
+                        // Defaults to PSIG when the controller has no unit set, as in
+                        // PutProgramSetpoint.
+                        PressureUnits displayunits = PressureUnits.PSIG;
 
                         if (AppPressCtl != null && !AppPressCtl.IsNull("unitstype"))
                         {
                             displayunits = (PressureUnits)AppPressCtl["unitstype"];
                         }
-                        _frmHMI._editBox.SetupTitle(AppPressCtl["name"].ToString());
+                        _frmHMI._editBox.SetupTitle(AppPressCtl != null ? AppPressCtl["name"].ToString() : xx);
                         _frmHMI._editBox.SetupAttributes(HMIForm.HMIText.GetScreenText(_screenID, 13), HMIForm.TableDataGrid.CurrentDataRow["hold_time"], "F1",
                             HMIForm.HMIText.GetScreenText(this._screenID, 14), GetDisplayPressure(float.Parse(HMIForm.TableDataGrid.CurrentDataRow["setpoint"].ToString()),displayunits), "F2", null, null, null);
 
@@ -250,7 +255,8 @@ namespace Siemens.Analyzer.GC.HMI
                             // starts where the previous one stopped. For example, with inject 0.5
                             // and hold times 1.0 and 2.0, the times become 0.5=>1.5 and 1.5=>3.5.
                             foreach (DataRow Row in _pressure_program.Rows) {
-                                if (int.Parse(Row["method_id"].ToString()) == int.Parse(HMIForm.TableDataGrid.CurrentDataRow["method_id"].ToString()) &&
+                                if (int.Parse(Row["application_id"].ToString()) == int.Parse(HMIForm.TableDataGrid.CurrentDataRow["application_id"].ToString()) &&
+                                    int.Parse(Row["method_id"].ToString()) == int.Parse(HMIForm.TableDataGrid.CurrentDataRow["method_id"].ToString()) &&
                                     int.Parse(Row["pressctlid"].ToString()) == int.Parse(HMIForm.TableDataGrid.CurrentDataRow["pressctlid"].ToString()))                                 {
                                     Row["start_time"] = time;
                                     time += float.Parse(Row["hold_time"].ToString());
@@ -633,7 +639,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             bool enabled = false;
 
-            if (row != null)
+            if (row != null && !row.IsNull("enable"))
             {
                 enabled = (bool)row["enable"];
             }
