@@ -245,7 +245,7 @@ namespace Siemens.Analyzer.GC.HMI
 
         private string GetNextruntime(int rowIndex, int colIndex)
         {
-            DataRow dataRow = HMIForm.TableDataGrid.CurrentDataRow;
+            DataRow dataRow = (_program_schedule != null && rowIndex >= 0 && _program_schedule.DefaultView.Count > rowIndex) ? _program_schedule.DefaultView[rowIndex].Row : null;
             string time = "";
             if (dataRow != null && !dataRow.IsNull("schedule_day"))
             {
