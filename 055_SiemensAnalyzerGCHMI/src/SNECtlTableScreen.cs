@@ -287,7 +287,7 @@ namespace Siemens.Analyzer.GC.HMI
 
             if (_sne_ctrl != null && rowIndex >= 0 && _sne_ctrl.Rows.Count > rowIndex)
             {
-                DataRow row = _sne_ctrl.Rows[rowIndex];
+                DataRow row = _sne_ctrl.DefaultView[rowIndex].Row;
                 if (!row.IsNull("bus_master"))
                 {
                     // Only "1" is shown as master (M); any other non-null value is shown as slave
