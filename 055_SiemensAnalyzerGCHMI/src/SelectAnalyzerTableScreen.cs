@@ -152,10 +152,9 @@ namespace Siemens.Analyzer.GC.HMI
 						{
 							if (HMIForm.TableDataGrid.CurrentDataRow != null)
 							{
-								AnalyzerType selType = (AnalyzerType)HMIForm.TableDataGrid.CurrentDataRow["type"];
 								// Advance Optichrom units are not connected to directly; their
 								// anlz_id is handed to the Advance state as screen context.
-								if (selType == AnalyzerType.AdvanceOptichrom)
+								if (!HMIForm.TableDataGrid.CurrentDataRow.IsNull("type") && (AnalyzerType)HMIForm.TableDataGrid.CurrentDataRow["type"] == AnalyzerType.AdvanceOptichrom)
 								{
 									HMIForm.ScreenContext = HMIForm.TableDataGrid.CurrentDataRow["anlz_id"].ToString();
 									HMIForm.ChangeUIState(UIState.Advance);
@@ -257,7 +256,7 @@ namespace Siemens.Analyzer.GC.HMI
 			string anlzStatus = "";
 
 			DataRow sysCtrlRow = HMIForm.HMITables.SystemControlRow;
-			int localAnlz = int.Parse(sysCtrlRow["lid"].ToString());
+			int localAnlz = sysCtrlRow.IsNull("lid") ? 0 : int.Parse(sysCtrlRow["lid"].ToString());
 			if (!anlzRow.IsNull("status") && (int)anlzRow["status"] == (int)AnalyzerStatus.Down)
 			{
 				anlzStatus = "!";
