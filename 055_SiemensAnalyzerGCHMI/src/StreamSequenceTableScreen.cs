@@ -430,7 +430,7 @@ namespace Siemens.Analyzer.GC.HMI
             DataRow streamSeq = _sequence_entry.DefaultView[rowIndex].Row;
             DataRow app = HMIForm.HMITables.CurrentApplicationRow;
             String s = "------";
-            if (!((bool)streamSeq["enable"]))
+            if (streamSeq.IsNull("enable") || !((bool)streamSeq["enable"]))
                 s = "Disabled";
             else
             {
@@ -695,18 +695,23 @@ namespace Siemens.Analyzer.GC.HMI
                 DataTable table = _sequence;
                 DataRow currentRow = table.Rows.Find(findValues);
                 // IndexOf returns -1 when Find gave no row, so the sequence stays unchanged.
-                // Stepping follows the table order (application_id, id) and wraps: with 3 rows,
-                // pressing at index 2 selects row 0.
+                // Stepping follows the table order (application_id, id) and wraps within the
+                // current application: at its last sequence, its first sequence is selected.
                 int currIndex = table.Rows.IndexOf(currentRow);
                 if (currIndex != -1)
                 {
-                    if (currIndex  < (table.Rows.Count - 1) )
+                    if (currIndex  < (table.Rows.Count - 1) &&
+                        table.Rows[currIndex + 1]["application_id"].Equals(currentRow["application_id"]))
                     {
                         CurrentSequence =  (int)table.Rows[currIndex + 1]["id"]; // call property handler
                     }
                     else
                     {
-                        CurrentSequence = (int)table.Rows[0]["id"]; // call property handler
+                        int firstIndex = currIndex;
+                        while (firstIndex > 0 &&
+                            table.Rows[firstIndex - 1]["application_id"].Equals(currentRow["application_id"]))
+                            firstIndex--;
+                        CurrentSequence = (int)table.Rows[firstIndex]["id"]; // call property handler
                     }
                 }
             }
