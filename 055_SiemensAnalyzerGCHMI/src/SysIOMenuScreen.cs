@@ -108,11 +108,12 @@ namespace Siemens.Analyzer.GC.HMI
 		{
 			string _help = string.Empty;
 
-			if (_name.Contains("D"))
+			int _menuitem;
+			if (_name.StartsWith("D") && int.TryParse(_name.Substring(1), out _menuitem))
 			{
 				// Help keys are zero-based: "D3" looks up "sysio2". Other key names are appended
 				// unchanged.
-				int _menuitem = (int.Parse(_name.Substring(1))) - 1;
+				_menuitem = _menuitem - 1;
 				_help = _frmHMI.HMIHelpText.GetScreenHelp(_screenID, "sysio" + _menuitem.ToString());
 			}
 			else
