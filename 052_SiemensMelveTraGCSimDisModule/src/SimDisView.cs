@@ -191,8 +191,9 @@ namespace Siemens.MelveTra.GC.SimDisModule
             {
                 Window parentWindow = Window.GetWindow(oldParent);
                 // A new delegate over the same target and method compares equal, so this removes
-                // the handler added above.
-                parentWindow.Closed -= new EventHandler(this.ParentWindow_Closed);
+                // the handler added above. An old parent outside any Window has none to remove.
+                if (parentWindow != null)
+                    parentWindow.Closed -= new EventHandler(this.ParentWindow_Closed);
             }
         }
 
