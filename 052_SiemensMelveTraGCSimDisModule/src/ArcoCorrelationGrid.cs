@@ -186,7 +186,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
             // Columns 0 to 3 are bound; column 4 and higher map to D86ArcoFactorArray entries, so
             // column 4 is factor 0.
-            if (e.ColumnIndex > 3)
+            if (e.ColumnIndex > 3 && e.RowIndex >= 0)
             {
                 ArcoCorrelationVm vm = Rows[e.RowIndex].DataBoundItem as ArcoCorrelationVm;
 

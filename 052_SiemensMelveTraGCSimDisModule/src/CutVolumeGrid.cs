@@ -79,6 +79,11 @@ namespace Siemens.MelveTra.GC.SimDisModule
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
         {
             base.OnCellFormatting(e);
+            // Header cells (index -1) are skipped.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
             var cell = this.Rows[e.RowIndex].Cells[e.ColumnIndex];
 
             // Column 1 is From Temp; a cell being edited is left alone so typing is not

@@ -228,6 +228,11 @@ namespace Siemens.MelveTra.GC.SimDisModule
         {
             base.OnCellFormatting(e);
 
+            // Header cells (index -1) are skipped.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
             DataGridViewCell cell = Rows[e.RowIndex].Cells[e.ColumnIndex];
             // Only the From column (index 1, after the enabled column) is swapped for text. A cell
             // being edited is skipped so that the editor keeps the numeric value.

@@ -125,6 +125,11 @@ namespace Siemens.MelveTra.GC.SimDisModule
         {
             base.OnCellFormatting(e);
 
+            // Header cells (index -1) are skipped.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
             DataGridViewCell cell = this.Rows[e.RowIndex].Cells[e.ColumnIndex];
             // Editing cells are left alone so the user sees the raw value while typing.
             if (e.ColumnIndex == _colRTEndpoint.Index && cell.IsInEditMode == false)

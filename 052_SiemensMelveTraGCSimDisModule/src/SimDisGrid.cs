@@ -481,6 +481,11 @@ namespace Siemens.MelveTra.GC.SimDisModule
         {
             base.OnCellFormatting(e);
 
+            // Header cells (index -1) are skipped.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
             DataGridViewCell cell = this.Rows[e.RowIndex].Cells[e.ColumnIndex];
 
             // While a cell is being edited, formatting is skipped so the user's typing is not

@@ -115,6 +115,11 @@ namespace Siemens.MelveTra.GC.SimDisModule
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
         {
             base.OnCellFormatting(e);
+            // Header cells (index -1) are skipped.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
             var cell = this.Rows[e.RowIndex].Cells[e.ColumnIndex];
 
             // Column 1 is From Temp; a cell in edit mode keeps what the user is typing.
