@@ -20,5 +20,20 @@ namespace Tests.SimDisModule
             Assert.False(ServiceManager.IsSimDisLicensed);
             Assert.Null(ServiceManager.GetSimDisService());
         }
+
+        [Fact]
+        public void RenumberDialogKeepsAStartIdAboveOneHundred()
+        {
+            using (var dlg = new Siemens.MelveTra.GC.SimDisModule.RenumberIdDlg("Renumber", 1, 150))
+            {
+                dlg.Show();
+                var box = (System.Windows.Forms.NumericUpDown)typeof(Siemens.MelveTra.GC.SimDisModule.RenumberIdDlg)
+                    .GetField("_txtStartId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dlg);
+                // as when the box is left: its text is parsed against Minimum/Maximum
+                typeof(System.Windows.Forms.NumericUpDown).GetMethod("ValidateEditText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, null);
+                Assert.Equal(150m, box.Value);
+                Assert.Equal(150, dlg.StartId);
+            }
+        }
     }
 }
