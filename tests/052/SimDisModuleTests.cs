@@ -35,5 +35,23 @@ namespace Tests.SimDisModule
                 Assert.Equal(150, dlg.StartId);
             }
         }
+
+        private class RadioGroup : Siemens.MelveTra.GC.SimDisModule.EnumRadioGroup<System.DayOfWeek>
+        {
+            public void Recreate() { RecreateHandle(); }
+        }
+
+        [Fact]
+        public void RadioGroupShowsEachMemberOnceAfterItsHandleIsRecreated()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var group = new RadioGroup();
+                form.Controls.Add(group);
+                form.Show();
+                group.Recreate();
+                Assert.Equal(7, group.Controls.Count);
+            }
+        }
     }
 }
