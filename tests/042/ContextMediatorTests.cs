@@ -122,6 +122,21 @@ namespace Tests.UiBase
         }
 
         [Fact]
+        public void ClearingTheConnectionClosesTheOldOneAndLeavesNone()
+        {
+            RtrdbConnection connection = NewConnection();
+            Assign(connection);
+
+            // As WindowContext.SetCurrentConnection(null) does on a disconnect.
+            Assign(null);
+
+            Assert.Null(_mediator.Connection);
+            Assert.False(connection.IsConnected);
+            Assert.True(_mediator.TestConnectionState());
+            connection.Dispose();
+        }
+
+        [Fact]
         public void ConnectionCheckFindsALostAnalyzerButNotWhileTheLocalDatabaseCloses()
         {
             Assign(NewConnection());
