@@ -269,7 +269,7 @@ namespace Siemens.MelveTra.GC.PeakModule
 
             switch (cell.FieldName)
             {
-                case "Model.CalibObject.Name":
+                case "Name":
                     if (string.IsNullOrEmpty(cell.Content as string))
                     {
                         // An emptied name is replaced, so a peak never ends up with an empty name

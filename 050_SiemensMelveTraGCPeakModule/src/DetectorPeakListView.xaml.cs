@@ -360,9 +360,9 @@ namespace Siemens.MelveTra.GC.PeakModule
             {
                 switch (dataCell.FieldName)
                 {
-                    // The field names matched here are the binding paths of the cells, not the
-                    // short item property names set in the constructor.
-                    case "Model.CalibObject.Name":
+                    // The field names matched here are the short item property names set in
+                    // the constructor, which the columns carry.
+                    case "Name":
                         // BUG 3887 Compound name must be defined to perform calibration
                         string name = dataCell.Content as string;
                         // An empty compound name is replaced with a default, because calibration
