@@ -2337,8 +2337,7 @@ namespace Siemens.MelveTra.GC.DbAccess
                             dataParam.Value = data;
                             parameters.Add(dataParam);
                             break;
-                        // In the insert, only double uses invariant rounding, so a float value
-                        // takes the ToString() path below.
+                        case "System.Single":
                         case "System.Double":
                             value = MathEx.RoundToInvariantFloatString(attributes[i].Value);
                             if (value == string.Empty)
