@@ -243,17 +243,20 @@ namespace Siemens.Analyzer.GC.HMI
             _appai.Columns.Add(chanformat);
 
 
-            // One sys_ai query per input that has a hardware id. Each hrdwr_id must have a sys_ai
-            // row, or Rows[0] throws IndexOutOfRangeException.
+            // One sys_ai query per input that has a hardware id. An hrdwr_id without a sys_ai
+            // row leaves the three columns null.
             foreach (DataRow appairow in _appai.Rows)
             {
                 if (!appairow.IsNull("hrdwr_id"))
                 {
                     queryText = "select hrdwr_id, datatype, scanrate, chanformat from sys_ai where hrdwr_id = '" + appairow["hrdwr_id"].ToString().Replace("'", "''") + "'";
                     _sys_ai = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(queryText);
-                    appairow["scanrate"] = _sys_ai.Rows[0]["scanrate"];
-                    appairow["datatype"] = _sys_ai.Rows[0]["datatype"];
-                    appairow["chanformat"] = _sys_ai.Rows[0]["chanformat"];
+                    if (_sys_ai.Rows.Count > 0)
+                    {
+                        appairow["scanrate"] = _sys_ai.Rows[0]["scanrate"];
+                        appairow["datatype"] = _sys_ai.Rows[0]["datatype"];
+                        appairow["chanformat"] = _sys_ai.Rows[0]["chanformat"];
+                    }
                 }
             }
             // Only limits of the current application are loaded. GetLimit's Rows.Find needs this

@@ -365,8 +365,11 @@ namespace Siemens.Analyzer.GC.HMI
                 {
                     sqlquery = "select hrdwr_id, datatype, chanformat from sys_ao where hrdwr_id = '" + dr["hrdwr_id"].ToString().Replace("'", "''") + "'";
                     _sys_ao = LocalHMIForm._dbConnection.CreateStaticTable(sqlquery);
-                    dr["datatype"] = _sys_ao.Rows[0]["datatype"];
-                    dr["chanformat"] = _sys_ao.Rows[0]["chanformat"];
+                    if (_sys_ao.Rows.Count > 0)
+                    {
+                        dr["datatype"] = _sys_ao.Rows[0]["datatype"];
+                        dr["chanformat"] = _sys_ao.Rows[0]["chanformat"];
+                    }
                 }
             }
 
@@ -571,10 +574,9 @@ namespace Siemens.Analyzer.GC.HMI
             if (HMIForm.ScreenContextId > 0 && HMIForm.ScreenContextLimit != string.Empty)
             {
                 object[] keyin = new object[2] { HMIForm.CurrentApplicationID, HMIForm.ScreenContextId };
-                // Find matches on (application id, output id). -1 means the output is not in the
-                // view, and the selection is left alone.
-                int index = dvio.Find(keyin);
-                DataRow row = index >= 0 ? dvio[index].Row : null;
+                // Find matches on (application id, output id). null means the output is not in the
+                // table, and the selection is left alone.
+                DataRow row = _appao.Rows.Find(keyin);
 
                 if (row != null)
                 {

@@ -447,7 +447,7 @@ namespace Siemens.Analyzer.GC.HMI
 			if (HMIForm.ScreenContextId > 0 && HMIForm.ScreenContextLimit != string.Empty)//shows context from the limit screen
             {
                 object[] values = new object[] { HMIForm.CurrentApplicationID, HMIForm.ScreenContextId };
-                DataRow row = dvio[dvio.Find(values)].Row;
+                DataRow row = _appdo.Rows.Find(values);
 
                 if (row != null)
                 {
