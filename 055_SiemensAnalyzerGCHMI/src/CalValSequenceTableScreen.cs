@@ -1362,7 +1362,7 @@ namespace Siemens.Analyzer.GC.HMI
                                 break;
                             case CalValState.Fail:
                                 {
-                                    state = HMIForm.HMIText.GetScreenText(ScreenID.CalibrationSequenceScreen, 44);
+                                    state = cvstatus.ToString();
                                 }
                                 break;
                             case CalValState.Stop:
@@ -1415,7 +1415,7 @@ namespace Siemens.Analyzer.GC.HMI
                                 break;
                             case CalValState.Fail:
                                 {
-                                    state = HMIForm.HMIText.GetScreenText(ScreenID.CalibrationSequenceScreen, 43); // validate complete
+                                    state = cvstatus.ToString();
                                 }
                                 break;
                             case CalValState.Stop:
