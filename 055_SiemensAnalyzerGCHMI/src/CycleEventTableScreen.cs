@@ -146,7 +146,7 @@ namespace Siemens.Analyzer.GC.HMI
                 dvcycle = _cycle_event.DefaultView;
                 // Within one application and method, the first two sort keys are constant, so rows
                 // end up in start_time order.
-                dvcycle.RowFilter = "application_id = " + HMIForm.CurrentApplicationID + "and method_id = " + HMIForm.CurrentMethodID;
+                dvcycle.RowFilter = "application_id = " + HMIForm.CurrentApplicationID + " and method_id = " + HMIForm.CurrentMethodID;
                 dvcycle.Sort = "application_id, Method_id, start_time ASC";
             }
         }
