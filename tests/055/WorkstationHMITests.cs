@@ -162,6 +162,35 @@ namespace Tests.WorkstationHMI
             Assert.Equal(96, Convert.ToInt32(system.Rows[0]["device_type"]));
         }
 
+        [Theory]
+        [InlineData(Keys.D1, 2)]
+        [InlineData(Keys.D2, 1)]
+        [InlineData(Keys.D3, 1)]
+        [InlineData(Keys.D4, 3)]
+        public void IOScreenBackFromItsLimitSelectsThePointThatOpenedIt(Keys ioKey, int id)
+        {
+            _form.CurrentUserName = "maintain";
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D8));
+            _form.ScreenContextId = id;
+            _form.ScreenContextLimit = "1";
+            Assert.True(_form.OnKey(ioKey));
+
+            Assert.Equal(id, Convert.ToInt32(_form.TableDataGrid.CurrentDataRow["id"]));
+        }
+
+        [Fact]
+        public void HelpForAnArrowKeyOnTheConfigureMenuShowsTheHelpBox()
+        {
+            _form.CurrentUserName = "configure";
+            Assert.True(_form.OnKey(Keys.F11));
+            _form._helpmode = true;
+            bool shown = false;
+            OnDialog<HMIHelpBox>(d => { shown = true; d.DialogResult = DialogResult.Cancel; });
+            Assert.True(_form.OnKey(Keys.Down));
+            Assert.True(shown);
+        }
+
         [Fact]
         public void ArchiveKeyNamedForTheStoredChromatogramOpensIt()
         {
