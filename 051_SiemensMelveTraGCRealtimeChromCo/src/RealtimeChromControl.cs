@@ -381,7 +381,7 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
                 float step = (MaxRetTime - MinRetTime) / (pointCount - 1);
                 // This is 4·ln 2 as used with a full width: exp(-4·ln2·(t-t0)²/FWHM²) is exactly
                 // 0.5 when |t-t0| = FWHM/2, so PeakFWHM is the true width at half height.
-                float gaussianRate = 1.109205F;
+                float gaussianRate = (float)(4 * Math.Log(2));
 
                 // The list is pre-filled with zeros so peaks can be summed in place. PeakHeight,
                 // PeakFWHM and PeakAsymmetry must be at least as long as PeakRetTime.
@@ -468,7 +468,7 @@ namespace Siemens.MelveTra.GC.RealtimeChromControl
             {
                 return ReferenceEquals(right, null);
             }
-            return left.Equals(right);
+            return left.Equals((object)right);
         }
 
         public static bool operator !=(RealtimeChromSetting left, RealtimeChromSetting right)
