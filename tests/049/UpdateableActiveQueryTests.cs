@@ -55,5 +55,30 @@ namespace Tests.Brimetia
                 adapter.Dispose();
             }
         }
+
+        [Fact]
+        public void ARowEditedAndThenDeletedBeforeTheUpdateIsDeleted()
+        {
+            using (var server = new RtrdbStandIn())
+            using (var editor = new PolyConnection("data service=" + server.DataService))
+            using (var other = new PolyConnection("data service=" + server.DataService))
+            {
+                editor.Open();
+                other.Open();
+                var adapter = new PolyDataAdapter
+                {
+                    QueryMode = PolyQueryMode.Active | PolyQueryMode.Updateable,
+                    SelectCommand = new PolyCommand("select application_id, stream_id, stream_name from stream", editor),
+                };
+                var table = new DataTable("stream");
+                adapter.Fill(table);
+
+                table.Rows[0]["stream_name"] = "Edited";
+                table.Rows[0].Delete();
+                Assert.Equal(1, adapter.Update());
+                Assert.Equal(new[] { "2=Stream 2" }, Streams(other));
+                adapter.Dispose();
+            }
+        }
     }
 }
