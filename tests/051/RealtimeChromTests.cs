@@ -74,5 +74,13 @@ namespace Tests.RealtimeChromControl
                 SynchronizationContext.SetSynchronizationContext(previous);
             }
         }
+
+        [Fact]
+        public void ASettingComparedWithNullIsUnequal()
+        {
+            var setting = new RealtimeChromSetting();
+            Assert.False(setting == null);
+            Assert.True(setting != null);
+        }
     }
 }
