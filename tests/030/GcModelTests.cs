@@ -114,5 +114,33 @@ namespace Tests.GcModel
 
             Assert.Equal(10.0, methane.CalibLevelList.Single().Known);
         }
+
+        [Fact]
+        public void CurveFitWrittenForAVersion3AnalyzerIsReadBackWithItsCoefficients()
+        {
+            CalibObject calib = CalibObject.NewCalibObject();
+            CurveFit fit = calib.Calibration.CurveFit;
+            fit.Type = CurveFitType.Linear;
+            fit.PolynomialFit.GoodnessFit = 0.5;
+            fit.PolynomialFit.CoeffPoints = 2;
+            fit.PolynomialFit.Coeff = new System.Collections.Generic.List<double> { 1.5, 2.0 };
+
+            CalibObject read = CalibObject.GetCalibObject(calib.ToByteArray(3.0f));
+            Assert.Equal(0.5, read.Calibration.CurveFit.PolynomialFit.GoodnessFit);
+            Assert.Equal(new[] { 1.5, 2.0 }, read.Calibration.CurveFit.PolynomialFit.Coeff);
+        }
+
+        [Fact]
+        public void TemperatureAndPressureProgramsOfOneControllerIdAreExportedApart()
+        {
+            Method method = AnalyzerContext.GetMethod(1, 1);
+            method.Cycle.TempPressEventList.Add(TempPressEvent.NewTempPressEvent(1, 1, MethodDataType.Temperature));
+            method.Cycle.TempPressEventList.Add(TempPressEvent.NewTempPressEvent(1, 1, MethodDataType.Pressure));
+            method.SaveXmlFile(File("method.xml"), AnalyzerContext.DefaultDatabaseVesrion);
+
+            XDocument xml = XDocument.Load(File("method.xml"));
+            Assert.Single(xml.Descendants("TemperatureEventList_1").Elements());
+            Assert.Single(xml.Descendants("PressureEventList_1").Elements());
+        }
     }
 }
