@@ -37,7 +37,9 @@ namespace Siemens.MelveTra.GC.SimDisModule
             _lstCompounds.Width = 300;
             _lstCompounds.Height = 240;
             _lstCompounds.Sorted = true;
-            _lstCompounds.Items.AddRange(PhysicalProperty.NameList.Cast<object>().ToArray());
+            // The name list is null when the data file is absent; the list then stays empty.
+            var names = PhysicalProperty.NameList ?? new System.Collections.Generic.List<string>();
+            _lstCompounds.Items.AddRange(names.Cast<object>().ToArray());
             _lstCompounds.SelectedIndexChanged += (sender, args) => UpdateValue();
             _lstCompounds.DoubleClick += (sender, args) => { if (_btnOK.Enabled) _btnOK.PerformClick(); };
             Controls.Add(_lstCompounds);
@@ -65,9 +67,9 @@ namespace Siemens.MelveTra.GC.SimDisModule
 
             // The compound named like the peak (names compared as the table normalizes them).
             string normalized = PhysicalProperty.NormalizeName(_name ?? string.Empty);
-            int index = PhysicalProperty.NameList.FindIndex(n => PhysicalProperty.NormalizeName(n) == normalized);
+            int index = names.FindIndex(n => PhysicalProperty.NormalizeName(n) == normalized);
             if (index >= 0)
-                _lstCompounds.SelectedItem = PhysicalProperty.NameList[index];
+                _lstCompounds.SelectedItem = names[index];
             UpdateValue();
 
             this.StackChildFromTop(10, 10);
