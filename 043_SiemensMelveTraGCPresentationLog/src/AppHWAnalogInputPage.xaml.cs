@@ -84,11 +84,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 }
             }));
 
-            // Bindings are built only if an application is loaded when the page is created;
-            // otherwise the grid stays unbound and application changes are not followed.
+            // Bindings are built even before an application is loaded (the navigation tree
+            // creates its pages early); the grid then stays empty until one is loaded.
             WindowContext WC = WindowContext.Instance;
 
-            if (WC != null && WC.CurrentApplication != null)
+            if (WC != null)
             {
                 initBindings(WC);
                 WC.ApplicationChanged += ctx_ApplicationChanged;

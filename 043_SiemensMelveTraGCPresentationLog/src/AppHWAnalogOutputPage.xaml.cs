@@ -83,10 +83,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
              }));
 
 
-         // The bindings and the application-change handler are set up only if an application is
-         // already loaded when the page is built. Otherwise the grid stays unbound.
+         // The bindings and the application-change handler are set up even before an application
+         // is loaded; the grid then stays empty until one is loaded.
          WindowContext ctx = WindowContext.Instance;
-         if (ctx != null && ctx.CurrentApplication != null)
+         if (ctx != null)
          {
             this.initBindings(ctx);
             ctx.ApplicationChanged += ctx_ApplicationChanged;

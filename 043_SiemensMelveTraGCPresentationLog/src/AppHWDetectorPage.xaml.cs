@@ -149,10 +149,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
 
 
-         // The bindings and the application-change handler are set up only if an application is
-         // already loaded when the page is built.
+         // The bindings and the application-change handler are set up even before an application
+         // is loaded.
          WindowContext ctx = WindowContext.Instance;
-         if (ctx != null && ctx.CurrentApplication != null)
+         if (ctx != null)
          {
             this.initBindings(ctx);
             ctx.ApplicationChanged += ctx_ApplicationChanged;

@@ -71,9 +71,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             ));
 
             var currentCtx = WindowContext.Instance;
-            // With no context or application at construction, nothing is bound or subscribed, and
+            // With no context at construction, nothing is bound or subscribed, and
             // Activate later finds no view.
-            if (currentCtx == null || currentCtx.CurrentApplication == null)
+            if (currentCtx == null)
             {
                 return;
             }

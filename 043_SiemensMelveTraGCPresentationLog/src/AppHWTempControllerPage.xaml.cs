@@ -56,7 +56,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // The command bindings above are added before this early return, so the buttons still
             // work when no application is loaded.
             WindowContext ctx = WindowContext.Instance;
-            if (ctx == null || ctx.CurrentApplication == null)
+            if (ctx == null)
                 return;
 
             initBindings(ctx);

@@ -144,9 +144,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             }));
 
             var ctx = WindowContext.Instance;
-            // The page binds and follows analyzer changes only if an analyzer exists when it is
+            // The page binds and follows analyzer changes even if no analyzer exists when it is
             // built.
-            if ((null != ctx) && (null != ctx.CurrentAnalyzer))
+            if (null != ctx)
             {
                 initBindings(ctx);
                 ctx.AnalyzerChanged += ctx_AnalyzerChanged;

@@ -45,7 +45,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
 
             WindowContext ctx = WindowContext.Instance;
-            if (ctx != null && ctx.CurrentAnalyzer != null)
+            if (ctx != null)
             {
                 initBindings(ctx);
                 ctx.AnalyzerChanged += ctx_AnalyzerChanged;

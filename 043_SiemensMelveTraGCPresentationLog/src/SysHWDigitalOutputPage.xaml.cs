@@ -175,9 +175,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
       WindowContext wembedded_context = WindowContext.Instance;
 
-      // Without an analyzer at construction, neither the bindings nor the AnalyzerChanged
+      // Without a window context at construction, neither the bindings nor the AnalyzerChanged
       // subscription are set up.
-      if (wembedded_context != null && wembedded_context.CurrentAnalyzer != null)
+      if (wembedded_context != null)
       {
         initBindings(wembedded_context);
         wembedded_context.AnalyzerChanged += ctx_AnalyzerChanged;
