@@ -68,6 +68,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             GcApplication app = wc.CurrentApplication;
 
             GcAnalogInput aip = null;
+            if (getToList() == null)
+                return;
 
             // Notifications stay off while several inputs are added, so the grid gets one reset
             // from ResetBindings instead of one event per item.

@@ -61,6 +61,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             GcApplication app = wc.CurrentApplication;
 
             GcDetector detector = null;
+            if (getToList() == null)
+                return;
 
             // Notifications are paused during the batch add, so the grid gets one reset from
             // ResetBindings rather than one event per detector.

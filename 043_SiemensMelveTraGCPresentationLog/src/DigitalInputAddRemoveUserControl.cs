@@ -57,6 +57,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 			var application = windowContext.CurrentApplication;
 
 			GcDigitalInput last = null;
+			if (getToList() == null)
+				return;
 			// List change events are held back during the batch add, so the grid resets once
 			// through ResetBindings instead of once per new element.
 			getToList().RaiseListChangedEvents = false;

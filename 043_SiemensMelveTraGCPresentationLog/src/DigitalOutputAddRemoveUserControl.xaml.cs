@@ -64,6 +64,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 			var application = windowContext.CurrentApplication;
 
 			GcDigitalOutput last = null;
+			if (getToList() == null)
+				return;
 			// Events are held back during the batch add, so the grid resets once through
 			// ResetBindings rather than once per new output.
 			getToList().RaiseListChangedEvents = false;

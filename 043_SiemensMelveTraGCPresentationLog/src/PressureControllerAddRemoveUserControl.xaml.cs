@@ -48,6 +48,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 			var application = windowContext.CurrentApplication;
 
 			GcPressureController last = null;
+			if (getToList() == null)
+				return;
 			// Events are held back during the batch add, so the grid resets once through
 			// ResetBindings.
 			getToList().RaiseListChangedEvents = false;

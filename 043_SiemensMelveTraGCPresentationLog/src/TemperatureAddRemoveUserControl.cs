@@ -70,6 +70,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             GcApplication selectedApplication = context.CurrentApplication;
 
             GcTemperatureController gcTC = null;
+            if (getToList() == null)
+                return;
 
             // Change notifications stay off while several items are added, and a single reset
             // afterwards lets the grid refresh once instead of once per item.
