@@ -83,6 +83,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 CollectionViewSource = null;
                 ShowUniqueFields = false;
             }
+            // Add depends on the current analyzer.
+            if (AddCommand != null)
+                AddCommand.RaiseCanExecuteChanged();
         }
 
         #endregion

@@ -135,6 +135,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // Changing the analyzer rebinds the grid to that analyzer's host settings and rebuilds
             // the analyzer list.
             this.InitDgcv(); // moved it here because it was missing when (1) open host setting form (2) change analyzer via upper options bar 
+            // Add depends on the current analyzer.
+            if (AddCommand != null)
+                AddCommand.RaiseCanExecuteChanged();
         }
 
         protected override void EvaluateSelectionChanged()

@@ -152,6 +152,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
             InitDgcv();
             PrepareItemTypeList();
+            // Add depends on the current analyzer.
+            if (AddCommand != null)
+                AddCommand.RaiseCanExecuteChanged();
         }
 
         /// <summary>

@@ -89,6 +89,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             base.OnAnalyzerChanged();
             InitDgcv();
 
+            // Add depends on the current analyzer.
+            if (AddCommand != null)
+                ((DelegateCommand)AddCommand).RaiseCanExecuteChanged();
         }
 
         public void InitDgcv()

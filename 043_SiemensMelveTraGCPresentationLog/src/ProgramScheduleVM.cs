@@ -72,6 +72,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             {
                 ProgramScheduleList = null;
             }
+            // Add depends on the current analyzer.
+            if (AddCommand != null)
+                AddCommand.RaiseCanExecuteChanged();
         }
 
         public GcProgramScheduleList ProgramScheduleList

@@ -303,6 +303,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
             base.OnApplicationChanged();
             InitDgcv();
+            // Add depends on the current analyzer.
+            if (AddCommand != null)
+                AddCommand.RaiseCanExecuteChanged();
         }
 
         /// <summary>

@@ -82,6 +82,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             base.OnAnalyzerChanged();
             // Rebuilds the view so the grid follows the newly chosen analyzer's peer list.
             InitDgcv();
+            // Add depends on the current analyzer.
+            if (AddCommand != null)
+                AddCommand.RaiseCanExecuteChanged();
         }
 
         protected override void EvaluateSelectionChanged()
