@@ -72,7 +72,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 			{
 				// New sequences are added to the underlying model list, and the view picks them up
 				// from there.
-				GcSequenceList gcSequenceList = ((CollectionView)SequenceList).SourceCollection as GcSequenceList;
+				GcSequenceList gcSequenceList = (application != null) ? ((CollectionView)SequenceList).SourceCollection as GcSequenceList : null;
 				if (gcSequenceList != null)
 				{
 					GcSequence gcSequence = GcSequence.CreateGcSequence(((GcBusinessBase<GcApplication>)application).ParentAnalyzer, application);
@@ -303,7 +303,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 			}, x => true);
 			RenumberSequenceEntriesCommand = new DelegateCommand(delegate
 			{
-				GcSequenceEntryList gcSequenceEntryList = ((CollectionView)SequenceItemsList).SourceCollection as GcSequenceEntryList;
+				CollectionView sequenceItemsList = SequenceItemsList;
+				GcSequenceEntryList gcSequenceEntryList = (sequenceItemsList != null) ? sequenceItemsList.SourceCollection as GcSequenceEntryList : null;
 				if (gcSequenceEntryList != null && gcSequenceEntryList.Count > 0)
 				{
 					// Entries are sorted by their current Index so relative order is kept. For
