@@ -279,8 +279,11 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 }
             }
         }
+        private int trendPreviewVersion;
         void SetNewTrendPreviewData()
         {
+            // Only the latest request may set the preview; an older, slower answer is dropped.
+            var version = ++trendPreviewVersion;
             // A preview only exists for exactly one selected result of a selected cycle and a
             // positive span. Anything else clears it.
             if (SelectedCycle == null || SelectedResults == null || SelectedResults.Count() != 1 ||
@@ -302,6 +305,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             Observable.Start(() => Service<IDataLoggerDataContract>.CallSafe(DLAddress, svc => svc.GetResults(firstResult.SerialNumber, firstResult.ApplicationId, firstResult.StreamId, firstResult.ResultIndex, dtFrom, dtTo, 30000)))
                 .ObserveOnDispatcher()
                 .Subscribe(r => {
+                    if (version != trendPreviewVersion)
+                        return;
                     if (r.Error != null)
                     {
                         TrendPreviewData = null;
