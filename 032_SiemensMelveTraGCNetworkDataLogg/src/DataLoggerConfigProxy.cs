@@ -22,7 +22,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger.ClientProxies
             {
                 // Only the host and port of the configured endpoint are replaced; scheme, path and
                 // binding come from the client configuration.
-                if (IpAddressHelper.IsValidHost(host))
+                if (IpAddressHelper.IsValidHost(host) || Uri.CheckHostName(host) == UriHostNameType.Dns)
                 {
                     EndpointAddressBuilder builder =
                         new EndpointAddressBuilder(this.Endpoint.Address);
