@@ -159,6 +159,19 @@ namespace Tests.DataLogger
         }
 
         [Fact]
+        public void CyclesUpToTheLimitAreTheNewestNewestFirst()
+        {
+            const string sno = "SN-034-LIMIT";
+            DateTime from = DateTime.UtcNow.AddMinutes(-1);
+            Archive archive = Siemens.MelveTra.GC.Network.DataLogger.DataLogger.Instance.ArchiveManager.GetArchive(DateTime.UtcNow);
+            var method = new Method { LogTime = DateTime.UtcNow, SerialNumber = sno, MethodName = "Method 1" };
+            archive.Insert(Enumerable.Range(1, 3).Select(i => (ILogEntity)new Cycle { LogTime = DateTime.UtcNow, CycleRuntime = DateTime.UtcNow, SerialNumber = sno, ApplicationName = "Application 1", MethodName = "Method 1", StreamName = "Stream " + i, Method = method }).ToList());
+
+            var cycles = new DataLoggerService().GetCycles(sno, null, from, DateTime.UtcNow.AddMinutes(1), 2);
+            Assert.Equal(new[] { "Stream 3", "Stream 2" }, cycles.Select(c => c.StreamName));
+        }
+
+        [Fact]
         public void NewAlarmLogRowIsLoggedAsAlarmWithItsHandlerText()
         {
             _logger.WaitForAnalyzer();
