@@ -394,7 +394,7 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if ((bool)row["uselolo"] && !row.IsNull("lolovalue"))
                 {
-                    if (!row.IsNull("loloalarmapp"))
+                    if (!row.IsNull("loloalarmapp") && !row.IsNull("loloalarmref"))
                     {
                         lolo = "if value <" + MathEx.RoundToFloat(row["lolovalue"]).ToString("F3", CultureInfo.InvariantCulture) + " Alarm: " +
                              ((int)row["loloalarmref"]);
@@ -441,7 +441,7 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if ((bool)row["uselo"] && !row.IsNull("lovalue"))
                 {
-                    if (!row.IsNull("loalarmapp"))
+                    if (!row.IsNull("loalarmapp") && !row.IsNull("loalarmref"))
                     {
                         lo = "if value <" + MathEx.RoundToFloat(row["lovalue"]).ToString("F3", CultureInfo.InvariantCulture) + " Alarm: " +
                             ((int)row["loalarmref"]);
