@@ -158,7 +158,7 @@ namespace Siemens.Analyzer.GC.HMI
 						key_array[0] = HMIForm.CurrentApplicationID;
 						key_array[1] = HMIForm.TableDataGrid.CurrentDataRow["tempctlid"];						
 						DataRow rw = _app_tempctl.Rows.Find(key_array);
-						_frmHMI._editBox.SetupTitle(rw["name"].ToString());
+						_frmHMI._editBox.SetupTitle(rw != null ? rw["name"].ToString() : "");
 
 						_frmHMI._editBox.SetupAttributes(HMIForm.HMIText.GetScreenText(_screenID, 13),
 							HMIForm.TableDataGrid.CurrentDataRow["hold_time"], "F1",
@@ -174,7 +174,10 @@ namespace Siemens.Analyzer.GC.HMI
 
 							foreach (DataRow row in _temperature_program.Rows)
 							{
-								if (Int32.Parse(row["method_id"].ToString()) ==
+								if (Int32.Parse(row["application_id"].ToString()) ==
+									Int32.Parse(HMIForm.TableDataGrid.CurrentDataRow[
+									"application_id"].ToString()) &&
+									Int32.Parse(row["method_id"].ToString()) ==
 									Int32.Parse(HMIForm.TableDataGrid.CurrentDataRow[
 									"method_id"].ToString()) &&
 									Int32.Parse(row["tempctlid"].ToString()) ==
@@ -470,7 +473,7 @@ namespace Siemens.Analyzer.GC.HMI
 		{
 			bool y = false;
 
-			if (row != null)
+			if (row != null && !row.IsNull("enable"))
 			{
 				y = (bool)row["enable"];
 			}
