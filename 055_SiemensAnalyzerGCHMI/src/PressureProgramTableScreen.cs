@@ -171,7 +171,7 @@ namespace Siemens.Analyzer.GC.HMI
                     break;
                 // A null enable counts as disabled, so the first press enables the step.
                 case Keys.F3:
-                    if (!this.HMIForm.TableDataGrid.Editing) {
+                    if (!this.HMIForm.TableDataGrid.Editing && this.HMIForm.TableDataGrid.CurrentDataRow != null) {
                         DataRow ClistRow = HMIForm.TableDataGrid.CurrentDataRow;
                         bool enabled = false;
                         if (!ClistRow.IsNull("enable")) {
@@ -184,7 +184,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F4:
-                    if (!this.HMIForm.TableDataGrid.Editing)
+                    if (!this.HMIForm.TableDataGrid.Editing && this.HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         string xx = "(" + this.HMIForm.TableDataGrid.CurrentDataRow["pressctlid"].ToString() + ")";
                         object[] values2find = {this.HMIForm.CurrentApplicationID, (int)this.HMIForm.TableDataGrid.CurrentDataRow["pressctlid"]};
@@ -226,7 +226,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case Keys.F6:
-                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !this.HMIForm.TableDataGrid.Editing)
+                    if (this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && !this.HMIForm.TableDataGrid.Editing && this.HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                        
                         string xx = "(" + this.HMIForm.TableDataGrid.CurrentDataRow["pressctlid"].ToString() + ")";

@@ -133,7 +133,7 @@ namespace Siemens.Analyzer.GC.HMI
 			{
 				#region case keys.f3
 				case Keys.F3:
-					if (!HMIForm.TableDataGrid.Editing)
+					if (!HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.CurrentDataRow != null)
 					{
 						DataRow rw = HMIForm.TableDataGrid.CurrentDataRow;
 						bool enable = false;
@@ -151,7 +151,7 @@ namespace Siemens.Analyzer.GC.HMI
 				#region case Keys.f6
 				case Keys.F6:
 					if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table
-						&& !HMIForm.TableDataGrid.Editing)
+						&& !HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.CurrentDataRow != null)
 					{
 						//get ert of this zone
 						object[] key_array = new object[2];
