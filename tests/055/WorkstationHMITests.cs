@@ -143,6 +143,32 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void PressureStepConfirmedUnchangedKeepsItsSetpointAndOtherApplicationsSteps()
+        {
+            _standIn.Execute("update app_pressctl set unitstype = null");
+            _standIn.Execute("insert into pressure_program (application_id, method_id, pressctlid, step_id, mode, start_time, stop_time, hold_time, enable, setpoint, ramp_rate) values (2, 1, 1, 1, 1, 100.0, 160.0, 60.0, 1, 150.0, 0.0)");
+            _form.CurrentUserName = "maintain";
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D7));
+            Assert.True(_form.OnKey(Keys.D5));
+
+            AnswerEditBox();
+            Assert.True(_form.OnKey(Keys.F6));
+
+            DataTable steps = Query("select setpoint, start_time from pressure_program order by application_id");
+            Assert.Equal(150.0, Convert.ToDouble(steps.Rows[0]["setpoint"]), 1);
+            Assert.Equal(100.0, Convert.ToDouble(steps.Rows[1]["start_time"]), 3);
+        }
+
+        [Fact]
+        public void HelpForANavigationKeyShowsOnTheMonitorMenu()
+        {
+            _form._helpmode = true;
+            OnDialog<HMIHelpBox>(d => d.DialogResult = DialogResult.Cancel);
+            Assert.True(_form.OnKey(Keys.Down));
+        }
+
+        [Fact]
         public void DeviceTypePickedFromItsListIsWrittenToTheAnalyzer()
         {
             _form.Show();   // the pick list takes its value only while it shows
