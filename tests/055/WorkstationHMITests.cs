@@ -161,6 +161,28 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void LimitPickedForAResultByAMaintenanceUserIsSaved()
+        {
+            _form.Show();   // the pick list takes its value only while it shows
+            _form.CurrentUserName = "maintain";
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D7));
+            Assert.True(_form.OnKey(Keys.D2));
+            Assert.True(_form.OnKey(Keys.F4));
+            Assert.True(_form.OnKey(Keys.F7));
+            for (int i = 0; i < 11; i++)
+                _form.OnKey(Keys.Down);
+
+            // The detail view leaves out the index column: the limit is its 12th row.
+            Assert.True(_form.OnKey(Keys.F8));
+            _form.OnKey(Keys.F2);   // the list opens with no choice; the first is limit 1
+            _form.OnKey(Keys.F4);
+
+            DataTable result = Query("select limitref from result where application_id = 1 and stream_id = 1 and result_index = 1");
+            Assert.Equal(1, Convert.ToInt32(result.Rows[0]["limitref"]));
+        }
+
+        [Fact]
         public void HelpForANavigationKeyShowsOnTheMonitorMenu()
         {
             _form._helpmode = true;
