@@ -863,7 +863,7 @@ namespace Siemens.Analyzer.Formula
 			_lblstatus.Text = "Select Application/Stream. Enter/Edit Formulas. Press Test Formulas. ";
 			_dvResultsUI = new DataView(_tblResults);
 			_dvResultsUI.Sort = "application_id,stream_id,result_index";
-			_dvResultsUI.RowFilter = "application_id= " + _currentApplication + "and stream_id=" + _currentStream;
+			_dvResultsUI.RowFilter = "application_id= " + _currentApplication + " and stream_id=" + _currentStream;
 			_dgResults.DataSource = _dvResultsUI;
 
 			_dgResults.Columns[0].Visible = false;

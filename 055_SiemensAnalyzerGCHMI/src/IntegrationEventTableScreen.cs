@@ -56,7 +56,7 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 dvIntegrationEvent = _integration_event.DefaultView;
                 dvIntegrationEvent = _integration_event.DefaultView;
-                dvIntegrationEvent.RowFilter = "application_id = " + HMIForm.CurrentApplicationID + "and method_id = " + HMIForm.CurrentMethodID;
+                dvIntegrationEvent.RowFilter = "application_id = " + HMIForm.CurrentApplicationID + " and method_id = " + HMIForm.CurrentMethodID;
                 dvIntegrationEvent.Sort = "channel ASC";
             }
         }

@@ -203,7 +203,7 @@ namespace Siemens.Analyzer.GC.HMI
 					{
 						// This sets the run-now flag for the current application and stream. It is
 						// ignored while a cell is being edited.
-						sql = "update stream_method set trtnow = true where application_id = " + HMIForm.CurrentApplicationID + "and stream_id =" + HMIForm.CurrentStreamID; 
+						sql = "update stream_method set trtnow = true where application_id = " + HMIForm.CurrentApplicationID + " and stream_id =" + HMIForm.CurrentStreamID; 
 						HMIForm.ExecuteSQL(sql);
 						UpdateFunctionKeys();
 						handled = true;
@@ -289,7 +289,7 @@ namespace Siemens.Analyzer.GC.HMI
 					{
 						// When no edit is in progress, F4 sets the log-now flag for the current
 						// application and stream instead of saving.
-						sql = "update stream_method set lognow = true where application_id = " + HMIForm.CurrentApplicationID + "and stream_id =" + HMIForm.CurrentStreamID; 
+						sql = "update stream_method set lognow = true where application_id = " + HMIForm.CurrentApplicationID + " and stream_id =" + HMIForm.CurrentStreamID; 
 						HMIForm.ExecuteSQL(sql);
 						handled = true;
 					}
