@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Csla;
 using Siemens.MelveTra.GC.GcModel.ObjectBase;
+using Siemens.MelveTra.GC.CommonUtilities;
 using System.IO;
 using System.Xml.Linq;
 
@@ -102,23 +103,11 @@ namespace Siemens.MelveTra.GC.GcModel
                     bw.Write(DetectorId);
 
                     // List of item list count
-                    bw.Flush();
-                    long countPos = ms.Position;
-                    bw.Write(UnsmoothItemList.Count);
-                    bw.Flush();
-                    long itemsPos = ms.Position;
+                    bw.Write(MathEx.FloatCompare(dbVersion, 4.2f) >= 0 ? UnsmoothItemList.Count : 0);
 
                     foreach (var item in UnsmoothItemList)
                     {
                         item.WriteBinary(bw, dbVersion);
-                    }
-                    bw.Flush();
-                    if (ms.Position == itemsPos && UnsmoothItemList.Count > 0)
-                    {
-                        ms.Position = countPos;
-                        bw.Write(0);
-                        bw.Flush();
-                        ms.Position = ms.Length;
                     }
                 }
                 bin = ms.ToArray();
