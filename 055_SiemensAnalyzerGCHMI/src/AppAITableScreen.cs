@@ -305,11 +305,9 @@ namespace Siemens.Analyzer.GC.HMI
             // with that id is reselected. The contexts are then cleared so this happens once.
             if (HMIForm.ScreenContextId > 0 && HMIForm.ScreenContextLimit != string.Empty)
             {
-                // Key order must be (application_id, id) to match the view's lookup.
+                // Key order must be (application_id, id), the table's primary key.
                 object[] keys = new object[] { HMIForm.CurrentApplicationID, HMIForm.ScreenContextId };
-                DataView dvfind = new DataView(_appai, null, "application_id, id", DataViewRowState.CurrentRows);
-                int index = dvfind.Find(keys);
-                DataRow row = index >= 0 ? dvfind[index].Row : null;
+                DataRow row = _appai.Rows.Find(keys);
                 if (row != null)
                 {
                     HMIForm.TableDataGrid.SetCurrentDataRow(row, true);
