@@ -34,7 +34,7 @@ namespace Siemens.Analyzer.GC.HMI
 				_system_info.ColumnChanged += new DataColumnChangeEventHandler(OnSystemColumnChanged);
 			if (_dvi_syscon_info != null)
 				_dvi_syscon_info.ColumnChanged += new DataColumnChangeEventHandler(OnSystemColumnChanged);
-			_dm_parameter.ColumnChanged -= new DataColumnChangeEventHandler(OnDMParamColumnChanged);
+			_dm_parameter.ColumnChanged += new DataColumnChangeEventHandler(OnDMParamColumnChanged);
 
 			SetupTableDataGrid();
 			// call update will force the button change
@@ -90,8 +90,8 @@ namespace Siemens.Analyzer.GC.HMI
 
 		/// <summary>
 		/// The handler is also attached to _system_control itself, so the write below raises
-		/// ColumnChanged again and re-enters it. The != test compares object references, not
-		/// values, so a boxed number or a new string counts as different even when equal.
+		/// ColumnChanged again and re-enters it. The test compares the string forms of the values,
+		/// so a value already equal to the proposed one is not written again.
 		/// </summary>
 		public void OnSystemColumnChanged(object sender, DataColumnChangeEventArgs e)
 			{
@@ -127,7 +127,7 @@ namespace Siemens.Analyzer.GC.HMI
 					// Only non-null proposed values are copied, always as their string form, into
 					// every row of _system_control, because the grid is bound to that table and
 					// shows these columns from there.
-					if (row[e.Column.ColumnName] != e.ProposedValue && e.ProposedValue != null)
+					if (e.ProposedValue != null && row[e.Column.ColumnName].ToString() != e.ProposedValue.ToString())
 						{
 						row[e.Column.ColumnName] = e.ProposedValue.ToString();
 						}
@@ -234,12 +234,12 @@ namespace Siemens.Analyzer.GC.HMI
 							if (HMIForm.TableDataGrid.CurrentDetailRowIndex == 4)
 								{
 								HMIForm.AcceptEdit();
-								string valueTSDhcp = row["ip_usedhcp"].ToString();
+								string valueTSDhcp = row["timeserver_usedhcp"].ToString();
 								if (_system_info != null)
 									{
 									if (_system_info != null)
 										{
-										_system_info.Rows[0]["ip_usedhcp"] = valueTSDhcp;
+										_system_info.Rows[0]["timeserver_usedhcp"] = valueTSDhcp;
 										}
 									}
 								SetupTableDataGrid();
