@@ -176,7 +176,8 @@ namespace Siemens.Analyzer.GC.HMI
             switch (key)
             {
                 case Keys.F3:
-                    if (this.HMIForm.TableDataGrid.Editing == false)
+                    if (this.HMIForm.TableDataGrid.Editing == false && this.HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table
+                         && this.HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         // The toggle is based on runread, the state read back, not on enable. A
                         // null runread counts as not running, so F3 then requests a start.
@@ -223,8 +224,8 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
             }
-            // Keys not handled here, and F3 while a cell is being edited, fall through to the base
-            // screen.
+            // Keys not handled here, and F3 while a cell is being edited, outside list view or
+            // without a current row, fall through to the base screen.
             if (keyIsProcessed == false)
                 keyIsProcessed = base.ProcessKey(key);
 
@@ -494,6 +495,8 @@ namespace Siemens.Analyzer.GC.HMI
         private string GetMaxdev(int rowIndex, int colIndex)
         {
             string stateString = "";
+            if (this._app_tempctl == null || rowIndex < 0 || this._app_tempctl.DefaultView.Count <= rowIndex)
+                return stateString;
             DataRow row = this._app_tempctl.DefaultView[rowIndex].Row;
             DataRow[] aiDEVEnableRow = row.GetParentRows("DevAIRelation");
             if (aiDEVEnableRow.Length > 0 && row.IsNull(HMIConst.DEVAIREF) == false)
