@@ -374,11 +374,11 @@ namespace Siemens.Analyzer.GC.HMI
 			{
 				HMIForm.ChangeUIState(UIState.ConfigureMenu);
 			}
-			else if ( HMIForm.ScreenContext == "CalibrationSequences" )
+			else if ( HMIForm.ScreenContext == "CalibrationSequences" || HMIForm.ScreenContext == "CalibrationSequence" )
 			{
 				HMIForm.ChangeUIState(UIState.CalibrationSequences );
 			}
-			else if ( HMIForm.ScreenContext == "ValidationSequences" )
+			else if ( HMIForm.ScreenContext == "ValidationSequences" || HMIForm.ScreenContext == "ValidationSequence" )
 			{
 				HMIForm.ChangeUIState(UIState.ValidationSequences );
 			}
