@@ -171,8 +171,10 @@ namespace Siemens.Analyzer.GC.HMI {
 					break;
 
 				case Keys.F3:
-					// While editing, F3 is not handled here and goes on to base.ProcessKey.
-					if (! HMIForm.TableDataGrid.Editing) {
+					// While editing, outside table view or without a current row, F3 is not handled
+					// here and goes on to base.ProcessKey.
+					if (! HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table
+						&& HMIForm.TableDataGrid.CurrentDataRow != null) {
 						DataRow currentRow = HMIForm.TableDataGrid.CurrentDataRow;
 						bool enableValue = false;
 						if (! currentRow.IsNull ("pwmenread")) {
@@ -197,7 +199,7 @@ namespace Siemens.Analyzer.GC.HMI {
 						DataRow currentRow = HMIForm.TableDataGrid.CurrentDataRow;
 						// Without a setpoint output the edit box is not opened, but the key still
 						// counts as handled in table view.
-						if (! currentRow.IsNull ("setaoref")) {
+						if (currentRow != null && ! currentRow.IsNull ("setaoref")) {
 							_frmHMI._editBox.SetupTitle (currentRow["name"].ToString ());
 							// Starts from the current setwrite value, shown with one decimal.
 							_frmHMI._editBox.SetupAttributes (HMIForm.HMIText.GetScreenText (_screenID, 15), currentRow["setwrite"], "F1");

@@ -207,7 +207,7 @@ namespace Siemens.Analyzer.GC.HMI
                         // The setpoint can only be edited when a setpoint output is assigned. In
                         // list view F6 counts as handled even when nothing is edited, so the base
                         // screen never sees it there.
-                        if (dataRow.IsNull(HMIConst.SETAOREF) == false)
+                        if (dataRow != null && dataRow.IsNull(HMIConst.SETAOREF) == false)
                         {
                             _frmHMI._editBox.SetupTitle(dataRow[HMIConst.NAME].ToString());
                             _frmHMI._editBox.SetupAttributes(HMIForm.HMIText.GetScreenText(_screenID, 15), dataRow[HMIConst.SETWRITE],
