@@ -256,8 +256,8 @@ INSERT INTO system_control (id, version, revision, name, serial_number, boot_dat
 VALUES (1, '5.200', '1', 'Analyzer 1', 'SN-000001', '2024-01-01 08:00:00.000', '2024-01-01 08:00:00.000', 1,
     1, 1, 0, 0, 0, 1, 1, 16, 0, 'OK');
 INSERT INTO system_info (id, os_version, hostname, ip_address, ip_address_mask, ip_address_gateway, ethernet_address,
-    flash_status, local_change)
-VALUES (1, '5.2', 'analyzer1', '127.0.0.1', '255.0.0.0', '127.0.0.1', '00-00-00-00-00-01', 0, 0);
+    ip_usedhcp, timeserver_usedhcp, flash_status, local_change)
+VALUES (1, '5.2', 'analyzer1', '127.0.0.1', '255.0.0.0', '127.0.0.1', '00-00-00-00-00-01', 1, 1, 0, 0);
 INSERT INTO users (name, password, activities, level, default_user) VALUES
     ('PUBLIC', '', '', 0, 'operate'),
     ('operate', 'operate', '', 1, NULL),

@@ -239,6 +239,43 @@ namespace Tests.WorkstationHMI
             Assert.True(shown);
         }
 
+        [Theory]
+        [InlineData(Keys.D5, "app_tempctl")]
+        [InlineData(Keys.D6, "app_pressctl")]
+        public void ControllerKeysWithNoControllerInTheCurrentApplicationLeaveTheScreen(Keys screenKey, string table)
+        {
+            _standIn.Execute("update " + table + " set application_id = 2");
+            _form.CurrentUserName = "maintain";
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D8));
+            Assert.True(_form.OnKey(screenKey));
+            Assert.Equal(0, _form.TableDataGrid.DataTable.DefaultView.Count);
+
+            _form.OnKey(Keys.F3);
+            _form.OnKey(Keys.F6);
+            Assert.Null(_form.TableDataGrid.CurrentDataRow);
+        }
+
+        [Fact]
+        public void TimeserverDhcpEditedOnItsLineIsStoredAndTheAddressDhcpKept()
+        {
+            _form.CurrentUserName = "configure";
+            Assert.True(_form.OnKey(Keys.F11));
+            Assert.True(_form.OnKey(Keys.D1));
+            Assert.True(_form.OnKey(Keys.F5));
+            for (int i = 0; i < 4; i++)
+                _form.OnKey(Keys.Down);
+
+            // A double click on the line edits it in the box; Return then stores the edit.
+            AnswerEditBox("0");
+            Assert.True(_form.TableDataGrid.Edit(_form.TableDataGrid.CurrentTableRowIndex, 4));
+            Assert.True(_form.OnKey(Keys.Return));
+
+            DataRow info = _form.HMITables.system_info.Rows[0];
+            Assert.Equal(1, Convert.ToInt32(info["ip_usedhcp"]));
+            Assert.Equal(0, Convert.ToInt32(info["timeserver_usedhcp"]));
+        }
+
         [Fact]
         public void ArchiveKeyNamedForTheStoredChromatogramOpensIt()
         {
