@@ -253,7 +253,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 					// The event a timeline was built from is read back from the Tag of the tile's
 					// first series. A tile with no series, or with no Tag on its first series,
 					// keeps its old data and only gets the new axis limits.
-					var cgl = chart.DataCollection.FirstOrDefault() as DataSeries;
+					var cgl = chart.DataCollection.FirstOrDefault();
 					if(cgl != null && cgl.Tag != null)
 					{
 						// The exact runtime type is compared rather than tested with "is", so a

@@ -146,7 +146,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 {
                     // Tick markers are matched by event reference, not by Id. Only the exact event
                     // instance that was deleted loses its marker.
-                    var ctm = _tempEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == (TempPressEvent)e.EventInfo);
+                    var ctm = _tempEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == e.EventInfo);
                     if (ctm != null)
                     {
                         _tempEventTickMarkerList.Remove(ctm);
@@ -182,7 +182,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 }
                 else
                 {
-					var ctm = _pressEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == (TempPressEvent)e.EventInfo);
+					var ctm = _pressEventTickMarkerList.FirstOrDefault(p => p.CycleEvent == e.EventInfo);
                     if (ctm != null)
                     {
                         _pressEventTickMarkerList.Remove(ctm);

@@ -87,7 +87,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
                 // by the selected train, is simply not scrolled to or highlighted.
                 if (cycleEventTimeline != null)
                 {
-                    Chart c = cycleEventTimeline.DataSeries.Parent as Chart;
+                    Chart c = cycleEventTimeline.DataSeries.Parent;
                     this.CycleGraph.TimelineTileView.Grid.ScrollControlIntoView(c);
                 }
                 if (txtAnn != null)

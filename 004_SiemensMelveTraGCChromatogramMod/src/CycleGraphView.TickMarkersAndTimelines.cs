@@ -56,7 +56,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 // orphaned labels on the chart.
                 chart.PointAnnotationList.Remove(marker.TickMarker);
 
-                foreach (AnnotationBase an in ((AnnotationBase)marker.TickMarker).GroupedAnnotationList)
+                foreach (AnnotationBase an in marker.TickMarker.GroupedAnnotationList)
                 {
                     // An exact type match is used here, so subclasses of TextAnnotation are not
                     // removed by this loop.
