@@ -266,8 +266,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule {
             // duplicate its markers.
             while (_tempEventTickMarkerList.Any(p => p.CycleEvent.Id == controller.Id))
             {
-                var tickMarkers = _tempEventTickMarkerList;
-                CycleEventTickMarker<TempPressEvent> tickMarker = tickMarkers.FirstOrDefault(p => p.CycleEvent.Id == controller.Id);
+                CycleEventTickMarker<TempPressEvent> tickMarker = _tempEventTickMarkerList.FirstOrDefault(p => p.CycleEvent.Id == controller.Id);
                 _tempEventTickMarkerList.Remove(tickMarker);
                 chart.PointAnnotationList.Remove(tickMarker.TickMarker);
                 foreach (AnnotationBase subAnnotation in tickMarker.TickMarker.GroupedAnnotationList)
