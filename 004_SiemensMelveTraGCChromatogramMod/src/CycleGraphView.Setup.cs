@@ -231,57 +231,57 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 				// the exact start or stop time are not drawn on the chart edge. Example: start 0
 				// and stop 200 give a padding of 10 and limits of [-10, 210]. When the stop time
 				// is before the start time the padding is negative and the range shrinks inward.
-				var pm = 0.05 * (_model.CycleStopTime - _model.CycleStartTime);
-				var max = new[] {(float)(_model.CycleStartTime - pm), (float)(_model.CycleStopTime + pm)};
+				var padding = 0.05 * (_model.CycleStopTime - _model.CycleStartTime);
+				var limits = new[] {(float)(_model.CycleStartTime - padding), (float)(_model.CycleStopTime + padding)};
 				Chart chart = CycleGraph.TickMarkChart;
 				// DoubleCompare is used instead of == so that rounding noise in the recomputed
 				// limits does not trigger a full rebuild of every timeline when the range has not
 				// really changed.
-				if (MathEx.DoubleCompare(max[0], chart.XAxisLimits[0]) == 0 &&
-				    MathEx.DoubleCompare(max[1], chart.XAxisLimits[1]) == 0)
+				if (MathEx.DoubleCompare(limits[0], chart.XAxisLimits[0]) == 0 &&
+				    MathEx.DoubleCompare(limits[1], chart.XAxisLimits[1]) == 0)
 				{
 				    return;
 				}
 				// The tick mark chart and every timeline tile get the same limits array, so their
 				// time axes stay aligned.
-				chart.XAxisLimits = max;
+				chart.XAxisLimits = limits;
 				foreach (var o in CycleGraph.TimelineTileView.TileControls)
 				{
 					chart = o as Chart;
-					chart.XAxisLimits = max;
+					chart.XAxisLimits = limits;
 
 					// The event a timeline was built from is read back from the Tag of the tile's
 					// first series. A tile with no series, or with no Tag on its first series,
 					// keeps its old data and only gets the new axis limits.
-					var cgl = chart.DataCollection.FirstOrDefault();
-					if(cgl != null && cgl.Tag != null)
+					var firstSeries = chart.DataCollection.FirstOrDefault();
+					if(firstSeries != null && firstSeries.Tag != null)
 					{
 						// The exact runtime type is compared rather than tested with "is", so a
 						// Tag whose type derives from one of these event types matches no branch
 						// and is left as it is.
-						Type type = cgl.Tag.GetType();
+						Type type = firstSeries.Tag.GetType();
 						if (typeof (DetectorEvent) == type)
 						{
 							// The series are cleared before the timeline is added again, so the
 							// tile is not left holding the old series next to the new one, which
 							// was computed for the previous range.
 							chart.DataCollection.Clear();
-							AddDetectorEventTimeline(cgl.Tag as DetectorEvent, chart);
+							AddDetectorEventTimeline(firstSeries.Tag as DetectorEvent, chart);
 						}
 						else if (typeof(TempPressEvent) == type)
 						{
 							chart.DataCollection.Clear();
-							AddTempPressEventTimeline(cgl.Tag as TempPressEvent, chart);
+							AddTempPressEventTimeline(firstSeries.Tag as TempPressEvent, chart);
 						}
 						else if (typeof(DoEvent) == type)
 						{
 							chart.DataCollection.Clear();
-							AddDoEventTimeline(cgl.Tag as DoEvent, chart);
+							AddDoEventTimeline(firstSeries.Tag as DoEvent, chart);
 						}
 						else if (typeof(ProgramEvent) == type)
 						{
 							chart.DataCollection.Clear();
-							AddProgramEventTimeline(cgl.Tag as ProgramEvent, chart);
+							AddProgramEventTimeline(firstSeries.Tag as ProgramEvent, chart);
 						}
 					}
 				}

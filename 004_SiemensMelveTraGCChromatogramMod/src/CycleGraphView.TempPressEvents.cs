@@ -24,7 +24,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
         /// </summary>
         private void OnTempPressEvent(Common.EventParameters<TempPressEvent> e)
         {
-            var g = CycleGraph.TickMarkChart;
+            var tickMarkChart = CycleGraph.TickMarkChart;
 
             if (e.EventName == Common.EventNames.CycleEventAdded)
             {
@@ -38,18 +38,18 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     var ctrl = app.TemperatureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                     if (ctrl != null)
                         name = ctrl.Name;
-					AddTempEventTickMarker(g, e.EventInfo, name);
+					AddTempEventTickMarker(tickMarkChart, e.EventInfo, name);
                 }
                 else
                 {
                     var ctrl = app.PressureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                     if (ctrl != null)
                         name = ctrl.Name;
-					AddPressEventTickMarker(g, e.EventInfo, name);
+					AddPressEventTickMarker(tickMarkChart, e.EventInfo, name);
                 }
 
                 // Repaint once after the marker is added, before the timelines are touched.
-                g.Invalidate();
+                tickMarkChart.Invalidate();
 
                 if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                 {
@@ -66,11 +66,11 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                         // An existing timeline is rebuilt in place. The old series is detached
                         // from its group, and the same group is reused so the event keeps its tile
                         // position.
-                        var tdg = cet.DataSeries.Parent;
-                        tdg.DataCollection.Remove(cet.DataSeries);
+                        var timelineChart = cet.DataSeries.Parent;
+                        timelineChart.DataCollection.Remove(cet.DataSeries);
 
                         _tempEventTimelineList.Remove(cet);
-                        AddTempPressEventTimeline(e.EventInfo, tdg);
+                        AddTempPressEventTimeline(e.EventInfo, timelineChart);
                     }
                 }
                 else
@@ -83,11 +83,11 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     }
                     else
                     {
-                        var tdg = cet.DataSeries.Parent;
-                        tdg.DataCollection.Remove(cet.DataSeries);
+                        var timelineChart = cet.DataSeries.Parent;
+                        timelineChart.DataCollection.Remove(cet.DataSeries);
 
                         _pressEventTimelineList.Remove(cet);
-                        AddTempPressEventTimeline(e.EventInfo, tdg);
+                        AddTempPressEventTimeline(e.EventInfo, timelineChart);
                     }
                 }
             }
@@ -100,15 +100,15 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     var ctrl = app.TemperatureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
 					// A change can move or retime any event of the controller, so that
 					// controller's whole marker set is rebuilt rather than a single marker.
-					AddTempEventTickMarkers(g, ctrl);
+					AddTempEventTickMarkers(tickMarkChart, ctrl);
                 }
                 else
                 {
                     var ctrl = app.PressureControllerList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
-					AddPressEventTickMarkers(g, ctrl);
+					AddPressEventTickMarkers(tickMarkChart, ctrl);
                 }
 
-                g.Invalidate();
+                tickMarkChart.Invalidate();
 
                 CycleEventTimeline cet = null;
                 if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
@@ -118,8 +118,8 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
                 if (cet != null)
                 {
-                    var tdg = cet.DataSeries.Parent;
-                    tdg.DataCollection.Remove(cet.DataSeries);
+                    var timelineChart = cet.DataSeries.Parent;
+                    timelineChart.DataCollection.Remove(cet.DataSeries);
 
                     if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
                     {
@@ -135,9 +135,9 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 					var newObj = _model.TempPressEventList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
 
 					if (newObj == null)
-                        CycleGraph.TimelineTileView.Remove(tdg, true);
+                        CycleGraph.TimelineTileView.Remove(timelineChart, true);
                     else
-                        AddTempPressEventTimeline(newObj, tdg);
+                        AddTempPressEventTimeline(newObj, timelineChart);
                 }
             }
             else if (e.EventName == Common.EventNames.CycleEventDeleted)
@@ -152,16 +152,16 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                         _tempEventTickMarkerList.Remove(ctm);
                         // The marker and its grouped annotations are both removed, so no label is
                         // left behind without its marker.
-                        g.PointAnnotationList.Remove(ctm.TickMarker);
-                        g.RemoveGroupedAnnotations(ctm.TickMarker);
-                        g.Invalidate();
+                        tickMarkChart.PointAnnotationList.Remove(ctm.TickMarker);
+                        tickMarkChart.RemoveGroupedAnnotations(ctm.TickMarker);
+                        tickMarkChart.Invalidate();
                     }
 
                     var cet = _tempEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                     if (cet != null)
                     {
-                        var tdg = cet.DataSeries.Parent;
-                        tdg.DataCollection.Remove(cet.DataSeries);
+                        var timelineChart = cet.DataSeries.Parent;
+                        timelineChart.DataCollection.Remove(cet.DataSeries);
 
                         _tempEventTimelineList.Remove(cet);
 
@@ -172,11 +172,11 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
 						if (newObj == null)
                         {
-                            CycleGraph.TimelineTileView.Remove(tdg, true);
+                            CycleGraph.TimelineTileView.Remove(timelineChart, true);
                         }
                         else
                         {
-                            AddTempPressEventTimeline(newObj, tdg);
+                            AddTempPressEventTimeline(newObj, timelineChart);
                         }
                     }
                 }
@@ -186,16 +186,16 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                     if (ctm != null)
                     {
                         _pressEventTickMarkerList.Remove(ctm);
-                        g.PointAnnotationList.Remove(ctm.TickMarker);
-                        g.RemoveGroupedAnnotations(ctm.TickMarker);
-                        g.Invalidate();
+                        tickMarkChart.PointAnnotationList.Remove(ctm.TickMarker);
+                        tickMarkChart.RemoveGroupedAnnotations(ctm.TickMarker);
+                        tickMarkChart.Invalidate();
                     }
 
                     var cet = _pressEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                     if (cet != null)
                     {
-                        var tdg = cet.DataSeries.Parent;
-                        tdg.DataCollection.Remove(cet.DataSeries);
+                        var timelineChart = cet.DataSeries.Parent;
+                        timelineChart.DataCollection.Remove(cet.DataSeries);
 
                         _pressEventTimelineList.Remove(cet);
 
@@ -203,11 +203,11 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
 
 						if (newObj == null)
                         {
-                            CycleGraph.TimelineTileView.Remove(tdg, true);
+                            CycleGraph.TimelineTileView.Remove(timelineChart, true);
                         }
                         else
                         {
-                            AddTempPressEventTimeline(newObj, tdg);
+                            AddTempPressEventTimeline(newObj, timelineChart);
                         }
                     }
                 }
@@ -234,7 +234,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 // show the current event.
                 var anl = ctm.TickMarker.GroupedAnnotationList.FirstOrDefault(p => p.GetType() == typeof(TextAnnotation)) as TextAnnotation;
                 anl.FontWeight = Win32.FontWeight.FW_BOLD;
-                g.Invalidate();
+                tickMarkChart.Invalidate();
 
                 CycleEventTimeline cet = null;
                 if (e.EventInfo.EventType == Common.MethodDataType.Temperature)
@@ -242,10 +242,10 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 else
                     cet = _pressEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
 
-                var tdg = cet.DataSeries.Parent;
+                var timelineChart = cet.DataSeries.Parent;
                 // The timeline group holding the current event is scrolled into view in the tile
                 // grid.
-                CycleGraph.TimelineTileView.Grid.ScrollControlIntoView(tdg);
+                CycleGraph.TimelineTileView.Grid.ScrollControlIntoView(timelineChart);
 
                 _changingCurrentCycleEvent = false;
             }
