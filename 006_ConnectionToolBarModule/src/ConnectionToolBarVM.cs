@@ -244,8 +244,7 @@ namespace ConnectionToolBarModule
 
             if (newCon != null)
             {
-                var z = ApplicationContext.Instance;
-                GcAnalyzerInfoList collection = z.AnalyzerInfoList;
+                GcAnalyzerInfoList collection = ApplicationContext.Instance.AnalyzerInfoList;
                 // Addresses are compared as strings, so both sides must use the same textual form.
                 var analyzerInfo = collection.FirstOrDefault(p => p.Address.ToString() == newCon.IpAddress);
 
