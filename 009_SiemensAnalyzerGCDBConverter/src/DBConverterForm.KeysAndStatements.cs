@@ -161,7 +161,7 @@ namespace Siemens.Analyzer.GC.DBConverter
 							object[] primaryKeyValues = new object[primaryKeyList.Count];
 							List<PolyParameter> parameterList = new List<PolyParameter>();
 
-							DataTable targetDataTable = ((Connection)_targetdbConnection).CreateStaticTable(selStmt);
+							DataTable targetDataTable = _targetdbConnection.CreateStaticTable(selStmt);
 
                             if (cbxSysIONoLoad.Checked)
                             {
@@ -181,7 +181,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                                 {
                                     string hrdwr_id = valueArray[attributeArray.IndexOf("hrdwr_id")];
                                     string Sel = "select hrdwr_id from sys_hardware where hrdwr_id = '" + hrdwr_id.Replace("'", "") + "'";
-                                    DataTable dtHdw = ((Connection)_targetdbConnection).CreateStaticTable(Sel);
+                                    DataTable dtHdw = _targetdbConnection.CreateStaticTable(Sel);
                                     if (dtHdw.Rows.Count == 0)
                                     {
                                         AppendLogText("...Skipping " + line + " " + hrdwr_id + " Missing sys_hardware");
@@ -194,7 +194,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                                 {
                                     string hrdwr_id = valueArray[attributeArray.IndexOf("hrdwr_id")];
                                     string Sel = "select hrdwr_id from sys_io where hrdwr_id = '" + hrdwr_id.Replace("'", "") + "'";
-                                    DataTable dtHdw = ((Connection)_targetdbConnection).CreateStaticTable(Sel);
+                                    DataTable dtHdw = _targetdbConnection.CreateStaticTable(Sel);
                                     if (dtHdw.Rows.Count == 0)
                                     {
                                         AppendLogText("...Skipping " + line + " " + hrdwr_id + " Missing sys_io");
