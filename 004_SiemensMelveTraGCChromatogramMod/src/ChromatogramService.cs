@@ -1335,7 +1335,7 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
             {
                 // 1083 is the parameter ID read as the current response factor. When it is absent,
                 // 0 is shown.
-                ParamResult paramResult = chromPeak.ParamResultArray.FirstOrDefault(p => (int)p.ParamID == 1083);
+                ParamResult paramResult = chromPeak.ParamResultArray.FirstOrDefault(p => p.ParamID == ParamResultID.eCurrentRF);
                 double rf = (paramResult == null ? 0.0 : paramResult.ResultDouble);
                 sb.Append(string.Format(string.Concat(@"{0:F", settings.CurrentRfDecimals.ToString(), @"}"), rf));
                 sb.Append(" ");
