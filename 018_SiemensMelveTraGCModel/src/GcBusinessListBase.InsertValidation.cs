@@ -12,7 +12,7 @@ namespace Siemens.MelveTra.GC.Model
 {
     public abstract partial class GcBusinessListBase<T, C>
     {
-        // Bug#2299 Ring Buffer List Insert fix. Validation utility method for list Insert In list borders.
+        // Validation utility method for list Insert In list borders.
         protected void ValidateInsertYIndexes(int index)
         {
             // Index equal to Count is allowed so that an insert can go at the end, but values
