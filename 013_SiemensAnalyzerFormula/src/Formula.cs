@@ -977,7 +977,7 @@ namespace Siemens.Analyzer.Formula
 			BindingSource bs  = new BindingSource();
 			int appid = 0;
 			int strid = 0;
-			string ftable = (string)_cboFunctions.SelectedItem.ToString();
+			string ftable = _cboFunctions.SelectedItem.ToString();
 			DataColumn tempcol = null;
 			DataTable tmpTbl = null;
 
@@ -1452,10 +1452,10 @@ namespace Siemens.Analyzer.Formula
 			_lbxfunctionTable.DataSource = null;
 			_lbxfunctionTable.Items.Clear();
 			DataTable tmpTbl = new DataTable();
-			string fatt = (string)_cbo_FunctionTableAttributes.SelectedItem.ToString();
+			string fatt = _cbo_FunctionTableAttributes.SelectedItem.ToString();
 			int appid = 0;
 			int strid = 0;
-			string ftable = (string)_cboFunctions.SelectedItem.ToString();
+			string ftable = _cboFunctions.SelectedItem.ToString();
 			if (_cboFunctionApplication.Text == string.Empty)
 			{
 				appid = Int32.Parse(_cboApplication.Text);
@@ -1759,7 +1759,7 @@ namespace Siemens.Analyzer.Formula
 						try
 						{
 							string ustring = s.ToUpper();
-							double d = (double)parser.Value;
+							double d = parser.Value;
 							if (Double.IsInfinity(d) || Double.IsNaN(d))
 							{
 								row["error"] = " Divide by zero or other invalid expression";

@@ -29,10 +29,10 @@ namespace Siemens.Analyzer.Formula
 	        
             if (p.Length == 4)
             {
-                appCont = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-	            streamCont = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-	            progId = (int)p[2].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-	            rem = (int)p[3].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                appCont = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+	            streamCont = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+	            progId = p[2].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+	            rem = p[3].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else
                 throw (new Exception("RemPgmFn requires 4 parameters."));
@@ -97,7 +97,7 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 1)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else if (p.Length > 1)
             {
@@ -170,7 +170,7 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 1)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else if (p.Length > 1)
             {
@@ -243,7 +243,7 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 1)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else if (p.Length > 1)
             {
@@ -317,7 +317,7 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 1)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else if (p.Length > 1)
             {
@@ -393,12 +393,12 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 2)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                _ref = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                _ref = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else if (p.Length == 1)
             {
-                _ref = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                _ref = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else
             {
@@ -413,8 +413,8 @@ namespace Siemens.Analyzer.Formula
 
             // The limit fields are set on the current result row before the checklimit message is
             // sent, so the check runs against the requested application and reference.
-            Formula._currentRow["limitapp"] = (int)app;
-            Formula._currentRow["limitref"] = (int)_ref;
+            Formula._currentRow["limitapp"] = app;
+            Formula._currentRow["limitref"] = _ref;
 
 
             // The result is always addressed by the current application, stream and result_index.
@@ -429,8 +429,8 @@ namespace Siemens.Analyzer.Formula
             {
                 // A non-empty saved limitapp is parsed back as an integer. limitref is parsed
                 // alongside it, so both fields must have held numbers together.
-                Formula._currentRow["limitapp"] = (int) int.Parse(_oldApp);
-                Formula._currentRow["limitref"] = (int)int.Parse(_oldRef);
+                Formula._currentRow["limitapp"] = int.Parse(_oldApp);
+                Formula._currentRow["limitref"] = int.Parse(_oldRef);
             }
             else
             {
@@ -493,21 +493,21 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 3)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                ao_id = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                ao_id = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
                 // The value is formatted through FormatNumber, so it is written into the SQL text
                 // as an invariant-culture number.
                 val = FormatNumber(p[2].GetValue());
             }
             else if (p.Length == 2)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                ao_id = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                ao_id = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
                 val = FormatNumber(Formula._currentRow["buffered_value"]);
             }
             else if (p.Length == 1)
             {
-                ao_id = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                ao_id = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
                 val = FormatNumber(Formula._currentRow["buffered_value"]);
             }
             else
@@ -605,14 +605,14 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 3)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                do_id = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                val = (int)p[2].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                do_id = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                val = p[2].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else if (p.Length == 2)
             {
-                do_id = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                val = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                do_id = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                val = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else
                 throw (new Exception("DOFn requires 2 - 3 parameters."));
@@ -700,22 +700,22 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 4)
             {
-                appcont = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                streamcont = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                alarm = (int)p[2].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                appcont = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                streamcont = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                alarm = p[2].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
                 // The parameter is kept as text, not converted to a number, so any value is logged
                 // as it prints.
                 val = p[3].GetValue().ToString();
             }
             else if (p.Length == 3)
             {
-                appcont = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                alarm = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                appcont = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                alarm = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
                 val = p[2].GetValue().ToString();
             }
             else if (p.Length == 2)
             {
-                alarm = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                alarm = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
                 val = p[1].GetValue().ToString();
             }
             else
@@ -777,12 +777,12 @@ namespace Siemens.Analyzer.Formula
 
             if (p.Length == 2)
             {
-                app = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
-                seq = (int)p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                app = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                seq = p[1].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else if (p.Length == 1)
             {
-                seq = (int)p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
+                seq = p[0].GetValue().ToInt32(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             else
                 throw (new Exception("ChangeSequenceFn requires 1 - 2 parameters."));
