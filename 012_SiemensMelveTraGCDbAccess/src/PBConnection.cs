@@ -403,7 +403,7 @@ namespace Siemens.MelveTra.GC.DbAccess
                                             // This query's own session counts once on 9998. Any
                                             // other session there, or any session on another
                                             // proxy, means the broker is still in use.
-                                            if (current_sessions > 1 || (current_sessions == 1 && tcpAddress != 9998))
+                                            if (current_sessions > 1 || (current_sessions == 1 && tcpAddress != TcpPort.PbPort))
                                             {
                                                 usageFound = true;
                                                 break;
