@@ -749,7 +749,7 @@ namespace Siemens.Analyzer.Formula
                 _dbconnection.RequireLogin = true;
                 _dbconnection.UserName = this.username;
                 _dbconnection.Passsword = this.userpassword;
-                _dbconnection.Connect(this.IPaddress, 4179, false);
+                _dbconnection.Connect(this.IPaddress, TcpPort.DefaultNewDbPort, false);
             
             }
             else
