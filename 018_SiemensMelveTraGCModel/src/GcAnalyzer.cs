@@ -171,8 +171,7 @@ namespace Siemens.MelveTra.GC.Model
         {
             get
             {
-                GcApplicationInfoList proc = GetProperty(applicationInfoListProperty);
-                return proc;
+                return GetProperty(applicationInfoListProperty);
             }
         }
 

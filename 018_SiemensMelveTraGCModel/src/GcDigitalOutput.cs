@@ -323,8 +323,7 @@ namespace Siemens.MelveTra.GC.Model
 
         public static GcDigitalOutput BuildPlaceholder()
         {
-            var analyzer = new GcDigitalOutput();
-            return analyzer;
+            return new GcDigitalOutput();
         }
 
         internal static GcDigitalOutput BuildDigitalOutput(GcAnalyzer analyzer, GcDigitalOutputList gcAppdo, IDtoGcDigitalOutput dto)

@@ -98,8 +98,7 @@ namespace Siemens.MelveTra.GC.Model
         /// </summary>
         public GcTrainElement[] AssignedModules()
         {
-            var l1 = TrainElementList.ToArray();
-            return l1;
+            return TrainElementList.ToArray();
         }
 
         #region Override Methods
