@@ -79,7 +79,7 @@ namespace Siemens.MelveTra.GC.DbAccess
                 // get required buffer size
                 GetTcpTable(IntPtr.Zero, ref newBytesSize, true);
 
-                activePortsBuffer = Marshal.AllocHGlobal((int)newBytesSize);
+                activePortsBuffer = Marshal.AllocHGlobal(newBytesSize);
 
                 int result = GetTcpTable(activePortsBuffer, ref newBytesSize, true);
                 while (result == 122) // ERROR_INSUFFICIENT_BUFFER: the table grew since the size query
