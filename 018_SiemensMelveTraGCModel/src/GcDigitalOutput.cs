@@ -200,9 +200,9 @@ namespace Siemens.MelveTra.GC.Model
                 // application must exist, or this throws.
                 if (limitId != 0 && app != 0)
                 {
-                    var appp = ParentAnalyzer.GetApplicationById(app);
-                    var limyt = appp.LimitList.FindById(limitId);
-                    limit = limyt as GcLimit;
+                    var application = ParentAnalyzer.GetApplicationById(app);
+                    var foundLimit = application.LimitList.FindById(limitId);
+                    limit = foundLimit as GcLimit;
                 }
                 return limit;
             }
