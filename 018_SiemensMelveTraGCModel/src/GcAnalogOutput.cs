@@ -169,8 +169,8 @@ namespace Siemens.MelveTra.GC.Model
         }
         else
         {
-          SetProperty(limitAppProperty, (int) 0);
-          SetProperty(limitIdProperty, (int) 0);
+          SetProperty(limitAppProperty, 0);
+          SetProperty(limitIdProperty, 0);
         }
       }
     }

@@ -1244,7 +1244,7 @@ namespace Siemens.MelveTra.GC.Model
                 LoadProperty(nameProperty, name);
                 LoadProperty(ipAddressProperty, obj.IpAddress);
 
-                AuthorizationRoles role = GcIsInRoleProvider.SetAuthorizationLevel((IPrincipal)ApplicationContext.User, this, criteria.Username, criteria.Password);
+                AuthorizationRoles role = GcIsInRoleProvider.SetAuthorizationLevel(ApplicationContext.User, this, criteria.Username, criteria.Password);
                 // Only these four roles may log on. Any other role returned by
                 // SetAuthorizationLevel rejects the login even though the connection succeeded.
                 if (role == AuthorizationRoles.ConfigureRole

@@ -201,8 +201,7 @@ namespace Siemens.MelveTra.GC.Model
                 if (limitId != 0 && app != 0)
                 {
                     var application = ParentAnalyzer.GetApplicationById(app);
-                    var foundLimit = application.LimitList.FindById(limitId);
-                    limit = foundLimit as GcLimit;
+                    limit = application.LimitList.FindById(limitId);
                 }
                 return limit;
             }

@@ -130,7 +130,7 @@ namespace Siemens.MelveTra.GC.Model
           LoadProperty(GcSequence.stateProperty, this.EvalSequenceState(appInfo.State));
         }
 
-        return (SequenceState)GetProperty(GcSequence.stateProperty);
+        return GetProperty(GcSequence.stateProperty);
       }
     }
 
@@ -346,7 +346,7 @@ namespace Siemens.MelveTra.GC.Model
       // load xml schema for validation
       XmlSchemaSet schemas = new XmlSchemaSet();
       // The schema is an embedded resource; if the name does not match, the stream is null.
-      using (Stream stream = (Stream)assembly.GetManifestResourceStream(fileSchemaSequenceMaxum))
+      using (Stream stream = assembly.GetManifestResourceStream(fileSchemaSequenceMaxum))
       {
         ValidationEventHandler eventHandler = new ValidationEventHandler(schemaValidationEventHandler);
 

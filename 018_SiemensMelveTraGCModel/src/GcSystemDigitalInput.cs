@@ -70,7 +70,7 @@ namespace Siemens.MelveTra.GC.Model {
 		}
 
 		public Int32? Adhref {
-			get { return (Int32?) GetProperty( adhrefProperty ); }
+			get { return GetProperty( adhrefProperty ); }
 		}
 		/// <summary>
 		/// Lazily scans the analyzer's applications once; later calls reuse the cached list until

@@ -156,7 +156,7 @@ namespace Siemens.MelveTra.GC.Model
                     trainModules = new HashSet<Tuple<TrainElementType, int>>
                         (
                         from hw in lst
-                        select new Tuple<TrainElementType, int>((TrainElementType) hw.ElementType,
+                        select new Tuple<TrainElementType, int>(hw.ElementType,
                                                                 hw.ElementId.Value)
                         );
                 }
