@@ -55,7 +55,7 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                 {
                     if (_loggerInstance == null)
                     {
-                        _loggerInstance = (ILogger)new EventLogger(LogName);
+                        _loggerInstance = new EventLogger(LogName);
                     }
                 }
             }
