@@ -1517,7 +1517,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                             load_status = load_status < 0 ? 0 : load_status > 100 ? 100 : load_status;
                             output = MessageBuilder.BuildMessage("steMessage_Upgrade_SNEUpdateStatusText", "'{0}' on {1}: {2} % done ", msg, sne_name, load_status);
                             vm.Message = output;
-                            bw.ReportProgress((int)load_status);
+                            bw.ReportProgress(load_status);
 
                             if (bSneReady)
                             {
