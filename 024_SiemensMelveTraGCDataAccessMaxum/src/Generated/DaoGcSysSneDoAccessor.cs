@@ -632,7 +632,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         /// </summary>
         private IList<string> _excludedFieldnames = emptyList;
 
-        #region implemented fprs (de)register (see ticket #868)
+        #region implemented fprs (de)register
         /// <summary>
         /// Static, so it is initialized before any instance field initializer runs, and
         /// _excludedFieldnames never starts as null. It is shared by every accessor and only read
