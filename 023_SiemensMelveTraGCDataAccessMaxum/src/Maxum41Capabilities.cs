@@ -19,17 +19,17 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         {
             // The high bad value is the top of a 16-bit unsigned register and the scale factor
             // high stays one below it, so the two cannot collide.
-            _properties.Add("BadValue High", (int)65535);
-            _properties.Add("BadValue Low", (int)0);
-            _properties.Add("ScaleFactor High", (int)65534);
-            _properties.Add("ScaleFactor Low", (int)1);            
+            _properties.Add("BadValue High", 65535);
+            _properties.Add("BadValue Low", 0);
+            _properties.Add("ScaleFactor High", 65534);
+            _properties.Add("ScaleFactor Low", 1);            
             // The slave address range here is 1 to 247.
-            _properties.Add("SlaveAddress Low", (int)1);
-            _properties.Add("SlaveAddress High", (int)247);
+            _properties.Add("SlaveAddress Low", 1);
+            _properties.Add("SlaveAddress High", 247);
             // Modbus may run on both RS485 and RS232 but not on the debug port.
-            _properties.Add("RS485Usage", (bool)true);
-            _properties.Add("RS232Usage", (bool)true);
-            _properties.Add("DebugUsage", (bool)false);
+            _properties.Add("RS485Usage", true);
+            _properties.Add("RS232Usage", true);
+            _properties.Add("DebugUsage", false);
         }
 
         public string Name
@@ -57,9 +57,9 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
         internal LogicalPrinterInterface()
         {
-            _properties.Add("RS485Usage", (bool)false);
-            _properties.Add("RS232Usage", (bool)true);
-            _properties.Add("DebugUsage", (bool)true);
+            _properties.Add("RS485Usage", false);
+            _properties.Add("RS232Usage", true);
+            _properties.Add("DebugUsage", true);
         }
 
         public string Name
@@ -85,9 +85,9 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
         internal LogicalDebugInterface()
         {
-            _properties.Add("RS485Usage", (bool)false);
-            _properties.Add("RS232Usage", (bool)false);
-            _properties.Add("DebugUsage", (bool)true);
+            _properties.Add("RS485Usage", false);
+            _properties.Add("RS232Usage", false);
+            _properties.Add("DebugUsage", true);
 
         }
 
