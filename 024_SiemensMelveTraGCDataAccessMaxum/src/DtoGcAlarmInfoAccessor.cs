@@ -22,8 +22,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             Logging log = Logging.GetInstance();
             EH proLog = new EH(log);
 
-            proLog.Check_NotNull((object)dao, "dao was null");
-            proLog.Check_NotNull((object)dto, "dto was null");
+            proLog.Check_NotNull(dao, "dao was null");
+            proLog.Check_NotNull(dto, "dto was null");
 
             dto.ApplicationId = dao.Appcontext;
             dto.StreamContext = dao.Streamcontext;
