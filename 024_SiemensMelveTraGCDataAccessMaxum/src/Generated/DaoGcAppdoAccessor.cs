@@ -836,7 +836,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         /// </summary>
         private void table_RowChanged(object sender, DataRowChangeEventArgs e)
         {
-            var row = (DataRow)e.Row;
+            var row = e.Row;
 
             //
             // attention !
@@ -870,7 +870,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         /// </summary>
         private void table_RowDeleted(object sender, System.Data.DataRowChangeEventArgs e)
         {
-            var row = (DataRow)e.Row;
+            var row = e.Row;
 
             // After a delete, the current version of a DataRow cannot be read in ADO.NET. Only the
             // original version is still available.
