@@ -357,7 +357,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         
         private void table_RowChanged(object sender, DataRowChangeEventArgs e)
         {
-            DataRow row = (DataRow)e.Row;
+            DataRow row = e.Row;
             // The changed-event fires for several actions; only Modified and Added rows produce
             // notifications, and other states are ignored.
             if (row != null && row.RowState == DataRowState.Modified)
@@ -374,7 +374,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
         private void table_RowDeleted(object sender, DataRowChangeEventArgs e)
         {
-            DataRow row = (DataRow)e.Row;
+            DataRow row = e.Row;
             // A deleted row's current values cannot be read, so only the key columns are taken
             // from its original version.
             if (row != null && row.RowState == DataRowState.Deleted)
