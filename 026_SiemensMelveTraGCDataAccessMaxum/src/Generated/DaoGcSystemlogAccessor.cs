@@ -317,7 +317,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                  sql = builder.ToString();
                  varTrace.Debug( msg => String.Format(logInfoSql, sql));
-                 connection.ExecuteNonQuery( (SqlUpdateBuilder) builder);
+                 connection.ExecuteNonQuery( builder);
                  // The method either returns true or throws, so the false result is never
                  // returned.
                  noErrorOccured = true;
@@ -371,7 +371,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                  sql = builder.ToString();
 
                  varTrace.Debug( msg => String.Format(logInfoSql, sql));
-                 connection.ExecuteNonQuery( (SqlInsertBuilder) builder);
+                 connection.ExecuteNonQuery( builder);
                  noErrorOccured = true;
              }
              catch (Exception ex)
@@ -412,7 +412,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
 
                      sql = builder.ToString();
                      varTrace.Debug( msg => String.Format(logInfoSql, sql));
-                     connection.ExecuteNonQuery((SqlDeleteBuilder)builder);
+                     connection.ExecuteNonQuery(builder);
                      noErrorOccured = true;
                  }
                  catch (Exception ex)
