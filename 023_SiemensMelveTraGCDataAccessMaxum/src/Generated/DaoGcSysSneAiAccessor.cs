@@ -609,7 +609,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
       public IList<DaoGcSysSneAi> QueryList(DaoGcSysSneAiPrimaryKey identifier)
       {
          // Goes through the full overload with the shared empty list, so all columns are read.
-         return QueryList(identifier, (IList<string>)emptyList);
+         return QueryList(identifier, emptyList);
       }
 
       /// <summary>
@@ -619,7 +619,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
       /// <returns></returns>
       public DaoGcSysSneAi ReadObject(DaoGcSysSneAiPrimaryKey identifier)
       {
-         return ReadObject(identifier, (IList<string>)emptyList);
+         return ReadObject(identifier, emptyList);
       }
       #endregion
 
@@ -632,13 +632,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
       /// <returns></returns>
       public IList<DaoGcSysSneAi> QueryActiveList(DaoGcSysSneAiPrimaryKey identifier)
 		{
-			return QueryActiveList(identifier, (IList<string>)emptyList);
+			return QueryActiveList(identifier, emptyList);
       }
 
       public DaoGcSysSneAi ReadActiveObject(DaoGcSysSneAiPrimaryKey identifier)
       {
          // Same single-active-query check as the overload with an exclusion list.
-         return ReadActiveObject(identifier, (IList<string>)emptyList);
+         return ReadActiveObject(identifier, emptyList);
       }
 
       #endregion
