@@ -464,20 +464,20 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         /// </summary>
         public IList<DaoGcSequence> QueryActiveList(DaoGcSequencePrimaryKey identifier)
         {
-            return this.QueryActiveList(identifier, (IList<string>)emptyList);
+            return this.QueryActiveList(identifier, emptyList);
         }
         public DaoGcSequence ReadActiveObject(DaoGcSequencePrimaryKey identifier)
         {
-            return this.ReadActiveObject(identifier, (IList<string>)emptyList);
+            return this.ReadActiveObject(identifier, emptyList);
         }
 
         public IList<DaoGcSequence> QueryList(DaoGcSequencePrimaryKey identifier)
         {
-            return this.QueryList(identifier, (IList<string>)emptyList);
+            return this.QueryList(identifier, emptyList);
         }
         public DaoGcSequence ReadObject(DaoGcSequencePrimaryKey identifier)
         {
-            return this.ReadObject(identifier, (IList<string>)emptyList);
+            return this.ReadObject(identifier, emptyList);
         }
 
 
