@@ -161,7 +161,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         public IList<DaoGcTrain> QueryList(DaoGcTrainPrimaryKey identifier)
         {
             // The shared empty list means no exclusion and selects all columns.
-            return QueryList(identifier, (IList<string>)emptyList);
+            return QueryList(identifier, emptyList);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         /// <returns>An DaoGcTrain object of the subject.</returns>
         public DaoGcTrain ReadObject(DaoGcTrainPrimaryKey identifier)
         {
-            return ReadObject(identifier, (IList<string>)emptyList);
+            return ReadObject(identifier, emptyList);
         }
 
         /// <summary>
@@ -509,7 +509,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         /// <returns>An DaoGcTrain object of the subject.</returns>
         public DaoGcTrain ReadActiveObject(DaoGcTrainPrimaryKey identifier)
         {
-            return ReadActiveObject(identifier, (IList<string>)emptyList);
+            return ReadActiveObject(identifier, emptyList);
         }
 
         /// <summary>
@@ -540,7 +540,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         /// <returns>A list of DaoGcTrain entities filled with the result of the query according to exclusion rule. dbNull values are treatet as emtpy. </returns>
         public IList<DaoGcTrain> QueryActiveList(DaoGcTrainPrimaryKey identifier)
         {
-            return QueryActiveList(identifier, (IList<string>)emptyList);
+            return QueryActiveList(identifier, emptyList);
         }
         
         /// <summary>
