@@ -537,15 +537,15 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
       if (row != null && row.RowState == System.Data.DataRowState.Modified)
       {
         DaoGcModbusAddmap _Dao = ConvertRecordToObject(row, _excludedFieldnames);
-        if (axn != null)
-          axn(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
+        if (daoUpdateEvent != null)
+          daoUpdateEvent(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
             BusinessLogic.Interfaces.ActiveDataNotificationType.Update));
       }
       else if (row != null && row.RowState == System.Data.DataRowState.Added)
       {
         DaoGcModbusAddmap _Dao = ConvertRecordToObject(row, _excludedFieldnames);
-        if (axn != null)
-          axn(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
+        if (daoUpdateEvent != null)
+          daoUpdateEvent(this, new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
             BusinessLogic.Interfaces.ActiveDataNotificationType.Insert));
       }
     }
@@ -562,8 +562,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // row's original version. Subscribers get a Deleted object with nothing set but
         // Modbus_address.
         DaoGcModbusAddmap _Dao = mapOriginalPrimaryKeyToDao(row);
-        if (axn != null)
-          axn(this,
+        if (daoUpdateEvent != null)
+          daoUpdateEvent(this,
             new BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>(_Dao,
               BusinessLogic.Interfaces.ActiveDataNotificationType.Delete));
       }
@@ -585,7 +585,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
     /// <summary>
     /// Backing delegate for DaoUpdateEvent. Changes go through the CompareExchange loops below.
     /// </summary>
-    private event EventHandler<BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>> axn;
+    private event EventHandler<BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>> daoUpdateEvent;
 
     /// <summary>
     /// Event raised for added, changed and deleted DaoGcModbusAddmap records of an active query.
@@ -598,14 +598,14 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         EventHandler<BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>> assumedHandler;
         do
         {
-          oldHandler = axn;
+          oldHandler = daoUpdateEvent;
           EventHandler<BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>> newHandler =
             (EventHandler<BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>>)
             Delegate.Combine(oldHandler, value);
-          // Lock-free subscribe: the combined delegate is stored only if axn still holds the value
-          // read above. If another thread changed axn in between, CompareExchange returns that
+          // Lock-free subscribe: the combined delegate is stored only if daoUpdateEvent still holds the value
+          // read above. If another thread changed daoUpdateEvent in between, CompareExchange returns that
           // other value and the loop retries, so no concurrent add or remove is lost.
-          assumedHandler = System.Threading.Interlocked.CompareExchange(ref axn, newHandler, oldHandler);
+          assumedHandler = System.Threading.Interlocked.CompareExchange(ref daoUpdateEvent, newHandler, oldHandler);
         } while (assumedHandler != oldHandler);
       }
       remove
@@ -614,13 +614,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         EventHandler<BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>> assumedHandler;
         do
         {
-          oldHandler = axn;
+          oldHandler = daoUpdateEvent;
           EventHandler<BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>> newHandler =
             (EventHandler<BusinessLogic.Interfaces.GenericEventArgs<DaoGcModbusAddmap>>)
             Delegate.Remove(oldHandler, value);
           // Same retry loop as in add. Removing a handler that was never added leaves the delegate
           // as it was, and the swap still succeeds.
-          assumedHandler = System.Threading.Interlocked.CompareExchange(ref axn, newHandler,
+          assumedHandler = System.Threading.Interlocked.CompareExchange(ref daoUpdateEvent, newHandler,
             oldHandler);
         } while (assumedHandler != oldHandler);
       }

@@ -496,142 +496,142 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             {
                 excludedFieldnames = emptyList;
             }
-            DaoGcSystemInfo bol = null;
+            DaoGcSystemInfo result = null;
             try
             {
-                bol = new DaoGcSystemInfo();
+                result = new DaoGcSystemInfo();
                 // Each field read here must match a column the select returned. A column that is
                 // not excluded but missing from the row makes the getter throw, and the whole
                 // record is rejected.
                 if (!excludedFieldnames.Contains("id"))
                 {
-                    bol.Id = GetInt32FromDbField("id", row, 0);
+                    result.Id = GetInt32FromDbField("id", row, 0);
                 }
                 if (!excludedFieldnames.Contains("os_version"))
                 {
-                    bol.Os_version = GetStringFromDbField("os_version", row);
+                    result.Os_version = GetStringFromDbField("os_version", row);
                 }
                 if (!excludedFieldnames.Contains("bios_version"))
                 {
-                    bol.Bios_version = GetStringFromDbField("bios_version", row);
+                    result.Bios_version = GetStringFromDbField("bios_version", row);
                 }
                 if (!excludedFieldnames.Contains("os_date"))
                 {
-                    bol.Os_date = GetStringFromDbField("os_date", row);
+                    result.Os_date = GetStringFromDbField("os_date", row);
                 }
                 if (!excludedFieldnames.Contains("daylighton"))
                 {
-                    bol.Daylighton = GetStringFromDbField("daylighton", row);
+                    result.Daylighton = GetStringFromDbField("daylighton", row);
                 }
                 if (!excludedFieldnames.Contains("daylightoff"))
                 {
-                    bol.Daylightoff = GetStringFromDbField("daylightoff", row);
+                    result.Daylightoff = GetStringFromDbField("daylightoff", row);
                 }
                 if (!excludedFieldnames.Contains("tzminuteswest"))
                 {
-                    bol.Tzminuteswest = GetInt32FromDbField("tzminuteswest", row);
+                    result.Tzminuteswest = GetInt32FromDbField("tzminuteswest", row);
                 }
                 if (!excludedFieldnames.Contains("hostname"))
                 {
-                    bol.Hostname = GetStringFromDbField("hostname", row);
+                    result.Hostname = GetStringFromDbField("hostname", row);
                 }
                 if (!excludedFieldnames.Contains("ip_address"))
                 {
-                    bol.Ip_address = GetStringFromDbField("ip_address", row);
+                    result.Ip_address = GetStringFromDbField("ip_address", row);
                 }
                 if (!excludedFieldnames.Contains("ip_address_mask"))
                 {
-                    bol.Ip_address_mask = GetStringFromDbField("ip_address_mask", row);
+                    result.Ip_address_mask = GetStringFromDbField("ip_address_mask", row);
                 }
                 if (!excludedFieldnames.Contains("ip_address_gateway"))
                 {
-                    bol.Ip_address_gateway = GetStringFromDbField("ip_address_gateway", row);
+                    result.Ip_address_gateway = GetStringFromDbField("ip_address_gateway", row);
                 }
                 if (!excludedFieldnames.Contains("ethernet_type"))
                 {
-                    bol.Ethernet_type = GetStringFromDbField("ethernet_type", row);
+                    result.Ethernet_type = GetStringFromDbField("ethernet_type", row);
                 }
                 if (!excludedFieldnames.Contains("ip_usedhcp"))
                 {
-                    bol.Ip_usedhcp = GetInt32FromDbField("ip_usedhcp", row);
+                    result.Ip_usedhcp = GetInt32FromDbField("ip_usedhcp", row);
                 }
                 if (!excludedFieldnames.Contains("syslog"))
                 {
-                    bol.Syslog = GetStringFromDbField("syslog", row);
+                    result.Syslog = GetStringFromDbField("syslog", row);
                 }
                 if (!excludedFieldnames.Contains("syslog_usedhcp"))
                 {
-                    bol.Syslog_usedhcp = GetInt32FromDbField("syslog_usedhcp", row);
+                    result.Syslog_usedhcp = GetInt32FromDbField("syslog_usedhcp", row);
                 }
                 if (!excludedFieldnames.Contains("timeserver"))
                 {
-                    bol.Timeserver = GetStringFromDbField("timeserver", row);
+                    result.Timeserver = GetStringFromDbField("timeserver", row);
                 }
                 if (!excludedFieldnames.Contains("timeserver_usedhcp"))
                 {
-                    bol.Timeserver_usedhcp = GetInt32FromDbField("timeserver_usedhcp", row);
+                    result.Timeserver_usedhcp = GetInt32FromDbField("timeserver_usedhcp", row);
                 }
                 if (!excludedFieldnames.Contains("ethernet_address"))
                 {
-                    bol.Ethernet_address = GetStringFromDbField("ethernet_address", row);
+                    result.Ethernet_address = GetStringFromDbField("ethernet_address", row);
                 }
                 if (!excludedFieldnames.Contains("flash_status"))
                 {
-                    bol.Flash_status = GetInt32FromDbField("flash_status", row);
+                    result.Flash_status = GetInt32FromDbField("flash_status", row);
                 }
                 if (!excludedFieldnames.Contains("date"))
                 {
-                    bol.Date = GetStringFromDbField("date", row);
+                    result.Date = GetStringFromDbField("date", row);
                 }
                 if (!excludedFieldnames.Contains("time"))
                 {
-                    bol.Time = GetStringFromDbField("time", row);
+                    result.Time = GetStringFromDbField("time", row);
                 }
                 if (!excludedFieldnames.Contains("ip_email"))
                 {
-                    bol.Ip_email = GetStringFromDbField("ip_email", row);
+                    result.Ip_email = GetStringFromDbField("ip_email", row);
                 }
                 if (!excludedFieldnames.Contains("ip_dns"))
                 {
-                    bol.Ip_dns = GetStringFromDbField("ip_dns", row);
+                    result.Ip_dns = GetStringFromDbField("ip_dns", row);
                 }
                 if (!excludedFieldnames.Contains("dns_flag"))
                 {
-                    bol.Dns_flag = GetInt32FromDbField("dns_flag", row);
+                    result.Dns_flag = GetInt32FromDbField("dns_flag", row);
                 }
                 if (!excludedFieldnames.Contains("ip_lan2"))
                 {
-                    bol.Ip_lan2 = GetStringFromDbField("ip_lan2", row);
+                    result.Ip_lan2 = GetStringFromDbField("ip_lan2", row);
                 }
                 if (!excludedFieldnames.Contains("ip_lan2_mask"))
                 {
-                    bol.Ip_lan2_mask = GetStringFromDbField("ip_lan2_mask", row);
+                    result.Ip_lan2_mask = GetStringFromDbField("ip_lan2_mask", row);
                 }
                 if (!excludedFieldnames.Contains("cmd_file"))
                 {
-                    bol.Cmd_file = GetStringFromDbField("cmd_file", row);
+                    result.Cmd_file = GetStringFromDbField("cmd_file", row);
                 }
                 if (!excludedFieldnames.Contains("host_ip"))
                 {
-                    bol.Host_ip = GetStringFromDbField("host_ip", row);
+                    result.Host_ip = GetStringFromDbField("host_ip", row);
                 }
                 if (!excludedFieldnames.Contains("start_mode"))
                 {
-                    bol.Start_mode = GetInt32FromDbField("start_mode", row);
+                    result.Start_mode = GetInt32FromDbField("start_mode", row);
                 }
                 if (!excludedFieldnames.Contains("options"))
                 {
-                    bol.Options = GetInt32FromDbField("options", row);
+                    result.Options = GetInt32FromDbField("options", row);
                 }
                 if (!excludedFieldnames.Contains("local_change"))
                 {
                     // Read as a boolean, unlike the integer flag columns such as ip_usedhcp or
                     // dns_flag.
-                    bol.Local_change = GetBooleanFromDbField("local_change", row);
+                    result.Local_change = GetBooleanFromDbField("local_change", row);
                 }
                 if (!excludedFieldnames.Contains("db_save_options"))
                 {
-                    bol.Db_save_options = GetStringFromDbField("db_save_options", row);
+                    result.Db_save_options = GetStringFromDbField("db_save_options", row);
                 }
             }
             catch (Exception ex)
@@ -645,7 +645,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             }
 
             LOG.Debug (msg => logInfoEnd2);
-            return bol;
+            return result;
         }
         #endregion
 

@@ -468,12 +468,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 if (row.RowState == DataRowState.Modified)
                 {
                     DaoGcTextAlarm daoData = ConvertRecordToObject(row, _excludedFieldnames);
-                    if (bua != null) bua(this, new GenericEventArgs<DaoGcTextAlarm>(daoData, ActiveDataNotificationType.Update));
+                    if (daoUpdateEvent != null) daoUpdateEvent(this, new GenericEventArgs<DaoGcTextAlarm>(daoData, ActiveDataNotificationType.Update));
                 }
                 else if (row.RowState == DataRowState.Added)
                 {
                     DaoGcTextAlarm daoData = ConvertRecordToObject(row, _excludedFieldnames);
-                    if (bua != null) bua(this, new GenericEventArgs<DaoGcTextAlarm>(daoData, ActiveDataNotificationType.Insert));
+                    if (daoUpdateEvent != null) daoUpdateEvent(this, new GenericEventArgs<DaoGcTextAlarm>(daoData, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -490,7 +490,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 if (row.RowState == DataRowState.Deleted)
                 {
                     DaoGcTextAlarm daoData = mapOriginalPrimaryKeyToDao(row);
-                    if (bua != null) bua(this, new GenericEventArgs<DaoGcTextAlarm>(daoData, ActiveDataNotificationType.Delete));
+                    if (daoUpdateEvent != null) daoUpdateEvent(this, new GenericEventArgs<DaoGcTextAlarm>(daoData, ActiveDataNotificationType.Delete));
                 }
             }
         }
@@ -498,10 +498,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         // this event object will be invoked when there is a data change.
         public event EventHandler<GenericEventArgs<DaoGcTextAlarm>> DaoUpdateEvent
         {
-            add { bua += value; }
-            remove { bua -= value; }
+            add { daoUpdateEvent += value; }
+            remove { daoUpdateEvent -= value; }
         }
-        private EventHandler<GenericEventArgs<DaoGcTextAlarm>> bua;
+        private EventHandler<GenericEventArgs<DaoGcTextAlarm>> daoUpdateEvent;
 
         #endregion
 
