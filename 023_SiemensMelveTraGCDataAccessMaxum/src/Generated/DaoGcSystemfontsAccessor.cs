@@ -458,17 +458,17 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
                 DaoGcSystemfonts dao = ConvertRecordToObject(row, _excludedFieldnames);
                 // Checked for null because the event has no subscribers until DaoUpdateEvent is
                 // subscribed.
-                if (bok != null)
+                if (daoUpdateEvent != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Update));
+                    daoUpdateEvent(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Update));
                 }
             }
             else if (row != null && row.RowState == DataRowState.Added)
             {
                 DaoGcSystemfonts dao = ConvertRecordToObject(row, _excludedFieldnames);
-                if (bok != null)
+                if (daoUpdateEvent != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Insert));
+                    daoUpdateEvent(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Insert));
                 }
             }
         }
@@ -494,9 +494,9 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
             if (row != null && row.RowState == DataRowState.Deleted)
             {
                 DaoGcSystemfonts dao = mapOriginalPrimaryKeyToDao(row);
-                if (bok != null)
+                if (daoUpdateEvent != null)
                 {
-                    bok(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Delete));
+                    daoUpdateEvent(this, new GenericEventArgs<DaoGcSystemfonts>(dao, ActiveDataNotificationType.Delete));
                 }
             }
         }
@@ -544,13 +544,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.Generated
         /// </summary>
         public event System.EventHandler<GenericEventArgs<DaoGcSystemfonts>> DaoUpdateEvent
         {
-            add { bok += value; }
-            remove { bok -= value; }
+            add { daoUpdateEvent += value; }
+            remove { daoUpdateEvent -= value; }
         }
         /// <summary>
         /// Backing delegate for DaoUpdateEvent. The row handlers invoke it directly.
         /// </summary>
-        private EventHandler<GenericEventArgs<DaoGcSystemfonts>> bok;
+        private EventHandler<GenericEventArgs<DaoGcSystemfonts>> daoUpdateEvent;
         #endregion
 
         public IList<DaoGcSystemfonts> QueryActiveList(DaoGcSystemfontsPrimaryKey @identifier)
