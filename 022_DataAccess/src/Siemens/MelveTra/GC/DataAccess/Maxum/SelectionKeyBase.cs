@@ -30,16 +30,16 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         public string BuildSqlClause()
         {
             string result = " ";
-            var postReferenceEnumerator = _dictionaryOld.GetEnumerator();
+            var conditionEnumerator = _dictionaryOld.GetEnumerator();
             int index = 0;
-            while (postReferenceEnumerator.MoveNext())
+            while (conditionEnumerator.MoveNext())
             {
                 if (index > 0)
                 {
                     result = result + " AND ";
                 }
-                string prString = postReferenceEnumerator.Current.Value;
-                result = result + prString;
+                string condition = conditionEnumerator.Current.Value;
+                result = result + condition;
                 index += 1;
             }
             return result;
@@ -47,7 +47,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
         protected void AddProperty(string name, object value)
         {
-            string invoiceBillableHoursString;
+            string valueString;
 
             // Obtain value as a string
             var valueType = value.GetType();
@@ -55,23 +55,23 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // ToString, so their format follows the type.
             if (valueType == typeof(DateTime))
             {
-                invoiceBillableHoursString = SqlDataConversion.ConvertDateTimeToDbString((DateTime)value);
+                valueString = SqlDataConversion.ConvertDateTimeToDbString((DateTime)value);
             }
             else if (valueType == typeof(string))
             {
-                invoiceBillableHoursString = SqlDataConversion.ConvertStringToDbString((string)value);
+                valueString = SqlDataConversion.ConvertStringToDbString((string)value);
             }
             else
             {
-                invoiceBillableHoursString = value.ToString();
+                valueString = value.ToString();
             }
 
             // Combine property name and value for storage
-            string invBillableHoursProperty = name + "=" + invoiceBillableHoursString;
+            string propertyCondition = name + "=" + valueString;
 
             // Both dictionaries are filled with the same key, so they always hold the same names.
-            _dictionaryOld.Add(name, invBillableHoursProperty);
-            _dictionaryNew.Add(name, invoiceBillableHoursString);
+            _dictionaryOld.Add(name, propertyCondition);
+            _dictionaryNew.Add(name, valueString);
         }
 
         public bool IsEmpty()
