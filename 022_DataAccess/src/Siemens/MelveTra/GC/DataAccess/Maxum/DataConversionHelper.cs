@@ -219,7 +219,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             try
             {
                 // Dump to string using the invariant culture
-                string dblString = ((Double)valueObject).ToString(NumberFormatInfo.InvariantInfo);
+                string dblString = valueObject.ToString(NumberFormatInfo.InvariantInfo);
                 // And recreate as float
                 value = Single.Parse(dblString, NumberStyles.Float, NumberFormatInfo.InvariantInfo);
             }
