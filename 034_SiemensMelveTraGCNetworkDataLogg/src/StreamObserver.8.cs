@@ -13,14 +13,14 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
 {
     public partial class StreamObserver
     {
-        private sealed partial class ae
+        private sealed partial class StreamRowHandler
         {
             /// <summary>
             /// Handles a committed stream status row: a differing current cycle time starts a
             /// cycle, an equal one completes it. The running cycle per (application, stream) is
             /// kept in CurrCycleDict.
             /// </summary>
-            public void pm(object s, DataRowChangeEventArgs e)
+            public void OnStreamRowChanged(object s, DataRowChangeEventArgs e)
             {
                 try
                 {
@@ -31,16 +31,16 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
 
                     if (e.Action != DataRowAction.Commit)
                         return;
-                    pl.AnalyzerObserver.DataReceived(pl);
-                    var child_trace = pl.CS3Trace();
-                    var vsw = e.Row.DO();
-                    int appId = (int)vsw.application_id;
-                    int streamId = (int)vsw.stream_id;
-                    string streamName = (string)vsw.stream_name;
-                    var completeFlag = vsw.complete_flag;
-                    DateTime completeTime = (DateTime)vsw.complete_time;
-                    DateTime CurrentCyctime = (DateTime)vsw.current_cyctime;
-                    int currError = (int)vsw.curr_error;
+                    observer.AnalyzerObserver.DataReceived(observer);
+                    var child_trace = observer.CS3Trace();
+                    var streamRow = e.Row.DO();
+                    int appId = (int)streamRow.application_id;
+                    int streamId = (int)streamRow.stream_id;
+                    string streamName = (string)streamRow.stream_name;
+                    var completeFlag = streamRow.complete_flag;
+                    DateTime completeTime = (DateTime)streamRow.complete_time;
+                    DateTime CurrentCyctime = (DateTime)streamRow.current_cyctime;
+                    int currError = (int)streamRow.curr_error;
                     var task_id = Tuple.Create(appId, streamId);
                     // Current cycle time equal to complete time means the cycle has finished; a
                     // difference means a cycle is in progress.
@@ -49,7 +49,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
                     if (flag)
                     { //it indicates new cycle starts
                         Cycle runningCycle = null;
-                        var b = pl.CurrCycleDict.TryGetValue(task_id, out runningCycle);
+                        var b = observer.CurrCycleDict.TryGetValue(task_id, out runningCycle);
                         var flag1 = false;
                         // Same runtime as the stored cycle means this cycle is already tracked, so
                         // nothing is started again.
@@ -65,10 +65,10 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
                                 Cycle theCycle = null;
                                 // TryRemove ensures that only one path hands a cycle to
                                 // CycleReadyTrigger, even if another path removed it first.
-                                var result = pl.CurrCycleDict.TryRemove(task_id, out theCycle);
+                                var result = observer.CurrCycleDict.TryRemove(task_id, out theCycle);
                                 if (result)
                                 {
-                                    pl.CycleReadyTrigger(vsw, theCycle);
+                                    observer.CycleReadyTrigger(streamRow, theCycle);
                                 }
                             }
                             else
@@ -79,12 +79,12 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
 
                         if (false == b || flag1)
                         {
-                            pl.CycleStartTrigger(vsw);
+                            observer.CycleStartTrigger(streamRow);
                             // First throws if no application row matches appId, and that lands in
                             // the catch below.
-                            var raff = pl.at_application.Rows2();
+                            var applicationRows = observer.at_application.Rows2();
                             //there should be at least one row.
-                            var firstRow = raff.First(w => appId == (int)w.application_id);
+                            var firstRow = applicationRows.First(w => appId == (int)w.application_id);
 
                             var theCycle = new Cycle
                             {
@@ -98,7 +98,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
                             };
 
                             //added for a new cycle
-                            pl.CurrCycleDict[task_id] = theCycle;
+                            observer.CurrCycleDict[task_id] = theCycle;
                         }
                     }
                     else if (flag2)
@@ -106,10 +106,10 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
                         Cycle theCycle = null;
                         // With no tracked cycle (for example one that started before observing
                         // began), the completion is dropped.
-                        var b = pl.CurrCycleDict.TryRemove(task_id, out theCycle);
+                        var b = observer.CurrCycleDict.TryRemove(task_id, out theCycle);
                         if (b)
                         {
-                            pl.CycleReadyTrigger(vsw, theCycle);
+                            observer.CycleReadyTrigger(streamRow, theCycle);
                         }
 
                     }
@@ -118,7 +118,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
                 {
                     // Any failure stops the observer and is rethrown. It is logged only if it was
                     // not traced already.
-                    pl.Stop();
+                    observer.Stop();
                     if (!ex.Data.Contains("IsYetTraced"))
                         t.Error(pq, Msg => "Unexpected Error:\n" + ex.Message, Stack => ex.StackTrace);
                     throw;
