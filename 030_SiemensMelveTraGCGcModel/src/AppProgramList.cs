@@ -44,7 +44,7 @@ namespace Siemens.MelveTra.GC.GcModel
                 {
                     RaiseListChangedEvents = false;
 
-                    DataView view = (DataView)rdb.program.DefaultView;
+                    DataView view = rdb.program.DefaultView;
                     view.RowFilter = ("appcontext = " + appId.ToString());
                     view.Sort = "id ASC";
                     foreach (DataRowView rowView in view)

@@ -41,7 +41,7 @@ namespace Siemens.MelveTra.GC.GcModel
             {
                 RaiseListChangedEvents = false;
 
-                DataView view = (DataView)rdb.app_tempctl.DefaultView;
+                DataView view = rdb.app_tempctl.DefaultView;
                 view.RowFilter = ("application_id = " + appId.ToString());
                 view.Sort = "id ASC";
                 foreach (DataRowView rowView in view)

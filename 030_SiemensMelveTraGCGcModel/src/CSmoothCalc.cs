@@ -220,7 +220,7 @@ namespace Siemens.MelveTra.GC.GcModel
 			if (dwSize < 3) return SetErrorCode(EErrors.eSmoothingPoints);
 			if (!pItem.IsWavelet) return SetErrorCode(EErrors.eUnknownWavelet);
 
-			Common.SmoothFunctionType function = (Common.SmoothFunctionType)pItem.SmoothFunction;
+			Common.SmoothFunctionType function = pItem.SmoothFunction;
 			Boolean bHaar = (function == Common.SmoothFunctionType.Wavelet);
 			Boolean isSuccess = true;
 			Double pListPercent = pItem.Parameter;

@@ -49,7 +49,7 @@ namespace Siemens.MelveTra.GC.GcModel
             EZChromBinaryUtilities.WriteString(bw, "[CCalibrationPeak]");
             uint objectVersion = 1;
             bw.Write(objectVersion);
-            bw.Write(Enabled ? (Int32)1 : (Int32)0);
+            bw.Write(Enabled ? 1 : 0);
             bw.Write(ID);
             EZChromBinaryUtilities.WriteString(bw, Name);
             bw.Write(RetentionTime);

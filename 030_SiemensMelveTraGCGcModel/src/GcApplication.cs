@@ -352,7 +352,7 @@ namespace Siemens.MelveTra.GC.GcModel
             sb.Append((int)mode);
             sb.Append(" where application_id = ");
             sb.Append(this.Id);
-            ((Connection)AnalyzerContext.Analyzer.Connection).ExecuteNonQuery(sb.ToString());
+            AnalyzerContext.Analyzer.Connection.ExecuteNonQuery(sb.ToString());
         }
 
         /***
@@ -366,7 +366,7 @@ namespace Siemens.MelveTra.GC.GcModel
             int rc = 0;
 
             // Connection status
-            if (!((Connection)AnalyzerContext.Analyzer.DbConnection).IsConnected ||
+            if (!AnalyzerContext.Analyzer.DbConnection.IsConnected ||
                 objId < 0)
                 return rc;
 
@@ -670,7 +670,7 @@ namespace Siemens.MelveTra.GC.GcModel
         public void StreamStep()
         {
             string query = string.Format("send 'next_stream' to application where application_id = {0}", Id); 
-            ((Connection)AnalyzerContext.Analyzer.DbConnection).ExecuteNonQuery(query);
+            AnalyzerContext.Analyzer.DbConnection.ExecuteNonQuery(query);
         }
 
         public void DisableUndo()

@@ -108,7 +108,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     bw.Write(objVer);
                     bw.Write(DetectorId);
 
-                    bw.Write((Int32)GroupList.Count(p => p.IsUsed));
+                    bw.Write(GroupList.Count(p => p.IsUsed));
                     foreach (Group item in GroupList)
                     {
                         if (item.IsUsed)
@@ -135,7 +135,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     const UInt32 objVer = 1;
                     bw.Write(objVer);
                     bw.Write(detId);
-                    bw.Write((Int32)0);
+                    bw.Write(0);
                 }
                 bin = mem.ToArray();
             }

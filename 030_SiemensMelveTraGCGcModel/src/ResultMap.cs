@@ -322,7 +322,7 @@ namespace Siemens.MelveTra.GC.GcModel
             int appId = method.ApplicationId;
             int methodId = method.Id;
 
-            RtrdbConnection conn = (RtrdbConnection)method.DbConnection;
+            RtrdbConnection conn = method.DbConnection;
             // When the connection is not open the list is left empty.
             if (conn.IsConnected)
             {

@@ -28,7 +28,7 @@ namespace Siemens.MelveTra.GC.GcModel
             uint objVersion = 1;
             bw.Write(objVersion);
             //Write the property data
-            bw.Write((Enabled) ? (int)1 : (int)0);
+            bw.Write((Enabled) ? 1 : 0);
             bw.Write(ID);
             bw.Write(FromTemp);
             bw.Write(ToTemp);

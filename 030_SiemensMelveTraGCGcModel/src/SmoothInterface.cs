@@ -859,7 +859,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
             if (overAMP < maxBaseLevel) // We are hiting above our desired amplitude.
             {
-                var baseLine = pBestInfo.GetSeries(DataSeriesId.eNoise) as DataSeries<double>;
+                var baseLine = pBestInfo.GetSeries(DataSeriesId.eNoise);
                 var cnt = baseLine.Count;
                 for (int i = 0; i < cnt; i++)
                 {

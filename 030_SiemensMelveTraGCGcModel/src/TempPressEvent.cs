@@ -280,7 +280,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     var controller = application.TemperatureControllerList.FirstOrDefault(p => p.Id == controllerId);
                     if (controller != null)
                     {
-                        _deviceNum = (int)controller.EzId;
+                        _deviceNum = controller.EzId;
                         LoadProperty<string>(DeviceTypeProperty, controller.TempTypeText);
                         // This return only skips the else branch, so it behaves the same as
                         // falling through.
@@ -292,7 +292,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     var controller = application.PressureControllerList.FirstOrDefault(p => p.Id == controllerId);
                     if (controller != null)
                     {
-                        _deviceNum = (int)controller.EzId;
+                        _deviceNum = controller.EzId;
                         LoadProperty<string>(DeviceTypeProperty, controller.EpcTypeText);
                     }
                 }
