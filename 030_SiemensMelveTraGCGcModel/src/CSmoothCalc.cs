@@ -362,8 +362,7 @@ namespace Siemens.MelveTra.GC.GcModel
 			{
 				fit[i] = pData[nNoiseStart + i] - Convert.ToInt32(Math.Floor(dIntercept + dSlope * i + 0.5));
 			}
-			Double dNoise = RMSNoise(fit, 0, dwSize);
-			return dNoise;
+			return RMSNoise(fit, 0, dwSize);
 		}
 
 		/// <summary>

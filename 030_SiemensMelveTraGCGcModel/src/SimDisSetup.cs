@@ -832,8 +832,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
         public static SimDisSetup NewSimDisSetup(int detId)
         {
-            SimDisSetup newObj = new SimDisSetup(detId);
-            return newObj;
+            return new SimDisSetup(detId);
         }
 
         /// <summary>
@@ -957,8 +956,7 @@ namespace Siemens.MelveTra.GC.GcModel
         {
             // An unsupported version throws. A stream that is too short fails in the readers
             // rather than returning null.
-            SimDisSetup simDisSetup = new SimDisSetup(br);
-            return simDisSetup;
+            return new SimDisSetup(br);
         }
 
         #endregion DataPortal

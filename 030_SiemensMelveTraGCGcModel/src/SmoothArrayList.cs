@@ -43,8 +43,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
     internal static SmoothArrayList NewSmoothArrayList(int appId)
     {
-      SmoothArrayList sal = new SmoothArrayList(appId);
-      return sal;
+      return new SmoothArrayList(appId);
     }
 
     /// <summary>

@@ -974,8 +974,7 @@ namespace Siemens.MelveTra.GC.GcModel
             }
 
             // On failure an empty buffer is passed to BuildBestInfo.
-            var bestInfo = BestInfo.BuildBestInfo(result);
-            return bestInfo;
+            return BestInfo.BuildBestInfo(result);
         }
 
         public ChromProcessingError GetLastError()

@@ -240,8 +240,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
         public static TempPressEvent NewTempPressEvent(int appId, int controllerId, Common.MethodDataType type)
         {
-            var temp = new TempPressEvent(appId, controllerId, type);
-            return temp;
+            return new TempPressEvent(appId, controllerId, type);
         }
 
         internal static TempPressEvent GetTempPressEvent(System.IO.BinaryReader br, uint objectVersion, int appId,

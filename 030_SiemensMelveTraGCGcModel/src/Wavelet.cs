@@ -263,8 +263,7 @@ namespace Siemens.MelveTra.GC.GcModel
 
         public static Wavelet CreateHaarWavelet()
         {
-            Wavelet wavelet = new Wavelet();
-            return wavelet;
+            return new Wavelet();
         }
 
         internal static Wavelet GetWavelet(BinaryReader br)
