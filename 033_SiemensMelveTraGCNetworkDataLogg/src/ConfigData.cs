@@ -269,8 +269,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger.Contracts
         /// </summary>
         public static List<AnalyzerConfig> ReadAllFromDir(String dirPath)
         {
-            List<AnalyzerConfig> list = Directory.GetFiles(dirPath, "AnalyzerConfig_*.xml").Select(filename => ReadFromFile(filename)).Where(ac => null != ac).ToList();
-            return list;
+            return Directory.GetFiles(dirPath, "AnalyzerConfig_*.xml").Select(filename => ReadFromFile(filename)).Where(ac => null != ac).ToList();
         }
 
         /// <summary>
@@ -279,8 +278,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger.Contracts
         public static AnalyzerConfig ReadFromFile(String filename)
         {
             try {
-                AnalyzerConfig anaConfig = Serializer.Deserialize<AnalyzerConfig>(filename);
-                return anaConfig;
+                return Serializer.Deserialize<AnalyzerConfig>(filename);
             }
             catch (Exception e) {
                 new CS3Trace().Error(Filename => filename, Exception => e.Message);

@@ -236,8 +236,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger.Contracts
             if (value is string)
             {
                 // DateTime.Parse throws a FormatException on text it cannot read.
-                DateTimeUnit dtu = new DateTimeUnit(DateTime.Parse(value as string, CultureInfo.CurrentCulture).ToUniversalTime());
-                return dtu;
+                return new DateTimeUnit(DateTime.Parse(value as string, CultureInfo.CurrentCulture).ToUniversalTime());
             }
             return base.ConvertFrom(context, culture, value);
         }
