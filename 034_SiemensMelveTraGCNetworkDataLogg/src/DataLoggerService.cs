@@ -308,8 +308,7 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
 
             q = q.Take(maxRecs);
 
-            var list = q.Select(r => Conversions.ToResultData(r)).ToList<ResultData>();
-            return list;
+            return q.Select(r => Conversions.ToResultData(r)).ToList<ResultData>();
         }
 
         public List<ResultData> GetResults(string sno, int appId, int streamId, int resultIndex, DateTime utcFrom, DateTime utcTo, int maxCount = 1000)
