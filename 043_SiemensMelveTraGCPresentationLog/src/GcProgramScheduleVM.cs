@@ -68,9 +68,9 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // This must come after the flag setters, because every non-cyclic mode is stored
                 // as Scheduled and told apart only by ScheduleDay.
                 if (value == ScheduleMode.Cyclic)
-                    this.Model.ScheduleMode = (ProgramScheduleMode)(((int)ProgramScheduleMode.Cyclic));
+                    this.Model.ScheduleMode = ProgramScheduleMode.Cyclic;
                 else
-                    this.Model.ScheduleMode = (ProgramScheduleMode)(((int)ProgramScheduleMode.Scheduled));
+                    this.Model.ScheduleMode = ProgramScheduleMode.Scheduled;
 
                 // All dependent bindings are refreshed, because the flag setters raise no
                 // notifications of their own.
