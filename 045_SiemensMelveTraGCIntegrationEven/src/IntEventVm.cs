@@ -95,7 +95,7 @@ namespace Siemens.MelveTra.GC.IntegrationEventModule
           }
           else
           {
-            returnValue = (float)Model.Value;
+            returnValue = Model.Value;
           }
         }
         return returnValue;
