@@ -226,7 +226,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             // Both conditions must hold for the I/O extender path. Any other id, including an
             // empty one, goes down the micro-analyzer path.
             if (hwIdDecoder.ModuleType == HardwareModuleType.MAC_IOC
-                && (int)hwIdDecoder.SubmoduleType == 63000)
+                && hwIdDecoder.SubmoduleType == HardwareSubmoduleType.SiemensIOExtender)
             {
                 HardwareModuleIoExtender module = hwIdDecoder.GetHardwareModuleOfIoExtender();
                 this.loadDesiredFileToDesiredImageOfIoExtender(module);

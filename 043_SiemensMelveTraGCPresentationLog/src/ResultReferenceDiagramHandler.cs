@@ -63,7 +63,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             }
 
             // Modbus map entries - they match Result.TransmitValue and MapItem.ResultId
-            var mapItem = result.ParentAnalyzer.ModbusMap.ItemList.FirstOrDefault(p => (int)p.ItemType == 1 && p.ApplicationId == result.ParentApplication.Id &&
+            var mapItem = result.ParentAnalyzer.ModbusMap.ItemList.FirstOrDefault(p => p.ItemType == Siemens.MelveTra.GC.BusinessLogic.Interfaces.ModbusItemType.RESULT && p.ApplicationId == result.ParentApplication.Id &&
                 p.ResultId == result.TransmitValue);
             
             // Only the first matching map entry is shown, and the lookup needs ParentAnalyzer and
