@@ -95,8 +95,7 @@ namespace Siemens.MelveTra.GC.Reporting
                 // Depends on the analyzer currently selected in the UI context, not on anything
                 // carried by the method itself.
                 Model.GcAnalyzer analyzer = PresentationLogic.BaseUserControls.WindowContext.Instance.CurrentAnalyzer;
-                Model.GcApplication a = analyzer.GetApplicationById(m.ApplicationId);
-                return a;
+                return analyzer.GetApplicationById(m.ApplicationId);
             }
 
             public static string SerialNumber(this Model.GcAnalyzer a)
@@ -151,8 +150,7 @@ namespace Siemens.MelveTra.GC.Reporting
 
             public static GcModel.GcApplication Model2(this Model.GcApplication app)
             {
-                GcModel.GcApplication a = GcModel.AnalyzerContext.GetApplication(app.Id);
-                return a;
+                return GcModel.AnalyzerContext.GetApplication(app.Id);
             }
 
             public static string ProgramName(this Model.GcAlarmHandler ah)

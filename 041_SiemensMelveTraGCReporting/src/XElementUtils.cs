@@ -317,8 +317,7 @@ namespace Siemens.MelveTra.GC.Reporting
         bool GroupContainsOnlyTable(Stack<ContextData> context, XElement xelem)
         {
             var elements = xelem.Elements();
-            var b = elements.Count() == 1 && elements.First().Name == NS.WPF + "Table";
-            return b;
+            return elements.Count() == 1 && elements.First().Name == NS.WPF + "Table";
         }
 
         void HandleTable(XElement table, Stack<ContextData> context)
