@@ -240,8 +240,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
       if (values[2] == null)
         return string.Format("NULL");
 
-      string lRes = string.Format("{0} && {1} && {2}", values[0].ToString(), values[1].ToString(), values[2].ToString());
-      return lRes;
+      return string.Format("{0} && {1} && {2}", values[0].ToString(), values[1].ToString(), values[2].ToString());
     }
 
     public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

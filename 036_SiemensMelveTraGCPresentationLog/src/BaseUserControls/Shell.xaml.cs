@@ -1170,8 +1170,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.BaseUserControls
                 id = (newItem as ISequenceElement).SequenceId;
             }
 
-            SortIdItem si = new SortIdItem(id, newItem);
-            return si;
+            return new SortIdItem(id, newItem);
         }
 
         /// <summary>
