@@ -114,8 +114,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 		{
 			try
 			{
-				var retVal =Channel.GetDataLoggerConfiguration();
-				return retVal;
+				return Channel.GetDataLoggerConfiguration();
 			}
 			catch (Exception ex)
 			{
