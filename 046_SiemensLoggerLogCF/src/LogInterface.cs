@@ -425,8 +425,7 @@ namespace Siemens.Logger.LogCF
       {
          if (args == null) throw new FormatException("arguments missing");
          if (nextArgIndex >= args.Length) throw new FormatException("not enough arguments for this format string");
-         object arg = args[nextArgIndex++];
-         return arg;
+         return args[nextArgIndex++];
       }
 
 
