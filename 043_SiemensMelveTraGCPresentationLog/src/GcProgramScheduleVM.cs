@@ -305,7 +305,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 // Only programs whose ApplicationId equals the stored one are listed, so with 0
                 // only those with ApplicationId 0 appear.
                 return (from GcProgram node in Model.ParentAnalyzer.ProgramList
-                        where (node as GcProgram).ApplicationId == this.Model.ApplicationId
+                        where node.ApplicationId == this.Model.ApplicationId
                         select node).OrderBy(p => p.Id).ToList();
             }
         }

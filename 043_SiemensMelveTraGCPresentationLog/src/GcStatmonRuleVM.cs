@@ -10,7 +10,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         public Siemens.MelveTra.GC.BusinessLogic.Interfaces.RuleType RuleType
         {
             get { return base.Model.RuleType; }
-            set { base.Model.RuleType = (Siemens.MelveTra.GC.BusinessLogic.Interfaces.RuleType)value; }
+            set { base.Model.RuleType = value; }
         }
 
         /// <summary>
