@@ -367,7 +367,7 @@ namespace SyvaDex
                                             int sessions = System.Convert.ToInt32(dr["current_sessions"]);
                                             // Any other live session keeps pb running. So does
                                             // more than one session on 9998.
-                                            if (sessions > 1 || (sessions == 1 && ipPort != 9998))
+                                            if (sessions > 1 || (sessions == 1 && ipPort != TcpPort.PbPort))
                                             {
                                                 blockTermination = true;
                                                 break;

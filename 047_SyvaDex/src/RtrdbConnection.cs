@@ -56,7 +56,7 @@ namespace SyvaDex
             if (PingDevice(ipAddress))
             {
                 PolyConnection polyConnection = new PolyConnection();
-                if (dbPort == 4179 || dbPort == -1) // dbPort==-1 means the port is not assigned and will be chosen from old and new port
+                if (dbPort == TcpPort.DefaultNewDbPort || dbPort == -1) // dbPort==-1 means the port is not assigned and will be chosen from old and new port
                 {
                     int checkDbPort = (dbPort > 0) ? dbPort : TcpPort.DefaultNewDbPort;
 
@@ -82,7 +82,7 @@ namespace SyvaDex
                 }
                 // Reached after a direct failure with -1, or directly when 8001 is given. Any
                 // other port value never connects and returns false.
-                if (polyConnection.State != ConnectionState.Open && (dbPort == 8001 || dbPort == -1)) // dbPort==-1 means the port is not assigned and will be chosen from old and new port
+                if (polyConnection.State != ConnectionState.Open && (dbPort == TcpPort.DefaultOldDbPort || dbPort == -1)) // dbPort==-1 means the port is not assigned and will be chosen from old and new port
                 {
                     bool conectLocalPb = LocalPbConnection.IsConnected;
                     if (!conectLocalPb) conectLocalPb = LocalPbConnection.Connect("localhost");
@@ -286,7 +286,7 @@ namespace SyvaDex
                             // Binary values are sent as a named parameter instead of inline text.
                             // The parameter name is the attribute key.
                             commandText.Append(":<binary>" + attributes[a].Key);
-                            PolyParameter imageParameter = new PolyParameter(attributes[a].Key, (Brimetia.Polyhedra.PolyDbType)7);
+                            PolyParameter imageParameter = new PolyParameter(attributes[a].Key, Brimetia.Polyhedra.PolyDbType.Binary);
                             imageParameter.Value = imageBytes;
                             parameters.Add(imageParameter);
 
@@ -415,7 +415,7 @@ namespace SyvaDex
                             byte[] imageBytes = attributes[a].Value as System.Byte[];
                             commandText.Append(":<binary>" + attributes[a].Key);
 
-                            PolyParameter imageParameter = new PolyParameter(attributes[a].Key, (Brimetia.Polyhedra.PolyDbType)7);
+                            PolyParameter imageParameter = new PolyParameter(attributes[a].Key, Brimetia.Polyhedra.PolyDbType.Binary);
                             imageParameter.Value = imageBytes;
                             parameters.Add(imageParameter);
 
