@@ -845,7 +845,7 @@ namespace Brimetia.PolyAPI
       }
       CheckContinuation();
 
-      if ( Buffer[Offset] == 248 )
+      if ( (PolyMarker)Buffer[Offset] == PolyMarker.DataEnd )
       {
         Offset += 4;
         m_end = true;

@@ -105,14 +105,14 @@ namespace Brimetia.PolyAPI
 			{
 				case PolyQueryType.ExecDirect :
                     // An active statement asks for cursor type 1904. Anything else uses 0.
-                    m_msg = new ExecDirectMsg(Client, ClientId, m_statement.MaxProcessing, m_statement.MaxRows, m_statement.PollPeriod, (PolyCursorType)(m_statement.Active ? 1904 : 0), parameters, m_statement.Sql);
+                    m_msg = new ExecDirectMsg(Client, ClientId, m_statement.MaxProcessing, m_statement.MaxRows, m_statement.PollPeriod, (m_statement.Active ? PolyCursorType.Active : PolyCursorType.Fixed), parameters, m_statement.Sql);
 					break;
 
 				case PolyQueryType.Execute :
 					if ( !m_prepared )
 						throw new PolyAPIException("Statement not prepared");
 
-					m_msg = new ExecuteMsg( Client, ClientId, ServerId, m_statement.MaxProcessing, m_statement.MaxRows, m_statement.PollPeriod, (PolyCursorType)(m_statement.Active ? 1904 : 0), parameters );
+					m_msg = new ExecuteMsg( Client, ClientId, ServerId, m_statement.MaxProcessing, m_statement.MaxRows, m_statement.PollPeriod, (m_statement.Active ? PolyCursorType.Active : PolyCursorType.Fixed), parameters );
 					break;
 
 				default:
