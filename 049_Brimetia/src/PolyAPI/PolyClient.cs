@@ -861,8 +861,7 @@ namespace Brimetia.PolyAPI
 				{
 					// Pooled buffers keep the size they had when made. A buffer made before
 					// TxMessageSize was lowered stays at the larger size.
-					var rc = new byte[TxMessageSize];
-					return rc;
+					return new byte[TxMessageSize];
 				}
 			}
 		}

@@ -746,7 +746,7 @@ namespace Brimetia.PolyAPI
       if ( m_bufs == null )
         throw new PolyAPIException( "Premature end of message" );
         
-      SessionReplyMsg mine = (SessionReplyMsg)m_bufs.First.Value;
+      SessionReplyMsg mine = m_bufs.First.Value;
       m_bufs.RemoveFirst();
       if (m_bufs.Count == 0)
         m_bufs = null;
@@ -878,7 +878,7 @@ namespace Brimetia.PolyAPI
         Offset += 4;
         m_serverRowId = ULong();
         m_clientRowId = ULong();
-        if ( (int)m_status == (int)PolyRowStatus.Deleted ) // Nothing else in the record
+        if ( m_status == PolyRowStatus.Deleted ) // Nothing else in the record
           return true;
         CheckContinuation();
         marker = (PolyMarker)Buffer[Offset];
@@ -935,7 +935,7 @@ namespace Brimetia.PolyAPI
             value = (int)ULong();
             break;
           case PolyDbType.Float :
-            value = (double)Float();
+            value = Float();
             break;
           case PolyDbType.Null :
             value = DBNull.Value;
