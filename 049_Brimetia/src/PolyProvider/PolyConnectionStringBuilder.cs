@@ -251,9 +251,7 @@ namespace Brimetia.PolyProvider
                 object o = null;
                 // A value set by the caller or parsed from a connection string takes precedence
                 // over the static default.
-                bool b = TryGetValue(keyword, out o);
-                
-                if (b)
+                if (TryGetValue(keyword, out o))
                     return o;
 
                 // The key is looked up only after the stored values, so an unknown key that
