@@ -439,8 +439,7 @@ namespace SyvaDex
         private string ByteArrayToString(byte[] input)
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            string result = encoding.GetString(input);
-            return result;
+            return encoding.GetString(input);
         }
 
         /// <summary>
