@@ -251,7 +251,7 @@ namespace Brimetia.PolyProvider
                 m_error = "Connection closed by server";
             }
 
-            m_result = (uint)(code == 0 ? PolyError.ErrorCode(ErrorSeverity.Error, ErrorSubsystem.ADO,
+            m_result = (code == 0 ? PolyError.ErrorCode(ErrorSeverity.Error, ErrorSubsystem.ADO,
                                                  ErrorCode.ConnectionTerminated) : code);
 
             // Wakes any Begin or Commit still waiting, so they can throw instead of blocking
