@@ -37,7 +37,7 @@ namespace UiCommon
 
         private UiContextBlv()
         {
-            ((INPC)ContextMediator.Instance).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ContextMediator_PropertyChanged);
+            ContextMediator.Instance.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ContextMediator_PropertyChanged);
             ContextMediator.Instance.PostApplicationChanged += new EventHandler(ContextMediator_PostApplicationChanged);
         }
 
