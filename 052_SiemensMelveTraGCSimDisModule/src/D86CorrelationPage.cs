@@ -318,7 +318,7 @@ namespace Siemens.MelveTra.GC.SimDisModule
                             // 180 °C is converted to the display unit first, so the example
                             // follows the user's unit setting. Then value and unit fill {0}{1}, so
                             // "T#" shows the converted number directly followed by the unit text.
-                            double percentage = (double)DisplayValueConversion.CelsiusToDisplayTemperature(180);
+                            double percentage = DisplayValueConversion.CelsiusToDisplayTemperature(180);
                             resultName = string.Format(format, percentage.ToString("G6"), unit);
                             break;
 
