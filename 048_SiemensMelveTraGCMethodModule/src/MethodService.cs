@@ -89,7 +89,7 @@ namespace Siemens.MelveTra.GC.MethodModule
 
         private void OnCurrentApplicationChanged(EventParameters<GcApplication> e)
         {
-            if (e.EventName == "CurrentApplicationChanged")
+            if (e.EventName == EventNames.CurrentApplicationChanged)
             {
                 UpdateMethodMenu();
             }
@@ -97,7 +97,7 @@ namespace Siemens.MelveTra.GC.MethodModule
 
         private void OnCurrentMethodChanged(EventParameters<Method> e)
         {
-            if (e.EventName == "CurrentMethodChanged")
+            if (e.EventName == EventNames.CurrentMethodChanged)
             {
                 UpdateMethodMenu();
             }
