@@ -250,7 +250,7 @@ namespace Siemens.Analyzer.GC.HMI
                 if (!appairow.IsNull("hrdwr_id"))
                 {
                     queryText = "select hrdwr_id, datatype, scanrate, chanformat from sys_ai where hrdwr_id = '" + appairow["hrdwr_id"].ToString().Replace("'", "''") + "'";
-                    _sys_ai = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(queryText);
+                    _sys_ai = LocalHMIForm._dbConnection.CreateStaticTable(queryText);
                     if (_sys_ai.Rows.Count > 0)
                     {
                         appairow["scanrate"] = _sys_ai.Rows[0]["scanrate"];
@@ -262,7 +262,7 @@ namespace Siemens.Analyzer.GC.HMI
             // Only limits of the current application are loaded. GetLimit's Rows.Find needs this
             // table to carry a primary key of (application_id, limit_id).
             queryText = "select application_id, limit_id, name from limit where application_id = " + HMIForm.CurrentApplicationID;
-            _limit = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(queryText);
+            _limit = LocalHMIForm._dbConnection.CreateStaticTable(queryText);
 
             dvio = _appai.DefaultView;
             dvlimit = _limit.DefaultView;
@@ -456,7 +456,7 @@ namespace Siemens.Analyzer.GC.HMI
             List<NamedValue> list = new List<NamedValue>();
             // Queried fresh each time the list opens, and every hardware channel is offered,
             // including ones used by other inputs.
-            DataTable sysai = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable("select hrdwr_id from sys_ai");
+            DataTable sysai = LocalHMIForm._dbConnection.CreateStaticTable("select hrdwr_id from sys_ai");
             foreach (DataRow value in sysai.Rows)
             {
                 list.Add(new NamedValue(value["hrdwr_id"].ToString(), value["hrdwr_id"].ToString()));

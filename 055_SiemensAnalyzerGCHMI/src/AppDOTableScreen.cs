@@ -355,7 +355,7 @@ namespace Siemens.Analyzer.GC.HMI
 				if (!r.IsNull("hrdwr_id"))
 				{
                     sql = "select hrdwr_id, chanformat, pulse_duration, pulse_polarity_neg from sys_do  " + "where hrdwr_id = '" + r["hrdwr_id"].ToString().Replace("'", "''") + "'";
-                    _sys_do = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(sql);
+                    _sys_do = LocalHMIForm._dbConnection.CreateStaticTable(sql);
                     // Values are copied only when exactly one sys_do row matches. Otherwise the
                     // four local columns stay null.
                     if (_sys_do.Rows.Count == 1)
@@ -375,7 +375,7 @@ namespace Siemens.Analyzer.GC.HMI
             // Limits of the current application, used for the limit list and the limit text.
             sql = "select application_id, limit_id, name from limit " + "where application_id =" + HMIForm.CurrentApplicationID + " order by limit_id";
 
-            _limit = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(sql);
+            _limit = LocalHMIForm._dbConnection.CreateStaticTable(sql);
             dvlimit = _limit.DefaultView;
 
 			SetupTableDataGrid();
@@ -552,7 +552,7 @@ namespace Siemens.Analyzer.GC.HMI
                 }
             }
             // The final entry "null" with value -1 lets the user remove the limit.
-            limitList.Add(new NamedValue("null", (int)-1));
+            limitList.Add(new NamedValue("null", -1));
             return limitList;
         }
 
@@ -675,7 +675,7 @@ namespace Siemens.Analyzer.GC.HMI
 			List<NamedValue> _list = new List<NamedValue>();
 
 			// Every sys_do hardware id is listed, queried on each call.
-			DataTable dt = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable("select hrdwr_id from sys_do");
+			DataTable dt = LocalHMIForm._dbConnection.CreateStaticTable("select hrdwr_id from sys_do");
 			foreach (DataRow r in dt.Rows)
 			{
 				_list.Add(new NamedValue(r["hrdwr_id"].ToString(), r["hrdwr_id"].ToString()));
@@ -780,11 +780,11 @@ namespace Siemens.Analyzer.GC.HMI
 					}
 					if(val)
 					{
-						((Control)HMIForm._btnF6).Text = row["text0"].ToString();
+						HMIForm._btnF6.Text = row["text0"].ToString();
 					}
 					else
 					{
-						((Control)HMIForm._btnF6).Text = row["text1"].ToString();
+						HMIForm._btnF6.Text = row["text1"].ToString();
 					}
 				}
 

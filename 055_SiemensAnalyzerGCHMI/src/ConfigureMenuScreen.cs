@@ -43,8 +43,8 @@ namespace Siemens.Analyzer.GC.HMI
             // Screen button 3 gets a double-click handler only at service access or higher.
             if (_frmHMI.ScreenAccessLevel >= HMIAccessLevel.Super)
             {
-                ((Control)HMIForm._screenbtn3).DoubleClick -= new EventHandler(_screenbtn3_DoubleClick);
-                ((Control)HMIForm._screenbtn3).DoubleClick += new EventHandler(_screenbtn3_DoubleClick);
+                HMIForm._screenbtn3.DoubleClick -= new EventHandler(_screenbtn3_DoubleClick);
+                HMIForm._screenbtn3.DoubleClick += new EventHandler(_screenbtn3_DoubleClick);
             }
 
             base.Update();
@@ -76,7 +76,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             // The double-click handler is removed only after base.Release has run.
             base.Release();
-            ((Control)HMIForm._screenbtn3).DoubleClick -= new EventHandler(_screenbtn3_DoubleClick);
+            HMIForm._screenbtn3.DoubleClick -= new EventHandler(_screenbtn3_DoubleClick);
         }
 
         protected override void UpdateFunctionKeys()

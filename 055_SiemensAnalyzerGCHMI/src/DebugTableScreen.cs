@@ -37,7 +37,7 @@ namespace Siemens.Analyzer.GC.HMI
         public override void Update()
         {
             ShowAllTexts(false);
-            SetTopText1((int)1);
+            SetTopText1(1);
             ShowTopText1(true);
             base.Update();
         }

@@ -32,11 +32,11 @@ namespace Siemens.Analyzer.GC.HMI
             string strsql = "select * from cycle_event";
             // All three source tables are read once, in the constructor. Later application or
             // method changes only re-filter these rows and never query again.
-            _cycle_event = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(strsql);
+            _cycle_event = LocalHMIForm._dbConnection.CreateStaticTable(strsql);
             strsql = "select * from temperature_program";
-            _temperature_program = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(strsql);
+            _temperature_program = LocalHMIForm._dbConnection.CreateStaticTable(strsql);
             strsql = "select * from pressure_program";
-            _pressure_program = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(strsql);
+            _pressure_program = LocalHMIForm._dbConnection.CreateStaticTable(strsql);
 
             DataColumn App = new DataColumn("application_id", System.Type.GetType("System.Int32"));
             _events.Columns.Add(App);

@@ -25,7 +25,7 @@ namespace Siemens.Analyzer.GC.HMI
             // Only these columns are loaded. GetLimit looks rows up by (application_id, limit_id)
             // in that order.
             sqlString = "select application_id, limit_id, name from limit";
-            _limit = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(sqlString);
+            _limit = LocalHMIForm._dbConnection.CreateStaticTable(sqlString);
 
             
 			// "limit" and "result" are display-only columns not present in extresult. Their cell
@@ -172,7 +172,7 @@ namespace Siemens.Analyzer.GC.HMI
 		private void SetupTableDataGrid() 
 		{
 			List<ColumnStyle> columnStyles = new List<ColumnStyle>();
-			int scale = (int) HMIForm._lcdScalingFactor;
+			int scale = HMIForm._lcdScalingFactor;
 
             columnStyles.Add(new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 15),
                                                 HMIForm.HMIText.GetScreenText(_screenID, 8),
@@ -333,7 +333,7 @@ namespace Siemens.Analyzer.GC.HMI
 						" where application_id =" + theRow["resapp"].ToString() +  " and stream_id = " + theRow["resstrm"].ToString() +
 						" and result_index = " + theRow["resref"].ToString();
 
-                    _result = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(sqlString);
+                    _result = LocalHMIForm._dbConnection.CreateStaticTable(sqlString);
 
 					if (_result != null && _result.Rows.Count > 0 && !_result.Rows[0].IsNull("result_name"))
 					{

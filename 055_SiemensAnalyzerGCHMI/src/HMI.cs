@@ -1133,7 +1133,7 @@ namespace Siemens.Analyzer.GC.HMI
                 XmlNode node;
                 foreach (XmlNode childnode in nodeList)
                 {
-                    node = (XmlNode)childnode;
+                    node = childnode;
 
                     foreach (XmlNode childnode1 in node.ChildNodes)
                     {

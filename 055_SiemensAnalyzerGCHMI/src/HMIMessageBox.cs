@@ -189,7 +189,7 @@ namespace Siemens.Analyzer.GC.HMI
             Pen pen = new Pen(Color.Black, _lineWidth);
             // The pen is centred on the rectangle, so it is inset by 1 (3/2 in integer division)
             // and shrunk by 3. This keeps the 3 px frame inside the client area.
-            Rectangle rec = new Rectangle((int)(_lineWidth / 2), (int)(_lineWidth / 2), (int)(ClientRectangle.Width - _lineWidth), (int)(ClientRectangle.Height - _lineWidth));
+            Rectangle rec = new Rectangle(_lineWidth / 2, _lineWidth / 2, ClientRectangle.Width - _lineWidth, ClientRectangle.Height - _lineWidth);
             e.Graphics.DrawRectangle(pen, rec);
             Brush brush = new SolidBrush(Color.Black);
             // The text is drawn one character width and one character height from the corner, the

@@ -35,7 +35,7 @@ namespace Siemens.Analyzer.GC.HMI
 		    Size s = Win32.GetTextSize( e.Graphics, logFont, text );
 		
 		    // X stays at the horizontal centre; only Y changes for the later lines.
-		    Point p = new Point( this.Width / 2, (int)(dy * 2) );
+		    Point p = new Point( this.Width / 2, dy * 2 );
 		    Color color = Color.FromArgb( 2, 158, 158 );
 		    Win32.DrawText( e.Graphics, text, p, logFont, color );
 
@@ -43,7 +43,7 @@ namespace Siemens.Analyzer.GC.HMI
 		    fontHeight = 20 * sf;
 		    logFont = Win32.CreateLogFont( e.Graphics, fontName, fontHeight, Win32.FontWeight.FW_BOLD, linerotation );
 		    s = Win32.GetTextSize( e.Graphics, logFont, text );
-		    p.Y = (int)(dy * 4);
+		    p.Y = dy * 4;
 		    color = Color.Black;
 		    Win32.DrawText( e.Graphics, text, p, logFont, color );
 		
@@ -70,7 +70,7 @@ namespace Siemens.Analyzer.GC.HMI
 				    fontHeight = 8 * sf;
 				    logFont = Win32.CreateLogFont( e.Graphics, fontName, fontHeight, Win32.FontWeight.FW_BOLD, linerotation );
 				    s = Win32.GetTextSize( e.Graphics, logFont, retryText );
-				    p.Y = (int)(dy * 8);
+				    p.Y = dy * 8;
 				    Win32.DrawText( e.Graphics, retryText, p, logFont, color );
 			    }
 		    }

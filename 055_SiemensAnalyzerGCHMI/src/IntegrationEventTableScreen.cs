@@ -64,7 +64,7 @@ namespace Siemens.Analyzer.GC.HMI
         public override void Update()
         {
             ShowAllTexts(false);
-            SetTopText1((int)1);
+            SetTopText1(1);
             ShowTopText1(true);
             base.Update();
         }
@@ -301,10 +301,10 @@ namespace Siemens.Analyzer.GC.HMI
             string query = "select application_id, method_id, channel,detectorapp, detectorref  from channel "
             + "where application_id = " + HMIForm.CurrentApplicationID + " and " + "method_id = " + HMIForm.CurrentMethodID + " and " +
               "channel = " + row["channel"].ToString();
-            DataTable c = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+            DataTable c = LocalHMIForm._dbConnection.CreateStaticTable(query);
             query = "select application_id, id, name from app_detector where application_id = " +
                 c.Rows[0]["detectorapp"].ToString() + " and id = " + c.Rows[0]["detectorref"].ToString();
-            DataTable detTable = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+            DataTable detTable = LocalHMIForm._dbConnection.CreateStaticTable(query);
             DataRow detName = detTable.Rows[0];
             string detNameStr = detName["name"].ToString();
             return detNameStr;

@@ -489,7 +489,7 @@ namespace Siemens.Analyzer.GC.HMI
             string query = "select * from alarmhandler";
             // The whole alarmhandler table is read again on every call. Rows.Find needs that
             // table's primary key to be application ID then alarm code.
-            DataTable dtAlarmDefs = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+            DataTable dtAlarmDefs = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
             // The lookup uses the current application, not the limit row's own application_id.
             object[] keys = { HMIForm.CurrentApplicationID, alarmcode };
@@ -549,7 +549,7 @@ namespace Siemens.Analyzer.GC.HMI
                
                     string query = "select * from result where limitapp =  " + row["application_id"].ToString()
                     + " and limitref = " + row["limit_id"].ToString();
-                    DataTable dtResults = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+                    DataTable dtResults = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
                     foreach (DataRow resultrow in dtResults.Rows)
                     {
@@ -575,7 +575,7 @@ namespace Siemens.Analyzer.GC.HMI
                     // anz_id, remapp, remstr and resnum with "/".
                     query = "select * from extresult where limitapp =  " + row["application_id"].ToString()
                     + " and limitref = " + row["limit_id"].ToString();
-                    dtResults = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+                    dtResults = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
                     foreach (DataRow resultrow in dtResults.Rows)
                     {
@@ -587,7 +587,7 @@ namespace Siemens.Analyzer.GC.HMI
 
                     query = "select * from appao where limitapp =  " + row["application_id"].ToString()
                     + " and limitref = " + row["limit_id"].ToString();
-                    dtResults = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+                    dtResults = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
                     foreach (DataRow resultrow in dtResults.Rows)
                     {
@@ -605,7 +605,7 @@ namespace Siemens.Analyzer.GC.HMI
 
                     query = "select * from appai where limitapp =  " + row["application_id"].ToString()
                     + " and limitref = " + row["limit_id"].ToString();
-                    dtResults = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+                    dtResults = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
                     foreach (DataRow resultrow in dtResults.Rows)
                     {
@@ -623,7 +623,7 @@ namespace Siemens.Analyzer.GC.HMI
 
                     query = "select * from appdi where limitapp =  " + row["application_id"].ToString()
                     + " and limitref = " + row["limit_id"].ToString();
-                    dtResults = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+                    dtResults = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
                     foreach (DataRow resultrow in dtResults.Rows)
                     {
@@ -641,7 +641,7 @@ namespace Siemens.Analyzer.GC.HMI
 
                     query = "select * from appdo where limitapp =  " + row["application_id"].ToString()
                     + " and limitref = " + row["limit_id"].ToString();
-                    dtResults = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+                    dtResults = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
                     foreach (DataRow resultrow in dtResults.Rows)
                     {
@@ -661,7 +661,7 @@ namespace Siemens.Analyzer.GC.HMI
                     // application condition.
                     query = "select * from statmon_rule where ruletype= " + 4
                     + " and factor1 =  " + row["limit_id"].ToString();
-                    dtResults = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(query);
+                    dtResults = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
                     foreach (DataRow resultrow in dtResults.Rows)
                     {

@@ -30,15 +30,15 @@ namespace Siemens.Analyzer.GC.HMI
             // Below 500 pixels of panel height the screen buttons switch to the small icons.
             if (HMIForm._pnlLocalHMI.Height < 500)
             {
-                HMIForm._screenbtn1.NormalImage = (Image)HMIForm._MonitorIcon_sm;
-                HMIForm._screenbtn2.NormalImage = (Image)HMIForm._MaintenanceIcon_sm;
-                HMIForm._screenbtn3.NormalImage = (Image)HMIForm._ConfigureIcon_sm;
+                HMIForm._screenbtn1.NormalImage = HMIForm._MonitorIcon_sm;
+                HMIForm._screenbtn2.NormalImage = HMIForm._MaintenanceIcon_sm;
+                HMIForm._screenbtn3.NormalImage = HMIForm._ConfigureIcon_sm;
             }
             else
             {
-                HMIForm._screenbtn1.NormalImage = (Image)HMIForm._MonitorIcon;
-                HMIForm._screenbtn2.NormalImage = (Image)HMIForm._MaintenanceIcon;
-                HMIForm._screenbtn3.NormalImage = (Image)HMIForm._ConfigureIcon;
+                HMIForm._screenbtn1.NormalImage = HMIForm._MonitorIcon;
+                HMIForm._screenbtn2.NormalImage = HMIForm._MaintenanceIcon;
+                HMIForm._screenbtn3.NormalImage = HMIForm._ConfigureIcon;
             }
         }
 
@@ -129,7 +129,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     else
                     {
-                       handled = ProcessKey((Keys)(Keys.D1 + HMIForm.HmiMenu.SelectedIndex));
+                       handled = ProcessKey(Keys.D1 + HMIForm.HmiMenu.SelectedIndex);
                     }
                     break;
                 // F4 to F7 return false, so the caller may still act on them.

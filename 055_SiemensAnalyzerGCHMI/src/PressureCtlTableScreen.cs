@@ -584,7 +584,7 @@ namespace Siemens.Analyzer.GC.HMI {
 			// The hardware table is queried again on every call. The list offers only
 			// pressure-controller hardware ids, with each id used as both text and value.
 			string sqlStr = "select hrdwr_id from sys_hardware where type = " + ((int) SNEIOType.Pressure).ToString ();
-			DataTable DT = ((Siemens.MelveTra.GC.DbAccess.Connection) LocalHMIForm._dbConnection).CreateStaticTable (sqlStr);
+			DataTable DT = LocalHMIForm._dbConnection.CreateStaticTable (sqlStr);
 			DataRowCollection dataRows = DT.Rows;
 			foreach (DataRow row in dataRows) {
 				list.Add (new NamedValue (row["hrdwr_id"].ToString (), row["hrdwr_id"].ToString ()));

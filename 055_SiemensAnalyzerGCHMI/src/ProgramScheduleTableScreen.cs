@@ -36,7 +36,7 @@ namespace Siemens.Analyzer.GC.HMI
             _program_schedule.Columns.Add(newColumn);
 
             // Static table, read once and not refreshed while the screen is shown.
-            _program = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable("select * from program where appcontext = " + HMIForm.CurrentApplicationID + " and id = " + HMIForm.ScreenContextId);
+            _program = LocalHMIForm._dbConnection.CreateStaticTable("select * from program where appcontext = " + HMIForm.CurrentApplicationID + " and id = " + HMIForm.ScreenContextId);
 
             _program_schedule.DefaultView.ListChanged += new ListChangedEventHandler(this.DataView_ListChanged);
             SetupTableDataGrid();

@@ -586,7 +586,7 @@ namespace Siemens.Analyzer.GC.HMI
                     " and id =" + r["id"].ToString() + " order by programref,sched_num";
 
                 DataTable dt = 
-                    ((Siemens.MelveTra.GC.DbAccess.Connection)LocalHMIForm._dbConnection).CreateStaticTable(cmd);
+                    LocalHMIForm._dbConnection.CreateStaticTable(cmd);
  
                 foreach (DataRow row in dt.Rows)
                 {

@@ -30,7 +30,7 @@ namespace Siemens.Analyzer.GC.HMI
             int selected_appid = HMIForm.CurrentApplicationID;
             string ChannelID = HMIForm.ScreenContext;
 
-            _chromview = new RealtimeChromView((Siemens.MelveTra.GC.DbAccess.RtrdbConnection)LocalHMIForm._dbConnection, selected_appid, screenContext, ChannelID);
+            _chromview = new RealtimeChromView(LocalHMIForm._dbConnection, selected_appid, screenContext, ChannelID);
 
             // Removing and re-adding the navigation key panel keeps it after the chart view in the
             // content panel's control order.

@@ -90,7 +90,7 @@ namespace Siemens.Analyzer.GC.HMI
 			{
 				ShowFunctionKey1(false);
 
-				if((int)HMIForm.TableDataGrid.ViewMode == (int)HMIDataGrid.DataViewMode.Table)
+				if(HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
 				{
                     SetFunctionKeyText(Keys.F3, 24); // Start/Done
                     SetFunctionKeyText(Keys.F4, 25); // Save/LogNow
@@ -420,7 +420,7 @@ namespace Siemens.Analyzer.GC.HMI
 			{
 				_limit = null;
 			}
-			_limit	= ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(sqlstring);
+			_limit	= LocalHMIForm._dbConnection.CreateStaticTable(sqlstring);
 			
 			DataView dv = HMIForm.HMITables.stream.DefaultView;
 			// This filter is set on the shared stream table's default view. Release resets the
@@ -554,7 +554,7 @@ namespace Siemens.Analyzer.GC.HMI
 			if(HMIForm.ScreenContextId > 0 && HMIForm.ScreenContextLimit != string.Empty)
 			{
 				//Try to locate the row in the list
-				object[] keyvalues = {HMIForm.CurrentApplicationID, HMIForm.CurrentStreamID, (int) HMIForm.ScreenContextId};
+				object[] keyvalues = {HMIForm.CurrentApplicationID, HMIForm.CurrentStreamID, HMIForm.ScreenContextId};
 				DataRow row = _result.Rows.Find(keyvalues);
 				if(row != null)
 				{
@@ -726,22 +726,22 @@ namespace Siemens.Analyzer.GC.HMI
 				    "order by id";
 			// The AO list is read again from the database each time it opens. Entries show "id
 			// name", or just the id when there is no name, and carry the id as their value.
-			DataTable help =  ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(sqlstring);
+			DataTable help =  LocalHMIForm._dbConnection.CreateStaticTable(sqlstring);
 			DataRowCollection rows = help.Rows;
 			foreach(DataRow row in rows)
 			{
                 if (!row.IsNull("name"))
                 {
-                    aos.Add(new NamedValue((string)(row["id"].ToString() + " " + row["name"].ToString()), (object)((int)row["id"])));
+                    aos.Add(new NamedValue(row["id"].ToString() + " " + row["name"].ToString(), (object)((int)row["id"])));
                 }
                 else
                 {
-                    aos.Add(new NamedValue((string)(row["id"].ToString()), (object)((int)row["id"])));
+                    aos.Add(new NamedValue(row["id"].ToString(), (object)((int)row["id"])));
                 }
            }
 
             // The trailing "null" entry carries -1, which F4 turns into NULL references.
-            aos.Add(new NamedValue((string)"null", (object)(-1)));
+            aos.Add(new NamedValue("null", (object)(-1)));
            return aos;
        }
        private List<NamedValue> GetDOList(int rowIndex, int colIndex)
@@ -750,21 +750,21 @@ namespace Siemens.Analyzer.GC.HMI
 		    string sqlstring = "select id,name,hrdwr_id from appdo where " +
 			    "application_id = " + HMIForm.CurrentApplicationID + " " +
 				    "order by id";
-			DataTable help =  ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(sqlstring);
+			DataTable help =  LocalHMIForm._dbConnection.CreateStaticTable(sqlstring);
 			DataRowCollection rows = help.Rows;
 			foreach(DataRow row in rows)
 			{
               if (!row.IsNull("name"))
               {
-                    dos.Add(new NamedValue((string)(row["id"].ToString() + " " + row["name"].ToString()), (object)((int)row["id"])));
+                    dos.Add(new NamedValue(row["id"].ToString() + " " + row["name"].ToString(), (object)((int)row["id"])));
               }
               else
               {
-                    dos.Add(new NamedValue((string)(row["id"].ToString()), (object)((int)row["id"])));
+                    dos.Add(new NamedValue(row["id"].ToString(), (object)((int)row["id"])));
               }
            }
             // The "null" entry carries -1, which F4 turns into NULL DO references.
-            dos.Add(new NamedValue((string)"null", (object)(-1)));
+            dos.Add(new NamedValue("null", (object)(-1)));
            return dos;
        }
 
@@ -774,22 +774,22 @@ namespace Siemens.Analyzer.GC.HMI
            string sqlstring = "select limit_id, name from limit where " +
                "application_id = " + HMIForm.CurrentApplicationID + " " + 
                "order by limit_id";
-           DataTable help = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(sqlstring);
+           DataTable help = LocalHMIForm._dbConnection.CreateStaticTable(sqlstring);
            DataRowCollection rows = help.Rows;
            foreach (DataRow row in rows)
            {
                if (!row.IsNull("name"))
                {
-                   limits.Add(new NamedValue((string)(row["limit_id"].ToString() + " " + row["name"].ToString()), (object)((int)row["limit_id"])));
+                   limits.Add(new NamedValue(row["limit_id"].ToString() + " " + row["name"].ToString(), (object)((int)row["limit_id"])));
                }
                else
                {
-                   limits.Add(new NamedValue((string)(row["limit_id"].ToString()), (object)((int)row["limit_id"])));
+                   limits.Add(new NamedValue(row["limit_id"].ToString(), (object)((int)row["limit_id"])));
                }
            }
 
            // The "null" entry carries -1, which F4 turns into NULL limit references.
-           limits.Add(new NamedValue((string)"null", (object)(-1)));
+           limits.Add(new NamedValue("null", (object)(-1)));
            return limits;
        }
 

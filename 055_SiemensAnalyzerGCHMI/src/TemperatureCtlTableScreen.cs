@@ -688,7 +688,7 @@ namespace Siemens.Analyzer.GC.HMI
             // Hardware ids are read again each time the list is built, limited to temperature
             // hardware. Each id is both the shown text and the stored value.
             string statement = "select " + HMIConst.HRDWR_ID + " from " + HMIConst.SYS_HARDWARE + " where " + HMIConst.TYPE + " = " + ((int)(SNEIOType.Temperature)).ToString();
-            DataTable staticTempTable = ((Connection)LocalHMIForm._dbConnection).CreateStaticTable(statement);
+            DataTable staticTempTable = LocalHMIForm._dbConnection.CreateStaticTable(statement);
 			DataRowCollection dataRows = staticTempTable.Rows;
 			foreach (DataRow row in dataRows)
 			{
@@ -792,7 +792,7 @@ namespace Siemens.Analyzer.GC.HMI
             for (int ii = 0; ii < currentCond.Length; ii++)
             {
                 // The stored value is the entry's position, which is the index GetUnitstype reads.
-                contents.Add(new NamedValue(currentCond[ii], (int)ii));
+                contents.Add(new NamedValue(currentCond[ii], ii));
             }
             return contents;
         }

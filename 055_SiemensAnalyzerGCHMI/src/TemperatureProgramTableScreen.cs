@@ -39,7 +39,7 @@ namespace Siemens.Analyzer.GC.HMI
 
 			sql = "select application_id, id, unitstype, name from app_tempctl";
 
-			_app_tempctl = ((Siemens.MelveTra.GC.DbAccess.Connection)LocalHMIForm._dbConnection).CreateStaticTable(sql);
+			_app_tempctl = LocalHMIForm._dbConnection.CreateStaticTable(sql);
 
 			//Column to accept the newsetpoint (use current unit type not DB)
 			System.Data.DataColumn calcSetPoint = new System.Data.DataColumn(

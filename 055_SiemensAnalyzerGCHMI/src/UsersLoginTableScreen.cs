@@ -127,7 +127,7 @@ namespace Siemens.Analyzer.GC.HMI
 						//Also update that current user name
 						HMIForm.CurrentUserName = rw["name"].ToString();
 
-						((System.Windows.Forms.Label)HMIForm._lblusertimeout).Text = "";
+						HMIForm._lblusertimeout.Text = "";
 						HMIForm._userTimer.Enabled = false;
 
 
