@@ -83,7 +83,7 @@ namespace Siemens.Analyzer.GC.HMI
                 case System.Windows.Forms.Keys.F8:
                     // F8 edits only in view mode 0 and when no edit is in progress. Otherwise it
                     // falls through to the base screen.
-                    if ((int)HMIForm.TableDataGrid.ViewMode == 0)
+                    if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
                     {
                         if (!HMIForm.TableDataGrid.Editing)
                         {

@@ -77,7 +77,7 @@ namespace Siemens.Analyzer.GC.HMI
                         SetFunctionKeyText(Keys.F5, ScreenID.Common, 420);
                     }
 
-                    SetFunctionKeyText(Keys.F6, ScreenID.Common, 22/*"F6 - Calibrate"*/);
+                    SetFunctionKeyText(Keys.F6, ScreenID.Common, (int)Common.Edit/*"F6 - Calibrate"*/);
                     ShowFunctionKey6(true);
                     ShowFunctionKey5(true);
                     SetFunctionKeyText(Keys.F7, ScreenID.Common, 26/*"F7 - Details"*/);

@@ -89,7 +89,7 @@ namespace Siemens.Analyzer.GC.HMI
                 if (!this.HMIForm.TableDataGrid.Editing)
                 {
                     ShowFunctionKey1(false);
-                    SetFunctionKeyText(Keys.F6, ScreenID.Common, 22);
+                    SetFunctionKeyText(Keys.F6, ScreenID.Common, (int)Common.Edit);
                     ShowFunctionKey6(true);
                     ShowEnableKey(this.HMIForm.TableDataGrid.CurrentDataRow);
                     SetFunctionKeyText(Keys.F4, 28);

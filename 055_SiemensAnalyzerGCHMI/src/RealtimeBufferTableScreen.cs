@@ -49,7 +49,7 @@ namespace Siemens.Analyzer.GC.HMI
             base.UpdateFunctionKeys();
             if (_realtime_buffer != null && _realtime_buffer.Rows.Count > 0 && !HMIForm.TableDataGrid.Editing)
             {
-                SetFunctionKeyText(Keys.F8, ScreenID.Common, 22);
+                SetFunctionKeyText(Keys.F8, ScreenID.Common, (int)Common.Edit);
                 ShowFunctionKey8(true);
                 // A null detectorref means DoChart will send chart_on, so F3 shows text 41.
                 // Otherwise it sends chart_off and F3 shows text 42.

@@ -99,7 +99,7 @@ namespace Siemens.Analyzer.GC.HMI
                     ShowFunctionKey4(true);
                     SetFunctionKeyText(Keys.F7, ScreenID.Common, 26); // Sort Rows
                     ShowFunctionKey7(true);
-                    SetFunctionKeyText(Keys.F8, ScreenID.Common, 22); // Details
+                    SetFunctionKeyText(Keys.F8, ScreenID.Common, (int)Common.Edit); // Details
                     ShowFunctionKey8(true);
 					
 					// The keys enabled above are hidden again at Operate level or below. Only

@@ -60,7 +60,7 @@ namespace Siemens.Analyzer.GC.HMI
             if (_sys_do != null && _sys_do.Rows.Count > 0)
             {
                 SetFunctionKeyText(Keys.F3, ScreenID.Common, 30);
-                SetFunctionKeyText(Keys.F6, ScreenID.Common, 22); //SNE procedure
+                SetFunctionKeyText(Keys.F6, ScreenID.Common, (int)Common.Edit); //SNE procedure
                 ShowFunctionKey3(true);
                 ShowFunctionKey6(true);
             }

@@ -81,7 +81,7 @@ namespace Siemens.Analyzer.GC.HMI
 						HMIForm.TableDataGrid.CurrentDetailRowIndex == 3 ||
 						HMIForm.TableDataGrid.CurrentDetailRowIndex == 4) && _keymode == HMIKeyMode.SystemSetupTimeInfo))
 						{
-						SetFunctionKeyText(Keys.F8, ScreenID.Common, 22); //change
+						SetFunctionKeyText(Keys.F8, ScreenID.Common, (int)Common.Edit); //change
 						ShowFunctionKey8(true);
 						}
 					}

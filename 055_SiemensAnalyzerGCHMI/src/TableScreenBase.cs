@@ -141,7 +141,7 @@ namespace Siemens.Analyzer.GC.HMI
                     if ((rowIndex >= 0) && (colStyles != null) && (rowIndex < colStyles.Count) && (colStyles[rowIndex].EditType != HMIEditType.NotEditable))
                     {
                         // F8 is offered only for an editable cell.
-                        SetFunctionKeyText(Keys.F8, ScreenID.Common, 22);
+                        SetFunctionKeyText(Keys.F8, ScreenID.Common, (int)Common.Edit);
                         ShowFunctionKey8(true);
                     }
                 }
@@ -480,7 +480,7 @@ namespace Siemens.Analyzer.GC.HMI
                     DataRow dataRow = dataView[rowIndex].Row;
                     if (dataRow.IsNull(columnStyles[colIndex].MappingName))
                     {
-                        text = HMIForm.HMIText.GetScreenText(ScreenID.Common, 103);
+                        text = HMIForm.HMIText.GetScreenText(ScreenID.Common, (int)Common.No);
                     }
                     else
                     {
@@ -493,7 +493,7 @@ namespace Siemens.Analyzer.GC.HMI
                         }
                         else
                         {
-                            text = HMIForm.HMIText.GetScreenText(ScreenID.Common, 103);
+                            text = HMIForm.HMIText.GetScreenText(ScreenID.Common, (int)Common.No);
                         }
                     }
                 }

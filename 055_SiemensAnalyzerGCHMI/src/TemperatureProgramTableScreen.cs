@@ -80,7 +80,7 @@ namespace Siemens.Analyzer.GC.HMI
                 if (!HMIForm.TableDataGrid.Editing)
                 {
                     ShowFunctionKey1(false);
-                    SetFunctionKeyText(Keys.F6, ScreenID.Common, 22);//Edit
+                    SetFunctionKeyText(Keys.F6, ScreenID.Common, (int)Common.Edit);//Edit
                     ShowFunctionKey6(true);
                     ShowEnableKey(HMIForm.TableDataGrid.CurrentDataRow);
                 }

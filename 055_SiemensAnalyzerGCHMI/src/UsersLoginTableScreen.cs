@@ -131,7 +131,7 @@ namespace Siemens.Analyzer.GC.HMI
 						HMIForm._userTimer.Enabled = false;
 
 
-					    if ((int)HMIForm.HMITables.GetUserLevel(HMIForm.CurrentUserName) > 2)
+					    if (HMIForm.HMITables.GetUserLevel(HMIForm.CurrentUserName) > HMIAccessLevel.Calibrate)
 						{
 							HMIForm.ChangeUIState(UIState.MaintenanceMenu);
 						}
@@ -204,7 +204,7 @@ namespace Siemens.Analyzer.GC.HMI
 									HMIForm.CurrentUserExpiry = int.Parse(timeOutVal);
 									ActivateScreen();
 								}
-							    else if ((int)HMIForm.HMITables.GetUserLevel(HMIForm.CurrentUserName) > 2)
+							    else if (HMIForm.HMITables.GetUserLevel(HMIForm.CurrentUserName) > HMIAccessLevel.Calibrate)
 								{
 									HMIForm.ChangeUIState(UIState.MaintenanceMenu);
 								}
@@ -223,7 +223,7 @@ namespace Siemens.Analyzer.GC.HMI
 				case Keys.Home:
 					if (!HMIForm.TableDataGrid.Editing)
 					{
-						if ((int)HMIForm.HMITables.GetUserLevel(HMIForm.HMITables.GetDefaultUser()) > 2)
+						if (HMIForm.HMITables.GetUserLevel(HMIForm.HMITables.GetDefaultUser()) > HMIAccessLevel.Calibrate)
 						{
 							HMIForm.ChangeUIState(UIState.MaintenanceMenu);
 						}
@@ -237,7 +237,7 @@ namespace Siemens.Analyzer.GC.HMI
 				#endregion
 				#region case Keys.Escape
 				case Keys.Escape:
-					if ((int)HMIForm.HMITables.GetUserLevel(HMIForm.HMITables.GetDefaultUser()) > 2)
+					if (HMIForm.HMITables.GetUserLevel(HMIForm.HMITables.GetDefaultUser()) > HMIAccessLevel.Calibrate)
 					{
 						HMIForm.ChangeUIState(UIState.MaintenanceMenu);
 					}

@@ -73,7 +73,7 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if (_result != null && _result.Rows.Count > 0)
                 {
-                    if ((int)HMIForm.ScreenAccessLevel > 1)
+                    if (HMIForm.ScreenAccessLevel > HMIAccessLevel.Operate)
                     {
                         //F7--刷新
                         if (!HMIForm.TableDataGrid.Editing)
