@@ -982,9 +982,7 @@ namespace Siemens.Analyzer.GC.HMI
             DataRow row = dvDetector[rowIndex].Row;
             // The application id is shown in front of its name, for example "3:" followed by the
             // name for application 3.
-            string text = row["application_id"] + ":" + HMIForm.HMITables.GetApplicationName((int)row["application_id"]);
-
-            return text;
+            return row["application_id"] + ":" + HMIForm.HMITables.GetApplicationName((int)row["application_id"]);
         }
     }
 }

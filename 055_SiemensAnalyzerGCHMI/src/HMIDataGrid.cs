@@ -3312,8 +3312,7 @@ namespace Siemens.Analyzer.GC.HMI
 
         private bool ValidateNewCellValue(string valueText)
         {
-            bool retVal = false;
-            return retVal;
+            return false;
         }
 
         /// <summary>

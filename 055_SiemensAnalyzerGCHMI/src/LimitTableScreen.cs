@@ -275,9 +275,7 @@ namespace Siemens.Analyzer.GC.HMI
         {
             DataRow row = dvlimit[rowIndex].Row;
 
-            string appName = row["application_id"] + ":" + HMIForm.HMITables.GetApplicationName((int)row["application_id"]);
-
-            return appName;
+            return row["application_id"] + ":" + HMIForm.HMITables.GetApplicationName((int)row["application_id"]);
         }
 
         /// <summary>

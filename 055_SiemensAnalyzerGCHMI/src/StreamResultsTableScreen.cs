@@ -276,8 +276,7 @@ namespace Siemens.Analyzer.GC.HMI
 		{
 			DataRow dr = HMIForm.HMITables.stream.DefaultView[rowIndex].Row;
 			// Shows the ID before the name, e.g. "3:" followed by the name of application 3.
-			string name = dr["application_id"] + ":" + HMIForm.HMITables.GetApplicationName((int)dr["application_id"]);
-			return name;
+			return dr["application_id"] + ":" + HMIForm.HMITables.GetApplicationName((int)dr["application_id"]);
 		}
 
 		private string ToLocalTime(int rowIndex, int colIndex)
