@@ -669,7 +669,7 @@ namespace Siemens.Analyzer.GC.HMI
 			double result;
 
 			DataRow drow = _calibration_level.DefaultView[rowIndex].Row;
-			string blah = "";
+			string cellText = "";
 
 			double rf=0.0;
 
@@ -699,7 +699,7 @@ namespace Siemens.Analyzer.GC.HMI
 			}
 			double resp;
 			if(rf != 0)
-				blah = "";
+				cellText = "";
 			else
 			{
 				// The measured value is old_measured_value divided by the new RF, or by the old RF
@@ -717,9 +717,9 @@ namespace Siemens.Analyzer.GC.HMI
 			
 				result = resp;
 
-				blah = MathEx.RoundToFloat(result).ToString("F2",System.Globalization.NumberFormatInfo.InvariantInfo);
+				cellText = MathEx.RoundToFloat(result).ToString("F2",System.Globalization.NumberFormatInfo.InvariantInfo);
 			}
-			return blah;
+			return cellText;
 		}
 
 		private string GetChange(int rowIndex, int colIndex)
@@ -727,10 +727,10 @@ namespace Siemens.Analyzer.GC.HMI
 			double result;
 
 			DataRow drow = _calibration_level.DefaultView[rowIndex].Row;
-			string blah="";
+			string cellText="";
 
 			// do not show change if user has manually entered RF
-			bool rf=false;
+			bool manualRfUsed=false;
 
 			if ((int)drow["ref_type"]==(int)CalibrationRefType.Peak)
 			{
@@ -744,7 +744,7 @@ namespace Siemens.Analyzer.GC.HMI
 				// manual_rf is null.
 				if(_calpeakrow!=null && !_calpeakrow.IsNull("manual_rf_used") &&
 											(bool?)_calpeakrow["manual_rf_used"]==true)
-					rf = true;
+					manualRfUsed = true;
 			}
 			else
 			{
@@ -756,11 +756,11 @@ namespace Siemens.Analyzer.GC.HMI
 				_calgrouprow = _calgroup.Rows.Find(pkey);
 				if(_calgrouprow!=null && !_calgrouprow.IsNull("manual_rf_used") &&
 											(bool?)_calgrouprow["manual_rf_used"]==true)
-					rf = true;
+					manualRfUsed = true;
 			}
 
-			if(rf)
-				blah = "";
+			if(manualRfUsed)
+				cellText = "";
 			else if(!drow.IsNull("new_response_factor") && !drow.IsNull("response_factor") &&
 									(double)drow["new_response_factor"]>0 && (double)drow["response_factor"] > 0)
 			{
@@ -769,9 +769,9 @@ namespace Siemens.Analyzer.GC.HMI
 				result = ((double)drow["new_response_factor"] - (double)drow["response_factor"]) /
 					(double)drow["response_factor"] * 100.0;
 
-				blah = MathEx.RoundToFloat(result).ToString("F2",System.Globalization.NumberFormatInfo.InvariantInfo);
+				cellText = MathEx.RoundToFloat(result).ToString("F2",System.Globalization.NumberFormatInfo.InvariantInfo);
 			}
-			return blah;
+			return cellText;
 		}
 
 		#endregion
