@@ -509,7 +509,7 @@ namespace Siemens.Analyzer.GC.DBConverter
         private void LoadDBTextAttributes(string Filename, int errorcount)
         {
             bool unload = false;
-            bool lajka = false;
+            bool generated = false;
             string line = string.Empty;
 
             Encoding utf8 = Encoding.UTF8;
@@ -526,7 +526,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                         while (line.Length == 0 || line.StartsWith("--") || line.StartsWith("//"))
                             line = sr.ReadLine().Trim();
                         float unloadversion = float.Parse(line.Substring(0, 5), NumberFormatInfo.InvariantInfo);
-                        lajka = line.Contains("generated");
+                        generated = line.Contains("generated");
                         unload = line.Contains("unload");
                         bool dbconv = line.Contains("dbconverter");
                     }//line is empty
@@ -545,7 +545,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                             line = sr.ReadLine().Trim();
                             if (table == "system_control" || table == "system_info")
                             {//need to check for name of primary key and use it if different
-                                if (unload || lajka)
+                                if (unload || generated)
                                 {//last unload version has Id  as first record in empty DB
                                     line = "id," + line;
                                 }
@@ -565,7 +565,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                             line = sr.ReadLine().Trim();
                             if (table == "system_control" || table == "system_info")
                             {
-                                if (unload || lajka)
+                                if (unload || generated)
                                 {//last unload version has Id  as first record in empty DB
                                     line = "1," + line;
                                 }
@@ -672,7 +672,7 @@ namespace Siemens.Analyzer.GC.DBConverter
                                 string scriptLine = string.Empty;
                                 if (table == "program")
                                 {
-                                    if (unload || lajka)
+                                    if (unload || generated)
                                     {//need new format
                                         int slength = int.Parse(line);
                                         char[] scode = new char[slength + 1000];
