@@ -243,8 +243,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
             if (t == typeof(GcApplication))
             {
-                var aah = GcModelExt.applications(CurrentAnalyzer);
-                return (from app in aah
+                var applications = GcModelExt.applications(CurrentAnalyzer);
+                return (from app in applications
                     select new TemplateRootObject() {Object = app, Name = app.Name, Include = app == CurrentApplication})
                     .ToArray();
 
@@ -254,10 +254,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if (t == typeof(Method))
             {
 
-                var aah = GcModel.AnalyzerContext.Analyzer.GcApplicationList;
+                var applications = GcModel.AnalyzerContext.Analyzer.GcApplicationList;
 
                 // Names are prefixed with the application, as in "App1/Meth2".
-                var meth1 = aah.SelectMany(app => app.MethodList.Select(meth => new TemplateRootObject()
+                var meth1 = applications.SelectMany(app => app.MethodList.Select(meth => new TemplateRootObject()
                     {
                         Object = meth,
                         Name = string.Format("{0}/{1}", app.Name, meth.Name),
@@ -275,15 +275,15 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
                 var v = h.GetContentPage(KnownViewTypes.Analyzer, "CycleView") as System.Windows.Controls.UserControl;
                 var trendsVM = v.DataContext as TrendsVM;
 
-                var aah = trendsVM.CycleViewVM;
+                var cycleViewVM = trendsVM.CycleViewVM;
 
                 // With no cycle selection, an empty list is returned.
-                if (aah.SelectedCycles == null)
+                if (cycleViewVM.SelectedCycles == null)
                     return new TemplateRootObject[] { };
 
                 // The query casts each selected item to CycleData; an item of another type throws
                 // InvalidCastException.
-                var selectedList = (from CycleData cd in aah.SelectedCycles select cd).ToArray();
+                var selectedList = (from CycleData cd in cycleViewVM.SelectedCycles select cd).ToArray();
 
                 return (from cd in selectedList
                     select new TemplateRootObject() { Object = cd, Name = $" {cd.Runtime} --- {cd.ApplicationName}/{cd.StreamName}", Include = true })
@@ -293,19 +293,19 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
             if (t==typeof(CycleResult))
             {
                 // Newest results come first.
-                var aah = GcModelExt.applications(CurrentAnalyzer).SelectMany(app => app.CycleResults()).OrderByDescending(cr => cr.CycleRuntime);
+                var cycleResults = GcModelExt.applications(CurrentAnalyzer).SelectMany(app => app.CycleResults()).OrderByDescending(cr => cr.CycleRuntime);
 
                 
-                return (from cr in aah
+                return (from cr in cycleResults
                         select new TemplateRootObject() { Object = cr, Name = $" {cr.CycleRuntime.ToLocalTime().ShortestString()} --- {cr.AppName}/{cr.StreamName}", Include = false })
                                    .ToArray();
             }
 
             if (t==typeof(TrendVM))
             {
-                var aah = UnityContainerHelper.TryResolve<IMainPresenterService>(UnityProvider.Container);
+                var presenterService = UnityContainerHelper.TryResolve<IMainPresenterService>(UnityProvider.Container);
 
-                var v = aah.GetContentPage(KnownViewTypes.Analyzer, "CycleView") as System.Windows.Controls.UserControl;
+                var v = presenterService.GetContentPage(KnownViewTypes.Analyzer, "CycleView") as System.Windows.Controls.UserControl;
                 var trendsVM = v.DataContext as TrendsVM;
 
                 trendsVM.Trends.ForEach(trend => trend.CreateCharts());
