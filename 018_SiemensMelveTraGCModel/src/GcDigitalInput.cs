@@ -82,9 +82,9 @@ namespace Siemens.MelveTra.GC.Model
             if (string.IsNullOrEmpty(prop)) return;
             if (ParentAnalyzer == null) return;
             var systemHardware = ParentAnalyzer.SystemHardware.SystemDigitalInputList;
-            IInternalSystemHardwareElement sysair = systemHardware.FirstOrDefault(p => p.HardwareId == prop);
-            if (sysair == null) return;
-            sysair.RefreshApplicationContainment();
+            IInternalSystemHardwareElement element = systemHardware.FirstOrDefault(p => p.HardwareId == prop);
+            if (element == null) return;
+            element.RefreshApplicationContainment();
         }
 
         public GcDigitalInputState State
