@@ -6,6 +6,7 @@ namespace Siemens.MelveTra.GC.BusinessLogic.Interfaces
     public interface IDtoGcInternalUser
     {
         string Username { get; }
+        string Password { get; }
         AuthorizationRoles Level { get; }
     }
 }

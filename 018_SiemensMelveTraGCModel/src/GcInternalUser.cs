@@ -20,7 +20,8 @@ namespace Siemens.MelveTra.GC.Model
           DtoGcInternalUserCriteria crit = new DtoGcInternalUserCriteria();
           crit.Username = username;
           IDtoGcInternalUser tmp = dao.ReadObject(crit);
-          if( tmp != null )
+          // A stored password that is not set matches an empty one.
+          if( tmp != null && (tmp.Password ?? string.Empty) == (password ?? string.Empty) )
             retval = tmp.Level;
         }
       }

@@ -46,6 +46,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum {
         
         protected override void MapDaoToDto(DaoGcUsers dao, DtoGcInternalUser dto) {
             dto.Username = dao.Name;
+            dto.Password = dao.Password;
             // A null level becomes -1, which convertInt32ToLevel maps to Invalid.
             dto.Level = this.convertInt32ToLevel(dao.Level.GetValueOrDefault(-1));
         }

@@ -122,6 +122,14 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void LoginWithAnotherUsersPasswordIsRefused()
+        {
+            RtrdbConnection connection = _standIn.Connect();
+
+            Assert.Throws<UserMessageException>(() => GcAnalyzer.GetGcAnalyzer(connection, connection.DbVersion, "configure", "operate"));
+        }
+
+        [Fact]
         public void StreamStateFollowsAChangeInTheDatabase()
         {
             // Live changes arrive through the synchronization context of the thread that opened

@@ -15,6 +15,12 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
         public string Username { get; set; }
 
         /// <summary>
+        /// Gets or sets the user password.
+        /// </summary>
+        /// <value>User password.</value>
+        public string Password { get; set; }
+
+        /// <summary>
         /// Gets or sets the user level.
         /// </summary>
         /// <value>User level.</value>
