@@ -24,16 +24,17 @@ namespace Siemens.MelveTra.GC.Model
         /// <summary>
         /// Returns a GcAnalogInputState with the specified id from amongst the GcAnalogInputState objects in this list.  
         /// </summary>
+        /// <param name="applicationId">The application the analog input belongs to</param>
         /// <param name="id">The requested analog input state id</param>
         /// <returns>A reference to the requested GcAnalogInputState object or null, if the GcAnalogInputState does not 
         /// exist in this list</returns>
-        internal GcAnalogInputState GetById(int id)
+        internal GcAnalogInputState GetById(int applicationId, int id)
         {
-            // Matches on Id alone, whereas the notification handler matches on Id and
-            // ApplicationId together. The first item with that Id is returned.
+            // Matches on Id and ApplicationId together, as the notification handler does, since
+            // an Id is only unique within its application.
             foreach (var item in this)
             {
-                if (item.Id == id)
+                if (item.ApplicationId == applicationId && item.Id == id)
                     return item;
             }
             return null;

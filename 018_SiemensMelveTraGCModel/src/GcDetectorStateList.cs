@@ -15,11 +15,11 @@ namespace Siemens.MelveTra.GC.Model
     {
         private ActiveDataSource<IDtoGcDetectorState,IDtoGcDetectorStateAccessor, DtoGcDetectorStateCriteria> _ads;
 
-        internal GcDetectorState GetById(int id)
+        internal GcDetectorState GetById(int applicationId, int id)
         {
             foreach (var p in this)
             {
-                if (p.Id == id) return p;
+                if (p.ApplicationId == applicationId && p.Id == id) return p;
             }
             return null;
         }

@@ -18,14 +18,14 @@ namespace Siemens.MelveTra.GC.Model
             Siemens.MelveTra.GC.BusinessLogic.Interfaces.DtoGcDigitalInputStateCriteria> _ads;
 
         /// <summary>
-        /// Matches on Id alone, so when two applications share an Id the first entry in list order
-        /// is returned; returns null when nothing matches.
+        /// Matches on Id together with ApplicationId, since two applications may share an Id;
+        /// returns null when nothing matches.
         /// </summary>
-        internal GcDigitalInputState GetById(int id)
+        internal GcDigitalInputState GetById(int applicationId, int id)
         {
             foreach (var item in this)
             {
-                if (item.Id == id)
+                if (item.ApplicationId == applicationId && item.Id == id)
                 {
                     return item;
                 }

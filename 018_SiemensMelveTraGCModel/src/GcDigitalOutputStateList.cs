@@ -18,11 +18,11 @@ namespace Siemens.MelveTra.GC.Model
         /// </summary>
         private ActiveDataSource<IDtoGcDigitalOutputState, IDtoGcDigitalOutputStateAccessor, DtoGcDigitalOutputStateCriteria> _ads;
 
-        internal GcDigitalOutputState GetById(int id)
+        internal GcDigitalOutputState GetById(int applicationId, int id)
         {
             foreach (GcDigitalOutputState item in this)
             {
-                if (item.Id == id) {
+                if (item.ApplicationId == applicationId && item.Id == id) {
                     return item; }
             }
             return null;

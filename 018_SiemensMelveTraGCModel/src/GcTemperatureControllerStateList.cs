@@ -12,13 +12,13 @@ namespace Siemens.MelveTra.GC.Model
         ActiveDataSource<IDtoGcTemperatureControllerState, IDtoGcTemperatureControllerStateAccessor, DtoGcTemperatureControllerStateCriteria> _ads;
 
         /// <summary>
-        /// Returns the first entry with this Id, matching on Id alone, or null when none matches.
+        /// Returns the entry with this Id in the given application, or null when none matches.
         /// </summary>
-        internal GcTemperatureControllerState GetById(int id)
+        internal GcTemperatureControllerState GetById(int applicationId, int id)
         {
             foreach (var t in this)
             {
-                if (t.Id == id)
+                if (t.ApplicationId == applicationId && t.Id == id)
                 {
                     return t;
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Csla.Validation;
 using Siemens.MelveTra.GC.CommonUtilities;
