@@ -240,9 +240,8 @@ namespace Siemens.MelveTra.GC.Model
         }
 
         /// <summary>
-        /// The item's own _limit is taken from the result before the new limit is assigned, so it
-        /// holds the previous limit, or null, and not the one passed in. The limit's reference
-        /// count is raised before the result is pointed at it.
+        /// The item holds the limit passed in, which is also assigned to the result. The limit's
+        /// reference count is raised before the result is pointed at it.
         /// </summary>
         private void Child_Fetch(GcResultConfig result, IGcLimitBase limit)
         {
@@ -252,7 +251,7 @@ namespace Siemens.MelveTra.GC.Model
             MarkAsChild();
             LoadProperty(typeProperty, GcLimitedItemType.Result);
             LoadProperty(nameProperty, result.Name);
-            _limit = result.Limit;
+            _limit = limit;
             _limitedObject = result;
             limit.AddReference();
             // A limit that is not a GcLimit is stored on the result as null.
@@ -287,7 +286,7 @@ namespace Siemens.MelveTra.GC.Model
             MarkAsChild();
             LoadProperty(typeProperty, GcLimitedItemType.AnalogInput);
             LoadProperty(nameProperty, analogInput.Name);
-            _limit = analogInput.Limit;
+            _limit = limit;
             _limitedObject = analogInput;
             limit.AddReference();
             analogInput.Limit = limit as GcLimit;
@@ -303,7 +302,7 @@ namespace Siemens.MelveTra.GC.Model
             MarkAsChild();
             LoadProperty(typeProperty, GcLimitedItemType.AnalogOutput);
             LoadProperty(nameProperty, analogOutput.Name);
-            _limit = analogOutput.Limit;
+            _limit = limit;
             _limitedObject = analogOutput;
             limit.AddReference();
             analogOutput.Limit = limit as GcLimit;
@@ -319,7 +318,7 @@ namespace Siemens.MelveTra.GC.Model
             MarkAsChild();
             LoadProperty(typeProperty, GcLimitedItemType.DigitalInput);
             LoadProperty(nameProperty, digitalInput.Name);
-            _limit = digitalInput.Limit;
+            _limit = limit;
             _limitedObject = digitalInput;
             limit.AddReference();
             digitalInput.Limit = limit as GcLimit;
@@ -334,7 +333,7 @@ namespace Siemens.MelveTra.GC.Model
             MarkAsChild();
             LoadProperty(typeProperty, GcLimitedItemType.DigitalOutput);
             LoadProperty(nameProperty, digitalOutput.Name);
-            _limit = digitalOutput.Limit;
+            _limit = limit;
             _limitedObject = digitalOutput;
             limit.AddReference();
             digitalOutput.Limit = limit as GcLimit;

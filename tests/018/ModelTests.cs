@@ -295,6 +295,18 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void ResultGivenALimitHoldsThatLimitInItsLimitedItem()
+        {
+            GcApplication application = _standIn.OpenAnalyzer("configure").GetApplicationById(1);
+            GcLimit limit = application.LimitList.FindById(1);
+            GcLimitBearer bearer = GcLimitBearerList.GetList(application, GcLimitedItemType.Result).First(b => b.CurrentLimit == null);
+
+            GcLimitedItem item = GcLimitedItem.BuildLimitedItem(bearer, limit);
+
+            Assert.Same(limit, item.Limit);
+        }
+
+        [Fact]
         public void DaylightSavingThatStartsAtMidnightConvertsSummerTime()
         {
             // 1440 minutes (24:00) is a valid time of day in a daylight string.
