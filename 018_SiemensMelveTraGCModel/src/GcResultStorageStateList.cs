@@ -108,12 +108,12 @@ namespace Siemens.MelveTra.GC.Model
 			var dto = e.ValueObject;
 			if (dto != null)
 			{
-				// Modified and Deleted find their target by ApplicationId alone, so when several
-				// items share one ApplicationId only the first match is refreshed or removed.
+				// Modified and Deleted find their target by the record's key: ApplicationId,
+				// CycleRuntime and Id.
 				if (e.NotificationType == ActiveDataNotificationType.Update)
 				{
 					// set the property values
-					var item = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId);
+					var item = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId && p.CycleRuntime == dto.CycleRuntime && p.Id == dto.Id);
 					if (item != null)
 					{
                         IsReadOnly = false;
@@ -138,7 +138,7 @@ namespace Siemens.MelveTra.GC.Model
 				}
 				else if (e.NotificationType == ActiveDataNotificationType.Delete)
 				{
-					var item = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId);
+					var item = this.FirstOrDefault(p => p.ApplicationId == dto.ApplicationId && p.CycleRuntime == dto.CycleRuntime && p.Id == dto.Id);
 					if (item != null)
 					{
                         IsReadOnly = false;

@@ -295,6 +295,32 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void StoredResultFollowsAChangeOfItsOwnRow()
+        {
+            var context = new PumpContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                GcResultStorageStateList stored = _standIn.OpenAnalyzer("operate").GetApplicationById(1).ResultStorageStateList;
+                GcResultStorageState methane = stored.Single(r => r.Id == 1);
+                GcResultStorageState ethane = stored.Single(r => r.Id == 2);
+
+                using (RtrdbConnection other = _standIn.Connect())
+                {
+                    Assert.True(other.ExecuteNonQuery("update result_storage set saved_value = 4.25 where application_id = 1 and result_index = 2"));
+                }
+
+                Assert.True(context.RunUntil(() => ethane.SavedValue == 4.25, TimeSpan.FromSeconds(10)));
+                Assert.Equal("Methane", methane.Name);
+                Assert.Equal(95.125, methane.SavedValue);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+        }
+
+        [Fact]
         public void ResultGivenALimitHoldsThatLimitInItsLimitedItem()
         {
             GcApplication application = _standIn.OpenAnalyzer("configure").GetApplicationById(1);
