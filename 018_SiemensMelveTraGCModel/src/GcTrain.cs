@@ -60,11 +60,11 @@ namespace Siemens.MelveTra.GC.Model
         public void UnassignModule(TrainElementType elementType, int modId)
         {
             var trace = this.CS3Trace();
-            // Removing from the set before the list lookup keeps the two in step even when no
-            // matching element exists; unassigning a module that is not assigned does nothing and
-            // logs nothing.
-            trainModules.Remove(new Tuple<TrainElementType, int>(elementType, modId));
+            // The list lookup comes first, as it loads the list and rebuilds the set on first
+            // access; removing from the set whether or not a matching element exists keeps the two
+            // in step. Unassigning a module that is not assigned does nothing and logs nothing.
             var y = TrainElementList.FirstOrDefault(x => x.ElementType == elementType && x.ElementId == modId);
+            trainModules.Remove(new Tuple<TrainElementType, int>(elementType, modId));
             if (y != null)
             {
                 TrainElementList.Remove(y);

@@ -333,6 +333,25 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void ModuleUnassignedFromAFreshTrainIsNoLongerAssigned()
+        {
+            _standIn.Execute("create table train (application_id integer, train_id integer, train_name varchar, PRIMARY KEY (application_id, train_id))");
+            _standIn.Execute("create table train_element (application_id integer, train_id integer, element_id integer, element_type integer, element_reference_id integer, element_name varchar, PRIMARY KEY (application_id, train_id, element_id))");
+            _standIn.Execute("insert into train (application_id, train_id, train_name) values (1, 1, 'Train 1')");
+            _standIn.Execute("insert into train_element (application_id, train_id, element_id, element_type, element_reference_id, element_name) values (1, 1, 1, 1, 1, 'Input 1')");
+            // The stand-in's analyzer type has no trains, so the list is read as an analyzer with
+            // trains reads it.
+            GcAnalyzer analyzer = _standIn.OpenAnalyzer("configure");
+            MethodInfo getTrain = typeof(GcTrainList).GetMethod("GetTrain", BindingFlags.Static | BindingFlags.NonPublic);
+            GcTrain train = ((GcTrainList)getTrain.Invoke(null, new object[] { analyzer, analyzer.GetApplicationById(1) })).Single();
+
+            train.UnassignModule(TrainElementType.Ai, 1);
+
+            Assert.False(train.IsAssigned(TrainElementType.Ai, 1));
+            Assert.Empty(train.AssignedModules());
+        }
+
+        [Fact]
         public void DaylightSavingThatStartsAtMidnightConvertsSummerTime()
         {
             // 1440 minutes (24:00) is a valid time of day in a daylight string.
