@@ -127,10 +127,8 @@ namespace Siemens.MelveTra.GC.ChartControl
         public void Draw(Graphics g, Pen pen, Brush brush)
         {
             Rectangle boundRect = GetBoundRect();
-            // GetBoundRect already adds the screen offsets, so the offsets are added a second time
-            // here.
+            // GetBoundRect already adds the screen offsets.
             Point basePoint = new Point(boundRect.Left, boundRect.Top);
-            basePoint.Offset(XScreenOffset, YScreenOffset);
             int halfSize = GetHalfSize();
 
             switch (Shape)
@@ -232,7 +230,6 @@ namespace Siemens.MelveTra.GC.ChartControl
             // draw
             Rectangle boundRect = GetBoundRect();
             Point basePoint = new Point(boundRect.Left, boundRect.Top);
-            basePoint.Offset(XScreenOffset, YScreenOffset);
             int halfSize = GetHalfSize();
 
             switch (Shape)

@@ -127,6 +127,34 @@ namespace Tests.ChartControl
         }
 
         [Fact]
+        public void PointAnnotationWithAScreenOffsetIsDrawnWhereItIsHit()
+        {
+            Chart chart = NewChart();
+            var point = new PointAnnotation(chart, 50f, 50f);
+            point.HitTestEnabled = true;
+            point.FillColor = Color.Red;
+            point.XScreenOffset = 30;
+            point.YScreenOffset = 20;
+            Rectangle bound = point.GetBoundRect(false);
+            int x = bound.Left + bound.Width / 2, y = bound.Top + bound.Height / 2;
+            Assert.Equal(LocationOnAnnotation.Middle, point.HitTest(x, y));
+
+            // Through the device context and through GDI+.
+            for (int pass = 0; pass < 2; pass++)
+                using (var bmp = new Bitmap(400, 300))
+                {
+                    using (Graphics g = Graphics.FromImage(bmp))
+                    {
+                        g.Clear(Color.White);
+                        if (pass == 0) point.Draw(g, 13);
+                        else point.Draw(g, null, Brushes.Red);
+                    }
+                    Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(x, y).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(x + 30, y + 20).ToArgb());
+                }
+        }
+
+        [Fact]
         public void ChartDrawsTheSeriesAndItsLabels()
         {
             Chart chart = NewChart();
