@@ -107,7 +107,7 @@ Siemens.MelveTra.GC.ChromatogramModule
                     tickMarkChart.Invalidate();
                 }
 
-                CycleEventTimeline timeline = _doEventTimelineList.FirstOrDefault(p => p.CycleEvent.Id == e.EventInfo.Id);
+                CycleEventTimeline timeline = _doEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                 if (timeline != null)
                 {
                     Chart chart = timeline.DataSeries.Parent;
@@ -233,7 +233,7 @@ Siemens.MelveTra.GC.ChromatogramModule
                     tickMarkChart.Invalidate();
                 }
 
-                CycleEventTimeline timeline = _programEventTimelineList.FirstOrDefault(p => p.CycleEvent.Id == e.EventInfo.Id);
+                CycleEventTimeline timeline = _programEventTimelineList.FirstOrDefault(p => p.Id == e.EventInfo.Id);
                 if (timeline != null)
                 {
                     Chart chart = timeline.DataSeries.Parent;
