@@ -177,6 +177,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
         /// </summary>
         static readonly string NETWORK_CUSTOM_VIEW_TAG = "NetworkCustomViews-v0.1";
         static readonly string NETWORK_CUSTOM_VIEWS = "NetworkCustomViews";
+        static readonly string NETWORK_MONITOR_LIST_TAG = "NetworkMonitorList-v0.1";
+        static readonly string NETWORK_MONITOR_LIST = "NetworkMonitorList";
 
         /// <summary>
         /// The types must be registered before any read or write of the configuration, so that the
@@ -252,7 +254,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
 
 
         /// <summary>
-        /// Collects the addresses of the analyzers being polled, in list order.
+        /// Collects the addresses of the analyzers being polled, in list order, and puts them in
+        /// the configuration for the next save.
         /// </summary>
         public static void PrepareSerializeMonitorList()
         {
@@ -264,6 +267,8 @@ namespace Siemens.MelveTra.GC.PresentationLogic.Views
                     list.Add( info.Address );
                 }
             }
+            DynamicConfiguration.Instance.SetConfigurationObjectAsObject( NETWORK_MONITOR_LIST,
+                                                                          NETWORK_MONITOR_LIST_TAG, list );
         }
 
 
