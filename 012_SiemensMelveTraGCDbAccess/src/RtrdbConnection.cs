@@ -229,6 +229,25 @@ namespace Siemens.MelveTra.GC.DbAccess
                                 this.LocalPbConnection.Port = oldDbPbPort;
                                 System.Threading.ThreadPool.QueueUserWorkItem(ConnectOldDbAsync, oldDbPbPort);
                             }
+                            else
+                            {
+                                // The gateway cannot be reached, so its path ends as on its own
+                                // timeout: TimeOut if the direct attempt has timed out or only the
+                                // gateway was wanted, else OldDbTimeOut while the direct attempt
+                                // (state still Closed or Lost) decides.
+                                lock (this._syncObj)
+                                {
+                                    if (this._connectionState == DbConnectionState.NewDbTimeOut || this._pbRequired == true)
+                                    {
+                                        this._connectionState = DbConnectionState.TimeOut;
+                                        this._threadMarshaller.Post(this.ConnectAsyncCallback, this._connectionState);
+                                    }
+                                    else if (this._connectionState == DbConnectionState.Closed || this._connectionState == DbConnectionState.Lost)
+                                    {
+                                        this._connectionState = DbConnectionState.OldDbTimeOut;
+                                    }
+                                }
+                            }
                         }
                         catch
                         {

@@ -1,6 +1,11 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
 using Brimetia.Polyhedra;
 using Siemens.MelveTra.GC.DbAccess;
 using Tests.Stubs;
@@ -120,6 +125,51 @@ namespace Tests.DbAccess
                 delete.AddValueArgument("stream_id", 9);
                 Assert.True(connection.ExecuteNonQuery(delete));
                 Assert.Empty(connection.CreateStaticTable(select).Rows);
+            }
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void ConnectEndsInTimeOutWhenNeitherTheAnalyzerNorTheGatewayAnswers()
+        {
+            int dbTimeOut = DbAccessSettings.DbConnectionTimeOutS, openTimeOut = DbAccessSettings.OpenConnectionTimeOutS, pbPort = TcpPort.PbPort;
+            DbAccessSettings.DbConnectionTimeOutS = 2;
+            DbAccessSettings.OpenConnectionTimeOutS = 1;
+            TcpPort.PbPort = FreePort();
+            // Stands for a gateway process that was started but does not answer on its port.
+            Process gateway = Process.Start(new ProcessStartInfo("sleep", "60") { UseShellExecute = false });
+            try
+            {
+                // The path undecided (direct, then the gateway) and the gateway alone.
+                foreach (bool? pbRequired in new bool?[] { null, true })
+                {
+                    using (var connection = new RtrdbConnection("127.0.0.1", FreePort(), pbRequired))
+                    {
+                        connection.ConnectionLossHandling = false;
+                        // Connect closes first, which drops the gateway connection: its new one is
+                        // given the process.
+                        connection.Closed += (s, e) => typeof(PbConnection).GetField("_localPbProcess", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(connection.LocalPbConnection, gateway);
+                        Task<bool> connect = Task.Run(() => connection.Connect());
+                        Assert.True(connect.Wait(20000), "Connect returned, gateway required: " + pbRequired);
+                        Assert.False(connect.Result);
+                        Assert.Equal(DbConnectionState.TimeOut, connection.DbConnectionState);
+                    }
+                }
+            }
+            finally
+            {
+                gateway.Kill();
+                DbAccessSettings.DbConnectionTimeOutS = dbTimeOut;
+                DbAccessSettings.OpenConnectionTimeOutS = openTimeOut;
+                TcpPort.PbPort = pbPort;
             }
         }
 
