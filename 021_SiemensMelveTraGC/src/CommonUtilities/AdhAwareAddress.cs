@@ -129,9 +129,8 @@ namespace Siemens.MelveTra.GC.CommonUtilities
          {
             ipAddress = new AdhAwareAddress(addr.GetAddressBytes());
 
-            // The loop is set only for "loop.unit"; the unit is taken from the second dot part, so
-            // a single value without a dot throws IndexOutOfRangeException instead of returning
-            // false.
+            // After one colon the text must be "loop.unit"; any other number of dot parts is not
+            // an address.
             if (ipParts.Length == 2)
             {
                string[] adhParts = ipParts[1].Split(new char[] { '.' });
@@ -140,8 +139,13 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                   // Convert.ToByte and the range setters throw on bad loop or unit text, so
                   // TryParse can still throw after the IP part parsed.
                   ipAddress.Loop = Convert.ToByte(adhParts[0]);
+                  ipAddress.Unit = Convert.ToByte(adhParts[1]);
                }
-               ipAddress.Unit = Convert.ToByte(adhParts[1]);
+               else
+               {
+                  ipAddress = None;
+                  return false;
+               }
             }
 
             if (ipParts.Length == 3)
