@@ -884,15 +884,16 @@ namespace Siemens.MelveTra.GC.Upgrade
                             dbversion = connection.DbVersion;
                             var dbrevison = connection.DbRevision;
                             amdfileversion = dbversion;
+                            bSuccess = true;
                         }
                         else
                         {
                             bSuccess = false;
                         }
                     }
-                    // Returns true even when Connect fails, and amdfileversion is then left
-                    // unchanged. Only 30 exceptions in a row make this return false.
-                    return true;
+                    // A refused Connect returns false at once and leaves amdfileversion
+                    // unchanged. Only exceptions are retried, up to 30 times.
+                    return bSuccess;
                 }
                 catch (System.Exception ex)
                 {
@@ -1010,7 +1011,7 @@ namespace Siemens.MelveTra.GC.Upgrade
         public bool OpenDBFile(String dbFilePath, ref string amdfileversion)
         {
             var traceService = OBJECT.CS3Trace(this);
-            bool bSuccess = true;
+            bool bSuccess = false;
 
             try
             {

@@ -3,8 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.Upgrade;
+using Tests.Stubs;
 using Xunit;
 
 namespace Tests.Upgrade
@@ -254,6 +258,45 @@ namespace Tests.Upgrade
             string folder = UpgradeFolder();
             var e = Assert.Throws<TargetInvocationException>(() => Call(FolderManagerFor(folder), "ReadCfgVersions", new object[] { folder }));
             Assert.Contains("version.cfg", e.InnerException.Message);
+        }
+
+        static bool ConnectToLocalDatabase(int port, ref string version)
+        {
+            // Direct path only: the broker path needs the Windows-only pb.exe.
+            var args = new object[] { "localhost", port, false, version };
+            bool connected = (bool)Call(New("DatabaseManager", "127.0.0.1"), "ConnectToLocalDatabase", args);
+            version = (string)args[3];
+            return connected;
+        }
+
+        [Fact]
+        public void BackupFileIsOpenedOnlyWhenItsLocalDatabaseAcceptsTheConnection()
+        {
+            using (var standIn = new RtrdbStandIn())
+            {
+                string version = "";
+                Assert.True(ConnectToLocalDatabase(standIn.Port, ref version));
+                Assert.Equal("5.200", version);
+            }
+
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int closed = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            // Nothing listens on that port; the connect gives up after the configured time.
+            int timeout = DbAccessSettings.DbConnectionTimeOutS;
+            DbAccessSettings.DbConnectionTimeOutS = 2;
+            try
+            {
+                string stale = "";
+                Assert.False(ConnectToLocalDatabase(closed, ref stale));
+                Assert.Equal("", stale);
+            }
+            finally
+            {
+                DbAccessSettings.DbConnectionTimeOutS = timeout;
+            }
         }
 
         [Fact]
