@@ -290,7 +290,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             }
             set
             {
-                SetField(ref _singleSelectedValue, value, "SingleSelectedValue");
+                SetFieldWithoutEqualityCheck(ref _singleSelectedValue, value, "SingleSelectedValue");
             }
         }
         #endregion
@@ -754,6 +754,10 @@ namespace Siemens.MelveTra.GC.Upgrade
 
             if (propertyName == "SingleSelectedValue")
             {
+                // A browsed folder replaces the combo selection, which is otherwise preferred
+                // wherever the package is read.
+                _selectedValue = null;
+                base.OnPropertyChanged("SelectedValue");
                 UpdateViewModel();
             }
 
@@ -865,7 +869,7 @@ namespace Siemens.MelveTra.GC.Upgrade
         private void UpdateViewModel()
         {
             int index;
-            if (SelectedValue is String)
+            if (!string.IsNullOrEmpty(SelectedValue))
             {
                 // AllUpgradeFolders and AllUpgradePaths are parallel lists, so the same index
                 // gives the folder's path. Every removal in the constructor is done on both lists

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Serialization;
 using Siemens.MelveTra.GC.DbAccess;
 using Siemens.MelveTra.GC.Upgrade;
 using Tests.Stubs;
@@ -216,6 +217,78 @@ namespace Tests.Upgrade
 
             Assert.True((bool)Call(folderManager, "SetUpgradeFolder", new object[] { "5.100", "5.200" }));
             Assert.Equal(manual, Get(folderManager, "Upgradepath"));
+        }
+
+        string Package(string folder, string schema)
+        {
+            string path = Path.Combine(dir, folder);
+            Directory.CreateDirectory(path);
+            File.WriteAllLines(Path.Combine(path, "version.cfg"), new[] { "[DATABASE]", "Schema = " + schema, "" });
+            return path;
+        }
+
+        /// <summary>
+        /// The upgrade dialog's view model as its constructor leaves it for a CAC/SIB analyzer on
+        /// 5.100 offered Upgrade5.00 and Upgrade5.20, with Upgrade5.20 preselected. The
+        /// constructor itself needs WPF, which Mono lacks, so its fields are set directly.
+        /// </summary>
+        object UpgradeDialog(out object folderManager)
+        {
+            folderManager = New("FolderManager");
+            T("FolderManager").GetField("AllUpgradeFolders").SetValue(folderManager, new List<string> { "Upgrade5.00", "Upgrade5.20" });
+            T("FolderManager").GetField("AllUpgradePaths").SetValue(folderManager, new List<string> { Package("Upgrade5.00", "5.000"), Package("Upgrade5.20", "5.200") });
+
+            Type type = T("UpgradeDialogViewModel");
+            object vm = FormatterServices.GetUninitializedObject(type);
+            type.GetField("_foldermanager", All).SetValue(vm, folderManager);
+            type.GetField("_databasemanager", All).SetValue(vm, New("DatabaseManager", "127.0.0.1"));
+            type.GetField("_eDevType", All).SetValue(vm, Dev("eMaxumCACSIB"));
+            type.GetField("_fromDbVersion", All).SetValue(vm, "5.100");
+            type.GetField("_selectedValue", All).SetValue(vm, "Upgrade5.20");
+            type.GetField("_singleSelectedValue", All).SetValue(vm, "");
+            Call(vm, "UpdateViewModel", new object[0]);
+            return vm;
+        }
+
+        static void Set(object target, string property, object value)
+        {
+            target.GetType().GetProperty(property, All).SetValue(target, value);
+        }
+
+        [Fact]
+        public void BrowsedPackageFolderReplacesTheComboSelection()
+        {
+            string manual = Package("MyPackage", "5.100");
+            object folderManager;
+            object vm = UpgradeDialog(out folderManager);
+            Assert.Equal("Upgrade5.20", Get(vm, "SelectedValue"));
+            Assert.Equal("5.200", Get(folderManager, "VerInfoSchema"));
+
+            Set(vm, "SingleSelectedValue", manual);
+            Assert.Null(Get(vm, "SelectedValue"));
+            Assert.Equal(manual, Get(vm, "_upgradePath"));
+            Assert.Equal("5.100", Get(folderManager, "VerInfoSchema"));
+
+            // Back to the combo box, then the same folder once more.
+            Set(vm, "SelectedValue", "Upgrade5.00");
+            Assert.Equal("5.000", Get(folderManager, "VerInfoSchema"));
+            Set(vm, "SingleSelectedValue", manual);
+            Assert.Null(Get(vm, "SelectedValue"));
+            Assert.Equal(manual, Get(vm, "_upgradePath"));
+            Assert.Equal("5.100", Get(folderManager, "VerInfoSchema"));
+        }
+
+        [Fact]
+        public void EmptyComboSelectionKeepsTheBrowsedFolder()
+        {
+            string manual = Package("MyPackage", "5.100");
+            object folderManager;
+            object vm = UpgradeDialog(out folderManager);
+            Set(vm, "SingleSelectedValue", manual);
+
+            Set(vm, "SelectedValue", "");
+            Assert.Equal(manual, Get(vm, "_upgradePath"));
+            Assert.Equal("5.100", Get(folderManager, "VerInfoSchema"));
         }
 
         [Fact]
