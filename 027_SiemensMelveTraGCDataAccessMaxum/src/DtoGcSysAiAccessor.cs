@@ -153,9 +153,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             dto.Type = InterfaceEnumsConverters.ConvertNullableInt32ToIoType(dao.Type);
             dto.Status = InterfaceEnumsConverters.ConvertNullableInt32ToIoStatus(dao.Status);
             dto.ChanFormat = dao.Chanformat;
-            // Casting to uint throws InvalidOperationException if Fracfs_value is null; a negative
-            // value wraps, for example -1 becomes 4294967295.
-            dto.FractionFullScale = (uint)dao.Fracfs_value;
+            dto.FractionFullScale = dao.Fracfs_value;
             dto.DataType = InterfaceEnumsConverters.ConvertNullableInt32ToIoDataType(dao.Datatype);
 
             dto.Scanenable = dao.Scanenable;

@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using Siemens.MelveTra.GC.BusinessLogic.Interfaces;
+using Siemens.MelveTra.GC.CommonUtilities;
+using Siemens.MelveTra.GC.DataAccess.Maxum;
+using Siemens.MelveTra.GC.DbAccess;
+using Tests.Stubs;
+using Xunit;
+
+namespace Tests.DataAccess
+{
+    /// <summary>
+    /// 027's analog input accessor of the data access assembly, against the database stand-in,
+    /// whose sys_ai holds channel 11-1-1-1-1 at a quarter of full scale.
+    /// </summary>
+    public class DtoGcSysAiAccessorTests : IDisposable
+    {
+        private readonly RtrdbStandIn _standIn = new RtrdbStandIn();
+
+        public void Dispose()
+        {
+            _standIn.Dispose();
+        }
+
+        private static IDtoGcSysAiAccessor Accessor(RtrdbConnection connection)
+        {
+            var accessor = (IDtoGcSysAiAccessor)Lookup.CreateObject(typeof(IDtoGcSysAiAccessor), "GcDA.Maxum.5.2.dll");
+            accessor.SetConnection(connection);
+            return accessor;
+        }
+
+        [Fact]
+        public void AnalogInputsAreListedWithTheirFractionOfFullScaleOrWithoutOne()
+        {
+            _standIn.Execute("insert into sys_ai (hrdwr_id, status, type, chanformat, timestamp, datatype, scanenable, scanrate) "
+                + "values ('11-1-1-1-2', 0, 1, 0, '2024-01-01 08:05:00.000', 1, 1, 500)");
+            using (RtrdbConnection connection = _standIn.Connect())
+            {
+                var inputs = Accessor(connection).QueryList(new DtoGcSysAiCriteria()).ToDictionary(i => i.HardwareId);
+
+                Assert.Equal(0.25, inputs["11-1-1-1-1"].FractionFullScale);
+                IDtoGcSysAi empty = inputs["11-1-1-1-2"];
+                Assert.Null(empty.FractionFullScale);
+                Assert.Equal(500, empty.Scanrate);
+                Assert.Equal(true, empty.Scanenable);
+                Assert.Equal(new DateTime(2024, 1, 1, 8, 5, 0), empty.Timestamp);
+                Assert.Equal(inputs["11-1-1-1-1"].DataType, empty.DataType);
+            }
+        }
+    }
+}
