@@ -132,9 +132,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // otherwise the field keeps whatever CreateObject gave it.
             if (dto.SupportsWriteValue)
             {
-                // The uint to int cast wraps values above int.MaxValue to negatives, for example
-                // 4294967295 becomes -1.
-                dao.Fracfs_value = (int)dto.FractionFullScale;
+                dao.Fracfs_value = dto.FractionFullScale;
             }
             assert.Exit();
         }

@@ -47,5 +47,23 @@ namespace Tests.DataAccess
                 Assert.Equal(inputs["11-1-1-1-1"].DataType, empty.DataType);
             }
         }
+
+        [Fact]
+        public void AnalogInputIsWrittenWithItsFractionOfFullScaleOrWithoutOne()
+        {
+            using (RtrdbConnection connection = _standIn.Connect())
+            {
+                IDtoGcSysAiAccessor accessor = Accessor(connection);
+                var input = (DtoGcSysAi)accessor.QueryList(new DtoGcSysAiCriteria()).Single(i => i.HardwareId == "11-1-1-1-1");
+
+                input.FractionFullScale = 0.75;
+                Assert.True(accessor.UpdateObject(input));
+                Assert.Equal(0.75, Convert.ToDouble(connection.ExecuteScalar("select fracfs_value from sys_ai where hrdwr_id = '11-1-1-1-1'")));
+
+                input.FractionFullScale = null;
+                Assert.True(accessor.UpdateObject(input));
+                Assert.Equal(DBNull.Value, connection.ExecuteScalar("select fracfs_value from sys_ai where hrdwr_id = '11-1-1-1-1'") ?? DBNull.Value);
+            }
+        }
     }
 }
