@@ -131,8 +131,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             // The full-scale fraction is sent only when the channel accepts written values.
             if (dto.SupportsWriteValue)
             {
-                // The uint to int cast wraps values above int.MaxValue to negatives.
-                dao.Fracfs_value = (int)dto.FractionFullScale;
+                dao.Fracfs_value = dto.FractionFullScale;
             }
             assert.Exit();
         }
@@ -152,9 +151,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
             dto.DataType = InterfaceEnumsConverters.ConvertNullableInt32ToIoDataType(dao.Datatype);
 
             dto.ChanFormat = dao.Chanformat;
-            // Throws InvalidOperationException if Fracfs_value is null, and a negative stored
-            // value wraps to a large unsigned number.
-            dto.FractionFullScale = (uint)dao.Fracfs_value;
+            dto.FractionFullScale = dao.Fracfs_value;
             dto.Exclusive = dao.Exclusive;
             dto.Timestamp = dao.Timestamp;
             assert.Exit();
