@@ -227,8 +227,8 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
     /// <summary>
     /// Returns -2 for an invalid address, -1 when ping fails within 50 ms, and 0 when neither
     /// service port answers. Otherwise it returns the port that connected, and 4179 wins if both
-    /// connect. Both connects are started, 20 ms apart, and the wait ends when the first one
-    /// finishes or the timeout expires.
+    /// connect. Both connects are started, 20 ms apart, and the wait ends when one connects, both
+    /// have finished or the timeout expires.
     /// </summary>
     public static int GetPort(string addr, int timout_in_ms = 2000) {
       if (!IpAddressHelper.IsValidIpAddress(addr))
@@ -247,7 +247,11 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
           Thread.Sleep(20);
           result2 = tcpCpu2.BeginConnect(addr, 8001, null, null);
           var handles = new WaitHandle[] { result1.AsyncWaitHandle, result2.AsyncWaitHandle };
-          WaitHandle.WaitAny(handles, TimeSpan.FromMilliseconds(timout_in_ms));
+          var watch = System.Diagnostics.Stopwatch.StartNew();
+          int first = WaitHandle.WaitAny(handles, TimeSpan.FromMilliseconds(timout_in_ms));
+          // A refused connect ends the wait too: the other one then gets the time left.
+          if (first != WaitHandle.WaitTimeout && !tcpCpu1.Connected && !tcpCpu2.Connected)
+            handles[1 - first].WaitOne(Math.Max(0, timout_in_ms - (int)watch.ElapsedMilliseconds));
 
           if (tcpCpu1.Connected)
             return 4179;

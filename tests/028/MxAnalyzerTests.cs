@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Brimetia.PolyProvider;
 using Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess;
@@ -133,6 +135,41 @@ namespace Tests.MaxumDataAccess
             Assert.Equal(new[] { "Methane", "Ethane" }, end.Results.OrderBy(r => r.ResultIndex).Select(r => r.ResultName));
             Assert.Single(end.Chromatograms);
             Assert.Single(end.EzchromResultChrompeaks);
+        }
+
+        [Fact]
+        public void AnOlderDeviceRefusingTheNewPortIsFoundOnItsOwnPort()
+        {
+            // Nothing listens on 4179 of this address, so that connect is refused at once. The
+            // older device's port 8001 takes its connects only slowly: its queue is kept full, so a
+            // connect stays pending until the queue is emptied and the connect is tried again.
+            var older = new TcpListener(IPAddress.Parse("127.0.28.1"), 8001);
+            older.Start(1);
+            var queued = new List<TcpClient>();
+            try
+            {
+                while (queued.Count < 10)
+                {
+                    var client = new TcpClient();
+                    queued.Add(client);
+                    if (!client.ConnectAsync("127.0.28.1", 8001).Wait(300))
+                        break;
+                }
+                Assert.InRange(queued.Count, 1, 9);
+                queued.Last().Close();
+
+                var port = System.Threading.Tasks.Task.Run(() => MxAnalyzer.GetPort("127.0.28.1"));
+                Thread.Sleep(300);
+                while (older.Pending())
+                    queued.Add(older.AcceptTcpClient());
+
+                Assert.Equal(8001, port.Result);
+            }
+            finally
+            {
+                queued.ForEach(c => c.Close());
+                older.Stop();
+            }
         }
     }
 }
