@@ -34,10 +34,12 @@ namespace Siemens.MelveTra.GC.GcModel
 
         public static void WriteString(BinaryWriter bw, string str, int length)
         {
+            // The field is length bytes with the terminator, so a longer name is cut by whole
+            // characters and the padding is counted in bytes.
+            while (Encoding.Default.GetByteCount(str) > length - 1)
+                str = str.Substring(0, str.Length - 1);
             WriteString(bw, str);
-            // The padding count uses character length, not byte length, so multibyte text gives a
-            // different total size.
-            int num = length - str.Length - 1;
+            int num = length - Encoding.Default.GetByteCount(str) - 1;
             if (num > 0)
             {
                 char[] padding = new char[num];

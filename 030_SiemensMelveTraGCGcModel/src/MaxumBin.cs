@@ -40,10 +40,11 @@ namespace Siemens.MelveTra.GC.GcModel
 
         public void ReadHeader(BinaryReader br)
         {
+            long start = br.BaseStream.Position;
             Name = EZChromBinaryUtilities.ReadString(br);
-            // The name field is 12 bytes, and Name.Length + 1 of them are taken to be consumed
-            // already. For example, a 5-character name skips 6 bytes.
-            int gap = 12 - Name.Length - 1;
+            // The name field is 12 bytes, and the name's bytes and its terminator are consumed
+            // already. For example, a 5-byte name skips 6 bytes.
+            int gap = 12 - (int)(br.BaseStream.Position - start);
             if (gap > 0)
             {
                 br.BaseStream.Position += gap;

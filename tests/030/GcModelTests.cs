@@ -142,5 +142,25 @@ namespace Tests.GcModel
             Assert.Single(xml.Descendants("TemperatureEventList_1").Elements());
             Assert.Single(xml.Descendants("PressureEventList_1").Elements());
         }
+
+        [Fact]
+        public void BinaryFileItemNamesTakeTheirTwelveBytesWhateverTheirText()
+        {
+            // A name with a character of more than one byte (in UTF-8 or a multibyte code page),
+            // and one as long as the field.
+            var bin = new MaxumBin();
+            bin.Add("W\u00e4rme", 1, new byte[] { 1, 2, 3 });
+            bin.Add("Chromatogram", 2, new byte[] { 4, 5 });
+            bin.WriteFile(File("names.mbm"));
+
+            byte[] bytes = System.IO.File.ReadAllBytes(File("names.mbm"));
+            Assert.Equal(MaxumBin.HeaderSize + 2 * MaxumBinItem.HeaderSize + 5, bytes.Length);
+            var read = new MaxumBin();
+            Assert.True(read.ReadFile(File("names.mbm")));
+            Assert.Equal(new[] { "W\u00e4rme", "Chromatogra" }, read.Select(i => i.Name));
+            Assert.Equal(new[] { 1, 2 }, read.Select(i => i.DetId));
+            foreach (MaxumBinItem item in read)
+                Assert.Equal(item.Bin, bytes.Skip(item.Offset).Take(item.BinSize));
+        }
     }
 }
