@@ -104,6 +104,16 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
 			var tr = this.CS3Trace();
 
+			// With no date chosen there is no span to ask for: the table is emptied, and a load
+			// still running is dropped.
+			if (this.SelectedDate == null)
+			{
+				++this.loadVersion;
+				AlarmDataList = new List<AlarmData>();
+				this.IsLoading = false;
+				return;
+			}
+
 			var filter = new LoggerDataFilter
 			{
 				SerialNumber = this.SNO,
@@ -202,7 +212,7 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
 		/// <summary>
 		/// Midnight after the selected date, so that whole day is included. A null SelectedDate
-		/// makes this throw.
+		/// makes this throw; LoadAlarms does not read it then.
 		/// </summary>
 		public DateTime DateTimeTo => this.SelectedDate.Value.AddDays(1.0);
 
