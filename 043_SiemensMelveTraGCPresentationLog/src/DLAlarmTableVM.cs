@@ -104,9 +104,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
         {
 			var tr = this.CS3Trace();
 
-			// With no date chosen there is no span to ask for: the table is emptied, and a load
-			// still running is dropped.
-			if (this.SelectedDate == null)
+			// With no analyzer (none connected yet, or disconnected) there is no serial number, and
+			// with no date chosen no span, to ask for: the table is emptied, and a load still
+			// running is dropped.
+			if (this.CurrentAnalyzer == null || this.SelectedDate == null)
 			{
 				++this.loadVersion;
 				AlarmDataList = new List<AlarmData>();
