@@ -25,9 +25,14 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UiBase
         #region Implementation
         public VisibilitySetter()
         {
-            // Subscribes to a singleton event and never unsubscribes, so the singleton keeps every
-            // setter alive.
-            ContextMediator.Instance.PostConnectionChanged += new EventHandler(Instance_PostConnectionChanged);
+            // The singleton holds the setter only while its view is loaded, so a closed view is
+            // released; a view shown again subscribes again and catches up on a change it missed.
+            Loaded += (s, e) =>
+            {
+                ContextMediator.Instance.PostConnectionChanged += new EventHandler(Instance_PostConnectionChanged);
+                this.Refresh();
+            };
+            Unloaded += (s, e) => ContextMediator.Instance.PostConnectionChanged -= new EventHandler(Instance_PostConnectionChanged);
 
             IEventAggregator eventAggregator = UnityProvider.Container.Resolve<IEventAggregator>();
             ViewModeChangedEvent eventForViewModeChanged = eventAggregator.GetEvent<ViewModeChangedEvent>();
