@@ -468,8 +468,8 @@ namespace Siemens.Analyzer.GC.HMI
 			columnStyles.Add(column);
 
 
-			// The buffered value column is added only above Operate level. At Operate level the
-			// saved value is shown read-only.
+			// The buffered value column is added only above Operate level. At Operate level and
+			// below the saved value is shown read-only.
 			if(HMIForm.ScreenAccessLevel > HMIAccessLevel.Operate)
 			{
 				//Let the editable number be editable
@@ -480,7 +480,7 @@ namespace Siemens.Analyzer.GC.HMI
 				columnStyles.Add(column);
 			}
 			//Lock them out
-			if(HMIForm.ScreenAccessLevel == HMIAccessLevel.Operate)
+			if(HMIForm.ScreenAccessLevel <= HMIAccessLevel.Operate)
 			{
                 column = new ColumnStyle(HMIForm.HMIText.GetScreenText(_screenID, 13),
                 HMIForm.HMIText.GetScreenText(_screenID, 13),

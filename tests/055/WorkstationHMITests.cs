@@ -183,6 +183,19 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void SavedValueOnTheResultsScreenIsReadOnlyForAUserBelowOperate()
+        {
+            _form.ScreenAccessLevel = HMIAccessLevel.Public;
+            Assert.True(_form.OnKey(Keys.D5));
+            Assert.True(_form.OnKey(Keys.F4));
+
+            List<Siemens.Analyzer.GC.HMI.ColumnStyle> columns = _form.TableDataGrid.GetCurrentViewColumnStyles();
+            int saved = columns.FindIndex(c => c.MappingName == "saved_value");
+            Assert.Equal(HMIEditType.NotEditable, columns[saved].EditType);
+            Assert.False(_form.TableDataGrid.Edit(1, saved));
+        }
+
+        [Fact]
         public void HelpForANavigationKeyShowsOnTheMonitorMenu()
         {
             _form._helpmode = true;
