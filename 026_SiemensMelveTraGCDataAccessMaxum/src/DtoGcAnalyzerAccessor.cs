@@ -22,9 +22,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum
 
         public IDtoGcAnalyzer CreateObject()
         {
-            // The default object is the analyzer on this machine, reached through loopback on port
-            // 4179 with the built-in login.
-            var dto = new DtoGcAnalyzerConnectCriteria(IPAddress.Loopback, 4179, "SYSTEM", "MAXUM2000");
+            // The default object is read through the attached connection; without one, the analyzer
+            // on this machine is reached through loopback on port 4179 as SYSTEM with a placeholder
+            // password.
+            var dto = new DtoGcAnalyzerConnectCriteria(IPAddress.Loopback, 4179, "SYSTEM", "<password>");
 
             return ReadObject(dto);
         }
