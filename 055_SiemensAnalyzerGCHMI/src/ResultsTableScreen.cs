@@ -304,7 +304,7 @@ namespace Siemens.Analyzer.GC.HMI
 					}
 					break;
 				case Keys.F8:
-					if(HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
+					if((HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table) && HMIForm._btnF8.Visible)
 					{
 						_frmHMI._editBox.SetupTitle(HMIForm.TableDataGrid.CurrentDataRow["result_name"].ToString());
 						_frmHMI._editBox.SetupAttributes(

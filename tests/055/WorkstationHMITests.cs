@@ -51,8 +51,8 @@ namespace Tests.WorkstationHMI
             });
         }
 
-        /// <summary>Answers the next dialog of this type that shows.</summary>
-        private static void OnDialog<T>(Action<T> answer) where T : Form
+        /// <summary>Answers the next dialog of this type that shows, until the timer is disposed.</summary>
+        private static Timer OnDialog<T>(Action<T> answer) where T : Form
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
@@ -64,6 +64,7 @@ namespace Tests.WorkstationHMI
                 answer(dialog);
             };
             timer.Start();
+            return timer;
         }
 
         private DataTable Query(string sql)
@@ -193,6 +194,20 @@ namespace Tests.WorkstationHMI
             int saved = columns.FindIndex(c => c.MappingName == "saved_value");
             Assert.Equal(HMIEditType.NotEditable, columns[saved].EditType);
             Assert.False(_form.TableDataGrid.Edit(1, saved));
+        }
+
+        [Fact]
+        public void HiddenEditKeyOnTheResultsScreenOpensNoValueEditForAnOperateUser()
+        {
+            _form.Show();   // a key counts as hidden only on a form that shows
+            Assert.True(_form.OnKey(Keys.D5));
+            Assert.True(_form.OnKey(Keys.F4));
+            Assert.False(_form._btnF8.Visible);
+
+            bool shown = false;
+            using (OnDialog<HMIEditBox>(box => { shown = true; box.DialogResult = DialogResult.Cancel; }))
+                _form.OnKey(Keys.F8);
+            Assert.False(shown);
         }
 
         [Fact]
