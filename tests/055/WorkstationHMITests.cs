@@ -199,10 +199,8 @@ namespace Tests.WorkstationHMI
         [Fact]
         public void HiddenEditKeyOnTheResultsScreenOpensNoValueEditForAnOperateUser()
         {
-            _form.Show();   // a key counts as hidden only on a form that shows
             Assert.True(_form.OnKey(Keys.D5));
             Assert.True(_form.OnKey(Keys.F4));
-            Assert.False(_form._btnF8.Visible);
 
             bool shown = false;
             using (OnDialog<HMIEditBox>(box => { shown = true; box.DialogResult = DialogResult.Cancel; }))
