@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using Brimetia.Polyhedra;
@@ -128,22 +126,13 @@ namespace Tests.DbAccess
             }
         }
 
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
         [Fact]
         public void ConnectEndsInTimeOutWhenNeitherTheAnalyzerNorTheGatewayAnswers()
         {
             int dbTimeOut = DbAccessSettings.DbConnectionTimeOutS, openTimeOut = DbAccessSettings.OpenConnectionTimeOutS, pbPort = TcpPort.PbPort;
             DbAccessSettings.DbConnectionTimeOutS = 2;
             DbAccessSettings.OpenConnectionTimeOutS = 1;
-            TcpPort.PbPort = FreePort();
+            TcpPort.PbPort = RtrdbStandIn.FreePort();
             // Stands for a gateway process that was started but does not answer on its port.
             Process gateway = Process.Start(new ProcessStartInfo("sleep", "60") { UseShellExecute = false });
             try
@@ -151,7 +140,7 @@ namespace Tests.DbAccess
                 // The path undecided (direct, then the gateway) and the gateway alone.
                 foreach (bool? pbRequired in new bool?[] { null, true })
                 {
-                    using (var connection = new RtrdbConnection("127.0.0.1", FreePort(), pbRequired))
+                    using (var connection = new RtrdbConnection("127.0.0.1", RtrdbStandIn.FreePort(), pbRequired))
                     {
                         connection.ConnectionLossHandling = false;
                         // Connect closes first, which drops the gateway connection: its new one is

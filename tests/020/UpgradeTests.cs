@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Siemens.MelveTra.GC.DbAccess;
@@ -352,10 +350,7 @@ namespace Tests.Upgrade
                 Assert.Equal("5.200", version);
             }
 
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int closed = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int closed = RtrdbStandIn.FreePort();
 
             // Nothing listens on that port; the connect gives up after the configured time.
             int timeout = DbAccessSettings.DbConnectionTimeOutS;

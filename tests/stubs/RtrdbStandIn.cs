@@ -32,6 +32,16 @@ namespace Tests.Stubs
         {
         }
 
+        /// <summary>A port that nothing listens on at that address (0: any free one).</summary>
+        internal static int FreePort(string address = "127.0.0.1", int port = 0)
+        {
+            var probe = new TcpListener(IPAddress.Parse(address), port);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         /// <summary>
         /// Runs the stand-in on the given loopback address and port (0: a free one), loaded from
         /// another seed file (null: its own).
@@ -39,10 +49,7 @@ namespace Tests.Stubs
         internal RtrdbStandIn(string address, int port, string seed = null)
         {
             Address = address;
-            var probe = new TcpListener(IPAddress.Parse(address), port);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = FreePort(address, port);
 
             // The test runner may run a shadow copy: the original lies in tests/bin/Debug.
             string tests = Path.GetDirectoryName(new Uri(typeof(RtrdbStandIn).Assembly.CodeBase).LocalPath);
