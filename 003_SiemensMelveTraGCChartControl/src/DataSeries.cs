@@ -296,12 +296,14 @@ namespace Siemens.MelveTra.GC.ChartControl
 				return;
 			}
 
-			// The pen and brush are made here for each draw call.
+			// The pens and brush are made here for each draw call.
 			Pen pen = new Pen(LineStyle.Color, LineStyle.Thickness);
 			Brush brush = null;
+			Pen borderPen = null;
 			if (SymbolStyle.Visible)
 			{
 				brush = new SolidBrush(SymbolStyle.FillColor);
+				borderPen = new Pen(SymbolStyle.BorderStyle.Color, SymbolStyle.BorderStyle.Thickness);
 			}
 
 			int x1 = 0;
@@ -315,7 +317,7 @@ namespace Siemens.MelveTra.GC.ChartControl
 			int halfDataPointSize = (int)Math.Round((double)(SymbolStyle.Size * 0.5f));
 			if (this.SymbolStyle.Visible)
 			{
-				DrawSymbol(g, brush, halfDataPointSize, x1, y1);
+				DrawSymbol(g, brush, borderPen, halfDataPointSize, x1, y1);
 			}
 
 			int dataDrawOffset = 1;
@@ -364,7 +366,7 @@ namespace Siemens.MelveTra.GC.ChartControl
 						// part of the segment leading to it is visible.
 						if (Parent.ClientPointInAxis(x2, y2))
 						{
-							DrawSymbol(g, brush, halfDataPointSize, x2, y2);
+							DrawSymbol(g, brush, borderPen, halfDataPointSize, x2, y2);
 						}
 					}
 				}
@@ -379,16 +381,39 @@ namespace Siemens.MelveTra.GC.ChartControl
 			if (brush != null)
 			{
 				brush.Dispose();
+				borderPen.Dispose();
 			}
 		}
 
-		private void DrawSymbol(Graphics g, Brush brush, int halfDataPointSize, int x, int y)
+		private void DrawSymbol(Graphics g, Brush brush, Pen borderPen, int halfDataPointSize, int x, int y)
 		{
 			// The rectangle is by default top left corner as starting point 
 			// Hence we nudge it a little differently.
 			Rectangle rect = new Rectangle(x - halfDataPointSize, y - halfDataPointSize,
 				SymbolStyle.Size, SymbolStyle.Size);
-			g.FillEllipse(brush, rect);
+			// As for a point annotation, the line shapes are drawn with the border pen whether or
+			// not the border is visible; the diamond is filled and outlined as its style says.
+			switch (SymbolStyle.Shape)
+			{
+			case PointShape.HorizontalLine:
+				g.DrawLine(borderPen, rect.Left, y, rect.Right, y);
+				break;
+			case PointShape.VerticalLine:
+				g.DrawLine(borderPen, x, rect.Top, x, rect.Bottom);
+				break;
+			case PointShape.Diamond:
+				Point[] diamondPoints = { new Point(rect.Left, y), new Point(x, rect.Top),
+					new Point(rect.Right, y), new Point(x, rect.Bottom) };
+				if (SymbolStyle.Fill)
+				{
+					g.FillPolygon(brush, diamondPoints);
+				}
+				if (SymbolStyle.BorderStyle.Visible)
+				{
+					g.DrawPolygon(borderPen, diamondPoints);
+				}
+				break;
+			}
 		}
 
 		#region IShallowCopy<DataSeries> Members

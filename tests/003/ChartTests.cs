@@ -155,6 +155,42 @@ namespace Tests.ChartControl
         }
 
         [Fact]
+        public void SeriesSymbolsTakeTheirShapeFillAndBorder()
+        {
+            // Three points on y = x with 20-pixel symbols: (x-6, y-6) lies inside a circle of the
+            // symbol's size but outside its diamond, and off the line.
+            Chart chart = NewChart();
+            DataSeries ds = chart.DataCollection[0];
+            ds.XData = new List<float> { 0f, 50f, 100f };
+            ds.YData = new List<float> { 0f, 50f, 100f };
+            ds.SymbolStyle.Visible = true;
+            ds.SymbolStyle.Size = 20;
+            ds.SymbolStyle.FillColor = Color.Blue;
+            ds.SymbolStyle.BorderStyle.Color = Color.Red;
+            ds.SymbolStyle.BorderStyle.Thickness = 2f;
+            int x = ScreenX(chart, 50f), y = ScreenY(chart, 50f);
+            System.Func<int, int, int> draw = (dx, dy) =>
+            {
+                using (var bmp = new Bitmap(400, 300))
+                {
+                    chart.DrawToBitmap(bmp, new Rectangle(0, 0, 400, 300));
+                    return bmp.GetPixel(x + dx, y + dy).ToArgb();
+                }
+            };
+            Assert.Equal(Color.Blue.ToArgb(), draw(0, -5));
+            Assert.Equal(Color.Red.ToArgb(), draw(0, -10));
+            Assert.NotEqual(Color.Blue.ToArgb(), draw(-6, -6));
+
+            ds.SymbolStyle.Fill = false;
+            Assert.NotEqual(Color.Blue.ToArgb(), draw(0, -5));
+            Assert.Equal(Color.Red.ToArgb(), draw(0, -10));
+
+            ds.SymbolStyle.Shape = PointShape.VerticalLine;
+            Assert.Equal(Color.Red.ToArgb(), draw(0, -5));
+            Assert.NotEqual(Color.Red.ToArgb(), draw(-5, -5));
+        }
+
+        [Fact]
         public void ChartDrawsTheSeriesAndItsLabels()
         {
             Chart chart = NewChart();
