@@ -1883,8 +1883,6 @@ namespace Siemens.MelveTra.GC.ChromatogramModule
                 });
                 mi.ToolTip = "Load application chromatograms from a Maxum binary data (MBD) file";
                 ms.Add("Chromatogram", mi, -1);
-                mi.ToolTip = "Load application chromatograms from data logger";
-				ms.Add("Chromatogram", mi);
 
 				// load latest from analyzer
 				mi = new MenuItem();
