@@ -1648,12 +1648,19 @@ namespace Siemens.MelveTra.GC.DbAccess
                 // A connection that was not adopted as _polyConnection is disposed, and any
                 // exception from that is ignored. While reconnecting, the connection is
                 // _polyConnection itself and is not adopted again, so an unsuccessful reconnect
-                // disposes the shared instance.
+                // only closes the shared instance, which the next reconnect opens again.
                 if (isNewlyCreated)
                 {
                     try
                     {
-                        newDbPolyConn.Dispose();
+                        if (newDbPolyConn == this._polyConnection)
+                        {
+                            newDbPolyConn.Close();
+                        }
+                        else
+                        {
+                            newDbPolyConn.Dispose();
+                        }
                     }
                     catch { }
                 }
@@ -1792,7 +1799,14 @@ namespace Siemens.MelveTra.GC.DbAccess
                 {
                     try
                     {
-                        oldDbPolyConn.Dispose();
+                        if (oldDbPolyConn == this._polyConnection)
+                        {
+                            oldDbPolyConn.Close();
+                        }
+                        else
+                        {
+                            oldDbPolyConn.Dispose();
+                        }
                     }
                     catch { }
                 }

@@ -179,5 +179,40 @@ namespace Tests.DbAccess
                 Assert.False(connection.IsConnected);
             }
         }
+
+        [Fact]
+        public void FailedAutomaticReconnectKeepsTheConnectionOpenable()
+        {
+            int dbTimeOut = DbAccessSettings.DbConnectionTimeOutS, openTimeOut = DbAccessSettings.OpenConnectionTimeOutS;
+            DbAccessSettings.DbConnectionTimeOutS = 2;
+            DbAccessSettings.OpenConnectionTimeOutS = 1;
+            var states = new List<DbConnectionState>();
+            try
+            {
+                using (var standIn = new RtrdbStandIn())
+                using (RtrdbConnection connection = NewConnection(standIn, "operate", "operate", states))
+                {
+                    connection.ConnectionLossHandling = true;
+                    connection.ReconnectionDlgOnReconnect = false;
+                    connection.ConnectionDlgOnReconnect = false;
+                    Assert.True(connection.Connect());
+                    bool disposed = false;
+                    connection.PolyConnection.Disposed += (s, e) => disposed = true;
+
+                    // The analyzer stays away: the automatic reconnect times out.
+                    standIn.Kill();
+
+                    Assert.True(WaitFor(states, DbConnectionState.TimeOut));
+                    // Read under the lock the attempt ends in, so its clean-up is done.
+                    Assert.Equal(DbConnectionState.TimeOut, connection.DbConnectionState);
+                    Assert.False(disposed, "the connection the next reconnect opens again was disposed");
+                }
+            }
+            finally
+            {
+                DbAccessSettings.DbConnectionTimeOutS = dbTimeOut;
+                DbAccessSettings.OpenConnectionTimeOutS = openTimeOut;
+            }
+        }
     }
 }
