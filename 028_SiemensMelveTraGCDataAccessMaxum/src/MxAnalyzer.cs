@@ -291,7 +291,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
 
           IsConnected = false;
           mre.Set();
-          mre.Dispose();
           return;
         }
 
@@ -311,7 +310,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
           Error = PC.State.ToString();
           Dispose();
           mre.Set();
-          mre.Dispose();
           IsConnected = false;
           return;
         }
@@ -340,10 +338,13 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
              Where(buf => buf.Count() == 0).
           Subscribe(buf => { this.CS3Trace().Info(Msg => $"{IpAddress} --> AppEvents Timeout"); this.ReadAnalyzerTime(); });
 
-          // Connect clears mre as soon as Set releases it, so the event is held here.
+          // Connect clears mre as soon as Set releases it, or when it gave up waiting before
+          // this setup ran, so the event is held here. It is not disposed, as the caller of
+          // ConnectAsync may wait on it at any time.
           var resetEvent = mre;
-          resetEvent.Set();
-          resetEvent.Dispose();
+          if (resetEvent != null) {
+            resetEvent.Set();
+          }
 
           if (action != null) {
             action(this);
@@ -366,7 +367,6 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
         var resetEvent = this.mre;
         if (resetEvent != null) {
           resetEvent.Set();
-          resetEvent.Dispose();
         }
 
         Dispose();

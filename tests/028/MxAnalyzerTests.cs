@@ -172,4 +172,51 @@ namespace Tests.MaxumDataAccess
             }
         }
     }
+
+    /// <summary>
+    /// Connects of an MxAnalyzer of their own. Under Mono one dispatcher loop runs at a time in a
+    /// process, so these do not run beside MxAnalyzerTests' connected analyzer.
+    /// </summary>
+    public sealed class MxAnalyzerConnectTests : IDisposable
+    {
+        private static readonly Random Addresses = new Random();
+        private readonly RtrdbStandIn _standIn;
+        private readonly MxAnalyzer _analyzer;
+
+        public MxAnalyzerConnectTests()
+        {
+            _standIn = new RtrdbStandIn("127.0.28." + Addresses.Next(2, 250), 4179);
+            _analyzer = new MxAnalyzer(_standIn.Address);
+        }
+
+        public void Dispose()
+        {
+            _analyzer.Dispose();
+            _standIn.Dispose();
+        }
+
+        [Fact]
+        public void ConnectAsyncHandleCanBeWaitedOnAfterTheSetupEnded()
+        {
+            var setUp = new ManualResetEventSlim();
+            WaitHandle connected = _analyzer.ConnectAsync(a => setUp.Set());
+
+            Assert.True(setUp.Wait(10000), _analyzer.Error);
+            Assert.True(connected.WaitOne(0));
+        }
+
+        [Fact]
+        public void SetupStillGoingWhenConnectGivesUpEndsConnected()
+        {
+            // The first read of the analyzer's time is held 11 s, beyond Connect's 10 s wait.
+            int reads = 0;
+            _analyzer.PropertyChanged += (s, e) => { if (e.PropertyName == "AnalyzerTime" && reads++ == 0) Thread.Sleep(11000); };
+
+            Assert.False(_analyzer.Connect(1000));
+            Assert.True(Wait.Until(() => _analyzer.IsConnected || _analyzer.Error != null, 10));
+            Assert.Null(_analyzer.Error);
+            Assert.True(_analyzer.IsConnected);
+            Assert.Equal("Analyzer 1", _analyzer.Name);
+        }
+    }
 }
