@@ -640,12 +640,13 @@ namespace Siemens.MelveTra.GC.GcModel
         }
 
         /// <summary>
-        /// Creates an empty child peak. Peak and ParamResultArray are not loaded here, so
-        /// ParamResultArray falls back to the lazy creation in its getter.
+        /// Creates an empty child peak with an empty Peak, which WriteBinary and WriteXml write.
+        /// ParamResultArray is not loaded here and falls back to the lazy creation in its getter.
         /// </summary>
         private ChromPeak()
         {
             MarkAsChild();
+            base.LoadProperty<Peak>(PeakProperty, Peak.NewPeak());
         }
 
         #endregion

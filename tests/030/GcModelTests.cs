@@ -144,6 +144,19 @@ namespace Tests.GcModel
         }
 
         [Fact]
+        public void NewChromPeakIsWrittenToBinaryAndXml()
+        {
+            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            var added = (ChromPeak)typeof(ChromPeak).GetMethod("NewChromPeak", flags).Invoke(null, null);
+            var peaks = ChromPeakArray.GetChromPeakArray((byte[])typeof(ChromPeakArray).GetMethod("CreateEmptyBinPkr", flags).Invoke(null, new object[] { 1 }));
+            peaks.ChromPeakList.Add(added);
+
+            Assert.Equal(0f, ChromPeakArray.GetChromPeakArray(peaks.ToByteArray()).ChromPeakList.Single().Peak.Apex);
+            peaks.SaveXmlFile(File("peaks.xml"));
+            Assert.Single(XDocument.Load(File("peaks.xml")).Descendants("Peak"));
+        }
+
+        [Fact]
         public void BinaryFileItemNamesTakeTheirTwelveBytesWhateverTheirText()
         {
             // A name with a character of more than one byte (in UTF-8 or a multibyte code page),
