@@ -194,8 +194,8 @@ namespace Siemens.MelveTra.GC.Network.AnalyzerStatusMonitor {
             CS3Trace log = this.CS3Trace();
             _socket = socket;
 
-            // Port 0 in the destination endpoint.
-            _ep = new IPEndPoint(IPAddress.Broadcast, 0);
+            // The request goes to the status port the socket is bound to (3004, GC_PORT).
+            _ep = new IPEndPoint(IPAddress.Broadcast, ((IPEndPoint)socket.LocalEndPoint).Port);
             log.Info(msg => String.Format("Starting broadcasts on {0} to {1}", _socket.LocalEndPoint.ToString(), _ep.ToString()));
         } // Broadcaster()
         public void DoBroadcast(object stateInfo) {
