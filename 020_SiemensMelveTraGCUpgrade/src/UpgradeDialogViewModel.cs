@@ -354,9 +354,9 @@ namespace Siemens.MelveTra.GC.Upgrade
             }
             set
             {
-                // _cui must be assigned before this setter runs. UpdateViewModel sets it before it
-                // applies the checkbox defaults.
-                bool isApplyValueUnproblematic = TestForWarning(value, _cui, _cui.DbScriptDirection);
+                // UpdateViewModel sets _cui before it applies the checkbox defaults. While no
+                // package could be read yet, _cui is null and a change applies without a warning.
+                bool isApplyValueUnproblematic = _cui == null || TestForWarning(value, _cui, _cui.DbScriptDirection);
                 if (isApplyValueUnproblematic)
                 {
                     SetField(ref _cBIsCheckedDbBcl, value, "CBIsCheckedDbBcl");
@@ -372,7 +372,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             }
             set
             {
-                bool isApplyValueUnproblematic = TestForWarning(value, _cui, _cui.DbDirection);
+                bool isApplyValueUnproblematic = _cui == null || TestForWarning(value, _cui, _cui.DbDirection);
                 if (isApplyValueUnproblematic)
                 { 
                     SetField(ref _cBIsCheckedSamApp, value, "CBIsCheckedSamApp");
@@ -388,7 +388,7 @@ namespace Siemens.MelveTra.GC.Upgrade
             }
             set
             {
-                bool isApplyValueUnproblematic = TestForWarning(value, _cui, _cui.BiosDirection);
+                bool isApplyValueUnproblematic = _cui == null || TestForWarning(value, _cui, _cui.BiosDirection);
                 if(isApplyValueUnproblematic)
                 {
                     SetField(ref _cBIsCheckedSysBtldAndSysOS, value, "CBIsCheckedSysBtldAndSysOS");
@@ -414,7 +414,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                 {
                     return;
                 }
-                bool isApplyValueUnproblematic = TestForWarning(value, _cui, _cui.SneOsDirection);
+                bool isApplyValueUnproblematic = _cui == null || TestForWarning(value, _cui, _cui.SneOsDirection);
                 if (isApplyValueUnproblematic)
                  {
                     SetField(ref _cBIsCheckedSNEOS, value, "CBIsCheckedSNEOS");
@@ -438,7 +438,7 @@ namespace Siemens.MelveTra.GC.Upgrade
                 {
                     return;
                 }
-                bool isApplyValueUnproblematic = TestForWarning(value, _cui, _cui.SneAppDirection);
+                bool isApplyValueUnproblematic = _cui == null || TestForWarning(value, _cui, _cui.SneAppDirection);
                 if (isApplyValueUnproblematic)
                 {
                     SetField(ref _cBIsCheckedSNEApp, value, "CBIsCheckedSNEApp");

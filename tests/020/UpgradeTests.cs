@@ -229,8 +229,10 @@ namespace Tests.Upgrade
         /// The upgrade dialog's view model as its constructor leaves it for a CAC/SIB analyzer on
         /// 5.100 offered Upgrade5.00 and Upgrade5.20, with Upgrade5.20 preselected. The
         /// constructor itself needs WPF, which Mono lacks, so its fields are set directly.
+        /// Uncompared, it is as the constructor leaves it when that package's version.cfg cannot
+        /// be read: UpdateViewModel shows the error (WPF too) and returns before comparing.
         /// </summary>
-        object UpgradeDialog(out object folderManager)
+        object UpgradeDialog(out object folderManager, bool compared = true)
         {
             folderManager = New("FolderManager");
             T("FolderManager").GetField("AllUpgradeFolders").SetValue(folderManager, new List<string> { "Upgrade5.00", "Upgrade5.20" });
@@ -244,7 +246,10 @@ namespace Tests.Upgrade
             type.GetField("_fromDbVersion", All).SetValue(vm, "5.100");
             type.GetField("_selectedValue", All).SetValue(vm, "Upgrade5.20");
             type.GetField("_singleSelectedValue", All).SetValue(vm, "");
-            Call(vm, "UpdateViewModel", new object[0]);
+            if (compared)
+            {
+                Call(vm, "UpdateViewModel", new object[0]);
+            }
             return vm;
         }
 
@@ -287,6 +292,20 @@ namespace Tests.Upgrade
             Set(vm, "SelectedValue", "");
             Assert.Equal(manual, Get(vm, "_upgradePath"));
             Assert.Equal("5.100", Get(folderManager, "VerInfoSchema"));
+        }
+
+        [Fact]
+        public void ComponentsCanBeUncheckedWhileThePackageIsUnreadable()
+        {
+            object folderManager;
+            object vm = UpgradeDialog(out folderManager, false);
+
+            foreach (string box in new[] { "CBIsCheckedDbBcl", "CBIsCheckedSamApp", "CBIsCheckedSysBtldAndSysOS", "CBIsCheckedSNEOS", "CBIsCheckedSNEApp" })
+            {
+                Set(vm, box, true);
+                Set(vm, box, false);
+                Assert.False((bool)Get(vm, box));
+            }
         }
 
         [Fact]
