@@ -23,5 +23,16 @@ namespace Tests.CommonUtilities
             Assert.False(IpAddressHelper.IsValidEnhancedIpAddress("10.0.0.7:5"));
             Assert.Throws<FormatException>(() => AdhAwareAddress.Parse("10.0.0.7:5"));
         }
+
+        [Fact]
+        public void BadLoopOrUnitIsNoAddress()
+        {
+            AdhAwareAddress address;
+            foreach (string text in new[] { "10.0.0.7:x:5", "10.0.0.7:2:300", "10.0.0.7:9:5", "10.0.0.7:2.33" })
+            {
+                Assert.False(AdhAwareAddress.TryParse(text, out address), text);
+                Assert.Equal(AdhAwareAddress.None, address);
+            }
+        }
     }
 }

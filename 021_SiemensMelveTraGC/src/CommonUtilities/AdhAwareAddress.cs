@@ -131,27 +131,35 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 
             // After one colon the text must be "loop.unit"; any other number of dot parts is not
             // an address.
-            if (ipParts.Length == 2)
+            try
             {
-               string[] adhParts = ipParts[1].Split(new char[] { '.' });
-               if (adhParts.Length == 2)
+               if (ipParts.Length == 2)
                {
-                  // Convert.ToByte and the range setters throw on bad loop or unit text, so
-                  // TryParse can still throw after the IP part parsed.
-                  ipAddress.Loop = Convert.ToByte(adhParts[0]);
-                  ipAddress.Unit = Convert.ToByte(adhParts[1]);
+                  string[] adhParts = ipParts[1].Split(new char[] { '.' });
+                  if (adhParts.Length == 2)
+                  {
+                     ipAddress.Loop = Convert.ToByte(adhParts[0]);
+                     ipAddress.Unit = Convert.ToByte(adhParts[1]);
+                  }
+                  else
+                  {
+                     ipAddress = None;
+                     return false;
+                  }
                }
-               else
+
+               if (ipParts.Length == 3)
                {
-                  ipAddress = None;
-                  return false;
+                  ipAddress.Loop = Convert.ToByte(ipParts[1]);
+                  ipAddress.Unit = Convert.ToByte(ipParts[2]);
                }
             }
-
-            if (ipParts.Length == 3)
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is NotSupportedException)
             {
-               ipAddress.Loop = Convert.ToByte(ipParts[1]);
-               ipAddress.Unit = Convert.ToByte(ipParts[2]);
+               // Loop or unit text that is no number, above 255 or above the loop/unit range is
+               // no address.
+               ipAddress = None;
+               return false;
             }
 
             return true;
