@@ -87,5 +87,20 @@ namespace Tests.CommonUtilities
             Assert.Null(fit.Coefficients);
             Assert.Equal(0.0, fit.GoodnessOfFit);
         }
+
+        [Fact]
+        public void GoodnessOfFitIsTheCoefficientOfDetermination()
+        {
+            // Line y = 1.1 + 1.1x through four points: SSres 2.7, SStot 8.75
+            var fit = new LeastSquareApproximation
+            {
+                Order = LeastSquareApproximationOrder.Linear,
+                DataPairs = Points(0, 1, 1, 3, 2, 2, 3, 5)
+            };
+
+            fit.CalculateApproximation();
+
+            Assert.Equal(1 - 2.7 / 8.75, fit.GoodnessOfFit, 9);
+        }
     }
 }

@@ -242,10 +242,6 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                 averageY += this.DataPairs[i].y;
 	        }
 
-            // The residual sum is divided by n while the total sum is not, so the value is 1 -
-            // (SSres/n)/SStot rather than the textbook R². With SSres 4, n 4 and SStot 10 it gives
-            // 0.9.
-            error = error / this.DataPairs.Count;
             averageY = averageY / this.DataPairs.Count;
 
             for (int i = 0; i < this.DataPairs.Count; i++)
