@@ -85,15 +85,16 @@ namespace Siemens.MelveTra.GC.CommonUtilities
 
         /// <summary>
         /// On failure CurrentData and CurrentDT keep their old values, so the failed value is not
-        /// treated as current.
+        /// treated as current, and false is returned, so the caller knows the data was not saved.
         /// </summary>
-        public void Write(T t)
+        public bool Write(T t)
         {
             try
             {
                 Serializer.Serialize(t, this.FilePath);
                 this.CurrentData = t;
                 this.CurrentDT = File.GetLastWriteTimeUtc(this.FilePath);
+                return true;
             }
             catch (Exception ex)
             {
@@ -104,6 +105,7 @@ namespace Siemens.MelveTra.GC.CommonUtilities
                     );
 
                 // DateTimeは更新できないので、INPCイベントはセットしない
+                return false;
             }
         }
     }
