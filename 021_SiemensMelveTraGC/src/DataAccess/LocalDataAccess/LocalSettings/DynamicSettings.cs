@@ -33,6 +33,7 @@ namespace Siemens.MelveTra.GC.DataAccess.LocalDataAccess.LocalSettings
         private bool _hasBeenModified = false;
         private XmlSerializer serializer;
         private bool _alreadyLoaded = false;
+        private bool _userFileUnread = false;
 
         private string BuildEscapedStrings(string input)
         {
@@ -269,20 +270,20 @@ namespace Siemens.MelveTra.GC.DataAccess.LocalDataAccess.LocalSettings
         {
             // Load application settings
             DeserializeSettings(out DynamicAppSettings, FileHelper.BuildPath(FileHelper.GetInstallPath(), APP_SETTINGS));
-            // Load user settings
-            DeserializeSettings(out DynamicUserSettings, FileHelper.BuildPath(FileHelper.GetUserDataPath(), USER_SETTINGS));
+            // Load user settings; a user file that is there but cannot be read is never overwritten
+            _userFileUnread = !DeserializeSettings(out DynamicUserSettings, FileHelper.BuildPath(FileHelper.GetUserDataPath(), USER_SETTINGS));
 
             _alreadyLoaded = true;
         }
 
         /// <summary>
-        /// Nothing is written unless a set has happened; the flag stays on after a failed write so
-        /// the next Save tries again.
+        /// Nothing is written unless a set has happened, nor over a user file that could not be read;
+        /// the flag stays on after a failed write so the next Save tries again.
         /// </summary>
         private void SaveDynamicSettings()
         {
             // we don't try to save app settings are we are read only!
-            if (_hasBeenModified)
+            if (_hasBeenModified && !_userFileUnread)
             {
                 bool fileSaved = SerializeSettings(DynamicUserSettings, FileHelper.BuildPath(FileHelper.GetUserDataPath(), USER_SETTINGS));
                 if (fileSaved)
@@ -293,15 +294,16 @@ namespace Siemens.MelveTra.GC.DataAccess.LocalDataAccess.LocalSettings
         }
 
         /// <summary>
-        /// A missing, unreadable or malformed file gives an empty dictionary; the cause is not
-        /// reported.
+        /// A missing, unreadable or malformed file gives an empty dictionary; false is returned only
+        /// when a file is there but could not be read.
         /// </summary>
-        private void DeserializeSettings(out ObjectDictionary DynamicSettings, string Filename)
+        private bool DeserializeSettings(out ObjectDictionary DynamicSettings, string Filename)
         {
             var traceUtility = (this).CS3Trace();
             traceUtility.Info(msg => string.Format("deserializeSettings, Filename={0}", Filename));
 
             XmlConfig config = null;
+            bool read = true;
             FileInfo fileInfo = new FileInfo(Filename);
             if (fileInfo.Exists)
             {
@@ -314,6 +316,7 @@ namespace Siemens.MelveTra.GC.DataAccess.LocalDataAccess.LocalSettings
                 }
                 catch
                 {
+                    read = false;
                 }
 
                 if (stream != null)
@@ -324,6 +327,7 @@ namespace Siemens.MelveTra.GC.DataAccess.LocalDataAccess.LocalSettings
             // Keys are rebuilt from the file's section names and ids, and a duplicate name in the
             // file makes Add throw.
             DynamicSettings = BuildDictionaryFromConfig(config);
+            return read;
         }
 
         private bool SerializeSettings(ObjectDictionary DynamicSettings, string Filename)
