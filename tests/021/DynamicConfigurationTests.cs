@@ -15,7 +15,7 @@ namespace Tests.CommonUtilities
         }
 
         [Fact]
-        public void AnUnreadableUserFileIsNotOverwrittenButAMissingOneIsCreated()
+        public void SaveKeepsAnUnreadableUserFileAndWritesSetsAndClears()
         {
             string path = Path.Combine(FileHelper.GetUserDataPath(), "DynamicUserSettings.xml");
             string kept = File.Exists(path) ? File.ReadAllText(path) : null;
@@ -32,6 +32,11 @@ namespace Tests.CommonUtilities
                 config.SetConfigurationObjectAsObject("Section", "Id", "value");
                 config.Save();
                 Assert.Equal("value", Fresh().GetConfigurationObjectAsObject("Section", "Id"));
+
+                config = Fresh();
+                config.ClearConfigurationSection("Section");
+                config.Save();
+                Assert.Null(Fresh().GetConfigurationObjectAsObject("Section", "Id"));
             }
             finally
             {

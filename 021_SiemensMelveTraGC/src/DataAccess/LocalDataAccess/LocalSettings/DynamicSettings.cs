@@ -153,6 +153,7 @@ namespace Siemens.MelveTra.GC.DataAccess.LocalDataAccess.LocalSettings
             if (!_alreadyLoaded) { InitDynamicSettings(); }
             ClearSettingSection(DynamicAppSettings, Section);
             ClearSettingSection(DynamicUserSettings, Section);
+            _hasBeenModified = true;
         }
 
         #region reading settings
