@@ -48,10 +48,10 @@ namespace Siemens.MelveTra.GC.PresentationLogic.UserControls
 
         public void Dispose()
         {
+            WindowContext.Instance.AnalyzerChanged -= context_AnalyzerChanged;
+
             if (null != _analyzer)
             {
-                WindowContext.Instance.AnalyzerChanged -= context_AnalyzerChanged;
-
                 _analyzer.Dispose();
             }
         }
