@@ -158,26 +158,33 @@ namespace Siemens.MelveTra.GC.Network.DataLogger
             if (latest == null)
                 return GetCycles(sno, appId, DateTime.UtcNow.AddHours(-24), DateTime.UtcNow, 1);
 
-            Archive archive = DataLogger.Instance.ArchiveManager.GetArchive(latest.LogTime);
+            List<CycleData> l = new List<CycleData>();
 
-            using (LogDbContext db = archive.LogDbContext())
+            // Logging may have rolled over to newer archives since the latest cycle; ids start anew
+            // in each archive, so only in the one holding the latest cycle are older ids skipped.
+            foreach (Archive archive in DataLogger.Instance.ArchiveManager.AllArchives(latest.LogTime, DateTime.MaxValue))
             {
-                var q = from c in db.Cycles
-                        where c.SerialNumber == sno 
-                            && c.Id > latest.Id
-                        select c;
+                int latestId = archive.StartTime <= latest.LogTime ? latest.Id : 0;
 
-                if (appId != null)
-                    q = q.Where(c => c.ApplicationId == appId.Value);
+                using (LogDbContext db = archive.LogDbContext())
+                {
+                    var q = from c in db.Cycles
+                            where c.SerialNumber == sno 
+                                && c.Id > latestId
+                            select c;
 
-                //actually it s not required to read cycles which have no alarms/results and chroms.
-                q = q.Where(c => c.AlarmCount > 0 || c.ChromCount > 0 || c.ResultCount > 0);
+                    if (appId != null)
+                        q = q.Where(c => c.ApplicationId == appId.Value);
 
-                var l = q.Select(c => Conversions.ToCycleData(c)).ToList<CycleData>();
-                l.Reverse();
+                    //actually it s not required to read cycles which have no alarms/results and chroms.
+                    q = q.Where(c => c.AlarmCount > 0 || c.ChromCount > 0 || c.ResultCount > 0);
 
-                return l;
+                    l.AddRange(q.Select(c => Conversions.ToCycleData(c)));
+                }
             }
+            l.Reverse();
+
+            return l;
         }
 
         public List<CycleData> GetCycles(string sno, int? appId, DateTime dtFrom, DateTime dtTo, int maxCnt = 100)

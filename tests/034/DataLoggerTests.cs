@@ -172,6 +172,31 @@ namespace Tests.DataLogger
         }
 
         [Fact]
+        public void CyclesFollowingTheLatestIncludeThoseOfTheArchiveLoggingRolledOverTo()
+        {
+            const string sno = "SN-034-FOLLOW";
+            ArchiveManager manager = Siemens.MelveTra.GC.Network.DataLogger.DataLogger.Instance.ArchiveManager;
+            string dir = Path.Combine(_logger.ArchiveDir, "following");
+            Directory.CreateDirectory(dir);
+            try
+            {
+                manager.ArchivePath = dir;
+                DateTime now = DateTime.UtcNow;
+                Func<DateTime, string, ILogEntity> cycle = (t, stream) => new Cycle { LogTime = t, CycleRuntime = t, SerialNumber = sno, StreamName = stream, ResultCount = 1, Method = new Method { LogTime = t, SerialNumber = sno, MethodName = "Method 1" } };
+                manager.GetArchive(now).Insert(new List<ILogEntity> { cycle(now, "Stream 1"), cycle(now, "Stream 2") });
+                manager.CreateArchive(now.AddMinutes(1)).Insert(new List<ILogEntity> { cycle(now.AddMinutes(2), "Stream 3") });
+
+                var service = new DataLoggerService();
+                CycleData latest = service.GetCycles(sno, null, now.AddMinutes(-1), now.AddSeconds(30), 10).Single(c => c.StreamName == "Stream 1");
+                Assert.Equal(new[] { "Stream 3", "Stream 2" }, service.GetCyclesFollowing(sno, null, latest).Select(c => c.StreamName));
+            }
+            finally
+            {
+                manager.ArchivePath = _logger.ArchiveDir;
+            }
+        }
+
+        [Fact]
         public void NewAlarmLogRowIsLoggedAsAlarmWithItsHandlerText()
         {
             _logger.WaitForAnalyzer();
