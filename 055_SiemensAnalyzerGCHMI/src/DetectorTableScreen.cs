@@ -86,6 +86,21 @@ namespace Siemens.Analyzer.GC.HMI
             HMIForm.HMITables.DataSet.Relations.Add("BridgeVoltRelation",
                 new DataColumn[] { _appao.Columns["application_id"], _appao.Columns["id"] },
                 new DataColumn[] { _app_detector.Columns["bridge_volt_aoapp"], _app_detector.Columns["bridge_volt_aoref"] }, false);
+            HMIForm.HMITables.DataSet.Relations.Add("BridgeVoltAIRelation",
+                new DataColumn[] { _appai.Columns["application_id"], _appai.Columns["id"] },
+                new DataColumn[] { _app_detector.Columns["bridge_volt_aiapp"], _app_detector.Columns["bridge_volt_airef"] }, false);
+            HMIForm.HMITables.DataSet.Relations.Add("BridgeGainRelation",
+                new DataColumn[] { _appao.Columns["application_id"], _appao.Columns["id"] },
+                new DataColumn[] { _app_detector.Columns["bridge_gain_aoapp"], _app_detector.Columns["bridge_gain_aoref"] }, false);
+            HMIForm.HMITables.DataSet.Relations.Add("BridgePowerRelation",
+                new DataColumn[] { _appai.Columns["application_id"], _appai.Columns["id"] },
+                new DataColumn[] { _app_detector.Columns["bridge_power_aiapp"], _app_detector.Columns["bridge_power_airef"] }, false);
+            HMIForm.HMITables.DataSet.Relations.Add("GainRelation",
+                new DataColumn[] { _appdi.Columns["application_id"], _appdi.Columns["id"] },
+                new DataColumn[] { _app_detector.Columns["gain_di_app"], _app_detector.Columns["gain_di_ref"] }, false);
+            HMIForm.HMITables.DataSet.Relations.Add("LimitRelation",
+                new DataColumn[] { _appao.Columns["application_id"], _appao.Columns["id"] },
+                new DataColumn[] { _app_detector.Columns["balaoapp"], _app_detector.Columns["balaoref"] }, false);
             // Add calculated columns
             DataColumn dc = new DataColumn("info", Type.GetType("System.String"));
             _app_detector.Columns.Add(dc);
@@ -367,6 +382,16 @@ namespace Siemens.Analyzer.GC.HMI
             HMIForm.HMITables.DataSet.Relations.Remove("BridgeCurrentRelation");
             if (HMIForm.HMITables.DataSet.Relations.Contains("BridgeVoltRelation"))
             HMIForm.HMITables.DataSet.Relations.Remove("BridgeVoltRelation");
+            if (HMIForm.HMITables.DataSet.Relations.Contains("BridgeVoltAIRelation"))
+            HMIForm.HMITables.DataSet.Relations.Remove("BridgeVoltAIRelation");
+            if (HMIForm.HMITables.DataSet.Relations.Contains("BridgeGainRelation"))
+            HMIForm.HMITables.DataSet.Relations.Remove("BridgeGainRelation");
+            if (HMIForm.HMITables.DataSet.Relations.Contains("BridgePowerRelation"))
+            HMIForm.HMITables.DataSet.Relations.Remove("BridgePowerRelation");
+            if (HMIForm.HMITables.DataSet.Relations.Contains("GainRelation"))
+            HMIForm.HMITables.DataSet.Relations.Remove("GainRelation");
+            if (HMIForm.HMITables.DataSet.Relations.Contains("LimitRelation"))
+            HMIForm.HMITables.DataSet.Relations.Remove("LimitRelation");
 
             // Detaching the handler stops repaints from being requested for a screen that is being
             // released.
@@ -574,7 +599,7 @@ namespace Siemens.Analyzer.GC.HMI
             if (_app_detector != null && rowIndex >= 0 && dvDetector.Count > rowIndex)
             {
                 DataRow row = dvDetector[rowIndex].Row;
-                DataRow[] bridgegainrows = row.GetParentRows("BridgeVoltRelation");
+                DataRow[] bridgegainrows = row.GetParentRows("BridgeGainRelation");
 
                 if (bridgegainrows.Length > 0 && !row.IsNull("bridge_gain_aoref"))
                 {
@@ -698,7 +723,7 @@ namespace Siemens.Analyzer.GC.HMI
                 DataRow row = dvDetector[rowIndex].Row;
                 DataRow[] gainrows = row.GetParentRows("GainRelation");
 
-                if (gainrows.Length > 0 && !row.IsNull("gaindiref"))
+                if (gainrows.Length > 0 && !row.IsNull("gain_di_ref"))
                 {
                     if (((bool)gainrows[0]["enable"]) == false)
                         text = "*";

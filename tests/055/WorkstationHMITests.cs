@@ -315,6 +315,27 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void DetectorScreenShowsTheBridgeAndGainValuesOfItsLinkedPointsAndOpensAgain()
+        {
+            _standIn.Execute("update app_detector set gain_di_app = 1, gain_di_ref = 1, gainread = 1, "
+                + "bridge_power_aiapp = 1, bridge_power_airef = 1, bridge_power_read = 3.5, "
+                + "bridge_volt_aiapp = 1, bridge_volt_airef = 1, bridge_voltai_read = 1.25, "
+                + "bridge_gain_aoapp = 1, bridge_gain_aoref = 1, bridge_gain_read = 2.5, bridge_gain_write = 2.75");
+            Assert.True(_form.OnKey(Keys.D4));
+
+            Func<string, string> cell = name => _form.TableDataGrid.ColumnStyles.Find(c => c.MappingName == name).TextDelegate(0, 0);
+            Assert.Equal("True", cell("gainread"));
+            Assert.Equal("3.5000", cell("bridge_power_read"));
+            Assert.Equal("1.2500", cell("bridge_voltai_read"));
+            Assert.Equal("2.5000", cell("bridge_gain_read"));
+            Assert.Equal("2.7500", cell("bridge_gain_write"));
+
+            Assert.True(_form.OnKey(Keys.Home));
+            Assert.True(_form.OnKey(Keys.D4));
+            Assert.Equal("3.5000", cell("bridge_power_read"));
+        }
+
+        [Fact]
         public void LastChromatogramScreenDrawsTheStoredTrace()
         {
             Assert.True(_form.OnKey(Keys.D5));
