@@ -216,7 +216,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case (Keys.F2):   // Realtime buffer
-                    if (!HMIForm.TableDataGrid.Editing)
+                    if (!HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         // Application and detector id are stored on the form before the state
                         // change, because the next screen reads them from there. This needs a
@@ -228,7 +228,7 @@ namespace Siemens.Analyzer.GC.HMI
                     }
                     break;
                 case (Keys.F3): // DoBalance
-                    if (!HMIForm.TableDataGrid.Editing)
+                    if (!HMIForm.TableDataGrid.Editing && HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         DoBalance();
                     }
@@ -239,7 +239,7 @@ namespace Siemens.Analyzer.GC.HMI
                 case (Keys.F4): // Ignite
                     if (!HMIForm.TableDataGrid.Editing)
                     {
-                        if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
+                        if (HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && HMIForm.TableDataGrid.CurrentDataRow != null)
                         {
                             DoIgnite();
                         }
@@ -250,7 +250,7 @@ namespace Siemens.Analyzer.GC.HMI
                 // Otherwise result stays false and the base class gets the key.
                 case (Keys.Right):
                 case (Keys.F6):   // Realtime chromatograms
-                    if (HMIForm._btnF6.Visible == true && HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table)
+                    if (HMIForm._btnF6.Visible == true && HMIForm.TableDataGrid.ViewMode == HMIDataGrid.DataViewMode.Table && HMIForm.TableDataGrid.CurrentDataRow != null)
                     {
                         DataRow row = HMIForm.TableDataGrid.CurrentDataRow;
                         HMIForm.CurrentApplicationID = (int)HMIForm.TableDataGrid.CurrentDataRow["application_id"];

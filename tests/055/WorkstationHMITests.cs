@@ -335,6 +335,22 @@ namespace Tests.WorkstationHMI
             Assert.Equal("3.5000", cell("bridge_power_read"));
         }
 
+        [Theory]
+        [InlineData(Keys.F2)]
+        [InlineData(Keys.F3)]
+        [InlineData(Keys.F4)]
+        public void DetectorKeysWithNoDetectorInTheCurrentApplicationChangeNothing(Keys key)
+        {
+            _form.CurrentUserName = "maintain";
+            _form.CurrentApplicationID = 2;
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D5));
+            Assert.Null(_form.TableDataGrid.CurrentDataRow);
+
+            _form.OnKey(key);
+            Assert.Equal("Detectors", _form._lbl1.Text);
+        }
+
         [Fact]
         public void LastChromatogramScreenDrawsTheStoredTrace()
         {
