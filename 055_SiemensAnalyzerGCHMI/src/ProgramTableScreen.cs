@@ -122,16 +122,18 @@ namespace Siemens.Analyzer.GC.HMI
             switch (key)
             {
                 // F3 is handled in every view, even while editing. F4 and F5 are ignored while
-                // editing.
+                // editing. F3 and F4 change nothing without a current row.
                 case Keys.F3:
-                    DoEnableProgram();
+                    if (HMIForm.TableDataGrid.CurrentDataRow != null)
+                        DoEnableProgram();
                     UpdateFunctionKeys();
                     bHandled = true;
                     break;
                 case Keys.F4:
                     if (!HMIForm.TableDataGrid.Editing)
                     {
-                        DoRunCancelProgram();
+                        if (HMIForm.TableDataGrid.CurrentDataRow != null)
+                            DoRunCancelProgram();
                         UpdateFunctionKeys();
                         bHandled = true;
                     }

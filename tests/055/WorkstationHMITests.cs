@@ -351,6 +351,19 @@ namespace Tests.WorkstationHMI
             Assert.Equal("Detectors", _form._lbl1.Text);
         }
 
+        [Theory]
+        [InlineData(Keys.F3)]
+        [InlineData(Keys.F4)]
+        public void ProgramKeysWithNoProgramChangeNothing(Keys key)
+        {
+            _standIn.Execute("delete from program");
+            _form.CurrentUserName = "maintain";
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D0));
+
+            Assert.True(_form.OnKey(key));
+        }
+
         [Fact]
         public void LastChromatogramScreenDrawsTheStoredTrace()
         {
