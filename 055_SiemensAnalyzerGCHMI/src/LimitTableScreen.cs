@@ -319,9 +319,9 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if ((bool)row["usehihi"])
                 {
-                    if (!row.IsNull("hihialarmref"))
+                    if (!row.IsNull("hihialarmapp") && !row.IsNull("hihialarmref"))
                     {
-                        hihiAlarm = GetAlarmHandlerInfo((int)row["hihialarmref"]);
+                        hihiAlarm = GetAlarmHandlerInfo((int)row["hihialarmapp"], (int)row["hihialarmref"]);
                     }
                     else
                     {
@@ -367,9 +367,9 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if ((bool)row["usehi"])
                 {
-                    if (!row.IsNull("hialarmref"))
+                    if (!row.IsNull("hialarmapp") && !row.IsNull("hialarmref"))
                     {
-                        hialarm = GetAlarmHandlerInfo((int)row["hialarmref"]);
+                        hialarm = GetAlarmHandlerInfo((int)row["hialarmapp"], (int)row["hialarmref"]);
                     }
                     else
                     {
@@ -415,9 +415,9 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if ((bool)row["uselolo"])
                 {
-                    if (!row.IsNull("loloalarmref"))
+                    if (!row.IsNull("loloalarmapp") && !row.IsNull("loloalarmref"))
                     {
-                        loloAlarm = GetAlarmHandlerInfo((int)row["loloalarmref"]);
+                        loloAlarm = GetAlarmHandlerInfo((int)row["loloalarmapp"], (int)row["loloalarmref"]);
                     }
                     else
                     {
@@ -462,9 +462,9 @@ namespace Siemens.Analyzer.GC.HMI
             {
                 if ((bool)row["uselo"])
                 {
-                    if (!row.IsNull("loalarmref"))
+                    if (!row.IsNull("loalarmapp") && !row.IsNull("loalarmref"))
                     {
-                        loAlarm = GetAlarmHandlerInfo((int)row["loalarmref"]);
+                        loAlarm = GetAlarmHandlerInfo((int)row["loalarmapp"], (int)row["loalarmref"]);
                     }
                     else
                     {
@@ -479,7 +479,7 @@ namespace Siemens.Analyzer.GC.HMI
         /// Describes one alarm handler. It returns an empty string when no handler matches, and
         /// "Disabled" when enable is null or false.
         /// </summary>
-        private string GetAlarmHandlerInfo(int alarmcode)
+        private string GetAlarmHandlerInfo(int alarmapp, int alarmcode)
         {
             string alarm = "";
             bool IsEnabled = false;
@@ -489,8 +489,8 @@ namespace Siemens.Analyzer.GC.HMI
             // table's primary key to be application ID then alarm code.
             DataTable dtAlarmDefs = LocalHMIForm._dbConnection.CreateStaticTable(query);
 
-            // The lookup uses the current application, not the limit row's own application_id.
-            object[] keys = { HMIForm.CurrentApplicationID, alarmcode };
+            // The lookup uses the limit's alarm application, not the current application.
+            object[] keys = { alarmapp, alarmcode };
 
             DataRow row = dtAlarmDefs.Rows.Find(keys);
 

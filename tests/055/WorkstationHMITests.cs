@@ -365,6 +365,20 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void LimitAlarmTextIsTheHandlerOfTheAlarmApplication()
+        {
+            _standIn.Execute("insert into alarmhandler (application_id, alarm_code, enable, text) values (2, 101, 1, 'Sample flow low')");
+            _standIn.Execute("update \"limit\" set hialarmapp = 2, hialarmref = 101");
+            _form.CurrentUserName = "maintain";
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D8));
+            Assert.True(_form.OnKey(Keys.D7));
+
+            Siemens.Analyzer.GC.HMI.ColumnStyle hiAlarm = _form.TableDataGrid.ColumnStyles.Find(c => c.MappingName == "hialarmref");
+            Assert.Equal("Sample flow low", hiAlarm.TextDelegate(0, 0));
+        }
+
+        [Fact]
         public void LastChromatogramScreenDrawsTheStoredTrace()
         {
             Assert.True(_form.OnKey(Keys.D5));
