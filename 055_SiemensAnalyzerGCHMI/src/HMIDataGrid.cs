@@ -3000,7 +3000,7 @@ namespace Siemens.Analyzer.GC.HMI
                 if (_frmHMI._editBox.DoModal() == DialogResult.OK)
                 {
 
-                    if (cs.EditType == HMIEditType.String)
+                    if (cs.EditType == HMIEditType.String || cs.EditType == HMIEditType.Password)
                     {
                         CurrentDataRow[columnIndex] = _frmHMI._editBox.GetAttribute1asString();
                     }

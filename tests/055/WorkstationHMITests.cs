@@ -379,6 +379,23 @@ namespace Tests.WorkstationHMI
         }
 
         [Fact]
+        public void PasswordEditedInTheEditBoxIsWritten()
+        {
+            _form.CurrentUserName = "maintain";
+            Assert.True(_form.OnKey(Keys.F10));
+            Assert.True(_form.OnKey(Keys.D8));
+            Assert.True(_form.OnKey(Keys.D7));
+            _form.TableDataGrid.ColumnStyles = new List<Siemens.Analyzer.GC.HMI.ColumnStyle>
+            {
+                new Siemens.Analyzer.GC.HMI.ColumnStyle("Password", "Password", "name", 60, HMIEditType.Password, true)
+            };
+
+            AnswerEditBox("secret");
+            Assert.True(_form.TableDataGrid.Edit(0, 0));
+            Assert.Equal("secret", _form.TableDataGrid.CurrentDataRow["name"]);
+        }
+
+        [Fact]
         public void LastChromatogramScreenDrawsTheStoredTrace()
         {
             Assert.True(_form.OnKey(Keys.D5));
