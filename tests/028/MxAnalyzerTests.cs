@@ -26,10 +26,16 @@ namespace Tests.MaxumDataAccess
 
         public MxAnalyzerTests()
         {
-            _address = "127.0.28." + Addresses.Next(2, 250);
+            _address = NewAddress();
             _standIn = new RtrdbStandIn(_address, 4179);
             _analyzer = new MxAnalyzer(_address);
             Assert.True(_analyzer.Connect(1000), _analyzer.Error);
+        }
+
+        /// <summary>A loopback address of its own for a test's stand-in.</summary>
+        internal static string NewAddress()
+        {
+            return "127.0.28." + Addresses.Next(2, 250);
         }
 
         public void Dispose()
@@ -179,13 +185,12 @@ namespace Tests.MaxumDataAccess
     /// </summary>
     public sealed class MxAnalyzerConnectTests : IDisposable
     {
-        private static readonly Random Addresses = new Random();
         private readonly RtrdbStandIn _standIn;
         private readonly MxAnalyzer _analyzer;
 
         public MxAnalyzerConnectTests()
         {
-            _standIn = new RtrdbStandIn("127.0.28." + Addresses.Next(2, 250), 4179);
+            _standIn = new RtrdbStandIn(MxAnalyzerTests.NewAddress(), 4179);
             _analyzer = new MxAnalyzer(_standIn.Address);
         }
 
