@@ -1433,6 +1433,8 @@ namespace Siemens.MelveTra.GC.Upgrade
                 selectStmt.AddSelectField("load_status");
                 selectStmt.AddSelectField("status");
 
+                // Each poll counts the finished units afresh, so every unit is counted once.
+                _sneupdatedone = 0;
                 using (DataTable table = _connection.CreateStaticTable(selectStmt))
                 {
                     foreach (DataRow row in table.Rows)
@@ -1462,11 +1464,9 @@ namespace Siemens.MelveTra.GC.Upgrade
                                         _sneupdatedone++;
                                     }
 
-                                    // Every row with load_option 0 and status Ok adds to a counter
-                                    // that is kept across calls, so a unit that stays complete is
-                                    // counted again on each poll. Readiness can therefore be
-                                    // reported once the counter reaches the list size, even before
-                                    // every unit has finished.
+                                    // Every row with load_option 0 and status Ok adds to the count
+                                    // of this poll; readiness is reported once every unit in the
+                                    // list has finished.
                                     if (_sneupdatedone == SNEUpdateList.Count)
                                     {
                                         bSneReady = true;

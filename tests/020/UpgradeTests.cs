@@ -1,11 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Siemens.MelveTra.GC.DbAccess;
+using Siemens.MelveTra.GC.PresentationLogic.UiBase;
 using Siemens.MelveTra.GC.Upgrade;
 using Tests.Stubs;
 using Xunit;
@@ -383,6 +385,33 @@ namespace Tests.Upgrade
             finally
             {
                 DbAccessSettings.DbConnectionTimeOutS = timeout;
+            }
+        }
+
+        /// <summary>One poll of the SNE update: whether it reports every unit ready.</summary>
+        static bool SneReady(object db)
+        {
+            var args = new object[] { false, new ProgressDialogViewModel(), new BackgroundWorker { WorkerReportsProgress = true } };
+            Assert.True((bool)Call(db, "SneUpdate", args));
+            return (bool)args[0];
+        }
+
+        [Fact]
+        public void SneUpdateIsReadyOnlyOnceEveryUnitHasFinished()
+        {
+            using (var standIn = new RtrdbStandIn())
+            using (var db = (IDisposable)New("DatabaseManager", "127.0.0.1"))
+            {
+                // Unit 1 (seed) has finished; unit 2 is still programming its flash.
+                standIn.Execute("INSERT INTO sne_ctrl (id, sne_name, sne_type, status, load_option, load_status) VALUES (2, 'SNE 2', 2, 0, 5, 40)");
+                T("DatabaseManager").GetField("_connection", All).SetValue(db, standIn.Connect());
+                Assert.True((bool)Call(db, "CheckSneTable", new object[0]));
+
+                Assert.False(SneReady(db));
+                Assert.False(SneReady(db));
+
+                standIn.Execute("UPDATE sne_ctrl SET load_option = 0, load_status = 100 WHERE id = 2");
+                Assert.True(SneReady(db));
             }
         }
 
