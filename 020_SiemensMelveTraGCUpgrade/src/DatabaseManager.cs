@@ -445,9 +445,14 @@ namespace Siemens.MelveTra.GC.Upgrade
 
                 convertProcess.StartInfo.Arguments = "\"" + inputdatabase + "\" " + toVersion + " \"" + outfile + "\"";
                 convertProcess.Start();
-                // Waits at most three minutes. A timeout gives false, but the process is not
-                // killed; the exit code is not checked.
+                // Waits at most three minutes. A timeout kills the converter and gives false; a
+                // converter that exits with an error code gives false as well.
                 bSuccess = convertProcess.WaitForExit(180000);
+                if (!bSuccess)
+                {
+                    convertProcess.Kill();
+                }
+                bSuccess = bSuccess && convertProcess.ExitCode == 0;
                 convertProcess.Close();
 
                 if (bSuccess)
