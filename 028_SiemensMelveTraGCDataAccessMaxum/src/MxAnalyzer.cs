@@ -97,6 +97,10 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
               Stream = stream,
               Method = app.RunningMethod()
             };
+            // As in the initial cycles, an application whose running method can't be resolved gets
+            // no cycle.
+            if (cycle.Method == null)
+              return;
             cycleMap[app.Id] = cycle;
             SOCDetected(cycle, "stream.current_cyctime");
           }

@@ -144,6 +144,23 @@ namespace Tests.MaxumDataAccess
         }
 
         [Fact]
+        public void CycleOfAnApplicationWithoutARunningMethodIsLeftOutAndTheAnalyzerStaysConnected()
+        {
+            var events = new List<MxAnalyzer.Cycle>();
+            _analyzer.SubscribeToCycleEvents((a, cycle, info) => { lock (events) events.Add(cycle); });
+            _standIn.Execute("update application set curr_method_id = null where application_id = 1");
+            Assert.True(Wait.Until(() => _analyzer.Applications.First(a => a.Id == 1).CurrMethodId == null, 5));
+
+            _standIn.Execute("update stream set current_cyctime = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
+            Assert.True(Wait.Until(() => _analyzer.All<MxStream>().First(s => s.ApplicationId == 1 && s.StreamId == 1).CurrentCyctime.UtcTime == new DateTime(2024, 1, 1, 8, 5, 0), 5));
+            _standIn.Execute("update stream set complete_time = '2024-01-01 08:05:00.000' where application_id = 1 and stream_id = 1");
+
+            // An end of cycle is handled 5 s after its complete_time.
+            Assert.False(Wait.Until(() => !_analyzer.IsConnected, 8), _analyzer.Error);
+            lock (events) Assert.Empty(events);
+        }
+
+        [Fact]
         public void AnOlderDeviceRefusingTheNewPortIsFoundOnItsOwnPort()
         {
             // Nothing listens on 4179 of this address, so that connect is refused at once. The
