@@ -525,8 +525,7 @@ namespace Siemens.MelveTra.GC.DataAccess.Maxum.DataAccess {
     }
     public bool TableExists<BO>() where BO : IBO, new() {
       try {
-        GetTable<BO>();
-        return true;
+        return GetTable<BO>() != null;
       } catch (Exception ex) {
         var m = ex.Message;
       }

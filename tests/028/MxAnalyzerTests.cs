@@ -161,6 +161,14 @@ namespace Tests.MaxumDataAccess
         }
 
         [Fact]
+        public void TableExistsIsFalseForATableTheAnalyzerLacks()
+        {
+            // The stand-in has no train table.
+            Assert.True(_analyzer.TableExists<MxApplication>());
+            Assert.False(_analyzer.TableExists<MxTrain>());
+        }
+
+        [Fact]
         public void AnOlderDeviceRefusingTheNewPortIsFoundOnItsOwnPort()
         {
             // Nothing listens on 4179 of this address, so that connect is refused at once. The
