@@ -35,31 +35,33 @@ namespace Siemens.MelveTra.GC.GcModel
         }
 
         /// <summary>
-        /// Chains the used events of a single controller in list order. Each one starts where the
-        /// previous one stops, and the first starts at the cycle start time. With stopTimeReadOnly
-        /// set, stop times are derived from ramp or hold values; otherwise ramp or hold values are
-        /// derived from stop times.
+        /// Chains the used events of a single controller, given by its Id and event type, in list
+        /// order; a temperature and a pressure controller with the same Id are chained apart. Each
+        /// one starts where the previous one stops, and the first starts at the cycle start time.
+        /// With stopTimeReadOnly set, stop times are derived from ramp or hold values; otherwise
+        /// ramp or hold values are derived from stop times.
         /// </summary>
-        public void RecalculatStartStopTime(int controllerId, bool stopTimeReadOnly)
+        public void RecalculatStartStopTime(int controllerId, Common.MethodDataType eventType, bool stopTimeReadOnly)
         {
             Cycle cycle = ((IChild)this).GetAncestor(typeof(Cycle)) as Cycle;
             TempPressEvent previousEvent = null;
             foreach (TempPressEvent tpe in this)
             {
-                if (tpe.Id != controllerId)
+                if (tpe.Id != controllerId || tpe.EventType != eventType)
                     continue;
                 if (!tpe.Use)
                     continue;
                 tpe.StartTime = (previousEvent == null) ? cycle.CycleStartTime
                     : previousEvent.StopTime;
-                // A ramp runs from the previous event's setpoint, so a ramp must never be the
-                // first used event for a controller; previousEvent is null there. Example: going
-                // from 50 to 150 at a rate of 10 gives a stop time 10 after the start.
+                // A ramp runs from the previous event's setpoint. Example: going from 50 to 150
+                // at a rate of 10 gives a stop time 10 after the start. A ramp that is the first
+                // used event for a controller (the grid offers Ramp there) has no setpoint to run
+                // from: with stop times derived it stops at its start, otherwise its ramp is 0.
                 if (tpe.Function == Common.FunctionType.Ramp)
                 {
                     if (stopTimeReadOnly)
                     {
-                        if (Math.Abs(tpe.Ramp - 0) > double.Epsilon)
+                        if (previousEvent != null && Math.Abs(tpe.Ramp - 0) > double.Epsilon)
                             tpe.StopTime = ((tpe.Setpoint - previousEvent.Setpoint) /
                                                       tpe.Ramp) + tpe.StartTime;
                         else tpe.StopTime = tpe.StartTime;
@@ -68,7 +70,7 @@ namespace Siemens.MelveTra.GC.GcModel
                     {
                         // A stop time at or before the start time gives a ramp of 0 instead of
                         // dividing by zero or a negative span.
-                        if (tpe.StopTime > tpe.StartTime)
+                        if (previousEvent != null && tpe.StopTime > tpe.StartTime)
                             tpe.Ramp = (tpe.Setpoint - previousEvent.Setpoint) /
                                                (tpe.StopTime - tpe.StartTime);
                         else tpe.Ramp = 0;

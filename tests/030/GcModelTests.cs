@@ -143,6 +143,36 @@ namespace Tests.GcModel
             Assert.Single(xml.Descendants("PressureEventList_1").Elements());
         }
 
+        private static TempPressEvent AddEvent(Cycle cycle, MethodDataType type, FunctionType function, double setpoint)
+        {
+            TempPressEvent tpe = TempPressEvent.NewTempPressEvent(1, 1, type);
+            tpe.Function = function;
+            tpe.Setpoint = setpoint;
+            cycle.TempPressEventList.Add(tpe);
+            return tpe;
+        }
+
+        [Fact]
+        public void StartAndStopTimesAreChainedPerControllerTypeAndAFirstRampTakesNoTime()
+        {
+            Cycle cycle = AnalyzerContext.GetMethod(1, 1).Cycle;
+            // Temperature and pressure controller 1 each hold for 10 s; the pressure event is
+            // listed after the temperature one but starts with the cycle.
+            TempPressEvent temperature = AddEvent(cycle, MethodDataType.Temperature, FunctionType.Hold, 100.0);
+            TempPressEvent pressure = AddEvent(cycle, MethodDataType.Pressure, FunctionType.Hold, 100.0);
+            cycle.TempPressEventList.RecalculatStartStopTime(1, MethodDataType.Pressure, true);
+            Assert.Equal(cycle.CycleStartTime, pressure.StartTime);
+            Assert.Equal(cycle.CycleStartTime + 10.0, pressure.StopTime);
+
+            // A ramp chosen for the first event of a controller.
+            temperature.Function = FunctionType.Ramp;
+            cycle.TempPressEventList.RecalculatStartStopTime(1, MethodDataType.Temperature, true);
+            Assert.Equal(temperature.StartTime, temperature.StopTime);
+            temperature.StopTime = temperature.StartTime + 5.0;
+            cycle.TempPressEventList.RecalculatStartStopTime(1, MethodDataType.Temperature, false);
+            Assert.Equal(0.0, temperature.Ramp);
+        }
+
         [Fact]
         public void NewChromPeakIsWrittenToBinaryAndXml()
         {

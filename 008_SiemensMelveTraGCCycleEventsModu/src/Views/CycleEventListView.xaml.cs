@@ -322,7 +322,8 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                     if (cecm.Model.EventType == MethodDataType.Temperature || cecm.Model.EventType == MethodDataType.Pressure)
                     {
                         // Changing Use or a stop time shifts the start and stop times of the other
-                        // events for the same controller Id, so they are recalculated.
+                        // events for the same controller Id and event type, so they are
+                        // recalculated.
                         if (fieldName == "Model.Use" || fieldName == "StopTime")
                         {
                             bool doPublish = false;
@@ -330,7 +331,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
 
                             // doPublish is passed as false, so the recalculation is asked not to
                             // publish.
-                            eventList.RecalculatStartStopTime(cecm.Model.Id, doPublish);
+                            eventList.RecalculatStartStopTime(cecm.Model.Id, cecm.Model.EventType, doPublish);
                         }
                     }
                 }

@@ -320,7 +320,7 @@ namespace Siemens.MelveTra.GC.CycleEventsModule.Views
                 // StopTimeReadOnly records which column the user last clicked: false after a Stop
                 // Time cell, true after a duration or ramp cell. The recalculation is told which
                 // of the two is the value to keep.
-                eventList.RecalculatStartStopTime(_mostRecentChangedCycleEvent.Id, StopTimeReadOnly);
+                eventList.RecalculatStartStopTime(_mostRecentChangedCycleEvent.Id, _mostRecentChangedCycleEvent.EventType, StopTimeReadOnly);
                 _mostRecentChangedCycleEvent.PublishEvent(EventNames.CycleEventChanged);
                 eventList.ListChanged += OnEventListChanged;
                 _listItemChanged = false;
