@@ -315,10 +315,16 @@ namespace Siemens.MelveTra.GC.DbAccess
 
                 // Add to _dataSet as required for PolySubscribePrepared.
                 this._dataSet.Tables.Add(activeTable);
-                activeTable.StartActiveQuery();
-
-                // Remove it because ADO.NET doesn't allow a DataTable be in two DataSet at the same time
-                this._dataSet.Tables.Remove(activeTable);
+                try
+                {
+                    activeTable.StartActiveQuery();
+                }
+                finally
+                {
+                    // Remove it, also when the query fails, so a later table of the same name can be added, and
+                    // because ADO.NET doesn't allow a DataTable be in two DataSet at the same time
+                    this._dataSet.Tables.Remove(activeTable);
+                }
 
                 this._activeTables.Add(activeTable);
             }
@@ -450,10 +456,16 @@ namespace Siemens.MelveTra.GC.DbAccess
 
                 // Add to _dataSet as required for PolySubscribePrepared.
                 this._dataSet.Tables.Add(activeTable);
-                activeTable.StartActiveQuery();
-
-                // Remove it because ADO.NET doesn't allow a DataTable be in two DataSet at the same time
-                this._dataSet.Tables.Remove(activeTable);
+                try
+                {
+                    activeTable.StartActiveQuery();
+                }
+                finally
+                {
+                    // Remove it, also when the query fails, so a later table of the same name can be added, and
+                    // because ADO.NET doesn't allow a DataTable be in two DataSet at the same time
+                    this._dataSet.Tables.Remove(activeTable);
+                }
 
                 this._activeTables.Add(activeTable);
             }

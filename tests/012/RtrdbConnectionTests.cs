@@ -93,6 +93,20 @@ namespace Tests.DbAccess
         }
 
         [Fact]
+        public void ActiveTableOfTheSameNameCanBeCreatedAfterAFailedOne()
+        {
+            var states = new List<DbConnectionState>();
+            using (RtrdbConnection connection = NewConnection(_standIn, "operate", "operate", states))
+            {
+                Assert.True(connection.Connect());
+
+                // The server refuses the first statement; the second asks for the same table.
+                Assert.Throws<PolyError>(() => connection.CreateActiveTable("select no_such_column from stream"));
+                Assert.Equal(2, connection.CreateActiveTable("select stream_id from stream where application_id = 1").Rows.Count);
+            }
+        }
+
+        [Fact]
         public void BuildersInsertUpdateAndDeleteRows()
         {
             var states = new List<DbConnectionState>();
